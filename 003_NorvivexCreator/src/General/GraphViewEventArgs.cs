@@ -1,0 +1,17 @@
+using System;
+
+namespace Norvivex.Creator.General
+{
+    /// <summary>
+    /// Carries the GraphView an event concerns; View is fixed at construction.
+    /// </summary>
+    public class GraphViewEventArgs : EventArgs
+    {
+        public GraphViewEventArgs (GraphView view)
+        {
+            View = view;
+        }
+
+        public GraphView View { get; private set; }
+    }
+}

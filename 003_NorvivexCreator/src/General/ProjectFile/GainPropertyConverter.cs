@@ -1,0 +1,28 @@
+using System.Reflection;
+
+namespace Norvivex.Creator.General.ProjectFile {
+    /// <summary>
+    /// Converts gain block settings. Values are copied through unchanged.
+    /// </summary>
+    class GainPropertyConverter {
+        public static PropertyInfo Convert(PropertyInfo info) {
+            if (info.OrgName == "Name") {
+                info.Name = "label";
+                info.Value = info.OrgValue;
+            }
+            else if (info.OrgName == "Level") {
+                info.Name = "level";
+                info.Value = info.OrgValue;
+            }
+            else if (info.OrgName == "Mute") {
+                info.Name = "mute";
+                info.Value = info.OrgValue;
+            }
+            else {
+                return null;
+            }
+
+            return info;
+        }
+    }
+}

@@ -1,0 +1,153 @@
+namespace Norvivex.Creator.Nodes {
+    using System;
+    using System.Collections;
+
+    /// <summary>
+    /// Ordered list of ports that Add keeps free of duplicates; the same port object is never
+    /// stored twice through Add.
+    /// </summary>
+    public class NodePortCollection : System.Collections.ICollection {
+        ArrayList _list;
+
+        public NodePortCollection() {
+            _list = new ArrayList();
+        }
+
+        public NodePortCollection(ICollection c) {
+            _list = new ArrayList(c);
+        }
+
+        public NodePortCollection(int capacity) {
+            _list = new ArrayList(capacity);
+        }
+
+        public NodePort[] ToArray() {
+            // Every stored item must be a NodePort, or the typed copy fails.
+            return _list.ToArray(typeof(NodePort)) as NodePort[];
+        }
+
+        public NodePort this[int index] {
+            get {
+                // An out-of-range index yields null rather than throwing, so callers must check
+                // for null.
+                if ((index < 0) || (index >= _list.Count)) {
+                    return null;
+                }
+
+                return (NodePort)_list[index];
+            }
+            set {
+                // If value has already been added to the collection...
+                // we remove it and add it again with the new value.
+                if (_list.Contains(value)) {
+                    // Removing first shifts every later item down one, so index then addresses the
+                    // shortened list. With ports [A,B,C], setting [2] = A leaves [B,C] and writes
+                    // A at 2, which is past the end and throws.
+                    _list.Remove(value);
+                }
+
+                _list[index] = value;
+            }
+        }
+
+        // ICollection methods
+        public int Count {
+            get { return _list.Count; }
+        }
+
+        public bool IsSynchronized {
+            get { return _list.IsSynchronized; }
+        }
+
+        public object SyncRoot {
+            get { return _list.SyncRoot; }
+        }
+
+        public void CopyTo(System.Array array) {
+            _list.CopyTo(array);
+        }
+
+        public void CopyTo(System.Array array, int arrayIndex) {
+            _list.CopyTo(array, arrayIndex);
+        }
+        public void CopyTo(int index, System.Array array, int arrayIndex, int count) {
+            _list.CopyTo(index, array, arrayIndex, count);
+        }
+
+        // IEnumerable methods
+        public IEnumerator GetEnumerator() {
+            return _list.GetEnumerator();
+        }
+
+        public IEnumerator GetEnumerator(int index, int count) {
+            return _list.GetEnumerator(index, count);
+        }
+
+        public int Add(NodePort value) {
+            // A port already present is not added again; the caller gets its existing index, so
+            // the return value is always a valid position.
+            if (_list.Contains(value)) {
+                return _list.IndexOf(value);
+            }
+
+            return _list.Add(value);
+        }
+
+        public void Insert(int index, NodePort value) {
+            // Unlike Add, this does not check for an existing entry.
+            _list.Insert(index, value);
+        }
+
+        public void Remove(NodePort value) {
+            _list.Remove(value);
+        }
+
+        public void RemoveAt(int index) {
+            _list.RemoveAt(index);
+        }
+
+        public void Clear() {
+            _list.Clear();
+        }
+
+        public bool Contains(NodePort item) {
+            return _list.Contains(item);
+        }
+
+        public int IndexOf(NodePort value) {
+            return _list.IndexOf(value);
+        }
+
+        public int LastIndexOf(NodePort value) {
+            return _list.LastIndexOf(value);
+        }
+    }
+
+    public class NodePortEventArgs : System.EventArgs {
+        NodePort _ownerPort;
+        Norvivex.Creator.Views.GraphLink _link;
+        bool _cancel;
+
+        public NodePortEventArgs(NodePort ownerPort) {
+            _ownerPort = ownerPort;
+        }
+
+        public NodePortEventArgs(NodePort ownerPort, Norvivex.Creator.Views.GraphLink link) :
+            this(ownerPort) {
+            _link = link;
+        }
+
+        public NodePort OwnerPort {
+            get { return _ownerPort; }
+        }
+
+        public Norvivex.Creator.Views.GraphLink Link {
+            get { return _link; }
+        }
+
+        public bool Cancel {
+            get { return _cancel; }
+            set { _cancel = value; }
+        }
+    }
+}

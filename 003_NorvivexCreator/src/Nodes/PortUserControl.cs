@@ -1,0 +1,36 @@
+using Northwoods.Go;
+using Norvivex.Creator.Nodes;
+using System;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+using System.Windows.Forms;
+
+namespace Norvivex.Creator.Nodes
+{
+	/// <summary>
+	/// Explicit values keep zero as UNKNOWN, the default for unset fields.
+	/// </summary>
+	public enum PortKind
+	{
+		UNKNOWN = 0,
+		SOUND = 1,
+		NETWORK = 2,
+		SELECTOR = 3
+	}
+
+	public delegate void NodePortEventHandler(Object sender, NodePortEventArgs args);
+
+	/// <summary>
+	/// UNKNOWN is zero, so an unassigned side defaults to it.
+	/// </summary>
+	public enum PortAlign
+	{
+		UNKNOWN = 0,
+		TOP = 1,
+		LEFT = 2,
+		RIGHT = 3,
+		BOTTOM = 4
+	}
+
+	public delegate void NodeTextEventHandler(Object sender, NodeTextEventArgs args);
+}

@@ -1,0 +1,498 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Xml;
+using Norvivex.Creator.General;
+using Norvivex.Creator.Nodes.SPModules.Actions.Events;
+using Norvivex.Creator.Properties;
+using Norvivex.Creator.Util;
+using style.net.lib;
+
+namespace Norvivex.Creator.Nodes.SPModules.Views
+{
+	public sealed partial class VariablePEQForm : MultibandEQForm
+	{
+		/// <summary>
+		/// Adds one band, capped at 16. Declining the parameter-set/timer prompt leaves the block
+		/// unchanged.
+		/// </summary>
+		private void buttonAddFilter_Click(object sender, EventArgs e)
+		{
+			if (Node.BandCount >= 16 || !PromptForBandCountChange())
+			{
+				return;
+			}
+			panelGroup.VerticalScroll.Value = 0;
+			Node.AddFilter();
+			InitFilterButtons();
+			InitTypeControls();
+			UpdateGraph();
+			panelGroup.PerformLayout();
+			Invalidate();
+			BringQorBWControlsForward();
+		}
+
+		/// <summary>
+		/// Removes the highest-numbered band, never going below 3. If that band has been edited,
+		/// the user must confirm before the parameter-set/timer prompt appears.
+		/// </summary>
+		private void buttonDeleteFilter_Click(object sender, EventArgs e)
+		{
+			if (Node.BandCount <= 3 || (Node.BandIsDirty(Node.BandCount) && MessageBox.Show("Band #" + Node.BandCount.ToString() + " is being used - are you sure you want to remove it?", "Confirm deletion", MessageBoxButtons.OKCancel) == DialogResult.Cancel) || !PromptForBandCountChange())
+			{
+				return;
+			}
+			// Captures the band count before deletion so the removed band's panel can be found at
+			// index num - 1.
+			int num = Node.BandCount;
+			Node.DeleteFilter();
+			InitFilterButtons();
+			InitTypeControls();
+			UpdateGraph();
+			// While the filters are sorted, the removed panel is also dropped from the sorted list
+			// so the list no longer refers to it.
+			if (sorted)
+			{
+				ArrayList obj = sortedList;
+				if (obj != null)
+				{
+					obj.Remove(panels[num - 1]);
+					RefreshPeqGroups();
+				}
+			}
+			BringQorBWControlsForward();
+		}
+
+		/// <summary>
+		/// Returns false only when the block is in a parameter set or timer and the user cancels.
+		/// Otherwise a band-count change may proceed.
+		/// </summary>
+		private bool PromptForBandCountChange()
+		{
+			if (IDEForm.Instance.IsNodeInParameterSet(Node) || IDEForm.Instance.IsNodeInTimer(Node))
+			{
+				DialogResult num = MessageBox.Show("Adding or deleting a band will remove this block from parameter sets and timers. Would you like to continue?", "Confirm Change", MessageBoxButtons.OKCancel);
+				if (num == DialogResult.Cancel)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private void UpdateBypassAllButton(bool value)
+		{
+			buttonBypassAll.BackColor = value ? bypassActiveColor : Color.Transparent;
+			buttonBypassAll.ForeColor = (value ? Color.White : Color.Black);
+		}
+
+		private void UpdateBypassButton(Button bypassButton)
+		{
+			CreatorProperty property = Node.GetProperty(bypassButton.Tag as string);
+			if (property != null)
+			{
+				bool flag = (bool)property.GetValue();
+				bypassButton.BackColor = (flag ? bypassActiveColor : Color.Transparent);
+				bypassButton.ForeColor = (flag ? Color.White : Color.Black);
+			}
+		}
+
+		/// <summary>
+		/// Recalling a snapshot sets many properties. The graph is locked so it redraws once, in
+		/// the finally block, even if the recall throws.
+		/// </summary>
+		private void SnapshotSelectedItemChanged(object sender, EventArgs args)
+		{
+			string text = comboBoxSnapshots.SelectedItem as string;
+			if (text == null)
+			{
+				return;
+			}
+			try
+			{
+				lockedGraphUpdate = true;
+				Node.RecallSnapshot(text);
+			}
+			finally
+			{
+				lockedGraphUpdate = false;
+				UpdateGraph();
+			}
+			InitFilterButtons();
+			UnsortFilters();
+		}
+
+		/// <summary>
+		/// Unlocking always triggers one redraw to catch up on changes made while locked.
+		/// </summary>
+		private void SetGraphLock(bool lockGraph)
+		{
+			if (lockGraph)
+			{
+				lockedGraphUpdate = true;
+				return;
+			}
+			lockedGraphUpdate = false;
+			UpdateGraph();
+		}
+
+		/// <summary>
+		/// An empty or already-used name is replaced with "Snapshot N", and N increases on each
+		/// use. The new entry is then selected.
+		/// </summary>
+		private void SnapshotStoreClick(object sender, EventArgs args)
+		{
+			string text = comboBoxSnapshots.Text;
+			comboBoxSnapshots.BeginUpdate();
+			if (comboBoxSnapshots.Items.Contains(text) || text.Length < 1)
+			{
+				text = "Snapshot " + _snapshotNameMaxIndexForDefault++;
+			}
+			Node.StoreSnapshot(text);
+			comboBoxSnapshots.Items.Add(text);
+			comboBoxSnapshots.SelectedIndex = comboBoxSnapshots.Items.Count - 1;
+			comboBoxSnapshots.EndUpdate();
+		}
+
+		private void SnapshotDeleteClick(object sender, EventArgs args)
+		{
+			string text = comboBoxSnapshots.SelectedItem as string;
+			// The "Default Setting" snapshot can never be deleted from here.
+			if (text != null && !(text == "Default Setting"))
+			{
+				Node.DeleteSnapshot(text);
+				comboBoxSnapshots.BeginUpdate();
+				comboBoxSnapshots.Items.Remove(text);
+				comboBoxSnapshots.EndUpdate();
+			}
+		}
+
+		public void BlankSnapshotName()
+		{
+			comboBoxSnapshots.Text = string.Empty;
+		}
+
+		/// <summary>
+		/// Loads a .peq file into this block. The graph stays locked for the whole load and is
+		/// unlocked on every exit path.
+		/// </summary>
+		private void LoadSettingsClick(object sender, EventArgs e)
+		{
+			panelGroup.VerticalScroll.Value = 0;
+			lockedGraphUpdate = true;
+			SharedPeqSettings settings = SharedPeqSettings.MakeNewSettings(Node, Node.BandCount);
+			// Loaded gain and Q/BW values are checked against the plot's Y range and the Q/BW
+			// control limits.
+			FixupValidateBandGainQ validateFixup = new FixupValidateBandGainQ(dataPlotter.YRangeStart, dataPlotter.YRangeEnd, (double)upDownBand1QW.Minimum, (double)upDownBand1QW.Maximum);
+			OpenFileDialog openFileDialog = new OpenFileDialog
+			{
+				RestoreDirectory = true,
+				InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+				Filter = "SettingFiles (*.peq)|*.peq"
+			};
+			if (openFileDialog.ShowDialog(IDEForm.Instance) != DialogResult.OK)
+			{
+				lockedGraphUpdate = false;
+				return;
+			}
+			string fileName = openFileDialog.FileName;
+			// Ends up as the largest N from any "typeN" property in the file, so it acts as the
+			// file's band count. It stays 0 if the file cannot be read.
+			int num = 0;
+			try
+			{
+				XmlDocument xmlDocument = new XmlDocument();
+				// With no resolver, external DTDs and entities are not fetched.
+				xmlDocument.XmlResolver = null;
+				xmlDocument.Load(fileName);
+				// Only Property elements directly under the first child node are scanned. Later
+				// matches overwrite num, so the last one wins.
+				foreach (XmlNode childNode in xmlDocument.FirstChild)
+				{
+					if (childNode.Name != "Property" || childNode.Attributes == null)
+					{
+						continue;
+					}
+					string value = childNode.Attributes["name"].Value;
+					if (value.StartsWith("type"))
+					{
+						int result = 0;
+						// A name that does not parse, such as "typeX", gives 0.
+						int.TryParse(value.Replace("type", ""), out result);
+						num = result;
+					}
+				}
+			}
+			catch (Exception)
+			{
+				ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "LoadSettingsError", "Load Settings", MessageBoxButtons.OK, MessageBoxIcon.None, true, null, false);
+			}
+			// When online, only a file with the same band count is accepted. A file that failed to
+			// parse above gives 0 and is rejected here.
+			if (IDEForm.Instance.IsOnline && Node.BandCount != num)
+			{
+				MessageBox.Show("While online, you cannot load PEQ files with a different number of bands than this VPEQ block.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				lockedGraphUpdate = false;
+				return;
+			}
+			bool loaded = FileSerializableHelper.LoadFromFile(settings, validateFixup, "SettingFiles (*.peq)|*.peq", "LoadSettingsError", "Load Settings", fileName);
+			lockedGraphUpdate = false;
+			if (loaded)
+			{
+				UpdateGraph();
+				InitFilterButtons();
+				UnsortFilters();
+			}
+		}
+
+		private VariablePEQ MakeCompatibleVpeq()
+		{
+			return IDEForm.Instance.CreateVariablePEQ(4, Node.BandCount);
+		}
+
+		private void SaveSettingsClick(object sender, EventArgs e)
+		{
+			FileSerializableHelper.SaveToFile(Node.MakeSharedPeqSettings(), IDEForm.Instance, "SettingFiles (*.peq)|*.peq", "SaveSettingsError", "Save Settings");
+		}
+
+		/// <summary>
+		/// Samples PlotNumber log-spaced points from 20 Hz to 20 kHz. Nothing is drawn while the
+		/// graph is locked.
+		/// </summary>
+		public void UpdateGraph()
+		{
+			if (!lockedGraphUpdate)
+			{
+				double[] array = new double[PlotNumber];
+				ParametricEQ.GenerateFreqs(20.0, 20000.0, log: true, PlotNumber, array);
+				UpdateGraph(array, null, generateDataOnly: false);
+			}
+		}
+
+		/// <summary>
+		/// Sums the dB response of every non-bypassed band at each frequency. When generateDataOnly
+		/// is true, levels must hold at least freqs.Length entries and the plot is left untouched.
+		/// Otherwise X holds point indices, not frequencies.
+		/// </summary>
+		public void UpdateGraph(double[] freqs, double[] levels, bool generateDataOnly)
+		{
+			int num = freqs.Length;
+			double[] array = new double[num];
+			double[] array2 = new double[num];
+			ParametricEQPlotter.ParamEQData[] array3;
+			for (int i = 0; i < num; i++)
+			{
+				array2[i] = i;
+				array[i] = 0.0;
+			}
+			// Entries for bypassed bands keep their default values.
+			array3 = new ParametricEQPlotter.ParamEQData[Node.BandCount];
+			for (int j = 1; j <= Node.BandCount; j++)
+			{
+				if ((bool)Node["bypass" + j]) continue;
+				ParametricEQ.BandType type = (ParametricEQ.BandType)Node["type" + j];
+				// These values are parsed from strings so that numeric properties of any boxed
+				// type convert.
+				double freq = double.Parse(Node["freq" + j].ToString());
+				double qW = double.Parse(Node["QBW" + j].ToString());
+				double gain = double.Parse(Node["gain" + j].ToString());
+				ParametricEQ.CutType cut = (ParametricEQ.CutType)Node["cut" + j];
+				double[] array4 = CalculateGraph(type, freq, qW, gain, cut, freqs);
+				for (int k = 0; k < num; k++)
+				{
+					array[k] += array4[k];
+				}
+				if (!generateDataOnly)
+				{
+					array3[j - 1].freq = freq;
+					array3[j - 1].gain = gain;
+					array3[j - 1].bandtype = (int)type;
+				}
+			}
+			if (generateDataOnly)
+			{
+				for (int l = 0; l < num; l++)
+				{
+					levels[l] = array[l];
+				}
+				return;
+			}
+			dataPlotter.XData = array2;
+			dataPlotter.YData = array;
+			dataPlotter.SetBandsData(array3);
+			dataPlotter.Refresh();
+		}
+
+		/// <summary>
+		/// Returns the magnitude response in dB, 20*log10(|B|/|A|), of one biquad band at a fixed
+		/// 48 kHz rate. For example, 1 kHz gives w = 2π·1000/48000 ≈ 0.131 rad.
+		/// </summary>
+		private static double[] CalculateGraph(ParametricEQ.BandType bandType, double bandFreq, double bandQ, double bandGain, ParametricEQ.CutType bandCut, double[] freqs)
+		{
+			int num = freqs.Length;
+			double[] array = new double[num];
+			double num2 = 0.0;
+			double num3 = 0.0;
+			double num4 = 0.0;
+			double num5 = 0.0;
+			double num6 = 0.0;
+			double num7 = 0.0;
+			switch (bandType)
+			{
+				case ParametricEQ.BandType.PEQ:
+				case ParametricEQ.BandType.HighShelf:
+				case ParametricEQ.BandType.LowShelf:
+				case ParametricEQ.BandType.Notch:
+				{
+					double num17 = Math.Tan(Math.PI * bandFreq / 48000.0);
+					// Derives an effective bandwidth term from Q, so num20 acts as the Q used by
+					// the PEQ and Notch formulas.
+					double num18 = Math.Tan(Math.PI / 2.0 * bandFreq / 48000.0 * (Math.Sqrt(1.0 / bandQ / bandQ + 4.0) - 1.0 / bandQ));
+					double num19 = num17 * num17 / num18;
+					double num20 = num17 / (num19 - num18);
+					// Amplitude is 10^(gain/40). For example, a 6 dB gain gives ≈ 1.413, whose
+					// square is the linear gain of ≈ 2.
+					num2 = Math.Pow(10.0, 0.025 * bandGain);
+					num3 = 2.0 * Math.PI * bandFreq / 48000.0;
+					num4 = Math.Sin(num3);
+					num5 = Math.Cos(num3);
+					num6 = num4 / (2.0 * num20);
+					// This equals sqrt(2A), the shelf slope term for a slope of 1.
+					num7 = Math.Sqrt(num2 * num2 + 1.0 - (num2 - 1.0) * (num2 - 1.0));
+					break;
+				}
+				case ParametricEQ.BandType.LowPass:
+				case ParametricEQ.BandType.HighPass:
+					// Pre-warped cutoff tan(π·f/48000) for the bilinear-transform low-pass and
+					// high-pass filters.
+					num3 = Math.Tan(Math.PI * bandFreq / 48000.0);
+					break;
+			}
+			double num8 = 0.0;
+			double num9 = 0.0;
+			double num10 = 0.0;
+			double num11 = 0.0;
+			double num12 = 0.0;
+			double num13 = 0.0;
+			switch (bandType)
+			{
+				case ParametricEQ.BandType.PEQ:
+					num8 = 1.0 + num6 / num2;
+					num9 = -2.0 * num5;
+					num10 = 1.0 - num6 / num2;
+					num11 = 1.0 + num6 * num2;
+					num12 = -2.0 * num5;
+					num13 = 1.0 - num6 * num2;
+					break;
+				case ParametricEQ.BandType.HighShelf:
+					num8 = num2 + 1.0 - (num2 - 1.0) * num5 + num7 * num4;
+					num9 = 2.0 * (num2 - 1.0 - (num2 + 1.0) * num5);
+					num10 = num2 + 1.0 - (num2 - 1.0) * num5 - num7 * num4;
+					num11 = num2 * (num2 + 1.0 + (num2 - 1.0) * num5 + num7 * num4);
+					num12 = -2.0 * num2 * (num2 - 1.0 + (num2 + 1.0) * num5);
+					num13 = num2 * (num2 + 1.0 + (num2 - 1.0) * num5 - num7 * num4);
+					break;
+				case ParametricEQ.BandType.LowShelf:
+					num8 = num2 + 1.0 + (num2 - 1.0) * num5 + num7 * num4;
+					num9 = -2.0 * (num2 - 1.0 + (num2 + 1.0) * num5);
+					num10 = num2 + 1.0 + (num2 - 1.0) * num5 - num7 * num4;
+					num11 = num2 * (num2 + 1.0 - (num2 - 1.0) * num5 + num7 * num4);
+					num12 = 2.0 * num2 * (num2 - 1.0 - (num2 + 1.0) * num5);
+					num13 = num2 * (num2 + 1.0 - (num2 - 1.0) * num5 - num7 * num4);
+					break;
+				case ParametricEQ.BandType.Notch:
+					num8 = 1.0 + num6;
+					num9 = -2.0 * num5;
+					num10 = 1.0 - num6;
+					num11 = 1.0;
+					num12 = -2.0 * num5;
+					num13 = 1.0;
+					break;
+				case ParametricEQ.BandType.LowPass:
+					// Only 6 and 12 dB/oct cuts set coefficients. Any other cut value leaves all
+					// of them 0, which makes the ratio NaN.
+					switch (bandCut)
+					{
+						// The first-order filter uses only two taps, so num10 and num13 stay 0.
+						case ParametricEQ.CutType._6dBOct:
+							num8 = 1.0 + num3;
+							num9 = num3 - 1.0;
+							num11 = num3;
+							num12 = num3;
+							break;
+						case ParametricEQ.CutType._12dBOct:
+							num8 = 1.0 + Math.Sqrt(2.0) * num3 + num3 * num3;
+							num9 = 2.0 * num3 * num3 - 2.0;
+							num10 = 1.0 - Math.Sqrt(2.0) * num3 + num3 * num3;
+							num11 = num3 * num3;
+							num12 = 2.0 * num11;
+							num13 = num11;
+							break;
+					}
+					break;
+				case ParametricEQ.BandType.HighPass:
+					switch (bandCut)
+					{
+						case ParametricEQ.CutType._6dBOct:
+							num8 = 1.0 + num3;
+							num9 = num3 - 1.0;
+							num11 = 1.0;
+							num12 = -1.0;
+							break;
+						case ParametricEQ.CutType._12dBOct:
+							num8 = 1.0 + Math.Sqrt(2.0) * num3 + num3 * num3;
+							num9 = 2.0 * num3 * num3 - 2.0;
+							num10 = 1.0 - Math.Sqrt(2.0) * num3 + num3 * num3;
+							num11 = 1.0;
+							num12 = -2.0;
+							num13 = 1.0;
+							break;
+					}
+					break;
+			}
+			for (int i = 0; i < num; i++)
+			{
+				double num21 = 2.0 * Math.PI * freqs[i] / 48000.0;
+				double num22 = Math.Cos(num21);
+				double num23 = Math.Cos(2.0 * num21);
+				double num24 = Math.Sin(num21);
+				double num25 = Math.Sin(2.0 * num21);
+				double x;
+				double y;
+				double x2;
+				double y2;
+				// First-order filters evaluate only the z^-1 terms.
+				if ((bandType == ParametricEQ.BandType.LowPass && bandCut == ParametricEQ.CutType._6dBOct) || (bandType == ParametricEQ.BandType.HighPass && bandCut == ParametricEQ.CutType._6dBOct))
+				{
+					x = num8 + num9 * num22;
+					y = num9 * num24;
+					x2 = num11 + num12 * num22;
+					y2 = num12 * num24;
+				}
+				else
+				{
+					x = num8 + num9 * num22 + num10 * num23;
+					y = num9 * num24 + num10 * num25;
+					x2 = num11 + num12 * num22 + num13 * num23;
+					y2 = num12 * num24 + num13 * num25;
+				}
+				double d = Math.Sqrt(x * x + y * y);
+				double d2 = Math.Sqrt(x2 * x2 + y2 * y2);
+				// Positive values mean boost.
+				array[i] = 20.0 * Math.Log10(d2 / d);
+			}
+			return array;
+		}
+
+		/// <summary>
+		/// A dragged point id is 0-based, while property names are 1-based.
+		/// </summary>
+		private void OnBandPointChange(int id, ParametricEQPlotter.ParamEQData data)
+		{
+			Node["freq" + (id + 1)] = data.freq;
+			Node["gain" + (id + 1)] = data.gain;
+		}
+	}
+}
