@@ -18,7 +18,7 @@ namespace Norvivex.Creator.Customs
 	/// "ctrlName prop" keys holding their values, and it merges dynamic descriptors with reflected
 	/// ones.
 	/// </summary>
-	public class CustomProperties : System.ComponentModel.ICustomTypeDescriptor , ManagedObject
+	public partial class CustomProperties : System.ComponentModel.ICustomTypeDescriptor , ManagedObject
 	{
 		[BrowsableAttribute(false)]
 		private PropertiesList properties;

@@ -8,10 +8,9 @@ namespace Norvivex.Creator.Customs
 	/// <summary>
 	/// Summary description for CustomProperties.
 	/// </summary>
-	public class CustomProperties : Norvivex.Creator.General.ManagedObject
+	public partial class CustomProperties : Norvivex.Creator.General.ManagedObject
 	{
 		private static CustomProperties instance = null;
-		private Control activeCtrl = null;
 		private CustomControl customCtrl = null;
 		private ICtrlProp ctrlProp = GetProps.ALGetProps.GetInstance();
 		public string CtrlName
@@ -82,70 +81,9 @@ namespace Norvivex.Creator.Customs
 		{
 		}
 
-		CustomProperties()
-		{
-		}
-
-		public static CustomProperties GetInstance()
-		{
-			if(instance == null)
-			{
-				instance = new CustomProperties();
-			}
-			return instance;
-		}
-
-		public Control ActiveCtrl
-		{
-			get { return activeCtrl; }
-			set { activeCtrl = value; }
-		}
-
-		public CustomControl CustomControl
-		{
-			get { return customCtrl; }
-			set { customCtrl = value; }
-		}
-
-		/// <summary>
-		/// Static, so every Ctrl N name comes from one counter for the whole process.
-		/// </summary>
-		private static int ctrlCount = 0;
-		public int CtrlCount
-		{
-			get { return ctrlCount; }
-			set { ctrlCount = value; }
-		}
-
-		private System.Collections.SortedList customCtrlList = new System.Collections.SortedList();
-		public System.Collections.SortedList CustomCtrlList
-		{
-			get { return customCtrlList; }
-		}
-
-		public void AddCustomCtrl(string name, SortedList sList)
-		{
-			customCtrlList.Add(name, sList);
-		}
-
-		/// <summary>
-		/// Replaces the property source; the getters and setters above then act on the property set
-		/// obtained for this control.
-		/// </summary>
-		public void SetPropertiesList(Control ctrl)
-		{
-			ctrlProp = GetProps.ALGetProps.GetInstance(ctrl);
-		}
 		public System.Collections.SortedList PropertiesList
 		{
 			get { return ctrlProp.PropList; }
-		}
-		public void InitPropValue(string ctrlName)
-		{
-			if(customCtrlList.Contains(ctrlName))
-			{
-				CustomControlPropInit.GetInstance().SetProperties(ctrlProp, (System.Collections.SortedList)customCtrlList[ctrlName]);
-			}
 		}
 
 		/// <summary>

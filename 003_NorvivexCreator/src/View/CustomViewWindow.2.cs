@@ -12,7 +12,7 @@ namespace Norvivex.Creator.View
 	/// <summary>
 	/// Summary description for CustomViewWindow.
 	/// </summary>
-	public class CustomViewWindow : GraphViewWindow
+	public partial class CustomViewWindow : GraphViewWindow
 	{
 		private System.ComponentModel.IContainer components = null;
 		
@@ -21,6 +21,7 @@ namespace Norvivex.Creator.View
             // InitializeView runs first so View and Doc below refer to a CustomView.
             InitializeView();
             InitializeComponent();
+            InitializeExtra();
 
 			this.View.fProject = true;
 			

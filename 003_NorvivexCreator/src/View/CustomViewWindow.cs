@@ -7,7 +7,7 @@ using Norvivex.Creator.Customs;
 
 namespace Norvivex.Creator.View
 {
-	public class CustomViewWindow : GraphViewWindow
+	public partial class CustomViewWindow : GraphViewWindow
 	{
 		
 		/// <summary>
@@ -25,13 +25,6 @@ namespace Norvivex.Creator.View
 		// used for reporting cursor position to UI
 		private int mouseX;
 		private int mouseY;
-
-		public CustomViewWindow()
-		{
-			InitializeComponent();
-			InitializeExtra();
-
-		}
 
 		// create and initialize the GoView within the GraphViewWindow
 		private void InitializeExtra()
@@ -67,17 +60,6 @@ namespace Norvivex.Creator.View
 			this.BringToFront();
 			this.Activate();
 		}
-
-		#region Component classes
-
-		/// <summary>
-		/// Required method for Designer support - do not modify
-		/// the contents of this method with the code editor.
-		/// </summary>
-		private void InitializeComponent()
-		{
-		}
-		#endregion
 
 		#region Override methods
 		
