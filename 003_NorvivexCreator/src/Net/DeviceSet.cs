@@ -14,27 +14,6 @@ using Northwoods.Go;
 namespace Norvivex.Creator.Net
 {
     /// <summary>
-    /// Non-generic view of a DeviceSet so sets for different device types can be handled in one
-    /// collection.
-    /// </summary>
-    public interface IDeviceSet
-    {
-        IEnumerable<Define.DeviceTypes> AssociatedTypes { get; }
-        bool CanGoOnline { get; }
-        bool CreateConfigSwDevicesMatchingHWdevices( bool fromGoOnline, bool fullScan, ScanInfo scanInfo, ScanResult newHardware, int projectMask, bool isReconnect );
-        bool HasMatched { get; }
-        bool HasNew { get; }
-        bool ScanNetwork( ScanInfo scanInfo, Action<string> logmessage );
-        void SetUnmatchedFromGlobalAbstract();
-        void TryOrphanUnmatchedDevices();
-        bool AddNetworkDevice( VersionedNetworkDevice device, bool topLevelFromGoOnline, bool notNew );
-        VersionedNetworkDevice MakeNew( ScanResult newHardware );
-        void RemoveMatched( VersionedNetworkDevice device );
-        void RemoveUnmatched();
-        bool ResolveUnmatched( ScanResult result );
-    }
-
-    /// <summary>
     /// Ordered list that ignores null and duplicate adds and ignores removes of items it does not
     /// hold.
     /// </summary>
