@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SegmentedMeterExample
+{
+    public partial class App : Application
+    {
+    }
+}
