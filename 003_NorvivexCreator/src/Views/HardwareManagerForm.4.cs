@@ -24,103 +24,6 @@ namespace Norvivex.Creator.Views
 {
     public partial class HardwareManagerForm : Form, IAsyncIPUpdateTask
     {
-        private FileVersion currentEqVersionNumber;
-        private int currentTabSelection;
-
-        private FileVersion[] loadedVersions; //all device versions, the DataGridView indexes correspond with the array indexes as required to determine if an update is required.
-
-        private bool oneSelectionConstraint;
-        private int projectMask;
-        private HashSet<string> BatchUpdateDuplicateAddresses;
-
-        private bool usbMode;
-        public const string Gonzo = "PM8500";
-        public const string Gobo = "PM8250";
-        public const string Rizzo = "PM4500";
-        public const string Brio = "PM4250";
-        public const string PSX1204 = "PSX1204D";
-        public const string PSX2404 = "PSX2404D";
-        public const string PSX4804 = "PSX4804D";
-        public const string NetworkedGonzo = "PM8500N";
-        public const string NetworkedGobo = "PM8250N";
-        public const string NetworkedRizzo = "PM4500N";
-        public const string NetworkedBrio = "PM4250N";
-        public const string Esp88 = "ESP-88";
-        public const string Esp00 = "ESP-00 II";
-        public const string Esp88F = "ESP-880";
-        public const string Esp412 = "ESP-4120";
-        public const string Esp124 = "ESP-1240";
-        public const string Esp88A = "ESP-880A";
-        public const string Esp88AD = "ESP-880AD";
-        public const string Esp124A = "ESP-1240A";
-        public const string Esp124AD = "ESP-1240AD";
-        public const string ESP016 = "ESP 016";
-        public const string Esp1600 = "ESP-1600";
-
-        public const string Inf128 = "EX-1280C";
-        public const string EX440C = "EX-440C";
-        public const string EX12AEC = "EX-12AEC";
-        public const string EX1280 = "EX-1280";
-        private string currentEqVersion;
-
-        private List<NetworkNode> eqAttemptList;
-        private List<NetworkNode> eqFailureList;
-
-        private DataGridView dataGridView1;
-        private string projectGateway;
-        private string projectMaskAddress;
-        private string projectPrefix;
-        private Label projectGatewayField;
-        private const int ColRowIndex = 10;
-        private Label projectSubnetMaskField;
-        private Label projectNetworkAddressField;
-        private Label CSDSubnetMaskField;
-        private Label HostNICAddressField;
-        private ComboBox CSDNetworkInterfaceComboBox;
-        private GroupBox currentSettingsGroup;
-        private GroupBox NetworkGroupBox;
-        private GroupBox MacAddressGroupBox;
-        private GroupBox DeviceNameGroupBox;
-        private CheckBox frontPanelEthernet;
-        private DataGridView batchGrid;
-
-        private RadioButton radioDhcpVoip;
-        private TextBox voipIpOctet4;
-        private TextBox voipIpOctet3;
-        private TextBox voipIpOctet2;
-        private TextBox voipIpOctet1;
-        private TextBox voipGatewayOctet4;
-        private TextBox voipGatewayOctet3;
-        private TextBox voipGatewayOctet2;
-        private TextBox voipGatewayOctet1;
-        private TextBox voipMaskOctet4;
-        private TextBox voipMaskOctet3;
-        private TextBox voipMaskOctet2;
-        private TextBox voipMaskOctet1;
-        private NumericTextBox textBoxVoipVlan;
-        public const string FailedStatus = " Update failed";
-        public const string UpToDate = " Up to date";
-        public const string OutOfDate = " Out of date";
-
-        private static readonly Color evenRowDefaultColor = Color.FromArgb(240, 240, 240); //Light Grey
-        private static readonly Color failedColor = Color.FromArgb(255, 153, 51); //Orange
-        private static readonly Color outOfProjectColor = Color.FromArgb(255, 255, 153); //Yellow
-        private static readonly Color upToDateColor = Color.White;
-
-        private NetworkDevice SelectedNode
-        {
-            get
-            {
-                var rowIndex = GetSelectedRow();
-                if (rowIndex >= 0)
-                {
-                    return GetNodeInRow(rowIndex);
-                }
-
-                return null;
-            }
-        }
-
         private bool ValidateIP(string ip)
         {
             var isValidAdr = true;
@@ -170,7 +73,7 @@ namespace Norvivex.Creator.Views
                 .Where(row => row.Cells[3].Value.ToString() == address);
 
                 // When fewer than two rows still hold a flagged address, it stops being a
-                // duplicate: a lone remaining row gets its colour reset, yellow if outside the
+                // duplicate: a lone remaining row gets its colour reset, pink if outside the
                 // project subnet, and the address is dropped from the set.
                 if (dupes.Count() < 2)
                 {
