@@ -361,7 +361,6 @@ namespace Norvivex.Creator.Nodes
             return retval;
         }
 
-        private string temperature1;
         public string Temperature1
         {
             get { return this.temperature1; }
@@ -375,7 +374,6 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
-        private string temperature2;
         public string Temperature2
         {
             get { return this.temperature2; }
@@ -389,7 +387,6 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
-        private string temperature3;
         public string Temperature3
         {
             get { return this.temperature3; }
@@ -403,7 +400,6 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
-        private List<int> modulesWithTemperatureWarnings = new List<int>();
         public List<int> ModulesWithTemperatureWarnings
         {
             get { return modulesWithTemperatureWarnings; }
@@ -423,7 +419,6 @@ namespace Norvivex.Creator.Nodes
         {
             get { return this.modulesWithTemperatureWarnings.Count > 0; }
         }
-        private List<int> modulesWithTemperatureErrors = new List<int>();
         public List<int> ModulesWithTemperatureErrors
         {
             get { return modulesWithTemperatureErrors; }
@@ -445,7 +440,6 @@ namespace Norvivex.Creator.Nodes
         }
 
 
-        private List<int> channelsWithDriverErrors = new List<int>();
         public List<int> ChannelsWithDriverErrors
         {
             get { return channelsWithDriverErrors; }
@@ -508,7 +502,6 @@ namespace Norvivex.Creator.Nodes
             get { return this.receivedDescriptionString; }
             private set { this.receivedDescriptionString = value; }
         }
-        private string receivedDescriptionString;
 
         /// <summary>
         /// Request the description string from the speaker.
