@@ -22,10 +22,8 @@ using Northwoods.Go;
 
 namespace Norvivex.Creator.Nodes
 {
-    public class ESP : NetworkNode, ISoIPIOCommunication
+    public partial class ESP : NetworkNode, ISoIPIOCommunication
     {
-        private bool newCnTxAddedThisPass;
-
         /// <summary>
         /// Rebuilds this node's ports for one side from the card types in the IO slots. A port that
         /// still matches its slot's card family is kept. Any other port gets a new port and IO

@@ -28,7 +28,7 @@ using Norvivex.Creator.Properties;
 
 namespace Norvivex.Creator.Nodes
 {
-    public class Gonzo : NetworkNode
+    public partial class Gonzo : NetworkNode
     {
         public const string PROP_STANDBY_STATE = "standbyState";
         public const string PROP_INPUT_SOURCE = "inputSource";
@@ -39,11 +39,6 @@ namespace Norvivex.Creator.Nodes
         #endregion
 
         #region Public Properties
-        /// <summary>
-        /// Strips the "v" and parses with the current culture, so "v2.05" gives 2.05 and counts as
-        /// old. A value that is not a number, such as "unknown", makes this throw.
-        /// </summary>
-        public bool IsOldVersionPsx { get { return Convert.ToDouble(FirmVersion.Replace("v", "")) < 2.1; } }
         /// <summary>
         /// Both device flags need the product type and an _ipMode of 0x05. A PSD or PSX in another
         /// mode falls through to the PowerMatch paths.
@@ -441,7 +436,7 @@ namespace Norvivex.Creator.Nodes
                                 if (io.Label != null)
                                 {
                                     io.CreateLabelText();
-                                    // Old PS-X firmware (below 2.1) still gets label text, but its
+                                    // An old-version PS-X design still gets label text, but its
                                     // IO node is not added to the diagram document.
                                     if (!IsOldVersionPsx)
                                     {
