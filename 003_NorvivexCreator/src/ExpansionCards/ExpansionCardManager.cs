@@ -55,8 +55,6 @@ namespace Norvivex.Creator.ExpansionCards
 
 		private bool anyCompositeFormsOpen;
 
-        protected static readonly int CARD_SPACING;
-
         public ExpansionCardManager( NetworkNode ownerNode )
         {
             ownerDSP = ownerNode;
