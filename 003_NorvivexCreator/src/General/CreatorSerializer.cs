@@ -300,16 +300,8 @@ namespace Norvivex.Creator.General
 		}
 	}
 }
-public delegate void ManagedObjectEventHandler(object sender, Norvivex.Creator.General.ManagedObjectEventArgs e);
-
 namespace Norvivex.Creator.General {
 	
-	public enum ManagedObjectEventType {
-		opened,
-		modified,
-		saved
-	}
-
 	public class ManagedObjectEventArgs : System.EventArgs {
 		private ManagedObjectEventType type;
 		public ManagedObjectEventType Type { get { return type; } }

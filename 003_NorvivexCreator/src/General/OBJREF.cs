@@ -2,8 +2,6 @@ using System.Collections;
 
 namespace Norvivex.Creator.General
 {
-	public delegate void SOLVER(object sender, object val);
-
 	/// <summary>
 	/// OBJREF の概要の説明です。
 	/// </summary>
