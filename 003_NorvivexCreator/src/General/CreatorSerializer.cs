@@ -300,6 +300,7 @@ namespace Norvivex.Creator.General
 		}
 	}
 }
+
 namespace Norvivex.Creator.General {
 	
 	public class ManagedObjectEventArgs : System.EventArgs {
