@@ -13,9 +13,6 @@ using Norvivex.Creator.View;
 
 namespace Norvivex.Creator.Groups
 {
-	public delegate void GroupContextEventHandler(Group sender);
-	public delegate void GroupEventHandler(Group sender, GroupEventArgs args);
-
 	public class Group : PanelObject
 	{
 

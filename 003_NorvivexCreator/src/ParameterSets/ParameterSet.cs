@@ -15,10 +15,6 @@ namespace Norvivex.Creator.ParameterSets
 	using Norvivex.Creator.Nodes;
 	using Norvivex.Creator.Groups;
 	using System.ComponentModel;
-	#region Delegate Definition
-	public delegate void PSetContextEventHandler(ParameterSet sender);
-	public delegate void PSetEventHandler(object sender, PSetEventArgs args);
-	#endregion
 
 	public class ParameterSet : PanelObject
 	{
