@@ -6,7 +6,7 @@ namespace Norvivex.Creator.Nodes
     /// <summary>
     ///  definitation of the node event.Creator use this event for the node operating.
     /// </summary>
-    public enum NodeEventType
+    public enum NodeOperationType
     {
         /// <summary>
         /// NONE

@@ -28,7 +28,7 @@ using AComet;
 
 namespace Norvivex.Creator.Nodes
 {
-	public enum NetworkTypeType { invalid, DHCP, STATIC, PRIMARY, SECONDARY };
+	public enum NetworkModeType { invalid, DHCP, STATIC, PRIMARY, SECONDARY };
 
 	/// <summary>
 	/// A device which uses an Ethernet connection and can be auto-finded and upgraded with new firmware
