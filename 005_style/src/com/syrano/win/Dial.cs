@@ -2,10 +2,10 @@ using System.Windows.Forms;
 
 namespace com.syrano.win {
 	/// <summary>
-	/// Chooses how a dial behaves: Volume or Jog.
+	/// Chooses how a dial behaves: Track (a 270-degree sweep with tick marks) or Jog (one full turn).
 	/// </summary>
 	public enum DialStyle {
-		Volume,
+		Track,
 		Jog
 	};
 	/// <summary>

@@ -171,18 +171,18 @@ namespace style.net.lib
 
 				//Levelに従ってImageをクリッピング
 				RectangleF destRect = MeterBmpFullRect;
-				double ly = calcDrawHight(level);
+				double ly = CalcDrawHeight(level);
 				// Only the part of the image below the level height is copied, so the lit bar
 				// grows from the bottom.
 				destRect.Y = destRect.Y + (float)ly;
 				destRect.Height = destRect.Height - (float)ly;
 				
-				g.DrawImage(bmp,destRect,destRect,units);
+				DrawMeter(g,destRect);
 
 				//ピーク時はマーカーを描く
 				if (peakHold)
 				{
-					ly = calcDrawHight(peak);
+					ly = CalcDrawHeight(peak);
 					drawPeak((int)ly,g);
 				}
 				gps.DrawImage(drawBmp,0,0);
@@ -193,8 +193,14 @@ namespace style.net.lib
 			
 		}
 
+		// 点灯部分（レベル以下）を描く。派生クラスは画像の代わりに独自の描画ができる
+		protected virtual void DrawMeter(Graphics g, RectangleF rect)
+		{
+			g.DrawImage(bmp,rect,rect,units);
+		}
+
         // Level値に応じてバッファに描く開始位置を計算
-		protected double calcDrawHight(double val)
+		protected double CalcDrawHeight(double val)
 		{
 			double height = MeterBmpFullRect.Height;
 			// -42..+6 dB takes 42 of the 48 units of height, at 1 dB per unit, and -60..-42 dB is
