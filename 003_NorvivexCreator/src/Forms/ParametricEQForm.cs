@@ -2011,7 +2011,7 @@ namespace Norvivex.Creator.Forms
             this.dataPlotter.ColorDrawTemp = System.Drawing.Color.Green;
             this.dataPlotter.ColorGrid = System.Drawing.Color.Silver;
             this.dataPlotter.DisplayUnit = true;
-            this.dataPlotter.DrawMode = style.net.lib.DataPlotter.DrawModeType.Line;
+            this.dataPlotter.DrawMode = style.net.lib.DataPlotter.DrawModeType.LINE;
             this.dataPlotter.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dataPlotter.FontAxis = new System.Drawing.Font("Arial", 8F);
             this.dataPlotter.HandlesLocked = false;

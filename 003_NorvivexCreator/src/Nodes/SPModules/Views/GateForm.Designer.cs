@@ -558,7 +558,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			this.dataPlotter.ColorDrawTemp = System.Drawing.Color.Green;
 			this.dataPlotter.ColorGrid = System.Drawing.Color.Black;
 			this.dataPlotter.DisplayUnit = false;
-			this.dataPlotter.DrawMode = style.net.lib.DataPlotter.DrawModeType.Line;
+			this.dataPlotter.DrawMode = style.net.lib.DataPlotter.DrawModeType.LINE;
 			this.dataPlotter.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.dataPlotter.FontAxis = new System.Drawing.Font("Arial", 8F);
 			this.dataPlotter.InvertGraph = false;

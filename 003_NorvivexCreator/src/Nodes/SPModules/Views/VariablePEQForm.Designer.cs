@@ -1383,7 +1383,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			dataPlotter.ColorDrawTemp = System.Drawing.Color.Green;
 			dataPlotter.ColorGrid = System.Drawing.Color.Silver;
 			dataPlotter.DisplayUnit = true;
-			dataPlotter.DrawMode = style.net.lib.DataPlotter.DrawModeType.Line;
+			dataPlotter.DrawMode = style.net.lib.DataPlotter.DrawModeType.LINE;
 			dataPlotter.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			dataPlotter.FontAxis = new System.Drawing.Font("Arial", 8F);
 			dataPlotter.HandlesLocked = false;
