@@ -135,7 +135,7 @@ namespace Norvivex.Creator.Forms
                         // with a null item stops the scan without firing anything.
                         if (Norvivex.Creator.General.AppMain.GetMainForm().GetKeyHandler(ref tmpItem, (System.Windows.Forms.Keys)key))
                         {
-                            if (Norvivex.Creator.General.AppMain.GetMainForm().GetToolBarItemType(tmpItem) == Norvivex.Creator.View.IDEForm.ToolBarItemType.Item_Undo)
+                            if (Norvivex.Creator.General.AppMain.GetMainForm().GetToolBarItemType(tmpItem) == Norvivex.Creator.General.IDEForm.ToolBarItemType.Item_Undo)
                             {
                                 // 前回、クリックされたコントロールがTextBoxなら
 
@@ -200,7 +200,7 @@ namespace Norvivex.Creator.Forms
                             {
                                 switch (Norvivex.Creator.General.AppMain.GetMainForm().GetToolBarItemType(tmpItem))
                                 {
-                                    case Norvivex.Creator.View.IDEForm.ToolBarItemType.Item_Undo:
+                                    case Norvivex.Creator.General.IDEForm.ToolBarItemType.Item_Undo:
                                         {
                                             // 前回、クリックされたコントロールがTextBoxなら
 
@@ -238,7 +238,7 @@ namespace Norvivex.Creator.Forms
                                         } break;
 
                                     // 撤回
-                                    case Norvivex.Creator.View.IDEForm.ToolBarItemType.Item_Redo:
+                                    case Norvivex.Creator.General.IDEForm.ToolBarItemType.Item_Redo:
 
                                         // Redo needs no commit, so only the undo case records
                                         // history first.

@@ -8,7 +8,7 @@ namespace Norvivex.Creator.Forms
 	using GoObject = Northwoods.Go.GoObject;
 	using GoView = Northwoods.Go.GoView;
 	using Norvivex.Creator.Nodes;
-	using Norvivex.Creator.View;
+	using Norvivex.Creator.General;
 
 	/// <summary>
 	/// Common properties

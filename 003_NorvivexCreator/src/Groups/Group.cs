@@ -445,9 +445,9 @@ namespace Norvivex.Creator.Groups
 			Hashtable espList = new Hashtable();
 			// While online, sending is held on every device until all linked values are updated,
 			// then one group command goes out from the main device.
-			if (View.IDEForm.App.m_OnlineMode)
+			if (General.IDEForm.App.m_OnlineMode)
 			{
-				AbstractNode[] esps = View.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
+				AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
 				foreach (AbstractNode anode in esps)
 				{
 					ESP wesp = (ESP)anode;
@@ -469,9 +469,9 @@ namespace Norvivex.Creator.Groups
 			if (this.groupChanged != null)
 				groupChanged(this, new GroupEventArgs(GroupEventType.GROUP_LEVEL_CHANGED));
 			// Group Command Send per each esp connected.
-			if (View.IDEForm.App.m_OnlineMode)
+			if (General.IDEForm.App.m_OnlineMode)
 			{
-				AbstractNode[] esps = View.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
+				AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
 				foreach (AbstractNode anode in esps)
 				{
 					ESP wesp = (ESP)anode;
@@ -519,9 +519,9 @@ namespace Norvivex.Creator.Groups
 			// A level-only group has no mute, so a non-forced mute change is ignored.
 			if (this.GroupingType == GROUPING_TYPE.Fader) return;
 			Hashtable espList = new Hashtable();
-			if (View.IDEForm.App.m_OnlineMode)
+			if (General.IDEForm.App.m_OnlineMode)
 			{
-				AbstractNode[] esps = View.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
+				AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
 				foreach (AbstractNode anode in esps)
 				{
 					ESP wesp = (ESP)anode;
@@ -537,9 +537,9 @@ namespace Norvivex.Creator.Groups
 			if (this.groupChanged != null)
 				groupChanged(this, new GroupEventArgs(GroupEventType.GROUP_MUTE_CHANGED));
 			// Group Command Send per each esp connected.
-			if (View.IDEForm.App.m_OnlineMode)
+			if (General.IDEForm.App.m_OnlineMode)
 			{
-				AbstractNode[] esps = View.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
+				AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
 				foreach (AbstractNode anode in esps)
 				{
 					ESP wesp = (ESP)anode;
@@ -1786,12 +1786,12 @@ namespace Norvivex.Creator.Groups
 				{
 					deleteMenu.Enabled = false;
 				}
-				if (View.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP)).Length < 1)
+				if (General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP)).Length < 1)
 				{
 					sellectionMenu.Enabled = false;
 				}
 				// if online : 'Clear', 'Rename', 'Delete','Group Nodes List' are disabled.
-				if (View.IDEForm.App.m_OnlineMode)
+				if (General.IDEForm.App.m_OnlineMode)
 				{
 					renameMenu.Enabled = false;
 					deleteMenu.Enabled = false;

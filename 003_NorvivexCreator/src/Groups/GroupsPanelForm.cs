@@ -297,7 +297,7 @@ namespace Norvivex.Creator.Groups {
             }
 
             ChangeButtonState(AppProject.Instance.GROUPS[groupIndex]);
-            View.IDEForm.SetChangeFlag(true);
+            General.IDEForm.SetChangeFlag(true);
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace Norvivex.Creator.Groups {
             if (tabControl1.TabPages.Count < 2) {
                 AppProject.Instance.GROUPS.CanDeleteGroups = false;
             }
-            View.IDEForm.SetChangeFlag(true);
+            General.IDEForm.SetChangeFlag(true);
         }
 
         /// <summary>
@@ -521,7 +521,7 @@ namespace Norvivex.Creator.Groups {
             if (setNameForm == null) {
                 setNameForm = new View.SetNameForm(group);
             }
-            setNameForm.ShowDialog(View.IDEForm.App);
+            setNameForm.ShowDialog(General.IDEForm.App);
         }
 
         private void ClearCompornents() {
@@ -682,7 +682,7 @@ namespace Norvivex.Creator.Groups {
                         }                    
                     }
                     else if( btn.Name.StartsWith("clearBtn") ) {
-                        if (View.IDEForm.App.m_OnlineMode == false) {
+                        if (General.IDEForm.App.m_OnlineMode == false) {
                             if( btn.Tag != null && ((int)btn.Tag) == tabIndex ) {
                                 if (group.GetLinkOwners().Length > 0) {
                                     btn.Enabled = true;
@@ -700,7 +700,7 @@ namespace Norvivex.Creator.Groups {
                         }
                     }
                     else if( btn.Name.StartsWith("deleteBtn") ) {
-                        if (View.IDEForm.App.m_OnlineMode == false) {
+                        if (General.IDEForm.App.m_OnlineMode == false) {
                             btn.Enabled = true;
                             if( btn.Tag != null && ((int)btn.Tag) == tabIndex ) {
                                 if (group.GetLinkOwners().Length > 0) {

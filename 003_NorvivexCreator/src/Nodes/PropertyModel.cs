@@ -445,7 +445,7 @@ namespace Norvivex.Creator.Nodes
         {
             if (node != null)
             {
-                Norvivex.Creator.View.IDEForm.App.PropertiesPanel.ShowManagedObject(this.node);
+                Norvivex.Creator.General.IDEForm.App.PropertiesPanel.ShowManagedObject(this.node);
             }
             else if (this.Target != null && this.Target is Norvivex.Creator.General.ManagedObject)
             {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
-using Norvivex.Creator.View;
+using Norvivex.Creator.General;
 
 
 namespace Norvivex.Creator.Timers

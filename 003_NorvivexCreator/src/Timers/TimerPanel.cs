@@ -473,7 +473,7 @@ namespace Norvivex.Creator.Timers {
 			timer.Active = !timer.Active;
 			ChangeButtonState(timer);
 
-			foreach (Nodes.AbstractNode nd in View.IDEForm.App.ProjectPanel.Doc.Nodes)
+			foreach (Nodes.AbstractNode nd in General.IDEForm.App.ProjectPanel.Doc.Nodes)
 			{
 				if (nd is Nodes.ESP && ((Nodes.ESP)nd).IsMainESP())
 				{
@@ -498,7 +498,7 @@ namespace Norvivex.Creator.Timers {
 			if (this.setNameForm == null) {
 				this.setNameForm = new Norvivex.Creator.View.SetNameForm(timer);
 			}
-			this.setNameForm.ShowDialog(View.IDEForm.App);
+			this.setNameForm.ShowDialog(General.IDEForm.App);
 		}
 
 				#region Event handlers
@@ -667,7 +667,7 @@ namespace Norvivex.Creator.Timers {
 					}
                     else if (button.Name.StartsWith("clearBtn"))
 					{
-                        if (!View.IDEForm.App.m_OnlineMode)
+                        if (!General.IDEForm.App.m_OnlineMode)
                         {
                             if (button.Tag != null && (int)button.Tag == index)
                             {

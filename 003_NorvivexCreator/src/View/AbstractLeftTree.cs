@@ -59,12 +59,12 @@ namespace Norvivex.Creator.View {
 			}
 			Trace.WriteLine(tmpNode.ToString());
 			AbstractNode nd = null; 
-			nd = Creator.View.IDEForm.App.ProjectPanel.View.Doc.SearchAbstractNode(tmpNode);
+			nd = Creator.General.IDEForm.App.ProjectPanel.View.Doc.SearchAbstractNode(tmpNode);
 			if (nd == null) { 
 				if (this.SelectedNode.Parent == null) {
 					return;
 				}
-				IDEForm.App.ProjectPanel.View.Doc.SearchAbstractNode(this.SelectedNode.Parent.Tag);
+				General.IDEForm.App.ProjectPanel.View.Doc.SearchAbstractNode(this.SelectedNode.Parent.Tag);
 				return;
 			}
 			Northwoods.Go.GoObject nwNode = (Northwoods.Go.GoObject)nd;

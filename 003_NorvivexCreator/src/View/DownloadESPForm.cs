@@ -138,7 +138,7 @@ namespace Norvivex.Creator.View
 			ArrayList data = new ArrayList();
 			// One row per ESP in the project. The check state comes from DownLoadCheckFlag, and
 			// Tag keeps the ESP for the OK handler.
-			AbstractNode[] esps = IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
+			AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
 			foreach(ESP esp in esps) {
 				string[] buf = new string[]{"", esp.Label.Text, esp.IPAddress};
 				ListViewItem lvi = new ListViewItem(buf);
