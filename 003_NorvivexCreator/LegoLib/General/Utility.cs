@@ -1,0 +1,247 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using Norvivex.LegoLib;
+
+namespace Norvivex.Creator.General
+{
+    /// <summary>
+    /// The designer's general helpers: command-line flags, addresses and firmware versions, node
+    /// IDs, byte and hex conversions and a few shared colours.
+    /// </summary>
+    public static class Utility
+    {
+        #region Command line
+
+        /// <summary>
+        /// True when the letters of arg, with every other character dropped, are exactly letters
+        /// (case-sensitive): "-v", "/v" and "--v" all match "v"; "-vd" and "-V" do not.
+        /// </summary>
+        public static bool AlphabetCharsMatch(string arg, string letters)
+        {
+            return arg != null && new string(arg.Where(char.IsLetter).ToArray()) == letters;
+        }
+
+        /// <summary>
+        /// True when arg is a flag, i.e. starts with '-'; argument is then the text after the
+        /// leading dashes ("-use-psxemu" gives "use-psxemu"). Otherwise argument is null.
+        /// </summary>
+        public static bool StartWithFlag(string arg, out string argument)
+        {
+            if (arg != null && arg.StartsWith("-"))
+            {
+                argument = arg.TrimStart('-');
+                return true;
+            }
+
+            argument = null;
+            return false;
+        }
+
+        #endregion
+
+        #region Addresses and versions
+
+        public static bool IsValidIpAddressFormat(string address)
+        {
+            return address.IsValidIpAddressFormat();
+        }
+
+        /// <summary>
+        /// The IPv4 address as a number, first octet highest ("0.0.1.0" is 256). False, with 0,
+        /// when the text is not a dotted quad.
+        /// </summary>
+        public static bool ConvertIpToLong(string address, out ulong value)
+        {
+            value = 0;
+            if (!address.IsValidIpAddressFormat())
+            {
+                return false;
+            }
+
+            foreach (string octet in address.Split('.'))
+            {
+                value = (value << 8) | ulong.Parse(octet, CultureInfo.InvariantCulture);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The inverse of ConvertIpToLong for the low 32 bits of value.
+        /// </summary>
+        public static void ConvertLongToIp(ulong value, out string address)
+        {
+            address = string.Join(".", new[] { 24, 16, 8, 0 }.Select(shift => ((value >> shift) & 0xFF).ToString(CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// The major.minor part of a firmware version as a number, as the version checks compare
+        /// it ("v1.119.2" gives 1.119). A leading 'v' is ignored; text without a number gives 0.
+        /// </summary>
+        public static double GetFwVersionFromString(string version)
+        {
+            if (string.IsNullOrWhiteSpace(version))
+            {
+                return 0.0;
+            }
+
+            string[] parts = version.Trim().TrimStart('v', 'V').Split('.');
+            string majorMinor = parts.Length > 1 ? parts[0] + "." + parts[1] : parts[0];
+            double result;
+            return double.TryParse(majorMinor, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0.0;
+        }
+
+        #endregion
+
+        #region Node IDs
+
+        /// <summary>
+        /// The numeric node ID raised by step, keeping its width: ("010002", 5) gives "010007".
+        /// </summary>
+        public static string IncrementNodeID(string nodeID, int step)
+        {
+            long value = long.Parse(nodeID, CultureInfo.InvariantCulture) + step;
+            return value.ToString(CultureInfo.InvariantCulture).PadLeft(nodeID.Length, '0');
+        }
+
+        public static string DecrementNodeID(string nodeID, int step)
+        {
+            return IncrementNodeID(nodeID, -step);
+        }
+
+        #endregion
+
+        #region Text
+
+        public static string AddQuotes(string text)
+        {
+            return "\"" + text + "\"";
+        }
+
+        /// <summary>
+        /// The text without the characters that an XML file cannot hold (control characters other
+        /// than tab, CR and LF, lone surrogates).
+        /// </summary>
+        public static string SanitizeOutputString(string text)
+        {
+            if (text == null)
+            {
+                return null;
+            }
+
+            var result = new StringBuilder(text.Length);
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (XmlConvert.IsXmlChar(text[i]))
+                {
+                    result.Append(text[i]);
+                }
+                else if (i + 1 < text.Length && XmlConvert.IsXmlSurrogatePair(text[i + 1], text[i]))
+                {
+                    result.Append(text[i]).Append(text[i + 1]);
+                    i++;
+                }
+            }
+            return result.ToString();
+        }
+
+        /// <summary>
+        /// The contents of each top-level bracket pair in text, in order, for brackets given as
+        /// (open, close): "[1+2][3|4]" with "[", "]" gives "1+2", "3|4". Text outside the pairs,
+        /// and an unclosed pair, are left out.
+        /// </summary>
+        public static string[] GetStringEnclosedInBrackets(this string text, params string[] brackets)
+        {
+            string open = brackets[0], close = brackets[1];
+            var parts = new System.Collections.Generic.List<string>();
+            int depth = 0, start = 0;
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (string.CompareOrdinal(text, i, open, 0, open.Length) == 0)
+                {
+                    if (depth++ == 0)
+                    {
+                        start = i + open.Length;
+                    }
+                    i += open.Length - 1;
+                }
+                else if (depth > 0 && string.CompareOrdinal(text, i, close, 0, close.Length) == 0)
+                {
+                    if (--depth == 0)
+                    {
+                        parts.Add(text.Substring(start, i - start));
+                    }
+                    i += close.Length - 1;
+                }
+            }
+            return parts.ToArray();
+        }
+
+        /// <summary>
+        /// The hex digit's value: '0'..'9', 'a'..'f' and 'A'..'F' give 0 to 15.
+        /// </summary>
+        public static int HexToInt(char hexDigit)
+        {
+            return Convert.ToInt32(hexDigit.ToString(), 16);
+        }
+
+        /// <summary>
+        /// The text encoding that the document's XML declaration names, UTF-8 when it names none.
+        /// </summary>
+        public static Encoding GetEncoding(XmlDocument doc)
+        {
+            var declaration = doc.FirstChild as XmlDeclaration;
+            return declaration != null && !string.IsNullOrEmpty(declaration.Encoding)
+                ? Encoding.GetEncoding(declaration.Encoding)
+                : Encoding.UTF8;
+        }
+
+        #endregion
+
+        #region Numbers
+
+        public static int ByteToInt(byte value)
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// The low eight bits of value.
+        /// </summary>
+        public static byte IntToByte(int value)
+        {
+            return unchecked((byte)value);
+        }
+
+        public static bool IsEven(int value)
+        {
+            return value % 2 == 0;
+        }
+
+        #endregion
+
+        #region Colours
+
+        /// <summary>
+        /// The custom colours last chosen in a colour dialog, offered again in the next one.
+        /// </summary>
+        public static int[] CustomColors { get; set; }
+
+        /// <summary>
+        /// The known (named and system) colours by ARGB value; a value no known colour has gives
+        /// an empty list.
+        /// </summary>
+        public static readonly ILookup<int, Color> ColorLookup = Enum.GetValues(typeof(KnownColor)).Cast<KnownColor>()
+            .Select(Color.FromKnownColor).ToLookup(color => color.ToArgb());
+
+        // Meter LED colours of the blocks.
+        public static Color BlockLedRed { get { return Color.Red; } }
+        public static Color BlockLedYellow { get { return Color.Yellow; } }
+        public static Color BlockLedGreen { get { return Color.Lime; } }
+
+        #endregion
+    }
+}
