@@ -12,6 +12,7 @@ using Norvivex.Creator.Timers;
 using Norvivex.Creator.Presets;
 using Norvivex.Creator.Updates;
 using Norvivex.Creator.View;
+using Norvivex.Creator.Views;
 using System.Drawing;
 using System.Xml;
 

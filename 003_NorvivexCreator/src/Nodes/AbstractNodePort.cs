@@ -10,6 +10,7 @@ using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.View;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -8,6 +8,7 @@ using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.View;
+using Norvivex.Creator.Views;
 using Norvivex.Creator.Events;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Forms.AppErrorDialog;

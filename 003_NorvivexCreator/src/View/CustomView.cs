@@ -12,6 +12,7 @@ using Norvivex.Creator.Links;
 using Norvivex.Creator.Customs;
 using Norvivex.Creator.ParameterSets;
 using Norvivex.Creator.Presets;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.View
 {

@@ -7,6 +7,7 @@ using Norvivex.Creator.ClientCommand;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.View;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.View{
 	/// <summary>

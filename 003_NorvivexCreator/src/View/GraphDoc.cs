@@ -19,8 +19,9 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.ParameterSets;
 using Norvivex.Creator.Presets;
 using Norvivex.Creator.Timers;
+using Norvivex.Creator.View;
 
-namespace Norvivex.Creator.View {
+namespace Norvivex.Creator.Views {
 	/// <summary>
 	/// Document holding the processor, input and output nodes, their links and comments. It also
 	/// writes and reads the project-wide presets, groups, parameter sets, customs and timers kept

@@ -12,8 +12,9 @@ using Norvivex.Creator.Groups;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Forms;
+using Norvivex.Creator.View;
 
-namespace Norvivex.Creator.View
+namespace Norvivex.Creator.Views
 {
 	/// <summary>
 	/// Canvas view for the project or for one processor's inner document. It records document

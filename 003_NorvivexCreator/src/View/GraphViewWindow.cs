@@ -11,6 +11,7 @@ using Northwoods.Go;
 
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.View
 {
