@@ -305,14 +305,15 @@ namespace style.net.lib
 			}
 			if (lo <= 0)
 				return list;
-			int nFrom = (int)Math.Floor(Math.Log(lo, logBase)) - 1;
-			int nTo = (int)Math.Ceiling(Math.Log(hi, logBase)) + 1;
+			double unit = labelled ? step : 1.0;
+			int nFrom = (int)Math.Floor(Math.Log(lo / unit, logBase)) - 1;
+			int nTo = (int)Math.Ceiling(Math.Log(hi / unit, logBase)) + 1;
 			for (int n = nFrom; n <= nTo; n++)
 			{
 				double p = Math.Pow(logBase, n);
 				if (labelled)
 				{
-					double v = step * p;
+					double v = unit * p;
 					if (v >= lo - eps && v <= hi + eps)
 						list.Add(v);
 				}
