@@ -76,6 +76,13 @@ namespace LegoLib.Tests
         }
 
         [Fact]
+        public void MeterBytesAreSignedLevels()
+        {
+            Assert.Equal(-80, Utility.ByteToInt(0xB0));
+            Assert.Equal(12, Utility.ByteToInt(0x0C));
+        }
+
+        [Fact]
         public void NodeIdsKeepTheirWidth()
         {
             Assert.Equal("010007", Utility.IncrementNodeID("010002", 5));

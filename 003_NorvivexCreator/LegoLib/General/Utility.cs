@@ -203,9 +203,12 @@ namespace Norvivex.Creator.General
 
         #region Numbers
 
+        /// <summary>
+        /// The byte read as a signed value, as the meter bundles send levels in dB: 0xB0 is -80.
+        /// </summary>
         public static int ByteToInt(byte value)
         {
-            return value;
+            return unchecked((sbyte)value);
         }
 
         /// <summary>
