@@ -94,6 +94,8 @@ namespace LegoLib.Tests
         {
             Assert.Equal(new[] { "1+2", "2|3" }, "[1+2][2|3]".GetStringEnclosedInBrackets("[", "]"));
             Assert.Equal(new[] { "1,{2}", "3" }, Utility.GetStringEnclosedInBrackets("{1,{2}}x{3}{4", "{", "}"));
+            // A netlist section: an empty list in braces is one empty field.
+            Assert.Equal(new[] { "2", "", "S,M", "[1+2][3|4]", "N" }, Utility.SplitWithBrackets("2,{},{S,M},{[1+2][3|4]},N"));
         }
 
         [Fact]

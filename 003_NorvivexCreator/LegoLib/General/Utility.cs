@@ -181,6 +181,38 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// The comma-separated fields of a netlist section, where a field in braces holds commas of
+        /// its own and comes back without its outer braces: "2,{S,M},N" gives "2", "S,M", "N".
+        /// </summary>
+        public static string[] SplitWithBrackets(string text)
+        {
+            var fields = new System.Collections.Generic.List<string>();
+            int depth = 0, start = 0;
+            for (int i = 0; i <= text.Length; i++)
+            {
+                if (i == text.Length || (text[i] == ',' && depth == 0))
+                {
+                    string field = text.Substring(start, i - start);
+                    if (field.Length >= 2 && field[0] == '{' && field[field.Length - 1] == '}')
+                    {
+                        field = field.Substring(1, field.Length - 2);
+                    }
+                    fields.Add(field);
+                    start = i + 1;
+                }
+                else if (text[i] == '{' || text[i] == '[')
+                {
+                    depth++;
+                }
+                else if ((text[i] == '}' || text[i] == ']') && depth > 0)
+                {
+                    depth--;
+                }
+            }
+            return fields.ToArray();
+        }
+
+        /// <summary>
         /// The hex digit's value: '0'..'9', 'a'..'f' and 'A'..'F' give 0 to 15.
         /// </summary>
         public static int HexToInt(char hexDigit)
