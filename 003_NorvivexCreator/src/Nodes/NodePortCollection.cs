@@ -122,32 +122,4 @@ namespace Norvivex.Creator.Nodes {
             return _list.LastIndexOf(value);
         }
     }
-
-    public class NodePortEventArgs : System.EventArgs {
-        NodePort _ownerPort;
-        Norvivex.Creator.Views.GraphLink _link;
-        bool _cancel;
-
-        public NodePortEventArgs(NodePort ownerPort) {
-            _ownerPort = ownerPort;
-        }
-
-        public NodePortEventArgs(NodePort ownerPort, Norvivex.Creator.Views.GraphLink link) :
-            this(ownerPort) {
-            _link = link;
-        }
-
-        public NodePort OwnerPort {
-            get { return _ownerPort; }
-        }
-
-        public Norvivex.Creator.Views.GraphLink Link {
-            get { return _link; }
-        }
-
-        public bool Cancel {
-            get { return _cancel; }
-            set { _cancel = value; }
-        }
-    }
 }

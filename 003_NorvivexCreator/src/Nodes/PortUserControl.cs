@@ -1,5 +1,6 @@
 using Northwoods.Go;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Nodes.Shared;
 using System;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
