@@ -14,7 +14,7 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
 using Northwoods.Go;
-using ApplicationLog = Norvivex.LegoLib.ApplicationLog;
+using ApplicationLog = DalneDex.Logging.ApplicationLog;
 using Console = System.Console;
 using Point = System.Drawing.Point;
 

@@ -152,7 +152,7 @@ namespace Norvivex.Creator.Nodes
                 {
                     // A bad detector letter is logged and the value stays null rather than
                     // aborting the whole load; the caller then sets the property to null.
-                    Norvivex.LegoLib.ApplicationLog.Error(ex);
+                    ApplicationLog.Error(ex);
                 }
             }
             else if (property.PropertyType == typeof(DetectorTypeStereo))
@@ -163,7 +163,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (Exception ex)
                 {
-                    Norvivex.LegoLib.ApplicationLog.Error(ex);
+                    ApplicationLog.Error(ex);
                 }
             }
             else

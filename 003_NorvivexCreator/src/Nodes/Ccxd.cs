@@ -192,7 +192,7 @@ namespace Norvivex.Creator.Nodes
         {
             if( IsConnected )
             {
-                Norvivex.LegoLib.ApplicationLog.Debug(String.Format("ERROR, {0}:  CC-xD closed dangling Connection", label));
+                ApplicationLog.Debug(String.Format("ERROR, {0}:  CC-xD closed dangling Connection", label));
                 Disconnect();
             }
 
@@ -207,7 +207,7 @@ namespace Norvivex.Creator.Nodes
                 var response = _communicator.SendIndirectMessage(message);
                 Thread.Sleep(1000);
                 Disconnect();
-                Norvivex.LegoLib.ApplicationLog.Debug(String.Format("{0} result:  {1}", label, response));
+                ApplicationLog.Debug(String.Format("{0} result:  {1}", label, response));
                 return response;
             }
             catch( Exception ex )
@@ -685,7 +685,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch( Exception exception )
                 {
-                    Norvivex.LegoLib.ApplicationLog.Error(exception);
+                    ApplicationLog.Error(exception);
                 }
                 finally
                 {
@@ -2096,7 +2096,7 @@ namespace Norvivex.Creator.Nodes
                     catch( SubnetNoVacancyTypeException ex )
                     {
                         ex.Data.Add("Exception Filter", "SubnetNoVacancyTypeException");
-                        Norvivex.LegoLib.ApplicationLog.Error(ex);
+                        ApplicationLog.Error(ex);
                         Console.WriteLine("In Ccxd.OnBeforePropertyValueChange, no subnet addresses available");
                     }
                     args.NewValue = newAddress;
@@ -2277,7 +2277,7 @@ namespace Norvivex.Creator.Nodes
             }
             catch( Exception e )
             {
-                Norvivex.LegoLib.ApplicationLog.Error(e);
+                ApplicationLog.Error(e);
                 return "";
             }
             finally
@@ -3502,7 +3502,7 @@ namespace Norvivex.Creator.Nodes
                         }
                         else
                         {
-                            Norvivex.LegoLib.ApplicationLog.Debug("#### WARNING #### Ccxd.Selector: " + cobject.LabelString);
+                            ApplicationLog.Debug("#### WARNING #### Ccxd.Selector: " + cobject.LabelString);
                         }
                     }
                 }
@@ -3571,7 +3571,7 @@ namespace Norvivex.Creator.Nodes
             }
             catch (Exception e)
             {
-                Norvivex.LegoLib.ApplicationLog.Error(e);
+                ApplicationLog.Error(e);
                 return false;
             }
             finally
@@ -3601,7 +3601,7 @@ namespace Norvivex.Creator.Nodes
         public void SetDUTResult(bool result)
         {
             if (DUTResultSet == true) {
-                Norvivex.LegoLib.ApplicationLog.Debug(">> Overwriting DUT result for CC64: " + this.LabelString);
+                ApplicationLog.Debug(">> Overwriting DUT result for CC64: " + this.LabelString);
             }
             DUTResultSet = true;
             DUTResult    = result;
@@ -3745,7 +3745,7 @@ namespace Norvivex.Creator.Nodes
             }
             catch (Exception ex)
             {
-                Norvivex.LegoLib.ApplicationLog.Error(ex);
+                ApplicationLog.Error(ex);
                 return false;
             }
         }
@@ -3770,7 +3770,7 @@ namespace Norvivex.Creator.Nodes
             }
             catch (Exception ex)
             {
-                Norvivex.LegoLib.ApplicationLog.Error(ex);
+                ApplicationLog.Error(ex);
                 return false;
             }
         }

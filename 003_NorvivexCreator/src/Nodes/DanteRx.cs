@@ -198,7 +198,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (Exception exc)
                 {
-                    Norvivex.LegoLib.ApplicationLog.Debug("Exception caught when transfering Dante In labels: " + exc.ToString());
+                    ApplicationLog.Debug("Exception caught when transfering Dante In labels: " + exc.ToString());
                 }
             }
         }

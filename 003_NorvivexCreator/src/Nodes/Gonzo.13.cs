@@ -284,7 +284,7 @@ namespace Norvivex.Creator.Nodes
                                 if (chunkSize - chunkOffset > bankSize)
                                 {
                                     leftSize = bankSize;
-                                    LegoLib.ApplicationLog.Debug("PM:FWUpdate", "The size of FWImg exceeds the maximum size of Ram.");
+                                    ApplicationLog.Debug("PM:FWUpdate", "The size of FWImg exceeds the maximum size of Ram.");
                                 }
                                 else
                                 {
@@ -477,7 +477,7 @@ namespace Norvivex.Creator.Nodes
                         if (inEvtStr.Contains("FAIL") || FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.VerifyFailed))
                         {
                             base.Disconnect();
-                            LegoLib.ApplicationLog.Debug("FW Block Write Failure. Abort Update.");
+                            ApplicationLog.Debug("FW Block Write Failure. Abort Update.");
                         }
 
                     } while (inEvtStr.Contains("POK") && !FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.DoneFailed)); //end of while
@@ -489,7 +489,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (Exception e)
                 {
-                    LegoLib.ApplicationLog.Error(e);
+                    ApplicationLog.Error(e);
                     return false;
                 }
                 finally
@@ -513,7 +513,7 @@ namespace Norvivex.Creator.Nodes
 
             catch (Exception e)
             {
-                LegoLib.ApplicationLog.Error(e);
+                ApplicationLog.Error(e);
             }
 
             // Reconnects and sends the process-done message. This also runs after an exception
@@ -733,17 +733,17 @@ namespace Norvivex.Creator.Nodes
 
                 CopyFwPath = cachePath + copyFileName;
 
-                LegoLib.ApplicationLog.Debug("PSX : Fw Update", "FwFile copy start!");
+                ApplicationLog.Debug("PSX : Fw Update", "FwFile copy start!");
 
                 File.Copy(fwPath, CopyFwPath, true);
 
-                LegoLib.ApplicationLog.Debug("PSX : Fw Update", "FwFile copy successful!");
+                ApplicationLog.Debug("PSX : Fw Update", "FwFile copy successful!");
                 return CopyFwPath;
             }
             catch (Exception e)
             {
                 ApplicationLog.Debug("PSX : Fw Update", "FwFile copy Error! CopyFwPath -> " + CopyFwPath);
-                LegoLib.ApplicationLog.Error(e);
+                ApplicationLog.Error(e);
 
             }
 
@@ -768,7 +768,7 @@ namespace Norvivex.Creator.Nodes
             string strDiscover = string.Format("{0}\n{1}\n{2}\n{3}\0", ipAddrString, macAddress, MSG_TYPE_DISCOVERY_REQ, 0);
 
             Byte[] byteDiscover = Encoding.ASCII.GetBytes(strDiscover);
-            LegoLib.ApplicationLog.Debug("PSX:Discovery [REQ] " + strDiscover.Replace("\n", " ").TrimEnd('\0'));
+            ApplicationLog.Debug("PSX:Discovery [REQ] " + strDiscover.Replace("\n", " ").TrimEnd('\0'));
 
             // Binds the same port it sends to, on the project NIC. ReuseAddress lets this bind
             // happen while another socket on that port is open.
@@ -823,8 +823,8 @@ namespace Norvivex.Creator.Nodes
                         details.Add(strReceived);
                         IPAddress ip = System.Net.IPAddress.Parse(ep.Address.ToString());
                         var fromString = ip.ToString();
-                        LegoLib.ApplicationLog.Debug("PSX:Discovery ReceiveUDPData<---" + fromString + "(" + ep.Port + "): ");
-                        LegoLib.ApplicationLog.Debug("PSX:Discovery [RES] " + strReceived.Replace("\n", " ").TrimEnd('\0'));
+                        ApplicationLog.Debug("PSX:Discovery ReceiveUDPData<---" + fromString + "(" + ep.Port + "): ");
+                        ApplicationLog.Debug("PSX:Discovery [RES] " + strReceived.Replace("\n", " ").TrimEnd('\0'));
 
                         if (from.Contains(fromString))
                         {
@@ -839,11 +839,11 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (SocketException)
                 {
-                    LegoLib.ApplicationLog.Debug("PSX:Discovery --> End of data.");
+                    ApplicationLog.Debug("PSX:Discovery --> End of data.");
                 }
                 catch (Exception ex)
                 {
-                    LegoLib.ApplicationLog.Error(ex);
+                    ApplicationLog.Error(ex);
                 }
                 finally
                 {
@@ -871,7 +871,7 @@ namespace Norvivex.Creator.Nodes
                             }
                         }
                     }
-                    LegoLib.ApplicationLog.Debug("PSX:Discovery", "PSX discovery complete");
+                    ApplicationLog.Debug("PSX:Discovery", "PSX discovery complete");
                 }
             }
             return ret.ToArray();

@@ -142,7 +142,7 @@ namespace Norvivex.Creator.Nodes
                     {
                         // A failed status lookup is logged and treated as no MAC, which leads to
                         // the placeholder card below.
-                        Norvivex.LegoLib.ApplicationLog.Error(ex);
+                        ApplicationLog.Error(ex);
 					}
                 }
                 else if (this.DigitalCardInfo != null)

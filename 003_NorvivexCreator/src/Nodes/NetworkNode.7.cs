@@ -236,7 +236,7 @@ namespace Norvivex.Creator.Nodes
 			try {
 				return tabOpen;
 			} catch(Exception ex) {
-				Norvivex.LegoLib.ApplicationLog.Error(ex);
+				ApplicationLog.Error(ex);
 				return false;
 			}
 		}

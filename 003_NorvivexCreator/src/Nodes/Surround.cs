@@ -597,7 +597,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch(Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else if (property.PropertyType == typeof(TypeOfInput))
@@ -608,7 +608,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch (Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else if (property.PropertyType == typeof(RoomType))
@@ -619,7 +619,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch (Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else if (property.PropertyType == typeof(OutputFormat))
@@ -630,7 +630,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch (Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else if (property.PropertyType == typeof(PlaybackSource))
@@ -641,7 +641,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch (Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else if (property.PropertyType == typeof(PlaybackChannel))
@@ -652,7 +652,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch (Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else if (property.PropertyType == typeof(XCurve))
@@ -663,7 +663,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				catch (Exception e)
 				{
-					Norvivex.LegoLib.ApplicationLog.Error(e);
+					ApplicationLog.Error(e);
 				}
 			}
 			else
@@ -871,7 +871,7 @@ namespace Norvivex.Creator.Nodes
 								}
 								catch (Exception ex)
 								{
-									Norvivex.LegoLib.ApplicationLog.Error(ex);
+									ApplicationLog.Error(ex);
 									continue;
 								}
 								s += SerializeRoomTypeToNetListString(roomType);
@@ -1000,7 +1000,7 @@ namespace Norvivex.Creator.Nodes
 								}
 								catch (Exception ex)
 								{
-									Norvivex.LegoLib.ApplicationLog.Error(ex);
+									ApplicationLog.Error(ex);
 									continue;
 								}
 								s += SerializeRoomTypeToNetListString(roomType);

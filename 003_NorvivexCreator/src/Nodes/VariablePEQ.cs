@@ -1245,7 +1245,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (Exception e)
                 {
-                    LegoLib.ApplicationLog.Error(e);
+                    ApplicationLog.Error(e);
                 }
             }
             else if (property.PropertyType == typeof(ParametricEQ.CutType))
@@ -1256,7 +1256,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (Exception e)
                 {
-                    LegoLib.ApplicationLog.Error(e);
+                    ApplicationLog.Error(e);
                 }
             }
             else if (property.PropertyType == typeof(int))
@@ -1269,7 +1269,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 catch (Exception e)
                 {
-                    LegoLib.ApplicationLog.Error(e);
+                    ApplicationLog.Error(e);
                 }
             }
             else

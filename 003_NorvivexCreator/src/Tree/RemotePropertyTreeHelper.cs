@@ -274,7 +274,7 @@ namespace Norvivex.Creator.Tree
                 if (Norvivex.Creator.General.AppMain.DebugMode)
                 {
                     if (remoteProperty.Name.Equals("tapValues"))
-                        Norvivex.LegoLib.ApplicationLog.Debug("FIR", "Register TAP_VALUES:" + remoteProperty.Value);
+                        ApplicationLog.Debug("FIR", "Register TAP_VALUES:" + remoteProperty.Value);
                 }
             }
 

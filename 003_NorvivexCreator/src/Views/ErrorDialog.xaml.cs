@@ -73,12 +73,12 @@ namespace Norvivex.Creator.Views
 		private void AddMessageLogEntry( string buttonText )
 		{
 			// Log what the dialog says as a marker in the log file
-			LegoLib.ApplicationLog.Debug( $"========== Error Dialog : {_viewModel.TitleText} ==================" );
-			LegoLib.ApplicationLog.Debug( "Description: " + _viewModel.DescriptionText );
-			LegoLib.ApplicationLog.Debug( "Question: " + _viewModel.QuestionText );
+			ApplicationLog.Debug( $"========== Error Dialog : {_viewModel.TitleText} ==================" );
+			ApplicationLog.Debug( "Description: " + _viewModel.DescriptionText );
+			ApplicationLog.Debug( "Question: " + _viewModel.QuestionText );
 			// Quotes around the answer make an empty button label visible in the log.
-			LegoLib.ApplicationLog.Debug( $"User response: '{buttonText}'." );
-			LegoLib.ApplicationLog.Debug( $"============================================================" );
+			ApplicationLog.Debug( $"User response: '{buttonText}'." );
+			ApplicationLog.Debug( $"============================================================" );
 		}
 
 		//------------------------------------------------------------------------------

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Northwoods.Go;
 
-using Norvivex.LegoLib.ApplicationLog;
+using static DalneDex.Logging.ApplicationLog;
 
 using Norvivex.Creator.General;
 using Norvivex.Creator.Config;

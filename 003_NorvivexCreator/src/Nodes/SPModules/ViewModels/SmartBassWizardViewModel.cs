@@ -321,7 +321,7 @@ namespace Norvivex.Creator.Nodes.SPModules.ViewModels
             }
             catch(System.Exception)
             {
-                LegoLib.ApplicationLog.Debug("Invalid amplifier selected: {0}", amplifierName);
+                ApplicationLog.Debug("Invalid amplifier selected: {0}", amplifierName);
             }
 
             if (amp != null)
@@ -355,7 +355,7 @@ namespace Norvivex.Creator.Nodes.SPModules.ViewModels
             }
             catch (System.Exception)
             {
-                LegoLib.ApplicationLog.Debug("Invalid amplifier selected: {0}", amplifierName);
+                ApplicationLog.Debug("Invalid amplifier selected: {0}", amplifierName);
             }
 
             if (amp != null)
