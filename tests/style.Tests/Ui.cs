@@ -83,6 +83,9 @@ namespace style.Tests
             return n;
         }
 
+        public static void AtLeast(int min, int actual, string what) =>
+            Assert.True(actual >= min, what + ": " + actual + " pixels, expected at least " + min);
+
         public static int Count(Bitmap bmp, Color color, int tolerance = 40) =>
             Count(bmp, color, new Rectangle(0, 0, bmp.Width, bmp.Height), tolerance);
     }

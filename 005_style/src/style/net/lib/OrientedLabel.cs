@@ -43,8 +43,9 @@ namespace style.net.lib {
         private string text;
         [Description("Display Text"), 
         Category("Appearance"),]
-        public override string Text{get{return text;} 
-                // The value is stored before measuring because the Text getter returns the field;
+        public override string Text{get{return text ?? "";} 
+                // The value is stored before measuring because the Text getter returns the field
+                // (null as "", as Control.Text never returns null: creating the window reads it);
                 // escapes such as \n in designer strings become real characters.
                 set {   text = value is null ? value: System.Text.RegularExpressions.Regex.Unescape(value);
                         using (System.Drawing.Graphics g1 = this.CreateGraphics()) {
