@@ -337,7 +337,7 @@ namespace Norvivex.Creator.Nodes
 			var rootNode = new Norvivex.Creator.Tree.CreatorTreeNode("Property");
 			foreach (Norvivex.Creator.Properties.NodeProperty p in this.GetProperties())
 			{
-				var node = p.CreateTreeNode(null);
+				var node = p.CreateTreeNode((AbstractNode)null);
 				if (node != null)
 					rootNode.Nodes.Add(node);
 			}

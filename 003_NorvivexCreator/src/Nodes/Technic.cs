@@ -2740,7 +2740,7 @@ namespace Norvivex.Creator.Nodes
             if (prop == null)
                 return null;
 
-            return prop.CreateTreeNode(null);
+            return prop.CreateTreeNode((AbstractNode)null);
         }
 
         public CreatorTreeNode CreateVolumePropTreeNode()
@@ -2749,7 +2749,7 @@ namespace Norvivex.Creator.Nodes
             if (prop == null)
                 return null;
 
-            return prop.CreateTreeNode(null);
+            return prop.CreateTreeNode((AbstractNode)null);
         }
         #endregion
 
