@@ -242,7 +242,8 @@ namespace style.net.lib
 						string xUnit = xLogBase >= 2 ? "Hz" : "dB";
 						SizeF size = g.MeasureString(xUnit, fontAxis);
 						g.DrawString(xUnit, fontAxis, textBrush, r.Right - size.Width, r.Bottom + 2 + size.Height);
-						g.DrawString(verticalLabel, fontAxis, textBrush, r.Left - 2, r.Top - 2 - size.Height / 2, yFormat);
+						// at the far left, one line below the top number
+						g.DrawString(verticalLabel, fontAxis, textBrush, ClientRectangle.Left + 1, r.Top + size.Height / 2);
 					}
 				}
 			}
