@@ -1,14 +1,13 @@
 // Stand-in for the Crownwood.DotNetMagic.Common part of the docking library used by the designer:
-// the visual style enum given to the docking manager and a helper that hosts a control (often a
-// Form) inside a tab page or docking window.
+// the visual style given to the docking manager, and a helper that hosts a control (often a Form)
+// inside a tab page or docking window.
 using System.Windows.Forms;
 
 namespace Crownwood.DotNetMagic.Common
 {
-	/// <summary>Look of the docking windows: IDE draws a raised caption, Plain a flat one.</summary>
+	/// <summary>Look of the docking windows; the designer asks for the plain (flat) one.</summary>
 	public enum VisualStyle
 	{
-		IDE,
 		Plain
 	}
 

@@ -1,5 +1,5 @@
-// Stand-in for the docking library's Content (Crownwood.DotNetMagic.Docking.Content, State and the
-// content collection) used by the designer: one dockable pane (a control with a title) that the
+// Stand-in for the docking library's Content (Crownwood.DotNetMagic.Docking.Content and the content
+// collection) used by the designer: one dockable pane (a control with a title) that the
 // DockingManager shows, hides, docks to a side, floats and saves in its layout.
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace Crownwood.DotNetMagic.Docking
 {
 	/// <summary>Where a docking window sits.</summary>
-	public enum State
+	internal enum State
 	{
 		Floating,
 		DockTop,
@@ -20,7 +20,6 @@ namespace Crownwood.DotNetMagic.Docking
 	/// <summary>A pane managed by a DockingManager.</summary>
 	public class Content
 	{
-		private readonly DockingManager _manager;
 		private Control _control;
 		private string _title;
 		private string _fullTitle;
@@ -33,7 +32,6 @@ namespace Crownwood.DotNetMagic.Docking
 
 		public Content(DockingManager manager, Control control, string title, Icon icon)
 		{
-			_manager = manager;
 			_control = control;
 			_title = title;
 			_fullTitle = title;
@@ -41,11 +39,6 @@ namespace Crownwood.DotNetMagic.Docking
 			DisplaySize = new Size(150, 150);
 			FloatingSize = new Size(250, 300);
 			LastState = State.DockLeft;
-		}
-
-		internal DockingManager Manager
-		{
-			get { return _manager; }
 		}
 
 		/// <summary>The control shown in the pane; a new one replaces the old one where it is shown.</summary>
@@ -67,8 +60,8 @@ namespace Crownwood.DotNetMagic.Docking
 			}
 		}
 
-		/// <summary>Short title, shown on the pane's tab.</summary>
-		public string Title
+		/// <summary>Short title, shown on the pane's tab and naming the pane in a saved layout.</summary>
+		internal string Title
 		{
 			get { return _title; }
 			set
@@ -95,7 +88,7 @@ namespace Crownwood.DotNetMagic.Docking
 			}
 		}
 
-		public Icon Icon
+		internal Icon Icon
 		{
 			get { return _icon; }
 			set
@@ -115,7 +108,7 @@ namespace Crownwood.DotNetMagic.Docking
 		public Size FloatingSize { get; set; }
 
 		/// <summary>Screen position of the window when the pane floats (Point.Empty: centred on the form).</summary>
-		public Point DisplayLocation { get; set; }
+		internal Point DisplayLocation { get; set; }
 
 		/// <summary>True while the pane is shown in a docking window.</summary>
 		public bool Visible
@@ -133,7 +126,7 @@ namespace Crownwood.DotNetMagic.Docking
 		internal WindowContent LastWindow { get; set; }
 
 		/// <summary>Makes the pane the current one of its docking window and activates that window.</summary>
-		public void BringToFront()
+		internal void BringToFront()
 		{
 			if (ParentWindowContent != null)
 			{
@@ -145,11 +138,6 @@ namespace Crownwood.DotNetMagic.Docking
 				}
 			}
 		}
-
-		public override string ToString()
-		{
-			return _title;
-		}
 	}
 
 	/// <summary>The panes of a DockingManager or of one docking window.</summary>
@@ -160,14 +148,6 @@ namespace Crownwood.DotNetMagic.Docking
 		internal ContentCollection(DockingManager manager)
 		{
 			_manager = manager;
-		}
-
-		/// <summary>Creates a pane for control with the given title and adds it.</summary>
-		public Content Add(Control control, string title)
-		{
-			Content content = new Content(_manager, control, title);
-			Add(content);
-			return content;
 		}
 
 		protected override void RemoveItem(int index)

@@ -1,15 +1,13 @@
 // Stand-in for the docking library's DockingManager (Crownwood.DotNetMagic.Docking.DockingManager)
 // used by the designer's main window: it owns the panes (Content), docks them in zones along the
 // sides of the form between the outer control (tool bar) and the inner control (graph view tabs),
-// floats them in tool forms, shows and hides them with events, and saves or loads the layout as
-// XML (to an XmlWriter/XmlReader or a byte array).
+// floats them in tool forms, shows and hides them with events, tells which docking window has the
+// focus, and saves or loads the layout as XML.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
@@ -31,14 +29,16 @@ namespace Crownwood.DotNetMagic.Docking
 		private readonly List<WindowContent> _floating = new List<WindowContent>();
 		private Window _activeWindow;
 
+		/// <summary>Docks panes in container (the main form); vs is the look, of which only the plain one exists.</summary>
 		public DockingManager(ContainerControl container, VisualStyle vs)
 		{
 			_container = container;
-			Style = vs;
 			_contents = new ContentCollection(this);
 			ActiveColor = SystemColors.ActiveCaption;
-			ActiveTextColor = SystemColors.ActiveCaptionText;
-			InactiveTextColor = SystemColors.ControlText;
+			// The focus is looked at whenever the application is idle (nested forms do not pass
+			// Enter/Leave up reliably); the check stops with the form.
+			Application.Idle += OnIdle;
+			_container.Disposed += delegate { Application.Idle -= OnIdle; };
 		}
 
 		public event ContentHandler ContentShown;
@@ -62,12 +62,16 @@ namespace Crownwood.DotNetMagic.Docking
 		public Color ActiveColor { get; set; }
 
 		/// <summary>Caption text color of the docking window that has the focus.</summary>
-		public Color ActiveTextColor { get; set; }
+		internal Color ActiveTextColor
+		{
+			get { return SystemColors.ActiveCaptionText; }
+		}
 
 		/// <summary>Caption text color of the other docking windows.</summary>
-		public Color InactiveTextColor { get; set; }
-
-		internal VisualStyle Style { get; private set; }
+		internal Color InactiveTextColor
+		{
+			get { return SystemColors.ControlText; }
+		}
 
 		internal Window ActiveWindow
 		{
@@ -104,14 +108,6 @@ namespace Crownwood.DotNetMagic.Docking
 			}
 		}
 
-		public void ShowAllContents()
-		{
-			foreach (Content content in _contents.ToList())
-			{
-				ShowContent(content);
-			}
-		}
-
 		/// <summary>Hides a pane, keeping its place for the next ShowContent.</summary>
 		public void HideContent(Content content)
 		{
@@ -120,7 +116,7 @@ namespace Crownwood.DotNetMagic.Docking
 
 		/// <summary>Hides a pane. record keeps its window as the place to come back to; reorder shares
 		/// the zone out evenly again among the remaining windows.</summary>
-		public void HideContent(Content content, bool record, bool reorder)
+		internal void HideContent(Content content, bool record, bool reorder)
 		{
 			if (content == null || !content.Visible)
 			{
@@ -144,7 +140,7 @@ namespace Crownwood.DotNetMagic.Docking
 		// ---- docking ----
 
 		/// <summary>Shows a pane in a new docking window at the given side (or floating).</summary>
-		public WindowContent AddContentWithState(Content content, State state)
+		internal WindowContent AddContentWithState(Content content, State state)
 		{
 			WindowContent window = new WindowContentTabbed(this, state);
 			if (state == State.Floating)
@@ -170,19 +166,6 @@ namespace Crownwood.DotNetMagic.Docking
 				return AddContentWithState(content, content.LastState);
 			}
 			return Move(content, wc, wc.Contents.Count);
-		}
-
-		/// <summary>Shows a pane in a new docking window placed at index among the windows of zone.</summary>
-		public WindowContent AddContentToZone(Content content, Zone zone, int index)
-		{
-			if (zone == null || !_zones.ContainsValue(zone))
-			{
-				return AddContentWithState(content, content.LastState);
-			}
-			WindowContent window = new WindowContentTabbed(this, zone.State);
-			window.ParentZone = zone;
-			zone.Windows.Insert(Math.Max(0, Math.Min(index, zone.Windows.Count)), window);
-			return Move(content, window, 0);
 		}
 
 		private WindowContent Move(Content content, WindowContent window, int index)
@@ -355,31 +338,42 @@ namespace Crownwood.DotNetMagic.Docking
 
 		// ---- focus ----
 
-		internal void OnWindowEnter(Window window)
+		private void OnIdle(object sender, EventArgs e)
 		{
-			if (_activeWindow == window)
+			Window focused = null;
+			foreach (Zone zone in _zones.Values)
+			{
+				foreach (WindowContent window in zone.Windows)
+				{
+					if (window.Contents.Count > 0 && window.ContainsFocus)
+					{
+						focused = window;
+					}
+				}
+			}
+			foreach (WindowContent window in _floating)
+			{
+				if (window.Contents.Count > 0 && window.ContainsFocus)
+				{
+					focused = window;
+				}
+			}
+			if (focused == _activeWindow)
 			{
 				return;
 			}
 			Window old = _activeWindow;
-			_activeWindow = window;
+			_activeWindow = focused;
 			if (old != null)
 			{
 				old.ActiveChanged();
+				WindowDeactivated?.Invoke(this, old);
 			}
-			window.ActiveChanged();
-			WindowActivated?.Invoke(this, window);
-		}
-
-		internal void OnWindowLeave(Window window)
-		{
-			if (_activeWindow != window)
+			if (focused != null)
 			{
-				return;
+				focused.ActiveChanged();
+				WindowActivated?.Invoke(this, focused);
 			}
-			_activeWindow = null;
-			window.ActiveChanged();
-			WindowDeactivated?.Invoke(this, window);
 		}
 
 		// ---- layout ----
@@ -464,31 +458,6 @@ namespace Crownwood.DotNetMagic.Docking
 				config = XElement.Load(subtree);
 			}
 			ApplyConfig(config);
-		}
-
-		/// <summary>Returns the layout as an XML document in the given encoding.</summary>
-		public byte[] SaveConfigToArray(Encoding encoding)
-		{
-			using (MemoryStream stream = new MemoryStream())
-			{
-				XmlTextWriter writer = new XmlTextWriter(stream, encoding);
-				writer.Formatting = Formatting.Indented;
-				writer.WriteStartDocument();
-				SaveConfigToXml(writer);
-				writer.WriteEndDocument();
-				writer.Flush();
-				return stream.ToArray();
-			}
-		}
-
-		/// <summary>Loads a layout from an XML document made by SaveConfigToArray.</summary>
-		public void LoadConfigFromArray(byte[] buffer)
-		{
-			using (MemoryStream stream = new MemoryStream(buffer))
-			using (XmlReader reader = XmlReader.Create(stream))
-			{
-				LoadConfigFromXml(reader);
-			}
 		}
 
 		private void ApplyConfig(XElement config)

@@ -1,7 +1,7 @@
 // Stand-in for the tab control of the docking library (Crownwood.DotNetMagic.Controls.TabControl,
-// TabPage, SelectTabHandler) used by the designer for its graph view tabs and inside the docking
-// windows. Own control drawn over a plain Panel: a strip of tabs at the top or bottom, one page
-// shown at a time, optional close button, per-page colors, icons and tool tips.
+// TabPage, SelectTabHandler) used by the designer for its graph view tabs (and by the docking
+// windows here). Own control drawn over a plain Panel: a strip of tabs, one page shown at a time,
+// per-page colors, icons and tool tips.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -37,16 +37,6 @@ namespace Crownwood.DotNetMagic.Controls
 			Dock = DockStyle.Fill;
 		}
 
-		public TabPage(string title) : this()
-		{
-			Title = title;
-		}
-
-		public TabPage(string title, Control control) : this(title)
-		{
-			Control = control;
-		}
-
 		/// <summary>Text shown on the tab.</summary>
 		public string Title
 		{
@@ -59,8 +49,8 @@ namespace Crownwood.DotNetMagic.Controls
 			}
 		}
 
-		/// <summary>The control that fills the page; replacing it takes the old one out.</summary>
-		public Control Control
+		/// <summary>The control that fills the page (used by the docking windows); replacing it takes the old one out.</summary>
+		internal Control Control
 		{
 			get { return _control; }
 			set
@@ -81,7 +71,7 @@ namespace Crownwood.DotNetMagic.Controls
 			set { _icon = value; Repaint(); }
 		}
 
-		/// <summary>Text shown when the mouse rests on the tab (if the control's TextTips is set).</summary>
+		/// <summary>Text shown when the mouse rests on the tab.</summary>
 		public string ToolTip
 		{
 			get { return _toolTip; }
@@ -178,22 +168,12 @@ namespace Crownwood.DotNetMagic.Controls
 	/// <summary>Tab strip with pages; only the selected page is visible.</summary>
 	public class TabControl : Panel
 	{
-		private const int CloseBoxSize = 14;
-
 		private readonly TabPageCollection _tabPages;
 		private readonly ToolTip _tips = new ToolTip();
 		private TabPage _selectedTab;
 		private bool _positionTop = true;
-		private bool _showClose;
-		private bool _textTips;
-		private bool _officeDockSides;
 		private bool _hideTabsWhenSingle;
-		private bool _overClose;
 		private int _tipIndex = -1;
-		private Color _textColor = SystemColors.ControlText;
-		private Color _textInactiveColor = SystemColors.GrayText;
-		private Color _buttonActiveColor = SystemColors.ControlText;
-		private Color _buttonInactiveColor = SystemColors.GrayText;
 
 		public TabControl()
 		{
@@ -202,11 +182,8 @@ namespace Crownwood.DotNetMagic.Controls
 			UpdateStripPadding();
 		}
 
-		public event SelectTabHandler SelectionChanging;
+		/// <summary>Raised after the selected tab changed.</summary>
 		public event SelectTabHandler SelectionChanged;
-
-		/// <summary>Raised when the close button of the strip is clicked.</summary>
-		public event EventHandler ClosePressed;
 
 		public TabPageCollection TabPages
 		{
@@ -223,7 +200,6 @@ namespace Crownwood.DotNetMagic.Controls
 					return;
 				}
 				TabPage old = _selectedTab;
-				SelectionChanging?.Invoke(this, old, value);
 				_selectedTab = value;
 				foreach (TabPage page in _tabPages)
 				{
@@ -238,66 +214,11 @@ namespace Crownwood.DotNetMagic.Controls
 			}
 		}
 
-		public int SelectedIndex
-		{
-			get { return _selectedTab == null ? -1 : _tabPages.IndexOf(_selectedTab); }
-			set { SelectedTab = value >= 0 && value < _tabPages.Count ? _tabPages[value] : null; }
-		}
-
-		/// <summary>Shows a close button at the end of the strip (raises ClosePressed).</summary>
-		public bool ShowClose
-		{
-			get { return _showClose; }
-			set { _showClose = value; Invalidate(); }
-		}
-
-		/// <summary>Tabs on top (true) or at the bottom (false).</summary>
-		public bool PositionTop
+		/// <summary>Tabs on top (true) or at the bottom (false); the docking windows put them at the bottom.</summary>
+		internal bool PositionTop
 		{
 			get { return _positionTop; }
 			set { _positionTop = value; UpdateStripPadding(); }
-		}
-
-		/// <summary>Shows a page's ToolTip (or its title) when the mouse rests on its tab.</summary>
-		public bool TextTips
-		{
-			get { return _textTips; }
-			set { _textTips = value; }
-		}
-
-		/// <summary>Draws a border round every tab instead of only round the selected one.</summary>
-		public bool OfficeDockSides
-		{
-			get { return _officeDockSides; }
-			set { _officeDockSides = value; Invalidate(); }
-		}
-
-		/// <summary>Text color of the selected tab when the page sets none.</summary>
-		public Color TextColor
-		{
-			get { return _textColor; }
-			set { _textColor = value; Invalidate(); }
-		}
-
-		/// <summary>Text color of the other tabs when the page sets none.</summary>
-		public Color TextInactiveColor
-		{
-			get { return _textInactiveColor; }
-			set { _textInactiveColor = value; Invalidate(); }
-		}
-
-		/// <summary>Color of the close button while the mouse is over it.</summary>
-		public Color ButtonActiveColor
-		{
-			get { return _buttonActiveColor; }
-			set { _buttonActiveColor = value; Invalidate(); }
-		}
-
-		/// <summary>Color of the close button otherwise.</summary>
-		public Color ButtonInactiveColor
-		{
-			get { return _buttonInactiveColor; }
-			set { _buttonInactiveColor = value; Invalidate(); }
 		}
 
 		/// <summary>Used by the docking windows: no strip while there is only one page.</summary>
@@ -337,15 +258,11 @@ namespace Crownwood.DotNetMagic.Controls
 			UpdateStripPadding();
 			if (page == _selectedTab)
 			{
-				// The neighbour takes over the selection (the one before the last page).
+				// The neighbour takes over the selection (the one before, if the last page went).
 				_selectedTab = null;
 				if (_tabPages.Count > 0)
 				{
-					TabPage next = _tabPages[Math.Min(index, _tabPages.Count - 1)];
-					SelectionChanging?.Invoke(this, page, next);
-					_selectedTab = next;
-					next.Visible = true;
-					SelectionChanged?.Invoke(this, page, next);
+					SelectedTab = _tabPages[Math.Min(index, _tabPages.Count - 1)];
 				}
 				else
 				{
@@ -376,15 +293,6 @@ namespace Crownwood.DotNetMagic.Controls
 				Rectangle client = ClientRectangle;
 				return _positionTop ? new Rectangle(client.Left, client.Top, client.Width, h)
 					: new Rectangle(client.Left, client.Bottom - h, client.Width, h);
-			}
-		}
-
-		private Rectangle CloseRectangle
-		{
-			get
-			{
-				Rectangle strip = StripRectangle;
-				return new Rectangle(strip.Right - CloseBoxSize - 4, strip.Top + (strip.Height - CloseBoxSize) / 2, CloseBoxSize, CloseBoxSize);
 			}
 		}
 
@@ -426,9 +334,10 @@ namespace Crownwood.DotNetMagic.Controls
 				TabPage page = _tabPages[i];
 				bool selected = page == _selectedTab;
 				Rectangle r = rects[i];
+				// Empty colors fall back to the system look.
 				Color fill = selected ? (page.SelectBackColor.IsEmpty ? SystemColors.Control : page.SelectBackColor) : page.InactiveBackColor;
-				Color text = selected ? (page.SelectTextColor.IsEmpty ? _textColor : page.SelectTextColor)
-					: (page.InactiveTextColor.IsEmpty ? _textInactiveColor : page.InactiveTextColor);
+				Color text = selected ? (page.SelectTextColor.IsEmpty ? SystemColors.ControlText : page.SelectTextColor)
+					: (page.InactiveTextColor.IsEmpty ? SystemColors.GrayText : page.InactiveTextColor);
 				Color textBack = selected ? page.SelectTextBackColor : page.InactiveTextBackColor;
 				if (!fill.IsEmpty)
 				{
@@ -437,7 +346,7 @@ namespace Crownwood.DotNetMagic.Controls
 						g.FillRectangle(b, r);
 					}
 				}
-				if (selected || _officeDockSides)
+				if (selected)
 				{
 					g.DrawRectangle(SystemPens.ControlDark, r);
 				}
@@ -457,19 +366,14 @@ namespace Crownwood.DotNetMagic.Controls
 				}
 				TextRenderer.DrawText(g, page.Title, Font, textRect, text, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
 			}
-			if (_showClose)
-			{
-				Rectangle c = CloseRectangle;
-				using (Pen p = new Pen(_overClose ? _buttonActiveColor : _buttonInactiveColor, 2))
-				{
-					g.DrawLine(p, c.Left + 3, c.Top + 3, c.Right - 3, c.Bottom - 3);
-					g.DrawLine(p, c.Right - 3, c.Top + 3, c.Left + 3, c.Bottom - 3);
-				}
-			}
 		}
 
 		private int TabIndexAt(Point p)
 		{
+			if (!StripRectangle.Contains(p))
+			{
+				return -1;
+			}
 			using (Graphics g = CreateGraphics())
 			{
 				Rectangle[] rects = TabRectangles(g);
@@ -487,19 +391,11 @@ namespace Crownwood.DotNetMagic.Controls
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			if (e.Button != MouseButtons.Left || !StripRectangle.Contains(e.Location))
-			{
-				return;
-			}
-			if (_showClose && CloseRectangle.Contains(e.Location))
-			{
-				ClosePressed?.Invoke(this, EventArgs.Empty);
-				return;
-			}
-			int index = TabIndexAt(e.Location);
+			int index = e.Button == MouseButtons.Left ? TabIndexAt(e.Location) : -1;
 			if (index >= 0)
 			{
-				SelectedIndex = index;
+				SelectedTab = _tabPages[index];
+				// The page takes the focus, so its GotFocus handlers run.
 				_tabPages[index].Focus();
 			}
 		}
@@ -507,36 +403,11 @@ namespace Crownwood.DotNetMagic.Controls
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			bool over = _showClose && CloseRectangle.Contains(e.Location);
-			if (over != _overClose)
-			{
-				_overClose = over;
-				Invalidate(CloseRectangle);
-			}
-			if (!_textTips)
-			{
-				return;
-			}
-			int index = StripRectangle.Contains(e.Location) ? TabIndexAt(e.Location) : -1;
+			int index = TabIndexAt(e.Location);
 			if (index != _tipIndex)
 			{
 				_tipIndex = index;
-				string tip = null;
-				if (index >= 0)
-				{
-					tip = string.IsNullOrEmpty(_tabPages[index].ToolTip) ? _tabPages[index].Title : _tabPages[index].ToolTip;
-				}
-				_tips.SetToolTip(this, tip);
-			}
-		}
-
-		protected override void OnMouseLeave(EventArgs e)
-		{
-			base.OnMouseLeave(e);
-			if (_overClose)
-			{
-				_overClose = false;
-				Invalidate(CloseRectangle);
+				_tips.SetToolTip(this, index >= 0 ? _tabPages[index].ToolTip : null);
 			}
 		}
 

@@ -1,18 +1,17 @@
 // Stand-in for the docking library's windows (Crownwood.DotNetMagic.Docking.Window, WindowContent,
-// WindowContentTabbed, Zone) used by the designer: a docking window shows one or more panes as
-// tabs under a caption; a zone is the strip along one side of the form that stacks such windows
-// with splitters; a floating window is a small owned tool form.
+// WindowContentTabbed) used by the designer: a docking window shows one or more panes as tabs
+// under a caption (hide button; double click floats or docks it); a zone is the strip along one
+// side of the form that stacks such windows with splitters; a floating window is an owned tool form.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Crownwood.DotNetMagic.Common;
 using MagicTabControl = Crownwood.DotNetMagic.Controls.TabControl;
 using MagicTabPage = Crownwood.DotNetMagic.Controls.TabPage;
 
 namespace Crownwood.DotNetMagic.Docking
 {
-	/// <summary>Base of the docking windows; tells the manager when it gets or loses the focus.</summary>
+	/// <summary>Base of the docking windows (the manager reports which one holds the focus).</summary>
 	public class Window : Panel
 	{
 		internal Window(DockingManager manager)
@@ -21,18 +20,6 @@ namespace Crownwood.DotNetMagic.Docking
 		}
 
 		internal DockingManager Manager { get; private set; }
-
-		protected override void OnEnter(EventArgs e)
-		{
-			base.OnEnter(e);
-			Manager.OnWindowEnter(this);
-		}
-
-		protected override void OnLeave(EventArgs e)
-		{
-			base.OnLeave(e);
-			Manager.OnWindowLeave(this);
-		}
 
 		internal virtual void ActiveChanged()
 		{
@@ -50,19 +37,19 @@ namespace Crownwood.DotNetMagic.Docking
 		}
 
 		/// <summary>The panes shown in this window.</summary>
-		public ContentCollection Contents
+		internal ContentCollection Contents
 		{
 			get { return _contents; }
 		}
 
 		/// <summary>Where the window sits (a side of the form, or floating).</summary>
-		public State State { get; internal set; }
+		internal State State { get; set; }
 
 		/// <summary>The zone that holds the window; null while it floats.</summary>
-		public Zone ParentZone { get; internal set; }
+		internal Zone ParentZone { get; set; }
 
 		/// <summary>Caption of the window: the full title of its current pane.</summary>
-		public abstract string FullTitle { get; }
+		internal abstract string FullTitle { get; }
 
 		internal FloatingForm FloatingForm { get; set; }
 
@@ -115,7 +102,7 @@ namespace Crownwood.DotNetMagic.Docking
 			}
 		}
 
-		public override string FullTitle
+		internal override string FullTitle
 		{
 			get
 			{
@@ -126,7 +113,9 @@ namespace Crownwood.DotNetMagic.Docking
 
 		internal override void AddContent(Content content, int index)
 		{
-			MagicTabPage page = new MagicTabPage(content.Title, content.Control);
+			MagicTabPage page = new MagicTabPage();
+			page.Title = content.Title;
+			page.Control = content.Control;
 			page.Name = content.Title;
 			page.Icon = content.Icon;
 			_pages[content] = page;
@@ -222,10 +211,6 @@ namespace Crownwood.DotNetMagic.Docking
 				{
 					e.Graphics.FillRectangle(b, ClientRectangle);
 				}
-				if (manager.Style == VisualStyle.IDE)
-				{
-					ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, Border3DStyle.RaisedInner);
-				}
 				Rectangle text = new Rectangle(4, 0, Width - Height - 6, Height);
 				TextRenderer.DrawText(e.Graphics, _owner.FullTitle, Font, text, fore, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
 				Rectangle box = HideBox;
@@ -266,7 +251,7 @@ namespace Crownwood.DotNetMagic.Docking
 
 	/// <summary>The strip along one side of the form that holds docking windows, one after the
 	/// other with splitters between them.</summary>
-	public class Zone : Panel
+	internal sealed class Zone : Panel
 	{
 		private readonly List<WindowContent> _windows = new List<WindowContent>();
 

@@ -1,8 +1,8 @@
 // Stand-in for IDE.CommandBars of the command bar library used by the designer: ToolBarItem (a
-// button, separator or hosted combo box of a tool bar, with text, image, tool tip, shortcut key,
-// enabled/visible/checked state, click handler and the name of its command method), ToolBarEx (a
-// tool bar over a WinForms ToolStrip that shows the items and runs their shortcut keys while its
-// form is active) and ReBar (the band at the top of the form that holds the tool bars).
+// button, separator or hosted combo box of a tool bar, with text, image, tool tip, enabled/
+// visible/checked state, click handler and the name of its command method), ToolBarEx (a tool bar
+// over a WinForms ToolStrip that shows the items) and ReBar (the strip at the top of the form that
+// holds the tool bars).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,9 +15,7 @@ namespace IDE.CommandBars
 	{
 		PushButton,
 		Separator,
-		ComboBox,
-		// Spelling used by the older main window.
-		Combobox = ComboBox
+		ComboBox
 	}
 
 	/// <summary>One entry of a ToolBarEx.</summary>
@@ -50,14 +48,6 @@ namespace IDE.CommandBars
 		{
 			_style = style;
 			Control = control;
-		}
-
-		public ToolBarItem(Image image, EventHandler clickHandler, Keys shortcut, string toolTip)
-		{
-			_image = image;
-			ClickHandler = clickHandler;
-			Shortcut = shortcut;
-			_toolTip = toolTip;
 		}
 
 		/// <summary>Raised when a property that the tool bar shows has changed.</summary>
@@ -105,13 +95,10 @@ namespace IDE.CommandBars
 			set { _checked = value; OnChanged(); }
 		}
 
-		/// <summary>Key combination that runs the item while the tool bar's form is active.</summary>
-		public Keys Shortcut { get; set; }
-
 		/// <summary>Name of the command method that the item stands for.</summary>
 		public string Target { get; set; }
 
-		/// <summary>Runs when the item is clicked or its shortcut is pressed (sender is the item).</summary>
+		/// <summary>Runs when the item is clicked (sender is the item).</summary>
 		public EventHandler ClickHandler { get; set; }
 
 		/// <summary>The control shown for a ComboBox item.</summary>
@@ -167,14 +154,10 @@ namespace IDE.CommandBars
 	}
 
 	/// <summary>Tool bar showing ToolBarItems on a ToolStrip.</summary>
-	public class ToolBarEx : ToolStrip, IMessageFilter
+	public class ToolBarEx : ToolStrip
 	{
-		private const int WM_KEYDOWN = 0x100;
-		private const int WM_SYSKEYDOWN = 0x104;
-
 		private readonly ToolBarItemCollection _items;
 		private readonly List<KeyValuePair<ToolBarItem, ToolStripItem>> _shown = new List<KeyValuePair<ToolBarItem, ToolStripItem>>();
-		private bool _filtering;
 
 		public ToolBarEx()
 		{
@@ -188,9 +171,6 @@ namespace IDE.CommandBars
 		{
 			get { return _items; }
 		}
-
-		/// <summary>True while an item runs because its shortcut key was pressed.</summary>
-		public bool IsShortCutAction { get; private set; }
 
 		internal void Rebuild()
 		{
@@ -267,67 +247,6 @@ namespace IDE.CommandBars
 				}
 				Apply(item, stripItem);
 			}
-		}
-
-		protected override void OnHandleCreated(EventArgs e)
-		{
-			base.OnHandleCreated(e);
-			if (!_filtering)
-			{
-				Application.AddMessageFilter(this);
-				_filtering = true;
-			}
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (_filtering)
-			{
-				Application.RemoveMessageFilter(this);
-				_filtering = false;
-			}
-			base.Dispose(disposing);
-		}
-
-		/// <summary>Runs the item whose shortcut matches a key pressed while this tool bar's form is active.</summary>
-		bool IMessageFilter.PreFilterMessage(ref Message m)
-		{
-			if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN)
-			{
-				return false;
-			}
-			Form form = FindForm();
-			if (form == null || Form.ActiveForm != form || !Enabled)
-			{
-				return false;
-			}
-			Keys keyData = (Keys)(int)(long)m.WParam & Keys.KeyCode | Control.ModifierKeys;
-			return ProcessShortcut(keyData);
-		}
-
-		internal bool ProcessShortcut(Keys keyData)
-		{
-			if (keyData == Keys.None)
-			{
-				return false;
-			}
-			foreach (ToolBarItem item in _items)
-			{
-				if (item.Shortcut == keyData && item.Enabled && item.ClickHandler != null)
-				{
-					IsShortCutAction = true;
-					try
-					{
-						item.PerformClick();
-					}
-					finally
-					{
-						IsShortCutAction = false;
-					}
-					return true;
-				}
-			}
-			return false;
 		}
 	}
 
