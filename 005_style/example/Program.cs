@@ -100,6 +100,13 @@ namespace StyleExample
             load.GenerateSweepSegments(1);
             load.setVisibilityFlag(1, true);
 
+            var ducker = Plotter(new DuckerPlotter(), 500, 400);
+            ducker.XRangeStart = ducker.YRangeStart = -80; ducker.XRangeEnd = ducker.YRangeEnd = 0;
+            ducker.XLogBase = 0; ducker.XGrid = ducker.YGrid = 20; ducker.VisibleRef = true; ducker.ColorDrawRef = Color.RosyBrown;
+            ducker.XData1 = new double[] { -80, -20, -20 }; ducker.YData1 = new double[] { -80, -20, -30 };
+            ducker.XData2 = new double[] { -20, 0 }; ducker.YData2 = new double[] { -30, -10 };
+            ducker.XDataRef = new double[] { -20, 0 }; ducker.YDataRef = new double[] { -20, 0 };
+
             timer.Tick += (s, e) => Feed();
             timer.Start();
         }

@@ -119,6 +119,25 @@ namespace style.Tests
         }
 
         [Fact]
+        public void DuckerDrawsBothSegmentsAndTheReferenceWhenVisible()
+        {
+            var p = Make<DuckerPlotter>();
+            // unity at -3 up to x 50 (pixel 130), a drop to -9, then the ducked segment
+            p.XData1 = new double[] { 0, 50, 50 }; p.YData1 = new double[] { -3, -3, -9 };
+            p.XData2 = new double[] { 50, 100 }; p.YData2 = new double[] { -9, -9 };
+            p.XDataRef = new double[] { 50, 100 }; p.YDataRef = new double[] { -3, -3 };
+            var b = Ui.Draw(p);
+            Ui.AtLeast(80, Ui.Count(b, Curve, new Rectangle(45, 45, 80, 6)), "unity segment");
+            Ui.AtLeast(50, Ui.Count(b, Curve, new Rectangle(128, 52, 5, 48)), "drop at the threshold");
+            Ui.AtLeast(80, Ui.Count(b, Curve, new Rectangle(135, 100, 80, 6)), "ducked segment");
+            Assert.Equal(0, Ui.Count(b, Ref));
+            Assert.True(Ui.Count(b, Grid, new Rectangle(GridColumn - 1, 55, 3, 15)) >= 10);
+
+            p.VisibleRef = true;
+            Ui.AtLeast(80, Ui.Count(Ui.Draw(p), Ref, new Rectangle(135, 45, 80, 6)), "reference line");
+        }
+
+        [Fact]
         public void LoadTestDrawsTheVisibleSweepClippedToTheRange()
         {
             var p = Make<LoadTestPlotter>();
