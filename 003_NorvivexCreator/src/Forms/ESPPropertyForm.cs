@@ -9,6 +9,7 @@ namespace Norvivex.Creator.Forms
 	using GoView = Northwoods.Go.GoView;
 	using Norvivex.Creator.Nodes;
 	using Norvivex.Creator.General;
+	using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 	/// <summary>
 	/// Common properties
@@ -703,7 +704,7 @@ namespace Norvivex.Creator.Forms
 		/// Snapshot of the eight audio slot types taken when the form opens. Closing compares
 		/// against it to decide whether the unit's cards must be rebuilt.
 		/// </summary>
-		private Norvivex.Creator.Nodes.IOCardType[] m_oldIOCardType = new IOCardType[9];
+		private Norvivex.Creator.Nodes.NetworkNode.IOCardType[] m_oldIOCardType = new IOCardType[9];
 
 		/// <summary>
 		/// Leaves myesp null. setESP must be called before any handler runs. setProperties is not

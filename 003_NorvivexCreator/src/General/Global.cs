@@ -127,18 +127,6 @@ namespace Norvivex.Creator.Nodes
 	/// DSPx1 (0) is the default. StatusBarEx counts DSPx1 as one DSP and DSPx4 as four.
 	/// </summary>
 	public  enum DSPType {DSPx1=0,DSPx4};
-    /// <summary>
-    /// NOCARD is 0, so an unset value means no card.
-    /// </summary>
-    public enum IOCardType{
-        NOCARD= 0,
-        IN4OUT4,
-        IN4,
-        OUT4,
-        IN8,
-        OUT8            
-        };
-
     public enum GPIOCardType
     {
         NOCARD = 0,

@@ -10,6 +10,7 @@ using Northwoods.Go;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.General;
 using Norvivex.Creator.View;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Groups
 {

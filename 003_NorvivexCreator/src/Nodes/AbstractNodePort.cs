@@ -11,6 +11,7 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.View;
 using Norvivex.Creator.Views;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -15,6 +15,7 @@ using Norvivex.Creator.Properties;
 using Northwoods.Go;
 using Norvivex.LegoLib;
 using Norvivex.Creator.ExpansionCards;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 namespace Norvivex.Creator.Nodes
 {
 	/// <summary>

@@ -18,6 +18,7 @@ using Norvivex.Creator.Views;
 using Norvivex.Schemas;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Nodes
 {

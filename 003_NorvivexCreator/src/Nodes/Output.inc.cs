@@ -20,6 +20,7 @@ using Norvivex.Creator.Security;
 using Norvivex.Creator.Security.SoIP;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.General;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Nodes
 {

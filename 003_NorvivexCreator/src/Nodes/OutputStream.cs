@@ -12,6 +12,7 @@ using Norvivex.Creator.Controls;
 using System.Windows.Forms;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.Shared;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Nodes
 {

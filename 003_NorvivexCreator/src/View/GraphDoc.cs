@@ -20,6 +20,7 @@ using Norvivex.Creator.ParameterSets;
 using Norvivex.Creator.Presets;
 using Norvivex.Creator.Timers;
 using Norvivex.Creator.View;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Views {
 	/// <summary>

@@ -13,6 +13,7 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.View;
+using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 
 namespace Norvivex.Creator.Views
 {
