@@ -21,9 +21,9 @@ namespace Crownwood.DotNetMagic.Docking
 	public class Content
 	{
 		private Control _control;
-		private string _title;
+		private readonly string _title;
 		private string _fullTitle;
-		private Icon _icon;
+		private readonly Icon _icon;
 
 		public Content(DockingManager manager, Control control, string title)
 			: this(manager, control, title, null)
@@ -64,14 +64,6 @@ namespace Crownwood.DotNetMagic.Docking
 		internal string Title
 		{
 			get { return _title; }
-			set
-			{
-				_title = value;
-				if (ParentWindowContent != null)
-				{
-					ParentWindowContent.ContentTextChanged(this);
-				}
-			}
 		}
 
 		/// <summary>Long title, shown in the caption of the docking window.</summary>
@@ -91,14 +83,6 @@ namespace Crownwood.DotNetMagic.Docking
 		internal Icon Icon
 		{
 			get { return _icon; }
-			set
-			{
-				_icon = value;
-				if (ParentWindowContent != null)
-				{
-					ParentWindowContent.ContentTextChanged(this);
-				}
-			}
 		}
 
 		/// <summary>Size the pane asks for when it is docked (width for left/right, height for top/bottom).</summary>
