@@ -24,6 +24,7 @@ namespace StyleExample
         private readonly PSLevelMeter ps = new PSLevelMeter();
         private readonly CompositeLevelMeter composite = new CompositeLevelMeter { PeakHold = true };
         private readonly CustomLevelMeter custom = new CustomLevelMeter { ColoredBar = true, UseDrawnLineOnBar = true, GateThresholdLevel = -40 };
+        private readonly ReductionMeter reduction = new ReductionMeter();
         private readonly com.syrano.win.TrackDial jog = new com.syrano.win.TrackDial { DialStyle = com.syrano.win.DialStyle.Track, ShowKnob = true, Maximum = 100 };
         private readonly TrackDial3 volume = new TrackDial3 { Size = new Size(82, 82), Minimum = -60, Maximum = 0, StepValue = 1, ShowLights = true };
         private readonly DimensionButton dimension = new DimensionButton();
@@ -44,6 +45,7 @@ namespace StyleExample
             Place(ps, 30, 10);
             Place(composite, 50, 10);
             Place(custom, 70, 10);
+            Place(reduction, 86, 10);
             Place(jog, 100, 10);
             Place(new style.net.lib.TrackDial2 { ForeColor = Color.Red }, 180, 10);
             Place(new com.syrano.win.TrackDial2(), 270, 10);
@@ -156,6 +158,7 @@ namespace StyleExample
             ps.Level = level;
             composite.Level = level - 6;
             custom.Level = level;
+            reduction.Level = Math.Min(0, (level + 20) / 2);
             jog.Value = 50 + 50 * Math.Sin(t / 3);
             volume.Value = Math.Round(-30 + 30 * Math.Sin(t / 2));
 

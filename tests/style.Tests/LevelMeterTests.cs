@@ -80,6 +80,27 @@ namespace style.Tests
         }
 
         [Fact]
+        public void ReductionMeterGrowsDownFromTheTop()
+        {
+            var m = new ReductionMeter();
+            Assert.Equal(0, Ui.Count(Ui.Draw(m), Color.FromArgb(255, 128, 0), 5));
+
+            // -15 of the 30 dB scale lights the upper half
+            m.Level = -15;
+            var b = Ui.Draw(m);
+            Ui.AtLeast(800, Ui.Count(b, Color.FromArgb(255, 128, 0), new Rectangle(0, 0, 10, 82), 5), "lit part");
+            Ui.AtLeast(800, Ui.Count(b, Dark, new Rectangle(0, 82, 10, 82), 5), "unlit part");
+
+            // the form's scale image is shown in the lit part; silence (-Infinity) lights it all
+            var art = new Bitmap(10, 164);
+            using (var g = Graphics.FromImage(art))
+                g.Clear(Color.Blue);
+            m.BackgroundImage = art;
+            m.Level = double.NegativeInfinity;
+            Ui.AtLeast(1600, Ui.Count(Ui.Draw(m), Color.Blue, 5), "scale image");
+        }
+
+        [Fact]
         public void CustomMeterFillsToTheClampedLevel()
         {
             var m = new CustomLevelMeter { LevelMinimum = -60, LevelMaximum = 0 };
