@@ -12,7 +12,6 @@ using Norvivex.Creator.Themes;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Configuration;
 
-using MenuUtility;
 using style.net.lib;
 using static Norvivex.Creator.Nodes.Crossover;
 

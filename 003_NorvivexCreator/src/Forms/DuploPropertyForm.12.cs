@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using UtilityNameSpace;
 using XMLDocument;
-using Crownwood.Magic.Docking;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.Forms

@@ -6,7 +6,6 @@ using Norvivex.Creator.Core;
 using Norvivex.Creator;
 using Norvivex.Creator.Engine;
 using Norvivex.Creator.Actions;
-using MenuUtility.Common;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.Forms {

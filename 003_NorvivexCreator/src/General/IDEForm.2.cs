@@ -13,11 +13,10 @@ using Northwoods.Go;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
-using Crownwood.DotNetMagic.Forms;
 
 using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
-using Norvivex.Creator.IDE.Menus;
+using IDE.Menus;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net.Dante;
@@ -592,7 +591,7 @@ namespace Norvivex.Creator.General
             {
                 // The map holds plain MenuItem values, so this returns null for any entry that is
                 // not a MenuItemEx.
-                return menuItemMap[type] as Norvivex.Creator.IDE.Menus.MenuItemEx;
+                return menuItemMap[type] as IDE.Menus.MenuItemEx;
             }
 
             return null;

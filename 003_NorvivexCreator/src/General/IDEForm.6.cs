@@ -21,7 +21,6 @@ using Norvivex.Creator.Flags;
 using Norvivex.Creator.General;
 using Norvivex.Creator.General.Generic.Types;
 using Norvivex.Creator.General.Graphics.Networks.Constraints;
-using Norvivex.Creator.General.IDE.Controls;
 using Norvivex.Creator.General.Logging;
 using Norvivex.Creator.General.ProjectFile;
 using Norvivex.Creator.General.XML;

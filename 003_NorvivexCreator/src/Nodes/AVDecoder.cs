@@ -8,7 +8,6 @@ using System.Threading;
 using Northwoods.Go;
 
 using IDE;
-using IDE.Documents.Views;
 using IDE.Menus;
 
 

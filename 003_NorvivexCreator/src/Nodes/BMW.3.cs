@@ -10,7 +10,6 @@ using Norvivex.Creator.Nodes.Design;
 using Norvivex.Creator.Select;
 using Norvivex.Creator.Shapes;
 using Norvivex.Creator.Utility;
-using MenuUtility.Controls;
 using Northwoods.Go;
 using Northwoods.Go.Tools;
 using Newtonsoft.Json;

@@ -8,7 +8,6 @@ namespace Norvivex.Creator.Nodes
     using System.Windows.Forms;
     using Norvivex.Creator.Net.Firmware;
     using Norvivex.Creator.Net.SerialMessageTransports;
-    using IDE.Forms;
     using Norvivex.Creator.Nodes.ViewModels.dante;
     using Norvivex.Creator.PortDiscovery;
     using Norvivex.Creator.PropertyAdapters;

@@ -1,7 +1,6 @@
 namespace Norvivex.Creator.Nodes
 {
     using System;
-    using IDE.Configuration;
     using Norvivex.Creator.General;
     using Norvivex.Creator.Net;
     using Norvivex.Creator.Net.Define;

@@ -12,7 +12,6 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.USB.Views;
 using Norvivex.Creator.Nodes.USB.ViewModels;
 using Norvivex.Creator.Properties;
-using IDE.Managers;
 using WpfSettings = Norvivex.Creator.Properties.Settings;
 using UIMessages = Norvivex.Creator.General.NorvivexConstants.UserInterfaceMessages;
 using System.Drawing;

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.IO;
 using Northwoods.Go;
-using MenuUtility;
 
 using Norvivex.Creator.Customs;
 using Norvivex.Creator.General;

@@ -1,5 +1,4 @@
 using System;
-using IDE.Model;
 using System.Drawing;
 using System.Windows.Forms;
 using Northwoods.Go;
@@ -10,7 +9,6 @@ using Norvivex.Creator.Controls;
 using System.Reflection;
 using System.Resources;
 using IDE;
-using IDE.Utils;
 
 namespace Norvivex.Creator.View
 {

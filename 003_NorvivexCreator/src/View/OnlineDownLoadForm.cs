@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Norvivex.Creator.Nodes;
-using IDE.Model;
-using IDE.Utils;
 using IDE;
 
 namespace Norvivex.Creator.View

@@ -7,7 +7,6 @@ using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.FlexibleIO;
 using Norvivex.Creator.Outputs;
 using Norvivex.Creator.Net.Dante;
-using MenuUtility;
 using Norvivex.Creator.Properties;
 using Norvivex.LegoLib;
 using System;
