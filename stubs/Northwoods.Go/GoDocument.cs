@@ -109,6 +109,17 @@ namespace Northwoods.Go
 
         public bool IsReadOnly { get; set; }
 
+        // Document-wide permissions, checked by every object's CanMove, CanDelete and so on.
+        public bool AllowSelect { get; set; } = true;
+        public bool AllowMove { get; set; } = true;
+        public bool AllowResize { get; set; } = true;
+        public bool AllowReshape { get; set; } = true;
+        public bool AllowDelete { get; set; } = true;
+        public bool AllowCopy { get; set; } = true;
+        public bool AllowEdit { get; set; } = true;
+        public bool AllowLink { get; set; } = true;
+        public bool AllowInsert { get; set; } = true;
+
         /// <summary>When true, objects that enter the document get a unique PartID if they have none (-1).</summary>
         public bool MaintainsPartID
         {
@@ -209,6 +220,31 @@ namespace Northwoods.Go
             return obj != null && obj.Document == this;
         }
 
+        /// <summary>Removes every object from every layer.</summary>
+        public virtual void Clear()
+        {
+            foreach (GoObject o in CopyArray())
+                if (o.Document == this) Remove(o);
+        }
+
+        /// <summary>Adds a copy of obj with its Location at loc and returns the copy.</summary>
+        public virtual GoObject AddCopy(GoObject obj, PointF loc)
+        {
+            if (obj == null) return null;
+            GoObject c = obj.Copy();
+            c.Location = loc;
+            Add(c);
+            return c;
+        }
+
+        /// <summary>Every top-level object of all layers, back to front.</summary>
+        public GoObject[] CopyArray()
+        {
+            List<GoObject> all = new List<GoObject>();
+            foreach (GoLayer l in myLayers) all.AddRange(l.CopyArray());
+            return all.ToArray();
+        }
+
         /// <summary>Number of top-level objects in all layers.</summary>
         public int Count
         {
@@ -223,9 +259,7 @@ namespace Northwoods.Go
         /// <summary>Every top-level object, layer by layer, back to front (a snapshot).</summary>
         public GoLayerCollectionObjectEnumerator GetEnumerator()
         {
-            List<GoObject> all = new List<GoObject>();
-            foreach (GoLayer l in myLayers) all.AddRange(l.CopyArray());
-            return new GoLayerCollectionObjectEnumerator(all.ToArray());
+            return new GoLayerCollectionObjectEnumerator(CopyArray());
         }
 
         IEnumerator<GoObject> IEnumerable<GoObject>.GetEnumerator() { return GetEnumerator(); }
@@ -301,6 +335,11 @@ namespace Northwoods.Go
             foreach (GoView v in Views) v.Invalidate();
         }
 
+        public void InvalidateViews()
+        {
+            UpdateViews();
+        }
+
         // ---- changes ----
 
         /// <summary>
@@ -359,6 +398,11 @@ namespace Northwoods.Go
             }
         }
 
+        /// <summary>True while the undo manager is putting back an edit.</summary>
+        public bool IsUndoing { get { return UndoManager != null && UndoManager.IsUndoing; } }
+
+        public bool IsRedoing { get { return UndoManager != null && UndoManager.IsRedoing; } }
+
         public virtual bool CanUndo()
         {
             return UndoManager != null && UndoManager.CanUndo();
@@ -372,11 +416,13 @@ namespace Northwoods.Go
         public virtual void Undo()
         {
             if (UndoManager != null) UndoManager.Undo();
+            UpdateViews();
         }
 
         public virtual void Redo()
         {
             if (UndoManager != null) UndoManager.Redo();
+            UpdateViews();
         }
 
         public virtual bool StartTransaction()

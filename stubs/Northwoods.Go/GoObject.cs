@@ -385,18 +385,41 @@ namespace Northwoods.Go
             return l == null || test(l);
         }
 
-        public virtual bool CanSelect() { return Selectable && LayerAllows(l => l.AllowSelect); }
-        public virtual bool CanMove() { return Movable && LayerAllows(l => l.AllowMove); }
-        public virtual bool CanResize() { return Resizable && LayerAllows(l => l.AllowResize); }
-        public virtual bool CanReshape() { return Reshapable && LayerAllows(l => l.AllowReshape); }
-        public virtual bool CanDelete() { return Deletable && LayerAllows(l => l.AllowDelete); }
-        public virtual bool CanCopy() { return Copyable && LayerAllows(l => l.AllowCopy); }
-        public virtual bool CanEdit() { return Editable && LayerAllows(l => l.AllowEdit); }
+        private bool DocAllows(Func<GoDocument, bool> test)
+        {
+            GoDocument d = Document;
+            return d == null || test(d);
+        }
+
+        public virtual bool CanSelect() { return Selectable && LayerAllows(l => l.AllowSelect) && DocAllows(d => d.AllowSelect); }
+        public virtual bool CanMove() { return Movable && LayerAllows(l => l.AllowMove) && DocAllows(d => d.AllowMove); }
+        public virtual bool CanResize() { return Resizable && LayerAllows(l => l.AllowResize) && DocAllows(d => d.AllowResize); }
+        public virtual bool CanReshape() { return Reshapable && LayerAllows(l => l.AllowReshape) && DocAllows(d => d.AllowReshape); }
+        public virtual bool CanDelete() { return Deletable && LayerAllows(l => l.AllowDelete) && DocAllows(d => d.AllowDelete); }
+        public virtual bool CanCopy() { return Copyable && LayerAllows(l => l.AllowCopy) && DocAllows(d => d.AllowCopy); }
+        public virtual bool CanEdit() { return Editable && LayerAllows(l => l.AllowEdit) && DocAllows(d => d.AllowEdit); }
 
         // ---- painting ----
 
+        public static RectangleF NullRect
+        {
+            get { return new RectangleF(); }
+        }
+
+        /// <summary>Whether the object draws a gray shadow below and to the right of itself.</summary>
+        public virtual bool Shadowed { get; set; }
+
         public virtual void Paint(Graphics g, GoView view)
         {
+        }
+
+        /// <summary>Repaints the object in every view that shows it.</summary>
+        public void InvalidateViews()
+        {
+            GoLayer l = Layer;
+            if (l == null) return;
+            if (l.Document != null) l.Document.UpdateViews();
+            else if (l.View != null) l.View.Invalidate();
         }
 
         // ---- selection ----
@@ -571,6 +594,26 @@ namespace Northwoods.Go
             Changed(InsertedObject, 0, null, RectangleF.Empty, myChildren.Count - 1, obj, obj.Bounds);
             LayoutChildren(obj);
             UpdateBounds();
+        }
+
+        /// <summary>Adds obj just behind (painted before) the child before; at the back when before is not a child.</summary>
+        public void InsertBefore(GoObject before, GoObject obj)
+        {
+            Add(obj);
+            if (obj == null || obj.Parent != this) return;
+            myChildren.Remove(obj);
+            int i = before != null ? myChildren.IndexOf(before) : -1;
+            myChildren.Insert(i < 0 ? 0 : i, obj);
+        }
+
+        /// <summary>Adds obj just in front of (painted after) the child after; at the front when after is not a child.</summary>
+        public void InsertAfter(GoObject after, GoObject obj)
+        {
+            Add(obj);
+            if (obj == null || obj.Parent != this) return;
+            myChildren.Remove(obj);
+            int i = after != null ? myChildren.IndexOf(after) : -1;
+            myChildren.Insert(i < 0 ? myChildren.Count : i + 1, obj);
         }
 
         public virtual void Remove(GoObject obj)

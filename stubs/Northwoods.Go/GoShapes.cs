@@ -55,6 +55,8 @@ namespace Northwoods.Go
         public override void Paint(Graphics g, GoView view)
         {
             RectangleF r = Bounds;
+            if (Shadowed)
+                using (Brush s = new SolidBrush(Color.FromArgb(80, Color.Gray))) g.FillRectangle(s, r.X + 4, r.Y + 4, r.Width, r.Height);
             if (Brush != null) g.FillRectangle(Brush, r);
             if (Pen != null) g.DrawRectangle(Pen, r.X, r.Y, r.Width, r.Height);
         }
@@ -251,6 +253,33 @@ namespace Northwoods.Go
             set { bool old = myBordered; if (old != value) { myBordered = value; Changed(ChangedBordered, 0, old, RectangleF.Empty, 0, value, RectangleF.Empty); } }
         }
 
+        public bool Italic
+        {
+            get { return myFont.Italic; }
+            set { Font = new Font(myFont, value ? myFont.Style | FontStyle.Italic : myFont.Style & ~FontStyle.Italic); }
+        }
+
+        public bool Underline
+        {
+            get { return myFont.Underline; }
+            set { Font = new Font(myFont, value ? myFont.Style | FontStyle.Underline : myFont.Style & ~FontStyle.Underline); }
+        }
+
+        public bool StrikeThrough
+        {
+            get { return myFont.Strikeout; }
+            set { Font = new Font(myFont, value ? myFont.Style | FontStyle.Strikeout : myFont.Style & ~FontStyle.Strikeout); }
+        }
+
+        /// <summary>A click on the text when it is already selected starts editing.</summary>
+        public bool EditableWhenSelected { get; set; }
+
+        /// <summary>Text that does not fit is cut at the bounds.</summary>
+        public bool Clipping { get; set; }
+
+        /// <summary>How text that does not fit is shortened.</summary>
+        public StringTrimming StringTrimming { get; set; } = StringTrimming.None;
+
         public bool AutoResizes
         {
             get { return myAutoResizes; }
@@ -312,15 +341,31 @@ namespace Northwoods.Go
             return true;
         }
 
+        public override bool OnSingleClick(GoInputEventArgs evt, GoView view)
+        {
+            if (!EditableWhenSelected || !CanEdit() || view == null || !view.CanEditObjects()) return false;
+            for (GoObject o = this; o != null; o = o.Parent)
+                if (view.Selection.Contains(o) && view.Selection.Count == 1 && view.ClickedSelectedObject)
+                {
+                    DoBeginEdit(view);
+                    return true;
+                }
+            return false;
+        }
+
         public override void Paint(Graphics g, GoView view)
         {
             RectangleF r = Bounds;
+            if (Shadowed)
+                using (Brush s = new SolidBrush(Color.FromArgb(80, Color.Gray))) g.FillRectangle(s, r.X + 4, r.Y + 4, r.Width, r.Height);
             if (!myTransparentBackground)
                 using (Brush b = new SolidBrush(myBackgroundColor)) g.FillRectangle(b, r);
             if (myBordered) g.DrawRectangle(Pens.Black, r.X, r.Y, r.Width, r.Height);
             using (StringFormat sf = new StringFormat(StringFormat.GenericTypographic))
             using (Brush tb = new SolidBrush(myTextColor))
             {
+                sf.Trimming = StringTrimming;
+                if (!Clipping) sf.FormatFlags |= StringFormatFlags.NoClip;
                 if (!myMultiline) sf.FormatFlags |= StringFormatFlags.NoWrap;
                 sf.Alignment = (myAlignment & (TopRight | BottomRight | MiddleRight)) != 0 ? StringAlignment.Far
                     : (myAlignment & (MiddleCenter | MiddleTop | MiddleBottom)) != 0 ? StringAlignment.Center : StringAlignment.Near;
@@ -564,6 +609,12 @@ namespace Northwoods.Go
             view.Controls.Add(c);
             PlaceControl(view, c);
             return c;
+        }
+
+        /// <summary>Ends an in-place edit shown by this control object, keeping what was typed.</summary>
+        public virtual void DoEndEdit(GoView view)
+        {
+            if (view != null && view.EditControl == this) view.StopTextEdit(true);
         }
 
         /// <summary>Removes and disposes the control of the view.</summary>
