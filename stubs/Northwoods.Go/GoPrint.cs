@@ -63,6 +63,7 @@ namespace Northwoods.Go
         protected void PrintDocumentPage(object sender, PrintPageEventArgs e)
         {
             RectangleF docBounds = Document.ComputeBounds();
+            docBounds.Inflate(4, 4);
             Rectangle margins = e.MarginBounds;
             float scale = PrintScale > 0 ? PrintScale : 1f;
             float pageW = margins.Width / scale, pageH = margins.Height / scale;

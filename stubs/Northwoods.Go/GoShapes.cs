@@ -292,14 +292,16 @@ namespace Northwoods.Go
             set { myMultiline = value; Resize(); }
         }
 
+        private static readonly Bitmap theMeasureBitmap = new Bitmap(1, 1);
+        private static readonly Graphics theMeasureGraphics = Graphics.FromImage(theMeasureBitmap);
+
         private SizeF Measure()
         {
             string t = string.IsNullOrEmpty(myText) ? " " : myText;
             if (!myMultiline) t = t.Replace("\r", "").Replace("\n", " ");
-            using (Bitmap bmp = new Bitmap(1, 1))
-            using (Graphics g = Graphics.FromImage(bmp))
+            lock (theMeasureGraphics)
             {
-                SizeF s = g.MeasureString(t, myFont, PointF.Empty, StringFormat.GenericTypographic);
+                SizeF s = theMeasureGraphics.MeasureString(t, myFont, PointF.Empty, StringFormat.GenericTypographic);
                 return new SizeF((float)Math.Ceiling(s.Width) + 2, (float)Math.Ceiling(s.Height) + 1);
             }
         }
@@ -442,6 +444,12 @@ namespace Northwoods.Go
 
         private int myPartID = -1;
         private string myText = "";
+
+        /// <summary>Nodes are moved as a whole; resizing is left to parts that allow it.</summary>
+        public GoNode()
+        {
+            Resizable = false;
+        }
 
         public GoObject GoObject { get { return this; } }
 

@@ -71,6 +71,7 @@ namespace Northwoods.Go
         private readonly List<IGoUndoableEdit> myEdits = new List<IGoUndoableEdit>();
         private readonly List<GoDocument> myDocuments = new List<GoDocument>();
         private GoUndoManagerCompoundEdit myCurrent;
+        private GoUndoManagerCompoundEdit myPending;
         private int myUndoIndex = -1;
         private int myLevel;
         private bool myIsUndoing;
@@ -83,12 +84,12 @@ namespace Northwoods.Go
 
         public IList<IGoUndoableEdit> AllEdits
         {
-            get { return myEdits; }
+            get { CommitPending(); return myEdits; }
         }
 
         public int UndoEditIndex
         {
-            get { return myUndoIndex; }
+            get { CommitPending(); return myUndoIndex; }
         }
 
         /// <summary>Oldest edits are dropped beyond this count.</summary>
@@ -124,7 +125,8 @@ namespace Northwoods.Go
 
         /// <summary>
         /// Records one change of a document. Changes made while undoing or redoing are not
-        /// recorded; a change outside any transaction becomes an edit of its own.
+        /// recorded. Changes made outside any transaction are gathered into one edit that is
+        /// added to the history before the next transaction starts or the history is used.
         /// </summary>
         public virtual void DocumentChanged(object sender, GoChangedEventArgs e)
         {
@@ -132,17 +134,37 @@ namespace Northwoods.Go
             if (e.Hint == GoDocument.ChangedModified || e.Hint == GoDocument.RepaintAll) return;
             if (myLevel == 0)
             {
-                StartTransaction();
-                myCurrent.AddEdit(new GoChangedEventArgs(e));
-                FinishTransaction("Change");
+                if (myPending == null) myPending = new GoUndoManagerCompoundEdit();
+                myPending.AddEdit(new GoChangedEventArgs(e));
                 return;
             }
             if (myCurrent == null) myCurrent = new GoUndoManagerCompoundEdit();
             myCurrent.AddEdit(new GoChangedEventArgs(e));
         }
 
+        private void CommitPending()
+        {
+            GoUndoManagerCompoundEdit p = myPending;
+            if (p == null || myLevel > 0) return;
+            myPending = null;
+            Append(p, "Change");
+        }
+
+        /// <summary>Adds a finished edit at the undo position, dropping the edits that were undone.</summary>
+        private void Append(GoUndoManagerCompoundEdit edit, string name)
+        {
+            edit.IsComplete = true;
+            edit.PresentationName = name ?? "";
+            if (myUndoIndex < myEdits.Count - 1)
+                myEdits.RemoveRange(myUndoIndex + 1, myEdits.Count - myUndoIndex - 1);
+            myEdits.Add(edit);
+            while (MaximumEditCount > 0 && myEdits.Count > MaximumEditCount) myEdits.RemoveAt(0);
+            myUndoIndex = myEdits.Count - 1;
+        }
+
         public virtual bool StartTransaction()
         {
+            CommitPending();
             myLevel++;
             if (myLevel == 1) myCurrent = new GoUndoManagerCompoundEdit();
             return myLevel == 1;
@@ -179,24 +201,21 @@ namespace Northwoods.Go
                 finally { myIsUndoing = false; }
                 return false;
             }
-            edit.PresentationName = pname ?? tname ?? "";
-            if (myUndoIndex < myEdits.Count - 1)
-                myEdits.RemoveRange(myUndoIndex + 1, myEdits.Count - myUndoIndex - 1);
-            myEdits.Add(edit);
-            while (MaximumEditCount > 0 && myEdits.Count > MaximumEditCount) myEdits.RemoveAt(0);
-            myUndoIndex = myEdits.Count - 1;
+            Append(edit, pname ?? tname);
             return true;
         }
 
         public virtual bool CanUndo()
         {
             if (myLevel > 0) return false;
+            CommitPending();
             return myUndoIndex >= 0 && myUndoIndex < myEdits.Count && myEdits[myUndoIndex].CanUndo();
         }
 
         public virtual bool CanRedo()
         {
             if (myLevel > 0) return false;
+            CommitPending();
             return myUndoIndex + 1 < myEdits.Count && myEdits[myUndoIndex + 1].CanRedo();
         }
 
@@ -241,6 +260,7 @@ namespace Northwoods.Go
             myEdits.Clear();
             myUndoIndex = -1;
             myCurrent = null;
+            myPending = null;
             myLevel = 0;
         }
 
