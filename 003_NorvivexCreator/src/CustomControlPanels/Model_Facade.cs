@@ -11,6 +11,7 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.CustomControlPanels;
 using Norvivex.Creator.CustomControlPanels.Widgets;
 using System.Windows.Forms;
+using Norvivex.Creator.PanelObjects.Groups;
 
 namespace Norvivex.Creator.CustomControlPanels
 {
@@ -370,7 +371,7 @@ namespace Norvivex.Creator.CustomControlPanels
 		/// <summary>
 		/// Output_1 on the template is the group master, so member channels start at Output_2.
 		/// </summary>
-		private void populateGroupProperties(PanelObjects.Group grp)
+		private void populateGroupProperties(PanelObjects.Groups.Group grp)
 		{
 			CreatorObject[] remoteOwners = grp.GetRemoteOwners();
 			
@@ -819,7 +820,7 @@ namespace Norvivex.Creator.CustomControlPanels
 		/// Binds the group's Gain and Mute ids to the master strip "Output_1". The model values are
 		/// seeded only after the widgets are bound, so the first value reaches them.
 		/// </summary>
-		private void bind_group_properties_to_group_widgets(FixedPanel fixedpanel, PanelObjects.Group grp)
+		private void bind_group_properties_to_group_widgets(FixedPanel fixedpanel, PanelObjects.Groups.Group grp)
 		{
 			bool usesMixer = this.IsGroupPanel(fixedpanel);
 			string groupName = grp.LabelString;

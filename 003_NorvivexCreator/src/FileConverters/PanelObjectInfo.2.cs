@@ -8,7 +8,7 @@ namespace Norvivex.Creator.FileConverters {
 
 		private double _level = 0.0;
 		private bool _mute = false;
-		private Norvivex.Creator.PanelObjects.Group.GroupType _groupingType;
+		private Norvivex.Creator.PanelObjects.Groups.Group.GroupType _groupingType;
 
 		#endregion
 
@@ -30,22 +30,22 @@ namespace Norvivex.Creator.FileConverters {
 
 			int groupTypeInt = int.Parse(xmlNode.Attributes["groupingType"].Value);
 			// Any value other than Both, Fader or Mute becomes None.
-			if ((Norvivex.Creator.PanelObjects.Group.GroupType)groupTypeInt == Norvivex.Creator.PanelObjects.Group.GroupType.Both) {
-				GroupingType = Norvivex.Creator.PanelObjects.Group.GroupType.Both;
-			} else if ((Norvivex.Creator.PanelObjects.Group.GroupType)groupTypeInt == Norvivex.Creator.PanelObjects.Group.GroupType.Fader) {
-				GroupingType = Norvivex.Creator.PanelObjects.Group.GroupType.Fader;
-			} else if ((Norvivex.Creator.PanelObjects.Group.GroupType)groupTypeInt == Norvivex.Creator.PanelObjects.Group.GroupType.Mute) {
-				GroupingType = Norvivex.Creator.PanelObjects.Group.GroupType.Mute;
+			if ((Norvivex.Creator.PanelObjects.Groups.Group.GroupType)groupTypeInt == Norvivex.Creator.PanelObjects.Groups.Group.GroupType.Both) {
+				GroupingType = Norvivex.Creator.PanelObjects.Groups.Group.GroupType.Both;
+			} else if ((Norvivex.Creator.PanelObjects.Groups.Group.GroupType)groupTypeInt == Norvivex.Creator.PanelObjects.Groups.Group.GroupType.Fader) {
+				GroupingType = Norvivex.Creator.PanelObjects.Groups.Group.GroupType.Fader;
+			} else if ((Norvivex.Creator.PanelObjects.Groups.Group.GroupType)groupTypeInt == Norvivex.Creator.PanelObjects.Groups.Group.GroupType.Mute) {
+				GroupingType = Norvivex.Creator.PanelObjects.Groups.Group.GroupType.Mute;
 			} else {
-				GroupingType = Norvivex.Creator.PanelObjects.Group.GroupType.None;
+				GroupingType = Norvivex.Creator.PanelObjects.Groups.Group.GroupType.None;
 			}
 
-			TypeConverter typeConverter = TypeDescriptor.GetConverter(typeof(Norvivex.Creator.PanelObjects.Group.GroupType));
+			TypeConverter typeConverter = TypeDescriptor.GetConverter(typeof(Norvivex.Creator.PanelObjects.Groups.Group.GroupType));
 
-			AddPropertyInfoList(new PropertyInfo(Norvivex.Creator.PanelObjects.Group.PROP_LEVEL, Level.ToString(), -1));
-			AddPropertyInfoList(new PropertyInfo(Norvivex.Creator.PanelObjects.Group.PROP_MUTE, Mute.ToString(), -1));
+			AddPropertyInfoList(new PropertyInfo(Norvivex.Creator.PanelObjects.Groups.Group.PROP_LEVEL, Level.ToString(), -1));
+			AddPropertyInfoList(new PropertyInfo(Norvivex.Creator.PanelObjects.Groups.Group.PROP_MUTE, Mute.ToString(), -1));
 			// The TypeConverter writes the enum member name rather than its number.
-			AddPropertyInfoList(new PropertyInfo(Norvivex.Creator.PanelObjects.Group.PROP_GROUPING_TYPE, typeConverter.ConvertToString(GroupingType), -1));
+			AddPropertyInfoList(new PropertyInfo(Norvivex.Creator.PanelObjects.Groups.Group.PROP_GROUPING_TYPE, typeConverter.ConvertToString(GroupingType), -1));
 		}
 
 		protected override void DeserializeAssign(XmlNode xmlNode) {
@@ -75,7 +75,7 @@ namespace Norvivex.Creator.FileConverters {
 			set { _mute = value; }
 		}
 
-		public Norvivex.Creator.PanelObjects.Group.GroupType GroupingType {
+		public Norvivex.Creator.PanelObjects.Groups.Group.GroupType GroupingType {
 			get { return _groupingType; }
 			set { _groupingType = value; }
 		}

@@ -8,7 +8,7 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.General;
 
-using Group = Norvivex.Creator.PanelObjects.Group;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.FileConverters
 {

@@ -16,7 +16,7 @@ namespace Norvivex.Creator.FileConverters
         private int _index;
         private double _level;
         private bool _mute;
-        private Norvivex.Creator.PanelObjects.Group.GroupType _groupingType;
+        private Norvivex.Creator.PanelObjects.Groups.Group.GroupType _groupingType;
         #region ComplexProperty
         private ArrayList _snapGroupNodeInfoList = new ArrayList();
         private ArrayList _assignPropertyInfoList = new ArrayList();
@@ -85,7 +85,7 @@ namespace Norvivex.Creator.FileConverters
         {
             // The enum is written through its TypeConverter, so the text it produces is what a
             // reader has to accept.
-            TypeConverter myConverter = TypeDescriptor.GetConverter(typeof(Norvivex.Creator.PanelObjects.Group.GroupType));
+            TypeConverter myConverter = TypeDescriptor.GetConverter(typeof(Norvivex.Creator.PanelObjects.Groups.Group.GroupType));
 
             writer.WriteStartElement("SnapshotGroupAssign");
             writer.WriteAttributeString("groupID", this.Index.ToString());
@@ -134,7 +134,7 @@ namespace Norvivex.Creator.FileConverters
             set { _mute = value; }
         }
         /// <summary> SnapGroupInfo의 GroupingType를 설정/반환 한다. </summary>
-        public Norvivex.Creator.PanelObjects.Group.GroupType GroupingType
+        public Norvivex.Creator.PanelObjects.Groups.Group.GroupType GroupingType
         {
             get { return _groupingType; }
             set { _groupingType = value; }

@@ -6,6 +6,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
+using Norvivex.Creator.PanelObjects.Groups;
 
 using System.Resources;
 

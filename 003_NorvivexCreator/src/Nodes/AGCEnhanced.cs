@@ -18,6 +18,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using AGCEnhancedView = Norvivex.Creator.Nodes.SPModules.Views.AGC.AGCEnhanced;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -18,6 +18,7 @@ using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Net.Dante.DanteEnums;
 using Norvivex.Creator.Net.Dante.Views;
 using Norvivex.Creator.Net.Dante.Viewmodels;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -14,6 +14,7 @@ using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Nodes.Logic;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 
 namespace Norvivex.Creator.Nodes

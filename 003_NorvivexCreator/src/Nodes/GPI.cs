@@ -16,6 +16,7 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.Tree;
 using Norvivex.LegoLib;
 using Control = Norvivex.Creator.PanelObjects.Controls.Control;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -17,6 +17,7 @@ using Norvivex.Creator.Nodes.Serial.Views;
 using Norvivex.Creator.Nodes.Routes;
 using System.Collections;
 using System.Linq;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -15,7 +15,7 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.Tree;
 using Norvivex.Creator.Views;
 
-namespace Norvivex.Creator.PanelObjects
+namespace Norvivex.Creator.PanelObjects.Groups
 {
 	public class Group : PanelObject
 	{

@@ -11,6 +11,7 @@ using Norvivex.Creator.Proxies;
 using Norvivex.Creator.Utilities;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Serialization;
+using Norvivex.Creator.PanelObjects.Groups;
 
 namespace Norvivex.Creator.PanelObjects
 {

@@ -6,6 +6,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 using Norvivex.LegoLib.Log;
+using Norvivex.Creator.PanelObjects.Groups;
 
 namespace Norvivex.Creator.PanelObjects
 {

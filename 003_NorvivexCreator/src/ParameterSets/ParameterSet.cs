@@ -14,6 +14,7 @@ namespace Norvivex.Creator.ParameterSets
 	using Norvivex.Creator.General;
 	using Norvivex.Creator.Nodes;
 	using Norvivex.Creator.Groups;
+	using Group = Norvivex.Creator.Groups.Group;
 	using System.ComponentModel;
 
 	public class ParameterSet : PanelObject

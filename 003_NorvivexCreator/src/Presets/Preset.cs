@@ -11,6 +11,7 @@ using Norvivex.Creator.Groups;
 using Norvivex.Creator.General;
 using Norvivex.Creator.View;
 using System.Collections.Generic;
+using Group = Norvivex.Creator.Groups.Group;
 
 namespace Norvivex.Creator.Presets
 {

@@ -15,6 +15,7 @@ using Norvivex.Creator.Views;
 using Norvivex.Creator.General.Nets;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Properties {
     /// <summary>

@@ -6,6 +6,7 @@ using Northwoods.Go;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
+using Norvivex.Creator.PanelObjects.Groups;
 
 namespace Norvivex.Creator.Views {
     public partial class DuploPropertyDialog : Form {

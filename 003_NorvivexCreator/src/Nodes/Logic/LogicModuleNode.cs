@@ -30,6 +30,7 @@ using GPI = Norvivex.Creator.Net.Define.GPIO;
 using Norvivex.Creator.PanelObjects.Timers;
 using Norvivex.Creator.General.ProjectFile;
 using Norvivex.Creator.Tools.Widgets;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes.Logic
 {
@@ -668,7 +669,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     continue;
                 }
 
-                var leaf = property.CreateTreeNode(null);
+                var leaf = property.CreateTreeNode((AbstractNode)null);
                 if (leaf != null)
                 {
                     tn.Nodes.Add(leaf);

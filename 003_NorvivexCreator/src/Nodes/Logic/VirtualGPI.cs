@@ -17,6 +17,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Forms;
 using Norvivex.Creator.PanelObjects.ParameterSets;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes.Logic
 {
