@@ -214,13 +214,13 @@ namespace Norvivex.Creator.Nodes.Logic
                     // info here.
                     if (!ProjectFileDeserializer.IsDeserializing)
                     {
-                        if (Configuration.LogicNodeInfoList.ContainsKey(ScriptFile))
+                        if (Norvivex.Creator.Config.Configuration.LogicNodeInfoList.ContainsKey(ScriptFile))
                         {
                             if (WiringView == null)
                             {
                                 WiringView = new LogicView(this, true);
                             }
-                            LogicNodeInfo logicNodeInfo = Configuration.LogicNodeInfoList[ScriptFile];
+                            LogicNodeInfo logicNodeInfo = Norvivex.Creator.Config.Configuration.LogicNodeInfoList[ScriptFile];
 
                             // Existing input and output gates are included so connections in the
                             // script info can refer to them by id as well as to the gates created
