@@ -575,6 +575,8 @@ namespace Northwoods.Go
             if (!Visible) return;
             foreach (GoObject o in myObjects.ToArray())
             {
+                // A control object always places (or hides) its control, even when out of sight.
+                if (o is GoControl) { o.Paint(g, view); continue; }
                 if (!o.Visible) continue;
                 if (!o.ExpandPaintBounds(o.Bounds, view).IntersectsWith(clipRect)) continue;
                 o.Paint(g, view);

@@ -654,7 +654,7 @@ namespace Northwoods.Go
             if (view == null || view.IsPrinting)
             {
                 RectangleF r = Bounds;
-                g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
+                if (CanView()) g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
                 return;
             }
             Control c = GetControl(view);
