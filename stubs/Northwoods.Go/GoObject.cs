@@ -592,7 +592,7 @@ namespace Northwoods.Go
             myChildren.Add(obj);
             obj.SetParent(this);
             Changed(InsertedObject, 0, null, RectangleF.Empty, myChildren.Count - 1, obj, obj.Bounds);
-            LayoutChildren(obj);
+            DoLayoutChildren(obj);
             UpdateBounds();
         }
 
@@ -670,19 +670,38 @@ namespace Northwoods.Go
             return r;
         }
 
-        private bool myMovingChildren;
+        [NonSerialized] private bool myMovingChildren;
+        [NonSerialized] private bool myLayingOut;
 
         internal void OnChildBoundsChanged(GoObject child, RectangleF old)
         {
-            if (myMovingChildren) return;
-            if (!myInitializing) LayoutChildren(child);
+            if (myMovingChildren || myLayingOut) return;
+            DoLayoutChildren(child);
             UpdateBounds();
+        }
+
+        /// <summary>
+        /// Runs LayoutChildren once: the children it moves don't start it again, and the group's
+        /// bounds are recomputed when it is done.
+        /// </summary>
+        private void DoLayoutChildren(GoObject child)
+        {
+            if (myInitializing || myLayingOut) return;
+            myLayingOut = true;
+            try
+            {
+                LayoutChildren(child);
+            }
+            finally
+            {
+                myLayingOut = false;
+            }
         }
 
         /// <summary>Recomputes the group's bounds from its children without moving them.</summary>
         protected void UpdateBounds()
         {
-            if (myMovingChildren || myChildren.Count == 0) return;
+            if (myMovingChildren || myLayingOut || myChildren.Count == 0) return;
             RectangleF nb = ComputeBounds();
             RectangleF old = base.Bounds;
             if (nb == old) return;
@@ -724,7 +743,11 @@ namespace Northwoods.Go
                 {
                     myMovingChildren = false;
                 }
-                if (old.Size != nb.Size && !myInitializing) LayoutChildren(null);
+                if (old.Size != nb.Size)
+                {
+                    DoLayoutChildren(null);
+                    UpdateBounds();
+                }
             }
             if (Parent != null) Parent.OnChildBoundsChanged(this, old);
         }
