@@ -264,11 +264,6 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
-        public string Title
-        {
-            get { return TitleString; }
-        }
-
         /// <summary>The title that the definition gives the block.</summary>
         public virtual string CreateTitleText()
         {
@@ -673,7 +668,7 @@ namespace Norvivex.Creator.Nodes
                 result.Add(node);
                 NetworkNode device = node as NetworkNode;
                 if (device != null)
-                    result.AddRange(device.GetAbstractNodes().Where(n => !result.Contains(n)));
+                    result.AddRange(device.GetAbstractNodes<AbstractNode>().Where(n => !result.Contains(n)));
             }
             return result.ToArray();
         }

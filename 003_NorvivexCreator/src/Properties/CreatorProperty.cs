@@ -790,6 +790,20 @@ namespace Norvivex.Creator.Properties
 
         #endregion
 
+        /// <summary>
+        /// A property is itself only: the descriptor's equality (same name and type) would make
+        /// the same-named properties of two nodes one key in the lists and maps of links.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return ReferenceEquals(this, obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+        }
+
         public override string ToString()
         {
             return Name + "=" + GetValueString();

@@ -1,32 +1,34 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Tree;
 
 namespace Norvivex.Creator.Properties
 {
     /// <summary>
     /// A link from an object (a property, a group, a parameter set ...) to a property of a node.
-    /// It keeps its own value and limits: for a snapshot link the value stored for the recall,
-    /// which Flushback writes back to the node's property.
+    /// It is a property of its own, with the definition of the node's property: it keeps its own
+    /// value and limits (for a snapshot the value stored for the recall, which Flushback writes
+    /// back to the node's property) and raises RemoteValueChanged when the node's property
+    /// changes.
     /// </summary>
-    public class RemoteProperty : PropertyDescriptor
+    public class RemoteProperty : CreatorProperty
     {
-        private object value;
+        /// <summary>The node's property changed.</summary>
+        public event RemotePropertyEventHandler RemoteValueChanged;
 
         protected RemoteProperty(ICreatorObject ownerObject, NodeProperty srcProperty, LinkType linkType)
-            : base(srcProperty.Name, null)
+            : base(srcProperty.Attributes.Cast<Attribute>().ToArray(), ownerObject, srcProperty.Info)
         {
-            OwnerObject = ownerObject;
             SrcProperty = srcProperty;
             LinkType = linkType;
-            value = srcProperty.GetValue();
             BrowsableTree = srcProperty.BrowsableTree;
-            if (srcProperty.LimitProperty != null)
-            {
-                LimitProperty = srcProperty.LimitProperty.Clone(this);
-            }
+            LimitProperty = srcProperty.LimitProperty != null ? srcProperty.LimitProperty.Clone(this) : null;
+            SetValue(null, srcProperty.GetValue(), false, false, false, true);
+            srcProperty.ValueChanged += OnSrcPropertyValueChanged;
         }
 
         /// <summary>Returns null when there is no source property.</summary>
@@ -49,83 +51,28 @@ namespace Norvivex.Creator.Properties
 
         protected void CopyStateFrom(RemoteProperty other)
         {
-            value = other.value;
+            SetValue(null, other.GetValue(), false, false, false, true);
             if (other.LimitProperty != null)
                 LimitProperty = other.LimitProperty.Clone(this);
         }
 
-        public ICreatorObject OwnerObject { get; private set; }
         public NodeProperty SrcProperty { get; private set; }
         public LinkType LinkType { get; private set; }
-        public LimitProperty LimitProperty { get; private set; }
-
-        public override string DisplayName
-        {
-            get { return SrcProperty.DisplayName; }
-        }
-
-        public string[] PropertyAttributes
-        {
-            get { return SrcProperty.PropertyAttributes; }
-        }
-
-        /// <summary>Whether the link shows in the tree; taken from the source property.</summary>
-        public bool BrowsableTree { get; set; }
 
         public override TypeConverter Converter
         {
             get { return SrcProperty.Converter; }
         }
 
-        public override Type ComponentType
+        private void OnSrcPropertyValueChanged(object sender, CreatorPropertyEventArgs args)
         {
-            get { return OwnerObject != null ? OwnerObject.GetType() : typeof(object); }
+            RemoteValueChanged?.Invoke(this, new RemotePropertyEventArgs(OwnerObject, this, -1));
         }
 
-        public override bool IsReadOnly
+        /// <summary>Stops following the node's property.</summary>
+        public void Dispose()
         {
-            get { return SrcProperty.ReadOnly; }
-        }
-
-        public override Type PropertyType
-        {
-            get { return SrcProperty.PropertyType; }
-        }
-
-        public object Value
-        {
-            get { return GetValue(); }
-            set { SetValue(value); }
-        }
-
-        public object GetValue()
-        {
-            return value;
-        }
-
-        public override object GetValue(object component)
-        {
-            return value;
-        }
-
-        public void SetValue(object newValue)
-        {
-            value = newValue;
-        }
-
-        public override void SetValue(object component, object newValue)
-        {
-            value = newValue;
-        }
-
-        public string GetValueString()
-        {
-            if (value == null)
-                return string.Empty;
-            TypeConverter converter = Converter;
-            if (converter != null && !(value is string) && converter.CanConvertTo(typeof(string)))
-                return converter.ConvertToString(null, System.Globalization.CultureInfo.InvariantCulture, value);
-            return value.ToString();
+            SrcProperty.ValueChanged -= OnSrcPropertyValueChanged;
         }
 
         public void Flushback(bool forced, bool updateRemoteProp, bool allowQueryUser)
@@ -140,32 +87,19 @@ namespace Norvivex.Creator.Properties
         /// </summary>
         public virtual void Flushback(bool forced, bool updateRemoteProp, bool allowQueryUser, object destGroup)
         {
+            object value = GetValue();
             if (!forced && Equals(SrcProperty.GetValue(), value))
                 return;
             SrcProperty.SetValue(null, value, true, true, true, forced);
             if (updateRemoteProp)
-                value = SrcProperty.GetValue();
+                SetValue(null, SrcProperty.GetValue(), false, false, false, false);
         }
 
-        public virtual CreatorTreeNode CreateTreeNode(AbstractNode srcNode = null)
+        public override CreatorTreeNode CreateTreeNode(AbstractNode srcNode = null)
         {
             if (!BrowsableTree)
                 return null;
             return new RemotePropertyTreeNode(this, srcNode ?? SrcProperty.OwnerNode);
-        }
-
-        public override bool CanResetValue(object component)
-        {
-            return false;
-        }
-
-        public override void ResetValue(object component)
-        {
-        }
-
-        public override bool ShouldSerializeValue(object component)
-        {
-            return true;
         }
 
         /// <summary>Two links are equal when they join the same owner to the same property.</summary>

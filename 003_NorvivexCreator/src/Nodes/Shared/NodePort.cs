@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Northwoods.Go;
+using Norvivex.Creator.Views;
+
+namespace Norvivex.Creator.Nodes.Shared
+{
+    /// <summary>
+    /// A pin of a block on one of its four sides. Audio ports link an output (right) to an input
+    /// (left); logic ports carry control; network ports join devices. A port of a device stands
+    /// for one of its I/O nodes (IONode).
+    /// </summary>
+    public class NodePort : GoPort
+    {
+        /// <summary>Colour of the labels of logic ports.</summary>
+        public static readonly Color LogicLabelColor = Color.DarkOrange;
+
+        private bool indicatorActive;
+
+        public event NodePortEventHandler SourceLinkAdded;
+        public event NodePortEventHandler SourceLinkRemoved;
+
+        public NodePort()
+            : this(PortAlign.UNKNOWN, PortKind.UNKNOWN)
+        {
+        }
+
+        public NodePort(PortAlign portAlign, PortKind portKind)
+        {
+            PortAlign = portAlign;
+            PortKind = portKind;
+            Size = new SizeF(AbstractNode.PIN_SIZE, AbstractNode.PIN_SIZE);
+            Brush = Brushes.Black;
+            Pen = null;
+            Style = GoPortStyle.Rectangle;
+            // Audio flows from right ports to left ports; top and bottom ports go both ways.
+            IsValidFrom = portAlign != PortAlign.LEFT;
+            IsValidTo = portAlign != PortAlign.RIGHT;
+            Label = new NodePortLabel();
+        }
+
+        public PortAlign PortAlign { get; set; }
+        public PortKind PortKind { get; set; }
+        /// <summary>Position of the port on its side, from 0.</summary>
+        public int Index { get; set; }
+        /// <summary>The I/O node that the port of a device stands for, or null.</summary>
+        public IONode IONode { get; set; }
+        public NodePortLabel Label { get; set; }
+
+        public bool IsLogicPort
+        {
+            get { return PortKind == PortKind.LogicIn || PortKind == PortKind.LogicOut; }
+        }
+
+        /// <summary>The block that the port belongs to.</summary>
+        public new AbstractNode ParentNode
+        {
+            get { return Parent as AbstractNode ?? base.ParentNode as AbstractNode; }
+        }
+
+        public AbstractNode GetParentNode()
+        {
+            return ParentNode;
+        }
+
+        public static AbstractNode GetParentNode(NodePort port)
+        {
+            return port != null ? port.ParentNode : null;
+        }
+
+        public bool Linked
+        {
+            get { return LinksCount > 0; }
+        }
+
+        /// <summary>Marks the port (for example a live signal); the port is drawn in the marking colour.</summary>
+        public bool IndicatorActive
+        {
+            get { return indicatorActive; }
+            set
+            {
+                if (indicatorActive == value)
+                    return;
+                indicatorActive = value;
+                Brush = value ? Brushes.LimeGreen : Brushes.Black;
+            }
+        }
+
+        /// <summary>Removes every link of the port from its document.</summary>
+        public void ClearLinks()
+        {
+            foreach (IGoLink link in Links.ToArray())
+            {
+                GoObject obj = link.GoObject;
+                if (obj != null)
+                    obj.Remove();
+                RemoveLink(link);
+            }
+        }
+
+        public override void AddSourceLink(IGoLink link)
+        {
+            base.AddSourceLink(link);
+            SourceLinkAdded?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
+        }
+
+        public override void RemoveLink(IGoLink link)
+        {
+            bool wasSource = SourceLinks.Contains(link);
+            base.RemoveLink(link);
+            if (wasSource)
+                SourceLinkRemoved?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
+        }
+
+        /// <summary>Numbers the ports in their order, from start.</summary>
+        public static void ReindexPorts(IEnumerable<NodePort> ports, int start = 0, bool renameLabels = false)
+        {
+            int index = start;
+            foreach (NodePort port in ports)
+            {
+                port.Index = index++;
+                if (renameLabels && port.Label != null)
+                    port.Label.Text = index.ToString();
+            }
+        }
+
+        public static void ReindexPorts(NodePortCollection ports, int start = 0, bool renameLabels = false)
+        {
+            ReindexPorts(ports.Cast<NodePort>(), start, renameLabels);
+        }
+
+        public override string ToString()
+        {
+            return PortAlign + " " + Index + (Label != null ? " " + Label.Text : string.Empty);
+        }
+    }
+}

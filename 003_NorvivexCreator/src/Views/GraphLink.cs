@@ -1,0 +1,228 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using Northwoods.Go;
+using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Nodes.Shared;
+
+namespace Norvivex.Creator.Views
+{
+    /// <summary>
+    /// A wire of the drawing from an output port (FromPort) to an input port (ToPort), with its
+    /// colour and its three texts (at the start, the middle and the end). Its netlist entry
+    /// joins the two blocks: ":fromID(Bn),toID(Am);" with the 1-based port numbers.
+    /// </summary>
+    public class GraphLink : GoLabeledLink
+    {
+        private Color wireColor = Color.Black;
+        private Color labelColor = Color.Black;
+        private Color labelBgColor = Color.Transparent;
+
+        public GraphLink()
+        {
+            Style = GoStrokeStyle.RoundedLineWithJumpOvers;
+            Pen = new Pen(wireColor);
+        }
+
+        public NodePort FromNodePort
+        {
+            get { return FromPort as NodePort; }
+            set { FromPort = value; }
+        }
+
+        public NodePort ToNodePort
+        {
+            get { return ToPort as NodePort; }
+            set { ToPort = value; }
+        }
+
+        public AbstractNode FromAbstractNode
+        {
+            get { return FromNodePort != null ? FromNodePort.ParentNode : null; }
+        }
+
+        public AbstractNode ToAbstractNode
+        {
+            get { return ToNodePort != null ? ToNodePort.ParentNode : null; }
+        }
+
+        public IGoPort Origin
+        {
+            get { return FromPort; }
+        }
+
+        public IGoPort Destination
+        {
+            get { return ToPort; }
+        }
+
+        public AbstractNode OriginNode
+        {
+            get { return FromAbstractNode; }
+        }
+
+        public AbstractNode DestinationNode
+        {
+            get { return ToAbstractNode; }
+        }
+
+        /// <summary>The device whose drawing holds the wire.</summary>
+        public NetworkNode ParentESP
+        {
+            get
+            {
+                AbstractNode node = FromAbstractNode ?? ToAbstractNode;
+                return node != null ? node.OwnerDSP ?? node as NetworkNode : null;
+            }
+        }
+
+        /// <summary>Audio, network or logic, from the kind of the ports.</summary>
+        public WireInfoType WireType
+        {
+            get
+            {
+                NodePort port = FromNodePort ?? ToNodePort;
+                if (port == null)
+                    return WireInfoType.UNKNOWN;
+                if (port.IsLogicPort)
+                    return WireInfoType.Logic;
+                if (port.PortKind == PortKind.NETWORK || port.PortKind == PortKind.DIGITAL_NETWORK)
+                    return WireInfoType.Network;
+                return WireInfoType.Audio;
+            }
+        }
+
+        public Color WireColor
+        {
+            get { return wireColor; }
+            set
+            {
+                wireColor = value;
+                Pen = new Pen(value, Pen != null ? Pen.Width : 1f);
+            }
+        }
+
+        public string LabelStart
+        {
+            get { return LabelText(FromLabel); }
+            set { FromLabel = MakeLabel(value); }
+        }
+
+        public string LabelMiddle
+        {
+            get { return LabelText(MidLabel); }
+            set { MidLabel = MakeLabel(value); }
+        }
+
+        public string LabelEnd
+        {
+            get { return LabelText(ToLabel); }
+            set { ToLabel = MakeLabel(value); }
+        }
+
+        public Color LabelColor
+        {
+            get { return labelColor; }
+            set
+            {
+                labelColor = value;
+                RefreshLabelProperty();
+            }
+        }
+
+        public Color LabelBgColor
+        {
+            get { return labelBgColor; }
+            set
+            {
+                labelBgColor = value;
+                RefreshLabelProperty();
+            }
+        }
+
+        private static string LabelText(GoObject label)
+        {
+            GoText text = label as GoText;
+            return text != null ? text.Text : string.Empty;
+        }
+
+        private GoText MakeLabel(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return null;
+            GoText label = new GoText();
+            label.Text = text;
+            label.Selectable = false;
+            label.TextColor = labelColor;
+            label.BackgroundColor = labelBgColor;
+            return label;
+        }
+
+        /// <summary>Gives the three texts the link's text colours.</summary>
+        public void RefreshLabelProperty()
+        {
+            foreach (GoText label in new[] { FromLabel, MidLabel, ToLabel }.OfType<GoText>())
+            {
+                label.TextColor = labelColor;
+                label.BackgroundColor = labelBgColor;
+            }
+        }
+
+        /// <summary>Whether the wire is selected in the view that shows it.</summary>
+        public bool IsSelectedGraphLink
+        {
+            get
+            {
+                GoView view = View;
+                return view != null && view.Selection.Contains(this);
+            }
+        }
+
+        public void SetConnection(NodePort fromPort, NodePort toPort)
+        {
+            FromPort = fromPort;
+            ToPort = toPort;
+        }
+
+        /// <summary>Draws the route again between the ports.</summary>
+        public void UpdateRoute()
+        {
+            RealLink.CalculateStroke();
+        }
+
+        /// <summary>A new wire with the settings (style, route, colours, texts) but not the ports of this one.</summary>
+        public GraphLink CreateShallowCopy()
+        {
+            GraphLink copy = new GraphLink();
+            copy.Style = Style;
+            copy.Orthogonal = Orthogonal;
+            copy.wireColor = wireColor;
+            copy.Pen = new Pen(wireColor, Pen != null ? Pen.Width : 1f);
+            copy.labelColor = labelColor;
+            copy.labelBgColor = labelBgColor;
+            copy.LabelStart = LabelStart;
+            copy.LabelMiddle = LabelMiddle;
+            copy.LabelEnd = LabelEnd;
+            copy.Visible = Visible;
+            copy.Printable = Printable;
+            return copy;
+        }
+
+        /// <summary>":fromID(Bn),toID(Am);" or empty when an end is missing.</summary>
+        public string SerializeNetList()
+        {
+            NodePort from = FromNodePort;
+            NodePort to = ToNodePort;
+            if (from == null || to == null || from.ParentNode == null || to.ParentNode == null)
+                return string.Empty;
+            return ":" + NetListEnd(from, "B") + "," + NetListEnd(to, "A") + ";";
+        }
+
+        private static string NetListEnd(NodePort port, string side)
+        {
+            AbstractNode node = port.IONode ?? port.ParentNode;
+            int number = (port.IONode != null ? port.IONode.PinIndex : port.Index) + 1;
+            return node.GetNodeNetListID() + "(" + side + number + ")";
+        }
+    }
+}
