@@ -651,7 +651,7 @@ namespace Norvivex.Creator.General
 
                 foreach (Object theObject in dragSelection)
                 {
-                    if (!(theObject is Norvivex.Creator.View.GraphLink))
+                    if (!(theObject is Norvivex.Creator.Views.GraphLink))
                     {
                         draggedItem = true;
                         break;

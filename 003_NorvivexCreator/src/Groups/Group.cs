@@ -1376,7 +1376,7 @@ namespace Norvivex.Creator.Groups
 				while (selectionEnum.MoveNext())
 				{
 					object obj = selectionEnum.Current;
-					if (obj is GraphLink) continue;
+					if (obj is Views.GraphLink) continue;
 					if (!(obj is AbstractNode)) return false;
 					AbstractNode anode = (AbstractNode)obj;
 					if (!IsConnectable(anode)) return false;
