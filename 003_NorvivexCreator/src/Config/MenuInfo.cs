@@ -3,7 +3,7 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
 using Norvivex.LegoLib.Util;
-using Norvivex.Creator.General.IDEForm;
+using static Norvivex.Creator.General.IDEForm;
 
 namespace Norvivex.Creator.Config
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Norvivex.Creator.General.IDEForm;
+using static Norvivex.Creator.General.IDEForm;
 using Norvivex.LegoLib.Util;
 using System.Drawing;
 using System.Xml;

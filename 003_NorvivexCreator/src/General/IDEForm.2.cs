@@ -22,7 +22,6 @@ using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.Macros;
 
 using Norvivex.LegoLib;
 using Norvivex.LegoLib.Util;

@@ -5,27 +5,16 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using Norvivex.Creator.Dialogs;
-using Norvivex.Creator.General.FirmwareRecovery;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Nodes.DSP;
-using Norvivex.Creator.Nodes.DSP.MicroBlocks;
-using Norvivex.Creator.Settings;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.Views;
-using Norvivex.LegoComUtility;
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Communication;
-using Norvivex.LegoSharedComponents.SystemStore;
-using Norvivex.LegoStorage;
 using IDE.CommandBars;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
 using IDE.Menus;
 using IDE.WinControls;
 using Northwoods.Go;
-using Norvivex.CreatorConfigurationSupport;
-using Norvivex.LegoLib.Communication.Gonzo;
 
 namespace Norvivex.Creator.General
 {
