@@ -435,6 +435,8 @@ namespace Norvivex.Creator.Nodes
         /// <summary>Places the ports on the body's edges, one pitch apart plus their spacing.</summary>
         protected virtual void UpdatePortObjectsBounds()
         {
+            if (skipUpdatePortObjectBounds || ignoreUpdatingPortObjectsBounds)
+                return;
             RectangleF body = GetPortBaseBounds();
             PlaceVertical(leftPorts, PortAlign.LEFT, body.Left - PIN_SIZE, body.Top);
             PlaceVertical(rightPorts, PortAlign.RIGHT, body.Right, body.Top);

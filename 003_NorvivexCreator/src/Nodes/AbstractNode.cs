@@ -214,7 +214,13 @@ namespace Norvivex.Creator.Nodes
         public virtual NetworkNode OwnerDSP
         {
             get { return ownerDSP; }
-            set { ownerDSP = value; }
+            set
+            {
+                if (ownerDSP == value)
+                    return;
+                ownerDSP = value;
+                RaiseOwnerDspChanged();
+            }
         }
 
         /// <summary>The device of the node: the node itself for a device, else its owner.</summary>

@@ -80,6 +80,15 @@ namespace Norvivex.Creator.Nodes
             AddClipboardMenuItems(fromGraphView, contextMenu);
         }
 
+        /// <summary>Registers the module with its owning device (for example as a routed source).</summary>
+        protected virtual void RegisterOwner()
+        {
+        }
+
+        protected virtual void UnregisterOwner()
+        {
+        }
+
         protected virtual void AddParamSetToSelfTrigger(ParameterSet paramSet, int indexSelf)
         {
         }

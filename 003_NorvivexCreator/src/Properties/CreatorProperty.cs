@@ -90,6 +90,15 @@ namespace Norvivex.Creator.Properties
         /// <summary>The definition from the configuration that this property was made from.</summary>
         public CreatorPropertyInfo Info { get; private set; }
 
+        /// <summary>
+        /// Gives the property its own copy of the definition, which the definitions of the same
+        /// block type share, before the property's definition is changed.
+        /// </summary>
+        public void ReplaceInfoWithClone()
+        {
+            Info = Info.Clone();
+        }
+
         public ICreatorObject OwnerObject { get; private set; }
 
         public override string DisplayName

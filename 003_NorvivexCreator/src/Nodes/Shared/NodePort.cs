@@ -18,6 +18,8 @@ namespace Norvivex.Creator.Nodes.Shared
         public static readonly Color LogicLabelColor = Color.DarkOrange;
 
         private bool indicatorActive;
+        private bool mute;
+        private bool selectedInput;
 
         public event NodePortEventHandler SourceLinkAdded;
         public event NodePortEventHandler SourceLinkRemoved;
@@ -48,6 +50,72 @@ namespace Norvivex.Creator.Nodes.Shared
         /// <summary>The I/O node that the port of a device stands for, or null.</summary>
         public IONode IONode { get; set; }
         public NodePortLabel Label { get; set; }
+
+        /// <summary>Whether the port takes one link only (a new link replaces the old one).</summary>
+        public bool IsValidSingleLink { get; set; }
+
+        /// <summary>Whether labels must not propagate over the links of this port.</summary>
+        public bool IsProhibitPropagation { get; set; }
+
+        /// <summary>The tooltip of the port: that of its label.</summary>
+        public string TooltipText
+        {
+            get { return Label != null ? Label.tooltipText : string.Empty; }
+            set
+            {
+                if (Label != null)
+                    Label.tooltipText = value ?? string.Empty;
+            }
+        }
+
+        /// <summary>Whether the channel of the port is muted (drawn with a red frame).</summary>
+        public bool Mute
+        {
+            get { return mute; }
+            set
+            {
+                mute = value;
+                UpdatePortShape();
+            }
+        }
+
+        /// <summary>Whether this input is the one that its selector block has selected.</summary>
+        public bool SelectedInput
+        {
+            get { return selectedInput; }
+            set
+            {
+                selectedInput = value;
+                UpdatePortShape();
+            }
+        }
+
+        /// <summary>Draws the port for its state (mute, selection, no label propagation).</summary>
+        public void UpdatePortShape()
+        {
+            Pen = mute ? new Pen(Color.Red, 2f) : IsProhibitPropagation ? new Pen(Color.Gray, 1f) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dot } : null;
+            if (!indicatorActive)
+                Brush = selectedInput ? Brushes.Blue : Brushes.Black;
+        }
+
+        public override string GetToolTip(GoView view)
+        {
+            string tooltip = TooltipText;
+            return string.IsNullOrEmpty(tooltip) ? (Label != null ? Label.Text : null) : tooltip;
+        }
+
+        public override void AddDestinationLink(IGoLink link)
+        {
+            if (IsValidSingleLink)
+            {
+                foreach (IGoLink old in DestinationLinks.ToArray())
+                {
+                    if (old != link && old.GoObject != null)
+                        old.GoObject.Remove();
+                }
+            }
+            base.AddDestinationLink(link);
+        }
 
         public bool IsLogicPort
         {
