@@ -42,7 +42,7 @@ namespace DalneDex
 		}
 		public bool Match(IPAddress ip)
 		{
-			var iplist = ipaddrtable.Split(new char[] { ',' });
+			var iplist = (ipaddrtable ?? "").Split(new char[] { ',', '{', '}', ';' });
 			foreach(var ips in iplist)
 			{
 				if (IPAddress.TryParse(ips, out var dev_ip) && dev_ip.Equals(ip)) return true;
@@ -61,7 +61,7 @@ namespace DalneDex
 			return ipaddrtable;
 		}
 
-		public bool IsCommunicating() { return sock.Connected; }
+		public bool IsCommunicating() { return sock == null || sock.Connected; }
 		public void Kill()
 		{
 			Console.WriteLine("[SVC] Killing proxy " + proxyId + " : param= '" + proxyParam + "'");

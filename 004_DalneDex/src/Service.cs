@@ -254,12 +254,12 @@ namespace DalneDex
 				}
 				else if (TestCommand(cmd, "LAUNCH", out param))
 				{
-					var resultStr = CmdLaunchNewProxy(param) ? "LAUNCH OK\\0" : "LAUNCH NG\\0";
+					var resultStr = CmdLaunchNewProxy(param) ? "LAUNCH OK\0" : "LAUNCH NG\0";
 					sock.Send(Encoding.UTF8.GetBytes(resultStr));
 				}
 				else if (TestCommand(cmd, "PROJECTFILE", out param))
 				{
-					var resultStr = CmdProjectFile(param) ? "PROJECTFILE OK\\0" : "PROJECTFILE NG\\0";
+					var resultStr = CmdProjectFile(param) ? "PROJECTFILE OK\0" : "PROJECTFILE NG\0";
 					sock.Send(Encoding.UTF8.GetBytes(resultStr));
 				}
 				else if (TestCommand(cmd, "GETPROJECTFILE", out param))
