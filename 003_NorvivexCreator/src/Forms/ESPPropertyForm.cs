@@ -10,6 +10,7 @@ namespace Norvivex.Creator.Forms
 	using Norvivex.Creator.Nodes;
 	using Norvivex.Creator.General;
 	using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
+	using GPIOCardType = Norvivex.Creator.Nodes.NetworkNode.GPIOCardType;
 
 	/// <summary>
 	/// Common properties
@@ -698,7 +699,7 @@ namespace Norvivex.Creator.Forms
 		/// GPIO slot indexes are 1 and 2, so index 0 is never used. Same numbering scheme as
 		/// m_oldIOCardType.
 		/// </summary>
-		private Norvivex.Creator.Nodes.GPIOCardType[] m_oldGOIOCardType = new Norvivex.Creator.Nodes.GPIOCardType[3];
+		private Norvivex.Creator.Nodes.NetworkNode.GPIOCardType[] m_oldGOIOCardType = new Norvivex.Creator.Nodes.NetworkNode.GPIOCardType[3];
 		private Norvivex.Creator.Nodes.ESP myesp;
 		/// <summary>
 		/// Snapshot of the eight audio slot types taken when the form opens. Closing compares

@@ -127,11 +127,6 @@ namespace Norvivex.Creator.Nodes
 	/// DSPx1 (0) is the default. StatusBarEx counts DSPx1 as one DSP and DSPx4 as four.
 	/// </summary>
 	public  enum DSPType {DSPx1=0,DSPx4};
-    public enum GPIOCardType
-    {
-        NOCARD = 0,
-        GPIO,OTHER
-     };
 
 	public  enum InputLevel{None, Green, orange, Red}
 	

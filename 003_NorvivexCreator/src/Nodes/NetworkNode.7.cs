@@ -388,8 +388,9 @@ namespace Norvivex.Creator.Nodes
 
 		public enum GPIOCardType
 		{
-			Empty = 0,
-			GPIO
+			NOCARD = 0,
+			GPIO,
+			OTHER
 		}
 
 		[System.ComponentModel.TypeConverter(typeof(Norvivex.Creator.Converters.GlobalOutTypeConverter))]

@@ -15,7 +15,7 @@ namespace Norvivex.Creator.Scan
 		public int m_ID;
 		public Norvivex.Creator.Nodes.DSPType m_DspType;
 		public Norvivex.Creator.Nodes.NetworkNode.IOCardType[] m_Slot;
-		public Norvivex.Creator.Nodes.GPIOCardType[] m_GpSlot;
+		public Norvivex.Creator.Nodes.NetworkNode.GPIOCardType[] m_GpSlot;
 		public bool[] m_Technic;
 		public string[] m_TecBuildVersion;
 		public string m_strBuildVersion;
@@ -28,7 +28,7 @@ namespace Norvivex.Creator.Scan
 			// 1–8 and GP slots 1–2, with index 0 unused. m_Technic takes IDs 0–32, but
 			// m_TecBuildVersion holds only 0–15.
 			this.m_Slot = new Norvivex.Creator.Nodes.NetworkNode.IOCardType[9];
-			this.m_GpSlot = new Norvivex.Creator.Nodes.GPIOCardType[3];
+			this.m_GpSlot = new Norvivex.Creator.Nodes.NetworkNode.GPIOCardType[3];
 			this.m_Technic = new bool[33];
 			this.m_strEspLable = "";
 			m_TecBuildVersion = new string[16];

@@ -14,6 +14,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.View;
 using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
+using GPIOCardType = Norvivex.Creator.Nodes.NetworkNode.GPIOCardType;
 
 namespace Norvivex.Creator.Views
 {
