@@ -39,7 +39,7 @@ namespace Norvivex.Creator.Nodes
         public virtual NodeWindow NodeGui
         {
             get { return nodeGui; }
-            protected set { nodeGui = value; }
+            set { nodeGui = value; }
         }
 
         /// <summary>The property form of the block; null when it has none.</summary>
@@ -170,7 +170,7 @@ namespace Norvivex.Creator.Nodes
             return menu;
         }
 
-        protected ContextMenu CreateDefaultContextMenu(GoView view)
+        public virtual ContextMenu CreateDefaultContextMenu(GoView view)
         {
             return CreateDefaultContextMenu();
         }

@@ -482,6 +482,20 @@ namespace Norvivex.Creator.Nodes
             return null;
         }
 
+        /// <summary>The value of the property with the name; setting it changes the property.</summary>
+        public object this[string propertyName]
+        {
+            get { return GetPropertyValue(propertyName); }
+            set { SetPropertyValue(propertyName, value); }
+        }
+
+        /// <summary>The older form with a bank name; the properties have one (default) bank.</summary>
+        public object this[string bankName, string propertyName]
+        {
+            get { return GetPropertyValue(propertyName); }
+            set { SetPropertyValue(propertyName, value); }
+        }
+
         public object GetPropertyValue(string propertyName)
         {
             CreatorProperty prop = GetProperty(propertyName);

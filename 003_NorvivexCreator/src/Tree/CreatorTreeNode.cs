@@ -30,6 +30,13 @@ namespace Norvivex.Creator.Tree
             Text = text;
         }
 
+        /// <summary>An entry with its own text for the object (for example a choice in a list).</summary>
+        public CreatorTreeNode(string text, ICreatorObject ownerObject)
+            : this(ownerObject)
+        {
+            Text = text;
+        }
+
         public CreatorTreeNode(ICreatorObject ownerObject)
             : this()
         {

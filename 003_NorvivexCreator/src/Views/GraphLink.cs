@@ -17,6 +17,8 @@ namespace Norvivex.Creator.Views
         private Color wireColor = Color.Black;
         private Color labelColor = Color.Black;
         private Color labelBgColor = Color.Transparent;
+        private GoText startLabel;
+        private GoText endLabel;
 
         public GraphLink()
         {
@@ -104,8 +106,8 @@ namespace Norvivex.Creator.Views
 
         public string LabelStart
         {
-            get { return LabelText(FromLabel); }
-            set { FromLabel = MakeLabel(value); }
+            get { return LabelText(startLabel); }
+            set { SetEndLabel(ref startLabel, value); }
         }
 
         public string LabelMiddle
@@ -116,8 +118,31 @@ namespace Norvivex.Creator.Views
 
         public string LabelEnd
         {
-            get { return LabelText(ToLabel); }
-            set { ToLabel = MakeLabel(value); }
+            get { return LabelText(endLabel); }
+            set { SetEndLabel(ref endLabel, value); }
+        }
+
+        private void SetEndLabel(ref GoText label, string text)
+        {
+            if (label != null)
+                Remove(label);
+            label = MakeLabel(text);
+            if (label != null)
+                Add(label);
+            LayoutChildren(null);
+        }
+
+        /// <summary>The start and end texts sit at the two ends of the line.</summary>
+        public override void LayoutChildren(GoObject childchanged)
+        {
+            base.LayoutChildren(childchanged);
+            GoLink line = RealLink;
+            if (line == null || line.PointsCount < 2)
+                return;
+            if (startLabel != null)
+                startLabel.SetSpotLocation(BottomLeft, line.GetPoint(0));
+            if (endLabel != null)
+                endLabel.SetSpotLocation(BottomRight, line.GetPoint(line.PointsCount - 1));
         }
 
         public Color LabelColor
@@ -161,7 +186,7 @@ namespace Norvivex.Creator.Views
         /// <summary>Gives the three texts the link's text colours.</summary>
         public void RefreshLabelProperty()
         {
-            foreach (GoText label in new[] { FromLabel, MidLabel, ToLabel }.OfType<GoText>())
+            foreach (GoText label in new GoObject[] { startLabel, MidLabel, endLabel }.OfType<GoText>())
             {
                 label.TextColor = labelColor;
                 label.BackgroundColor = labelBgColor;
@@ -187,7 +212,10 @@ namespace Norvivex.Creator.Views
         /// <summary>Draws the route again between the ports.</summary>
         public void UpdateRoute()
         {
-            RealLink.CalculateStroke();
+            // A change of the routing mode makes the line compute its route again.
+            bool orthogonal = Orthogonal;
+            Orthogonal = !orthogonal;
+            Orthogonal = orthogonal;
         }
 
         /// <summary>A new wire with the settings (style, route, colours, texts) but not the ports of this one.</summary>

@@ -104,19 +104,6 @@ namespace Norvivex.Creator.Nodes.Shared
             return string.IsNullOrEmpty(tooltip) ? (Label != null ? Label.Text : null) : tooltip;
         }
 
-        public override void AddDestinationLink(IGoLink link)
-        {
-            if (IsValidSingleLink)
-            {
-                foreach (IGoLink old in DestinationLinks.ToArray())
-                {
-                    if (old != link && old.GoObject != null)
-                        old.GoObject.Remove();
-                }
-            }
-            base.AddDestinationLink(link);
-        }
-
         public bool IsLogicPort
         {
             get { return PortKind == PortKind.LogicIn || PortKind == PortKind.LogicOut; }
@@ -168,8 +155,46 @@ namespace Norvivex.Creator.Nodes.Shared
             }
         }
 
+        /// <summary>Asks the port's block before a new link is drawn to or from the port; it may cancel.</summary>
+        public event NodePortEventHandler BeforeAddLink;
+
+        /// <summary>A link is valid when both ports allow it and neither block cancels it.</summary>
+        public override bool IsValidLink(IGoPort toPort)
+        {
+            if (!base.IsValidLink(toPort) || !AllowsNewLink())
+                return false;
+            NodePort to = toPort as NodePort;
+            return to == null || to.AllowsNewLink();
+        }
+
+        private bool AllowsNewLink()
+        {
+            NodePortEventArgs args = new NodePortEventArgs(this);
+            BeforeAddLink?.Invoke(this, args);
+            return !args.Cancel;
+        }
+
+        /// <summary>A port that takes one link only drops its other links when it gets a new one.</summary>
+        private void DropOtherLinks(IGoLink link)
+        {
+            if (!IsValidSingleLink)
+                return;
+            foreach (IGoLink old in Links.ToArray())
+            {
+                if (old != link && old.GoObject != null)
+                    old.GoObject.Remove();
+            }
+        }
+
+        public override void AddDestinationLink(IGoLink link)
+        {
+            DropOtherLinks(link);
+            base.AddDestinationLink(link);
+        }
+
         public override void AddSourceLink(IGoLink link)
         {
+            DropOtherLinks(link);
             base.AddSourceLink(link);
             SourceLinkAdded?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
         }
