@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 
-namespace Norvivex.Creator.View
+namespace Norvivex.Creator.Views
 {
     /// <summary>
     /// Status bar with three panels: connection state, ESP information and zoom. The middle panel
