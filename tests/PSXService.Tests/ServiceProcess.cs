@@ -87,11 +87,19 @@ namespace PSXService.Tests
 		/// <summary>Starts bin's PSXService.exe and waits until it answers on port 10004.</summary>
 		public ServiceProcess Start(string args = "")
 		{
-			WaitForFreePort();
-			Service = StartMono("PSXService.exe", args);
-			Assert.True(WaitFor(() => Service.HasExited || IsListening(), 30), "service did not listen on 10004\n" + Output);
-			Assert.False(Service.HasExited, "service exited at start\n" + Output);
-			return this;
+			try
+			{
+				WaitForFreePort();
+				Service = StartMono("PSXService.exe", args);
+				Assert.True(WaitFor(() => Service.HasExited || IsListening(), 30), "service did not listen on 10004\n" + Output);
+				Assert.False(Service.HasExited, "service exited at start\n" + Output);
+				return this;
+			}
+			catch
+			{
+				Dispose();
+				throw;
+			}
 		}
 
 		public static void WaitForFreePort()
