@@ -31,6 +31,16 @@ namespace Norvivex.Creator.General
         {
         }
 
+        public FileVersion(int major, int minor, int build, int revision)
+            : this(new[] { major, minor, build, revision })
+        {
+        }
+
+        public static implicit operator Version(FileVersion version)
+        {
+            return version != null ? version.Version : null;
+        }
+
         /// <summary>
         /// Reads the first dotted number in the text (after a "v" in a file name); null when the
         /// text holds none.
@@ -87,6 +97,11 @@ namespace Norvivex.Creator.General
         public double ToDouble()
         {
             return double.Parse(Math.Max(parts[0], 0) + "." + Math.Max(parts[1], 0), CultureInfo.InvariantCulture);
+        }
+
+        public int CompareTo(Version other)
+        {
+            return other == null ? 1 : CompareTo(new FileVersion(other));
         }
 
         public int CompareTo(FileVersion other)

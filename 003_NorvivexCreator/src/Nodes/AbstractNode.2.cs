@@ -337,6 +337,12 @@ namespace Norvivex.Creator.Nodes
                 port.IndicatorActive = linked;
         }
 
+        /// <summary>The label that an audio route linked to the port carries on.</summary>
+        public virtual string GetPortLabelForLinkedAudioRoute(NodePort port)
+        {
+            return port != null && port.Label != null ? port.Label.Text : string.Empty;
+        }
+
         /// <summary>Fits the port's label to its text next to the port.</summary>
         public void SetSuitableLabelBounds(NodePort port, string labelText)
         {
@@ -606,6 +612,14 @@ namespace Norvivex.Creator.Nodes
             Body.Height = CalculateBodyHeight();
             LayoutChildren(null);
             InvalidateViews();
+        }
+
+        /// <summary>The port gap items of the block's menu in the property panel.</summary>
+        public void CreatePortSpacingMenuOptions(System.Windows.Forms.ContextMenu contextMenu)
+        {
+            contextMenu.MenuItems.Add("-");
+            contextMenu.MenuItems.Add(new System.Windows.Forms.MenuItem("Add Port Gap", OnMenuSetPortGap));
+            contextMenu.MenuItems.Add(new System.Windows.Forms.MenuItem("Clear Port Gaps", OnMenuClearPortGap));
         }
 
         /// <summary>Whether the device of the node lets the user space its ports.</summary>

@@ -36,7 +36,8 @@ namespace Norvivex.Creator.Nodes
         private bool initialized;
 
         public event CreatorPropertyEventHandler PropertyValueChanged;
-        public event CreatorPropertyEventHandler LabelValueChanging;
+        /// <summary>Before the label changes; a handler may alter the new text or cancel.</summary>
+        public event EventHandler<TextChangingEventArgs> LabelValueChanging;
         public event CreatorPropertyEventHandler LabelValueChanged;
         public event CreatorPropertyEventHandler TitleValueChanged;
         public event CreatorPropertyEventHandler PropertyReadOnlyChanged;
@@ -459,9 +460,16 @@ namespace Norvivex.Creator.Nodes
             return property != null;
         }
 
-        public CreatorProperty[] GetProperties()
+        /// <summary>The properties as the property grid and the tree editors take them.</summary>
+        public PropertyDescriptorCollection GetProperties()
         {
-            return properties.ToArray();
+            return new PropertyDescriptorCollection(properties.ToArray());
+        }
+
+        /// <summary>The class name of the block's definition.</summary>
+        public string GetClassName()
+        {
+            return NodeInfo != null && NodeInfo.ClassName != null ? NodeInfo.ClassName : GetType().FullName;
         }
 
         public static CreatorProperty FindProperty(CreatorPropertyCollection properties, string propertyName)
@@ -572,9 +580,17 @@ namespace Norvivex.Creator.Nodes
                     ApplicationLog.Debug("AbstractNode", fault);
                     return;
                 }
-                LabelValueChanging?.Invoke(this, args);
-                if (args.Cancel)
-                    return;
+                if (LabelValueChanging != null)
+                {
+                    TextChangingEventArgs textArgs = new TextChangingEventArgs(args.OldValue as string, args.NewValue as string);
+                    LabelValueChanging(this, textArgs);
+                    if (textArgs.Cancel)
+                    {
+                        args.Cancel = true;
+                        return;
+                    }
+                    args.NewValue = textArgs.NewValue;
+                }
             }
             OnBeforePropertyValueChange(sender, args);
         }

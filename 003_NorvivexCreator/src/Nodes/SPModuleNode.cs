@@ -55,12 +55,6 @@ namespace Norvivex.Creator.Nodes
             return graphDoc != null ? graphDoc.GetNodes(GetType()).ToList() : new List<AbstractNode>();
         }
 
-        /// <summary>The label that an audio route linked to the port carries on.</summary>
-        public virtual string GetPortLabelForLinkedAudioRoute(NodePort port)
-        {
-            return port != null && port.Label != null ? port.Label.Text : string.Empty;
-        }
-
         /// <summary>Colours of the head: the normal ones, or grey when the module is out of its chain.</summary>
         public virtual void SetColorScheme(bool enabled)
         {

@@ -5,6 +5,19 @@ using System.Collections.Generic;
 namespace Norvivex.Creator.Properties
 {
     /// <summary>
+    /// Properties taken out of a collection.
+    /// </summary>
+    public class PropertiesEventArgs : EventArgs
+    {
+        public PropertiesEventArgs(IList<CreatorProperty> properties)
+        {
+            Properties = properties;
+        }
+
+        public IList<CreatorProperty> Properties { get; private set; }
+    }
+
+    /// <summary>
     /// The properties of a node in their definition order, found by index or by name.
     /// </summary>
     public class CreatorPropertyCollection : IEnumerable<CreatorProperty>
@@ -12,8 +25,8 @@ namespace Norvivex.Creator.Properties
         private readonly List<CreatorProperty> list = new List<CreatorProperty>();
         private readonly Dictionary<string, CreatorProperty> byName = new Dictionary<string, CreatorProperty>();
 
-        /// <summary>Raised with the property that was taken out of the collection.</summary>
-        public event CreatorPropertyEventHandler Removed;
+        /// <summary>Raised with the properties that were taken out of the collection.</summary>
+        public event EventHandler<PropertiesEventArgs> Removed;
 
         public CreatorPropertyCollection()
         {
@@ -91,7 +104,7 @@ namespace Norvivex.Creator.Properties
             if (property == null || !list.Remove(property))
                 return false;
             byName.Remove(property.Name);
-            Removed?.Invoke(this, new CreatorPropertyEventArgs(property.OwnerObject, property));
+            Removed?.Invoke(this, new PropertiesEventArgs(new[] { property }));
             return true;
         }
 
@@ -107,10 +120,11 @@ namespace Norvivex.Creator.Properties
 
         public void Clear()
         {
-            foreach (CreatorProperty property in list.ToArray())
-            {
-                Remove(property);
-            }
+            CreatorProperty[] removed = list.ToArray();
+            list.Clear();
+            byName.Clear();
+            if (removed.Length > 0)
+                Removed?.Invoke(this, new PropertiesEventArgs(removed));
         }
 
         public bool Contains(string name)

@@ -15,7 +15,7 @@ namespace Norvivex.Creator.Properties
     /// back to the node's property) and raises RemoteValueChanged when the node's property
     /// changes.
     /// </summary>
-    public class RemoteProperty : CreatorProperty
+    public class RemoteProperty : NodeProperty
     {
         /// <summary>The node's property changed.</summary>
         public event RemotePropertyEventHandler RemoteValueChanged;

@@ -193,6 +193,13 @@ namespace Norvivex.Creator.Views
             }
         }
 
+        /// <summary>Shows or hides the wire with its texts (for example when its blocks are hidden).</summary>
+        public void UpdateLinkVisibleState(bool visible)
+        {
+            Visible = visible;
+            Printable = visible;
+        }
+
         /// <summary>Whether the wire is selected in the view that shows it.</summary>
         public bool IsSelectedGraphLink
         {
