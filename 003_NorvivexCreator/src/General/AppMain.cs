@@ -16,6 +16,7 @@ using Northwoods.Go;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
 using Application = System.Windows.Forms.Application;
+using Splasher = Norvivex.Creator.View.Splasher;
 
 namespace Norvivex.Creator.General
 {
@@ -37,6 +38,14 @@ namespace Norvivex.Creator.General
         public static CultureInfo SystemCulture
         {
             get { return _systemCulture; }
+        }
+
+        /// <summary>
+        /// The main window (older callers reach it through here).
+        /// </summary>
+        public static IDEForm GetMainForm()
+        {
+            return IDEForm.Instance;
         }
 
         /// <summary>

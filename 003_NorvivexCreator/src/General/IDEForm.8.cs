@@ -332,6 +332,8 @@ namespace Norvivex.Creator.General
     {
       UNKNOWN,
 
+      DUMMY,
+
       SEPARETOR,
 
       ZOOM_BOX,
