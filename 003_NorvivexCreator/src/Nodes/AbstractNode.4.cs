@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -16,7 +17,7 @@ namespace Norvivex.Creator.Nodes
     /// What the user does with a block: its context menu, its property form (WinForms) or window
     /// (WPF), its entry in the project tree, copies, and the older tree interface (ManagedObject).
     /// </summary>
-    public partial class AbstractNode
+    public partial class AbstractNode : ICustomTypeDescriptor
     {
         private AbstractForm nodeForm;
         private NodeWindow nodeGui;
@@ -349,6 +350,71 @@ namespace Norvivex.Creator.Nodes
         public virtual bool HandleRedo(GoChangedEventArgs args)
         {
             return false;
+        }
+
+        #endregion
+
+        #region Property grid (ICustomTypeDescriptor)
+
+        /// <summary>The property grid shows the block's browsable properties, not its drawing members.</summary>
+        PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes)
+        {
+            return new PropertyDescriptorCollection(Properties.Where(p => p.IsBrowsable).ToArray<PropertyDescriptor>());
+        }
+
+        PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties()
+        {
+            return ((ICustomTypeDescriptor)this).GetProperties(null);
+        }
+
+        object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd)
+        {
+            return this;
+        }
+
+        AttributeCollection ICustomTypeDescriptor.GetAttributes()
+        {
+            return TypeDescriptor.GetAttributes(this, true);
+        }
+
+        string ICustomTypeDescriptor.GetClassName()
+        {
+            return TypeDescriptor.GetClassName(this, true);
+        }
+
+        string ICustomTypeDescriptor.GetComponentName()
+        {
+            return LabelString;
+        }
+
+        TypeConverter ICustomTypeDescriptor.GetConverter()
+        {
+            return TypeDescriptor.GetConverter(this, true);
+        }
+
+        EventDescriptor ICustomTypeDescriptor.GetDefaultEvent()
+        {
+            return null;
+        }
+
+        PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty()
+        {
+            return null;
+        }
+
+        object ICustomTypeDescriptor.GetEditor(Type editorBaseType)
+        {
+            return TypeDescriptor.GetEditor(this, editorBaseType, true);
+        }
+
+        EventDescriptorCollection ICustomTypeDescriptor.GetEvents(Attribute[] attributes)
+        {
+            return EventDescriptorCollection.Empty;
+        }
+
+        EventDescriptorCollection ICustomTypeDescriptor.GetEvents()
+        {
+            return EventDescriptorCollection.Empty;
         }
 
         #endregion

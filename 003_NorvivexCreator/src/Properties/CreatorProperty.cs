@@ -155,6 +155,7 @@ namespace Norvivex.Creator.Properties
                 if (readOnly == value)
                     return;
                 readOnly = value;
+                ReplaceAttribute(new ReadOnlyAttribute(value));
                 ReadOnlyChanged?.Invoke(this, new CreatorPropertyEventArgs(OwnerObject, this, !value, value));
             }
         }
@@ -167,8 +168,17 @@ namespace Norvivex.Creator.Properties
                 if (browsable == value)
                     return;
                 browsable = value;
+                ReplaceAttribute(new BrowsableAttribute(value));
                 BrowsableChanged?.Invoke(this, new CreatorPropertyEventArgs(OwnerObject, this, !value, value));
             }
+        }
+
+        /// <summary>Keeps the descriptor's attributes (which the property grid filters on) in step with the settings.</summary>
+        private void ReplaceAttribute(Attribute attribute)
+        {
+            List<Attribute> attributes = AttributeArray != null ? AttributeArray.Where(a => a.GetType() != attribute.GetType()).ToList() : new List<Attribute>();
+            attributes.Add(attribute);
+            AttributeArray = attributes.ToArray();
         }
 
         public override bool IsReadOnly
