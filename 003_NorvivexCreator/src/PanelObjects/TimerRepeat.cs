@@ -15,6 +15,13 @@ namespace Norvivex.Creator.PanelObjects
 			Weekly	=	2
 		}
 
+		/// <summary>The half of the day of the timer's hour (index of the AM/PM choice).</summary>
+		public enum TimerAMPM
+		{
+			AM	=	0,
+			PM	=	1
+		}
+
 		private TimerRepeatType _repeatType;
 		private System.DateTime _dateTime = System.DateTime.Now;
 		private bool[] _dayOfWeekFlags = new bool[7];

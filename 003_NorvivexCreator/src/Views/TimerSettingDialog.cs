@@ -48,7 +48,7 @@ namespace Norvivex.Creator.Views
         /// </summary>
 		private System.ComponentModel.Container components = null;
 
-        private Norvivex.Creator.PanelObjects.Timer _timer;
+        private Norvivex.Creator.PanelObjects.Timers.Timer _timer;
         private Norvivex.Creator.PanelObjects.TimerRepeat _newTimerRepeat = new TimerRepeat();
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Norvivex.Creator.Views
             this.KeyDown += new KeyEventHandler(OnKeyDown);
         }
 
-        public TimerSettingDialog(Norvivex.Creator.PanelObjects.Timer timer) : this()
+        public TimerSettingDialog(Norvivex.Creator.PanelObjects.Timers.Timer timer) : this()
         {
             _timer = timer;
 
