@@ -131,7 +131,7 @@ namespace PSXServiceLauncher
             {
                 Console.WriteLine("Exception: " + ex.Message);
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// Runs schtasks elevated; with shell execute it pauses for Enter so the console result

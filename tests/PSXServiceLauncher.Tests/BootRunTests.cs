@@ -85,7 +85,7 @@ namespace PSXServiceLauncher.Tests
             string home = LauncherProcess.NewHome();
             string machines = Path.Combine(LauncherProcess.InstallDir, "PSXMachines");
 
-            int code = LauncherProcess.Run("-d", home, startedChildren: started).ExitCode;
+            int code = LauncherProcess.Run("-d", home, startedChildren: started, captureOutput: false).ExitCode;
 
             Assert.Equal(0, code);
             string log = File.ReadAllText(Path.Combine(ProgramData, "log"));
@@ -106,6 +106,19 @@ namespace PSXServiceLauncher.Tests
             Assert.Contains("{1,127.0.0.1};", first);
             Assert.DoesNotContain("{2,127.0.0};", first);
             Assert.Contains("{1,127.0.0.2,ME=5000};", File.ReadAllText(Path.Combine(machines, "netlist2")));
+        }
+
+        [Fact]
+        public void ManagementFlagThatCannotRunSchtasks_ReportsItAndDoesNotBootRun()
+        {
+            File.WriteAllText(Path.Combine(ProgramData, "autorun"), "[MISC]\r\nSELF_ID=1;\r\n");
+            string elsewhere = LauncherProcess.NewHome();
+
+            var (code, output) = LauncherProcess.Run("-del", elsewhere, stdin: "\n", startedChildren: started, workingDir: elsewhere);
+
+            Assert.Contains("Exception: ", output);
+            Assert.Empty(started);
+            Assert.Equal(0, code);
         }
     }
 }

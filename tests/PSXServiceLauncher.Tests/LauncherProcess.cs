@@ -23,16 +23,17 @@ namespace PSXServiceLauncher.Tests
         }
 
         /// <summary>
-        /// Starts the launcher in bin/ (with bin/ on PATH, where schtasks.exe is found), feeds stdin, and waits
-        /// for it to exit. With startedChildren, the processes it starts are collected while it runs, and it
-        /// writes to the test's own output: they inherit it and must keep writing after the launcher ends.
+        /// Starts the launcher in workingDir, by default bin/ (then with bin/ on PATH too, where schtasks.exe
+        /// is found), feeds stdin, and waits for it to exit; the processes it starts are collected into
+        /// startedChildren. Without captureOutput it writes to the test's own output: what it starts inherits
+        /// that and must keep writing after the launcher ends.
         /// </summary>
-        public static (int ExitCode, string Output) Run(string args, string home, string stdin = "", List<int> startedChildren = null, int timeoutMs = 60000)
+        public static (int ExitCode, string Output) Run(string args, string home, string stdin = "", List<int> startedChildren = null, string workingDir = null, bool captureOutput = true)
         {
-            bool redirect = startedChildren == null;
+            bool redirect = captureOutput;
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(InstallDir, "PSXServiceLauncher.exe") + "\" " + args)
             {
-                WorkingDirectory = InstallDir,
+                WorkingDirectory = workingDir ?? InstallDir,
                 UseShellExecute = false,
                 RedirectStandardInput = redirect,
                 RedirectStandardOutput = redirect,
@@ -41,7 +42,8 @@ namespace PSXServiceLauncher.Tests
             psi.EnvironmentVariables["HOME"] = home;
             psi.EnvironmentVariables.Remove("XDG_DATA_HOME");
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            psi.EnvironmentVariables["PATH"] = InstallDir + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
+            if (workingDir == null)
+                psi.EnvironmentVariables["PATH"] = InstallDir + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
 
             var output = new StringBuilder();
             using (var p = new Process { StartInfo = psi })
@@ -57,7 +59,7 @@ namespace PSXServiceLauncher.Tests
                     p.StandardInput.Close();
                 }
 
-                var deadline = DateTime.Now.AddMilliseconds(timeoutMs);
+                var deadline = DateTime.Now.AddMinutes(1);
                 while (!p.WaitForExit(200))
                 {
                     if (startedChildren != null)
@@ -69,7 +71,7 @@ namespace PSXServiceLauncher.Tests
                         throw new TimeoutException("PSXServiceLauncher did not exit: " + output);
                     }
                 }
-                if (redirect) p.WaitForExit();
+                if (redirect) p.WaitForExit(5000);
                 lock (output) return (p.ExitCode, output.ToString());
             }
         }
