@@ -79,7 +79,13 @@ namespace Norvivex.Creator.Properties
             SoipIndices = info.SoipIndices;
             PropertyAttributes = info.PropertyAttributes ?? new string[0];
             AllowMultiObjectLink = true;
-            if (info.Min != null || info.Max != null || info.Step != null)
+            // A level (the definition gives it the attribute "level") gets limits that a volume
+            // control can edit; other ranged values get plain limits.
+            if (PropertyAttributes.Contains("level") && info.Min != null && info.Max != null)
+            {
+                LimitProperty = new VolumeLimitProperty(this);
+            }
+            else if (info.Min != null || info.Max != null || info.Step != null)
             {
                 LimitProperty = new LimitProperty(this);
             }
