@@ -1,5 +1,4 @@
 using Northwoods.Go;
-using Northwoods.Go.Model;
 
 namespace Norvivex.Creator.CustomControlPanels
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Northwoods.Go;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Mixer;
 using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.Customs

@@ -3,7 +3,6 @@ using System.Drawing;
 using Northwoods.Go;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.CtrlFactory;
 using Norvivex.Creator.View;
 
 namespace Norvivex.Creator.Customs

@@ -6,11 +6,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.View;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Net.TCP;
-using Norvivex.Creator.Net.Message;
-using Norvivex.Creator.Plugins.Panels;
-using Norvivex.Creator.Plugins.Nodes;
 using Norvivex.Creator.Properties;
-using Norvivex.Plugins;
 
 
 namespace Norvivex.Creator.Customs

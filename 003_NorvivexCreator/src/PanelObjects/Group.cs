@@ -39,7 +39,8 @@ namespace Norvivex.Creator.PanelObjects.Groups
 			Both = 1,
 			Fader = 2,
 			Mute = 3,
-			Selector = 4
+			Selector = 4,
+			Controlcast = 5
 		}
 
 		#endregion
@@ -491,7 +492,7 @@ namespace Norvivex.Creator.PanelObjects.Groups
 			}
 			catch (Exception xcp)
 			{
-				Norvivex.LegoLib.Log.Logger.Error(xcp);
+				ApplicationLog.Error(xcp);
 
 				return "";
 			}
@@ -823,6 +824,58 @@ namespace Norvivex.Creator.PanelObjects.Groups
 
 		#endregion
 
+		#region Members
+
+		/// <summary>Whether the group's blocks are on a Gonzo DSP (their level tops out at 0 dB).</summary>
+		public bool IsGonzoGroup()
+		{
+			AbstractNode baseObj = GetGroupBaseObject();
+			return baseObj != null && baseObj.OwnerDSP is Gonzo;
+		}
+
+		/// <summary>The highest level of the group's blocks (12 dB when the group has none).</summary>
+		public double GetDeviceMaxLevel()
+		{
+			AbstractNode baseObj = GetGroupBaseObject();
+			CreatorProperty prop = baseObj != null ? baseObj.GetProperty(PROP_LEVEL) : null;
+			if (prop != null && prop.LimitProperty != null && prop.LimitProperty.Max is double)
+				return (double)prop.LimitProperty.Max;
+			return 12.0;
+		}
+
+		/// <summary>
+		/// Gives the level track bars (Tag "level") of a form the scale of the group master
+		/// fader: hundredths of a dB from -60 to +12 dB, 0.5 dB steps.
+		/// </summary>
+		public static void InitializeTrackBars(Control control)
+		{
+			if (control == null)
+				return;
+			TrackBar trackBar = control as TrackBar;
+			if (trackBar != null && PROP_LEVEL.Equals(trackBar.Tag))
+			{
+				trackBar.Minimum = -6000;
+				trackBar.Maximum = 1200;
+				trackBar.SmallChange = 50;
+				trackBar.LargeChange = 250;
+				trackBar.TickFrequency = 600;
+			}
+			foreach (Control child in control.Controls)
+				InitializeTrackBars(child);
+		}
+
+		/// <summary>Writes the member's offset from the master level into its Assign element.</summary>
+		public void SerializeOffsetData(System.Xml.XmlWriter writer, AbstractNode node, RemoteProperty remoteProperty)
+		{
+			if (writer == null || remoteProperty == null)
+				return;
+			object diff = GetDiffValue(remoteProperty.SrcProperty);
+			if (diff is double)
+				writer.WriteAttributeString("offset", ((double)diff).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		#endregion
+
 		#region Tree
 
 		public override CreatorTreeNode CreateTreeNode()
@@ -1044,7 +1097,7 @@ namespace Norvivex.Creator.PanelObjects.Groups
 			}
 			catch (Exception xcp)
 			{
-				Norvivex.LegoLib.Log.Logger.Error(xcp);
+				ApplicationLog.Error(xcp);
 				return "";
 			}
 			finally

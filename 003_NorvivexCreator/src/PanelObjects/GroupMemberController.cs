@@ -5,12 +5,8 @@ using System.Collections.Generic;
 using Northwoods.Go;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Objects;
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Proxies;
-using Norvivex.Creator.Utilities;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Serialization;
 using Norvivex.Creator.PanelObjects.Groups;
 
 namespace Norvivex.Creator.PanelObjects

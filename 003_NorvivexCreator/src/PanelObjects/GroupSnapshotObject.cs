@@ -5,7 +5,6 @@ using System.Text;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
-using Norvivex.LegoLib.Log;
 using Norvivex.Creator.PanelObjects.Groups;
 
 namespace Norvivex.Creator.PanelObjects
@@ -288,7 +287,7 @@ namespace Norvivex.Creator.PanelObjects
 			}
 			catch(Exception ex)
 			{
-				Logger.Error( ex );
+				ApplicationLog.Error( ex );
 				return "";
 			}
 			finally

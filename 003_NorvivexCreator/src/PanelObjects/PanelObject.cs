@@ -170,6 +170,23 @@ namespace Norvivex.Creator.PanelObjects
 			get { return Regex.Replace(GetType().Name, "(?<=[a-z])(?=[A-Z])", " "); }
 		}
 
+		/// <summary>The kind of the object as the Assign entries of the project file name it.</summary>
+		public AssignTargetType TargetType
+		{
+			get
+			{
+				if (this is ParameterSets.ParameterSet)
+					return AssignTargetType.ParameterSet;
+				if (this is Groups.Group)
+					return AssignTargetType.Group;
+				if (this is RCGroups.RCGroup)
+					return AssignTargetType.RCGroup;
+				if (this is PanelList)
+					return AssignTargetType.PanelList;
+				return AssignTargetType.Timer;
+			}
+		}
+
 		public override string ToString()
 		{
 			return TitleString + " " + Index + ": " + LabelString;

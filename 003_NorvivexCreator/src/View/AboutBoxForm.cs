@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
-using Norvivex.Creator.Utility;
 using System.Windows.Forms;
 
 namespace Norvivex.Creator.View {

@@ -8,7 +8,6 @@ using Northwoods.Go;
 
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Links;
 using Norvivex.Creator.Customs;
 using Norvivex.Creator.ParameterSets;
 using Norvivex.Creator.Presets;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Northwoods.Go;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Utils;
-using Northwoods.GoXProject.IO;
 using Norvivex.Creator.Controls;
 using System.Reflection;
 using System.Resources;

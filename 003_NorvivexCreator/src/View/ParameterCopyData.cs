@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.JukeBox;
 using Norvivex.Creator.General;
 namespace Norvivex.Creator.View
 {

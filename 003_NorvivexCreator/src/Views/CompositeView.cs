@@ -3,7 +3,6 @@ using Norvivex.Creator.Config;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Serialization;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.Views

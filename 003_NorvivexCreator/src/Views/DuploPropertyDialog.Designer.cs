@@ -6,9 +6,7 @@ namespace Norvivex.Creator.Views
     using System.Collections;
     using Norvivex.Creator.Nodes;
     using Norvivex.Creator.Views;
-    using Norvivex.Creator.Resources;
     using Norvivex.Creator.Properties;
-    using Norvivex.LegacyEditorLibrary.Keyed_Streams;
     using Northwoods.Go;
 
     public partial class DuploPropertyDialog : Form

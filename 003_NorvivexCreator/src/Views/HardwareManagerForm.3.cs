@@ -22,10 +22,8 @@ using Norvivex.Creator.Net.Discovery;
 using Norvivex.Creator.Net.Firmware;
 using Norvivex.Creator.Net.Firmware.GonzoImageV2;
 using Norvivex.Creator.Net.Updates;
-using Norvivex.Creator.Plpubd;
 using Norvivex.Creator.Net.Firmware.Aec;
 
-using Norvivex.Creator.Resources;
 
 using Norvivex.LegoLib;
 

@@ -13,10 +13,8 @@ using Norvivex.Creator.Net.Dante;
 using Tftp.Net;
 using System.Collections.Concurrent;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Tasks;
 using IDE.WinControls;
 using Norvivex.LegoLib;
-using Norvivex.Creator.Nodes.Updates;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net;
 

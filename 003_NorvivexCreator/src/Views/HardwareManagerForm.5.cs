@@ -12,8 +12,6 @@ using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Firmware.Cloud;
 using Norvivex.Creator.Net.Threading;
-using Norvivex.Utility.Tasks;
-using Norvivex.Utility.Extensions;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Net.Firmware;

@@ -10,9 +10,7 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Project;
 using Norvivex.LegoLib;
-using Norvivex.Creator.Devices;
 
 namespace Norvivex.Creator.Views {
 	public partial class HardwareManagerForm : System.Windows.Forms.Form, IAsyncIPUpdateTask {

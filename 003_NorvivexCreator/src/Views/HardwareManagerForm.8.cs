@@ -19,13 +19,10 @@ using Serilog;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.UILibrary;
-using Norvivex.Creator.UserControls;
 
 using Norvivex.Creator.Net;
 using static Norvivex.Creator.Nodes.DeviceSeed;
 using System.Web;
-using Norvivex.Creator.API;
 using Norvivex.Creator.Util;
 
 namespace Norvivex.Creator.Views

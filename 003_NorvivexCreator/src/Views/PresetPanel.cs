@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using Norvivex.Creator.Controller;
-using Norvivex.Creator.Models;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 

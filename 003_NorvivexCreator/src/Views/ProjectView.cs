@@ -3,7 +3,6 @@ using System.Windows;
 using Northwoods.Go;
 using Norvivex.Creator.Nodes;
 using System.Windows.Forms;
-using Norvivex.Creator.Project;
 using Newtonsoft.Json;
 
 namespace Norvivex.Creator.Views

@@ -7,7 +7,6 @@ using System.Data;
 using System.Drawing;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
-using Norvivex.Utilities;
 #endregion Using...
 
 namespace Norvivex.Creator.Views

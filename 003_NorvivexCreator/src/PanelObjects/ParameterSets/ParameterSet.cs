@@ -605,6 +605,43 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 		}
 
 		/// <summary>
+		/// The set's entries of the trigger/action/link tables of the DSP: those of the network
+		/// nodes that the set reaches, asked with the set's link number (2000 + index).
+		/// </summary>
+		public string[] SerializeNetListTriggerActionLinktable(NetworkNode ownerDSP)
+		{
+			string[] result = { "", "", "" };
+			if (ownerDSP == null || !HasRemote())
+				return result;
+			List<NetworkNode> networkNodes = new List<NetworkNode>();
+			foreach (AbstractNode node in GetRemoteOwners().OfType<AbstractNode>())
+			{
+				NetworkNode networkNode = node as NetworkNode ?? node.OwnerDSP;
+				if (networkNode != null && !networkNodes.Contains(networkNode))
+					networkNodes.Add(networkNode);
+			}
+			foreach (NetworkNode networkNode in networkNodes)
+			{
+				string[] entries = networkNode.SerializeNetListTriggerActionLinktable(ownerDSP, 2000 + Index);
+				for (int i = 0; i < result.Length && i < entries.Length; i++)
+					result[i] += entries[i];
+			}
+			return result;
+		}
+
+		/// <summary>Whether the set holds blocks of a Summit D device.</summary>
+		public bool HasSummitDPset()
+		{
+			foreach (AbstractNode node in GetRemoteOwners().OfType<AbstractNode>())
+			{
+				NetworkNode networkNode = node as NetworkNode ?? node.OwnerDSP;
+				if (networkNode != null && networkNode.IsSummitD)
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// The set's netlist line for the DSP: the stored values of the linked properties of the
 		/// blocks on that DSP, PSETn={addr:BLOCKid.prop=value,...};
 		/// </summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -75,6 +76,34 @@ namespace Norvivex.Creator.PanelObjects.Timers
 			{
 				dialog.ShowDialog(IDEForm.Instance);
 			}
+		}
+
+		/// <summary>
+		/// Writes what of the timer reaches the DSP (its parameter sets that program it, its
+		/// properties of blocks on it); the parameter sets it recalls go into
+		/// parameterSetsReferenced. Returns whether the timer has programming for the DSP.
+		/// </summary>
+		public bool SerializeProgrammingForOwnerDsp(NetworkNode dsp, string prefix, out string data, List<ParameterSet> parameterSetsReferenced)
+		{
+			data = string.Empty;
+			if (dsp == null || !HasRemote())
+				return false;
+			StringBuilder outStr = new StringBuilder();
+			foreach (ParameterSet pset in GetRemotePanelObjects().Select(r => r.SrcPanelObject).OfType<ParameterSet>())
+			{
+				outStr.AppendLine(prefix + "Timer \"" + LabelString + "\" recalls Parameter Set " + pset.Index + ": \"" + pset.LabelString + "\"");
+				if (parameterSetsReferenced != null && !parameterSetsReferenced.Contains(pset))
+					parameterSetsReferenced.Add(pset);
+			}
+			foreach (AbstractNode node in GetRemoteOwners().OfType<AbstractNode>())
+			{
+				if (node == dsp || node.OwnerDSP == dsp)
+					outStr.AppendLine(prefix + "Timer \"" + LabelString + "\" property is owned by \"" + node.LabelString + "\" within dsp \"" + dsp.LabelString + "\"");
+			}
+			data = outStr.ToString();
+			bool result = data.Length > 0;
+			SetDUTResult(result);
+			return result;
 		}
 
 		/// <summary>
