@@ -26,6 +26,7 @@ namespace PSXServiceLauncher.Tests
         static readonly string ProgramData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Norvivex Professional", "ControlSpace");
         static readonly string[] SavedFiles = { "autorun", "log" };
         readonly List<int> started = new List<int>();
+        readonly string home = LauncherProcess.NewHome();
 
         public BootRunTests()
         {
@@ -67,6 +68,7 @@ namespace PSXServiceLauncher.Tests
                 File.Delete(path);
                 if (File.Exists(path + ".testbak")) File.Move(path + ".testbak", path);
             }
+            Directory.Delete(home, true);
         }
 
         static bool PortInUse()
@@ -82,7 +84,6 @@ namespace PSXServiceLauncher.Tests
                 "CSPFILENAME=\"Boot.csp\"\r\n[MISC]\r\nSELF_ID=1;;\r\n[IP_ADDRESS_TABLE]\r\n{1,127.0.0.1};\r\n{2,127.0.0};\r\n\r\n[XML]\r\n" +
                 "### NETLIST SEPARATOR ###\r\n" +
                 "[MISC]\r\nSELF_ID=2;\r\n[IP_ADDRESS_TABLE]\r\n{1,127.0.0.2,ME=5000};\r\n\r\n[XML]\r\n");
-            string home = LauncherProcess.NewHome();
             string machines = Path.Combine(LauncherProcess.InstallDir, "PSXMachines");
 
             int code = LauncherProcess.Run("-d", home, startedChildren: started, captureOutput: false).ExitCode;
@@ -112,9 +113,7 @@ namespace PSXServiceLauncher.Tests
         public void ManagementFlagThatCannotRunSchtasks_ReportsItAndDoesNotBootRun()
         {
             File.WriteAllText(Path.Combine(ProgramData, "autorun"), "[MISC]\r\nSELF_ID=1;\r\n");
-            string elsewhere = LauncherProcess.NewHome();
-
-            var (code, output) = LauncherProcess.Run("-del", elsewhere, stdin: "\n", startedChildren: started, workingDir: elsewhere);
+            var (code, output) = LauncherProcess.Run("-del", home, stdin: "\n", startedChildren: started, workingDir: home);
 
             Assert.Contains("Exception: ", output);
             Assert.Empty(started);

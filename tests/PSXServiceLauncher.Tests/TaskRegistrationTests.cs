@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Xml;
 using Xunit;
@@ -7,9 +8,12 @@ namespace PSXServiceLauncher.Tests
     /// <summary>
     /// -add / -rel / -del run from the install folder, as a user does, with the schtasks.exe stand-in in bin/.
     /// </summary>
-    public class TaskRegistrationTests
+    public class TaskRegistrationTests : IDisposable
     {
         const string TaskName = "ControlSpace Designer";
+        readonly string home = LauncherProcess.NewHome();
+
+        public void Dispose() => Directory.Delete(home, true);
 
         static string RegisteredTaskFile(string home) => Path.Combine(home, ".local", "share", "schtasks", TaskName + ".xml");
 
@@ -26,7 +30,6 @@ namespace PSXServiceLauncher.Tests
         [Fact]
         public void Add_RegistersBootTaskStartingLauncherWithDebugFlag()
         {
-            string home = LauncherProcess.NewHome();
             var (code, output) = LauncherProcess.Run("-add", home, stdin: "\n");
 
             Assert.Equal(0, code);
@@ -40,7 +43,6 @@ namespace PSXServiceLauncher.Tests
         [Fact]
         public void Rel_RegistersBootTaskWithoutArguments()
         {
-            string home = LauncherProcess.NewHome();
             var (code, output) = LauncherProcess.Run("-rel", home);
 
             Assert.Equal(0, code);
@@ -53,7 +55,6 @@ namespace PSXServiceLauncher.Tests
         [Fact]
         public void Del_DeletesRegisteredTask_AndReportsFailureWhenNoneIsLeft()
         {
-            string home = LauncherProcess.NewHome();
             LauncherProcess.Run("-rel", home);
             Assert.True(File.Exists(RegisteredTaskFile(home)));
 
