@@ -520,7 +520,7 @@ namespace Norvivex.Creator.Config
             // gives "Tool". A current directory with fewer than two segments makes the index
             // negative, and the lookup throws.
             string fullPath = Directory.GetCurrentDirectory();
-            string[] splitString = { "\\" };
+            string[] splitString = { "\\", "/" };
             string[] subFolder = fullPath.Split(splitString, StringSplitOptions.RemoveEmptyEntries);
             int subFolderCount = subFolder.Length;
             string spkrDataDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Norvivex Professional\\ControlSpace\\" +  subFolder[subFolderCount - 2];

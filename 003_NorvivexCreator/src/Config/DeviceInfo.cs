@@ -136,7 +136,7 @@ namespace Norvivex.Creator.Config
 			var FolderPath = ProjectFilePath;
 
 			string path;
-			char[] del = { '\\' };
+			char[] del = { '\\', '/' };
 			string[] token;
 
 			// Takes the second-to-last folder of the working directory; a path with fewer than two

@@ -77,6 +77,7 @@ namespace Norvivex.Creator.General
         public IDEForm()
         {
             instance = this;
+            CreatorPropertyInfo.ParseLinkableObjects();
             ProjectConfiguration = new Norvivex.Creator.Config.Configuration(Path.Combine(Application.StartupPath, ConfigFileName));
             InitializeComponent();
             Text = ProjectConfiguration.ApplicationInfo.Name;
