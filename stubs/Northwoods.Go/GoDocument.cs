@@ -24,9 +24,8 @@ namespace Northwoods.Go
     public class GoDocument : IEnumerable<GoObject>
     {
         // Document hints. The object hints (902 inserted, 903 removed, 901 changed) are on GoLayer.
-        public const int ChangedName = 100;
-        public const int ChangedModified = 201;
-        public const int RepaintAll = 101;
+        internal const int ChangedName = 100;
+        internal const int ChangedModified = 201;
 
         private static int myNextDocumentID;
 
@@ -105,20 +104,10 @@ namespace Northwoods.Go
             set { myUserFlags = value; }
         }
 
-        public object UserObject { get; set; }
-
         public bool IsReadOnly { get; set; }
 
-        // Document-wide permissions, checked by every object's CanMove, CanDelete and so on.
-        public bool AllowSelect { get; set; } = true;
+        /// <summary>When false, no object of the document can be moved (GoObject.CanMove).</summary>
         public bool AllowMove { get; set; } = true;
-        public bool AllowResize { get; set; } = true;
-        public bool AllowReshape { get; set; } = true;
-        public bool AllowDelete { get; set; } = true;
-        public bool AllowCopy { get; set; } = true;
-        public bool AllowEdit { get; set; } = true;
-        public bool AllowLink { get; set; } = true;
-        public bool AllowInsert { get; set; } = true;
 
         /// <summary>When true, objects that enter the document get a unique PartID if they have none (-1).</summary>
         public bool MaintainsPartID
@@ -132,12 +121,6 @@ namespace Northwoods.Go
             }
         }
 
-        public int LastPartID
-        {
-            get { return myLastPartID; }
-            set { myLastPartID = value; }
-        }
-
         private void AssignPartIDs(GoObject obj)
         {
             IGoIdentifiablePart part = obj as IGoIdentifiablePart;
@@ -149,31 +132,6 @@ namespace Northwoods.Go
             GoGroup g = obj as GoGroup;
             if (g != null)
                 foreach (GoObject c in g.CopyArray()) AssignPartIDs(c);
-        }
-
-        /// <summary>The object (top-level or inside a group) with the given PartID, or null.</summary>
-        public IGoIdentifiablePart FindPart(int id)
-        {
-            foreach (GoObject o in this)
-            {
-                IGoIdentifiablePart p = FindPart(o, id);
-                if (p != null) return p;
-            }
-            return null;
-        }
-
-        private static IGoIdentifiablePart FindPart(GoObject o, int id)
-        {
-            IGoIdentifiablePart p = o as IGoIdentifiablePart;
-            if (p != null && p.PartID == id) return p;
-            GoGroup g = o as GoGroup;
-            if (g != null)
-                foreach (GoObject c in g)
-                {
-                    p = FindPart(c, id);
-                    if (p != null) return p;
-                }
-            return null;
         }
 
         internal void OnObjectEntered(GoObject obj)
@@ -245,17 +203,6 @@ namespace Northwoods.Go
             return all.ToArray();
         }
 
-        /// <summary>Number of top-level objects in all layers.</summary>
-        public int Count
-        {
-            get
-            {
-                int n = 0;
-                foreach (GoLayer l in myLayers) n += l.Count;
-                return n;
-            }
-        }
-
         /// <summary>Every top-level object, layer by layer, back to front (a snapshot).</summary>
         public GoLayerCollectionObjectEnumerator GetEnumerator()
         {
@@ -266,7 +213,7 @@ namespace Northwoods.Go
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         /// <summary>The union of the bounds of all visible objects; empty when there are none.</summary>
-        public RectangleF ComputeBounds()
+        internal RectangleF ComputeBounds()
         {
             bool any = false;
             RectangleF r = RectangleF.Empty;
@@ -283,9 +230,9 @@ namespace Northwoods.Go
         /// Adds copies of the objects, moved by offset, and returns the copies. Links are copied
         /// only with both their ports.
         /// </summary>
-        public virtual IGoCollection CopyFromCollection(IGoCollection coll, bool copyableOnly, bool dragging, SizeF offset, GoCopyDictionary env)
+        internal IGoCollection CopyFromCollection(IGoCollection coll, bool copyableOnly, SizeF offset)
         {
-            if (env == null) env = new GoCopyDictionary();
+            GoCopyDictionary env = new GoCopyDictionary();
             GoCollection result = new GoCollection();
             List<GoObject> links = new List<GoObject>();
             foreach (GoObject o in coll)
@@ -349,7 +296,7 @@ namespace Northwoods.Go
         public virtual void RaiseChanged(int hint, int subhint, object obj, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect)
         {
             GoChangedEventArgs e = new GoChangedEventArgs(this, hint, subhint, obj, oldI, oldVal, oldRect, newI, newVal, newRect);
-            if (hint != ChangedModified && hint != RepaintAll) IsModified = true;
+            if (hint != ChangedModified) IsModified = true;
             OnChanged(e);
         }
 
@@ -401,8 +348,6 @@ namespace Northwoods.Go
         /// <summary>True while the undo manager is putting back an edit.</summary>
         public bool IsUndoing { get { return UndoManager != null && UndoManager.IsUndoing; } }
 
-        public bool IsRedoing { get { return UndoManager != null && UndoManager.IsRedoing; } }
-
         public virtual bool CanUndo()
         {
             return UndoManager != null && UndoManager.CanUndo();
@@ -435,7 +380,7 @@ namespace Northwoods.Go
             return UndoManager != null && UndoManager.FinishTransaction(tname);
         }
 
-        public virtual bool AbortTransaction()
+        internal bool AbortTransaction()
         {
             return UndoManager != null && UndoManager.AbortTransaction();
         }
@@ -449,7 +394,7 @@ namespace Northwoods.Go
     public class GoLayer : IEnumerable<GoObject>
     {
         // Hints the document raises for its objects; the designer's handlers test these numbers.
-        public const int ChangedObject = 901;
+        internal const int ChangedObject = 901;
         public const int InsertedObject = 902;
         public const int RemovedObject = 903;
 
@@ -461,25 +406,10 @@ namespace Northwoods.Go
         {
             myDocument = doc;
             myView = view;
-            Visible = true;
-            AllowSelect = AllowMove = AllowResize = AllowReshape = AllowDelete = AllowCopy = AllowEdit = AllowLink = AllowInsert = true;
         }
 
         public GoDocument Document { get { return myDocument; } }
-        public GoView View { get { return myView; } }
-        public bool IsInDocument { get { return myDocument != null; } }
-
-        public bool Visible { get; set; }
-        public bool AllowSelect { get; set; }
-        public bool AllowMove { get; set; }
-        public bool AllowResize { get; set; }
-        public bool AllowReshape { get; set; }
-        public bool AllowDelete { get; set; }
-        public bool AllowCopy { get; set; }
-        public bool AllowEdit { get; set; }
-        public bool AllowLink { get; set; }
-        public bool AllowInsert { get; set; }
-        public object Identifier { get; set; }
+        internal GoView View { get { return myView; } }
 
         public int Count { get { return myObjects.Count; } }
 
@@ -546,12 +476,23 @@ namespace Northwoods.Go
                 foreach (GoObject c in g) CollectPortLinks(c, links);
         }
 
-        /// <summary>Moves a top-level object in front of (or, with false, behind) all others in the layer.</summary>
-        public void MoveToFront(GoObject obj, bool front = true)
+        /// <summary>Moves a top-level object in front of (front) or behind all others in the layer.</summary>
+        public void MoveToFront(GoObject obj, bool front)
         {
             if (!Contains(obj)) return;
             myObjects.Remove(obj);
             if (front) myObjects.Add(obj); else myObjects.Insert(0, obj);
+            if (myDocument != null) myDocument.UpdateViews();
+            else if (myView != null) myView.Invalidate();
+        }
+
+        /// <summary>Puts a top-level object of this layer just in front of dest (painted after it); with no dest, first (at the back).</summary>
+        public void MoveAfter(GoObject dest, GoObject obj)
+        {
+            if (!Contains(obj) || obj == dest) return;
+            myObjects.Remove(obj);
+            int i = dest != null && Contains(dest) ? myObjects.IndexOf(dest) + 1 : 0;
+            myObjects.Insert(i, obj);
             if (myDocument != null) myDocument.UpdateViews();
             else if (myView != null) myView.Invalidate();
         }
@@ -570,9 +511,8 @@ namespace Northwoods.Go
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         /// <summary>Paints the visible objects that reach into the clip rectangle (document coordinates).</summary>
-        public virtual void Paint(System.Drawing.Graphics g, GoView view, RectangleF clipRect)
+        internal void Paint(System.Drawing.Graphics g, GoView view, RectangleF clipRect)
         {
-            if (!Visible) return;
             foreach (GoObject o in myObjects.ToArray())
             {
                 // A control object always places (or hides) its control, even when out of sight.
@@ -584,9 +524,8 @@ namespace Northwoods.Go
         }
 
         /// <summary>The front-most object at the point: a group's innermost child that contains it.</summary>
-        public virtual GoObject PickObject(PointF p, bool selectableOnly)
+        internal GoObject PickObject(PointF p, bool selectableOnly)
         {
-            if (!Visible) return null;
             for (int i = myObjects.Count - 1; i >= 0; i--)
             {
                 GoObject o = myObjects[i];
@@ -623,22 +562,12 @@ namespace Northwoods.Go
         }
 
         public GoLayer Default { get { return myDefault; } }
-        public int Count { get { return myLayers.Count; } }
-        public GoLayer this[int i] { get { return myLayers[i]; } }
 
         public GoLayer CreateNewLayerBefore(GoLayer dest)
         {
             GoLayer l = new GoLayer(myDocument, null);
             int i = dest == null ? 0 : myLayers.IndexOf(dest);
             myLayers.Insert(Math.Max(0, i), l);
-            return l;
-        }
-
-        public GoLayer CreateNewLayerAfter(GoLayer dest)
-        {
-            GoLayer l = new GoLayer(myDocument, null);
-            int i = dest == null ? myLayers.Count - 1 : myLayers.IndexOf(dest);
-            myLayers.Insert(i + 1, l);
             return l;
         }
 
@@ -652,16 +581,6 @@ namespace Northwoods.Go
             myDocument.UpdateViews();
         }
 
-        /// <summary>Puts moving just in front of dest (painted after it).</summary>
-        public void MoveAfter(GoLayer dest, GoLayer moving)
-        {
-            if (moving == null || moving == dest || !myLayers.Contains(moving)) return;
-            myLayers.Remove(moving);
-            int i = dest == null ? myLayers.Count - 1 : myLayers.IndexOf(dest);
-            myLayers.Insert(i + 1, moving);
-            myDocument.UpdateViews();
-        }
-
         public IEnumerator<GoLayer> GetEnumerator() { return new List<GoLayer>(myLayers).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -672,7 +591,7 @@ namespace Northwoods.Go
     /// </summary>
     public class GoChangedEventArgs : EventArgs, IGoUndoableEdit
     {
-        public GoChangedEventArgs(GoDocument doc, int hint, int subhint, object obj, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect)
+        internal GoChangedEventArgs(GoDocument doc, int hint, int subhint, object obj, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect)
         {
             Document = doc;
             Hint = hint;
@@ -686,7 +605,7 @@ namespace Northwoods.Go
             NewRect = newRect;
         }
 
-        public GoChangedEventArgs(GoChangedEventArgs e)
+        internal GoChangedEventArgs(GoChangedEventArgs e)
             : this(e.Document, e.Hint, e.SubHint, e.Object, e.OldInt, e.OldValue, e.OldRect, e.NewInt, e.NewValue, e.NewRect)
         {
         }
@@ -696,16 +615,16 @@ namespace Northwoods.Go
         public int SubHint { get; set; }
         public object Object { get; set; }
         public GoObject GoObject { get { return Object as GoObject; } }
-        public int OldInt { get; set; }
+        internal int OldInt { get; set; }
         public object OldValue { get; set; }
-        public RectangleF OldRect { get; set; }
-        public int NewInt { get; set; }
+        internal RectangleF OldRect { get; set; }
+        internal int NewInt { get; set; }
         public object NewValue { get; set; }
-        public RectangleF NewRect { get; set; }
+        internal RectangleF NewRect { get; set; }
 
         public object GetValue(bool undo) { return undo ? OldValue : NewValue; }
         public int GetInt(bool undo) { return undo ? OldInt : NewInt; }
-        public RectangleF GetRect(bool undo) { return undo ? OldRect : NewRect; }
+        internal RectangleF GetRect(bool undo) { return undo ? OldRect : NewRect; }
 
         public string PresentationName
         {
@@ -785,7 +704,7 @@ namespace Northwoods.Go
             myItems.Clear();
         }
 
-        public void AddRange(IEnumerable<GoObject> objs)
+        internal void AddRange(IEnumerable<GoObject> objs)
         {
             foreach (GoObject o in objs) Add(o);
         }
@@ -815,12 +734,10 @@ namespace Northwoods.Go
         private readonly GoObject[] myItems;
         private int myIndex = -1;
 
-        public GoCollectionEnumerator(GoObject[] items)
+        internal GoCollectionEnumerator(GoObject[] items)
         {
             myItems = items ?? new GoObject[0];
         }
-
-        public int Count { get { return myItems.Length; } }
 
         public GoObject Current
         {
@@ -858,7 +775,7 @@ namespace Northwoods.Go
     /// <summary>Walks the top-level objects of all layers of a document.</summary>
     public class GoLayerCollectionObjectEnumerator : GoCollectionEnumerator
     {
-        public GoLayerCollectionObjectEnumerator(GoObject[] items) : base(items)
+        internal GoLayerCollectionObjectEnumerator(GoObject[] items) : base(items)
         {
         }
 

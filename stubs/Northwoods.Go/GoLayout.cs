@@ -14,8 +14,8 @@ namespace Northwoods.Go.Layout
     public class GoLayoutLayeredDigraph
     {
         public GoDocument Document { get; set; }
-        public float ColumnSpacing { get; set; } = 60;
-        public float LayerSpacing { get; set; } = 30;
+        private const float ColumnSpacing = 60;
+        private const float LayerSpacing = 30;
 
         public void PerformLayout()
         {

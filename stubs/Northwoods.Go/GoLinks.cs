@@ -16,8 +16,6 @@ namespace Northwoods.Go
         Ellipse,
         Triangle,
         Rectangle,
-        Diamond,
-        Plus,
         Times,
     }
 
@@ -28,17 +26,13 @@ namespace Northwoods.Go
         RoundedLine,
         RoundedLineWithJumpOvers,
         RoundedLineWithJumpGaps,
-        LineWithJumpOvers,
-        LineWithJumpGaps,
     }
 
-    /// <summary>How a link's stroke is reshaped when a port moves: recomputed, or its inner points scaled.</summary>
+    /// <summary>How a link's stroke follows a moving port: recomputed, or its points scaled and turned with the ends.</summary>
     public enum GoLinkAdjustingStyle
     {
         Calculate,
         Scale,
-        Stretch,
-        End,
     }
 
     /// <summary>Something that takes part in a graph (node, port, link).</summary>
@@ -54,12 +48,9 @@ namespace Northwoods.Go
         GoPortLinkEnumerator SourceLinks { get; }
         GoPortLinkEnumerator DestinationLinks { get; }
         int LinksCount { get; }
-        int SourceLinksCount { get; }
-        int DestinationLinksCount { get; }
         void AddSourceLink(IGoLink link);
         void AddDestinationLink(IGoLink link);
         void RemoveLink(IGoLink link);
-        bool ContainsLink(IGoLink link);
         bool CanLinkFrom();
         bool CanLinkTo();
         bool IsValidLink(IGoPort toPort);
@@ -74,8 +65,6 @@ namespace Northwoods.Go
         GoObject FromNode { get; }
         GoObject ToNode { get; }
         void Unlink();
-        IGoPort GetOtherPort(IGoPort p);
-        GoObject GetOtherNode(GoObject n);
         void OnPortChanged(IGoPort port, int subhint, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect);
     }
 
@@ -85,12 +74,10 @@ namespace Northwoods.Go
         private readonly IGoLink[] myLinks;
         private int myIndex = -1;
 
-        public GoPortLinkEnumerator(IGoLink[] links)
+        internal GoPortLinkEnumerator(IGoLink[] links)
         {
             myLinks = links ?? new IGoLink[0];
         }
-
-        public int Count { get { return myLinks.Length; } }
 
         public IGoLink Current
         {
@@ -125,8 +112,8 @@ namespace Northwoods.Go
     [Serializable]
     public class GoPort : GoShape, IGoPort
     {
-        public const int ChangedStyle = 1601;
-        public const int ChangedPortObject = 1602;
+        internal const int ChangedStyle = 1601;
+        internal const int ChangedPortObject = 1602;
 
         private List<IGoLink> mySourceLinks = new List<IGoLink>();
         private List<IGoLink> myDestinationLinks = new List<IGoLink>();
@@ -164,8 +151,8 @@ namespace Northwoods.Go
 
         public bool IsValidFrom { get; set; }
         public bool IsValidTo { get; set; }
-        public bool IsValidSelfNode { get; set; }
-        public bool IsValidDuplicateLinks { get; set; }
+        internal bool IsValidSelfNode { get; set; }
+        internal bool IsValidDuplicateLinks { get; set; }
 
         public GoPortLinkEnumerator Links
         {
@@ -179,9 +166,15 @@ namespace Northwoods.Go
 
         public GoPortLinkEnumerator SourceLinks { get { return new GoPortLinkEnumerator(mySourceLinks.ToArray()); } }
         public GoPortLinkEnumerator DestinationLinks { get { return new GoPortLinkEnumerator(myDestinationLinks.ToArray()); } }
-        public int LinksCount { get { return Links.Count; } }
-        public int SourceLinksCount { get { return mySourceLinks.Count; } }
-        public int DestinationLinksCount { get { return myDestinationLinks.Count; } }
+        public int LinksCount
+        {
+            get
+            {
+                int n = mySourceLinks.Count;
+                foreach (IGoLink l in myDestinationLinks) if (!mySourceLinks.Contains(l)) n++;
+                return n;
+            }
+        }
 
         /// <summary>Records a link that arrives at this port.</summary>
         public virtual void AddSourceLink(IGoLink link)
@@ -201,36 +194,14 @@ namespace Northwoods.Go
             myDestinationLinks.Remove(link);
         }
 
-        public bool ContainsLink(IGoLink link)
-        {
-            return mySourceLinks.Contains(link) || myDestinationLinks.Contains(link);
-        }
-
-        /// <summary>Removes every link of this port from its document.</summary>
-        public void ClearLinks()
-        {
-            foreach (IGoLink l in Links)
-            {
-                GoObject o = l.GoObject;
-                if (o.Document != null) o.Document.Remove(o);
-                l.Unlink();
-            }
-        }
-
-        private bool LayerAllowsLink()
-        {
-            GoLayer l = Layer;
-            return l == null || l.AllowLink;
-        }
-
         public virtual bool CanLinkFrom()
         {
-            return IsValidFrom && LayerAllowsLink() && CanView();
+            return IsValidFrom && CanView();
         }
 
         public virtual bool CanLinkTo()
         {
-            return IsValidTo && LayerAllowsLink() && CanView();
+            return IsValidTo && CanView();
         }
 
         public bool IsLinked(IGoPort p)
@@ -255,12 +226,6 @@ namespace Northwoods.Go
         /// <summary>Called when one of this port's links changes; nothing by default.</summary>
         public virtual void OnLinkChanged(IGoLink l, int subhint, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect)
         {
-        }
-
-        /// <summary>The point where links attach: the port's center.</summary>
-        public virtual PointF GetLinkPoint()
-        {
-            return Center;
         }
 
         protected override void OnBoundsChanged(RectangleF old)
@@ -303,20 +268,6 @@ namespace Northwoods.Go
                     PointF[] pts = { new PointF(r.X, r.Y), new PointF(r.Right, r.Y + r.Height / 2), new PointF(r.X, r.Bottom) };
                     if (brush != null) g.FillPolygon(brush, pts);
                     if (pen != null) g.DrawPolygon(pen, pts);
-                    return;
-                }
-                case GoPortStyle.Diamond:
-                {
-                    PointF[] pts = { new PointF(r.X + r.Width / 2, r.Y), new PointF(r.Right, r.Y + r.Height / 2), new PointF(r.X + r.Width / 2, r.Bottom), new PointF(r.X, r.Y + r.Height / 2) };
-                    if (brush != null) g.FillPolygon(brush, pts);
-                    if (pen != null) g.DrawPolygon(pen, pts);
-                    return;
-                }
-                case GoPortStyle.Plus:
-                {
-                    Pen p = pen ?? Pens.Black;
-                    g.DrawLine(p, r.X + r.Width / 2, r.Y, r.X + r.Width / 2, r.Bottom);
-                    g.DrawLine(p, r.X, r.Y + r.Height / 2, r.Right, r.Y + r.Height / 2);
                     return;
                 }
                 case GoPortStyle.Times:
@@ -379,12 +330,6 @@ namespace Northwoods.Go
             set { myLabel = value; }
         }
 
-        public string Name
-        {
-            get { return myLabel == null ? "" : myLabel.Text; }
-            set { Label.Text = value; }
-        }
-
         public override GoObject CopyObject(GoCopyDictionary env)
         {
             object done = env[this];
@@ -401,24 +346,20 @@ namespace Northwoods.Go
     [Serializable]
     public class GoStroke : GoShape
     {
-        public const int ChangedPoints = 1701;
-        public const int ChangedStyle = 1702;
-        public const int ChangedArrows = 1703;
+        internal const int ChangedPoints = 1701;
+        internal const int ChangedStyle = 1702;
+        internal const int ChangedArrows = 1703;
+        private const float ArrowLength = 10, ArrowWidth = 8;
 
         private List<PointF> myPoints = new List<PointF>();
         private GoStrokeStyle myStyle = GoStrokeStyle.Line;
         private bool myToArrow;
-        private bool myFromArrow;
         private bool mySettingPoints;
 
         public GoStroke()
         {
             Brush = null;
             Pen = Pens.Black;
-            ToArrowLength = 10;
-            FromArrowLength = 10;
-            ToArrowWidth = 8;
-            FromArrowWidth = 8;
         }
 
         public GoStrokeStyle Style
@@ -433,47 +374,27 @@ namespace Northwoods.Go
             set { if (myToArrow != value) { myToArrow = value; Changed(ChangedArrows, 0, null, RectangleF.Empty, 0, null, RectangleF.Empty); } }
         }
 
-        public bool FromArrow
-        {
-            get { return myFromArrow; }
-            set { if (myFromArrow != value) { myFromArrow = value; Changed(ChangedArrows, 0, null, RectangleF.Empty, 0, null, RectangleF.Empty); } }
-        }
-
-        public float ToArrowLength { get; set; }
-        public float FromArrowLength { get; set; }
-        public float ToArrowWidth { get; set; }
-        public float FromArrowWidth { get; set; }
-
         public int PointsCount { get { return myPoints.Count; } }
 
         public PointF GetPoint(int i) { return myPoints[i]; }
 
-        public PointF[] CopyPointsArray() { return myPoints.ToArray(); }
+        public void SetPoint(int i, PointF p)
+        {
+            PointF[] old = myPoints.ToArray();
+            myPoints[i] = p;
+            PointsChanged(old);
+        }
 
-        public virtual void SetPoints(PointF[] points)
+        public void SetPoints(PointF[] points)
         {
             PointF[] old = myPoints.ToArray();
             myPoints = new List<PointF>(points ?? new PointF[0]);
             PointsChanged(old);
         }
 
-        public virtual void ClearPoints()
+        public void ClearPoints()
         {
             SetPoints(new PointF[0]);
-        }
-
-        public virtual void AddPoint(PointF p)
-        {
-            PointF[] old = myPoints.ToArray();
-            myPoints.Add(p);
-            PointsChanged(old);
-        }
-
-        public virtual void SetPoint(int i, PointF p)
-        {
-            PointF[] old = myPoints.ToArray();
-            myPoints[i] = p;
-            PointsChanged(old);
         }
 
         private void PointsChanged(PointF[] old)
@@ -488,17 +409,11 @@ namespace Northwoods.Go
                 mySettingPoints = false;
             }
             Changed(ChangedPoints, 0, old, RectangleF.Empty, 0, myPoints.ToArray(), RectangleF.Empty);
-            OnPointsChanged();
         }
 
         internal void PaintWith(Graphics g, Pen pen)
         {
             PaintStroke(g, pen);
-        }
-
-        /// <summary>Called after the points changed.</summary>
-        protected virtual void OnPointsChanged()
-        {
         }
 
         private RectangleF ComputePointsBounds()
@@ -533,7 +448,7 @@ namespace Northwoods.Go
         public PointF ToArrowAnchorPoint { get { return myPoints.Count > 1 ? myPoints[myPoints.Count - 2] : ToArrowEndPoint; } }
 
         /// <summary>Picks points within a few units of a segment.</summary>
-        public override bool ContainsPoint(PointF p)
+        internal override bool ContainsPoint(PointF p)
         {
             float slack = 3 + (Pen != null ? Pen.Width / 2 : 0);
             for (int i = 0; i + 1 < myPoints.Count; i++)
@@ -550,9 +465,9 @@ namespace Northwoods.Go
             return (float)Math.Sqrt(x * x + y * y);
         }
 
-        public override RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
+        internal override RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
         {
-            float w = Math.Max(ToArrowWidth, FromArrowWidth) + (Pen != null ? Pen.Width : 1) + 4;
+            float w = ArrowWidth + (Pen != null ? Pen.Width : 1) + 4;
             rect.Inflate(w, w);
             return rect;
         }
@@ -569,13 +484,12 @@ namespace Northwoods.Go
             PointF[] pts = myPoints.ToArray();
             if (myStyle == GoStrokeStyle.Bezier && (pts.Length - 1) % 3 == 0)
                 g.DrawBeziers(pen, pts);
-            else if (myStyle == GoStrokeStyle.Line || myStyle == GoStrokeStyle.LineWithJumpGaps || myStyle == GoStrokeStyle.LineWithJumpOvers || myStyle == GoStrokeStyle.Bezier)
+            else if (myStyle == GoStrokeStyle.Line || myStyle == GoStrokeStyle.Bezier)
                 g.DrawLines(pen, pts);
             else
                 using (GraphicsPath path = RoundedPath(pts, 6))
                     g.DrawPath(pen, path);
-            if (myToArrow) PaintArrow(g, pen, ToArrowAnchorPoint, ToArrowEndPoint, ToArrowLength, ToArrowWidth);
-            if (myFromArrow) PaintArrow(g, pen, FromArrowAnchorPoint, FromArrowEndPoint, FromArrowLength, FromArrowWidth);
+            if (myToArrow) PaintArrow(g, pen, ToArrowAnchorPoint, ToArrowEndPoint, ArrowLength, ArrowWidth);
         }
 
         /// <summary>The polyline with its corners cut by small arcs.</summary>
@@ -666,8 +580,8 @@ namespace Northwoods.Go
     public class GoLink : GoStroke, IGoLink
     {
         // Subhints for a change of the link's ports; ports see them in OnLinkChanged.
-        public const int ChangedFromPort = 1709;
-        public const int ChangedToPort = 1710;
+        internal const int ChangedFromPort = 1709;
+        internal const int ChangedToPort = 1710;
 
         private IGoPort myFromPort;
         private IGoPort myToPort;
@@ -684,7 +598,7 @@ namespace Northwoods.Go
         public GoObject GoObject { get { return this; } }
 
         /// <summary>The labeled link that owns this stroke, if any; ports record that object as their link.</summary>
-        public IGoLink AbstractLink
+        internal IGoLink AbstractLink
         {
             get { return (Parent as IGoLink) ?? this; }
         }
@@ -771,16 +685,6 @@ namespace Northwoods.Go
         public GoObject FromNode { get { return myFromPort != null ? myFromPort.Node : null; } }
         public GoObject ToNode { get { return myToPort != null ? myToPort.Node : null; } }
 
-        public IGoPort GetOtherPort(IGoPort p)
-        {
-            return p == myFromPort ? myToPort : p == myToPort ? myFromPort : null;
-        }
-
-        public GoObject GetOtherNode(GoObject n)
-        {
-            return n == FromNode ? ToNode : n == ToNode ? FromNode : null;
-        }
-
         /// <summary>Disconnects the link from both ports.</summary>
         public void Unlink()
         {
@@ -788,24 +692,73 @@ namespace Northwoods.Go
             ToPort = null;
         }
 
+        /// <summary>
+        /// A port moved. An orthogonal route keeps its bends' x and follows the ports; with
+        /// AdjustingStyle Scale a stroke of more than two points keeps its shape; otherwise the
+        /// route is recomputed.
+        /// </summary>
         public void OnPortChanged(IGoPort port, int subhint, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect)
         {
-            CalculateStroke();
+            if (myFromPort == null || myToPort == null) return;
+            PointF a = LinkPoint(myFromPort), b = LinkPoint(myToPort);
+            if (myOrthogonal && PointsCount == 6)
+            {
+                float mx = GetPoint(2).X;
+                SetPoints(new[] { a, new PointF(a.X + StubDirection(myFromPort) * Stub, a.Y), new PointF(mx, a.Y), new PointF(mx, b.Y), new PointF(b.X + StubDirection(myToPort) * Stub, b.Y), b });
+            }
+            else if (AdjustingStyle == GoLinkAdjustingStyle.Scale && PointsCount > 2)
+                ScaleStroke(a, b);
+            else
+                CalculateStroke();
+        }
+
+        /// <summary>Moves, scales and turns all points together so the ends land on a and b.</summary>
+        private void ScaleStroke(PointF a, PointF b)
+        {
+            PointF p0 = GetPoint(0), pn = GetPoint(PointsCount - 1);
+            double vx = pn.X - p0.X, vy = pn.Y - p0.Y, wx = b.X - a.X, wy = b.Y - a.Y;
+            double vlen = Math.Sqrt(vx * vx + vy * vy);
+            PointF[] pts = new PointF[PointsCount];
+            for (int i = 0; i < pts.Length; i++)
+            {
+                PointF p = GetPoint(i);
+                double dx = p.X - p0.X, dy = p.Y - p0.Y;
+                if (vlen < 0.001)
+                {
+                    pts[i] = new PointF((float)(a.X + dx), (float)(a.Y + dy));
+                    continue;
+                }
+                // Multiplying by w / v as complex numbers scales and rotates in one step.
+                double cr = (wx * vx + wy * vy) / (vlen * vlen), ci = (wy * vx - wx * vy) / (vlen * vlen);
+                pts[i] = new PointF((float)(a.X + dx * cr - dy * ci), (float)(a.Y + dx * ci + dy * cr));
+            }
+            pts[0] = a;
+            pts[pts.Length - 1] = b;
+            SetPoints(pts);
         }
 
         /// <summary>
         /// Routes the link from the FromPort's link point to the ToPort's: straight, as a
         /// right-angled path when Orthogonal, or as a curve for the Bezier style.
         /// </summary>
-        public virtual void CalculateStroke()
+        /// <summary>Recomputes the route from the ports (dropping any bends set by hand).</summary>
+        public void UpdateRoute()
+        {
+            CalculateStroke();
+        }
+
+        internal void CalculateStroke()
         {
             if (myFromPort == null || myToPort == null) return;
             PointF a = LinkPoint(myFromPort), b = LinkPoint(myToPort);
             PointF[] pts;
             if (myOrthogonal)
             {
-                float mx = (a.X + b.X) / 2;
-                pts = new[] { a, new PointF(mx, a.Y), new PointF(mx, b.Y), b };
+                // End, a short stub out of each port's side, and two bends halfway between.
+                PointF a1 = new PointF(a.X + StubDirection(myFromPort) * Stub, a.Y);
+                PointF b1 = new PointF(b.X + StubDirection(myToPort) * Stub, b.Y);
+                float mx = (a1.X + b1.X) / 2;
+                pts = new[] { a, a1, new PointF(mx, a.Y), new PointF(mx, b.Y), b1, b };
             }
             else if (Style == GoStrokeStyle.Bezier)
             {
@@ -817,10 +770,19 @@ namespace Northwoods.Go
             SetPoints(pts);
         }
 
+        private const float Stub = 10;
+
+        /// <summary>+1 when the port sits on the right half of its node, -1 on the left half.</summary>
+        private static float StubDirection(IGoPort p)
+        {
+            GoObject port = p.GoObject, node = p.Node;
+            return node == null || node == port || port.Center.X >= node.Center.X ? 1 : -1;
+        }
+
+        /// <summary>Links attach at the port's center.</summary>
         private static PointF LinkPoint(IGoPort p)
         {
-            GoPort gp = p as GoPort;
-            return gp != null ? gp.GetLinkPoint() : p.GoObject.Center;
+            return p.GoObject.Center;
         }
 
         public override void ChangeValue(GoChangedEventArgs e, bool undo)
@@ -857,12 +819,9 @@ namespace Northwoods.Go
     public class GoLabeledLink : GoGroup, IGoLink
     {
         private GoLink myLink;
-        private GoObject myFromLabel;
         private GoObject myMidLabel;
-        private GoObject myToLabel;
         private int myPartID = -1;
-        private Pen myHighlightPen;
-        private bool myHighlight;
+        [NonSerialized] private Pen myHighlightPen;
 
         public GoLabeledLink()
         {
@@ -885,8 +844,6 @@ namespace Northwoods.Go
         public IGoPort ToPort { get { return myLink.ToPort; } set { myLink.ToPort = value; } }
         public GoObject FromNode { get { return myLink.FromNode; } }
         public GoObject ToNode { get { return myLink.ToNode; } }
-        public IGoPort GetOtherPort(IGoPort p) { return myLink.GetOtherPort(p); }
-        public GoObject GetOtherNode(GoObject n) { return myLink.GetOtherNode(n); }
         public void Unlink() { myLink.Unlink(); }
 
         public void OnPortChanged(IGoPort port, int subhint, int oldI, object oldVal, RectangleF oldRect, int newI, object newVal, RectangleF newRect)
@@ -904,22 +861,14 @@ namespace Northwoods.Go
         public Pen Pen { get { return myLink.Pen; } set { myLink.Pen = value; } }
         public GoLinkAdjustingStyle AdjustingStyle { get { return myLink.AdjustingStyle; } set { myLink.AdjustingStyle = value; } }
 
-        /// <summary>The wider pen drawn under the link while Highlight is on.</summary>
+        /// <summary>The wider pen drawn under the link while it is selected in the view being painted.</summary>
         public Pen HighlightPen
         {
             get { return myHighlightPen; }
-            set { myHighlightPen = value; Changed(GoShape.ChangedPen, 0, null, RectangleF.Empty, 0, null, RectangleF.Empty); }
+            set { myHighlightPen = value; InvalidateViews(); }
         }
 
-        public bool Highlight
-        {
-            get { return myHighlight; }
-            set { if (myHighlight != value) { myHighlight = value; Changed(GoShape.ChangedPen, 0, null, RectangleF.Empty, 0, null, RectangleF.Empty); } }
-        }
-
-        public GoObject FromLabel { get { return myFromLabel; } set { SetLabel(ref myFromLabel, value); } }
         public GoObject MidLabel { get { return myMidLabel; } set { SetLabel(ref myMidLabel, value); } }
-        public GoObject ToLabel { get { return myToLabel; } set { SetLabel(ref myToLabel, value); } }
 
         private void SetLabel(ref GoObject field, GoObject value)
         {
@@ -943,18 +892,16 @@ namespace Northwoods.Go
                 if (n % 2 == 0) { a = myLink.GetPoint(n / 2 - 1); b = myLink.GetPoint(n / 2); }
                 myMidLabel.Center = new PointF((a.X + b.X) / 2, (a.Y + b.Y) / 2);
             }
-            if (myFromLabel != null) myFromLabel.Center = myLink.FromArrowEndPoint;
-            if (myToLabel != null) myToLabel.Center = myLink.ToArrowEndPoint;
         }
 
-        public override bool ContainsPoint(PointF p)
+        internal override bool ContainsPoint(PointF p)
         {
             return myLink.ContainsPoint(p) || (myMidLabel != null && myMidLabel.Visible && myMidLabel.ContainsPoint(p));
         }
 
         public override void Paint(Graphics g, GoView view)
         {
-            if (myHighlight && myHighlightPen != null) myLink.PaintWith(g, myHighlightPen);
+            if (myHighlightPen != null && view != null && !view.IsPrinting && view.Selection.Contains(this)) myLink.PaintWith(g, myHighlightPen);
             base.Paint(g, view);
         }
 
@@ -964,9 +911,7 @@ namespace Northwoods.Go
             if (done != null) return (GoObject)done;
             GoLabeledLink l = (GoLabeledLink)base.CopyObject(env);
             l.myLink = (GoLink)env[myLink];
-            l.myFromLabel = myFromLabel == null ? null : (GoObject)env[myFromLabel];
             l.myMidLabel = myMidLabel == null ? null : (GoObject)env[myMidLabel];
-            l.myToLabel = myToLabel == null ? null : (GoObject)env[myToLabel];
             l.myPartID = -1;
             return l;
         }

@@ -18,7 +18,7 @@ namespace Northwoods.Go
     {
         // Spots: points on an object's bounds. The handle ids 32 (top middle) and 128 (bottom
         // middle) are the ones the designer passes to CreateResizeHandle.
-        public const int NoSpot = 0;
+        internal const int NoSpot = 0;
         public const int MiddleCenter = 1;
         public const int TopLeft = 2;
         public const int TopRight = 4;
@@ -28,19 +28,15 @@ namespace Northwoods.Go
         public const int MiddleRight = 64;
         public const int MiddleBottom = 128;
         public const int MiddleLeft = 256;
-        public const int TopCenter = MiddleTop;
-        public const int BottomCenter = MiddleBottom;
-        public const int LeftCenter = MiddleLeft;
-        public const int RightCenter = MiddleRight;
 
         // Subhints of GoLayer.ChangedObject raised by GoObject itself.
-        public const int ChangedBounds = 1001;
-        public const int ChangedVisible = 1003;
-        public const int ChangedSelectable = 1004;
-        public const int ChangedMovable = 1005;
-        public const int ChangedResizable = 1007;
-        public const int ChangedDeletable = 1009;
-        public const int ChangedAutoRescales = 1013;
+        internal const int ChangedBounds = 1001;
+        internal const int ChangedVisible = 1003;
+        internal const int ChangedSelectable = 1004;
+        internal const int ChangedMovable = 1005;
+        internal const int ChangedResizable = 1007;
+        internal const int ChangedDeletable = 1009;
+        internal const int ChangedAutoRescales = 1013;
 
         private RectangleF myBounds = new RectangleF(0, 0, 10, 10);
         private GoGroup myParent;
@@ -134,7 +130,7 @@ namespace Northwoods.Go
             }
         }
 
-        public bool IsChildOf(GoObject other)
+        internal bool IsChildOf(GoObject other)
         {
             for (GoGroup g = myParent; g != null; g = g.Parent)
                 if (g == other) return true;
@@ -238,7 +234,7 @@ namespace Northwoods.Go
             set { Position = value; }
         }
 
-        public virtual PointF GetSpotLocation(int spot)
+        internal PointF GetSpotLocation(int spot)
         {
             RectangleF b = Bounds;
             switch (spot)
@@ -256,7 +252,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>Moves the object so that the given spot lands on the point.</summary>
-        public virtual void SetSpotLocation(int spot, PointF p)
+        public void SetSpotLocation(int spot, PointF p)
         {
             PointF cur = GetSpotLocation(spot);
             RectangleF b = Bounds;
@@ -270,13 +266,13 @@ namespace Northwoods.Go
         }
 
         /// <summary>Moves the object as a user drag does.</summary>
-        public virtual void DoMove(GoView view, PointF origLoc, PointF newLoc)
+        internal void DoMove(GoView view, PointF origLoc, PointF newLoc)
         {
             Location = ComputeMove(origLoc, newLoc);
         }
 
         /// <summary>Resizes the object as dragging the given handle does.</summary>
-        public virtual void DoResize(GoView view, RectangleF origRect, PointF newPoint, int whichHandle)
+        internal void DoResize(GoView view, RectangleF origRect, PointF newPoint, int whichHandle)
         {
             float l = origRect.X, t = origRect.Y, r = origRect.Right, b = origRect.Bottom;
             if ((whichHandle & (TopLeft | BottomLeft | MiddleLeft)) != 0) l = Math.Min(newPoint.X, r - 1);
@@ -286,7 +282,7 @@ namespace Northwoods.Go
             Bounds = new RectangleF(l, t, r - l, b - t);
         }
 
-        public virtual bool ContainsPoint(PointF p)
+        internal virtual bool ContainsPoint(PointF p)
         {
             RectangleF b = Bounds;
             b.Inflate(0.5f, 0.5f);
@@ -294,7 +290,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>The bounds plus whatever the object paints outside them (pen width, shadows).</summary>
-        public virtual RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
+        internal virtual RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
         {
             rect.Inflate(2, 2);
             return rect;
@@ -309,12 +305,11 @@ namespace Northwoods.Go
         }
 
         /// <summary>Visible itself and inside visible groups.</summary>
-        public bool CanView()
+        internal bool CanView()
         {
             for (GoObject o = this; o != null; o = o.Parent)
                 if (!o.Visible) return false;
-            GoLayer l = Layer;
-            return l == null || l.Visible;
+            return true;
         }
 
         public virtual bool Selectable
@@ -379,25 +374,20 @@ namespace Northwoods.Go
             set { myResizesRealtime = value; }
         }
 
-        private bool LayerAllows(Func<GoLayer, bool> test)
-        {
-            GoLayer l = Layer;
-            return l == null || test(l);
-        }
+        internal bool CanSelect() { return Selectable; }
 
-        private bool DocAllows(Func<GoDocument, bool> test)
+        /// <summary>Movable, and the document allows moving.</summary>
+        public virtual bool CanMove()
         {
             GoDocument d = Document;
-            return d == null || test(d);
+            return Movable && (d == null || d.AllowMove);
         }
 
-        public virtual bool CanSelect() { return Selectable && LayerAllows(l => l.AllowSelect) && DocAllows(d => d.AllowSelect); }
-        public virtual bool CanMove() { return Movable && LayerAllows(l => l.AllowMove) && DocAllows(d => d.AllowMove); }
-        public virtual bool CanResize() { return Resizable && LayerAllows(l => l.AllowResize) && DocAllows(d => d.AllowResize); }
-        public virtual bool CanReshape() { return Reshapable && LayerAllows(l => l.AllowReshape) && DocAllows(d => d.AllowReshape); }
-        public virtual bool CanDelete() { return Deletable && LayerAllows(l => l.AllowDelete) && DocAllows(d => d.AllowDelete); }
-        public virtual bool CanCopy() { return Copyable && LayerAllows(l => l.AllowCopy) && DocAllows(d => d.AllowCopy); }
-        public virtual bool CanEdit() { return Editable && LayerAllows(l => l.AllowEdit) && DocAllows(d => d.AllowEdit); }
+        public virtual bool CanResize() { return Resizable; }
+        public virtual bool CanReshape() { return Reshapable; }
+        public virtual bool CanDelete() { return Deletable; }
+        public virtual bool CanCopy() { return Copyable; }
+        internal bool CanEdit() { return Editable; }
 
         // ---- painting ----
 
@@ -462,7 +452,7 @@ namespace Northwoods.Go
 
         // ---- user input ----
 
-        public virtual bool OnSingleClick(GoInputEventArgs evt, GoView view) { return false; }
+        internal virtual bool OnSingleClick(GoInputEventArgs evt, GoView view) { return false; }
         public virtual bool OnDoubleClick(GoInputEventArgs evt, GoView view) { return false; }
         public virtual bool OnContextClick(GoInputEventArgs evt, GoView view) { return false; }
 
@@ -546,7 +536,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>The copy of obj, made now if it was not copied yet.</summary>
-        public GoObject Copy(GoObject obj)
+        internal GoObject Copy(GoObject obj)
         {
             if (obj == null) return null;
             return obj.CopyObject(this);
@@ -560,8 +550,8 @@ namespace Northwoods.Go
     [Serializable]
     public class GoGroup : GoObject, IEnumerable<GoObject>
     {
-        public const int InsertedObject = 1051;
-        public const int RemovedObject = 1052;
+        internal const int InsertedObject = 1051;
+        internal const int RemovedObject = 1052;
 
         private List<GoObject> myChildren = new List<GoObject>();
         [NonSerialized] private bool myInitializing;
@@ -573,11 +563,6 @@ namespace Northwoods.Go
         public int Count
         {
             get { return myChildren.Count; }
-        }
-
-        public GoObject this[int index]
-        {
-            get { return myChildren[index]; }
         }
 
         public bool Contains(GoObject obj)
@@ -657,7 +642,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>The union of the visible children's bounds.</summary>
-        public virtual RectangleF ComputeBounds()
+        internal RectangleF ComputeBounds()
         {
             bool any = false;
             RectangleF r = Bounds;
@@ -752,7 +737,7 @@ namespace Northwoods.Go
             if (Parent != null) Parent.OnChildBoundsChanged(this, old);
         }
 
-        public override bool ContainsPoint(PointF p)
+        internal override bool ContainsPoint(PointF p)
         {
             foreach (GoObject c in myChildren)
                 if (c.Visible && c.ContainsPoint(p)) return true;
@@ -760,7 +745,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>The front-most visible child (or grandchild) at the point.</summary>
-        public virtual GoObject PickObject(PointF p, bool selectableOnly)
+        internal GoObject PickObject(PointF p, bool selectableOnly)
         {
             for (int i = myChildren.Count - 1; i >= 0; i--)
             {
@@ -785,7 +770,7 @@ namespace Northwoods.Go
                 if (c.Visible) c.Paint(g, view);
         }
 
-        public override RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
+        internal override RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
         {
             foreach (GoObject c in myChildren)
                 rect = RectangleF.Union(rect, c.ExpandPaintBounds(c.Bounds, view));
@@ -831,27 +816,27 @@ namespace Northwoods.Go
     /// </summary>
     public class GoHandle : GoObject
     {
-        public GoHandle()
+        internal GoHandle()
         {
             Selectable = false;
             Size = new SizeF(6, 6);
         }
 
         /// <summary>The object this handle resizes.</summary>
-        public GoObject HandledObject { get; set; }
+        internal GoObject HandledObject { get; set; }
 
         /// <summary>The selected object the handle belongs to.</summary>
-        public GoObject SelectedObject { get; set; }
+        internal GoObject SelectedObject { get; set; }
 
         /// <summary>Which spot of HandledObject the handle drags; NoSpot for an outline.</summary>
-        public int HandleID { get; set; }
+        internal int HandleID { get; set; }
 
-        public bool Filled { get; set; } = true;
+        internal bool Filled { get; set; } = true;
 
         /// <summary>An outline handle draws a rectangle around the object instead of a square.</summary>
-        public bool IsOutline { get; set; }
+        internal bool IsOutline { get; set; }
 
-        public void Paint(Graphics g, GoView view, Color color)
+        internal void Paint(Graphics g, GoView view, Color color)
         {
             if (IsOutline)
             {
@@ -870,7 +855,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>Resize handles are picked with a little slack around the square.</summary>
-        public bool Hit(PointF p, float scale)
+        internal bool Hit(PointF p, float scale)
         {
             if (IsOutline || HandleID == NoSpot) return false;
             float s = 8 / Math.Max(scale, 0.1f);

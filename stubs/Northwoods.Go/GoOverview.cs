@@ -18,7 +18,7 @@ namespace Northwoods.Go
 
         public GoOverview()
         {
-            AllowSelect = AllowMove = AllowResize = AllowReshape = AllowDelete = AllowCopy = AllowEdit = AllowLink = AllowInsert = false;
+            AllowSelect = AllowMove = AllowResize = AllowDelete = AllowCopy = AllowEdit = AllowLink = AllowInsert = false;
             AllowDrop = false;
         }
 

@@ -12,8 +12,8 @@ namespace Northwoods.Go
     {
         private int myPrintPage;
 
-        /// <summary>Document units per printer unit (hundredths of an inch); 1 prints at screen size.</summary>
-        public float PrintScale { get; set; } = 1f;
+        /// <summary>Printer units (hundredths of an inch) per document unit; 1 prints at screen size.</summary>
+        private const float PrintScale = 1f;
 
         private PrintDocument MakePrintDocument()
         {
@@ -65,7 +65,7 @@ namespace Northwoods.Go
             RectangleF docBounds = Document.ComputeBounds();
             docBounds.Inflate(4, 4);
             Rectangle margins = e.MarginBounds;
-            float scale = PrintScale > 0 ? PrintScale : 1f;
+            float scale = PrintScale;
             float pageW = margins.Width / scale, pageH = margins.Height / scale;
             int hmax = Math.Max(1, (int)Math.Ceiling(docBounds.Width / pageW));
             int vmax = Math.Max(1, (int)Math.Ceiling(docBounds.Height / pageH));

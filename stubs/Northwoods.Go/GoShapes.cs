@@ -13,8 +13,8 @@ namespace Northwoods.Go
     [Serializable]
     public class GoShape : GoObject
     {
-        public const int ChangedPen = 1101;
-        public const int ChangedBrush = 1102;
+        internal const int ChangedPen = 1101;
+        internal const int ChangedBrush = 1102;
 
         [NonSerialized] private Pen myPen = Pens.Black;
         [NonSerialized] private Brush myBrush;
@@ -31,7 +31,19 @@ namespace Northwoods.Go
             set { Brush old = myBrush; if (old != value) { myBrush = value; Changed(ChangedBrush, 0, old, RectangleF.Empty, 0, value, RectangleF.Empty); } }
         }
 
-        public override RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
+        /// <summary>The outline's color; setting it keeps the pen's width and dashes.</summary>
+        public Color PenColor
+        {
+            get { return myPen != null ? myPen.Color : Color.Empty; }
+            set
+            {
+                Pen p = myPen != null ? (Pen)myPen.Clone() : new Pen(value);
+                p.Color = value;
+                Pen = p;
+            }
+        }
+
+        internal override RectangleF ExpandPaintBounds(RectangleF rect, GoView view)
         {
             float w = (myPen != null ? myPen.Width : 0) + 2;
             rect.Inflate(w, w);
@@ -80,12 +92,6 @@ namespace Northwoods.Go
             if (myFigures.Count == 0) myFigures.Add(new List<PointF>());
             myFigures[myFigures.Count - 1].Add(p);
             UpdateBoundsFromPoints();
-        }
-
-        public void ClearPoints()
-        {
-            myFigures.Clear();
-            Changed(ChangedBounds, 0, null, Bounds, 0, null, Bounds);
         }
 
         private void UpdateBoundsFromPoints()
@@ -151,13 +157,13 @@ namespace Northwoods.Go
     [Serializable]
     public class GoText : GoObject
     {
-        public const int ChangedText = 1501;
-        public const int ChangedFont = 1502;
-        public const int ChangedAlignment = 1503;
-        public const int ChangedTextColor = 1504;
-        public const int ChangedBackgroundColor = 1505;
-        public const int ChangedTransparentBackground = 1506;
-        public const int ChangedBordered = 1507;
+        internal const int ChangedText = 1501;
+        internal const int ChangedFont = 1502;
+        internal const int ChangedAlignment = 1503;
+        internal const int ChangedTextColor = 1504;
+        internal const int ChangedBackgroundColor = 1505;
+        internal const int ChangedTransparentBackground = 1506;
+        internal const int ChangedBordered = 1507;
 
         private static readonly Font theDefaultFont = new Font(FontFamily.GenericSansSerif, 10f);
 
@@ -202,12 +208,6 @@ namespace Northwoods.Go
                 Changed(ChangedFont, 0, old, RectangleF.Empty, 0, value, RectangleF.Empty);
                 Resize();
             }
-        }
-
-        public string FamilyName
-        {
-            get { return myFont.FontFamily.Name; }
-            set { Font = new Font(value, myFont.Size, myFont.Style); }
         }
 
         public float FontSize
@@ -326,7 +326,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>Finishes an in-place edit: the text becomes what ComputeEdit returns.</summary>
-        public virtual void DoEdit(GoView view, string oldtext, string newtext)
+        internal void DoEdit(GoView view, string oldtext, string newtext)
         {
             Text = ComputeEdit(oldtext, newtext);
         }
@@ -343,7 +343,7 @@ namespace Northwoods.Go
             return true;
         }
 
-        public override bool OnSingleClick(GoInputEventArgs evt, GoView view)
+        internal override bool OnSingleClick(GoInputEventArgs evt, GoView view)
         {
             if (!EditableWhenSelected || !CanEdit() || view == null || !view.CanEditObjects()) return false;
             for (GoObject o = this; o != null; o = o.Parent)
@@ -440,7 +440,7 @@ namespace Northwoods.Go
     [Serializable]
     public class GoNode : GoGroup, IGoIdentifiablePart, IGoGraphPart
     {
-        public const int ChangedNodeText = 2001;
+        internal const int ChangedNodeText = 2001;
 
         private int myPartID = -1;
         private string myText = "";
@@ -459,36 +459,10 @@ namespace Northwoods.Go
             set { myPartID = value; }
         }
 
-        public int UserFlags { get; set; }
-
-        public object UserObject { get; set; }
-
         public virtual string Text
         {
             get { return myText; }
             set { string old = myText; if (old != value) { myText = value; Changed(ChangedNodeText, 0, old, RectangleF.Empty, 0, value, RectangleF.Empty); } }
-        }
-
-        /// <summary>Every link connected to any port of this node.</summary>
-        public IEnumerable<IGoLink> Links
-        {
-            get
-            {
-                List<IGoLink> all = new List<IGoLink>();
-                CollectLinks(this, all);
-                return all;
-            }
-        }
-
-        private static void CollectLinks(GoGroup g, List<IGoLink> all)
-        {
-            foreach (GoObject c in g)
-            {
-                IGoPort p = c as IGoPort;
-                if (p != null) foreach (IGoLink l in p.Links) if (!all.Contains(l)) all.Add(l);
-                GoGroup cg = c as GoGroup;
-                if (cg != null) CollectLinks(cg, all);
-            }
         }
 
         public override void ChangeValue(GoChangedEventArgs e, bool undo)
@@ -539,9 +513,6 @@ namespace Northwoods.Go
             get { return myPartID; }
             set { myPartID = value; }
         }
-
-        public GoText Label { get { return myLabel; } }
-        public GoRectangle Background { get { return myBackground; } }
 
         public string Text
         {
@@ -626,7 +597,7 @@ namespace Northwoods.Go
         }
 
         /// <summary>Removes and disposes the control of the view.</summary>
-        public virtual void DisposeControl(GoView view)
+        internal void DisposeControl(GoView view)
         {
             Control c = FindControl(view);
             if (c == null) return;

@@ -21,17 +21,17 @@ namespace Northwoods.Go
     {
         private readonly List<IGoUndoableEdit> myEdits = new List<IGoUndoableEdit>();
 
-        public string PresentationName { get; set; } = "";
+        public string PresentationName { get; internal set; } = "";
 
         /// <summary>True once the transaction that built it has finished.</summary>
-        public bool IsComplete { get; set; }
+        internal bool IsComplete { get; set; }
 
         public IList<IGoUndoableEdit> AllEdits
         {
             get { return myEdits; }
         }
 
-        public void AddEdit(IGoUndoableEdit edit)
+        internal void AddEdit(IGoUndoableEdit edit)
         {
             myEdits.Add(edit);
         }
@@ -77,9 +77,11 @@ namespace Northwoods.Go
         private bool myIsUndoing;
         private bool myIsRedoing;
 
+        /// <summary>Oldest edits are dropped beyond this count.</summary>
+        private const int MaximumEditCount = 200;
+
         public GoUndoManager()
         {
-            MaximumEditCount = 200;
         }
 
         public IList<IGoUndoableEdit> AllEdits
@@ -92,33 +94,14 @@ namespace Northwoods.Go
             get { CommitPending(); return myUndoIndex; }
         }
 
-        /// <summary>Oldest edits are dropped beyond this count.</summary>
-        public int MaximumEditCount { get; set; }
+        internal bool IsUndoing { get { return myIsUndoing; } }
 
-        public GoUndoManagerCompoundEdit CurrentEdit
-        {
-            get { return myCurrent; }
-        }
-
-        public int TransactionLevel
-        {
-            get { return myLevel; }
-        }
-
-        public bool IsUndoing { get { return myIsUndoing; } }
-        public bool IsRedoing { get { return myIsRedoing; } }
-
-        public IList<GoDocument> Documents
-        {
-            get { return myDocuments.AsReadOnly(); }
-        }
-
-        public virtual void AddDocument(GoDocument doc)
+        internal void AddDocument(GoDocument doc)
         {
             if (doc != null && !myDocuments.Contains(doc)) myDocuments.Add(doc);
         }
 
-        public virtual void RemoveDocument(GoDocument doc)
+        internal void RemoveDocument(GoDocument doc)
         {
             myDocuments.Remove(doc);
         }
@@ -128,10 +111,10 @@ namespace Northwoods.Go
         /// recorded. Changes made outside any transaction are gathered into one edit that is
         /// added to the history before the next transaction starts or the history is used.
         /// </summary>
-        public virtual void DocumentChanged(object sender, GoChangedEventArgs e)
+        internal void DocumentChanged(object sender, GoChangedEventArgs e)
         {
             if (myIsUndoing || myIsRedoing) return;
-            if (e.Hint == GoDocument.ChangedModified || e.Hint == GoDocument.RepaintAll) return;
+            if (e.Hint == GoDocument.ChangedModified) return;
             if (myLevel == 0)
             {
                 if (myPending == null) myPending = new GoUndoManagerCompoundEdit();
@@ -158,7 +141,7 @@ namespace Northwoods.Go
             if (myUndoIndex < myEdits.Count - 1)
                 myEdits.RemoveRange(myUndoIndex + 1, myEdits.Count - myUndoIndex - 1);
             myEdits.Add(edit);
-            while (MaximumEditCount > 0 && myEdits.Count > MaximumEditCount) myEdits.RemoveAt(0);
+            while (myEdits.Count > MaximumEditCount) myEdits.RemoveAt(0);
             myUndoIndex = myEdits.Count - 1;
         }
 
@@ -175,7 +158,7 @@ namespace Northwoods.Go
             return EndTransaction(true, tname, tname);
         }
 
-        public virtual bool AbortTransaction()
+        internal bool AbortTransaction()
         {
             return EndTransaction(false, null, null);
         }
