@@ -64,6 +64,22 @@ namespace Norvivex.Creator.Tree
             get { return OwnerObject as CreatorProperty; }
         }
 
+        /// <summary>The number at the end of the property's name (the control it belongs to), or -1.</summary>
+        public int ControlIndex
+        {
+            get
+            {
+                string name = OwnerProperty != null ? OwnerProperty.Name : null;
+                if (string.IsNullOrEmpty(name))
+                    return -1;
+                int start = name.Length;
+                while (start > 0 && char.IsDigit(name[start - 1]))
+                    start--;
+                int index;
+                return start < name.Length && int.TryParse(name.Substring(start), out index) ? index : -1;
+            }
+        }
+
         protected CreateTreeProps CreateProps
         {
             get { return createProps; }
