@@ -1,0 +1,23 @@
+namespace Norvivex.Creator.Net.Dante
+{
+    /// <summary>
+    /// One domain of the Dante domain manager, as the domain list shows it.
+    /// </summary>
+    public class SingleDomainInfo
+    {
+        public SingleDomainInfo(string uuid, string domainName)
+        {
+            Uuid = uuid;
+            DomainName = domainName;
+        }
+
+        public string Uuid { get; private set; }
+
+        public string DomainName { get; private set; }
+
+        public override string ToString()
+        {
+            return DomainName;
+        }
+    }
+}
