@@ -422,8 +422,7 @@ namespace Northwoods.Go
         public virtual void Add(GoObject obj)
         {
             if (obj == null || Contains(obj)) return;
-            if (obj.Parent != null) obj.Parent.Remove(obj);
-            else if (obj.Layer != null) obj.Layer.Remove(obj);
+            obj.DetachFor(myDocument);
             myObjects.Add(obj);
             obj.SetLayer(this);
             if (myDocument != null)
@@ -442,9 +441,16 @@ namespace Northwoods.Go
                 if (obj.Parent != null && obj.Layer == this) obj.Parent.Remove(obj);
                 return;
             }
+            Detach(obj, true);
+        }
+
+        /// <summary>Takes a top-level object out; with dropLinks (it leaves the document) the links at its ports go too.</summary>
+        internal void Detach(GoObject obj, bool dropLinks)
+        {
+            if (!Contains(obj)) return;
             if (myDocument != null)
             {
-                RemoveLinksOf(myDocument, obj);
+                if (dropLinks) RemoveLinksOf(myDocument, obj);
                 foreach (GoView v in myDocument.Views) v.OnObjectRemoved(obj);
             }
             int index = myObjects.IndexOf(obj);

@@ -144,6 +144,18 @@ namespace Northwoods.Go
             else if (myLayer != null) myLayer.Remove(this);
         }
 
+        /// <summary>
+        /// Takes the object out of its group or layer before it is put somewhere else; its links
+        /// are kept when it stays in the same document.
+        /// </summary>
+        internal void DetachFor(GoDocument destination)
+        {
+            GoDocument doc = Document;
+            bool dropLinks = doc != null && doc != destination;
+            if (myParent != null) myParent.Detach(this, dropLinks);
+            else if (myLayer != null) myLayer.Detach(this, dropLinks);
+        }
+
         // ---- geometry ----
 
         public virtual RectangleF Bounds
@@ -573,7 +585,7 @@ namespace Northwoods.Go
         public virtual void Add(GoObject obj)
         {
             if (obj == null || obj.Parent == this) return;
-            obj.Remove();
+            obj.DetachFor(Document);
             myChildren.Add(obj);
             obj.SetParent(this);
             Changed(InsertedObject, 0, null, RectangleF.Empty, myChildren.Count - 1, obj, obj.Bounds);
@@ -603,11 +615,19 @@ namespace Northwoods.Go
 
         public virtual void Remove(GoObject obj)
         {
+            Detach(obj, true);
+        }
+
+        /// <summary>Takes a child out; with dropLinks (it leaves the document) the links at its ports go too.</summary>
+        internal void Detach(GoObject obj, bool dropLinks)
+        {
             if (obj == null || obj.Parent != this) return;
-            if (Document != null) GoLayer.RemoveLinksOf(Document, obj);
-            GoView[] views = Document != null ? Document.Views : new GoView[0];
-            foreach (GoView v in views)
-                if (v.Selection.Contains(obj)) v.Selection.Remove(obj);
+            GoDocument doc = Document;
+            if (doc != null)
+            {
+                if (dropLinks) GoLayer.RemoveLinksOf(doc, obj);
+                foreach (GoView v in doc.Views) v.OnObjectRemoved(obj);
+            }
             int index = myChildren.IndexOf(obj);
             myChildren.RemoveAt(index);
             obj.SetParent(null);
