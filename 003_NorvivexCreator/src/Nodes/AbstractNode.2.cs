@@ -498,6 +498,25 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
+        /// <summary>A selected block shows its frame in the definition's selected colour.</summary>
+        public override void OnGotSelection(GoSelection sel)
+        {
+            base.OnGotSelection(sel);
+            SetFrameColor(NodeInfo != null && NodeInfo.FrameInfo != null ? NodeInfo.FrameInfo.SelectedColor : Color.Blue);
+        }
+
+        public override void OnLostSelection(GoSelection sel)
+        {
+            base.OnLostSelection(sel);
+            SetFrameColor(NodeInfo != null && NodeInfo.FrameInfo != null ? NodeInfo.FrameInfo.NormalColor : Color.Black);
+        }
+
+        private void SetFrameColor(Color color)
+        {
+            if (Body != null && color != Color.Empty)
+                Body.Pen = new Pen(color);
+        }
+
         /// <summary>Whether the bodies of the two nodes overlap on the drawing.</summary>
         public bool BodiesIntersect(AbstractNode other)
         {
