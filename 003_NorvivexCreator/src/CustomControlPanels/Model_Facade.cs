@@ -515,7 +515,7 @@ namespace Norvivex.Creator.CustomControlPanels
 		
 		#region BindFixedPanelMethods
 		// Associates the File>New>Fixed Control Panel given by the Online Help Topic "Fixed Control Panel"
-		private void populateFixedControlPanelProperties(PanelObjects.Gonzo gnz)
+		private void populateFixedControlPanelProperties(Gonzo gnz)
 		{
 			int numChannels = gnz.NumChannels;
 			string gonzoName = gnz.LabelString;

@@ -10,7 +10,7 @@ namespace Norvivex.Creator.CustomControlPanels.Widgets
 	/// Container widget that holds child widgets in widgetList and adds them as children of a
 	/// GroupBox, recursing into nested groups.
 	/// </summary>
-	public class GroupWidget : AbstractWidget
+	public class GroupWidget : AbstractWidget, Widget
 	{
 		public override void AddWidget(Widget widget)
 		{

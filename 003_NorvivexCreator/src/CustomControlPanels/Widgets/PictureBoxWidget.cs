@@ -9,7 +9,7 @@ namespace Norvivex.Creator.CustomControlPanels.Widgets
 	/// Widget that shows an optional image file as the background of a PictureBox; the file name is
 	/// saved to and read back from XML.
 	/// </summary>
-	public class PictureBoxWidget : AbstractWidget
+	public class PictureBoxWidget : AbstractWidget, Widget
 	{
 		/// <summary>
 		/// parentOffset is added to the stored location, so the location is relative to the parent
