@@ -13,7 +13,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Net.DigSignature;
-using Norvivex.Creator.Net.GatewayManager;
+using static Norvivex.Creator.Net.GatewayManager;
 using Norvivex.Creator.NodeForms;
 using Norvivex.Creator.NoteObjects;
 using Norvivex.Creator.Properties;

@@ -23,7 +23,7 @@ using Norvivex.Creator.Dialogs.DigitalCardDialogs;
 using Norvivex.Creator.Dialogs.PowershareXDialogs;
 using Norvivex.Creator.Dialogs.ProgressDialogs;
 using Norvivex.Creator.Dialogs.SetupDialogs;
-using Norvivex.Creator.Net.GatewayManager;
+using static Norvivex.Creator.Net.GatewayManager;
 
 
 using Norvivex.LegoLib;

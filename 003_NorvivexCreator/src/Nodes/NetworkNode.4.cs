@@ -20,7 +20,7 @@ namespace Norvivex.Creator.Nodes
     using Norvivex.Creator.PanelObjects.PanelList;
     using Norvivex.Creator.PanelObjects.Timers;
     using Norvivex.Creator.Properties;
-    using Norvivex.Creator.Net.GatewayManager;
+    using static Norvivex.Creator.Net.GatewayManager;
     using Norvivex.Creator.Views;
     using Norvivex.LegoLib;
 

@@ -14,7 +14,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Converters;
 using Norvivex.Creator.Nodes.Logic;
-using Norvivex.Creator.Net.GatewayManager;
+using static Norvivex.Creator.Net.GatewayManager;
 using Norvivex.Creator.Net.Dante;
 
 using Norvivex.Creator.PanelObjects;

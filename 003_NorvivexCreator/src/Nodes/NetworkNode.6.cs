@@ -25,7 +25,7 @@ using Norvivex.Creator.HelperClasses;
 namespace Norvivex.Creator.Nodes
 {
     using System.Text.RegularExpressions;
-    using Norvivex.Creator.Net.GatewayManager;
+    using static Norvivex.Creator.Net.GatewayManager;
 
     public abstract partial class NetworkNode : FlexibleNetworkTypeNode, INetListCitizen
     {

@@ -5,7 +5,7 @@ using IDE.Menus;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Hardware;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Net.GatewayManager;
+using static Norvivex.Creator.Net.GatewayManager;
 using AppLib.IO;
 using System.Runtime.CompilerServices;
 using Norvivex.Creator.Nodes.IO.Views;

@@ -5,7 +5,7 @@ using Northwoods.Go;
 using Norvivex.Creator.Nets;
 using Norvivex.Creator.Nets.NetList;
 using Norvivex.Creator.Nets.NetList.Objects.Outputs;
-using Norvivex.Creator.Net.GatewayManager;
+using static Norvivex.Creator.Net.GatewayManager;
 using IDE.Menus;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Devices;

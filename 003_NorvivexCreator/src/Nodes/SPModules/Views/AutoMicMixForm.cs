@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.Nodes.SPModules.Models;
 using Norvivex.Creator.Properties;
 
 #endregion
