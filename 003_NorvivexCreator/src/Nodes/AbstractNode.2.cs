@@ -234,8 +234,8 @@ namespace Norvivex.Creator.Nodes
             if (port.Label != null)
                 Add(port.Label);
             ports.Add(port);
-            port.SourceLinkAdded += OnPortLinkConnected;
-            port.SourceLinkRemoved += OnPortLinkRemoved;
+            port.OnLinkConnected += OnPortLinkConnected;
+            port.OnLinkRemoved += OnPortLinkRemoved;
         }
 
         /// <summary>Makes the port at index of a side; its label is the definition's label for that index.</summary>

@@ -21,8 +21,13 @@ namespace Norvivex.Creator.Nodes.Shared
         private bool mute;
         private bool selectedInput;
 
+        /// <summary>A link arrived at the port (the port is its ToPort).</summary>
         public event NodePortEventHandler SourceLinkAdded;
         public event NodePortEventHandler SourceLinkRemoved;
+        /// <summary>A link to or from the port was connected.</summary>
+        public event NodePortEventHandler OnLinkConnected;
+        /// <summary>A link to or from the port was removed.</summary>
+        public event NodePortEventHandler OnLinkRemoved;
 
         public NodePort()
             : this(PortAlign.UNKNOWN, PortKind.UNKNOWN)
@@ -190,21 +195,28 @@ namespace Norvivex.Creator.Nodes.Shared
         {
             DropOtherLinks(link);
             base.AddDestinationLink(link);
+            OnLinkConnected?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
         }
 
         public override void AddSourceLink(IGoLink link)
         {
             DropOtherLinks(link);
             base.AddSourceLink(link);
-            SourceLinkAdded?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
+            NodePortEventArgs args = new NodePortEventArgs(this, link as GraphLink);
+            SourceLinkAdded?.Invoke(this, args);
+            OnLinkConnected?.Invoke(this, args);
         }
 
         public override void RemoveLink(IGoLink link)
         {
             bool wasSource = SourceLinks.Contains(link);
+            bool wasLinked = wasSource || DestinationLinks.Contains(link);
             base.RemoveLink(link);
+            NodePortEventArgs args = new NodePortEventArgs(this, link as GraphLink);
             if (wasSource)
-                SourceLinkRemoved?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
+                SourceLinkRemoved?.Invoke(this, args);
+            if (wasLinked)
+                OnLinkRemoved?.Invoke(this, args);
         }
 
         /// <summary>Numbers the ports in their order, from start.</summary>
