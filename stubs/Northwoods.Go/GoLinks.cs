@@ -487,13 +487,38 @@ namespace Northwoods.Go
             else if (myStyle == GoStrokeStyle.Line || myStyle == GoStrokeStyle.Bezier)
                 g.DrawLines(pen, pts);
             else
-                using (GraphicsPath path = RoundedPath(pts, 6))
+            {
+                bool jumps = myStyle == GoStrokeStyle.RoundedLineWithJumpOvers || myStyle == GoStrokeStyle.RoundedLineWithJumpGaps;
+                List<PointF[]> under = jumps ? StrokesBelow() : null;
+                using (GraphicsPath path = RoundedPath(pts, 6, under, myStyle == GoStrokeStyle.RoundedLineWithJumpGaps))
                     g.DrawPath(pen, path);
+            }
             if (myToArrow) PaintArrow(g, pen, ToArrowAnchorPoint, ToArrowEndPoint, ArrowLength, ArrowWidth);
         }
 
-        /// <summary>The polyline with its corners cut by small arcs.</summary>
-        private static GraphicsPath RoundedPath(PointF[] pts, float radius)
+        /// <summary>The points of the links painted before this one in the same layer (the ones it jumps over).</summary>
+        private List<PointF[]> StrokesBelow()
+        {
+            List<PointF[]> result = new List<PointF[]>();
+            GoObject me = TopLevelObject;
+            GoLayer layer = me.Layer;
+            if (layer == null) return result;
+            foreach (GoObject o in layer.CopyArray())
+            {
+                if (o == me) break;
+                GoStroke s = o as GoStroke ?? (o is GoLabeledLink ? ((GoLabeledLink)o).RealLink : null);
+                if (s != null && o is IGoLink && o.Visible && s.myPoints.Count > 1) result.Add(s.myPoints.ToArray());
+            }
+            return result;
+        }
+
+        private const float JumpRadius = 4;
+
+        /// <summary>
+        /// The polyline with its corners cut by small arcs; where it crosses a stroke in under it
+        /// hops over it with a half circle, or leaves a gap.
+        /// </summary>
+        private static GraphicsPath RoundedPath(PointF[] pts, float radius, List<PointF[]> under, bool gaps)
         {
             GraphicsPath path = new GraphicsPath();
             PointF prev = pts[0];
@@ -502,14 +527,68 @@ namespace Northwoods.Go
                 PointF a = pts[i - 1], c = pts[i], b = pts[i + 1];
                 float la = Distance(a, c), lb = Distance(c, b);
                 float r = Math.Min(radius, Math.Min(la, lb) / 2);
-                if (r <= 0.5f) { path.AddLine(prev, c); prev = c; continue; }
+                if (r <= 0.5f) { AddLine(path, prev, c, under, gaps); prev = c; continue; }
                 PointF p1 = Toward(c, a, r), p2 = Toward(c, b, r);
-                path.AddLine(prev, p1);
+                AddLine(path, prev, p1, under, gaps);
                 path.AddBezier(p1, c, c, p2);
                 prev = p2;
             }
-            path.AddLine(prev, pts[pts.Length - 1]);
+            AddLine(path, prev, pts[pts.Length - 1], under, gaps);
             return path;
+        }
+
+        private static void AddLine(GraphicsPath path, PointF from, PointF to, List<PointF[]> under, bool gaps)
+        {
+            float len = Distance(from, to);
+            List<float> hits = new List<float>();
+            if (under != null && len > 4 * JumpRadius)
+                foreach (PointF[] s in under)
+                    for (int k = 0; k + 1 < s.Length; k++)
+                    {
+                        float t;
+                        if (Crossing(from, to, s[k], s[k + 1], out t) && t * len > 2 * JumpRadius && (1 - t) * len > 2 * JumpRadius) hits.Add(t * len);
+                    }
+            if (hits.Count == 0)
+            {
+                path.AddLine(from, to);
+                return;
+            }
+            hits.Sort();
+            float ux = (to.X - from.X) / len, uy = (to.Y - from.Y) / len;
+            PointF cur = from;
+            float last = float.MinValue;
+            foreach (float d in hits)
+            {
+                if (d - last < 2 * JumpRadius) continue;
+                last = d;
+                PointF before = new PointF(from.X + ux * (d - JumpRadius), from.Y + uy * (d - JumpRadius));
+                PointF after = new PointF(from.X + ux * (d + JumpRadius), from.Y + uy * (d + JumpRadius));
+                path.AddLine(cur, before);
+                if (gaps)
+                    path.StartFigure();
+                else
+                {
+                    // A half circle on the left-hand side of the direction of travel.
+                    float angle = (float)(Math.Atan2(uy, ux) * 180 / Math.PI);
+                    PointF center = new PointF(from.X + ux * d, from.Y + uy * d);
+                    path.AddArc(center.X - JumpRadius, center.Y - JumpRadius, 2 * JumpRadius, 2 * JumpRadius, angle + 180, 180);
+                }
+                cur = after;
+            }
+            path.AddLine(cur, to);
+        }
+
+        /// <summary>Whether segments ab and cd cross; t is where along ab (0..1).</summary>
+        private static bool Crossing(PointF a, PointF b, PointF c, PointF d, out float t)
+        {
+            t = 0;
+            float rx = b.X - a.X, ry = b.Y - a.Y, sx = d.X - c.X, sy = d.Y - c.Y;
+            float den = rx * sy - ry * sx;
+            if (Math.Abs(den) < 1e-6f) return false;
+            float qx = c.X - a.X, qy = c.Y - a.Y;
+            t = (qx * sy - qy * sx) / den;
+            float u = (qx * ry - qy * rx) / den;
+            return t > 0 && t < 1 && u > 0 && u < 1;
         }
 
         private static float Distance(PointF a, PointF b)

@@ -11,6 +11,7 @@ namespace Northwoods.Go
     public partial class GoView
     {
         private int myPrintPage;
+        private readonly System.Collections.Generic.HashSet<PrintDocument> myPrintDocuments = new System.Collections.Generic.HashSet<PrintDocument>();
 
         /// <summary>Printer units (hundredths of an inch) per document unit; 1 prints at screen size.</summary>
         private const float PrintScale = 1f;
@@ -62,6 +63,10 @@ namespace Northwoods.Go
         /// </summary>
         protected void PrintDocumentPage(object sender, PrintPageEventArgs e)
         {
+            // Each print job (also one after a cancelled preview) starts again at the first page.
+            PrintDocument pd = sender as PrintDocument;
+            if (pd != null && myPrintDocuments.Add(pd)) pd.BeginPrint += (s, a) => myPrintPage = 0;
+
             RectangleF docBounds = Document.ComputeBounds();
             docBounds.Inflate(4, 4);
             Rectangle margins = e.MarginBounds;
