@@ -523,6 +523,12 @@ namespace Norvivex.Creator.Nodes
             return other != null && GetPortBaseBounds().IntersectsWith(other.GetPortBaseBounds());
         }
 
+        /// <summary>The drawing view that shows the block, or null.</summary>
+        public new GraphView View
+        {
+            get { return base.View as GraphView; }
+        }
+
         /// <summary>Redraws the node in every view that shows it.</summary>
         public void InvalidateViews()
         {
