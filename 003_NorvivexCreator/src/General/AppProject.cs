@@ -3099,7 +3099,7 @@ if(bSearched == false){
 			if (form == null)
 				return;
 
-			RegistryKey appKey = Registry.CurrentUser.CreateSubKey(AppProject.WINDOW_STATE);
+			RegistryKey appKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(AppProject.WINDOW_STATE);
 			try{
 				appKey.SetValue(AppProject.STATE_X,			form.GetStringGeometry(AppProject.STATE_X));
 			}catch(Exception){
@@ -3139,7 +3139,7 @@ if(bSearched == false){
 		public static void RemoveRegistry_WindowInfo()
 		{
 			try{
-				Registry.CurrentUser.DeleteSubKey(AppProject.WINDOW_STATE);
+				Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(AppProject.WINDOW_STATE);
 			}catch{
 			}
 		}
@@ -3171,7 +3171,7 @@ if(bSearched == false){
 			IDEForm form = AppMain.GetMainForm();
 			if (form == null)
 				return;
-			RegistryKey appKey = Registry.CurrentUser.CreateSubKey(AppProject.WINDOW_STATE);
+			RegistryKey appKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(AppProject.WINDOW_STATE);
 			
 			int iData = 0;
 			string strData;

@@ -16,6 +16,8 @@ using Norvivex.Creator.General.ProjectFile;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Nodes.Devices;
+using Norvivex.Creator.Net.USB;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Views;
@@ -605,6 +607,15 @@ namespace Norvivex.Creator.General
             return GetUsableNodeID().ToString("000000");
         }
 
+        /// <summary>
+        /// Amplifiers can sit behind another device without a network address of their own;
+        /// every other device is on the network.
+        /// </summary>
+        private static bool IsNetworkedNode(NetworkNode node)
+        {
+            return !(node is Gonzo gonzo) || gonzo.IsNetworked;
+        }
+
         public NetworkNode[] GetMainESP()
         {
             return GetAbstractNodes<NetworkNode>().Where(node => node.IsMainESP).ToArray();
@@ -622,7 +633,7 @@ namespace Norvivex.Creator.General
 
         public int GetNetworkedDeviceCount()
         {
-            return GetAbstractNodes<NetworkNode>().Count(node => node.IsNetworked);
+            return GetAbstractNodes<NetworkNode>().Count(node => IsNetworkedNode(node));
         }
 
         public NetworkNode GetDeviceFromMacAddress(string macAddress)
@@ -637,12 +648,12 @@ namespace Norvivex.Creator.General
 
         public IEnumerable<Gonzo> GetPsxWithDuplicatePorts(int port)
         {
-            return GetAbstractNodes<Gonzo>().Where(gnz => gnz.IsPowerShareX && gnz.PsxTcpPort == port);
+            return GetAbstractNodes<Gonzo>().Where(gnz => gnz.IsPowerShareX && gnz.GetProperty(Gonzo.PROP_IP_PORT)?.GetValueString() == port.ToString());
         }
 
         public IEnumerable<Gonzo> GetPsxWithDuplicateSerialPorts(int port)
         {
-            return GetAbstractNodes<Gonzo>().Where(gnz => gnz.IsPowerShareX && gnz.PsxSerialPort == port);
+            return GetAbstractNodes<Gonzo>().Where(gnz => gnz.IsPowerShareX && gnz.GetProperty(Gonzo.PROP_SERIAL_PORT_NUMBER)?.GetValueString() == port.ToString());
         }
 
         public bool IsNodeInParameterSet(AbstractNode node)
@@ -734,7 +745,7 @@ namespace Norvivex.Creator.General
 
         public NetworkNode GetProjectDeviceWithAddressIndex(int addressIndex)
         {
-            return GetAbstractNodes<NetworkNode>().FirstOrDefault(node => node.IsNetworked && GetAddressIndex(node.IPAddress) == addressIndex);
+            return GetAbstractNodes<NetworkNode>().FirstOrDefault(node => IsNetworkedNode(node) && GetAddressIndex(node.IPAddress) == addressIndex);
         }
 
         /// <summary>
@@ -771,7 +782,7 @@ namespace Norvivex.Creator.General
         /// </summary>
         public string[] getProjectAddresses()
         {
-            return GetAbstractNodes<NetworkNode>().Where(node => node.IsNetworked && !string.IsNullOrEmpty(node.IPAddress)).Select(node => node.IPAddress).ToArray();
+            return GetAbstractNodes<NetworkNode>().Where(node => IsNetworkedNode(node) && !string.IsNullOrEmpty(node.IPAddress)).Select(node => node.IPAddress).ToArray();
         }
 
         public string[] GetExternalAddresses()
