@@ -15,6 +15,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Tree;
 using Norvivex.LegoLib.Log;
 using Norvivex.LegoLib.Util;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Forms
 {

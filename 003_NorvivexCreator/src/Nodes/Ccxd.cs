@@ -47,6 +47,7 @@ using Norvivex.Creator.Minimize;
 using Serilog;
 
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

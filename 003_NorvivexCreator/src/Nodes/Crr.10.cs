@@ -18,6 +18,7 @@ using Norvivex.Creator.General;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using Norvivex.Creator.PanelObjects.ParameterSets;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

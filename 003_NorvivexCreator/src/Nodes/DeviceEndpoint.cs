@@ -19,6 +19,7 @@ using Norvivex.Creator.Net.Dante.DanteEnums;
 using Norvivex.Creator.Net.Dante.Views;
 using Norvivex.Creator.Net.Dante.Viewmodels;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

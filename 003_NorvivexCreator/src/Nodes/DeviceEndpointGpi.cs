@@ -15,6 +15,7 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Nodes.Logic;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 
 namespace Norvivex.Creator.Nodes

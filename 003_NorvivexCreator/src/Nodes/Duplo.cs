@@ -13,6 +13,8 @@ using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
+using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -17,6 +17,7 @@ using Norvivex.Creator.Tree;
 using Norvivex.LegoLib;
 using Control = Norvivex.Creator.PanelObjects.Controls.Control;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -18,6 +18,7 @@ using Norvivex.Creator.Nodes.Routes;
 using System.Collections;
 using System.Linq;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

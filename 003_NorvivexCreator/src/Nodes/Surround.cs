@@ -20,6 +20,7 @@ using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Nodes.Control;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -32,6 +32,7 @@ using Norvivex.Creator.Forms;
 
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 using Timer = Norvivex.Creator.PanelObjects.Timers.Timer;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

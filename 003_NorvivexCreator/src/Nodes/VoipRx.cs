@@ -29,6 +29,7 @@ using System.Windows.Interop;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -8,6 +8,7 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Tree;
 using Norvivex.Creator.Views;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 
 

@@ -16,6 +16,7 @@ using Norvivex.Creator.General.Nets;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Properties {
     /// <summary>

@@ -5,6 +5,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Tree {
 	/// <summary>

@@ -10,6 +10,7 @@ using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using MessageBox = System.Windows.MessageBox;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Tree
 {

@@ -12,6 +12,7 @@ using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Properties;
 using Northwoods.Go;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 #endregion
 

@@ -31,6 +31,7 @@ using Norvivex.Creator.PanelObjects.Timers;
 using Norvivex.Creator.General.ProjectFile;
 using Norvivex.Creator.Tools.Widgets;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes.Logic
 {

@@ -23,6 +23,7 @@ using System.Windows.Forms.Integration;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
 using Creator.VB.Tools;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes.Logic
 {

@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Forms;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes.Logic
 {

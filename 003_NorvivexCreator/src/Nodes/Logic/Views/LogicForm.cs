@@ -32,6 +32,7 @@ using ProgressBar = System.Windows.Forms.ProgressBar;
 using Size = System.Drawing.Size;
 using TextBox = System.Windows.Forms.TextBox;
 using Timer = System.Threading.Timer;
+using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 #endregion
 
