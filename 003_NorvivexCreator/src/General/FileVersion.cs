@@ -26,6 +26,11 @@ namespace Norvivex.Creator.General
         {
         }
 
+        public FileVersion(int major, int minor)
+            : this(new[] { major, minor, -1, -1 })
+        {
+        }
+
         public FileVersion(int major, int minor, int build)
             : this(new[] { major, minor, build, -1 })
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Norvivex.Creator.General;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Tree;
@@ -9,22 +10,21 @@ namespace Norvivex.Creator.Properties
 
     /// <summary>
     /// A link from an object to one property of a panel object (for example the level of a group
-    /// that a parameter set stores). It keeps its own value; a control link follows the value of
-    /// the panel object's property.
+    /// that a parameter set stores). It is a property of its own with the definition of the
+    /// panel object's property and keeps its own value; a control link follows the value of the
+    /// panel object's property.
     /// </summary>
-    public class RemotePanelObjectProperty : ICreatorObject
+    public class RemotePanelObjectProperty : CreatorProperty
     {
-        private object value;
-
         /// <summary>Raised when the stored value changes.</summary>
         public event RemotePanelObjectPropertyEventHandler RemoteValueChanged;
 
         protected RemotePanelObjectProperty(ICreatorObject ownerObject, CreatorProperty srcProperty, LinkType linkType)
+            : base(srcProperty.Attributes.Cast<Attribute>().ToArray(), ownerObject, srcProperty.Info)
         {
-            OwnerObject = ownerObject;
             SrcProperty = srcProperty;
             LinkType = linkType;
-            value = srcProperty.GetValue();
+            SetValue(null, srcProperty.GetValue(), false, false, false, true);
             srcProperty.ValueChanged += OnSrcPropertyValueChanged;
         }
 
@@ -36,29 +36,18 @@ namespace Norvivex.Creator.Properties
             return new RemotePanelObjectProperty(ownerObject, srcProperty, linkType);
         }
 
-        public ICreatorObject OwnerObject { get; private set; }
         public CreatorProperty SrcProperty { get; private set; }
         public LinkType LinkType { get; private set; }
         public bool IsDisposed { get; private set; }
 
-        public string Name
-        {
-            get { return SrcProperty.Name; }
-        }
-
-        public string TreeText
-        {
-            get { return SrcProperty.TreeText; }
-        }
-
         public string DisplayMeasure
         {
-            get { return SrcProperty.Info.DisplayMeasure; }
+            get { return Info.DisplayMeasure; }
         }
 
-        public string LabelString
+        public override System.ComponentModel.TypeConverter Converter
         {
-            get { return SrcProperty.DisplayName; }
+            get { return SrcProperty.Converter; }
         }
 
         /// <summary>Whether the stored value may be edited (the source is not read-only).</summary>
@@ -67,27 +56,12 @@ namespace Norvivex.Creator.Properties
             return !SrcProperty.ReadOnly;
         }
 
-        public object GetValue()
+        public override void SetValue(object component, object newValue, bool sendParameter, bool refreshPropertyPanel, bool refreshPortShape, bool forceUpdate)
         {
-            return value;
-        }
-
-        public string GetValueString()
-        {
-            if (value == null)
-                return string.Empty;
-            System.ComponentModel.TypeConverter converter = SrcProperty.Converter;
-            if (converter != null && !(value is string) && converter.CanConvertTo(typeof(string)))
-                return converter.ConvertToString(null, System.Globalization.CultureInfo.InvariantCulture, value);
-            return value.ToString();
-        }
-
-        public void SetValue(object newValue)
-        {
-            if (Equals(value, newValue))
-                return;
-            value = newValue;
-            RemoteValueChanged?.Invoke(this, new RemotePanelObjectPropertyEventArgs(this));
+            object oldValue = GetValue();
+            base.SetValue(component, newValue, sendParameter, refreshPropertyPanel, refreshPortShape, forceUpdate);
+            if (!Equals(oldValue, GetValue()))
+                RemoteValueChanged?.Invoke(this, new RemotePanelObjectPropertyEventArgs(this));
         }
 
         private void OnSrcPropertyValueChanged(object sender, CreatorPropertyEventArgs args)
@@ -103,29 +77,6 @@ namespace Norvivex.Creator.Properties
             SrcProperty.ValueChanged -= OnSrcPropertyValueChanged;
             IsDisposed = true;
         }
-
-        #region ICreatorObject
-
-        public CreatorProperty GetProperty(string propertyName)
-        {
-            return propertyName == Name ? SrcProperty : null;
-        }
-
-        public RemoteProperty[] GetRemoteProperties()
-        {
-            return new RemoteProperty[0];
-        }
-
-        public RemotePanelObject[] GetRemotePanelObjects()
-        {
-            return new RemotePanelObject[0];
-        }
-
-        public void RemoveRemoteObject(object remoteObject)
-        {
-        }
-
-        #endregion
     }
 
     public class RemotePanelObjectPropertyEventArgs : EventArgs
