@@ -41,6 +41,12 @@ namespace Norvivex.Creator.General
         {
         }
 
+        /// <summary>A version written as a number (1.119 is 1.119), the inverse of ToDouble.</summary>
+        public static implicit operator FileVersion(double value)
+        {
+            return Parse(value.ToString("0.0##########", CultureInfo.InvariantCulture));
+        }
+
         public static implicit operator Version(FileVersion version)
         {
             return version != null ? version.Version : null;
