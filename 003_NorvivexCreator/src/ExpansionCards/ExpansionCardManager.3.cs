@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Northwoods.Go;
-using Northwoods.Go.Printing;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Shapes;
 using Norvivex.Creator.Nodes;

@@ -1,5 +1,4 @@
 using Northwoods.Go;
-using Northwoods.Go.Tools;
 using System.Windows.Forms;
 using System.Drawing;
 using Norvivex.Creator;

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
 using Northwoods.Go;
-using Northwoods.Go.Tree;
 using System.Drawing.Drawing2D;
 
 namespace Norvivex.Creator.Forms

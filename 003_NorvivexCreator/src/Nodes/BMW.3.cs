@@ -11,7 +11,6 @@ using Norvivex.Creator.Select;
 using Norvivex.Creator.Shapes;
 using Norvivex.Creator.Utility;
 using Northwoods.Go;
-using Northwoods.Go.Tools;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;

@@ -14,7 +14,6 @@ using Norvivex.NetworkSerialController.SSI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Northwoods.Go;
-using Northwoods.Go.Layouts;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 
-using WinForms = Northwoods.Go.WinForms;
 using Northwoods.Go;
 
 using Norvivex.Creator.Attributes;

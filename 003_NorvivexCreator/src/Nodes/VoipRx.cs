@@ -13,7 +13,6 @@ using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.ParameterFiles;
 using Norvivex.Creator.Properties;
-using GoControls;
 using IDE.Menus;
 using Microsoft.Win32;
 using System;
