@@ -1,27 +1,24 @@
-using Norvivex.Creator.General;
-
 namespace Norvivex.Creator.Nodes
 {
     /// <summary>
-    /// The ESPLink output stream of a processor: a stream of channels that the processor sends
-    /// over its ESPLink card to amplifiers. AmpLink is the same stream for the amplifiers' own
-    /// link.
+    /// The output stream of an ESPLink (ADAT output) card: the channels that a DSP sends over its
+    /// link to the amplifiers. On the newer DSPs the same stream is shown as AmpLink.
     /// </summary>
-    public class ESPLinkTx : DigitalStream
+    public class ESPLinkTx : TalkerStream
     {
-        public ESPLinkTx()
+        public ESPLinkTx() : base()
         {
         }
 
-        protected override string GetSoIPChannelPrefix()
+        public override NetworkNode.IOCardType GetCardType()
+        {
+            return NetworkNode.IOCardType.OUT8_ADAT;
+        }
+
+        /// <summary>Prefix of the names of the channels that the link carries.</summary>
+        protected virtual string GetSoIPChannelPrefix()
         {
             return "ESPLink";
-        }
-
-        /// <summary>Labels are shared only with other ESPLink streams.</summary>
-        public override bool IsLabelCompatibleTypeTo(ICreatorObject other)
-        {
-            return other is ESPLinkTx && !(other is AmpLink);
         }
     }
 }

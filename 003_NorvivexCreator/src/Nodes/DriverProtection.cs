@@ -1,0 +1,74 @@
+using Norvivex.Creator.Properties;
+
+namespace Norvivex.Creator.Nodes
+{
+    /// <summary>
+    /// The driver protection (limiter) module of an amplifier output channel. Its hidden mute,
+    /// level and polarity follow the channel's output block (OutputPropertyChanged); its limiter
+    /// presets fit one kind of output (low impedance, 70 V or 100 V), set from the amplifier's
+    /// output configuration.
+    /// </summary>
+    public class DriverProtection : SPModuleNode
+    {
+        /// <summary>How the limiters of neighbouring channels are linked (property linkGroup).</summary>
+        public enum GroupLinkType
+        {
+            None = 0,
+            Stereo,
+            Quad,
+        }
+
+        public const string PROP_LINK_GROUP = "linkGroup";
+
+        public DriverProtection() : base()
+        {
+        }
+
+        /// <summary>Raised on every property change, for the output block of the channel.</summary>
+        public event CreatorPropertyEventHandler OutputPropertyChanged;
+
+        /// <summary>The output configuration of the amplifier channel the limiter serves.</summary>
+        public NetworkNode.OutputConfigType OutputMode { get; private set; } = NetworkNode.OutputConfigType.Independent;
+
+        /// <summary>Fits the limiter to the channel's output configuration (amplifiers with PowerShare-X).</summary>
+        public void InitializePSXLimiter(NetworkNode.OutputConfigType outputType)
+        {
+            OutputMode = outputType;
+        }
+
+        /// <summary>The kind of load an output configuration drives: 0 low impedance, 70 or 100 (volts).</summary>
+        private static int LoadKind(NetworkNode.OutputConfigType mode)
+        {
+            switch (mode)
+            {
+                case NetworkNode.OutputConfigType.Independent_70V:
+                case NetworkNode.OutputConfigType.Bridged_70V:
+                case NetworkNode.OutputConfigType.Bridged_Parallel_70V:
+                    return 70;
+                case NetworkNode.OutputConfigType.Independent_100V:
+                case NetworkNode.OutputConfigType.Bridged_100V:
+                case NetworkNode.OutputConfigType.Bridged_Parallel_100V:
+                    return 100;
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>Whether limiter settings made for one output configuration fit the other (same kind of load).</summary>
+        public static bool modesAreCompatible(NetworkNode.OutputConfigType mode1, NetworkNode.OutputConfigType mode2)
+        {
+            return LoadKind(mode1) == LoadKind(mode2);
+        }
+
+        public bool modesAreCompatible(DriverProtection node1, DriverProtection node2)
+        {
+            return node1 != null && node2 != null && modesAreCompatible(node1.OutputMode, node2.OutputMode);
+        }
+
+        protected override void OnPropertyValueChanged(object sender, CreatorPropertyEventArgs args)
+        {
+            base.OnPropertyValueChanged(sender, args);
+            OutputPropertyChanged?.Invoke(this, args);
+        }
+    }
+}
