@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Diagnostics;
-using IconManager;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.View;
 

@@ -3,7 +3,7 @@ using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Net.Dante.DanteEnums;
+using static Norvivex.Creator.Net.Dante.DanteEnums;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Logic;

@@ -10,7 +10,6 @@ using System.ServiceProcess;
 using System.Text;
 using System.Windows.Forms;
 
-using FlashWiPort.SecurePort;
 
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes.Devices;
-using Creator.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

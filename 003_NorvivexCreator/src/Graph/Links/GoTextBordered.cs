@@ -1,5 +1,6 @@
 using System.Drawing;
 using Northwoods.Go;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.Graph.Links
 {
