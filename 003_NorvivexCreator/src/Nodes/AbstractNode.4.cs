@@ -336,6 +336,15 @@ namespace Norvivex.Creator.Nodes
             return CreateCopyNode();
         }
 
+        /// <summary>Where the block belongs in the older views (node list, tool kit); NON for the drawing.</summary>
+        public NodeKind Kind { get; set; }
+
+        /// <summary>The place of the block before a move of the older view (arranging, undo).</summary>
+        public PointF m_PreLocation;
+
+        /// <summary>The PartID of the block that this one is a copy of during a paste; -1 when none.</summary>
+        public int CopyPartID { get; set; } = -1;
+
         /// <summary>Whether a pasted copy keeps this node's ID.</summary>
         public virtual bool AllowCopyNodeId()
         {
