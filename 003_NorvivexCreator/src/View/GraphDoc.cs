@@ -28,7 +28,7 @@ namespace Norvivex.Creator.Views {
 	/// in AppProject.Instance.
 	/// </summary>
 	[Serializable]
-	public class GraphDoc : GoDocument 
+	public partial class GraphDoc : GoDocument 
 	{
 		public static PointF[] DEFAULT_INOUT_POS = new PointF[] { new PointF(70, 90), new PointF(840, 90) };
 		/// <summary>

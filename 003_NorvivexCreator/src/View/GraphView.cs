@@ -23,7 +23,7 @@ namespace Norvivex.Creator.Views
 	/// snapshots for the undo history, checks what can be pasted into each kind of view, and sends
 	/// cross-thread updates through Invoke.
 	/// </summary>
-	public class GraphView : GoView
+	public partial class GraphView : GoView
 	{
 		/// <summary>
 		/// Snapshot of the document taken on the last change. Document_Changed compares each new
