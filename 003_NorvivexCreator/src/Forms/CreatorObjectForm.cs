@@ -32,6 +32,8 @@ namespace Norvivex.Creator.Forms
   public class CreatorObjectForm : Form
   {
     protected const int TrackbarValueScale = 100;
+    /// <summary>The older name of TrackbarValueScale.</summary>
+    protected const int TRACKBAR_VALUE_SCALE = TrackbarValueScale;
     protected Container Components;
     protected Point MouseLeftDownPoint = Point.Empty;
     protected bool IsMouseLeftDown;
@@ -53,6 +55,14 @@ namespace Norvivex.Creator.Forms
     protected Panel panelHeader;
     protected Panel panelBody;
     protected TableLayoutPanel panelHeaderContents;
+
+    /// <summary>
+    /// The header buttons under the names of the older forms, which place them in their own
+    /// InitializeComponent.
+    /// </summary>
+    protected Button buttonClose2 { get { return buttonClose1; } }
+    protected Button buttonMinimum2 { get { return buttonMinimum1; } }
+    protected Button buttonMaximum2 { get { return buttonMaximum1; } }
 
     /// <summary>
     ///   <b>Design Time Only</b>
