@@ -100,7 +100,7 @@ namespace Norvivex.Creator.Nodes
         /// <summary>The device settings of the block (Set Properties).</summary>
         protected virtual void OnSetProperties(object sender, EventArgs args)
         {
-            Open();
+            SetProperties();
         }
 
         protected virtual void OnMenuSetPortGap(object sender, EventArgs args)

@@ -135,10 +135,8 @@ namespace Norvivex.Creator.Nodes
             {
                 CreatePropertyList();
                 InitProperties();
-                SetProperties();
                 InitializeGraphics();
                 InitializeSubNode();
-                InitializeSubClass();
             }
             finally
             {
@@ -153,12 +151,12 @@ namespace Norvivex.Creator.Nodes
         {
         }
 
-        /// <summary>Last step of the building, after InitializeSubNode.</summary>
+        /// <summary>Last step of the older building (InitializeNode with a type number), after the view added the block.</summary>
         public virtual void InitializeSubClass()
         {
         }
 
-        /// <summary>Values that the subclass sets on its properties after they are made.</summary>
+        /// <summary>The Set Properties command: the device settings of the block (a dialog of the subclass).</summary>
         public virtual void SetProperties()
         {
         }
