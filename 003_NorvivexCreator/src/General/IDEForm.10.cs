@@ -6,6 +6,8 @@ using System.Xml;
 
 using Norvivex.Creator.Config;
 using Norvivex.Creator.General.ProjectFile;
+using Norvivex.Creator.Net;
+using IDE.Menus;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
@@ -296,6 +298,72 @@ namespace Norvivex.Creator.General
         {
             NodeInfo nodeInfo = ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(VariablePEQ).FullName, typeNumber);
             return AbstractNode.CreateVariableInstance(nodeInfo, null, bandCount) as VariablePEQ;
+        }
+
+        #endregion
+
+        #region Scan and retrieval
+
+        /// <summary>
+        /// Scans the network and brings the devices found into the project (ScanInfoController
+        /// adds them and fills the scan panel).
+        /// </summary>
+        private void Scan()
+        {
+            new ScanInfoController().ScanNetwork(false, getProjectAddresses(), scanInfo =>
+            {
+                DeclareProjectContentChanged();
+                UpdateAllCommandState();
+            }, true);
+        }
+
+        /// <summary>
+        /// Scans for the devices that hold a stored design; FinalizeFindDownload lets the user pick
+        /// one and fetches the design.
+        /// </summary>
+        private void FindDownload(FindDownloadDelegate onComplete)
+        {
+            string[] projectAddresses = getProjectAddresses();
+            new ScanInfoController().ScanNetwork(true, projectAddresses, scanInfo => FinalizeFindDownload(scanInfo, projectAddresses, onComplete));
+        }
+
+        /// <summary>
+        /// Reports a resource calculation that could not run (status -1: no netlist or no result).
+        /// </summary>
+        private void CheckCodeOfCalcESPResources(int status, ESP esp)
+        {
+            if (status == -1)
+            {
+                MessageBox.Show(this, "The DSP resources of " + esp.GetDeviceTypeString() + " [" + esp.LabelString + "] could not be calculated.",
+                    "DSP Resources", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        #endregion
+
+        #region View menu texts
+
+        // The hidden-wire commands whose wires are currently shown.
+        private readonly HashSet<CommandType> shownHiddenWires = new HashSet<CommandType>();
+
+        private void SetViewHiddenWiresText(CommandType type)
+        {
+            MenuItemEx item = FindMenuItem(type);
+            if (item == null)
+            {
+                return;
+            }
+            string kind = type == CommandType.VIEW_HIDDEN_WIRES_AUDIO ? "Audio " : type == CommandType.VIEW_HIDDEN_WIRES_LOGIC ? "Logic " : string.Empty;
+            item.Text = (shownHiddenWires.Contains(type) ? "Hide Hidden " : "Show Hidden ") + kind + "Wires";
+        }
+
+        private void SetViewShowGridText()
+        {
+            MenuItemEx item = FindMenuItem(CommandType.VIEW_SHOW_GRID);
+            if (item != null && CurrentView != null)
+            {
+                item.Text = CurrentView.GridStyle == Northwoods.Go.GoViewGridStyle.None ? "Show &Grid" : "Hide &Grid";
+            }
         }
 
         #endregion

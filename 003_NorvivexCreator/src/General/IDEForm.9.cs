@@ -45,9 +45,9 @@ namespace Norvivex.Creator.General
 
         /// <summary>
         /// Name of the configuration file (menus, tool bar, library trees, node definitions)
-        /// beside the executable.
+        /// beside the executable. Not the executable's own .config file, which the runtime reads.
         /// </summary>
-        public const string ConfigFileName = "App.config";
+        public const string ConfigFileName = "AppConfig.xml";
 
         /// <summary>
         /// The one main window, made on first use.
@@ -277,6 +277,12 @@ namespace Norvivex.Creator.General
         public Dictionary<string, AudioRouteRx> audioMasterHash;
         public List<AbstractNode> limboList = new List<AbstractNode>();
         public Stopwatch ReconnectElapsedTime { get; } = new Stopwatch();
+        public ScanResult[] DiscoveredPsxDevices { get; set; }
+        public List<NetworkDevice> DeadDevices { get; } = new List<NetworkDevice>();
+        public AutoReconnectForm AutoReconnectForm { get; set; }
+        public HardwareManagerForm HardwareManagerForm { get; set; }
+        public Dictionary<string, FIRArray> FIRArrayCluster { get; } = new Dictionary<string, FIRArray>();
+        public Dictionary<string, FIROptimization> FIROptmzDataSet { get; } = new Dictionary<string, FIROptimization>();
         public NodeIDService nodeIDService { get; } = new NodeIDService();
         public Dictionary<string, AbstractNode> FileNodeSearchDictionary { get; set; }
 
@@ -416,6 +422,14 @@ namespace Norvivex.Creator.General
             }
 
             NodeRemoved?.Invoke(this, new GraphDocEventArgs(node));
+        }
+
+        /// <summary>
+        /// An amplifier gets its own tab, as a processor does in AddESPNode.
+        /// </summary>
+        private void AddGonzoNode(ref Gonzo gonzo)
+        {
+            AddGonzoView(gonzo);
         }
 
         private void GraphDoc_Changed(object sender, GoChangedEventArgs args)
@@ -736,6 +750,24 @@ namespace Norvivex.Creator.General
         public void SetIPAddressFromIndex(NetworkDevice device, int addressIndex)
         {
             device.IPAddress = GetIPAddressFromAddressIndex(addressIndex);
+        }
+
+        /// <summary>
+        /// The first address from ip on (downwards when decrement is set, wrapping round the
+        /// host addresses 1 to 254) that no project device has.
+        /// </summary>
+        public string GetUsableAddress(int gatewayMask, string ip, bool decrement, out int newIndex)
+        {
+            int start = Math.Max(1, Math.Min(254, GetAddressIndex(ip)));
+            for (int step = 0; step < 254; step++)
+            {
+                newIndex = (start - 1 + (decrement ? -step : step) + 254) % 254 + 1;
+                if (!ProjectDeviceHasAddressIndex(newIndex))
+                {
+                    return ConvertAddress(ip) + "." + newIndex;
+                }
+            }
+            throw new SubnetNoVacancyTypeException("No free address in the network of " + ip);
         }
 
         public bool ProjectDeviceHasAddressIndex(int addressIndex)

@@ -1,0 +1,210 @@
+using System;
+using System.Windows.Forms;
+
+using Norvivex.Creator.Net;
+using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Nodes.Devices;
+using Norvivex.Creator.Properties;
+using Norvivex.Creator.Views;
+
+namespace Norvivex.Creator.General
+{
+    /// <summary>
+    /// Commands the main window sends to one device: they go through the device's own message
+    /// methods, with a connection opened for the command when the device has none.
+    /// </summary>
+    public partial class IDEForm : Form
+    {
+        /// <summary>
+        /// Runs send with the device connected; a connection opened here is closed again.
+        /// Failures are reported, not thrown.
+        /// </summary>
+        private void SendConnected(NetworkDevice device, Action send, bool silent = false)
+        {
+            bool openedHere = false;
+            try
+            {
+                if (!device.IsConnected)
+                {
+                    device.ConnectIndirect();
+                    openedHere = true;
+                }
+                send();
+            }
+            catch (Exception e)
+            {
+                DeviceConnectExceptionReport(e, silent);
+            }
+            finally
+            {
+                if (openedHere && device.IsConnected)
+                {
+                    device.Disconnect();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Logs a failed exchange with a device and, unless silent, tells the user.
+        /// </summary>
+        public void DeviceConnectExceptionReport(Exception e, bool silent)
+        {
+            ApplicationLog.Error(e);
+            if (!silent)
+            {
+                MessageBox.Show(this, "Communication with the device failed.\n\n" + e.Message, "ControlSpace Designer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Asks what to do after a failed exchange with a device: the description and question
+        /// above two or three buttons. Returns the text of the button pressed (the right one when
+        /// the box is closed). Safe to call from any thread.
+        /// </summary>
+        public string ShowDeviceCommunicationErrorDlg(string deviceName, string description, string question, string leftButtonText, string rightButtonText,
+            bool showMiddleButton, string middleButtonText, string leftButtonToolTip = null, string rightButtonToolTip = null, string middleButtonToolTip = null)
+        {
+            if (InvokeRequired)
+            {
+                return (string)Invoke(new ShowDeviceCommunicationErrorDlgDelegate(ShowDeviceCommunicationErrorDlg), deviceName, description, question,
+                    leftButtonText, rightButtonText, showMiddleButton, middleButtonText, leftButtonToolTip, rightButtonToolTip, middleButtonToolTip);
+            }
+
+            using (var dialog = new Form { Text = deviceName, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false,
+                StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(460, 190), ShowInTaskbar = false })
+            using (var toolTip = new ToolTip())
+            {
+                dialog.Controls.Add(new Label { Text = description + (string.IsNullOrEmpty(question) ? string.Empty : "\n\n" + question),
+                    Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(436, 130) });
+                string pressed = rightButtonText;
+                var buttons = showMiddleButton
+                    ? new[] { Tuple.Create(leftButtonText, leftButtonToolTip), Tuple.Create(middleButtonText, middleButtonToolTip), Tuple.Create(rightButtonText, rightButtonToolTip) }
+                    : new[] { Tuple.Create(leftButtonText, leftButtonToolTip), Tuple.Create(rightButtonText, rightButtonToolTip) };
+                int x = dialog.ClientSize.Width - 12 - buttons.Length * 90;
+                foreach (var entry in buttons)
+                {
+                    var button = new Button { Text = entry.Item1, Location = new System.Drawing.Point(x, 150), Size = new System.Drawing.Size(84, 26) };
+                    button.Click += (sender, args) => { pressed = ((Button)sender).Text; dialog.Close(); };
+                    if (!string.IsNullOrEmpty(entry.Item2))
+                    {
+                        toolTip.SetToolTip(button, entry.Item2);
+                    }
+                    dialog.Controls.Add(button);
+                    x += 90;
+                }
+                dialog.ShowDialog(this);
+                return pressed;
+            }
+        }
+
+        /// <summary>
+        /// The hardware manager stays open beside the main window; a second call brings it to the
+        /// front.
+        /// </summary>
+        private void ShowNetworkSetupForm()
+        {
+            if (HardwareManagerForm == null || HardwareManagerForm.IsDisposed)
+            {
+                HardwareManagerForm = new HardwareManagerForm();
+                HardwareManagerForm.Show(this);
+            }
+            HardwareManagerForm.Activate();
+        }
+
+        public void SendIPAddress(FlexibleNetworkTypeNode device, string newIPAddress, string newMacAddress, bool silentMode)
+        {
+            SendConnected(device, () => device.SendIPAddress(IsAdvancedNetworkingMode, newIPAddress, newMacAddress, silentMode), silentMode);
+        }
+
+        public void SendIPAddress(Ccxd device, string newIPAddress, string newMacAddress, bool silentMode)
+        {
+            SendConnected(device, () => device.SendIPAddress(IsAdvancedNetworkingMode, newIPAddress, newMacAddress, silentMode), silentMode);
+        }
+
+        /// <summary>
+        /// Sends the new address only; the caller reboots the device later.
+        /// </summary>
+        public void SendIPAddressNoReboot(VersionedNetworkDevice device, string newIPAddress, string newMacAddress)
+        {
+            SendConnected(device, () => device.SendIPAddressNoReboot(IsAdvancedNetworkingMode, newIPAddress, newMacAddress), true);
+        }
+
+        public void SendNetworkType(FlexibleNetworkTypeNode device, bool reboot)
+        {
+            SendConnected(device, () => device.SendNetworkType(reboot));
+        }
+
+        public void SendNetworkParameters(Ccxd device, string newIPAddress, string newMacAddress, string gatewayMask, string gatewayAddress, bool silentMode)
+        {
+            SendConnected(device, () => device.SendNetworkParameters(IsAdvancedNetworkingMode, newIPAddress, newMacAddress, gatewayMask, gatewayAddress, silentMode), silentMode);
+        }
+
+        public void SendNetworkParametersNoReboot(Ccxd device, string newIPAddress, string newMacAddress, string gatewayMask, string gatewayAddress)
+        {
+            SendConnected(device, () => device.SendNetworkParametersNoReboot(IsAdvancedNetworkingMode, newIPAddress, newMacAddress, gatewayMask, gatewayAddress), true);
+        }
+
+        /// <summary>
+        /// A PowerShare X takes its network type, address, mask and gateway in one message.
+        /// </summary>
+        public void SendNetworkParameters(Gonzo device, NetworkTypeType newNetworkType, string newIPAddress, string gatewayMask, string gatewayAddress, bool silentMode)
+        {
+            SendConnected(device, () => device.SendNetworkParameters(newNetworkType, newIPAddress, gatewayMask, gatewayAddress, silentMode), silentMode);
+        }
+
+        public void SendRebootMsg(VersionedNetworkDevice device, int rebootDelay = -1, bool silentRebootMode = false)
+        {
+            device.Reboot(this, rebootDelay, silentRebootMode);
+        }
+
+        public void SendFrontPanelEthernetEnabled(ESP esp)
+        {
+            SendConnected(esp, () => esp.SendFrontPanelEthernetEnabled());
+        }
+
+        public SerialPortSettingsInfo GetSerialPortSettings(FlexibleNetworkTypeNode device)
+        {
+            SerialPortSettingsInfo settings = null;
+            SendConnected(device, () => settings = device.ReceiveSerialPortSettingsInfo());
+            return settings;
+        }
+
+        public void SetSerialPortSettings(FlexibleNetworkTypeNode device, SerialPortSettingsInfo settings)
+        {
+            SendConnected(device, () => device.SendSerialPortSettingsInfo(settings));
+        }
+
+        /// <summary>
+        /// Sends one property's value, as a netlist line of its node, to the processor that runs
+        /// the node (online only). Endpoints send their own properties.
+        /// </summary>
+        public void SendPropertyParameter(CreatorProperty property)
+        {
+            if (!IsOnline || property == null)
+            {
+                return;
+            }
+            AbstractNode node = property.OwnerObject as AbstractNode;
+            if (node is SmartNode smartNode)
+            {
+                smartNode.SendPropertyParameterToDevice(property);
+                return;
+            }
+            NetworkNode dsp = node as NetworkNode ?? node?.OwnerDSP as NetworkNode;
+            if (dsp != null)
+            {
+                SendModuleParameterReq(dsp, property);
+            }
+        }
+
+        public void SendModuleParameterReq(NetworkNode dsp, CreatorProperty property)
+        {
+            AbstractNode node = property.OwnerObject as AbstractNode;
+            if (dsp == null || node == null || !dsp.IsConnected)
+            {
+                return;
+            }
+            dsp.SendModuleParameterReq(node.SerializeNetList(property, property.GetValue()) + ";");
+        }
+    }
+}
