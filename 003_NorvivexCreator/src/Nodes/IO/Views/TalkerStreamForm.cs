@@ -1,4 +1,5 @@
 using Norvivex.Creator.General;
+using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.IO.Ninja;
 using Norvivex.Creator.Properties;
 using System;
