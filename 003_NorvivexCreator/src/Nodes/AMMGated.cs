@@ -1,4 +1,5 @@
 using Norvivex.Creator.Config;
+using Norvivex.Creator.Views;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Logic;

@@ -1,4 +1,5 @@
 using System;
+using Norvivex.Creator.Nodes.Shared;
 using System.Drawing;
 using System.Xml;
 using System.Collections.Generic;

@@ -1,12 +1,13 @@
 namespace Norvivex.Creator.Nodes {
     using System;
     using System.Collections;
+    using Norvivex.Creator.Nodes.Shared;
 
     /// <summary>
     /// Ordered list of ports that Add keeps free of duplicates; the same port object is never
     /// stored twice through Add.
     /// </summary>
-    public class NodePortCollection : System.Collections.ICollection {
+    public class NodePortCollection : System.Collections.ICollection, System.Collections.Generic.IEnumerable<NodePort> {
         ArrayList _list;
 
         public NodePortCollection() {
@@ -15,6 +16,10 @@ namespace Norvivex.Creator.Nodes {
 
         public NodePortCollection(ICollection c) {
             _list = new ArrayList(c);
+        }
+
+        public NodePortCollection(PortAlign align) {
+            _list = new ArrayList();
         }
 
         public NodePortCollection(int capacity) {
@@ -75,7 +80,13 @@ namespace Norvivex.Creator.Nodes {
         }
 
         // IEnumerable methods
-        public IEnumerator GetEnumerator() {
+        public System.Collections.Generic.IEnumerator<NodePort> GetEnumerator() {
+            foreach (NodePort port in _list) {
+                yield return port;
+            }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() {
             return _list.GetEnumerator();
         }
 

@@ -8,6 +8,13 @@ using System.Windows.Forms;
 
 namespace Norvivex.Creator.Nodes
 {
+	public delegate void NodePortEventHandler(Object sender, NodePortEventArgs args);
+
+	public delegate void NodeTextEventHandler(Object sender, NodeTextEventArgs args);
+}
+
+namespace Norvivex.Creator.Nodes.Shared
+{
 	/// <summary>
 	/// Explicit values keep zero as UNKNOWN, the default for unset fields.
 	/// </summary>
@@ -16,10 +23,14 @@ namespace Norvivex.Creator.Nodes
 		UNKNOWN = 0,
 		SOUND = 1,
 		NETWORK = 2,
-		SELECTOR = 3
+		SELECTOR = 3,
+		DIGITAL_NETWORK = 4,
+		LogicIn = 5,
+		LogicOut = 6,
+		// names of the older port (Nodes/AbstractNodePort.cs)
+		SoundPort = SOUND,
+		NetworkPort = NETWORK
 	}
-
-	public delegate void NodePortEventHandler(Object sender, NodePortEventArgs args);
 
 	/// <summary>
 	/// UNKNOWN is zero, so an unassigned side defaults to it.
@@ -32,6 +43,4 @@ namespace Norvivex.Creator.Nodes
 		RIGHT = 3,
 		BOTTOM = 4
 	}
-
-	public delegate void NodeTextEventHandler(Object sender, NodeTextEventArgs args);
 }

@@ -12,7 +12,6 @@ using Settings = Norvivex.Creator.General.Settings;
 using NetworkAddress = Norvivex.Creator.General.IDEForm.NetworkAddressData;
 using DanteGeneralPanelState = Norvivex.Creator.Panel.GeneralPanel.DanteGeneralPanelState;
 using ExportOptions = Norvivex.Creator.Panel.ExportOptionsDialog.ExportOptions;
-using PropertyType = Norvivex.Creator.Properties.CreatorProperty.Type;
 using TargetType = Norvivex.Creator.Net.TargetType;
 
 using Norvivex.Comet.Info;
