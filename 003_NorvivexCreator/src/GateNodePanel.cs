@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Tree;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator
 {

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Xml;
 using Northwoods.Go;
 using Norvivex.Creator.General;
+using Norvivex.Creator.Nodes;
 using Norvivex.Creator.View;
 using System.Windows.Forms;
 
@@ -51,6 +52,54 @@ namespace Norvivex.Creator.Customs
 			{
 				XmlTextReader reader = (XmlTextReader)serializer.Reader;
 			}
+		}
+
+		// The control lists are only kept and written; they are not shown in the trees or
+		// dragged, so the tree and drop members of ManagedObject do nothing here.
+		public ContextMenu GetObjectContextMenu(Control frame, object item)
+		{
+			return null;
+		}
+
+		public void OnObjectDoubleClick(Control frame, ManagedObjectContainer item)
+		{
+		}
+
+		public void OnObjectChildDoublClick(Control frame, ManagedObjectContainer item, ManagedTreeNode[] children)
+		{
+		}
+
+		public void OnObjectSelect(Control frame, ManagedObjectContainer item)
+		{
+		}
+
+		public void OnObjectCheckInTreeView(ManagedTreeView tree, ManagedTreeNode mnode)
+		{
+		}
+
+		public ManagedTreeNode GetTreeList(PropertyModel property)
+		{
+			return null;
+		}
+
+		public void OnDropObject(Control frame, ManagedObjectContainer item, object droppedObj)
+		{
+		}
+
+		public void UpdateDefaultTreeOnObjectChange(ManagedTreeNode targetTree, ManagedObjectEventArgs args)
+		{
+		}
+
+		public ManagedObject GetManagedObjectCopy()
+		{
+			CcProps copy = new CcProps();
+			copy.ccList = (SortedList)ccList.Clone();
+			return copy;
+		}
+
+		public bool CanDropData(IDataObject dragObject, ManagedTreeNode targetTreeNode)
+		{
+			return false;
 		}
 		#endregion
 

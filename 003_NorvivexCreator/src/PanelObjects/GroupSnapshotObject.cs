@@ -77,7 +77,7 @@ namespace Norvivex.Creator.PanelObjects
 			}
 		}
 
-		public AbstractNode[] GetRemoteOwnerNodes( CompositeNode ownerDSP )
+		public AbstractNode[] GetRemoteOwnerNodes( NetworkNode ownerDSP )
 		{
 			// A null DSP yields an empty array, which callers treat as "no members on this
 			// system".

@@ -210,7 +210,6 @@ namespace Norvivex.Creator.PanelObjects
 					return;
 			}
 			IDEForm.Instance.ProjectPanelLists.Remove(this);
-			Dispose();
 		}
 
 		/// <summary>Lets the user pick the parameter sets of the list from those of the project.</summary>

@@ -318,6 +318,12 @@ namespace Norvivex.Creator.PanelObjects
 			return GetRemoteOwners();
 		}
 
+		/// <summary>Whether the object is linked to the node (to one of its properties or to the node itself).</summary>
+		public bool ContainsNode(AbstractNode node)
+		{
+			return node != null && GetRemoteOwners().Contains(node);
+		}
+
 		/// <summary>
 		/// Links a dropped object: a node links the properties that the definition allows, a
 		/// node property links itself, a panel object links as a whole and a remote property is

@@ -55,6 +55,23 @@ namespace Norvivex.Creator.View
 			myView = new GraphView();
 		}
 
+		/// <summary>The key handler of the window; a window with keys of its own overrides it.</summary>
+		public virtual System.Windows.Forms.KeyEventHandler KeyPressHandler
+		{
+			get { return null; }
+			set { }
+		}
+
+		/// <summary>The mouse moved over the view; a window that shows the cursor position overrides it.</summary>
+		public virtual void View_MouseMove(object sender, MouseEventArgs e)
+		{
+		}
+
+		/// <summary>Shows the cursor position where the window has room for it.</summary>
+		public virtual void TellDrawingCursor(string msg)
+		{
+		}
+
 		/// <summary>
 		/// Expects myView to exist already, so InitializeView must have run first.
 		/// </summary>

@@ -13,7 +13,7 @@ using Norvivex.Creator.Nodes.Devices;
 using Norvivex.LegoLib.Util;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Net.NetworkModel;
+using static Norvivex.Creator.Net.NetworkModel;
 
 namespace Norvivex.Creator.Views
 {

@@ -251,7 +251,7 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 					return;
 			}
 
-			IDEForm.Instance.PSETS.Remove(this);
+			IDEForm.Instance.ProjectParamSets.Remove(this);
 		}
 
 		/// <summary>Remembers this set as the source of the next paste.</summary>
