@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Norvivex.Creator.General;
 using Norvivex.LegoLib;
-using Define = Norvivex.Creator.General.Define;
 using Northwoods.Go;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Views;

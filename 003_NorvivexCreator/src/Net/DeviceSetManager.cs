@@ -4,7 +4,6 @@ using System.Linq;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Views;
-using Define = Norvivex.Creator.General.Define;
 
 namespace Norvivex.Creator.Net
 {

@@ -1,6 +1,5 @@
 #region
 
-using Norvivex.Creator.Dialogs;
 using Norvivex.Creator.General;
 using Norvivex.Creator.General.ProjectFile;
 using Norvivex.Creator.ExpansionCards;
@@ -11,12 +10,10 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
 using Norvivex.LegoLib;
-using DanteManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using static Norvivex.Creator.General.Define;
 
 #endregion
 

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Utility;
 
 
 namespace Norvivex.Creator.Net.Firmware

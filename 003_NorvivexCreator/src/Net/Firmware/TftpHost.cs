@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Threading;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Utility;
 
 namespace Norvivex.Creator.Net.Firmware
 {

@@ -6,11 +6,9 @@ using System.Text;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.Gui;
 using Norvivex.LegoLib;
 using System.Linq;
 using System.Collections.Generic;
-using Norvivex.Creator.GUI.Windows;
 
 namespace Norvivex.Creator.Net.TCP
 {

@@ -6,10 +6,8 @@ using System.Text;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.Gui;
 using System.Linq;
 using System.Collections.Generic;
-using Norvivex.Creator.GUI.Windows;
 
 namespace Norvivex.Creator.Net.TCP
 {

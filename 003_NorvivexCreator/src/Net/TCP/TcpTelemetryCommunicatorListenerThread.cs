@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Preferences;
 using Norvivex.LegoLib;
 
 namespace Norvivex.Creator.Net.TCP

@@ -5,10 +5,8 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net.Define;
 using System.IO;
-using Norvivex.Creator.GroupContainers;
 using Norvivex.LegoLib;
 using Newtonsoft.Json;
-using Norvivex.Creator.Migrations;
 
 namespace Norvivex.Creator.Nodes.Devices
 {

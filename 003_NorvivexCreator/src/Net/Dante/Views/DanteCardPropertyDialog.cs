@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Norvivex.Creator.General;
-using Norvivex.Creator.Net.Dante.Controller.Configuration;
-using Norvivex.Creator.Net.Dante.Controller.Discovery;
 using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.Net.Dante.Views

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.NetworkNode;
 using System.Drawing;
-using Norvivex.Creator.Nodes.Devices.Detail;
 using Norvivex.Creator.Nodes.Devices.Views;
 
 namespace Norvivex.Creator.Nodes.Devices.Views
@@ -49,7 +47,7 @@ namespace Norvivex.Creator.Nodes.Devices.Views
         /// <summary>
         /// Any of the three bridged modes merges a channel pair into one tab.
         /// </summary>
-        private bool IsOutputBridged(Norvivex.Creator.NetworkNode.NetworkNode.OutputConfigType mode)
+        private bool IsOutputBridged(Norvivex.Creator.Nodes.NetworkNode.OutputConfigType mode)
         {
             if (mode == NetworkNode.NetworkNode.OutputConfigType.Bridged ||
                 mode == NetworkNode.NetworkNode.OutputConfigType.Bridged_70V ||

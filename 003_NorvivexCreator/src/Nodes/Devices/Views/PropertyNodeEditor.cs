@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
-using Norvivex.Creator.Nodes.Devices.NetworkDevice;
+using static Norvivex.Creator.Nodes.Devices.NetworkDevice;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Tree;
@@ -11,7 +11,6 @@ namespace Norvivex.Creator.Nodes.Devices.Views
     using IDE.Menus;
     using Norvivex.Creator.Net;
     using Norvivex.Creator.PanelObjects;
-    using Norvivex.Creator.Properties.Actions;
 
     public class PropertyNodeEditor
     {
