@@ -1,4 +1,5 @@
 using System;
+using Norvivex.Creator.Nodes.Shared;
 using System.Xml;
 using Norvivex.Creator.Nodes;
 
