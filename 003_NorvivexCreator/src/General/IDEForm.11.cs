@@ -98,6 +98,20 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// A message of the Dante IPC listener thread (command code, then data), handed to the
+        /// Dante controller on the window's thread.
+        /// </summary>
+        public void ReceiveNetworkMessage(string message)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new ReceiveNetworkMessageDelegate(ReceiveNetworkMessage), message);
+                return;
+            }
+            Norvivex.Creator.Net.Dante.DanteNetworkController.Instance.ReceiveMessage(message);
+        }
+
+        /// <summary>
         /// The hardware manager stays open beside the main window; a second call brings it to the
         /// front.
         /// </summary>
