@@ -1,14 +1,7 @@
 using Norvivex.Creator.General;
-using Norvivex.Creator.ManageCommRoutersWindow.ViewModel;
-using Norvivex.Creator.Nodes.Endpoints.Models;
-using Norvivex.Creator.Nodes.Endpoints.PoeInjectors.ViewModels;
 using Norvivex.Creator.Nodes.Endpoints.ViewModels;
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Nodes.Endpoints;
-using Norvivex.LegoLib.Nodes.Endpoints.Poe;
 using Norvivex.Creator.Views;
-using Norvivex.LegoLib.Utility;
-using Norvivex.LegoLib.Views.Messages;
 using MessageBox = System.Windows.MessageBox;
 using System;
 using System.Windows;
@@ -16,21 +9,14 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
-using Norvivex.Creator.Shared.Dialog;
 using System.ComponentModel;
 
 using Point = System.Windows.Point;
 
-using static Norvivex.LegoLib.Nodes.Endpoints.Utilities.BmwEndpointConstants;
 using Application = System.Windows.Application;
-using NorvivexHandler = Norvivex.LegoLib.Handler.Handler.NorvivexHandler;
 using System.Windows.Interop;
 using System.Linq;
-using Norvivex.Creator.Updater.Mediator;
 using System.Threading.Tasks;
-using Norvivex.Creator.Updater.Services;
-using Norvivex.Creator.Updater.UpdateWindow;
-using static Norvivex.LegoLib.Nodes.Endpoints.Discovery.TaskRunner;
 using System.Windows.Forms.Integration;
 
 namespace Norvivex.Creator.Nodes.Endpoints.Views
