@@ -142,6 +142,12 @@ namespace Norvivex.Creator.Nodes
 
     public List<SPModules.ViewModels.GPRC.GprcViewModel> NodeViewModels = new List<SPModules.ViewModels.GPRC.GprcViewModel>();
 
+    public SPModules.ViewModels.GPRC.GprcViewModel NodeViewModel
+    {
+      get { return nodeViewModel as SPModules.ViewModels.GPRC.GprcViewModel; }
+      set { nodeViewModel = value; }
+    }
+
     /// <summary>
     /// Indicates whether the RoomConfig Panel's Wizard is showing
     /// </summary>
