@@ -65,7 +65,7 @@ namespace Norvivex.Creator.FileConverters
             // any other AttachType string is kept as the target type unchanged.
             if(attachType == "Node")
             {
-                assignPropertyInfo.TargetType = Norvivex.Creator.General.AssignTargetType.Property.ToString();
+                assignPropertyInfo.TargetType = Norvivex.Creator.PanelObjects.AssignTargetType.Property.ToString();
                 assignPropertyInfo.OrgTargetName = xmlNode.Attributes["name"].Value;
                 assignPropertyInfo.OrgTargetValue  = xmlNode.Attributes["presetValue"].Value;
 
@@ -107,14 +107,14 @@ namespace Norvivex.Creator.FileConverters
             if (TargetType != null) writer.WriteAttributeString("targetType", TargetType);
             // Node and Property ids are zero-padded to six digits, for example 7 becomes "000007";
             // other target types write the plain number "7".
-            if ((TargetType == Norvivex.Creator.General.AssignTargetType.Node.ToString()) 
-                || (TargetType == Norvivex.Creator.General.AssignTargetType.Property.ToString()))
+            if ((TargetType == Norvivex.Creator.PanelObjects.AssignTargetType.Node.ToString()) 
+                || (TargetType == Norvivex.Creator.PanelObjects.AssignTargetType.Property.ToString()))
                 writer.WriteAttributeString("targetID", TargetID.ToString("000000"));
             else
                 writer.WriteAttributeString("targetID", TargetID.ToString());
             // Name, value and limit attributes are written only for Property targets, and are
             // dropped for every other target type even when they are set.
-            if(TargetType == Norvivex.Creator.General.AssignTargetType.Property.ToString())
+            if(TargetType == Norvivex.Creator.PanelObjects.AssignTargetType.Property.ToString())
             {
                 if (TargetName != null) writer.WriteAttributeString("targetProp", TargetName);
                 if (TargetValue != null) writer.WriteAttributeString("targetValue", TargetValue);

@@ -55,7 +55,7 @@ namespace Norvivex.Creator.FileConverters {
 					if (child.Name == "node") {
 						AssignPropertyInfo info = new AssignPropertyInfo();
 						info.OrgRefID = int.Parse(child.Attributes["refid"].Value);
-						info.TargetType = Norvivex.Creator.General.AssignTargetType.Node.ToString();
+						info.TargetType = Norvivex.Creator.PanelObjects.AssignTargetType.Node.ToString();
 						info.TargetLinkType = Norvivex.Creator.General.LinkType.CONTROL.ToString();
 						AddAssignPropertyInfoList(info);
 						}

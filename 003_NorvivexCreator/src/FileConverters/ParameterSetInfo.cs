@@ -113,7 +113,7 @@ namespace Norvivex.Creator.FileConverters
                             assignPropertyInfo.OrgTargetName = propertyName;
                             assignPropertyInfo.OrgTargetValue = propertyValue;
                             assignPropertyInfo.TargetID = targetID;
-                            assignPropertyInfo.TargetType = General.AssignTargetType.Property.ToString();
+                            assignPropertyInfo.TargetType = PanelObjects.AssignTargetType.Property.ToString();
                             assignPropertyInfo.TargetLinkType = General.LinkType.SNAPSHOT.ToString();
                             // The name property is not stored as a snapshot value.
                             if (assignPropertyInfo.OrgTargetName != "Name")

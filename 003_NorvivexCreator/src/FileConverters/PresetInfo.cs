@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Norvivex.Creator.General;
 using System.Text.RegularExpressions;
 using Norvivex.Creator.Nodes;
+using AssignTargetType = Norvivex.Creator.PanelObjects.AssignTargetType;
 
 namespace Norvivex.Creator.FileConverters
 {

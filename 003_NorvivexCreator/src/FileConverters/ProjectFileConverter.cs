@@ -9,6 +9,8 @@ using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.General;
 
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
+using ParameterSet = Norvivex.Creator.PanelObjects.ParameterSets.ParameterSet;
+using Timer = Norvivex.Creator.PanelObjects.Timers.Timer;
 
 namespace Norvivex.Creator.FileConverters
 {

@@ -1,11 +1,8 @@
 using System.Linq;
 using System.Windows;
 using System.Xml;
-using Norvivex.Creator.General.Managers;
-using Norvivex.Creator.Helpers;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Templates;
 using Norvivex.Creator.Views;
 using Northwoods.Go;
 
@@ -39,7 +36,7 @@ internal static partial class ProjectFileDeserializer
 		if (networkAddressPrefixNode != null)
 		{
 			string innerText = networkAddressPrefixNode.InnerText;
-			if (Norvivex.Creator.Helpers.Utility.IsValidIpAddressFormat(innerText))
+			if (Utility.IsValidIpAddressFormat(innerText))
 			{
 				networkAddressPrefix = innerText;
 			}
@@ -47,7 +44,7 @@ internal static partial class ProjectFileDeserializer
 		if (gatewayAddressNode != null)
 		{
 			string innerText = gatewayAddressNode.InnerText;
-			if (Norvivex.Creator.Helpers.Utility.IsValidIpAddressFormat(innerText))
+			if (Utility.IsValidIpAddressFormat(innerText))
 			{
 				gatewayAddress = innerText;
 			}
@@ -58,7 +55,7 @@ internal static partial class ProjectFileDeserializer
 		if (dns1Node != null)
 		{
 			string innerText = dns1Node.InnerText;
-			if (Norvivex.Creator.Helpers.Utility.IsValidIpAddressFormat(innerText))
+			if (Utility.IsValidIpAddressFormat(innerText))
 			{
 				Project.ProjectDNS1IPAddress = innerText;
 			}
@@ -74,7 +71,7 @@ internal static partial class ProjectFileDeserializer
 		if (dns2Node != null)
 		{
 			string innerText = dns2Node.InnerText;
-			if (Norvivex.Creator.Helpers.Utility.IsValidIpAddressFormat(innerText))
+			if (Utility.IsValidIpAddressFormat(innerText))
 			{
 				Project.ProjectDNS2IPAddress = innerText;
 			}
@@ -90,7 +87,7 @@ internal static partial class ProjectFileDeserializer
 		if (proxyServerAddressNode != null)
 		{
 			string innerText = proxyServerAddressNode.InnerText;
-			if (Norvivex.Creator.Helpers.Utility.IsValidIpAddressFormat(innerText))
+			if (Utility.IsValidIpAddressFormat(innerText))
 			{
 				Project.ProjectProxyServerIPAddress = innerText;
 			}

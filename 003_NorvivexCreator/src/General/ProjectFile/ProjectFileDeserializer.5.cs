@@ -6,20 +6,13 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using Norvivex.Creator.Exceptions;
 using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Config;
-using Norvivex.Creator.Converters.Validation;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.Devices.Inferno.EthernetExpansionCards;
-using Norvivex.Creator.Nodes.Devices.Layout_Components;
-using Norvivex.Creator.Nodes.Devices.Layout_Components.Building_Components.Wire_Components;
 using Norvivex.Creator.Nodes.Devices.Views;
-using Norvivex.Creator.Nodes.Properties;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Utils;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.General.ProjectFile

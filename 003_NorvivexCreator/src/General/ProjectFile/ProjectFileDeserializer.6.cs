@@ -1,7 +1,5 @@
 #region Using Directives
 
-using Norvivex.Creator.ArcWare;
-using Norvivex.Creator.CommonUtilities;
 using Norvivex.Creator.Converters;
 using Norvivex.Creator.General.ProjectFile;
 using Norvivex.Creator.Nodes;
@@ -27,6 +25,9 @@ using Timer = Norvivex.Creator.PanelObjects.Timers.Timer;
 
 namespace Norvivex.Creator.General.ProjectFile
 {
+	// General.PanelObject is the older base; the project file names the newer one.
+	using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
+
 	/// <summary>
 	/// ProjectFileDeserializer is a helper class that is directed by the ProjectFile to
 	/// deserialize the necessary information from a <see cref="XmlNode"/>.  It is done

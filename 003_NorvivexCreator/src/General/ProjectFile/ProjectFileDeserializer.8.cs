@@ -7,33 +7,25 @@ using System.IO.Compression;
 using System.Linq;
 using System.Xml;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.General.ObjectHandling;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Nodes.Crossovers;
-using Norvivex.Creator.Nodes.Delays;
-using Norvivex.Creator.Nodes.Limiters;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Nodes.Subsystems;
 using Norvivex.Creator.Nodes.Subsystems.Shared;
-using Norvivex.Creator.Nodes.VA;
 using Norvivex.Creator.PanelObjects;
-using Norvivex.Creator.PanelObjects.Dynamic;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.PanelObjects.RCGroups;
 using Norvivex.Creator.PanelObjects.Timers;
-using Norvivex.Creator.PanelObjects.Output;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Projects;
-using Norvivex.Creator.Ports;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
 using Northwoods.Go;
 using Newtonsoft.Json;
-using Norvivex.Creator.Ports.AvioPort;
 
 namespace Norvivex.Creator.General.ProjectFile
 {
+    // General.PanelObject is the older base; the project file names the newer one.
+    using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
+
     internal static partial class ProjectFileDeserializer
     {
         /// <summary>

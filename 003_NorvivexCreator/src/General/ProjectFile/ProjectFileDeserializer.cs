@@ -5,16 +5,13 @@ namespace Norvivex.Creator.General.ProjectFile {
     using System.Linq;
     using System.Xml;
     using System.Windows.Forms;
-    using Norvivex.DataUtil;
     using Norvivex.Creator.ExpansionCards;
     using Norvivex.Creator.Nodes;
     using Norvivex.Creator.PanelObjects;
     using Norvivex.Creator.PanelObjects.ParameterSets;
     using Norvivex.Creator.Properties;
     using Norvivex.LegoLib.Util;
-    using Norvivex.Creator.Wiring;
     using Norvivex.Creator.PanelObjects.RCGroups;
-    using Norvivex.Creator.Nodes.FIR;
 
     internal static partial class ProjectFileDeserializer {
         /// <summary>

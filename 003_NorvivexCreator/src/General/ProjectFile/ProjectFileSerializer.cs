@@ -27,6 +27,9 @@ using Northwoods.Go;
 
 namespace Norvivex.Creator.General.ProjectFile
 {
+    // General.PanelObject is the older base; the project file names the newer one.
+    using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
+
     /// <summary>
     /// Writes the whole project as one XML document. State lives in static fields that are reset at
     /// the start of each save, so only one save may run at a time.
