@@ -404,13 +404,14 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// Finds the tool bar item whose menu command has the pressed key as its shortcut.
+        /// Finds the tool bar item whose menu command's shortcut has the pressed key as its key
+        /// (the shortcut's low 7 bits, without Ctrl or Shift).
         /// </summary>
         public bool GetKeyHandler(ref IDE.CommandBars.ToolBarItem item, Keys pressKey)
         {
             foreach (KeyValuePair<CommandType, System.Windows.Forms.MenuItem> pair in menuItemMap)
             {
-                if (pair.Value.Shortcut != Shortcut.None && (Keys)pair.Value.Shortcut == pressKey && toolBarItemMap.ContainsKey(pair.Key))
+                if (pair.Value.Shortcut != Shortcut.None && ((int)pair.Value.Shortcut & 0x7F) == (int)pressKey && toolBarItemMap.ContainsKey(pair.Key))
                 {
                     item = toolBarItemMap[pair.Key];
                     return item != null;

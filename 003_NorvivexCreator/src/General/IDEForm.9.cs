@@ -267,6 +267,7 @@ namespace Norvivex.Creator.General
         public string ProjectProxyServerIPAddress { get; set; } = string.Empty;
         public string ProjectProxyServerPort { get; set; } = string.Empty;
         public bool ProjectUseProxyServer { get; set; }
+        public TemperatureValue Temperature { get; } = new TemperatureValue();
         public char SelectedTemperatureUnits { get; set; } = 'F';
         public string SelectedSpeedUnits { get; set; } = "ft/s";
 
@@ -475,6 +476,35 @@ namespace Norvivex.Creator.General
         public void UnlockDirtyFlag(long key)
         {
             dirtyFlagLocks.Remove(key);
+        }
+
+        // The older property forms hold back their undo snapshots while they set values.
+        private int pushDataLockCount;
+
+        public void LockPushData()
+        {
+            pushDataLockCount++;
+        }
+
+        public void UnLockPushData()
+        {
+            if (pushDataLockCount > 0)
+            {
+                pushDataLockCount--;
+            }
+        }
+
+        public bool IsLockedPushData()
+        {
+            return pushDataLockCount > 0;
+        }
+
+        /// <summary>
+        /// The older temperature form marks the Set Temperature command while it is open.
+        /// </summary>
+        public void ChangeMenuItemTemperatureState(bool isChecked)
+        {
+            ChangeCommandCheckedState(CommandType.TOOLS_SET_TEMPERATURE, isChecked);
         }
 
         public static void SetChangeFlag(bool bChanged)
