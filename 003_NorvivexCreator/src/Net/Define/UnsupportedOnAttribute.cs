@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.Net.Define
 {

@@ -1,5 +1,6 @@
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
+using Norvivex.Creator.Net.TCP;
 
 namespace Norvivex.Creator.Nodes.Devices {
   /// <summary>
@@ -24,5 +25,9 @@ namespace Norvivex.Creator.Nodes.Devices {
       protected set {}
     }
     #endregion Properties
+
+    public override DeviceCommunicator CreateCommunicator() {
+      return new TcpCommunicator( this );
+    }
   }
 }

@@ -5,7 +5,7 @@ using Forms = System.Windows.Forms;
 
 namespace Norvivex.Creator.Nodes.Devices.Views
 {
-    public class GonzoVoltLabel : Forms.Label
+    public class GonzoVoltLabel : System.Windows.Forms.Label
     {
         private string voltValue = "---";
 
