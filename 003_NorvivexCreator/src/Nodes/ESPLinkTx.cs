@@ -1,24 +1,27 @@
+using Norvivex.Creator.General;
+
 namespace Norvivex.Creator.Nodes
 {
     /// <summary>
-    /// The output stream of an ESPLink (ADAT output) card: the channels that a DSP sends over its
-    /// link to the amplifiers. On the newer DSPs the same stream is shown as AmpLink.
+    /// The ESPLink output stream of a processor: a stream of channels that the processor sends
+    /// over its ESPLink card to amplifiers. AmpLink is the same stream for the amplifiers' own
+    /// link.
     /// </summary>
-    public class ESPLinkTx : TalkerStream
+    public class ESPLinkTx : DigitalStream
     {
-        public ESPLinkTx() : base()
+        public ESPLinkTx()
         {
         }
 
-        public override NetworkNode.IOCardType GetCardType()
-        {
-            return NetworkNode.IOCardType.OUT8_ADAT;
-        }
-
-        /// <summary>Prefix of the names of the channels that the link carries.</summary>
-        protected virtual string GetSoIPChannelPrefix()
+        protected override string GetSoIPChannelPrefix()
         {
             return "ESPLink";
+        }
+
+        /// <summary>Labels are shared only with other ESPLink streams.</summary>
+        public override bool IsLabelCompatibleTypeTo(ICreatorObject other)
+        {
+            return other is ESPLinkTx && !(other is AmpLink);
         }
     }
 }
