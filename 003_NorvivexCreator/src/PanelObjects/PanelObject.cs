@@ -286,10 +286,10 @@ namespace Norvivex.Creator.PanelObjects
 			return _remotePanelObjects.Count > 0;
 		}
 
-		/// <summary>Whether one of the properties is linked to this object.</summary>
-		public bool ContainsRemoteProperties(params CreatorProperty[] srcProperties)
+		/// <summary>Whether a property of the object (a node) is linked to this object.</summary>
+		public bool ContainsRemoteProperties(ICreatorObject srcOwnerObject)
 		{
-			return srcProperties != null && srcProperties.Any(p => _remoteProperties.Any(r => r.SrcProperty == p));
+			return srcOwnerObject != null && _remoteProperties.Any(r => r.SrcProperty != null && r.SrcProperty.OwnerObject == srcOwnerObject);
 		}
 
 		/// <summary>
