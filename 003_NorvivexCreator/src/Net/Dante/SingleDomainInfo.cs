@@ -7,11 +7,11 @@ namespace Norvivex.Creator.Net.Dante
     {
         public SingleDomainInfo(string uuid, string domainName)
         {
-            Uuid = uuid;
+            DomainUuid = uuid;
             DomainName = domainName;
         }
 
-        public string Uuid { get; private set; }
+        public string DomainUuid { get; private set; }
 
         public string DomainName { get; private set; }
 
