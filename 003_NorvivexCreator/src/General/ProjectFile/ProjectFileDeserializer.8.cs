@@ -388,7 +388,7 @@ namespace Norvivex.Creator.General.ProjectFile
                             else
                             {
                                 string targetID = targetIDAtt.Value;
-                                targetID = targetID.IncrementNodeID(5);
+                                targetID = Utility.IncrementNodeID(targetID, 5);
 
                                 var targetNode = fileNodeSearchList.FirstOrDefault(node =>
                                 {
