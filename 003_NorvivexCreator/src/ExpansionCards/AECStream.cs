@@ -1,4 +1,3 @@
-using Norvivex.Creator.Data;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 

@@ -1,5 +1,4 @@
 using Norvivex.Creator.Converters;
-using Norvivex.Creator.Event;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
@@ -15,7 +14,6 @@ using Norvivex.Creator.Net.Dante;
 using System.Windows.Forms;
 using Norvivex.Creator.Net.Define;
 using System.Reflection;
-using Norvivex.Creator.Error;
 using static Norvivex.Creator.Nodes.Input;
 
 namespace Norvivex.Creator.ExpansionCards

@@ -5,16 +5,13 @@ using Northwoods.Go;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Shapes;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Shapes.Config;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Io;
 using Shape = Norvivex.Creator.Shapes.Shape;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Properties;
 using Norvivex.LegoLib;
-using LegoLib.CommandSystem;
 
 namespace Norvivex.Creator.ExpansionCards
 {

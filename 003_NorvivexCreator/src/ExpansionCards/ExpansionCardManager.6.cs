@@ -10,14 +10,11 @@ using Serilog;
 
 using Northwoods.Go;
 
-using Norvivex.Creator.Net.Dante.Define;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Nodes.Ports;
 using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.Views.Shared;
 using Norvivex.Creator.Nodes.Shared;
 using DeviceTypes = Norvivex.Creator.Net.Define.DeviceTypes;
 

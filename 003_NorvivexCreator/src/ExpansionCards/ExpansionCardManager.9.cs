@@ -1,7 +1,5 @@
-using CSDesigner;
 using System.Collections.Generic;
 using Northwoods.Go;
-using Norvivex.Creator.Dsp;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
@@ -10,7 +8,6 @@ using IDE.Menus;
 
 using DataRouter = Norvivex.Creator.Nodes.Logic.DataRouter;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.ExpansionCards.Views;
 using System.Windows.Forms;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.Devices.Views;

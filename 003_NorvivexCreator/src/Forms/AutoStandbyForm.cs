@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Connections;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Properties;
 

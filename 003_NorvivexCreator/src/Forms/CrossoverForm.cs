@@ -5,12 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Norvivex.Creator.General;
-using Norvivex.Creator.IO;
-using Norvivex.Creator.Drawing;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Themes;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Configuration;
 
 using style.net.lib;
 using static Norvivex.Creator.Nodes.Crossover;

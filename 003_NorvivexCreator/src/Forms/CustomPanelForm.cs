@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Norvivex.Creator.Controls;
-using Norvivex.Creator.Controls.MyLothe;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Properties;
 

@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.ComponentModel;
-using UtilityNameSpace;
-using XMLDocument;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.Forms

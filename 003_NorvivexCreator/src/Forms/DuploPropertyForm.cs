@@ -1,4 +1,3 @@
-using Norvivex.Creator.UI.Controls;
 using Northwoods.Go;
 namespace Norvivex.Creator.Forms {
     /// <summary>

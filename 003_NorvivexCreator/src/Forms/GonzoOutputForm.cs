@@ -7,11 +7,7 @@ namespace Norvivex.Creator.Forms
 	using Norvivex.Creator.Properties;
 	using Norvivex.Creator.Nodes;
 	using Norvivex.Creator.Managers.Interfaces;
-	using Norvivex.Creator.Managers.TCPConnections;
 	using Norvivex.Creator.General;
-	using Norvivex.Creator.Managers.UDPConnections;
-	using Norvivex.Creator.Adapters;
-	using Norvivex.Creator.Adapters.Gonzo;
 	using style.net.lib;
 
 	/// <summary>

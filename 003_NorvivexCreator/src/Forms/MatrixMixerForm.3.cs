@@ -2,10 +2,6 @@ using Northwoods.Go;
 using System.Windows.Forms;
 using System.Drawing;
 using Norvivex.Creator;
-using Norvivex.Creator.Save;
-using Norvivex.Creator.Utility;
-using Norvivex.Creator.Common;
-using Norvivex.Creator.UIElement;
 
 
 namespace Norvivex.Creator.Forms

@@ -2,10 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using Norvivex.Creator.Core;
 using Norvivex.Creator;
-using Norvivex.Creator.Engine;
-using Norvivex.Creator.Actions;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.Forms {

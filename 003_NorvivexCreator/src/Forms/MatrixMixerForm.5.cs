@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using Norvivex.Creator.Data;
 
 namespace Norvivex.Creator.Forms
 {

@@ -9,7 +9,6 @@ using Norvivex.Creator.Controls;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.General;
-using Norvivex.LegoLib.Log;
 
 namespace Norvivex.Creator.Forms
 {

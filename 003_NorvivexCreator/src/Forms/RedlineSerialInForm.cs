@@ -13,7 +13,6 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Tree;
-using Norvivex.LegoLib.Log;
 using Norvivex.LegoLib.Util;
 using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 

@@ -12,7 +12,6 @@ namespace Norvivex.Creator.Forms
     using System.Xml;
     using Norvivex.Creator.Nodes;
     using Norvivex.Creator.General;
-    using Norvivex.LegoLib.Log;
     using Norvivex.LegoLib.Util;
     using Norvivex.Creator.Properties;
 

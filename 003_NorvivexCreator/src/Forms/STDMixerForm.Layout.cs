@@ -3,7 +3,6 @@ namespace Norvivex.Creator.Forms
 	using System.Windows;
 	using System.Windows.Forms;
 	using System.Drawing;
-	using Style.Palette;
 
     public partial class STDMixerForm : AbstractForm
     {

@@ -4,12 +4,7 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 
-using Norvivex.LegoLib.Lego;
-using Norvivex.LegoLib.Utility;
-using Norvivex.Creator.Modules;
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Definitions;
-using Norvivex.LegoLib.Interfaces;
 using Norvivex.LegoLib.Util;
 using Northwoods.Go;
 using DataTable = System.Data.DataTable;

@@ -5,7 +5,6 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.ViewModels.AGC;
 using Norvivex.Creator.Nodes.SPModules.Views.AGC;
 using Norvivex.Creator.PanelObjects.Groups;
-using Norvivex.Creator.PanelObjects.Parmsets;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;

@@ -9,7 +9,6 @@ using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using IDE.Menus;
-using LinqToVisualTree;
 using Northwoods.Go;
 using System;
 using System.Collections.Generic;

@@ -8,16 +8,12 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes.Endpoints.Controllers;
-using Norvivex.Creator.Nodes.Endpoints.Model;
-using Norvivex.Creator.Nodes.TiDSP.Controllers;
-using Norvivex.Creator.Nodes.TiDSP.Model;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Nodes.Endpoints.Views;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.Nodes.TiDSP.Views;
 
 namespace Norvivex.Creator.Nodes
 {

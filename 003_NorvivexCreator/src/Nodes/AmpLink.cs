@@ -1,5 +1,4 @@
 using Norvivex.Creator.General;
-using Norvivex.Creator.Model.Netlist;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Util;

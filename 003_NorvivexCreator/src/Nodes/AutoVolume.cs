@@ -4,17 +4,12 @@ using System.Windows.Forms;
 using Norvivex.Creator.Properties;
 using System.Threading;
 
-using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.View;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.Events;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.Forms.AppErrorDialog;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Blocks;
-using Norvivex.Creator.Blocks.Meters;
 
 namespace Norvivex.Creator.Nodes
 {

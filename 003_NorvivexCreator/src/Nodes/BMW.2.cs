@@ -1,17 +1,8 @@
-using Norvivex.Creator.Net.Browser;
-using Norvivex.Creator.Net.Communication;
-using Norvivex.Creator.Net.Communication.Interfaces;
-using Norvivex.Creator.Net.Communication.Interfaces.ConnectionSupport;
-using Norvivex.Creator.Net.Communication.Scripting;
-using Norvivex.Creator.Net.Device;
-using Norvivex.Creator.Net.DeviceDetection;
 using Norvivex.Creator.Net.Firmware;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Endpoints.ViewModels;
 using Norvivex.Creator.Nodes.Endpoints.Views;
 using Norvivex.Creator.Properties;
-using Norvivex.Designer.Nodes.Endpoints.ViewModels.JSVM;
-using Norvivex.Designer.Nodes.Endpoints.Views;
 using Microsoft.Win32;
 using Northwoods.Go;
 using Serilog;

@@ -1,7 +1,6 @@
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Firmware;
-using Norvivex.Lego;
 using Norvivex.Creator.Properties;
 using Northwoods.Go;
 using System;

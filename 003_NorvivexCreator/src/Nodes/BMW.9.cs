@@ -7,12 +7,6 @@ namespace Norvivex.Creator.Nodes
     using System.Management;
     using System.Windows.Forms;
     using Norvivex.Creator.Net.Firmware;
-    using Norvivex.Creator.Net.SerialMessageTransports;
-    using Norvivex.Creator.Nodes.ViewModels.dante;
-    using Norvivex.Creator.PortDiscovery;
-    using Norvivex.Creator.PropertyAdapters;
-    using Norvivex.Creator.Unions;
-    using Go;
     using Nodes;
     using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using Norvivex.Creator.Nodes.ConfigParameters.ViewModels;
 using System.IO;
 using Norvivex.Creator.Nodes.Endpoints.Views;
 using Norvivex.Creator.Nodes.Endpoints.ViewModels;
@@ -9,14 +8,12 @@ using Norvivex.Creator.Properties;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.Threading;
-using Norvivex.Creator.Nodes.AssignmentParameters.ViewModels;
 using System.Windows.Controls;
 
 using System.Linq;
 using mwbmp = MenuUtility;
 using Norvivex.Creator.Net.Firmware;
 
-using Norvivex.Creator.Utility;
 using System.IO.Compression;
 using System.Runtime.Serialization.Formatters.Binary;
 using System;
@@ -24,11 +21,8 @@ using System.Drawing;
 
 using System.Net.NetworkInformation;
 using System.Windows.Media;
-using Norvivex.Creator.General.Collections;
 using System.Collections.Concurrent;
 using System.Text;
-using Norvivex.Creator.Nodes.Endpoints.CsdMsRest;
-using Norvivex.Creator.Nodes.Nodes.BmwRest;
 
 using SColor = System.Windows.Media.Color;
 

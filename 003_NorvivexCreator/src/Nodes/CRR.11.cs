@@ -1,16 +1,9 @@
-using Norvivex.Creator.DevData;
-using Norvivex.Creator.Evaluation;
 using Norvivex.Creator.General;
-using Norvivex.Creator.GraphActions;
-using Norvivex.Creator.Localization;
 using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules;
-using Norvivex.Creator.Nodes.SPModules.Presets;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Utils;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.Views.AvailableNodesPanel;
 using Newtonsoft.Json;
 using Northwoods.Go;
 using System;
@@ -20,12 +13,8 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using Serilog;
-using Norvivex.Creator.Nodes.SP;
-using Norvivex.Creator.Dante;
-using Norvivex.Creator.Nodes.Model;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
 using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;
-using Norvivex.Creator.Nodes.AvailableNodes.CSModules;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -4,15 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Norvivex.Creator.General;
-using Norvivex.Creator.Library;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Auditronics;
 using Norvivex.Creator.Views;
 using static Norvivex.Creator.Nodes.Shared.GraphData;
 using Newtonsoft.Json.Linq;
-using Creator.LegoLib;
-using LegoLibCore.Schemas;
 #endregion Headers
 
 namespace Norvivex.Creator.Nodes

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using HtmlToXaml;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
@@ -13,17 +12,13 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Shared;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using Norvivex.Creator.Nodes.Uci;
 using System.Xml.Linq;
 using Norvivex.Creator.PanelObjects;
-using Norvivex.Creator.PanelObjects.ActionPanels;
 using System.Windows.Documents;
 using Norvivex.Creator.Config;
-using Norvivex.Creator.Actions;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using System.Windows.Forms;
-using WindowsFormsApp1;
 
 namespace Norvivex.Creator.Nodes
 {

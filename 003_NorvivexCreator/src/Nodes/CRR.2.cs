@@ -1,4 +1,3 @@
-using Norvivex.Creator.Extensions;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Properties;
 using System;

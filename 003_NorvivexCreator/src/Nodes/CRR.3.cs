@@ -3,23 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 
-using AcousticObjects;
 using Norvivex.Creator;
-using Norvivex.Creator.Common;
 
 using Norvivex.Creator.Ports;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Models;
-using CSDesigner.Common;
-using Norvivex.Creator.Nodes.Events;
-using Norvivex.Creator.Nodes.SPModules.Common;
 using Norvivex.Creator.Nodes.SPModules.Views;
-using Norvivex.Creator.Nodes.Variables;
-using Norvivex.Creator.Serialization;
-using Norvivex.Creator.Services;
-using Norvivex.Creator.Services.ApplicationInfo;
 using Norvivex.Creator.Shapes;
 
 using Northwoods.Go;

@@ -1,13 +1,7 @@
-using Norvivex.Creator.Exceptions;
-using Norvivex.Creator.Extendables;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Messages;
-using Norvivex.Creator.Nodes.NAP;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.Values;
-using Norvivex.Creator.Telnet;
-using Norvivex.Creator.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

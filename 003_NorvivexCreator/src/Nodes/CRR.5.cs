@@ -1,16 +1,6 @@
-using Norvivex.Creator.Data;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.DesignReview;
-using Norvivex.Creator.Nodes.Details;
-using Norvivex.Creator.Nodes.SoundCodeActiveXGenerator;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.UndoRedo;
-using Norvivex.NetworkSerialController;
-using Norvivex.NetworkSerialController.Common;
-using Norvivex.NetworkSerialController.Messages;
-using Norvivex.NetworkSerialController.Resources;
-using Norvivex.NetworkSerialController.Serial;
-using Norvivex.NetworkSerialController.SSI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Northwoods.Go;

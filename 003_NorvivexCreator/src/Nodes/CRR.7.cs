@@ -4,25 +4,18 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using Norvivex.Creator.Bsp;
-using Norvivex.Creator.Bsp.Commands;
-using Norvivex.Creator.Bsp.Serialize;
-using Norvivex.Creator.Log;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
 using Norvivex.Creator.Controller;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Utility;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Nodes.SPModules.Interfaces;
 using Serilog;
 using MicsMix = Norvivex.Creator.Nodes.SPModules.MicsMix;
 using System.Windows.Controls;
 using Northwoods.Go;
-using Norvivex.Designer.LicensingAuthenticator;
 using System.Windows;
-using NETWORK_SERVICES_IF;
 using UsbLANRouter = Norvivex.Creator.Nodes.SPModules.UsbLANRouter;
 
 namespace Norvivex.Creator.Nodes

@@ -1,18 +1,14 @@
 namespace Norvivex.Creator.Nodes
 {
     using Norvivex.Creator.General;
-    using Norvivex.Creator.Nodes.IMX;
     using Norvivex.Creator.Nodes.Shared;
     using Norvivex.Creator.Nodes.SPModules.Views;
     using Norvivex.Creator.Nodes.SPModules.Views.CRC;
     using Norvivex.Creator.Nodes.SPModules.Views.CRR;
     using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;
-    using Norvivex.Creator.Nodes.SPModules.Views.AMP;
     using Norvivex.Creator.Nodes.SPModules.Views.CRR.Utility;
     using Norvivex.Creator.Properties;
-    using Norvivex.Creator.View.Menus;
     using Norvivex.Creator.Views;
-    using Norvivex.Creator.Design;
     using Norvivex.Creator.Config;
     using Northwoods.Go;
     using System;
@@ -26,7 +22,6 @@ namespace Norvivex.Creator.Nodes
     using System.Windows.Interop;
     using System.Windows.Markup;
     using System.Windows.Forms.Integration;
-    using WpfControlLibrary.CustomControls;
 
     public partial class CRR : VariableNode, IDisposable
     {

@@ -1,5 +1,4 @@
 using Norvivex.Creator.General;
-using Norvivex.Creator.Menus;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
 using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;

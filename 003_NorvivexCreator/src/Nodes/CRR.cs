@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.General;
-using Norvivex.Creator.GenericClass;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.PanelObjects.RCGroups;
 using Norvivex.Creator.Config;
@@ -13,19 +12,15 @@ using System.Windows.Shapes;
 using System.Text;
 using System.Xml;
 using System.Text.RegularExpressions;
-using Norvivex.Creator.Help;
 using Norvivex.LegoLib;
 using System.Runtime.InteropServices;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Norvivex.Creator.Nodes.SPModules.Views;
-using Norvivex.Creator.General.HistoryManagement;
 using System.Windows.Documents;
 using Xceed.Wpf.Toolkit;
-using Norvivex.LegoLib.Extensions;
 using Norvivex.Creator.Nodes.SPModules.Views.CRC;
-using Norvivex.Creator.General.Event;
 
 
 namespace Norvivex.Creator.Nodes

@@ -7,10 +7,8 @@ using System.Data;
 using Serilog;
 using Newtonsoft.Json;
 using System.Linq;
-using Norvivex.Creator.Helpers;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Properties;
-using DotNetMagic.Controls;
 using Norvivex.Creator.Nodes.Shared;
 using System.Windows.Documents;
 

@@ -36,13 +36,11 @@ using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Timers;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.PanelObjects.Groups;
-using Norvivex.Creator.Stream;
 using IDE.Menus;
 using Norvivex.Creator.Views;
 using Newtonsoft.Json;
 using Norvivex.Creator.Tree.Actions;
 using Tftp.Net;
-using Norvivex.Creator.Minimize;
 
 using Serilog;
 

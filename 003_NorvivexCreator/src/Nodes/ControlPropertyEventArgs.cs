@@ -1,8 +1,6 @@
 using System;
 using Northwoods.Go;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Nodes.Shared.ViewModels;
-using Norvivex.Creator.Common;
 using Norvivex.Creator.Nodes.USB.ViewModels;
 using Norvivex.Creator.Nodes.USB.Views;
 using Norvivex.Creator.Properties;

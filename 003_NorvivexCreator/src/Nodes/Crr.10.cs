@@ -12,8 +12,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Norvivex.Creator.Nodes.SPModules.Views;
-using Norvivex.Creator.Systems;
-using Norvivex.Creator.PanelObjects.W3Panels;
 using Norvivex.Creator.General;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;

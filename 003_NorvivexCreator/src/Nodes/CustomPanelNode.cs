@@ -6,11 +6,8 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Dialogs;
-using Norvivex.Creator.Documents;
-using Norvivex.Creator.DataModel;
 
 using IDE.Menus;
-using LegoLib.Properties;
 
 namespace Norvivex.Creator.Nodes
 {

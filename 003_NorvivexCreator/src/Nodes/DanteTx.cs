@@ -4,7 +4,6 @@ using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.MetaDataUIPanels;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
 using System;

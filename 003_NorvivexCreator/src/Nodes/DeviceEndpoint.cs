@@ -11,8 +11,6 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.General.Serialization;
-using Norvivex.Creator.Properties.Common;
-using Norvivex.Creator.Json.LegacyConfigFiles;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Net.Dante.DanteEnums;

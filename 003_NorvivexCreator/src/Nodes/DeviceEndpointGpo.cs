@@ -15,7 +15,6 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.PropertyDrawers;
 using Norvivex.Creator.Views;
 
-using Norvivex.Schemas;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 

@@ -1,15 +1,9 @@
-using Norvivex.Creator.Components;
-using Norvivex.Creator.Components.Source.Commands;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.NodePorts;
-using Norvivex.Creator.Utility;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Repository;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using Northwoods.Go;
-using Norvivex.Creator.Persistence;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -13,11 +13,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Graph;
-using Norvivex.Creator.DiagramTree;
-using Norvivex.Creator.UCanMate;
 using System.Linq;
 using System.Windows.Input;
-using Norvivex.Creator.Utility;
 using DeviceTypes = Norvivex.Creator.Net.Define.DeviceTypes;
 
 namespace Norvivex.Creator.Nodes

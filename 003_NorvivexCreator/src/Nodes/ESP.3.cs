@@ -6,16 +6,8 @@ using System.Drawing;
 using System.Linq;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
-using Norvivex.Creator.MenuUtilities.Composite;
-using Norvivex.Creator.Nodes.Redline;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Projects;
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Cam;
-using Norvivex.LegoLib.Misc;
-using Norvivex.LegoLib.Redline;
-using Norvivex.LegoLib.Software;
-using Norvivex.LegoLib.Utility;
 using Northwoods.Go;
 
 #endregion

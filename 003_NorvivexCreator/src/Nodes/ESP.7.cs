@@ -1,7 +1,4 @@
-using Norvivex.Creator.General.Options;
 using Norvivex.Creator.Net.Define;
-using Norvivex.Creator.Net.Packets;
-using Norvivex.Creator.Net.Security;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;

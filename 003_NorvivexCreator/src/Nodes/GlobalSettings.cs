@@ -1,9 +1,7 @@
 using System;
-using Norvivex.Creator.Device;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Properties;
-using ExceptionReporting;
 using Northwoods.Go;
 using Serilog;
 

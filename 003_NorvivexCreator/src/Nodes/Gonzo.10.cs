@@ -13,12 +13,10 @@ using System.Text.RegularExpressions;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Properties.Constraints;
-using Norvivex.Creator.SignalFlow;
 
 using Norvivex.LegoLib;
 

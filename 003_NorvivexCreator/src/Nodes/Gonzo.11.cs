@@ -10,8 +10,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Exceptions;
-using Norvivex.LegoLib.UploadSchema;
 using Norvivex.LegoLib.Util;
 
 using Norvivex.Creator.Config;
@@ -20,9 +18,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Nodes.Plugins;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Nodes.Settings;
-using Norvivex.Creator.Nodes.Wizards;
-using Norvivex.Creator.Nodes.WpfLibrary;
 using Norvivex.Creator.Nodes.Editor;
 using Norvivex.Creator.Properties;
 

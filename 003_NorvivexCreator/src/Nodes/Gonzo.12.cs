@@ -17,12 +17,8 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
-using Norvivex.ConversionLib.Functions;
-using Norvivex.LegoLib.Structs;
 using Norvivex.Creator.Nodes.Devices;
 using System.Diagnostics.Tracing;
-using Norvivex.Creator.DeviceComms;
-using Norvivex.Creator.DragDrop;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
-using Norvivex.Creator.Net.EventArgs;
 using Norvivex.Creator.Net.UDP;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Views.HardwareManagerForm;

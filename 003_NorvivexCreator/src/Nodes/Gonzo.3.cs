@@ -10,27 +10,16 @@ using System.Text.RegularExpressions;
 
 using Northwoods.Go;
 
-using Norvivex.Creator.Attributes;
-using Norvivex.Creator.Layout;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Blocks;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Devices.Views;
-using Norvivex.Creator.Nodes.DigiAvb;
-using Norvivex.Creator.Nodes.ExternalInterfaces;
-using Norvivex.Creator.Nodes.Extractors;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Project;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.PropertyEditors;
-using Norvivex.Creator.Properties.TypeConverters;
 
 using Norvivex.LegoLib;
-using Norvivex.Sspp.CommonTypes;
-using Norvivex.Sspp.Fl.Coding;
-using Norvivex.Sspp.Fl.Messages;
 using System.Windows.Forms;
 
 namespace Norvivex.Creator.Nodes

@@ -11,12 +11,9 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Parsing;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.Factories;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Languages.Editors;
 using Northwoods.Go;
 
 namespace Norvivex.Creator.Nodes

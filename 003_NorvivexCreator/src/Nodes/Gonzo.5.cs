@@ -1,10 +1,8 @@
-using Norvivex.Creator.Devices;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.Properties;
-using Norvivex.Creator.Nodes.Serialization;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;

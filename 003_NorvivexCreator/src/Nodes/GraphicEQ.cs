@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Links;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -1,6 +1,5 @@
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.UndoRedoManager;
 using Norvivex.Creator.Views;
 using IDE.Menus;
 using Northwoods.Go;

@@ -10,12 +10,9 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PropertyDrawers;
-using Norvivex.Creator.Boards;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.IO;
 using Norvivex.Creator.Views;
 
-using Norvivex.Schemas;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;

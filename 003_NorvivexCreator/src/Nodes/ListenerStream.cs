@@ -1,5 +1,3 @@
-using Norvivex.Creator.Clipboard;
-using Norvivex.Creator.CobraNet;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;

@@ -14,8 +14,6 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Net.DigSignature;
 using static Norvivex.Creator.Net.GatewayManager;
-using Norvivex.Creator.NodeForms;
-using Norvivex.Creator.NoteObjects;
 using Norvivex.Creator.Properties;
 using Norvivex.LegoLib;
 using Norvivex.LegoLib.Util;

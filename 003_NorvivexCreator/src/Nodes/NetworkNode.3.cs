@@ -12,17 +12,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 
-using Norvivex.Creator.AccessDevices;
 using Norvivex.Creator.Dialogs;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.General;
-using Norvivex.Creator.ConfigTools;
 using Norvivex.Creator.Dialogs.MiscDialogs;
-using Norvivex.Creator.Dialogs.DigitalCardDialogs;
-using Norvivex.Creator.Dialogs.PowershareXDialogs;
-using Norvivex.Creator.Dialogs.ProgressDialogs;
-using Norvivex.Creator.Dialogs.SetupDialogs;
 using static Norvivex.Creator.Net.GatewayManager;
 
 

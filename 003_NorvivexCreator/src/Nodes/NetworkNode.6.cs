@@ -11,7 +11,6 @@ using Norvivex.Creator.General.Contracts;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.ListItems;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Properties;
@@ -20,7 +19,6 @@ using Northwoods.Go;
 using Norvivex.LegoLib;
 using static Norvivex.Creator.Nodes.NetworkNode;
 using System.Windows;
-using Norvivex.Creator.HelperClasses;
 
 namespace Norvivex.Creator.Nodes
 {

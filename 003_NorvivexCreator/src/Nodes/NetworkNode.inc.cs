@@ -3,31 +3,20 @@ using Northwoods.Go;
 using Norvivex.Creator.Nets;
 using IDE.Menus;
 using Norvivex.Creator.Config;
-using Norvivex.Creator.Hardware;
 using Norvivex.Creator.Properties;
 using static Norvivex.Creator.Net.GatewayManager;
-using AppLib.IO;
 using System.Runtime.CompilerServices;
 using Norvivex.Creator.Nodes.IO.Views;
-using AppLib.Collections;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.Util.SerializationHelpers;
 using Norvivex.Creator.Converters;
 using Norvivex.Creator.Forms;
-using CreatorWPFComponents;
-using Norvivex.Creator.Devices;
-using Norvivex.Creator.Net.Device;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Nodes.Shared;
 using Xceed.Wpf.Toolkit;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nets.NetList;
-using Norvivex.Creator.Views.DomainModelCalibration;
 using System.ComponentModel;
-using Norvivex.Creator.Views.Advanced;
-using AppLib;
-using Norvivex.Creator.Security;
-using Norvivex.Creator.Security.SoIP;
 namespace Norvivex.Creator.Nodes
 {
     #region Network nodes

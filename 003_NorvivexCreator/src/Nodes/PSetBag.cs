@@ -3,12 +3,10 @@ using System.Linq;
 using System.Collections.Generic;
 
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Data;
 using Norvivex.Creator.General;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects.ParameterSets;
-using Norvivex.Lego.Data.Units;
 
 namespace Norvivex.Creator.Nodes {
 

@@ -5,7 +5,6 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Utility;
 using Norvivex.Creator.Views;
 using Northwoods.Go;
 using System;

@@ -3,8 +3,6 @@ using Norvivex.Creator.Converters;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Attributes;
-using Norvivex.Creator.Nodes.Controls;
-using Norvivex.Creator.Nodes.Cp3Builder;
 using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Nodes.Serial;
 using Norvivex.Creator.Nodes.Shared;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Config;
-using Norvivex.Creator.Conditions;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Properties;

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Logging;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Net.Dante;

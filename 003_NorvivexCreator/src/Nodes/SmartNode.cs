@@ -16,16 +16,12 @@ using Norvivex.Creator.Config.Reader;
 using Norvivex.Creator.Shapes;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Logic;
-using Norvivex.Creator.Exceptions;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Net.TCP;
-using Norvivex.Creator.Localization;
 using Norvivex.LegoLib;
 using Norvivex.Creator.Net.Dante.Views;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.ExpansionCards;
-using Norvivex.Creator.Utility;
-using Norvivex.Creator.Nodes.Grouping;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Converters;
 

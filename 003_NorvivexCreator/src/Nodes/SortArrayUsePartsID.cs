@@ -3,9 +3,7 @@ using System.Collections;
 using Northwoods.Go;
 
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Events;
 
 namespace Norvivex.Creator.Nodes
 {

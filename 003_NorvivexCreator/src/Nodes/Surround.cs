@@ -1,4 +1,3 @@
-using Norvivex.Creator.Attributes;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Properties;
@@ -17,7 +16,6 @@ using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Nodes.IO.Views;
 using Norvivex.Creator.Nodes.Logic;
-using Norvivex.Creator.Nodes.Control;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;

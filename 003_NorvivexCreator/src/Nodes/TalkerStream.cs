@@ -9,7 +9,6 @@ using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.IO.Views;
-using Norvivex.Creator.Nodes.NetList;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Northwoods.Go;
-using Norvivex.Creator.Common;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using Northwoods.Go;
 using Norvivex.Creator.Config;
-using Norvivex.Creator.Core;
-using Norvivex.Creator.Drawing;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.Shared;
@@ -13,7 +11,6 @@ using Norvivex.Creator.Nodes.USB.Views;
 using Norvivex.Creator.Nodes.USB.ViewModels;
 using Norvivex.Creator.Properties;
 using WpfSettings = Norvivex.Creator.Properties.Settings;
-using UIMessages = Norvivex.Creator.General.NorvivexConstants.UserInterfaceMessages;
 using System.Drawing;
 
 namespace Norvivex.Creator.Nodes

@@ -23,7 +23,6 @@ using static Norvivex.Creator.Nodes.VersionedNetworkDevice;
 using Serilog;
 using Norvivex.LegoLib;
 using Norvivex.Comet;
-using AComet;
 
 namespace Norvivex.Creator.Nodes
 {

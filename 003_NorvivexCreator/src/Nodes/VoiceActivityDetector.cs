@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Norvivex.Creator.Common;
-using Norvivex.Creator.Models;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Nodes.Logic;

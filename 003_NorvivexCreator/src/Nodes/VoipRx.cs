@@ -1,6 +1,4 @@
 using Norvivex.Creator.Controls.AssignableControls;
-using Norvivex.Creator.Controls.Terminal;
-using Norvivex.Creator.Controls.Value_Boxes;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Logic;
@@ -11,7 +9,6 @@ using Norvivex.Creator.Nodes.VOIP.Views;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;
-using Norvivex.Creator.ParameterFiles;
 using Norvivex.Creator.Properties;
 using IDE.Menus;
 using Microsoft.Win32;

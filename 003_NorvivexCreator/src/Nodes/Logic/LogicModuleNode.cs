@@ -29,7 +29,6 @@ using Norvivex.Creator.PanelObjects.ParameterSets;
 using GPI = Norvivex.Creator.Net.Define.GPIO;
 using Norvivex.Creator.PanelObjects.Timers;
 using Norvivex.Creator.General.ProjectFile;
-using Norvivex.Creator.Tools.Widgets;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 

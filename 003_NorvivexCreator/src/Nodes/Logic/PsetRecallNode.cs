@@ -10,8 +10,6 @@ using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.Logic.ViewModels;
 using Norvivex.Creator.Nodes.Logic.Views;
-using Norvivex.Creator.Exceptions;
-using Norvivex.Creator.PanelHardwareDefinition;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.Views;
@@ -22,7 +20,6 @@ using System.Windows.Interop;
 using System.Windows.Forms.Integration;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
-using Creator.VB.Tools;
 using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 
 namespace Norvivex.Creator.Nodes.Logic

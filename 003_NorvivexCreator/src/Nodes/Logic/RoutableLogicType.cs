@@ -1,5 +1,4 @@
 using Norvivex.LegoLib;
-using Norvivex.LegoLib.Parameter;
 
 namespace Norvivex.Creator.Nodes.Logic
 {

@@ -4,7 +4,6 @@
 
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Nodes.Helpers;
 using Norvivex.Creator.Nodes.Logic.Views;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Groups;

@@ -7,7 +7,6 @@ using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.ParameterSets;
-using Norvivex.Creator.Tabs;
 using Norvivex.Creator.Tree;
 
 using System;

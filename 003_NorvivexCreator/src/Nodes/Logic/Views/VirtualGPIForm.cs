@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
-using Norvivex.Creator.ControlWidgets;
 using Norvivex.Creator.Tree;
 
 namespace Norvivex.Creator.Nodes.Logic.Views

@@ -1,30 +1,15 @@
 using System;
 using System.Linq;
 using Norvivex.Creator.Properties;
-using Norvivex.Lib.Properties;
-using DotNetMagic.Controls;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Types;
-using Norvivex.Lib.Model;
 using Norvivex.Creator.Nodes.SPModules;
-using Norvivex.Creator.Nodes.SPModules.Util;
-using Norvivex.Creator.GraphLayout;
 using System.Windows.Forms;
 using System.Drawing;
-using Norvivex.Creator.GraphUI;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Lib;
-using Norvivex.Lib.Model.Properties.Types;
-using Norvivex.Lib.Properties.Feature;
 using Xceed.Wpf.Toolkit.Primitives;
 using Newtonsoft.Json;
-using Norvivex.Creator.DspMemory;
-using Creator.GraphLayout.Model;
-using Norvivex.Creator.Nodes.SPModules.Views.Controls;
 using Version = Norvivex.Creator.General.Version;
-using Norvivex.Creator.Dialog.Toast;
-using Norvivex.Creator.V2.ProductConfig;
-using Norvivex.Lib.Extensions.Product;
 using System.Windows.Controls;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Panels;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Forms;

@@ -2,13 +2,8 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using DotNetMagic.Core;
-using Norvivex.Creator.DocumentGenerator;
 using Norvivex.Creator.General;
-using Norvivex.Creator.GraphLayout;
-using Norvivex.Creator.Model;
 using Norvivex.Lib.Communication;
-using Creator.GraphLayout.Model;
 using LogModel = Norvivex.Lib.Communication.LogModel;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Properties;
-using NetworkNode;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Nodes.SPModules.Actions.Events;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Util;
 using style.net.lib;
