@@ -75,8 +75,19 @@ namespace Norvivex.Creator.View
 			AcceptButton = okButton;
 			CancelButton = cancelButton;
 			ClientSize = new Size(LabelWidth + BoxWidth + 20, _nextTop + 45);
+		}
 
-			Fill(IDEForm.Instance.ProjectInformation);
+		/// <summary>
+		/// The fields are filled each time the form is shown, so a form kept for reuse shows the
+		/// project's current information.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (Visible)
+			{
+				Fill(IDEForm.Instance.ProjectInformation);
+			}
+			base.OnVisibleChanged(e);
 		}
 
 		private void AddRow(string caption, TextBox box)
