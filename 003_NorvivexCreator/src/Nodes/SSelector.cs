@@ -3,6 +3,7 @@ using Norvivex.Creator.Converters;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Attributes;
+using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Nodes.Serial;
 using Norvivex.Creator.Nodes.Shared;
