@@ -112,6 +112,17 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// Offers the speaker EQ file of this program (its version) to the devices.
+        /// </summary>
+        private void ShowEQPresetForm()
+        {
+            using (var form = new Norvivex.Creator.Forms.EQUpdateForm(ProjectConfiguration.SpeakersInfo.Version))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
         /// The hardware manager stays open beside the main window; a second call brings it to the
         /// front.
         /// </summary>

@@ -25,7 +25,6 @@ using IDE.Menus;
 
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 using Splasher = Norvivex.Creator.View.Splasher;
-using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.PanelObjects.ParameterSetLists;
@@ -293,6 +292,14 @@ namespace Norvivex.Creator.General
         public RCGroupCollection RCProjectGroups { get; } = new RCGroupCollection();
         public TimerCollection ProjectTimers { get; } = new TimerCollection();
         public PanelListCollection ProjectPanelLists { get; } = new PanelListCollection();
+
+        /// <summary>
+        /// Older name of ProjectGroups.
+        /// </summary>
+        public GroupCollection GROUPS
+        {
+            get { return ProjectGroups; }
+        }
 
         public DanteNetworkManager DanteNetworkMngr
         {
@@ -702,22 +709,22 @@ namespace Norvivex.Creator.General
 
         public bool IsNodeInParameterSet(AbstractNode node)
         {
-            return ProjectParamSets.Cast<PanelObject>().Any(pset => pset.ContainsNode(node));
+            return ProjectParamSets.Cast<Norvivex.Creator.PanelObjects.PanelObject>().Any(pset => pset.ContainsNode(node));
         }
 
         public bool IsNodeInGroup(AbstractNode node)
         {
-            return ProjectGroups.Cast<PanelObject>().Any(group => group.ContainsNode(node));
+            return ProjectGroups.Cast<Norvivex.Creator.PanelObjects.PanelObject>().Any(group => group.ContainsNode(node));
         }
 
         public bool IsNodeInRCGroup(AbstractNode node)
         {
-            return RCProjectGroups.Cast<PanelObject>().Any(group => group.ContainsNode(node));
+            return RCProjectGroups.Cast<Norvivex.Creator.PanelObjects.PanelObject>().Any(group => group.ContainsNode(node));
         }
 
         public bool IsNodeInTimer(AbstractNode node)
         {
-            return ProjectTimers.Cast<PanelObject>().Any(timer => timer.ContainsNode(node));
+            return ProjectTimers.Cast<Norvivex.Creator.PanelObjects.PanelObject>().Any(timer => timer.ContainsNode(node));
         }
 
         public bool GetLogicForType(Type type)
