@@ -40,7 +40,8 @@ namespace Norvivex.Creator.PanelObjects.Groups
 			Fader = 2,
 			Mute = 3,
 			Selector = 4,
-			Controlcast = 5
+			Controlcast = 5,
+			Message = 6
 		}
 
 		#endregion

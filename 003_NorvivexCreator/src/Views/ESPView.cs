@@ -158,7 +158,7 @@ namespace Norvivex.Creator.Views
 
                     // Placement uses the current cursor position rather than the drag event's
                     // point, snapped to the cell grid.
-                    System.Drawing.Point pt = new System.Drawing.Point(Cursor.Position.X, Cursor.Position.Y);
+                    System.Drawing.Point pt = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y);
                     PointF docPoint = ConvertViewToDoc(PointToClient(pt));
                     docPoint.X = Utility.RoundToCellSize(docPoint.X);
                     docPoint.Y = Utility.RoundToCellSize(docPoint.Y);
