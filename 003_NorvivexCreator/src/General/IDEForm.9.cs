@@ -95,9 +95,9 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// Builds the menu bar, tool bar, status bar, docking panels and the project view, then
-        /// restores the window layout. The tab control is already in Controls, so the tool bar
-        /// docks above it.
+        /// Builds the menu bar, tool bar, status bar, docking panels and the project view (an
+        /// empty project with the configuration's panel objects), then restores the window
+        /// layout. The tab control is already in Controls, so the tool bar docks above it.
         /// </summary>
         public void InitMenusAndTools()
         {
@@ -106,6 +106,11 @@ namespace Norvivex.Creator.General
             InitStatusBar();
             InitDockingWindow();
             InitProjectView();
+            ProjectParamSets.Initialize(ProjectConfiguration.ParameterSetInfo);
+            ProjectGroups.Initialize(ProjectConfiguration.GroupInfo);
+            RCProjectGroups.Initialize(ProjectConfiguration.RCGroupInfo);
+            ProjectTimers.Initialize(ProjectConfiguration.TimerInfo);
+            ProjectPanelLists.Initialize(ProjectConfiguration.PanelListInfo);
             InitializeLabelPropagationItemList();
             InitializeShowLabelsMenu();
             InitializeMassPropagation();
