@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Northwoods.Go;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Controls;
 using System.Reflection;
 using System.Resources;
 using IDE;

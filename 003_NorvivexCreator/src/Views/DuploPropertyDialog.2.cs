@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Dialogs;
 using Norvivex.Creator.Properties;
 
 namespace Norvivex.Creator.Views

@@ -5,7 +5,6 @@ using System.Windows;
 
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.DSP;
 using Norvivex.Creator.Nodes.PSTN;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Tree;
