@@ -78,7 +78,7 @@ namespace Norvivex.Creator.Tree
             bool validPsets = !IDEForm.Instance.IsOnline;
             if (validPsets)
             {
-                validPsets = IDEForm.Instance.ProjectParamSets.Cast<ParameterSet>().Any(pset => OwnerObject.CanLink( pset ));
+                validPsets = IDEForm.Instance.ProjectParamSets.Cast<ParameterSet>().Any(pset => OwnerPanelList.CanLink( pset ));
             }
             menuAddPsets.Enabled = validPsets;
 

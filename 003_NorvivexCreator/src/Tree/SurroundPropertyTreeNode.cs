@@ -129,7 +129,7 @@ namespace Norvivex.Creator.Tree
             // Multi-object linking is turned on before adding, so that several entries can share
             // one property.
             OwnerProperty.AllowMultiObjectLink = true;
-            OwnerObject.AddRemoteObject(objects);
+            OwnerProperty.AddRemoteObject(objects);
         }
 
         protected override string CreateTreeText()
