@@ -20,6 +20,7 @@ using IDE.WinControls;
 
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Controls;
 using Norvivex.Creator.Util;
 using Norvivex.Creator.Net.Util;
 
