@@ -4,27 +4,12 @@ using Northwoods.Go;
 using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Groups;
-using Norvivex.Creator.Link;
 using Norvivex.Creator.View;
-using Norvivex.Creator.Net.Message;
 using Norvivex.Creator.ParameterSets;
-using Norvivex.Creator.Plugins;
 using Norvivex.Creator.Presets;
-using Norvivex.Creator.Port;
-using Norvivex.Creator.Drawing2D;
-using Norvivex.Creator.Trigger;
-using Actions = Norvivex.Creator.Trigger.Actions;
-using Expression = Norvivex.Creator.Trigger.Expression;
-using Norvivex.Creator.Action;
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Sound;
-using Norvivex.Creator.Relay;
 using Norvivex.Creator.Timers;
-using Norvivex.Creator.Plugins.Licence;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.CustomControl.NodeFactorys;
-using Norvivex.Plugins;
-using Norvivex.Creator.Plugins.Factory;
 using Norvivex.Creator.Scan;
 
 namespace Norvivex.Creator.General
