@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
+using Northwoods.Go;
 
 namespace Norvivex.Creator.ExpansionCards {
     /// <summary>
@@ -101,6 +103,113 @@ namespace Norvivex.Creator.ExpansionCards {
             }
             string header = "{" + slotIndex + (includesInCount ? "," + inChannels : string.Empty) + (includesOutCount ? "," + outChannels : string.Empty) + "}";
             return "{" + names + "}(" + slotIndex.ToString("0000") + ")=" + ExpansionCardFactory.SerializeIOCardTypeForModule(card_type) + header + data + ";";
+        }
+
+        /// <summary>Adds the outlines drawn around the card's channel groups to the list.</summary>
+        public void GetOutlines(List<GoDrawing> outlines) {
+            foreach (CardStream stream in Streams(PortAlign.LEFT)) {
+                AddOutline(stream, outlines);
+            }
+            foreach (CardStream stream in Streams(PortAlign.RIGHT)) {
+                AddOutline(stream, outlines);
+            }
+        }
+
+        private static void AddOutline(CardStream stream, List<GoDrawing> outlines) {
+            ChannelAudioStream channelStream = stream as ChannelAudioStream;
+            if (channelStream != null && channelStream.streamOutlines != null) {
+                outlines.Add(channelStream.streamOutlines);
+            }
+        }
+
+        /// <summary>After a design is read: each stream finishes its channels, and a group-moving card draws its outlines again.</summary>
+        public void DoPostReadInitialization() {
+            foreach (CardStream stream in Streams(PortAlign.LEFT)) {
+                InitializeStreamAfterRead(stream);
+            }
+            foreach (CardStream stream in Streams(PortAlign.RIGHT)) {
+                InitializeStreamAfterRead(stream);
+            }
+        }
+
+        private void InitializeStreamAfterRead(CardStream stream) {
+            if (stream == null) {
+                return;
+            }
+            stream.DoPostReadInitialization();
+            ChannelAudioStream channelStream = stream as ChannelAudioStream;
+            if (channelStream != null && SupportsGroupMove()) {
+                channelStream.streamOutlines = channelStream.CreateCardGroupOutline();
+            }
+        }
+
+        /// <summary>
+        /// Makes a block for the first free channel of a side (a variable card shows one more
+        /// channel) and puts it into its stream; null when the side is full.
+        /// </summary>
+        public IONode AddHideableNode(PortAlign portAlign) {
+            int pin = 0;
+            foreach (CardStream stream in Streams(portAlign)) {
+                if (stream == null) {
+                    continue;
+                }
+                for (int i = 0; i < stream.GetNumChannels(); i++, pin++) {
+                    if (stream.GetChannel(i) != null) {
+                        continue;
+                    }
+                    IONode node = ExpansionCardFactory.Instance.CreateHideableNode(portAlign, card_type, OwnerDsp);
+                    if (node == null) {
+                        return null;
+                    }
+                    node.PinIndex = pin;
+                    stream.AddChannel(node, i);
+                    return node;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Puts a block (from a saved design) into its stream at its pin; false when the pin is taken or off the card.</summary>
+        public bool AddHideableNode(IONode node) {
+            CardStream stream;
+            int channelIndex;
+            if (!FindChannelSlot(node, out stream, out channelIndex) || stream.GetChannel(channelIndex) != null) {
+                return false;
+            }
+            stream.AddChannel(node, channelIndex);
+            return true;
+        }
+
+        /// <summary>Puts a pasted block into its stream at its pin, in place of any block there.</summary>
+        public void AddIONodeForPaste(IONode node) {
+            CardStream stream;
+            int channelIndex;
+            if (FindChannelSlot(node, out stream, out channelIndex)) {
+                stream.AddChannel(node, channelIndex);
+            }
+        }
+
+        /// <summary>The stream and channel of a block's pin (inputs on the left side, outputs on the right).</summary>
+        private bool FindChannelSlot(IONode node, out CardStream found, out int channelIndex) {
+            found = null;
+            channelIndex = -1;
+            if (node == null) {
+                return false;
+            }
+            PortAlign side = node is Output || node is TalkerStream ? PortAlign.RIGHT : PortAlign.LEFT;
+            int pin = node.PinIndex;
+            foreach (CardStream stream in Streams(side)) {
+                if (stream == null) {
+                    continue;
+                }
+                if (pin < stream.GetNumChannels()) {
+                    found = stream;
+                    channelIndex = pin;
+                    return true;
+                }
+                pin -= stream.GetNumChannels();
+            }
+            return false;
         }
 
         private CardStream[] Streams(PortAlign portAlign) {

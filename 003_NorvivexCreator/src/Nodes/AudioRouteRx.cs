@@ -27,9 +27,9 @@ namespace Norvivex.Creator.Nodes
 
         #region Peers
 
-        public List<AudioRouteTx> GetPeerTxes()
+        public AudioRouteTx[] GetPeerTxes()
         {
-            return new List<AudioRouteTx>(peerTxes);
+            return peerTxes.ToArray();
         }
 
         public void AddTx(AudioRouteTx tx)

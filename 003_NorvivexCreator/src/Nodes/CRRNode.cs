@@ -508,7 +508,7 @@ namespace Norvivex.Creator.Nodes
         public List<AMMGated> FindGatedAmmsConnectedToAudioRouteRx(AudioRouteRx rxNode)
         {
             List<AMMGated> gatedAmms = new List<AMMGated>();
-            List<AudioRouteTx> txNodes = rxNode.GetPeerTxes();
+            List<AudioRouteTx> txNodes = rxNode.GetPeerTxes().ToList();
             foreach (AudioRouteTx txNode in txNodes)
             {
                 List<NodePort> ports = txNode.GetRightPorts();
@@ -532,7 +532,7 @@ namespace Norvivex.Creator.Nodes
         public List<AMM> FindAmmsConnectedToAudioRouteRx(AudioRouteRx rxNode)
         {
             List<AMM> amms = new List<AMM>();
-            List<AudioRouteTx> txNodes = rxNode.GetPeerTxes();
+            List<AudioRouteTx> txNodes = rxNode.GetPeerTxes().ToList();
             foreach (AudioRouteTx txNode in txNodes)
             {
                 List<NodePort> ports = txNode.GetRightPorts();

@@ -308,7 +308,7 @@ namespace Norvivex.Creator.Nodes
                     if (level == null || level.LimitProperty == null)
                         continue;
                     if (Convert.ToDouble(level.LimitProperty.Min) > LEVEL_OFF && UseOff(level))
-                        level.LimitProperty.Min = LEVEL_OFF;
+                        level.LimitProperty.SetMinValue(LEVEL_OFF);
                 }
             }
         }
@@ -497,7 +497,7 @@ namespace Norvivex.Creator.Nodes
             return ret;
         }
 
-        /// <summary>A panel that the scan did not match: a new one takes the factory settings; a duplicated address stays unresolved unless known.</summary>
+        /// <summary>A panel that the scan did not match: a duplicated address stays unresolved unless the panel is known.</summary>
         public override bool ResolveFailedDevice(ScanInfo scanInfo, bool fromGoOnline, bool fromBetaconScan, int increment)
         {
             if (fromBetaconScan)
@@ -506,43 +506,26 @@ namespace Norvivex.Creator.Nodes
             bool isNew = scanInfo.IsNew(this);
             if (scanInfo.IsDuplicatedAddress(IPAddress))
                 return !isNew;
-            if (isNew)
-                IDEForm.Instance.LoadFactoryConfig(this);
             return true;
         }
 
-        /// <summary>Sends a changed address, mask or gateway to the panel; true when something was sent.</summary>
+        /// <summary>
+        /// Sends a changed address to the panel; it takes it after a reboot, at once or (silent
+        /// mode) with the other devices. True when the address was sent.
+        /// </summary>
         public override bool UploadNetworkInfo(UploadNetworkInfoParams parms, IList<AbstractNode> devicesToReboot, ref bool abort)
         {
             bool addrHasChanged = !parms.newDeviceIp.Equals(IPAddress);
-            if (!addrHasChanged && !parms.maskModified && !parms.gatewayModified)
-                return false;
-            if (Utility.GetFwVersionFromString(FirmVersion) >= 1.119)
-            {
-                if (parms.silentRebootMode)
-                {
-                    IDEForm.Instance.SendNetworkParametersNoReboot(this, parms.newDeviceIp, MacAddress, parms.projectMaskAddress, parms.projectGateway);
-                    devicesToReboot.Add(this);
-                }
-                else
-                {
-                    IDEForm.Instance.SendNetworkParameters(this, parms.newDeviceIp, MacAddress, parms.projectMaskAddress, parms.projectGateway, parms.silentRebootMode);
-                }
-                return true;
-            }
-            if (parms.maskModified || parms.gatewayModified)
-                parms.warnAlertCallback.Invoke(addrHasChanged, "v" + 1.119, FirmVersion, ref abort);
             if (!addrHasChanged || abort)
                 return false;
+            if (!IsConnected)
+                ConnectIndirect();
+            if (!SendIPAddressCore(false, parms.newDeviceIp, MacAddress))
+                return false;
             if (parms.silentRebootMode)
-            {
-                IDEForm.Instance.SendIPAddressNoReboot(this, parms.newDeviceIp, MacAddress);
                 devicesToReboot.Add(this);
-            }
             else
-            {
-                IDEForm.Instance.SendIPAddress(this, parms.newDeviceIp, MacAddress, parms.silentRebootMode);
-            }
+                SendRebootMsg();
             return true;
         }
 
