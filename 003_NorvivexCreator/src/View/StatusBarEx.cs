@@ -12,7 +12,7 @@ namespace Norvivex.Creator.Views
     /// Status bar with three panels: connection state, ESP information and zoom. The middle panel
     /// absorbs any change in width.
     /// </summary>
-    public class StatusBarEx : System.Windows.Forms.StatusBar
+    public partial class StatusBarEx : System.Windows.Forms.StatusBar
     {
         private StatusBarPanel statusConnect;
         private StatusBarPanel statusESPInfo;
