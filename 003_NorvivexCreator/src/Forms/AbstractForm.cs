@@ -34,6 +34,18 @@ namespace Norvivex.Creator.Forms
         /// </summary>
         protected AbstractForm() { }
 
+        /// <summary>The node of the form, under the name the older forms use.</summary>
+        protected AbstractNode node
+        {
+            get { return OwnerNode; }
+        }
+
+        /// <summary>Readies the form's controls for its node; the older forms call it after InitializeComponent.</summary>
+        public virtual void Initialize()
+        {
+            InitializeGUIComponents();
+        }
+
         //-------------------------------------------------------------------------
         protected override string GetHelpPage()
         {
