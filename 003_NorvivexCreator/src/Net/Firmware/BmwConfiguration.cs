@@ -37,8 +37,8 @@ namespace Norvivex.Creator.Net.Firmware
         /// </summary>
         private const double StepsPerMicrosecond = 0.048;
 
-        private const int DefaultArrayEqFrequency = 1000;
-        private const float DefaultArrayEqQ = 1.0f;
+        private const int InitialArrayEqFrequency = 1000;
+        private const float InitialArrayEqQ = 1.0f;
 
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
@@ -76,13 +76,13 @@ namespace Norvivex.Creator.Net.Firmware
             public float MainGain;
             public uint MainDelaySteps;
             public bool ArrayEqBypass;
-            public int ArrayEqFrequency = DefaultArrayEqFrequency;
+            public int ArrayEqFrequency = InitialArrayEqFrequency;
             public float ArrayEqGain;
-            public float ArrayEqQ = DefaultArrayEqQ;
+            public float ArrayEqQ = InitialArrayEqQ;
             public bool DefaultArrayEqBypass;
-            public int DefaultArrayEqFrequency = BmwConfiguration.DefaultArrayEqFrequency;
+            public int DefaultArrayEqFrequency = InitialArrayEqFrequency;
             public float DefaultArrayEqGain;
-            public float DefaultArrayEqQ = BmwConfiguration.DefaultArrayEqQ;
+            public float DefaultArrayEqQ = InitialArrayEqQ;
             public string Algorithm = BMW.BasicSteerSpread;
             public double SteerAngle;
             public double SpreadAngle;

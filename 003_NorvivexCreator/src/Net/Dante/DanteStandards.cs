@@ -1,7 +1,7 @@
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace Norvivex.Creator.Net.Utility
+namespace Norvivex.Creator.Net.Dante
 {
     /// <summary>
     /// The rules of Dante device names: letters, digits and hyphens only, not starting or ending
