@@ -429,6 +429,8 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 			GroupSnapshotObject snapshot = GetGroupSnapshotObject(group);
 			if (snapshot == null || snapshotRemoteProp == null)
 				return;
+			// A stored value of the same member (taken when the group was linked) is replaced.
+			snapshot.RemoveSnapshotProperty(snapshotRemoteProp);
 			snapshot.AddSnapshotProperty(snapshotRemoteProp);
 			if (SnapshotRemoteObjectAdded != null)
 				SnapshotRemoteObjectAdded(this, new SnapshotRemoteObjectEventArgs(this, snapshotRemoteProp));
@@ -439,6 +441,8 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 			RCGroupSnapshotObject snapshot = GetRCGroupSnapshotObject(rcGroup);
 			if (snapshot == null || snapshotRemoteProp == null)
 				return;
+			// A stored value of the same member (taken when the group was linked) is replaced.
+			snapshot.RemoveSnapshotProperty(snapshotRemoteProp);
 			snapshot.AddSnapshotProperty(snapshotRemoteProp);
 			if (SnapshotRemoteObjectAdded != null)
 				SnapshotRemoteObjectAdded(this, new SnapshotRemoteObjectEventArgs(this, snapshotRemoteProp));
