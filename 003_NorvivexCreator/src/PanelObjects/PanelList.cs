@@ -232,6 +232,25 @@ namespace Norvivex.Creator.PanelObjects
 			}
 		}
 
+		/// <summary>Asks the user for one parameter set of the list; null when none is chosen.</summary>
+		public ParameterSet UserSelectOnePset()
+		{
+			ParameterSet[] psets = Psets;
+			if (psets.Length == 0)
+				return null;
+			if (psets.Length == 1)
+				return psets[0];
+			using (SelectPSetItemsDialog dialog = new SelectPSetItemsDialog(psets.Select(p => p.DisplayName).ToArray()))
+			{
+				dialog.Text = "Select a parameter set from " + LabelString;
+				dialog.AllowOnlyOneSelection = true;
+				if (dialog.ShowDialog(IDEForm.Instance) != DialogResult.OK)
+					return null;
+				int[] chosen = dialog.GetPSetItemsIndexList(false);
+				return chosen.Length > 0 ? psets[chosen[0]] : null;
+			}
+		}
+
 		/// <summary>Opening a list shows its parameter sets to choose.</summary>
 		public void Open()
 		{

@@ -318,6 +318,24 @@ namespace Norvivex.Creator.PanelObjects
 			return GetRemoteOwners();
 		}
 
+		/// <summary>The linked nodes of one type.</summary>
+		public List<T> GetChildrenAbstractNodes<T>() where T : AbstractNode
+		{
+			return GetRemoteOwners().OfType<T>().ToList();
+		}
+
+		/// <summary>Whether the object (a block or one of its properties) belongs to a Summit D device.</summary>
+		public static bool IsSummitDParameter(object srcObj)
+		{
+			AbstractNode node = srcObj as AbstractNode;
+			if (node == null && srcObj is NodeProperty)
+				node = ((NodeProperty)srcObj).OwnerNode;
+			if (node == null)
+				return false;
+			NetworkNode dsp = node as NetworkNode ?? node.OwnerDSP;
+			return dsp != null && dsp.IsSummitD;
+		}
+
 		/// <summary>Whether the object is linked to the node (to one of its properties or to the node itself).</summary>
 		public bool ContainsNode(AbstractNode node)
 		{

@@ -17,6 +17,21 @@ namespace Norvivex.Creator.Views
 	public partial class GraphDoc
 	{
 		private GoLayer notesLayer;
+		private GoLayer logicLayer;
+
+		/// <summary>While set, the device's I/O blocks are being rebuilt and their links are left alone.</summary>
+		public bool BypassLinkedIOBlocks { get; set; }
+
+		/// <summary>The layer of the logic wires (made on first use, with the other links below the blocks).</summary>
+		public GoLayer LogicLayer
+		{
+			get
+			{
+				if (logicLayer == null)
+					logicLayer = Layers.CreateNewLayerBefore(Layers.Default);
+				return logicLayer;
+			}
+		}
 
 		/// <summary>The view that shows the document.</summary>
 		public GraphView GraphView
