@@ -57,9 +57,10 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// Asks what to do after a failed exchange with a device: the description and question
-        /// above two or three buttons. Returns the text of the button pressed (the right one when
-        /// the box is closed). Safe to call from any thread.
+        /// Asks what to do after a failed exchange with a device, in the error dialog: the
+        /// description and question above two or three buttons. Returns the text of the button
+        /// pressed (the right one when the dialog is closed otherwise). Safe to call from any
+        /// thread.
         /// </summary>
         public string ShowDeviceCommunicationErrorDlg(string deviceName, string description, string question, string leftButtonText, string rightButtonText,
             bool showMiddleButton, string middleButtonText, string leftButtonToolTip = null, string rightButtonToolTip = null, string middleButtonToolTip = null)
@@ -70,31 +71,26 @@ namespace Norvivex.Creator.General
                     leftButtonText, rightButtonText, showMiddleButton, middleButtonText, leftButtonToolTip, rightButtonToolTip, middleButtonToolTip);
             }
 
-            using (var dialog = new Form { Text = deviceName, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false,
-                StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(460, 190), ShowInTaskbar = false })
-            using (var toolTip = new ToolTip())
+            var viewModel = new ErrorDialogViewModel
             {
-                dialog.Controls.Add(new Label { Text = description + (string.IsNullOrEmpty(question) ? string.Empty : "\n\n" + question),
-                    Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(436, 130) });
-                string pressed = rightButtonText;
-                var buttons = showMiddleButton
-                    ? new[] { Tuple.Create(leftButtonText, leftButtonToolTip), Tuple.Create(middleButtonText, middleButtonToolTip), Tuple.Create(rightButtonText, rightButtonToolTip) }
-                    : new[] { Tuple.Create(leftButtonText, leftButtonToolTip), Tuple.Create(rightButtonText, rightButtonToolTip) };
-                int x = dialog.ClientSize.Width - 12 - buttons.Length * 90;
-                foreach (var entry in buttons)
-                {
-                    var button = new Button { Text = entry.Item1, Location = new System.Drawing.Point(x, 150), Size = new System.Drawing.Size(84, 26) };
-                    button.Click += (sender, args) => { pressed = ((Button)sender).Text; dialog.Close(); };
-                    if (!string.IsNullOrEmpty(entry.Item2))
-                    {
-                        toolTip.SetToolTip(button, entry.Item2);
-                    }
-                    dialog.Controls.Add(button);
-                    x += 90;
-                }
-                dialog.ShowDialog(this);
-                return pressed;
+                TitleText = deviceName,
+                DescriptionText = description,
+                QuestionText = question,
+                LeftButtonText = leftButtonText,
+                LeftButtonToolTip = leftButtonToolTip,
+                RightButtonText = rightButtonText,
+                RightButtonToolTip = rightButtonToolTip,
+                MiddleButtonText = showMiddleButton ? middleButtonText : string.Empty,
+                MiddleButtonToolTip = middleButtonToolTip
+            };
+            var dialog = new ErrorDialog(viewModel);
+            new System.Windows.Interop.WindowInteropHelper(dialog).Owner = Handle;
+            dialog.ShowDialog();
+            if (viewModel.WasLeftButtonClicked)
+            {
+                return leftButtonText;
             }
+            return viewModel.WasMiddleButtonClicked ? middleButtonText : rightButtonText;
         }
 
         /// <summary>
