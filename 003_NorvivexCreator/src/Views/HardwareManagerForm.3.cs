@@ -117,7 +117,7 @@ namespace Norvivex.Creator.Views
             manager.Clear();
             foreach (ESP esp in esps)
             {
-                int index = this.DeviceIndexInList(esp, this.nodeList);
+                int index = DeviceIndexInList(esp, this.nodeList);
                 // Each ESP is found by its position in nodeList so the AEC check can use the
                 // loaded version at that same position. For this reason PopulateLoadedFwVersions
                 // must run first.
@@ -205,7 +205,7 @@ namespace Norvivex.Creator.Views
         {
             // The batch is run with a limit of 1 and one mode-change task per handle. The message
             // list has one entry per result, and null means that device succeeded.
-            IEnumerable<string> messages = (await this.AsyncUpdateManager.RunBatch(hdevs.Select((x) => new CcxdAsyncModeChange(x, this.portOrMode.Mode)), 1)).OfType<CcxdAsyncModeChange.CcxdResult>().Select((x) => x.ErrorMessage);
+            IEnumerable<string> messages = (await AsyncUpdateManager.RunBatch(hdevs.Select((x) => new CcxdAsyncModeChange(x, this.portOrMode.Mode)), 1)).OfType<CcxdAsyncModeChange.CcxdResult>().Select((x) => x.ErrorMessage);
             // Passing true starts a rescan after the user dismisses the message, because the
             // devices reboot after a mode change.
             this.ResolveMultiMessageResponse(messages, "The device modes were changed successfully.  The devices are rebooting now.", true);

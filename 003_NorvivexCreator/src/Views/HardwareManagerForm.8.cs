@@ -795,17 +795,17 @@ namespace Norvivex.Creator.Views
 
                         if (!string.IsNullOrEmpty(filename))
                         {
-                            if (this.IsInferno(networkDeviceIPAddress) || this.IsRedline(networkDeviceIPAddress))
+                            if (IsInferno(networkDeviceIPAddress) || IsRedline(networkDeviceIPAddress))
                             {
                                 // The index given to GetContentsViaFTP is 3 for IsInferno and 1
                                 // for IsRedline, and the version floor is 2.341 and 3.541
                                 // respectively.
-                                int index = this.IsInferno(networkDeviceIPAddress) ? 3 : 1;
+                                int index = IsInferno(networkDeviceIPAddress) ? 3 : 1;
                                 string contentsViaFTP = Utility.GetContentsViaFTP(@"ftp://" + networkDevice.IPAddress + @"/%2F/etc/HW_VERSION", index);
 
                                 if (!string.IsNullOrEmpty(contentsViaFTP) && (contentsViaFTP.IndexOf("ADC_DAC_MANF=TI") >= 0))
                                 {
-                                    FileVersion unsupportedVersion = this.IsInferno(networkDeviceIPAddress) ? FileVersion.Parse(2.341.ToString()) : FileVersion.Parse(3.541.ToString());
+                                    FileVersion unsupportedVersion = IsInferno(networkDeviceIPAddress) ? FileVersion.Parse(2.341.ToString()) : FileVersion.Parse(3.541.ToString());
                                     // When the HW_VERSION file contains ADC_DAC_MANF=TI and the
                                     // target is older than the floor, the row is marked
                                     // Unsupported and the device skipped; an empty or unreadable
