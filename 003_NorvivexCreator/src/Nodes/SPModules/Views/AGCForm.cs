@@ -8,7 +8,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 {
     public partial class AGCForm : AbstractForm
     {
-        public AGCForm(AGC ownerNode)
+        public AGCForm(Nodes.AGC ownerNode)
             : base(ownerNode, true)
         {
             InitializeComponent();
@@ -90,9 +90,9 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         }
         #endregion
 
-        public AGC Node
+        public Nodes.AGC Node
         {
-            get { return OwnerNode as AGC; }
+            get { return OwnerNode as Nodes.AGC; }
         }
     }
 }

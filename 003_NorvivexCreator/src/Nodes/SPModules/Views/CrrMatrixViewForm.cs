@@ -83,7 +83,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         #endregion
         #region Constructors
 
-        public CrrMatrixViewForm(CRR ownerNode) : base(ownerNode, true)
+        public CrrMatrixViewForm(Nodes.CRR ownerNode) : base(ownerNode, true)
         {
             this.SuppressButtonImageLoad = true;
             this.InitializeComponent();
@@ -101,7 +101,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 
         #endregion
         #region Properties
-        public CRR Node
+        public Nodes.CRR Node
         {
             // Null when the owner node is not a CRR. Initialization and the label updates then
             // return early.

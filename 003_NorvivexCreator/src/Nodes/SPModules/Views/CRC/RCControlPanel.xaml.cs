@@ -17,6 +17,7 @@ using System.Windows.Shapes;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
 {
+    using CRR = Norvivex.Creator.Nodes.CRR;
     /// <summary>
     /// RCControlPanel.xaml の相互作用ロジック
     /// </summary>

@@ -13,6 +13,7 @@ using Norvivex.Creator.Properties;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
 {
+    using CRR = Norvivex.Creator.Nodes.CRR;
     public partial class RCLayoutControlPanel
     {
         //ブラシ設定
