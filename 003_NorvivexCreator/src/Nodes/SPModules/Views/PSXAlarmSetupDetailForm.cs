@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Properties;
+using static Norvivex.Creator.Nodes.NetworkNode;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views
 {
