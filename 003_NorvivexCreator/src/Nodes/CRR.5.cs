@@ -749,7 +749,7 @@ namespace Norvivex.Creator.Nodes
                     List<int> combinedRooms = new List<int>();
                     // The combine groups are parsed again for every matching input. The last group
                     // that contains the room wins.
-                    List<int[]> combinedRoomsGroup = GetListOfCombinedRoomsInRoomNumber(GetProperty(PROP_ROOM_COMBINE).GetValue().ToString());
+                    List<int[]> combinedRoomsGroup = GetListOfCombinedRoomsInRoomNumber(GetProperty(PROP_ROOM_COMBINE).GetValue().ToString()).ToList();
                     foreach (int[] integers in combinedRoomsGroup)
                     {
                         foreach (int combineRoomNumber in integers)

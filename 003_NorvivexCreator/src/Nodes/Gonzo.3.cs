@@ -18,6 +18,7 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Properties;
+using Norvivex.Creator.Views;
 
 using Norvivex.LegoLib;
 using System.Windows.Forms;

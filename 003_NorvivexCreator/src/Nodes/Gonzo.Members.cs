@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Windows.Forms;
+using Northwoods.Go;
+using Norvivex.Creator.ExpansionCards;
+using Norvivex.Creator.Forms;
+using Norvivex.Creator.General;
+using Norvivex.Creator.Net.Define;
+using Norvivex.Creator.Nodes.Devices.Views;
+using Norvivex.Creator.Nodes.SPModules.Views;
+using Norvivex.LegoLib;
+
+namespace Norvivex.Creator.Nodes
+{
+    /// <summary>
+    /// The fields, property names, layout constants and small helpers of the amplifier node that
+    /// its other pieces use: the signal chain blocks found by ConstructSpKernel, the open forms,
+    /// the alarm and fault state, and the output outlines.
+    /// </summary>
+    public partial class Gonzo : NetworkNode
+    {
+        #region Property names
+        public const string PROP_STANDBY_INTENT = "standbyIntent";
+        public const string PROP_OUTPUT_MUTE_ALL = "outputMuteAll";
+        public const string PROP_LOZ_SPEAKER_MODE = "lozSpeakerMode";
+        public const string PROP_GLOBAL_OUT = "globalOut";
+        public const string PROP_DIGITAL_RANGE = "digitalRange";
+        public const string PROP_DIGITAL_SENSITIVITY = "digitalSensitivity";
+        public const string PROP_DIGITAL_TRIM = "digitalTrim";
+        public const string PROP_ANALOG_SENSITIVITY = "analogSensitivity";
+        public const string PROP_ANALOG_TRIM = "analogTrim";
+        public const string PROP_SUBSCRIPTION = "subscription";
+        public const string PROP_DEVICE_INDEX = "deviceIndex";
+        public const string PROP_2OHM_OPTIMIZED = "twoOhmOptimized";
+        public const string PROP_MUTE_POLARITY = "mutePolarity";
+        public const string PROP_PANEL_LOCK_ENABLED = "panelLockEnabled";
+        public const string PROP_LOCK_DIGIT = "lockDigit";
+        public const string PROP_AUTO_STANDBY_ENABLED = "autoStandbyEnabled";
+        public const string PROP_AUTO_STANDBY_DEBOUNCE = "autoStandbyDebounce";
+        public const string PROP_AUTO_STANDBY_THRESHOLD = "autoStandbyThreshold";
+        public const string PROP_AUTO_STANDBY_TIMEOUT = "autoStandbyTimeout";
+        public const string PROP_AUTO_STANDBY_MASK = "autoStandbyMask";
+        // Summit-D names its output configs "output{n}Config" (see GetOutputConfigPropName).
+        public const string PROP_OUTPUT1_CONFIG = "output1Config";
+        public const string PROP_OUTPUT2_CONFIG = "output2Config";
+        public const string PROP_OUTPUT3_CONFIG = "output3Config";
+        public const string PROP_OUTPUT4_CONFIG = "output4Config";
+        #endregion
+
+        #region Constants
+        // PowerShare-X discovery over UDP, as the scanner does it.
+        private const int PSX_UDP_PORT = 12345;
+        private const string MSG_TYPE_DISCOVERY_REQ = "DISCOVERYREQ";
+        private const string MSG_TYPE_DISCOVERY_RES = "DISCOVERYRESP";
+
+        // Lowest serial (control) port number a PowerShare-X accepts offline: the first port
+        // outside the well-known range.
+        private const int PSX_SERIALPORT = 1024;
+
+        // Alarm log entries asked of a PowerShare-X after its log is erased.
+        private const int RECEIVE_LOG_NUM = 100;
+
+        // Largest project file a Summit-D or PowerShare-X takes (other models take 640 KiB).
+        private const long SummitDMaxUploadSize = 512 * 1024;
+
+        // Blocks a PowerShare-X row holds after its input (see GetMaxBlockIndex).
+        private const int MAX_BLOCK_INDEX_PSX = 8;
+
+        // A PowerShare-X firmware file is uploaded under the device family's own file prefix.
+        private const string ACTUAL_FIRMWARE_PREFIX = "psx1204d-2404d-4804d_";
+
+        // The composite view lays blocks on a 144 x 64 grid from the first input at (16, 64), so
+        // outputs sit in the column after the last block of a full row: column 9 on PowerMatch,
+        // 8 on Summit-D and in PowerShare-X FIR mode, 7 on PowerShare-X otherwise.
+        private static readonly PointF BASE_LOCATION_OUTPUT = new PointF(16 + 144 * 9, 64);
+        private static readonly PointF SUMMITD_BASE_LOCATION_OUTPUT = new PointF(16 + 144 * 8, 64);
+        private static readonly PointF PSX_BASE_LOCATION_OUTPUT_FIR = new PointF(16 + 144 * 8, 64);
+        private static readonly PointF PSX_BASE_LOCATION_OUTPUT = new PointF(16 + 144 * 7, 64);
+        private const float BASE_HEIGHT_IONODE = 64;
+
+        private static readonly Color PowerOnColor = Color.LimeGreen;
+        private static readonly Color PowerOffColor = Color.DarkGray;
+        // Chain colours as the expansion cards use them (inputs green, outputs gold); shared blocks
+        // use the enabled block colour of the signal processing modules.
+        private static readonly Color InChainColor = Color.LawnGreen;
+        private static readonly Color OutChainColor = Color.Gold;
+        private static readonly Color EnabledBlockColor = Color.LightSteelBlue;
+
+        private static readonly Pen solidPen = new Pen(Color.Black, 1);
+        #endregion
+
+        /// <summary>The product line of the amplifier.</summary>
+        private enum ProductTypes
+        {
+            PM,
+            PSD,
+            PSX,
+        }
+
+        #region Signal chain blocks (set by ConstructSpKernel)
+        public Input[] gonzoInput = new Input[0];
+        public Output[] gonzoOutput = new Output[0];
+        public DriverProtection[] gonzoDriverProtect = new DriverProtection[0];
+        public HybridSpeakerEQ[] gonzoSpeakerPEQ = new HybridSpeakerEQ[0];
+        public Crossover[] gonzoCrossover = new Crossover[0];
+        public Delay[] gonzoDelay = new Delay[0];
+        public ParametricEQ[] gonzoPEQ = new ParametricEQ[0];
+        public ArrayEQ[] gonzoArrayEQ = new ArrayEQ[0];
+        public FIR[] gonzoFIR = new FIR[0];
+        public BackupStrategy backupStrategy;
+        public SGenerator signalGenerator;
+        public SummingMixer summingMixer;
+        public PSXAlarmSetupDetail alarmSetupDetail;
+        public MatrixMixer matrixMixer;
+        public GlobalSettings globalSettings;
+        private NetworkNode.OutputConfigType[] _outputConfigList;
+        #endregion
+
+        #region Forms
+        private LoadMonitorForm _loadMonitorForm;
+        private AlarmLogForm _alarmLogForm;
+        private AutoStandbyForm _autoStandbyForm;
+        private FaultOutputForm _faultOutputForm;
+        private PSXAlarmSetupDetailForm _psxAlarmSetupDetailForm;
+        private Form _inputCompositeForm;
+        private GonzoOutputForm _outputCompositeForm;
+        private Point miniFormLocation;
+
+        public Form InputCompositeForm
+        {
+            get { return _inputCompositeForm; }
+            set { _inputCompositeForm = value; }
+        }
+
+        public GonzoOutputForm OutputCompositeForm
+        {
+            get { return _outputCompositeForm; }
+            set { _outputCompositeForm = value; }
+        }
+
+        /// <summary>A closed form is disposed and forgotten, so the next open builds a new one.</summary>
+        private void OnCompositeFormClosed(object sender, EventArgs args)
+        {
+            var form = sender as Form;
+            if (form == null)
+                return;
+
+            if (!form.IsDisposed)
+                form.Dispose();
+
+            if (form == _loadMonitorForm)
+                _loadMonitorForm = null;
+            else if (form == _alarmLogForm)
+                _alarmLogForm = null;
+            else if (form == _autoStandbyForm)
+                _autoStandbyForm = null;
+            else if (form == _faultOutputForm)
+                _faultOutputForm = null;
+            else if (form == _inputCompositeForm)
+                _inputCompositeForm = null;
+            else if (form == _outputCompositeForm)
+                _outputCompositeForm = null;
+        }
+        #endregion
+
+        #region Alarm, fault and status state
+        private bool _deviceAlarmState;
+        private bool[] _advancedAlarmState = new bool[0];
+        private string _alarmLogString = string.Empty;
+        private bool _alarmsModified;
+        private bool[] _thermalStressArray;
+        private bool[] _ptVoltageArray;
+        private bool[] _ptLoadArray;
+        private bool[] _nomImpArray;
+        private bool[] faultArray = new bool[200];
+        private byte[] faultByteArray = new byte[25];
+        private bool[] limitArray = new bool[8];
+        private bool[] clipArray = new bool[8];
+        private int bundleCountReceived;
+
+        private Color _faultColor = Color.DarkGray;
+        private Color _clipColor = Color.DarkGray;
+        private Color _limitColor = Color.DarkGray;
+        private Color _standbyColor = Color.DarkGray;
+        private Color _signalColor = Color.DarkGray;
+        private bool isInAutoStandby;
+
+        public event EventHandler DeviceAlarmStateChanged;
+        public event EventHandler OutputConfigChanged;
+        public event EventHandler GoOnlineUSB;
+        public event EventHandler<ActivePriorityChangeEventArgs> ActivePriorityChanged;
+
+        /// <summary>A log line's time stamp, in the 17 characters the device writes: "HH:mm:ss,MM/dd/yy".</summary>
+        private static string getTimeStamp(DateTime time)
+        {
+            return time.ToString("HH:mm:ss,MM/dd/yy", System.Globalization.CultureInfo.InvariantCulture);
+        }
+        #endregion
+
+        #region Device and connection state
+        private ProductTypes _product
+        {
+            get
+            {
+                switch (DeviceType)
+                {
+                    case DeviceTypes.PS404D:
+                    case DeviceTypes.PS604D:
+                        return ProductTypes.PSD;
+                    case DeviceTypes.PSX1204D:
+                    case DeviceTypes.PSX2404D:
+                    case DeviceTypes.PSX4804D:
+                        return ProductTypes.PSX;
+                    default:
+                        return ProductTypes.PM;
+                }
+            }
+        }
+
+        // The IP (networked) mode byte of the device: 0x05 for the Summit-D and PowerShare-X
+        // lines, which are reached over IP only.
+        private int _ipMode
+        {
+            get { return _product == ProductTypes.PM ? 0x00 : 0x05; }
+        }
+
+        private DeviceTypes deviceType;
+        private bool _isDeviceTypeSet;
+
+        /// <summary>
+        /// The device type set from a scan or a copy; until then the type that the node's type
+        /// number stands for (see GetTypeNumberFromDeviceType).
+        /// </summary>
+        public override DeviceTypes DeviceType
+        {
+            get
+            {
+                if (_isDeviceTypeSet)
+                    return deviceType;
+
+                switch (TypeNumber)
+                {
+                    case 0: return DeviceTypes.PM8500;
+                    case 1: return DeviceTypes.PM4500;
+                    case 2: return DeviceTypes.GONZO8x8;
+                    case 3: return DeviceTypes.GONZO4x4;
+                    case 4: return DeviceTypes.PS604D;
+                    case 5: return DeviceTypes.PS404D;
+                    case 6: return DeviceTypes.PSX1204D;
+                    case 7: return DeviceTypes.PSX2404D;
+                    case 8: return DeviceTypes.PSX4804D;
+                }
+                return DeviceTypes.GONZO8x8;
+            }
+            protected set
+            {
+                deviceType = value;
+                _isDeviceTypeSet = true;
+            }
+        }
+
+        /// <summary>Whether the amplifier has the 2-ohm optimised output mode (its definition holds the property).</summary>
+        public bool Supports2Ohm
+        {
+            get { return TryGetProperty(PROP_2OHM_OPTIMIZED, out _); }
+        }
+
+        public NetworkNode.GlobalOutType GlobalOut
+        {
+            get { return (NetworkNode.GlobalOutType)this[PROP_GLOBAL_OUT]; }
+        }
+
+        /// <summary>The host of the PowerShare-X proxy that relays this device ("localhost" when it runs here).</summary>
+        public string ProxyHost { get; set; } = string.Empty;
+
+        private string LocalApplicationDataPath
+        {
+            get { return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Norvivex Professional\ControlSpace\"; }
+        }
+
+        public bool SetCardAfterBringUp { get; set; }
+        public NetworkNode.DigitalCardType CardTypeAfterBringUp { get; set; }
+        public bool ContainsAnomalyBlock { get; set; }
+
+        private ExpansionCard dummyExpansionCard;
+        private bool awaitingSubscriptionsSetUp;
+        private bool restoreAfterUSBDisconnect;
+        private int restorationDeviceIndex;
+        private bool reconfigureBusy;
+        private bool _loadDefaultConfig;
+        private Ping ping;
+        private bool isPingValid;
+        #endregion
+
+        #region Output outlines
+        // Lines beside the right-hand ports of bridged or paralleled output pairs 1-2, 3-4, 5-6, 7-8.
+        private GoDrawing outLine1;
+        private GoDrawing outLine3;
+        private GoDrawing outLine5;
+        private GoDrawing outLine7;
+        #endregion
+    }
+}
