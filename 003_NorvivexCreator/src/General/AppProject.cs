@@ -10,14 +10,12 @@ using Norvivex.Creator.Groups;
 using Norvivex.Creator.Customs;
 using Norvivex.Creator.Timers;
 using Norvivex.Creator.Presets;
-using Norvivex.Creator.Updates;
 using Norvivex.Creator.View;
 using Norvivex.Creator.Views;
 using System.Drawing;
 using System.Xml;
 
 using System.Runtime.InteropServices;
-using MenuUtils;
 using Northwoods.Go;
 
 using Timer = Norvivex.Creator.Timers.Timer;

@@ -3,7 +3,7 @@ namespace Norvivex.Creator.General
     using System;
     using System.Collections;
     using System.Xml;
-    using Norvivex.Creator.IPDevices;
+    using Norvivex.Creator.Net;
     using Norvivex.LegoLib;
     using Norvivex.LegoLib.Util;
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Northwoods.Go;
 
-using Norvivex.Creator.Utility;
 using Norvivex.Creator.View;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Groups;
