@@ -789,7 +789,7 @@ namespace Norvivex.Creator.Views
             listView1.Size = new Size(351, 210);
             listView1.TabIndex = 3;
             listView1.UseCompatibleStateImageBehavior = false;
-            listView1.View = View.Details;
+            listView1.View = System.Windows.Forms.View.Details;
             listView1.ItemCheck += listView1_ItemCheck;
             listView1.KeyUp += Form_KeyUp;
             // 
