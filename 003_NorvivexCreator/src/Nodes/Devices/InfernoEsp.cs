@@ -431,7 +431,7 @@ namespace Norvivex.Creator.Nodes.Devices
             }
         }
 
-        private void OnNodeAdded(object sender, Views.GraphDocEventArgs args)
+        private void OnNodeAdded(object sender, Norvivex.Creator.Views.GraphDocEventArgs args)
         {
             // The verification requirements are mutual dependent.  The PstnTx node cares if there are any PstnRx with matching DSP owner
             // The PstnRx cares if there is a PstnTx with matching DSP owner.
@@ -446,7 +446,7 @@ namespace Norvivex.Creator.Nodes.Devices
             }
         }
 
-        private void OnNodeRemoved(object sender, Views.GraphDocEventArgs args)
+        private void OnNodeRemoved(object sender, Norvivex.Creator.Views.GraphDocEventArgs args)
         {
             // Original behavior -- if a PstnRx is deleted while initially "active" PstnTx should depopulate.  If a PstnRx is deleted
             // while active then the PstnTx should just tell us to reset its value.
@@ -499,8 +499,8 @@ namespace Norvivex.Creator.Nodes.Devices
         {
             // The finalizer runs on the GC finalizer thread and needs IDEForm.Instance to still
             // exist.
-            IDEForm.Instance.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded);
-            IDEForm.Instance.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
+            IDEForm.Instance.NodeAdded -= new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeAdded);
+            IDEForm.Instance.NodeRemoved -= new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeRemoved);
         }
 
         public InfernoEsp()
@@ -508,8 +508,8 @@ namespace Norvivex.Creator.Nodes.Devices
         {
             // The IDE form's event list holds this device, so the device stays alive until the
             // handlers are removed.
-            IDEForm.Instance.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
-            IDEForm.Instance.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
+            IDEForm.Instance.NodeAdded += new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeAdded);
+            IDEForm.Instance.NodeRemoved += new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeRemoved);
         }
         #endregion
 
