@@ -1,4 +1,5 @@
 using System;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.General
 {
