@@ -59,7 +59,7 @@ namespace Norvivex.Creator.Views
 		/// <summary>The document point at the top left of the view.</summary>
 		public Point Origin
 		{
-			get { return Point.Round(DocPosition); }
+			get { return Point.Round(ConvertViewToDoc(Point.Empty)); }
 		}
 
 		/// <summary>Whether the wires are drawn above the blocks.</summary>
