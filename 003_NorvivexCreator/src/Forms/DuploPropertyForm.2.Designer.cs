@@ -4,12 +4,7 @@ namespace Norvivex.Creator.Forms {
 
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Doc=Norvivex.Creator.Documents;
-	using Args=Norvivex.Creator.EventArguments;
-	using Panes=Norvivex.Creator.Panes;
 	using Forms=Norvivex.Creator.Forms;
-	using Dlgts=Norvivex.Creator.Delegates;
-	using Shapes=Norvivex.Creator.Shapes;
 	#endregion
 	public partial class DuploPropertyForm : System.Windows.Forms.Form {
 		private void InitializeComponentPart3() {
