@@ -9,7 +9,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using LegoLib.Streams.Obfuscation;
 using Norvivex.Creator.Nodes.Devices;
-using UpdateUtilities;
 using Tftp.Net;
 using Norvivex.Creator.Views;
 
