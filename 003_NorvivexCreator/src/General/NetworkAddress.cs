@@ -2,6 +2,7 @@ namespace Norvivex.Creator.General
 {
     using System;
     using Norvivex.LegoLib;
+    using Norvivex.Creator.Net;
 
     /// <summary>
     /// Holds prefix, mask, subnet index, gateway and broadcast. Setters recompute the dependent

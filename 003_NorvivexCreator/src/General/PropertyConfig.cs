@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using doc = Norvivex.Creator.Document;
 using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.General
