@@ -1,6 +1,7 @@
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
+using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.IO.Views;
 using Norvivex.Creator.Nodes.Shared;

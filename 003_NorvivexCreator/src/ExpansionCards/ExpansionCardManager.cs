@@ -117,7 +117,7 @@ namespace Norvivex.Creator.ExpansionCards
 				// 0.
 				NetworkNode.IOCardType cardType = (NetworkNode.IOCardType)ownerDSP[ slotPropName ];
 
-				if (cardType.HasAttr<IsAECAttribute>())
+				if (EnumHelper.HasAttr<IsAECAttribute>(cardType))
 				{
 					// AEC cards are created through their own path, which takes the slot number
 					// counted from 1.

@@ -24,11 +24,11 @@ namespace Norvivex.Creator.ExpansionCards {
             return (NetworkNode.IOCardType[])AmplinkCardTypesOut.Clone();
         }
 
-        public static bool IsAmplinkADATCardOut(NetworkNode.IOCardType cardType) {
+        public static bool IsAmplinkADATCardOut(this NetworkNode.IOCardType cardType) {
             return AmplinkCardTypesOut.Contains(cardType);
         }
 
-        public static bool IsAmplinkADATCardIn(NetworkNode.IOCardType cardType) {
+        public static bool IsAmplinkADATCardIn(this NetworkNode.IOCardType cardType) {
             return AmplinkCardTypesIn.Contains(cardType);
         }
 
