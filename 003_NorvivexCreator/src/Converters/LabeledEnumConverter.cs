@@ -28,6 +28,15 @@ namespace Norvivex.Creator.Converters
 			return name.Replace('_', ' ');
 		}
 
+		/// <summary>The labels of all values, in the order of the enum (the entries of a combo box).</summary>
+		public object[] GetLabels()
+		{
+			System.Collections.Generic.List<object> labels = new System.Collections.Generic.List<object>();
+			foreach (object value in Enum.GetValues(EnumType))
+				labels.Add(GetLabel(value));
+			return labels.ToArray();
+		}
+
 		/// <summary>The value whose label or name is the text, or null.</summary>
 		protected object ParseLabel(string text)
 		{

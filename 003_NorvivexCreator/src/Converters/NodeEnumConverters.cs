@@ -62,6 +62,11 @@ namespace Norvivex.Creator.Converters
 		public GainTypeConverter(Type type) : base(type) { }
 
 		public AbstractNode OwnerNode { get; set; }
+
+		public object[] GetGainTypes()
+		{
+			return GetLabels();
+		}
 	}
 
 	/// <summary>The input gain steps of a Redline input.</summary>
@@ -70,6 +75,11 @@ namespace Norvivex.Creator.Converters
 		public RedlineGainTypeConverter(Type type) : base(type) { }
 
 		public AbstractNode OwnerNode { get; set; }
+
+		public object[] GetGainTypes()
+		{
+			return GetLabels();
+		}
 	}
 
 	/// <summary>
@@ -81,6 +91,11 @@ namespace Norvivex.Creator.Converters
 		public CutTypeConverter(Type type) : base(type) { }
 
 		public AbstractNode OwnerNode { get; set; }
+
+		public object[] GetCutTypes()
+		{
+			return GetLabels();
+		}
 
 		protected override string GetLabel(object value)
 		{
@@ -96,6 +111,11 @@ namespace Norvivex.Creator.Converters
 
 		public int BandIndex { get; set; }
 		public AbstractNode OwnerNode { get; set; }
+
+		public object[] GetBandTypes()
+		{
+			return GetLabels();
+		}
 	}
 
 	/// <summary>The output configurations of an amplifier channel.</summary>
