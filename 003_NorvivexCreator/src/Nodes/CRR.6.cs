@@ -316,7 +316,7 @@ namespace Norvivex.Creator.Nodes
         /// "PortType-TypeIndex-SourceType-Channel-Room:" followed by the same five fields for the
         /// output.
         /// </summary>
-        public void BackupCrrMatrix(Dictionary<int, int> renumberPeers)
+        public void BackupCrrMatrix(Dictionary<int, int> renumberPeers = null)
         {
             // Only the first backup is kept until RestoreCrrMatrix clears the flag. A second call
             // before the restore would otherwise read cells that are already rebuilt.

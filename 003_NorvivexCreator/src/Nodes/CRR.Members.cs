@@ -1,7 +1,10 @@
+using Northwoods.Go;
 using Norvivex.Creator.General;
+using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Nodes.SPModules.Views.CRC;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
+using Norvivex.Creator.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -199,6 +202,251 @@ namespace Norvivex.Creator.Nodes
                     RCGroupRemoteObjectDic[rcGroupNumber + "," + roomNumber] = crr;
                 }
             }
+        }
+        #endregion
+
+        #region Links kept while the ports are rebuilt
+        /// <summary>
+        /// Keeps copies of the audio links of every left and right port whose kind is known, by
+        /// port index, so RestoreLinks can put them back on the rebuilt ports; with clearLinks
+        /// the links are taken off the ports.
+        /// </summary>
+        public void BackupCurrentLinks(bool clearLinks = false)
+        {
+            LeftPortInfo.Clear();
+            RightPortInfo.Clear();
+
+            foreach (NodePort port in LeftPorts)
+            {
+                List<GraphLink> links = new List<GraphLink>();
+                foreach (var link in port.Links)
+                {
+                    if (link.ToPort != null)
+                    {
+                        GraphLink oldLink = (GraphLink)link;
+                        GraphLink newLink = oldLink.CreateShallowCopy();
+                        newLink.FromNodePort = oldLink.FromNodePort;
+                        links.Add(newLink);
+                    }
+                }
+
+                CrrIOInfo info = GetLeftPortInfo(port.Index);
+                if ((info != null) && !LeftPortInfo.ContainsKey(port.Index) && (0 < links.Count))
+                {
+                    info.Links = links;
+                    LeftPortInfo.Add(port.Index, info);
+                    if (clearLinks)
+                        port.ClearLinks();
+                }
+            }
+
+            foreach (NodePort port in RightPorts)
+            {
+                List<GraphLink> links = new List<GraphLink>();
+                foreach (var link in port.Links)
+                {
+                    if (link.FromPort != null)
+                    {
+                        GraphLink oldLink = (GraphLink)link;
+                        GraphLink newLink = oldLink.CreateShallowCopy();
+                        newLink.ToNodePort = oldLink.ToNodePort;
+                        links.Add(newLink);
+                    }
+                }
+
+                CrrIOInfo info = GetRightPortInfo(port.Index);
+                if ((info != null) && !RightPortInfo.ContainsKey(port.Index) && (0 < links.Count))
+                {
+                    info.Links = links;
+                    RightPortInfo.Add(port.Index, info);
+                    if (clearLinks)
+                        port.ClearLinks();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts the links kept by BackupCurrentLinks back on the ports of the same kind, type
+        /// index, room and channel (rooms renumbered through renumberPeers, old to new). While
+        /// the wizard runs, a room's RC ports after the pre-AEC AMM ports are left to the RC group.
+        /// Links to nodes no longer in the project are dropped.
+        /// </summary>
+        public void RestoreLinks(bool isWizardShowing, Dictionary<int, int> renumberPeers = null)
+        {
+            bool limitToRoomPorts = isWizardShowing && (0 < (int)GetProperty(PROP_ROOM_NUMBER).GetValue());
+
+            int portLimit = limitToRoomPorts ? FindFirstIndexByTypeFromLeftPorts(CrrPortType.RCAMMChainPreAec) : LeftPorts.Count - 1;
+            for (int index = 0; index <= portLimit && index < LeftPorts.Count; index++)
+            {
+                NodePort port = LeftPorts[index];
+                CrrIOInfo savedInfo = FindSavedPortInfo(LeftPortInfo, GetLeftPortInfo(port.Index), renumberPeers);
+                if (savedInfo == null)
+                    continue;
+
+                foreach (GraphLink link in savedInfo.Links)
+                {
+                    if (IDEForm.Instance.FindNodeFromID(link.FromAbstractNode.NodeID) != null)
+                    {
+                        link.ToNodePort = port;
+                        link.ToAbstractNode.View.GraphDoc.LinksLayer.Add(link);
+                    }
+                }
+            }
+
+            portLimit = limitToRoomPorts ? FindFirstIndexByTypeFromRightPorts(CrrPortType.RCAMMSumPreAec) : RightPorts.Count - 1;
+            for (int index = 0; index <= portLimit && index < RightPorts.Count; index++)
+            {
+                NodePort port = RightPorts[index];
+                CrrIOInfo savedInfo = FindSavedPortInfo(RightPortInfo, GetRightPortInfo(port.Index), renumberPeers);
+                if (savedInfo == null)
+                    continue;
+
+                foreach (GraphLink link in savedInfo.Links)
+                {
+                    if (IDEForm.Instance.FindNodeFromID(link.ToAbstractNode.NodeID) != null)
+                    {
+                        link.FromNodePort = port;
+                        link.FromAbstractNode.View.GraphDoc.LinksLayer.Add(link);
+                    }
+                }
+            }
+
+            LeftPortInfo.Clear();
+            RightPortInfo.Clear();
+        }
+
+        private static CrrIOInfo FindSavedPortInfo(Dictionary<int, CrrIOInfo> saved, CrrIOInfo newInfo, Dictionary<int, int> renumberPeers)
+        {
+            if (newInfo == null)
+                return null;
+
+            foreach (CrrIOInfo info in saved.Values)
+            {
+                int roomNumber = info.RoomNumber;
+                if (renumberPeers != null && renumberPeers.TryGetValue(roomNumber, out int renumbered))
+                    roomNumber = renumbered;
+
+                if (info.PortType == newInfo.PortType && info.TypeIndex == newInfo.TypeIndex &&
+                    roomNumber == newInfo.RoomNumber && info.Channel == newInfo.Channel)
+                {
+                    return info;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Keeps the logic links of the top and bottom ports by port label (see
+        /// RestoreLogicLinks) and takes them off the node.
+        /// </summary>
+        public void BackupLogicLinks()
+        {
+            TopPortInfo.Clear();
+            BottomPortInfo.Clear();
+            BackupLogicLinks(TopPorts, TopPortInfo);
+            BackupLogicLinks(BottomPorts, BottomPortInfo);
+        }
+
+        private static void BackupLogicLinks(NodePortCollection ports, Dictionary<string, List<LogicIOInfo>> portInfo)
+        {
+            foreach (NodePort port in ports)
+            {
+                List<LogicIOInfo> infoList = new List<LogicIOInfo>();
+                foreach (IGoLink item in port.Links.Cast<IGoLink>().ToList())
+                {
+                    if (item.ToPort == null)
+                        continue;
+
+                    var link = (GraphLink)item;
+                    infoList.Add(new LogicIOInfo
+                    {
+                        FromPortLabel = link.FromNodePort.Label != null ? link.FromNodePort.Label.Text : "",
+                        FromParentNode = link.FromNodePort.ParentNode as AbstractNode,
+                        ToPortLabel = link.ToNodePort.Label != null ? link.ToNodePort.Label.Text : "",
+                        ToParentNode = link.ToNodePort.ParentNode as AbstractNode,
+                        Link = link.CreateShallowCopy()
+                    });
+
+                    // The link is unhooked from both ports before it is removed.
+                    link.FromNodePort = null;
+                    link.ToNodePort = null;
+                    link.Remove();
+                }
+
+                if (port.Label != null && !portInfo.ContainsKey(port.Label.Text) && 0 < infoList.Count)
+                {
+                    portInfo[port.Label.Text] = infoList;
+                }
+            }
+        }
+        #endregion
+
+        #region Port spacing kept while the ports are rebuilt
+        /// <summary>Gives a CRR a spacing array for every port of the side, keeping the spacing it has.</summary>
+        private static void CreatePortSpacingArrayAndSet(CRR crr, PortAlign align)
+        {
+            int count = crr.GetPorts(align).Count;
+            int[] spacing = crr.GetPortSpacingArray(align);
+            int[] newSpacing = new int[count];
+            if (spacing != null)
+            {
+                Array.Copy(spacing, newSpacing, Math.Min(spacing.Length, count));
+            }
+            crr.SetPortSpacingArray(align, newSpacing);
+        }
+
+        /// <summary>The kinds of a CRR's ports of one side, in port order (null where unknown).</summary>
+        private static List<CrrIOInfo> CreatePortInfo(CRR crr, PortAlign align)
+        {
+            var infos = new List<CrrIOInfo>();
+            foreach (NodePort port in crr.GetPorts(align))
+            {
+                infos.Add(align == PortAlign.LEFT ? crr.GetLeftPortInfo(port.Index) : crr.GetRightPortInfo(port.Index));
+            }
+            return infos;
+        }
+
+        private static void BackupPortSpacing(CRR crr, ref List<Dictionary<PortAlign, int[]>> portSpacingMaps)
+        {
+            var map = new Dictionary<PortAlign, int[]>();
+            foreach (PortAlign align in new[] { PortAlign.LEFT, PortAlign.RIGHT })
+            {
+                int[] spacing = crr.GetPortSpacingArray(align);
+                map[align] = spacing == null ? new int[0] : (int[])spacing.Clone();
+            }
+            portSpacingMaps.Add(map);
+        }
+
+        /// <summary>
+        /// Gives each rebuilt port the spacing its port of the same kind had before; new kinds of
+        /// port get none.
+        /// </summary>
+        private static void RestorePortSpacing(CRR crr, List<CrrIOInfo> oldLeftPortInfos, List<CrrIOInfo> oldRightPortInfos, Dictionary<PortAlign, int[]> oldPortSpacingMap)
+        {
+            RestorePortSpacing(crr, PortAlign.LEFT, oldLeftPortInfos, oldPortSpacingMap[PortAlign.LEFT]);
+            RestorePortSpacing(crr, PortAlign.RIGHT, oldRightPortInfos, oldPortSpacingMap[PortAlign.RIGHT]);
+            crr.UpdatePortObjectsBounds();
+        }
+
+        private static void RestorePortSpacing(CRR crr, PortAlign align, List<CrrIOInfo> oldInfos, int[] oldSpacing)
+        {
+            NodePortCollection ports = crr.GetPorts(align);
+            int[] spacing = new int[ports.Count];
+            for (int index = 0; index < ports.Count; index++)
+            {
+                NodePort port = ports[index];
+                CrrIOInfo info = align == PortAlign.LEFT ? crr.GetLeftPortInfo(port.Index) : crr.GetRightPortInfo(port.Index);
+                if (info == null)
+                    continue;
+
+                int oldIndex = oldInfos.FindIndex(old => old != null && old.PortType == info.PortType && old.TypeIndex == info.TypeIndex &&
+                                                         old.RoomNumber == info.RoomNumber && old.Channel == info.Channel);
+                if (0 <= oldIndex && oldIndex < oldSpacing.Length)
+                {
+                    spacing[index] = oldSpacing[oldIndex];
+                }
+            }
+            crr.SetPortSpacingArray(align, spacing);
         }
         #endregion
 

@@ -9,7 +9,9 @@ using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net.Define;
+using Norvivex.Creator.Config;
 using Norvivex.Creator.Nodes.Devices.Views;
+using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.LegoLib;
 
@@ -294,6 +296,83 @@ namespace Norvivex.Creator.Nodes
         private Ping ping;
         private bool isPingValid;
         #endregion
+
+        #region IO ports and port numbers
+        /// <summary>
+        /// Keeps an IO port that is found again in its slot: with keepBinding its IO node stays,
+        /// otherwise the card in the slot changed and the port gets a new IO node of the slot's
+        /// card type. Either way the port is taken out of targetPorts, so the prune that follows
+        /// leaves it alone.
+        /// </summary>
+        private void UpdatePortBindings(bool keepBinding, NodePortCollection targetPorts, NodePort port, PortInfo portInfo, PortCountInfo portCountInfo)
+        {
+            if (!keepBinding)
+            {
+                if (CompositeView != null && CompositeView.GraphDoc != null && port.IONode != null)
+                {
+                    CompositeView.GraphDoc.Remove(port.IONode);
+                }
+                port.IONode = CreateIONode(portInfo, portCountInfo.Type);
+            }
+            targetPorts.Remove(port);
+        }
+
+        /// <summary>Takes a port off the node with its label and its IO node in the composite view.</summary>
+        private void RemovePort(NodePortCollection targetPorts, NodePort port)
+        {
+            targetPorts.Remove(port);
+            if (port.Label != null)
+            {
+                Remove(port.Label);
+            }
+            Remove(port);
+            if (CompositeView != null && CompositeView.GraphDoc != null && port.IONode != null)
+            {
+                CompositeView.GraphDoc.Remove(port.IONode);
+            }
+        }
+
+        /// <summary>
+        /// Gives this PowerShare-X the first IP port and serial port numbers, from its own
+        /// upward, that no other PowerShare-X of the project uses.
+        /// </summary>
+        public void InitializePortNumber()
+        {
+            int ipPort = Convert.ToInt32(GetPropertyValue(PROP_IP_PORT));
+            while (IDEForm.Instance.GetPsxWithDuplicatePorts(ipPort).Any(psx => psx != this))
+            {
+                ipPort++;
+            }
+            SetPropertyValue(PROP_IP_PORT, ipPort);
+
+            int serialPort = Math.Max(Convert.ToInt32(GetPropertyValue(PROP_SERIAL_PORT_NUMBER)), PSX_SERIALPORT);
+            while (IDEForm.Instance.GetPsxWithDuplicateSerialPorts(serialPort).Any(psx => psx != this))
+            {
+                serialPort++;
+            }
+            SetPropertyValue(PROP_SERIAL_PORT_NUMBER, serialPort);
+        }
+        #endregion
+
+        /// <summary>
+        /// Makes each channel's first-ranked source its active one again (as an offline change of
+        /// the first rank does) and tells the listeners.
+        /// </summary>
+        public void ResetBackupStrategyPriorityTypes()
+        {
+            if (backupStrategy == null)
+                return;
+
+            for (int role = 1; role <= NumChannels; role++)
+            {
+                if (!backupStrategy.TryGetProperty($"priority{role}_1", out Properties.CreatorProperty activeProp))
+                    continue;
+
+                var priority = (BackupStrategy.PriorityType)activeProp.Value;
+                backupStrategy.SetActivePriority(role, priority);
+                ActivePriorityChanged?.Invoke(this, new ActivePriorityChangeEventArgs(role, priority));
+            }
+        }
 
         #region Output outlines
         // Lines beside the right-hand ports of bridged or paralleled output pairs 1-2, 3-4, 5-6, 7-8.

@@ -19,7 +19,7 @@ namespace Norvivex.Creator.Nodes
     /// Output node for a USB audio stream with two or four channels, each with a level and a mute.
     /// Changing the channel count also rebuilds ports, properties and call-control triggers.
     /// </summary>
-    public class UsbTx : Shared.Output
+    public class UsbTx : Output
     {
         private const string PropMute = "mute";
         public delegate void ResizedEventHandler(object sender, EventArgs e);
