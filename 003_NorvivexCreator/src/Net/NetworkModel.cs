@@ -42,7 +42,7 @@ namespace Norvivex.Creator.Net
             {
                 // The first MAC address is tried first and the second only if the first finds
                 // nothing, so a card with two network ports still pairs.
-                return (ExpansionCard)IDEForm.Instance.GetDeviceFromMacAddress(macAddress1) ?? (ExpansionCard)IDEForm.Instance.GetDeviceFromMacAddress(macAddress2);
+                return IDEForm.Instance.GetDeviceFromMacAddress(macAddress1)?.GetDanteCard() ?? IDEForm.Instance.GetDeviceFromMacAddress(macAddress2)?.GetDanteCard();
             }
         }
 

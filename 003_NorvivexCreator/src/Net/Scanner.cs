@@ -23,6 +23,7 @@ using System.Security.Cryptography;
 using System.Net.WebSockets;
 using System.Timers;
 using System.Threading;
+using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.Properties;

@@ -577,49 +577,59 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        public void CreateMulticastFlow(object deviceGuid, string flowName, int flowID, int numSlots)
+        public bool CreateMulticastFlow(object deviceGuid, string flowName, int flowID, int numSlots)
         {
             string name = DeviceName(deviceGuid);
             if (name != null)
             {
                 DanteListenerThread.RequestAddTxFlow(Join(name, flowName, flowID, numSlots));
+                return true;
             }
+            return false;
         }
 
-        public void SetFlowName(object deviceGuid, int flowID, string flowName)
+        public bool SetFlowName(object deviceGuid, int flowID, string flowName)
         {
             string name = DeviceName(deviceGuid);
             if (name != null)
             {
                 DanteListenerThread.RequestSetTxFlowName(Join(name, flowID, flowName));
+                return true;
             }
+            return false;
         }
 
-        public void AddChannelToFlow(object deviceGuid, int flowID, int channelIndex, int slotIndex)
+        public bool AddChannelToFlow(object deviceGuid, int flowID, int channelIndex, int slotIndex)
         {
             string name = DeviceName(deviceGuid);
             if (name != null)
             {
                 DanteListenerThread.RequestAddChannelToTxFlow(Join(name, flowID, channelIndex, slotIndex));
+                return true;
             }
+            return false;
         }
 
-        public void RemoveChannelFromFlow(object deviceGuid, int flowID, int channelIndex)
+        public bool RemoveChannelFromFlow(object deviceGuid, int flowID, int channelIndex)
         {
             string name = DeviceName(deviceGuid);
             if (name != null)
             {
                 DanteListenerThread.RequestRemoveChannelFromTxFlow(Join(name, flowID, channelIndex));
+                return true;
             }
+            return false;
         }
 
-        public void DeleteMulticastFlow(object deviceGuid, int flowID)
+        public bool DeleteMulticastFlow(object deviceGuid, int flowID)
         {
             string name = DeviceName(deviceGuid);
             if (name != null)
             {
                 DanteListenerThread.RequestDeleteTxFlow(Join(name, flowID));
+                return true;
             }
+            return false;
         }
 
         public bool SubscribeToMetering(object guid)

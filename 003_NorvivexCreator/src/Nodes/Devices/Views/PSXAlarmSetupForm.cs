@@ -49,9 +49,9 @@ namespace Norvivex.Creator.Nodes.Devices.Views
         /// </summary>
         private bool IsOutputBridged(Norvivex.Creator.Nodes.NetworkNode.OutputConfigType mode)
         {
-            if (mode == NetworkNode.NetworkNode.OutputConfigType.Bridged ||
-                mode == NetworkNode.NetworkNode.OutputConfigType.Bridged_70V ||
-                mode == NetworkNode.NetworkNode.OutputConfigType.Bridged_100V)
+            if (mode == Norvivex.Creator.Nodes.NetworkNode.OutputConfigType.Bridged ||
+                mode == Norvivex.Creator.Nodes.NetworkNode.OutputConfigType.Bridged_70V ||
+                mode == Norvivex.Creator.Nodes.NetworkNode.OutputConfigType.Bridged_100V)
                 return true;
             return false;
         }
@@ -112,7 +112,7 @@ namespace Norvivex.Creator.Nodes.Devices.Views
                 if (OwnerGonzo.TryGetProperty("outputConfig" + ch, out mode))
                 {
                     // The unboxing cast throws if the property value is not an OutputConfigType.
-                    NetworkNode.NetworkNode.OutputConfigType modeEnum = (NetworkNode.NetworkNode.OutputConfigType)mode.GetValue();
+                    Norvivex.Creator.Nodes.NetworkNode.OutputConfigType modeEnum = (Norvivex.Creator.Nodes.NetworkNode.OutputConfigType)mode.GetValue();
                     Control outputTab = tabControl.Controls["outputTab" + ch];
                     if (outputTab != null && IsOutputBridged(modeEnum))
                     {
