@@ -34,7 +34,7 @@ namespace Norvivex.Creator.Config
             // working directory of C:\A\B\C this picks "B". A path with fewer than two segments
             // throws IndexOutOfRangeException.
             string currentPath = Directory.GetCurrentDirectory();
-            string[] currentPathSplit = currentPath.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] currentPathSplit = currentPath.Split(new string[] { @"\", "/" }, StringSplitOptions.RemoveEmptyEntries);
             int splitLength = currentPathSplit.Length;
             string BaseFilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Norvivex Professional\ControlSpace" + @"\" + currentPathSplit[splitLength - 2];
             //children
