@@ -23,6 +23,14 @@ namespace Norvivex.Creator.Nodes
 
         [TypeConverter(typeof(Norvivex.Creator.Converters.SignalTypeConverter))]
         public enum SignalType { Pink, White, Sine, Sweep };
+        
+        /// <summary>The type numbers of the plain generator form: sine (0), noise (1) and sweep (2).</summary>
+        public static class TYPE
+        {
+            public const int SINE = 0;
+            public const int NOISE = 1;
+            public const int SWEEP = 2;
+        }
 
         /// <summary>
         /// These names key into the node's property collection and must match the property names it

@@ -35,6 +35,9 @@ namespace Norvivex.Creator.Nodes
         public const string PropName = "inLchName";
         public const string PropRchName = "inRchName";
         public const string PropSelector = "selector";
+        // The names the older selector form uses.
+        public const string PROP_SELECTOR = PropSelector;
+        public const string PROP_NAME = PropName;
         public const string PropSourceType = "sourceType";
         public const string PropOutputLabelPrefix = "outName";
         /// <summary>

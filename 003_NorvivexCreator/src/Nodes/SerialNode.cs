@@ -27,6 +27,9 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public const int MaxLengthAscii = 32;
         public static readonly int MaxLengthHex = 64;
+        // The names the older Redline serial forms use.
+        public const int MAX_LENGTH_ASCII = MaxLengthAscii;
+        public static readonly int MAX_LENGTH_HEX = MaxLengthHex;
         public static readonly SizeF LedSize = new SizeF(6, 6);
 
         protected List<string> snapshotPropNames;
@@ -132,6 +135,12 @@ namespace Norvivex.Creator.Nodes
                 pt = new PointF(pt.X + 1, pt.Y + 1);
                 g.DrawEllipse(p, new RectangleF(pt, sz));
             }
+        }
+
+        /// <summary>The number of controls of the device (ControlCount), as the older forms ask for it.</summary>
+        public int DeviceControlCount()
+        {
+            return ControlCount;
         }
 
         public int ControlCount

@@ -27,6 +27,9 @@ namespace Norvivex.Creator.Nodes
         public const string PropInputOn = "input";
         public const string PropInputOff = "inputOff";
         public const string PropItemLabel = "label";
+        // The names the older Redline serial input form uses.
+        public const string PROP_INPUT = PropInputOn;
+        public const string PROP_ITEM_LABEL = PropItemLabel;
 
         /// <summary>
         /// Offset of the indicator from the body's top-left corner, placed below the top port

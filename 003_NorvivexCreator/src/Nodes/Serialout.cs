@@ -31,6 +31,10 @@ namespace Norvivex.Creator.Nodes
 
         public const string PropOutputOn = "output";
         public const string PropOutputOff = "outputOff";
+        // The names the older Redline serial output form uses; it has CONTROL_COUNT rows.
+        public const string PROP_OUTPUT = PropOutputOn;
+        public const string PROP_ITEM_LABEL = PropItemLabel;
+        public const int CONTROL_COUNT = 32;
 
         /// <summary>
         /// The order matters. Reset and defaults use value 0 as Serial, and the net list writes TCP
