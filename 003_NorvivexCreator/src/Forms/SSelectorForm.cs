@@ -17,6 +17,8 @@ namespace Norvivex.Creator.Forms
 	/// </summary>
 	public class SSelectorForm : AbstractForm
 	{
+		private System.ComponentModel.IContainer components;
+
 		#region Fields
 
 		private System.Windows.Forms.ColumnHeader columnName;

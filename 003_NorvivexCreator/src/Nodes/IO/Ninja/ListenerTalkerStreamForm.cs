@@ -27,6 +27,12 @@ namespace Norvivex.Creator.Nodes.IO.Ninja
 
         public int TotalChannels { get; private set; }
 
+        /// <summary>The channel rows of a page: eight, or fewer when the stream has fewer channels.</summary>
+        protected int NumChannels
+        {
+            get { return TotalChannels > 0 ? Math.Min(ChannelsPerPage, TotalChannels) : ChannelsPerPage; }
+        }
+
         /// <summary>Takes the stream's channel count: recounts the pages, keeps the page in range and shows it.</summary>
         public void TotalChannelsUpdated(int totalChannels)
         {

@@ -188,10 +188,10 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
             base.OnPropertyValueChanged(sender, args);
 
             string propertyName = args.Property.Name;
-            if (propertyName.StartsWith(this.PropActionState))
+            if (propertyName.StartsWith(PropActionState))
             {
                 int index;
-                if (int.TryParse(propertyName.Replace(this.PropActionState, string.Empty), out index))
+                if (int.TryParse(propertyName.Replace(PropActionState, string.Empty), out index))
                 {
                     this.EvaluateGate(index);
                     return;
@@ -368,7 +368,7 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
 			string propertyName = property.Name;
 			int index;
 			// The last two action indices (ActionCount - 1 and ActionCount) are Set and Reset.
-			if (propertyName.StartsWith(this.PropActionState) && int.TryParse(propertyName.Replace(this.PropActionState, string.Empty), out index) && index >= this.ActionCount - 1)
+			if (propertyName.StartsWith(PropActionState) && int.TryParse(propertyName.Replace(PropActionState, string.Empty), out index) && index >= this.ActionCount - 1)
 			{
 				return true; // Set and Reset channels are always valid.
 			}

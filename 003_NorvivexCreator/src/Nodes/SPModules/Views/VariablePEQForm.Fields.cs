@@ -5,6 +5,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 {
     partial class VariablePEQForm
     {
+        private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button DumpGraphData;
         private System.Windows.Forms.Button buttonAddFilter;
         private System.Windows.Forms.Button buttonBypassAll;
