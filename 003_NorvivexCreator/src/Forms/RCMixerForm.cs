@@ -1,0 +1,23 @@
+using System;
+using System.Windows.Forms;
+using Norvivex.Creator.Nodes;
+
+namespace Norvivex.Creator.Forms
+{
+    /// <summary>
+    /// The form of a room combining mixer: its shown properties, a row per property bound to the node (NodePropertyForm).
+    /// </summary>
+    public class RCMixerForm : NodePropertyForm
+    {
+        public RCMixerForm(RCMixer ownerNode)
+            : base(ownerNode)
+        {
+            AddPropertyRows();
+        }
+
+        public RCMixer Node
+        {
+            get { return OwnerNode as RCMixer; }
+        }
+    }
+}
