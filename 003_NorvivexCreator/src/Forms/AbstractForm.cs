@@ -46,6 +46,81 @@ namespace Norvivex.Creator.Forms
             InitializeGUIComponents();
         }
 
+        #region Older form model (the forms that bind controls by their tags themselves)
+
+        /// <summary>The control the user worked in last; the older forms commit it before an undo.</summary>
+        protected Control m_LastActivedControl;
+
+        /// <summary>Shows a value of the node in a control.</summary>
+        protected virtual void SetControlValue(Control control, string propName, object val)
+        {
+            CreatorProperty prop = OwnerNode.GetProperty(propName);
+            string text = prop != null && prop.Converter != null ? prop.Converter.ConvertToString(val) : Convert.ToString(val);
+            if (control is CheckBox)
+            {
+                ((CheckBox)control).Checked = val is bool && (bool)val;
+            }
+            else if (control is NumericUpDown)
+            {
+                NumericUpDown numeric = (NumericUpDown)control;
+                decimal number;
+                if (decimal.TryParse(text, out number))
+                    numeric.Value = Math.Max(numeric.Minimum, Math.Min(numeric.Maximum, number));
+            }
+            else if (control is ComboBox)
+            {
+                ((ComboBox)control).SelectedItem = text;
+            }
+            else
+            {
+                control.Text = text;
+            }
+        }
+
+        /// <summary>The value a control holds, for the property of its tag.</summary>
+        protected virtual object GetControlValue(Control control)
+        {
+            if (control is CheckBox)
+                return ((CheckBox)control).Checked;
+            if (control is NumericUpDown)
+                return (double)((NumericUpDown)control).Value;
+            if (control is TrackBar)
+                return ((TrackBar)control).Value;
+            if (control is ComboBox)
+                return ((ComboBox)control).SelectedItem;
+            return control.Text;
+        }
+
+        /// <summary>Writes a control's value to the property named by its tag.</summary>
+        protected virtual void OnControlUpdate(object sender, EventArgs evt)
+        {
+            Control control = sender as Control;
+            string propName = control != null ? control.Tag as string : null;
+            if (string.IsNullOrEmpty(propName) || OwnerNode.GetProperty(propName) == null)
+                return;
+            OwnerNode[propName] = GetControlValue(control);
+        }
+
+        /// <summary>Shows the property in its control and commits the control when the user leaves it.</summary>
+        protected virtual void InitializeControl(Control control, string propName)
+        {
+            SetControlValue(control, propName, OwnerNode[propName]);
+            control.Enter += (sender, e) => m_LastActivedControl = control;
+            control.LostFocus += Control_LostFocus;
+        }
+
+        protected void Control_LostFocus(object sender, EventArgs e)
+        {
+            OnControlUpdate(sender, e);
+        }
+
+        /// <summary>A value of the node changed; the older forms show it again.</summary>
+        public virtual void OnValueChangeEvent(AbstractNode node, NodeEventArgs args)
+        {
+        }
+
+        #endregion
+
         //-------------------------------------------------------------------------
         protected override string GetHelpPage()
         {

@@ -5,7 +5,7 @@ using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.View;
 using Norvivex.Creator.General;
-using Norvivex.Creator.General.AppProject.StoreHouse;
+using static Norvivex.Creator.General.AppProject.StoreHouse;
 
 namespace Norvivex.Creator.Forms
 {
