@@ -816,16 +816,16 @@ namespace Northwoods.Go
             SetPoints(pts);
         }
 
-        /// <summary>
-        /// Routes the link from the FromPort's link point to the ToPort's: straight, as a
-        /// right-angled path when Orthogonal, or as a curve for the Bezier style.
-        /// </summary>
         /// <summary>Recomputes the route from the ports (dropping any bends set by hand).</summary>
         public void UpdateRoute()
         {
             CalculateStroke();
         }
 
+        /// <summary>
+        /// Routes the link from the FromPort's link point to the ToPort's: straight, as a
+        /// right-angled path when Orthogonal, or as a curve for the Bezier style.
+        /// </summary>
         internal void CalculateStroke()
         {
             if (myFromPort == null || myToPort == null) return;

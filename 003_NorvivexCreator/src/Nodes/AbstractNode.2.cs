@@ -326,8 +326,13 @@ namespace Norvivex.Creator.Nodes
         public void ChangePortPolarity(PortAlign align, int index, bool inverted)
         {
             NodePort port = GetPorts(align)[index];
-            if (port != null)
-                port.Brush = inverted ? Brushes.Blue : Brushes.Black;
+            if (port == null)
+                return;
+            port.Brush = inverted ? Brushes.Blue : Brushes.Black;
+            if (inverted)
+                invertedPorts.Add(port);
+            else
+                invertedPorts.Remove(port);
         }
 
         public void ChangePortLinked(PortAlign align, int index, bool linked)

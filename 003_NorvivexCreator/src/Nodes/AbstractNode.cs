@@ -231,6 +231,7 @@ namespace Norvivex.Creator.Nodes
         public NetworkNode ParentESP
         {
             get { return OwnerDSP; }
+            set { OwnerDSP = value; }
         }
 
         /// <summary>The node ID (six digits) that the netlist and the project file use.</summary>
@@ -622,7 +623,7 @@ namespace Norvivex.Creator.Nodes
                 UpdateTitleText();
                 TitleValueChanged?.Invoke(this, args);
             }
-            if (args.RefreshPortShape && !Initializing)
+            if (args.RefreshPortShape && !Initializing && !IsFlashback)
                 UpdatePortShape();
             PropertyValueChanged?.Invoke(this, args);
         }

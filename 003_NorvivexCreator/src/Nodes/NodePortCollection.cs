@@ -26,6 +26,13 @@ namespace Norvivex.Creator.Nodes {
             _list = new ArrayList(capacity);
         }
 
+        /// <summary>Does the action for each port, in order.</summary>
+        public void ForEach(Action<NodePort> action) {
+            foreach (NodePort port in ToArray()) {
+                action(port);
+            }
+        }
+
         public NodePort[] ToArray() {
             // Every stored item must be a NodePort, or the typed copy fails.
             return _list.ToArray(typeof(NodePort)) as NodePort[];

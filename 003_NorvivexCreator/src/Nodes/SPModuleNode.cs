@@ -55,6 +55,13 @@ namespace Norvivex.Creator.Nodes
             return graphDoc != null ? graphDoc.GetNodes(GetType()).ToList() : new List<AbstractNode>();
         }
 
+        /// <summary>Whether this module already has the label that another module of the same kind is getting.</summary>
+        public bool CompatibleMatchingLabel(Norvivex.Creator.Properties.CreatorPropertyEventArgs args)
+        {
+            General.ICreatorObject other = args.Property != null ? args.Property.OwnerObject : null;
+            return other != this && IsLabelCompatibleTypeTo(other) && args.NewValue as string == LabelString;
+        }
+
         /// <summary>Colours of the head: the normal ones, or grey when the module is out of its chain.</summary>
         public virtual void SetColorScheme(bool enabled)
         {

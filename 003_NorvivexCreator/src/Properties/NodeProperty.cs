@@ -87,6 +87,10 @@ namespace Norvivex.Creator.Properties {
             get { return OwnerObject as AbstractNode; }
         }
 
+        public AbstractNode ParentNode {
+            get { return OwnerNode; }
+        }
+
         #endregion
 
         #region Constructor

@@ -57,6 +57,11 @@ namespace Norvivex.Creator.Properties
         }
 
         public NodeProperty SrcProperty { get; private set; }
+        /// <summary>The source property as a property of any object (a panel object's too).</summary>
+        public CreatorProperty SrcPanelProperty
+        {
+            get { return SrcProperty; }
+        }
         public LinkType LinkType { get; private set; }
 
         public override TypeConverter Converter

@@ -1,7 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Xml;
 using Northwoods.Go;
+using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
 
@@ -19,6 +22,7 @@ namespace Norvivex.Creator.Views
         private Color labelBgColor = Color.Transparent;
         private GoText startLabel;
         private GoText endLabel;
+        private NetworkNode parentESP;
 
         public GraphLink()
         {
@@ -68,14 +72,17 @@ namespace Norvivex.Creator.Views
             get { return ToAbstractNode; }
         }
 
-        /// <summary>The device whose drawing holds the wire.</summary>
+        /// <summary>The device whose drawing holds the wire: the one that its drawing set, else that of its blocks.</summary>
         public NetworkNode ParentESP
         {
             get
             {
+                if (parentESP != null)
+                    return parentESP;
                 AbstractNode node = FromAbstractNode ?? ToAbstractNode;
                 return node != null ? node.OwnerDSP ?? node as NetworkNode : null;
             }
+            set { parentESP = value; }
         }
 
         /// <summary>Audio, network or logic, from the kind of the ports.</summary>
@@ -216,13 +223,102 @@ namespace Norvivex.Creator.Views
             ToPort = toPort;
         }
 
+        /// <summary>Joins the output port to the input port (the older name of SetConnection).</summary>
+        public virtual void createConnection(NodePort outputPort, NodePort inputPort)
+        {
+            SetConnection(outputPort, inputPort);
+        }
+
+        /// <summary>
+        /// Writes the wire into the older project format (a link element with its layout, the
+        /// drawing's flags as "esp", and a from and a to element naming the block by its
+        /// reference id, the port index and its side), or reads it back: the ports are bound when
+        /// the serializer has resolved their blocks.
+        /// </summary>
+        public void Serialize(CreatorSerializer serializer)
+        {
+            XmlTextWriter writer = serializer.Writer as XmlTextWriter;
+            if (writer != null)
+            {
+                writer.WriteStartElement("link");
+                serializer.SerializeObject(this);
+                writer.WriteAttributeString("esp", XmlConvert.ToString(Document != null ? Document.UserFlags : 0));
+                WritePortRef(serializer, writer, "from", FromNodePort);
+                WritePortRef(serializer, writer, "to", ToNodePort);
+                writer.WriteEndElement();
+                return;
+            }
+            XmlTextReader reader = serializer.Reader as XmlTextReader;
+            if (reader == null)
+                return;
+            while (reader.Read())
+            {
+                if (reader.NodeType == XmlNodeType.Element && (reader.Name == "from" || reader.Name == "to"))
+                {
+                    OBJREF objref = serializer.ReadRef();
+                    objref["direction"] = reader.Name;
+                    objref["index"] = reader.GetAttribute("index");
+                    objref["position"] = reader.GetAttribute("position");
+                    objref.Solver += BindPort;
+                    serializer.ReadRef(objref);
+                }
+                else if (reader.NodeType == XmlNodeType.EndElement && reader.Name == "link")
+                {
+                    return;
+                }
+            }
+        }
+
+        private static void WritePortRef(CreatorSerializer serializer, XmlTextWriter writer, string name, NodePort port)
+        {
+            if (port == null || port.ParentNode == null)
+                return;
+            writer.WriteStartElement(name);
+            writer.WriteAttributeString("refid", serializer[port.ParentNode].ToString());
+            writer.WriteAttributeString("index", XmlConvert.ToString(port.Index));
+            writer.WriteAttributeString("position", ToPosition(port.PortAlign).ToString());
+            writer.WriteEndElement();
+        }
+
+        private static PortPosition ToPosition(PortAlign align)
+        {
+            switch (align)
+            {
+                case PortAlign.LEFT: return PortPosition.Left;
+                case PortAlign.RIGHT: return PortPosition.Right;
+                case PortAlign.TOP: return PortPosition.Top;
+                default: return PortPosition.Bottom;
+            }
+        }
+
+        /// <summary>Binds the end of the wire to the port of the resolved block.</summary>
+        private void BindPort(OBJREF refpoint, object val)
+        {
+            AbstractNode node = val as AbstractNode;
+            if (node == null)
+                return;
+            int index = refpoint["index"] != null ? int.Parse((string)refpoint["index"]) : 0;
+            PortPosition position = refpoint["position"] != null
+                ? (PortPosition)TypeDescriptor.GetConverter(typeof(PortPosition)).ConvertFromString((string)refpoint["position"])
+                : PortPosition.Bottom;
+            NodePort port;
+            switch (position)
+            {
+                case PortPosition.Left: port = node.GetLeftPort(index); break;
+                case PortPosition.Right: port = node.GetRightPort(index); break;
+                case PortPosition.Top: port = node.GetTopPort(index); break;
+                default: port = node.GetBottomPort(index); break;
+            }
+            if ((string)refpoint["direction"] == "from")
+                FromPort = port;
+            else
+                ToPort = port;
+        }
+
         /// <summary>Draws the route again between the ports.</summary>
         public void UpdateRoute()
         {
-            // A change of the routing mode makes the line compute its route again.
-            bool orthogonal = Orthogonal;
-            Orthogonal = !orthogonal;
-            Orthogonal = orthogonal;
+            RealLink.UpdateRoute();
         }
 
         /// <summary>A new wire with the settings (style, route, colours, texts) but not the ports of this one.</summary>

@@ -125,9 +125,10 @@ namespace Norvivex.Creator.Nodes.Shared
             return ParentNode;
         }
 
-        public static AbstractNode GetParentNode(NodePort port)
+        public static AbstractNode GetParentNode(IGoPort port)
         {
-            return port != null ? port.ParentNode : null;
+            NodePort nodePort = port as NodePort;
+            return nodePort != null ? nodePort.ParentNode : null;
         }
 
         public bool Linked
