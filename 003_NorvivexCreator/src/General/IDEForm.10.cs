@@ -328,6 +328,25 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// Keeps one main device after a project is read: among the processors (the networked
+        /// amplifiers when there is none), ordered by address, as the scan does.
+        /// </summary>
+        public void ReAssignMainDevice()
+        {
+            NetworkNode[] candidates = GetAbstractNodes<ESP>().Cast<NetworkNode>().ToArray();
+            if (candidates.Length == 0)
+            {
+                candidates = GetAbstractNodes<Gonzo>().Where(gonzo => gonzo.IsNetworked).Cast<NetworkNode>().ToArray();
+            }
+            if (candidates.Length == 0)
+            {
+                return;
+            }
+            Array.Sort(candidates, Comparators.ESPAddress);
+            ScanInfoController.SetMainDevice(candidates.Where(device => device.IsMainESP).ToList(), candidates);
+        }
+
+        /// <summary>
         /// Reports a resource calculation that could not run (status -1: no netlist or no result).
         /// </summary>
         private void CheckCodeOfCalcESPResources(int status, ESP esp)
