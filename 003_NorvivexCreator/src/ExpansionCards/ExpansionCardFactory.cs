@@ -14,6 +14,7 @@ using Norvivex.Creator.General;
 
 namespace Norvivex.Creator.ExpansionCards
 {
+    using Define = Norvivex.Creator.Net.Define;
     public class ExpansionCardFactory
     {
         #region Constants
