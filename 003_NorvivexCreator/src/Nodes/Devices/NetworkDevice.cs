@@ -360,5 +360,21 @@ namespace Norvivex.Creator.Nodes.Devices
         }
 
         public virtual String RequestFlash(String fileName, IProgress progressDisplay) { return "success"; }
+
+        /// <summary>
+        /// Marks the node's frame red while the device is lost on the network, and gives it back
+        /// its normal frame colour otherwise.
+        /// </summary>
+        public void UpdateRectangleColor(bool lost)
+        {
+            if (Body == null)
+            {
+                return;
+            }
+            System.Drawing.Color normal = NodeInfo != null && NodeInfo.FrameInfo != null && NodeInfo.FrameInfo.NormalColor != System.Drawing.Color.Empty
+                ? NodeInfo.FrameInfo.NormalColor
+                : System.Drawing.Color.Black;
+            Body.Pen = new System.Drawing.Pen(lost ? System.Drawing.Color.Red : normal, lost ? 2f : 1f);
+        }
     }
 }
