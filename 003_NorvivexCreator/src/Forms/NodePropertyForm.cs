@@ -56,12 +56,15 @@ namespace Norvivex.Creator.Forms
             return AddRow(string.IsNullOrEmpty(prop.DisplayName) ? prop.Name : prop.DisplayName, control, prop.Name);
         }
 
-        /// <summary>Adds a labelled control under the rows before it; the property name becomes its name and tag.</summary>
-        protected Control AddRow(string label, Control control, string propertyName)
+        /// <summary>Adds a labelled control under the rows before it; a property name becomes its name and tag (binds it).</summary>
+        protected Control AddRow(string label, Control control, string propertyName = null)
         {
             Body.Controls.Add(new Label { Location = new Point(8, nextTop + 4), Size = new Size(150, 18), Text = label });
-            control.Name = propertyName;
-            control.Tag = propertyName;
+            if (propertyName != null)
+            {
+                control.Name = propertyName;
+                control.Tag = propertyName;
+            }
             control.Location = new Point(164, nextTop);
             control.Size = new Size(150, 20);
             Body.Controls.Add(control);

@@ -19,5 +19,13 @@ namespace Norvivex.Creator.Forms
         {
             get { return OwnerNode as RCMixer; }
         }
+
+        /// <summary>A switch of the mixer was set elsewhere (a parameter copy or a project merge): its check box shows it.</summary>
+        public void SetCheckFromOutSide(string propertyName, bool value)
+        {
+            CheckBox checkBox = FindControl(propertyName) as CheckBox;
+            if (checkBox != null && checkBox.Checked != value)
+                checkBox.Checked = value;
+        }
     }
 }

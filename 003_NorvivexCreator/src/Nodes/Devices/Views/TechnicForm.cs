@@ -20,5 +20,11 @@ namespace Norvivex.Creator.Nodes.Devices.Views
         {
             get { return OwnerNode as Technic; }
         }
+
+        /// <summary>A parameter set was recalled: the form shows the node's values again.</summary>
+        public void PatchAfterPSetRecall()
+        {
+            RefreshValues();
+        }
     }
 }

@@ -20,5 +20,11 @@ namespace Norvivex.Creator.Nodes.Editor.Views
         {
             get { return OwnerNode as Surround; }
         }
+
+        /// <summary>The block went on- or offline: the form shows the node's values again.</summary>
+        public void ChangeOnLineState(bool online)
+        {
+            RefreshValues();
+        }
     }
 }
