@@ -21,6 +21,11 @@ namespace Norvivex.Creator.General
         RemoteProperty[] GetRemoteProperties();
 
         /// <summary>
+        /// The linked properties that belong to the given object.
+        /// </summary>
+        RemoteProperty[] GetRemoteProperties(ICreatorObject srcOwner);
+
+        /// <summary>
         /// The panel objects (groups, parameter sets, ...) that are linked to this object.
         /// </summary>
         RemotePanelObject[] GetRemotePanelObjects();

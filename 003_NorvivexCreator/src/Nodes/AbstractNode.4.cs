@@ -204,9 +204,13 @@ namespace Norvivex.Creator.Nodes
             return Layer != null;
         }
 
+        private bool? allowCopyParameter;
+
+        /// <summary>Whether Copy Parameter is offered: as set, else when a property may be copied.</summary>
         public virtual bool AllowCopyParameter
         {
-            get { return Properties.Any(p => p.AllowCopy); }
+            get { return allowCopyParameter ?? Properties.Any(p => p.AllowCopy); }
+            set { allowCopyParameter = value; }
         }
 
         /// <summary>The parameters copied with Copy Parameter, and the type of node they came from.</summary>

@@ -175,10 +175,7 @@ namespace Norvivex.Creator.Nodes
         {
         }
 
-        public virtual bool IsNetworkConfigTabRequested
-        {
-            get { return false; }
-        }
+        public virtual bool IsNetworkConfigTabRequested { get; set; }
 
         /// <summary>Whether the block takes part in the device's processing.</summary>
         public virtual bool IsActive()
@@ -304,7 +301,7 @@ namespace Norvivex.Creator.Nodes
         }
 
         /// <summary>The text cut (with "...") to fit the width in pixels at the port label font.</summary>
-        public static string TrimLabel(string text, int maxWidthPixels)
+        public string TrimLabel(string text, int maxWidthPixels)
         {
             if (string.IsNullOrEmpty(text) || maxWidthPixels <= 0)
                 return text;
@@ -494,9 +491,16 @@ namespace Norvivex.Creator.Nodes
         #region Levels
 
         /// <summary>The colour of the level indicator of the block.</summary>
+        private Color levelColor = Color.Empty;
+
         public virtual Color LevelColor
         {
-            get { return Color.Empty; }
+            get { return levelColor; }
+            set
+            {
+                levelColor = value;
+                UpdatedLevelColor();
+            }
         }
 
         /// <summary>The device reported new levels for the block.</summary>

@@ -36,6 +36,8 @@ namespace Norvivex.Creator.Nodes
         private bool initialized;
 
         public event CreatorPropertyEventHandler PropertyValueChanged;
+        /// <summary>The same change for the older handlers: the event target is the changed property's model.</summary>
+        public event NodeEventHandler NodePropertyValueChanged;
         /// <summary>Before the label changes; a handler may alter the new text or cancel.</summary>
         public event EventHandler<TextChangingEventArgs> LabelValueChanging;
         public event CreatorPropertyEventHandler LabelValueChanged;
@@ -93,7 +95,7 @@ namespace Norvivex.Creator.Nodes
         /// Makes a node that lives inside a device without a block on the drawing (a hidden
         /// channel of a stream).
         /// </summary>
-        public static AbstractNode CreateHideableNodeInstance(NodeInfo nodeInfo, NetworkNode ownerDSP, bool hidden)
+        public static AbstractNode CreateHideableNodeInstance(NodeInfo nodeInfo, NetworkNode ownerDSP, bool hidden = false)
         {
             AbstractNode node = CreateInstance(nodeInfo, ownerDSP);
             if (node != null)
@@ -286,6 +288,7 @@ namespace Norvivex.Creator.Nodes
                 CreatorProperty prop = GetProperty(PROP_LABEL);
                 return prop != null ? prop.GetValueString() : null;
             }
+            set { SetPropertyValue(PROP_LABEL, value); }
         }
 
         /// <summary>The label as the device shows it: at most 31 characters.</summary>
@@ -626,9 +629,17 @@ namespace Norvivex.Creator.Nodes
             if (args.RefreshPortShape && !Initializing && !IsFlashback)
                 UpdatePortShape();
             PropertyValueChanged?.Invoke(this, args);
+            if (NodePropertyValueChanged != null)
+            {
+                NodeEventArgs nodeArgs = new NodeEventArgs(NodeEventType.PROP_CHANGED);
+                nodeArgs.EventTarget = new PropertyModel(this, DefaultBankName, name);
+                nodeArgs.OldValue = args.OldValue;
+                nodeArgs.NewValue = args.NewValue;
+                NodePropertyValueChanged(this, nodeArgs);
+            }
         }
 
-        private void OnPropertyReadOnlyChanged(object sender, CreatorPropertyEventArgs args)
+        protected void OnPropertyReadOnlyChanged(object sender, CreatorPropertyEventArgs args)
         {
             PropertyReadOnlyChanged?.Invoke(this, args);
         }
@@ -646,6 +657,12 @@ namespace Norvivex.Creator.Nodes
         public RemoteProperty[] GetRemoteProperties()
         {
             return properties.SelectMany(p => p.GetRemoteProperties()).ToArray();
+        }
+
+        /// <summary>The links of the node's properties to the properties of one object.</summary>
+        public RemoteProperty[] GetRemoteProperties(ICreatorObject srcOwner)
+        {
+            return properties.SelectMany(p => p.GetRemoteProperties(srcOwner)).ToArray();
         }
 
         public RemotePanelObject[] GetRemotePanelObjects()
@@ -769,6 +786,15 @@ namespace Norvivex.Creator.Nodes
 
         public virtual int ZIndex
         {
+            set
+            {
+                GoLayer layer = Layer;
+                if (layer == null)
+                    return;
+                List<GoObject> others = layer.CopyArray().Where(o => o != this).ToList();
+                int index = Math.Max(0, Math.Min(value, others.Count));
+                layer.MoveAfter(index == 0 ? null : others[index - 1], this);
+            }
             get
             {
                 GoLayer layer = Layer;
@@ -785,15 +811,9 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
-        public virtual bool FrontPreferred
-        {
-            get { return false; }
-        }
+        public virtual bool FrontPreferred { get; set; }
 
-        public virtual bool BackPreferred
-        {
-            get { return false; }
-        }
+        public virtual bool BackPreferred { get; set; }
 
         public virtual void BringToFront()
         {

@@ -23,5 +23,11 @@ namespace Norvivex.Creator.PanelObjects
         public ICreatorObject OwnerObject { get; private set; }
         public RemoteProperty RemoteProperty { get; private set; }
         public int RemoteIndex { get; private set; }
+
+        /// <summary>The node whose property the link joins.</summary>
+        public Nodes.AbstractNode RemoteNode
+        {
+            get { return RemoteProperty != null && RemoteProperty.SrcProperty != null ? RemoteProperty.SrcProperty.OwnerNode : null; }
+        }
     }
 }

@@ -370,6 +370,12 @@ namespace Norvivex.Creator.Properties
             return remoteProperties.ToArray();
         }
 
+        /// <summary>The links to the properties of one object (or to the one property).</summary>
+        public RemoteProperty[] GetRemoteProperties(ICreatorObject srcOwner)
+        {
+            return remoteProperties.Where(r => r.SrcProperty != null && (r.SrcProperty.OwnerObject == srcOwner || r.SrcProperty == srcOwner)).ToArray();
+        }
+
         public RemotePanelObject[] GetRemotePanelObjects()
         {
             return remotePanelObjects.ToArray();

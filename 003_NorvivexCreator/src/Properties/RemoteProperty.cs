@@ -62,7 +62,7 @@ namespace Norvivex.Creator.Properties
         {
             get { return SrcProperty; }
         }
-        public LinkType LinkType { get; private set; }
+        public LinkType LinkType { get; set; }
 
         public override TypeConverter Converter
         {

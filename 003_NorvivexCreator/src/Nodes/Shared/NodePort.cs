@@ -131,9 +131,17 @@ namespace Norvivex.Creator.Nodes.Shared
             return nodePort != null ? nodePort.ParentNode : null;
         }
 
+        private bool linked;
+
+        /// <summary>Whether the port has links or is shown as linked (a stream's output follows its input); shown by the marking colour.</summary>
         public bool Linked
         {
-            get { return LinksCount > 0; }
+            get { return linked || LinksCount > 0; }
+            set
+            {
+                linked = value;
+                IndicatorActive = value;
+            }
         }
 
         /// <summary>Marks the port (for example a live signal); the port is drawn in the marking colour.</summary>
