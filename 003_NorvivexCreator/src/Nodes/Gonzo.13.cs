@@ -17,7 +17,7 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Net.UDP;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Views.HardwareManagerForm;
+using static Norvivex.Creator.Views.HardwareManagerForm;
 using Norvivex.LegoLib;
 
 namespace Norvivex.Creator.Nodes

@@ -8,7 +8,10 @@ using Northwoods.Go;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
+using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
+using Norvivex.Creator.Nodes.Devices;
+using Norvivex.Creator.Views;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.Shared;
@@ -373,6 +376,210 @@ namespace Norvivex.Creator.Nodes
                 ActivePriorityChanged?.Invoke(this, new ActivePriorityChangeEventArgs(role, priority));
             }
         }
+
+        #region NetworkNode members of the amplifier
+        // The amplifier's digital card slots take the PowerMatch ESPLink and AmpLink cards.
+        public override IOCardType DefaultADATCardTypeIn
+        {
+            get { return IOCardType.PMESPLINK; }
+        }
+
+        public override IOCardType DefaultAmpLinkCardType
+        {
+            get { return IOCardType.PMAMPLINK; }
+        }
+
+        public override IOCardType DefaultEspLinkCardType
+        {
+            get { return IOCardType.PMESPLINK; }
+        }
+
+        /// <summary>Amplifiers are matched and checked by the scan itself, so a matched one is always kept.</summary>
+        public override bool ResolveFailedDevice(ScanInfo scanInfo, bool fromGoOnline, bool fromBetaconScan, int increment)
+        {
+            return true;
+        }
+
+        /// <summary>Amplifier outputs can be bridged or paralleled, so the netlist carries [OUTPUT_CONFIGURATION].</summary>
+        protected override bool UsesOutputConfig()
+        {
+            return true;
+        }
+
+        /// <summary>The amplifier holds no message terminals, so it has no trigger links of its own.</summary>
+        protected override bool HasTriggers()
+        {
+            return false;
+        }
+
+        /// <summary>The amplifier takes the project's address table.</summary>
+        protected override bool OverrideIPTable()
+        {
+            return false;
+        }
+
+        /// <summary>The amplifier adds nothing to [MISC] beyond the SELF_ID and PASSWORD lines.</summary>
+        protected override string SerializeNetListForMisc()
+        {
+            return string.Empty;
+        }
+
+        /// <summary>An amplifier loads its netlist without extra settling time.</summary>
+        public override int CalcNetlistLoadWait()
+        {
+            return 0;
+        }
+
+        /// <summary>Amplifiers are not asked for netlist errors; they report none.</summary>
+        public override bool HasNetListError()
+        {
+            return false;
+        }
+
+        /// <summary>Writes this amplifier's netlist to a file. False when it cannot be written.</summary>
+        protected override bool CreateNetListFileForDSP(string fileName)
+        {
+            try
+            {
+                System.IO.File.WriteAllText(fileName, SerializeNetList(Properties));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ApplicationLog.Error(ex);
+                return false;
+            }
+        }
+
+        public override bool UploadFwFile(string fwPath, ProgressBarWindow progressBar, out string warning)
+        {
+            return UploadStandardFwFile(fwPath, progressBar, out warning);
+        }
+
+        /// <summary>Blinks the device: a PowerShare-X through its API, others with a wink request.</summary>
+        public override void SendWinkReq()
+        {
+            if (IsPowerShareX)
+            {
+                BlinkPsxDevice();
+                return;
+            }
+
+            if (!IsConnected)
+                return;
+
+            Address from = new Address(TargetType.CREATOR, 0);
+            Address to = new Address(GetMyTargetType(), this.HardwareID);
+            ActionMessage message = new ActionMessage(from, to, Command.WinkReq);
+            ActionMessage resp = this.Communicator.SendMessage(message);
+
+            if (message.Command.NeedsResponse)
+            {
+                if (resp == null)
+                    throw new Exception();
+                if (resp.Command.IsError)
+                    throw new Exception(resp.Command.ErrorMessage);
+            }
+        }
+
+        protected override void OnShowDebugLog(object sender, EventArgs args)
+        {
+            ShowLogWindow(GetDebugLog(), false);
+        }
+
+        protected override void OnDownloadSystemLog(object sender, EventArgs args)
+        {
+            ShowLogWindow(GetSystemLog(), false);
+        }
+
+        protected override void OnShowSerialLog(object sender, EventArgs args)
+        {
+            ShowLogWindow(GetSerialLog(), true);
+        }
+
+        /// <summary>Shows a device log with the device label in the title; an empty log only when showEmpty.</summary>
+        private void ShowLogWindow(string log, bool showEmpty)
+        {
+            DebugWindow debugWindow = new DebugWindow();
+            debugWindow.Text = debugWindow.Text + " [\"" + LabelString + "\"]";
+            debugWindow.DebugString = log;
+            if (showEmpty || debugWindow.DebugString.Length > 0)
+                debugWindow.Show();
+        }
+
+        /// <summary>The amplifier counts as having composite forms open while any of its composite windows is alive.</summary>
+        public override void SetCompositeFormState()
+        {
+            AnyCompositeFormsOpen = IsFormAlive(_inputCompositeForm) || IsFormAlive(_outputCompositeForm) ||
+                                    IsFormAlive(_loadMonitorForm) || IsFormAlive(_faultOutputForm) ||
+                                    IsFormAlive(_autoStandbyForm) || IsFormAlive(_alarmLogForm);
+        }
+
+        private static bool IsFormAlive(Form form)
+        {
+            return form != null && !form.IsDisposed;
+        }
+
+        public override void dumpCompositeFormState()
+        {
+            ApplicationLog.Debug("\n" + this.LabelString + " Composite Form State");
+            ApplicationLog.Debug("Input: " + formStatus(_inputCompositeForm));
+            ApplicationLog.Debug("Output: " + formStatus(_outputCompositeForm));
+            ApplicationLog.Debug("Load Monitor: " + formStatus(_loadMonitorForm));
+            ApplicationLog.Debug("Fault Output: " + formStatus(_faultOutputForm));
+            ApplicationLog.Debug("Auto Standby: " + formStatus(_autoStandbyForm));
+            ApplicationLog.Debug("Alarm Log: " + formStatus(_alarmLogForm));
+        }
+
+        /// <summary>Amplifiers have no variable analog cards.</summary>
+        public override void OnInitializeESPModulesInfoResolver(ESPModulesInfo info, out int analogSlots, out bool usesVariableAnalog)
+        {
+            analogSlots = 0;
+            usesVariableAnalog = false;
+        }
+
+        /// <summary>
+        /// Reads one entry of a design read back from the device. A slot entry is the one that
+        /// SerializeNetListForIOSlots writes: the labels of the IO nodes of two slots, sorted by
+        /// pin, and after the card type one "{...}" value per node. Any other entry goes to the
+        /// node with its ID.
+        /// </summary>
+        public override void SetESPModulesInfo(NetInfoIterator info, int analogSlots, bool usesVariableAnalog)
+        {
+            if (info.NodeName.StartsWith(SlotKey))
+            {
+                int slot = int.Parse(info.NodeName.Replace(SlotKey, ""));
+                List<IONode> nodes = new List<IONode>(GetIONodes(slot - 1));
+                nodes.Sort(Comparators.IONodePinIndex);
+                List<IONode> nextSlotNodes = new List<IONode>(GetIONodes(slot));
+                nextSlotNodes.Sort(Comparators.IONodePinIndex);
+                nodes.AddRange(nextSlotNodes);
+
+                string[] labels = info.Label.Split(',');
+                string[] values = info.Value.Split(':');
+                for (int i = 0; i < nodes.Count && i + 1 < values.Length; i++)
+                {
+                    string value = values[i + 1];
+                    if (value.StartsWith("{"))
+                        value = value.Remove(0, 1);
+                    if (value.EndsWith("}"))
+                        value = value.Remove(value.Length - 1, 1);
+                    nodes[i].DeserializeNetList(nodes[i].Properties, value);
+
+                    if (i < labels.Length)
+                        nodes[i].LabelString = labels[i].Trim('"');
+                }
+            }
+            else
+            {
+                AbstractNode node = IDEForm.Instance.FindNodeFromID(info.NodeID);
+                if (node != null)
+                {
+                    node.DeserializeNetList(node.Properties, info.Value);
+                }
+            }
+        }
+        #endregion
 
         #region Output outlines
         // Lines beside the right-hand ports of bridged or paralleled output pairs 1-2, 3-4, 5-6, 7-8.
