@@ -3107,7 +3107,7 @@ namespace Norvivex.Creator.Forms
 
             // Device types that are neither eight- nor four-channel build no arrays at all. The
             // meter, volts and indicator arrays then stay null.
-            if (Nodes.Gonzo.isEightChannelDeviceType(ownerNode.DeviceType))
+            if (Nodes.Gonzo.IsEightChannelDeviceType(ownerNode.DeviceType))
             {
                 this.meter = new style.net.lib.CompositeLevelMeter[8];
                 this.meter[0] = this.out1LevelMeter;
@@ -3181,7 +3181,7 @@ namespace Norvivex.Creator.Forms
                 groupBoxOut7.Text = IDEForm.Instance.TrimLabelToPixels(o[6].LabelString, groupBoxOut7.Width - trimSize, groupBoxOut7.Font);
                 groupBoxOut8.Text = IDEForm.Instance.TrimLabelToPixels(o[7].LabelString, groupBoxOut8.Width - trimSize, groupBoxOut8.Font);
             }
-            else if (Nodes.Gonzo.isFourChannelDeviceType(ownerNode.DeviceType))
+            else if (Nodes.Gonzo.IsFourChannelDeviceType(ownerNode.DeviceType))
             {
                 this.meter = new style.net.lib.CompositeLevelMeter[4];
                 this.meter[0] = this.out1LevelMeter;

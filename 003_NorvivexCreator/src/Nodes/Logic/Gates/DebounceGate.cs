@@ -354,6 +354,13 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
             }
         }
 
+        /// <summary>The view model of the gate's window.</summary>
+        public SpViewModel NodeViewModel
+        {
+            get { return nodeViewModel as SpViewModel; }
+            set { nodeViewModel = value; }
+        }
+
         protected override NodeWindow CreateNodeWindow()
         {
             // Reuses the window that is already open, so only one window exists per node.

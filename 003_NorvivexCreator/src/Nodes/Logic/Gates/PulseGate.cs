@@ -402,6 +402,13 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
 			timer.Dispose();
 		}
 		
+		/// <summary>The view model of the gate's window.</summary>
+		public Creator.Nodes.Shared.SpViewModel NodeViewModel
+		{
+			get { return nodeViewModel as Creator.Nodes.Shared.SpViewModel; }
+			set { nodeViewModel = value; }
+		}
+
 		protected override Creator.Nodes.Shared.NodeWindow CreateNodeWindow()
 		{
 			// Reuses the existing window so only one exists per node.
