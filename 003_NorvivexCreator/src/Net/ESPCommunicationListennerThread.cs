@@ -5,8 +5,6 @@ using System.Collections;
 using System.Net.Sockets;
 using System.Threading;
 using System.IO;
-using Norvivex.LegoLib.Log;
-using Norvivex.LegoLib.Net.Packet;
 using Norvivex.Creator.General;
 
 namespace Norvivex.Creator.Net

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Net.Sockets;
-using Norvivex.LegoLib.Log;
 
 namespace Norvivex.Creator.Net
 {

@@ -1,6 +1,5 @@
 using Norvivex.Creator.Messages.Enumerations;
 using Norvivex.Creator.Nodes.Endpoints.ViewModels;
-using Norvivex.Creator.Widgets.Views;
 using System;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using Norvivex.Creator.Nodes.Endpoints.ViewModels;
-using Norvivex.Creator.Widgets.Views;
 using System.Windows;
 
 namespace Norvivex.Creator.Nodes.Endpoints.Views
