@@ -308,6 +308,30 @@ namespace Norvivex.Creator.Nodes
             SetPortLabelsFromProperties(rightPorts, RightPropNamePrefix);
         }
 
+        /// <summary>Numbers the ports of each side again from 0, in their order.</summary>
+        public void ReindexAllPorts()
+        {
+            NodePort.ReindexPorts(leftPorts);
+            NodePort.ReindexPorts(rightPorts);
+            NodePort.ReindexPorts(topPorts);
+            NodePort.ReindexPorts(bottomPorts);
+        }
+
+        /// <summary>Shows or hides the port with its label and its links.</summary>
+        protected void ShowHidePort(NodePort port, bool visible)
+        {
+            if (port == null)
+                return;
+            port.Visible = visible;
+            if (port.Label != null)
+                port.Label.Visible = visible;
+            foreach (IGoLink link in port.Links)
+            {
+                if (link.GoObject != null)
+                    link.GoObject.Visible = visible;
+            }
+        }
+
         /// <summary>Redraws the ports after a property change (mute, polarity, labels).</summary>
         public virtual void UpdatePortShape()
         {

@@ -23,7 +23,7 @@ namespace Norvivex.Creator.Nodes
         /// <summary>Text of the fault when a label is already taken.</summary>
         protected const string NameAlreadyInUseMessage = "This name is already in use.";
 
-        private bool projectViewUpdateBypass;
+        protected bool bypassProjectViewUpdates;
 
         /// <summary>The owning device changed (OwnerDSP was set to another one).</summary>
         public event EventHandler OwnerDspChanged;
@@ -203,14 +203,14 @@ namespace Norvivex.Creator.Nodes
         /// <summary>While set, the project view does not redraw for changes of the device's blocks.</summary>
         public void SetProjectViewUpdateBypassState(bool bypass)
         {
-            projectViewUpdateBypass = bypass;
+            bypassProjectViewUpdates = bypass;
             if (!bypass)
                 InvalidateViews();
         }
 
         public bool IsProjectViewUpdateBypassed
         {
-            get { return projectViewUpdateBypass; }
+            get { return bypassProjectViewUpdates; }
         }
 
         protected void RaiseOwnerDspChanged()

@@ -597,6 +597,20 @@ namespace Norvivex.Creator.Nodes
             OnBeforePropertyValueChange(sender, args);
         }
 
+        /// <summary>The label changed: the block shows it and raises LabelValueChanged.</summary>
+        protected void OnLabelValueChanged(object sender, CreatorPropertyEventArgs args)
+        {
+            UpdateLabelText();
+            LabelValueChanged?.Invoke(this, args);
+        }
+
+        /// <summary>The title changed: the block shows it and raises TitleValueChanged.</summary>
+        protected void OnTitleValueChanged(object sender, CreatorPropertyEventArgs args)
+        {
+            UpdateTitleText();
+            TitleValueChanged?.Invoke(this, args);
+        }
+
         private void OnPropertyValueChangedInternal(object sender, CreatorPropertyEventArgs args)
         {
             OnPropertyValueChanged(sender, args);
@@ -617,15 +631,9 @@ namespace Norvivex.Creator.Nodes
                 return;
             string name = args.Property.Name;
             if (name == PROP_LABEL)
-            {
-                UpdateLabelText();
-                LabelValueChanged?.Invoke(this, args);
-            }
+                OnLabelValueChanged(sender, args);
             else if (name == PROP_TITLE)
-            {
-                UpdateTitleText();
-                TitleValueChanged?.Invoke(this, args);
-            }
+                OnTitleValueChanged(sender, args);
             if (args.RefreshPortShape && !Initializing && !IsFlashback)
                 UpdatePortShape();
             PropertyValueChanged?.Invoke(this, args);

@@ -12,6 +12,7 @@ namespace Norvivex.Creator.Tree
     public class CreatorTreeNode : TreeNode
     {
         private bool allowDrag = true;
+        private bool enabled = true;
 
         /// <summary>Raised by the tree view after the user changed the check box of this entry.</summary>
         public event EventHandler AfterChecked;
@@ -46,6 +47,20 @@ namespace Norvivex.Creator.Tree
 
         /// <summary>The object that this entry shows.</summary>
         public ICreatorObject OwnerObject { get; private set; }
+
+        /// <summary>Whether the entry can be used: a disabled entry is drawn grey and its check box does not change.</summary>
+        public bool Enabled
+        {
+            get { return enabled; }
+            set
+            {
+                enabled = value;
+                ForeColor = value ? Color.Empty : SystemColors.GrayText;
+            }
+        }
+
+        /// <summary>Whether the object of the entry has a form or window to open.</summary>
+        public bool Openable { get; set; } = true;
 
         public bool AllowContextMenu { get; set; }
         public bool AllowDoubleClick { get; set; }

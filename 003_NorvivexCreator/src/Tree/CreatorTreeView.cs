@@ -46,6 +46,14 @@ namespace Norvivex.Creator.Tree
                 node.AfterSelect();
         }
 
+        protected override void OnBeforeCheck(TreeViewCancelEventArgs e)
+        {
+            base.OnBeforeCheck(e);
+            CreatorTreeNode node = e.Node as CreatorTreeNode;
+            if (node != null && !node.Enabled && e.Action != TreeViewAction.Unknown)
+                e.Cancel = true;
+        }
+
         /// <summary>Only the user's clicks on a check box reach the entry.</summary>
         protected override void OnAfterCheck(TreeViewEventArgs e)
         {

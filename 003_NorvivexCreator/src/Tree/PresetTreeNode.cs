@@ -18,7 +18,7 @@ namespace Norvivex.Creator.Tree
 			this.AllowDoubleClick = true;
 			this.AllowDrop = false;
 			this.Deletable = false;
-			this.Openalbe = false;
+			this.Openable = false;
 			// Preset-mode entries also refuse dragging and cleaning, on top of the flags set
 			// above.
 			if (this.ForPreset)
