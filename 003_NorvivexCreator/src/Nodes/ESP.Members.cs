@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Norvivex.Creator.General;
+using Norvivex.Creator.Net;
+using Norvivex.Creator.Net.Define;
+using Norvivex.Creator.Nodes.Routes;
+
+namespace Norvivex.Creator.Nodes
+{
+    /// <summary>
+    /// The NetworkNode members of the processor and its record of which Dante receive channels
+    /// are subscribed, and to what.
+    /// </summary>
+    public partial class ESP : NetworkNode, ISoIPIOCommunication
+    {
+        #region Dante receive channels
+        /// <summary>One Dante receive channel of the processor: whether it is subscribed, to which transmit channel (0-based) of which device.</summary>
+        public struct DanteSubInfo
+        {
+            public bool ChannelUsed;
+            public int TransmitIndex;
+            public NetworkNode TxDevice;
+        }
+
+        /// <summary>The Dante receive channels of the card, by channel (see UpdateUsedDanteChannels).</summary>
+        public DanteSubInfo[] UsedDanteChannels { get; set; }
+
+        /// <summary>Dante channels of the processor's card (Inferno models have more).</summary>
+        public virtual int ExpectedDanteChannels
+        {
+            get { return RedlineDanteChannels; }
+        }
+
+        /// <summary>
+        /// Rebuilds UsedDanteChannels from the Dante routes that end on this processor: each
+        /// receive channel of a route's Rx block takes the transmit channel at the same position
+        /// of its Tx block.
+        /// </summary>
+        public override void UpdateUsedDanteChannels()
+        {
+            var used = new DanteSubInfo[ExpectedDanteChannels];
+
+            foreach (DanteRx rx in GetAbstractNodes<DanteRx>())
+            {
+                if (!DanteRouteManager.Instance.IsDarRx(rx))
+                    continue;
+
+                DanteTx tx = DanteRouteManager.Instance.GetTxFromNodeId(rx.GetPeerNodeId());
+                if (tx == null)
+                    continue;
+
+                List<int> rxChannels = rx.GetChannels();
+                List<int> txChannels = tx.GetChannels();
+                for (int i = 0; i < rxChannels.Count && i < txChannels.Count; i++)
+                {
+                    int index = rxChannels[i] - 1;
+                    if (index < 0 || index >= used.Length)
+                        continue;
+
+                    used[index] = new DanteSubInfo { ChannelUsed = true, TransmitIndex = txChannels[i] - 1, TxDevice = tx.OwnerDSP };
+                }
+            }
+
+            UsedDanteChannels = used;
+        }
+
+        /// <summary>The 0-based transmit channel that receive channel arrayIndex is subscribed to.</summary>
+        protected override int GetDanteTransmitIndex(int arrayIndex)
+        {
+            if (UsedDanteChannels == null || arrayIndex < 0 || arrayIndex >= UsedDanteChannels.Length)
+                return -1;
+            return UsedDanteChannels[arrayIndex].TransmitIndex;
+        }
+
+        public override bool HasDanteSubscriptions()
+        {
+            UpdateUsedDanteChannels();
+            return UsedDanteChannels.Any(channel => channel.ChannelUsed);
+        }
+
+        /// <summary>
+        /// OK when the card's subscriptions are those the design makes (or there is nothing to
+        /// compare); otherwise the user is asked.
+        /// </summary>
+        public override SubscriptionSetUpResult TestSubscriptionsSetUp()
+        {
+            bool isReady;
+            return CompareDanteSubsEsps(out isReady) ? SubscriptionSetUpResult.OK : SubscriptionSetUpResult.QueryUser;
+        }
+        #endregion
+
+        #region NetworkNode members
+        public override IOCardType DefaultADATCardTypeIn
+        {
+            get { return IOCardType.IN8_ADAT; }
+        }
+
+        public override IOCardType DefaultAmpLinkCardType
+        {
+            get { return IOCardType.OUT8_ADAT; }
+        }
+
+        public override IOCardType DefaultEspLinkCardType
+        {
+            get { return IOCardType.OUT8_ADAT; }
+        }
+
+        /// <summary>The message target by firmware family: ESP-II, ESP-88F or ESP (Inferno models name their own).</summary>
+        protected override TargetType GetMyTargetType()
+        {
+            switch (DeviceType)
+            {
+                case DeviceTypes.ESP00:
+                    return TargetType.ESP2;
+                case DeviceTypes.ESP88F:
+                case DeviceTypes.ES88FA:
+                case DeviceTypes.E88FAD:
+                    return TargetType.ESP88F;
+                default:
+                    return TargetType.ESP;
+            }
+        }
+
+        /// <summary>Processors are matched and checked by the scan itself, so a matched one is always kept.</summary>
+        public override bool ResolveFailedDevice(ScanInfo scanInfo, bool fromGoOnline, bool fromBetaconScan, int increment)
+        {
+            return true;
+        }
+
+        /// <summary>Only amplifiers have an output configuration.</summary>
+        protected override bool UsesOutputConfig()
+        {
+            return false;
+        }
+
+        /// <summary>The processor holds the message terminals whose trigger links it serializes.</summary>
+        protected override bool HasTriggers()
+        {
+            return true;
+        }
+
+        /// <summary>The processor takes the project's address table.</summary>
+        protected override bool OverrideIPTable()
+        {
+            return false;
+        }
+
+        /// <summary>The processor adds nothing to [MISC] beyond the SELF_ID and PASSWORD lines.</summary>
+        protected override string SerializeNetListForMisc()
+        {
+            return string.Empty;
+        }
+
+        /// <summary>The cards in the processor's slots, as the expansion card manager writes them.</summary>
+        protected override string SerializeNetListForIOSlots()
+        {
+            return expansionCardManager != null ? expansionCardManager.SerializeNetListForIOSlots() : string.Empty;
+        }
+
+        /// <summary>Writes this processor's netlist to a file (for the resource calculator). False when it cannot be written.</summary>
+        protected override bool CreateNetListFileForDSP(string fileName)
+        {
+            try
+            {
+                System.IO.File.WriteAllText(fileName, SerializeNetList(Properties));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ApplicationLog.Error(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Outputs stand in the right-hand column of the composite view, the column of the
+        /// serial I/O block, level with the first input.
+        /// </summary>
+        protected override PointF GetBaseLocationOutput()
+        {
+            if (IsRedline())
+                return new PointF(BaseLocationRedlineSerialio.X, BaseLocationRedlineInput.Y);
+            return new PointF(BaseLocationSerialio.X, BaseLocationInput.Y);
+        }
+
+        protected override float GetBaseHeightIonode()
+        {
+            return BASE_HEIGHT_IONODE;
+        }
+        #endregion
+    }
+}
