@@ -751,6 +751,22 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
+        /// <summary>The node left its drawing (it was removed or deleted).</summary>
+        public event Views.GraphDocEventHandler NodeRemoved;
+
+        protected override void OnLayerChanged(GoLayer layer)
+        {
+            base.OnLayerChanged(layer);
+            if (layer == null)
+                NodeRemoved?.Invoke(this, new Views.GraphDocEventArgs(this));
+        }
+
+        /// <summary>The names of the node's properties, in the order of the definition.</summary>
+        public string[] GetPropertyNames()
+        {
+            return PropertyNames;
+        }
+
         /// <summary>Steps after the project file is read (links and counts that need every node).</summary>
         public virtual void PostLoadSetup()
         {
