@@ -1,8 +1,9 @@
 using System.Linq;
+using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nodes;
 
-namespace Norvivex.Creator.ExpansionCards {
+namespace Norvivex.Creator.Nodes.Shared {
     /// <summary>
     /// Which card types carry AmpLink and ESPLink audio: the ADAT (ESPLink) outputs and the
     /// AmpLink output of a processor, the ADAT inputs and the AmpLink input of an amplifier.
