@@ -4,6 +4,7 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Nodes.SPModules.Views.CRC;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
+using Norvivex.Creator.PanelObjects.RCGroups;
 using Norvivex.Creator.Views;
 using System;
 using System.Collections.Generic;
@@ -449,6 +450,39 @@ namespace Norvivex.Creator.Nodes
             crr.SetPortSpacingArray(align, spacing);
         }
         #endregion
+
+        /// <summary>Whether this CRR may join the RC group: offline, of a kind the group takes, and not in it yet.</summary>
+        public bool CanAddToRCGroup(RCGroup rcGroup)
+        {
+            return rcGroup != null && !IDEForm.Instance.IsOnline &&
+                   rcGroup.CanLink(this) && !rcGroup.GetRemoteOwners().Contains(this);
+        }
+
+        /// <summary>Puts a kept link (its ends already set) back into the document.</summary>
+        private void AddLink(GraphLink link)
+        {
+            View.GraphDoc.LinksLayer.Add(link);
+        }
+
+        /// <summary>
+        /// Draws an open padlock at the top left of the body: the CRR matrix has been edited by
+        /// hand in advanced mode and no longer follows the room combining.
+        /// </summary>
+        private void DrawUnLock(System.Drawing.Graphics g)
+        {
+            float left = Body.Left + 4;
+            float top = Body.Top + 3;
+            using (var pen = new System.Drawing.Pen(System.Drawing.Color.DimGray, 1.5f))
+            using (var brush = new System.Drawing.SolidBrush(System.Drawing.Color.Goldenrod))
+            {
+                // Shackle, swung open to the left of the case.
+                g.DrawArc(pen, left - 3, top, 7, 8, 180, 180);
+                g.DrawLine(pen, left - 3, top + 4, left - 3, top + 7);
+                // Case.
+                g.FillRectangle(brush, left, top + 6, 9, 7);
+                g.DrawRectangle(pen, left, top + 6, 9, 7);
+            }
+        }
 
         #region Room combine lists
         /// <summary>

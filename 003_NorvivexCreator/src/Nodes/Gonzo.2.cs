@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using Northwoods.Go;
 using DigitalCardNode = Norvivex.Creator.Nodes.NetworkNode.DigitalCardType;
+using Node = Norvivex.Creator.Nodes.NetworkNode;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.LegoLib;
 using Norvivex.Creator.Properties;

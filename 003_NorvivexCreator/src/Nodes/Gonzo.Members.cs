@@ -377,6 +377,19 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
+        /// <summary>
+        /// The PowerShare-X entry of [IP_ADDRESS_TABLE], after the shared table: its netlist ID and
+        /// address with the monitor (ME), IP (MA) and serial (IP) ports, the keys that
+        /// DeserializeNetListForIpAddressTable reads back.
+        /// </summary>
+        public string SerializeNetListForIpAddressTable()
+        {
+            return "{" + NetlistID + "," + IPAddress +
+                   ",ME=" + LevelMonitorPort +
+                   ",MA=" + IPPort +
+                   ",IP=" + SerialPortNumber + "};";
+        }
+
         #region NetworkNode members of the amplifier
         // The amplifier's digital card slots take the PowerMatch ESPLink and AmpLink cards.
         public override IOCardType DefaultADATCardTypeIn
