@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
+using Norvivex.Creator.Net.Define;
 
 namespace Norvivex.Creator.Nodes.Devices
 {
@@ -46,7 +47,7 @@ namespace Norvivex.Creator.Nodes.Devices
                         && ((newVal == IOCardType.OUT4) || (newVal == IOCardType.OUT8_ADAT));
                 case 8:
                     // Special Case: The ESP can change between 8- and 12-channel upgrade card
-                    return (currentVal.HasAttr<IsAECAttribute>() && newVal.HasAttr<IsAECAttribute>());
+                    return (EnumHelper.HasAttr<IsAECAttribute>(currentVal) && EnumHelper.HasAttr<IsAECAttribute>(newVal));
             }
 
             return base.AudioSlotMatches(slotIndex, currentVal, newVal);
