@@ -65,6 +65,17 @@ namespace Norvivex.Creator.Nodes
             return node1 != null && node2 != null && modesAreCompatible(node1.OutputMode, node2.OutputMode);
         }
 
+        /// <summary>The limiter meters the amplifier reported last: peak, RMS, total, output level (and clip with PowerShare-X).</summary>
+        public float[] MeterValues { get; private set; } = new float[0];
+
+        /// <summary>Takes the amplifier's limiter meters for this channel and shows them in the open form.</summary>
+        public void UpdateMeterValues(float[] values)
+        {
+            MeterValues = values != null ? (float[])values.Clone() : new float[0];
+            if (NodeForm != null && !NodeForm.IsDisposed)
+                NodeForm.UpdateLevelMeter();
+        }
+
         protected override void OnPropertyValueChanged(object sender, CreatorPropertyEventArgs args)
         {
             base.OnPropertyValueChanged(sender, args);
