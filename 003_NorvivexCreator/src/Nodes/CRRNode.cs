@@ -379,8 +379,8 @@ namespace Norvivex.Creator.Nodes
                             {
                                 foreach (int outIndex in indiceOfCrrOut)
                                 {
-                                    CreatorProperty propCrrMatrixLevel = GetProperty(PROP_CRR_MATRIX_LEVEL + (rcNonMicsInputIndex + 1) + "_" + (outIndex + 1));
-                                    SynchronizeMatrixProps(rcNonMicsInputIndice, indiceOfCrrOut, inCrrMatrixSpkrIndex, outCrrMatrixSpkrIndex, propCrrMatrixLevel);
+                                    CreatorProperty mPropCrrMatrixLevel = GetProperty(PROP_CRR_MATRIX_LEVEL + (rcNonMicsInputIndex + 1) + "_" + (outIndex + 1));
+                                    SynchronizeMatrixProps(rcNonMicsInputIndice, indiceOfCrrOut, inCrrMatrixSpkrIndex, outCrrMatrixSpkrIndex, mPropCrrMatrixLevel);
                                 }
                             }
                         }
@@ -393,8 +393,8 @@ namespace Norvivex.Creator.Nodes
                 {
                     foreach (int outIndex in indiceOfCrrOut)
                     {
-                        CreatorProperty propCrrMatrixLevel = GetProperty(PROP_CRR_MATRIX_LEVEL + (inIndex + 1) + "_" + (outIndex + 1));
-                        SynchronizeMatrixProps(indiceOfCrrIn, indiceOfCrrOut, inCrrMatrixSpkrIndex, outCrrMatrixSpkrIndex, propCrrMatrixLevel);
+                        CreatorProperty mPropCrrMatrixLevel = GetProperty(PROP_CRR_MATRIX_LEVEL + (inIndex + 1) + "_" + (outIndex + 1));
+                        SynchronizeMatrixProps(indiceOfCrrIn, indiceOfCrrOut, inCrrMatrixSpkrIndex, outCrrMatrixSpkrIndex, mPropCrrMatrixLevel);
                     }
                 }
             }
@@ -511,7 +511,7 @@ namespace Norvivex.Creator.Nodes
             List<AudioRouteTx> txNodes = rxNode.GetPeerTxes().ToList();
             foreach (AudioRouteTx txNode in txNodes)
             {
-                List<NodePort> ports = txNode.GetRightPorts();
+                List<NodePort> ports = txNode.GetRightPorts().ToList();
                 foreach (NodePort port in ports)
                 {
                     GraphLink crrLink = port.Links.OfType<GraphLink>().FirstOrDefault(txLink => txLink.ToAbstractNode is AMMGated && txLink.ToNodePort.Label.Text.Equals("Sum"));
@@ -535,7 +535,7 @@ namespace Norvivex.Creator.Nodes
             List<AudioRouteTx> txNodes = rxNode.GetPeerTxes().ToList();
             foreach (AudioRouteTx txNode in txNodes)
             {
-                List<NodePort> ports = txNode.GetRightPorts();
+                List<NodePort> ports = txNode.GetRightPorts().ToList();
                 foreach (NodePort port in ports)
                 {
                     GraphLink crrLink = port.Links.OfType<GraphLink>().FirstOrDefault(txLink => txLink.ToAbstractNode is AMM && txLink.ToNodePort.Label.Text.Equals("Sum"));

@@ -390,6 +390,15 @@ namespace Norvivex.Creator.Nodes
                    ",IP=" + SerialPortNumber + "};";
         }
 
+        /// <summary>Whether the amplifier has been disposed (removed from the project).</summary>
+        public bool IsDisposed { get; private set; }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            IsDisposed = true;
+        }
+
         #region NetworkNode members of the amplifier
         // The amplifier's digital card slots take the PowerMatch ESPLink and AmpLink cards.
         public override IOCardType DefaultADATCardTypeIn
