@@ -30,6 +30,35 @@ namespace Norvivex.Creator.Nodes
         /// <summary>The DSP power that the resource calculation gave the block.</summary>
         public double cpu_power;
 
+        #region Making by class name and type number
+
+        /// <summary>The definition of the class and type number in the project's configuration; null when there is none.</summary>
+        private static NodeInfo FindNodeInfo(string className, int typeNumber)
+        {
+            IDEForm form = IDEForm.Instance;
+            if (form == null || form.ProjectConfiguration == null || form.ProjectConfiguration.NodesInfo == null)
+                return null;
+            return form.ProjectConfiguration.NodesInfo.GetNodeInfo(className, typeNumber);
+        }
+
+        /// <summary>Makes the node of the class and type number from its definition; null when none is defined.</summary>
+        public static AbstractNode CreateInstance(string className, int typeNumber, NetworkNode ownerDSP)
+        {
+            return CreateInstance(FindNodeInfo(className, typeNumber), ownerDSP);
+        }
+
+        /// <summary>Builds a node (made by its class, as the older project files do) for the definition of its class and the type number.</summary>
+        public void InitializeNode(int typeNumber, NetworkNode ownerDSP)
+        {
+            NodeInfo info = FindNodeInfo(GetType().FullName, typeNumber);
+            if (info != null)
+                InitializeNode(info, ownerDSP);
+            else
+                OwnerDSP = ownerDSP;
+        }
+
+        #endregion
+
         #region Bank
 
         /// <summary>The bank of the node: the properties have one (default) bank.</summary>
