@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
@@ -243,6 +244,40 @@ namespace Norvivex.Creator.Net.Dante
             {
                 model.ConnectTalkerToListenerBulk(dspCard.DanteInfo.MacAddress, endpointCard.DanteInfo.MacAddress, list);
             }
+        }
+
+        /// <summary>
+        /// Rebuilds the Dante category of the node list: one entry per endpoint on the network
+        /// that the project does not hold yet, as the node class and type number its carrier card
+        /// is bound to, so it can be dragged into the design. The category opens for the Dante I/O
+        /// view (isDanteIO) or when asked to (expand).
+        /// </summary>
+        public void UpdateSpToolkitWithDante(bool expand, bool isDanteIO)
+        {
+            if (DanteNetworkController.IsInstanceNull)
+            {
+                return;
+            }
+
+            var category = new TreeNodeInfo { Text = "Dante Devices", StartsExpanded = expand || isDanteIO };
+            foreach (DanteDevice device in DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.OrderBy(x => x.DeviceName))
+            {
+                string nodeClassName;
+                if (!EndpointBindingAttribute.Get(device.DeviceProductType, out nodeClassName))
+                {
+                    continue;
+                }
+                category.AddChildInfo(new TreeNodeInfo
+                {
+                    Text = device.DeviceName,
+                    NodeClassName = nodeClassName,
+                    TypeNumber = TypeNumberAttribute.Get(device.DeviceProductType, 0),
+                    Param = device.DeviceName,
+                });
+            }
+
+            IDEForm.Instance.NodeListPanel.UpdateInfSpListTreeView(category,
+                category.StartsExpanded ? NodeListPanel.TreeExpand.Expand : NodeListPanel.TreeExpand.Collapse);
         }
 
         /// <summary>
