@@ -300,6 +300,36 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
+        /// <summary>The label of the definition without its number ("AMM 1" gives "AMM").</summary>
+        public virtual string CreateLabelText()
+        {
+            string text = NodeInfo != null && NodeInfo.LabelInfo != null ? NodeInfo.LabelInfo.Text : null;
+            if (string.IsNullOrEmpty(text))
+                text = TitleString ?? string.Empty;
+            return text.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9').TrimEnd();
+        }
+
+        /// <summary>
+        /// Gives the node the text as its label, or, when another block of the drawing has it, the
+        /// text's stem with the first free number from start ("AMM 3" taken gives "AMM 4").
+        /// </summary>
+        public void MakeUniqueLabelText(GraphDoc graphDoc, string text, int start)
+        {
+            AbstractNode[] nodes = graphDoc != null ? graphDoc.GetNodes() : GetProjectNodes();
+            HashSet<string> used = new HashSet<string>(nodes.Where(n => n != this).Select(n => n.LabelString).Where(l => l != null));
+            string label = text;
+            string stem = text.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9').TrimEnd();
+            for (int i = start; used.Contains(label); i++)
+                label = stem + " " + i;
+            LabelString = label;
+        }
+
+        public void SetBodyBackgroundColor(Color color)
+        {
+            if (Body != null)
+                Body.Brush = new SolidBrush(color);
+        }
+
         /// <summary>The text cut (with "...") to fit the width in pixels at the port label font.</summary>
         public string TrimLabel(string text, int maxWidthPixels)
         {
