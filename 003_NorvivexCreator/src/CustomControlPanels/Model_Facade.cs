@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.ComponentModel;
 using System.Collections;
 
@@ -425,7 +426,7 @@ namespace Norvivex.Creator.CustomControlPanels
 		/// </summary>
 		private void populateGroupPanelOutputProperties(FixedPanel fixedpanel)
 		{
-			AbstractNode[] networkDSPNodes = IDEForm.Instance.GetAbstractNodes(typeof(NetworkNode));
+			AbstractNode[] networkDSPNodes = IDEForm.Instance.GetAbstractNodes<NetworkNode>().ToArray();
 			int maxNetworkDSPs = networkDSPNodes.Length;
 			if (maxNetworkDSPs == 0)
 			{
@@ -542,7 +543,7 @@ namespace Norvivex.Creator.CustomControlPanels
 		
 			bool appendDeviceName = false;
 			
-			Gonzo.OutputConfigType[] outputConfig = gnz.GetOutputConfig();
+			Gonzo.OutputConfigType[] outputConfig = gnz.OutputConfigList;
 			for (int index = 0; index < numChannels; index++)
 			{
 				Gonzo.OutputConfigType config = outputConfig[index];
@@ -1829,7 +1830,8 @@ namespace Norvivex.Creator.CustomControlPanels
 					int PrimaryKey = (int) prop.GetValue();
 					
 					if(PrimaryKey >  0) {
-						IDEForm.Instance.RecallParameterSet(PrimaryKey);
+						// Recalled from the panel, not reported by a DSP.
+						IDEForm.Instance.RecallParameterSet(PrimaryKey, false);
 					}
 				}
 				return;

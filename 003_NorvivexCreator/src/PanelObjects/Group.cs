@@ -607,7 +607,7 @@ namespace Norvivex.Creator.PanelObjects.Groups
 				{
 					// This assumes bufferNode is also an Output, which follows from the type
 					// equality check above.
-					if ((baseObj as Output).IOCardType != (bufferNode as Output).IOCardType)
+					if ((baseObj as Output).IoCardType != (bufferNode as Output).IoCardType)
 						return false;
 				}
 			}
@@ -1005,26 +1005,26 @@ namespace Norvivex.Creator.PanelObjects.Groups
 								{
                                     if (node is Norvivex.Creator.Nodes.Output)
                                     {
-                                        if (node.IOCardType == NetworkNode.IOCardType.IN4OUT4 ||
-                                            node.IOCardType == NetworkNode.IOCardType.IN4OUT4_NEW)
+                                        if (node.IoCardType == NetworkNode.IOCardType.IN4OUT4 ||
+                                            node.IoCardType == NetworkNode.IOCardType.IN4OUT4_NEW)
                                         {
                                             // On IN4OUT4 and IN4OUT4_NEW output cards the slot
                                             // number is written as the zero-based index; every
                                             // other card adds one. Example: slotIndex 2 gives
                                             // SLOT2 here and SLOT3 elsewhere.
-                                            temp = netNode.Address.ToString() + ":SLOT" + (slotIndex) + "{";
+                                            temp = netNode.AddressIndex.ToString() + ":SLOT" + (slotIndex) + "{";
                                         }
                                         else
-                                            temp = netNode.Address.ToString() + ":SLOT" + (slotIndex + 1) + "{";
+                                            temp = netNode.AddressIndex.ToString() + ":SLOT" + (slotIndex + 1) + "{";
                                     }
                                     else
 
-									temp = netNode.Address.ToString() + ":SLOT" + (slotIndex + 1) + "{";
+									temp = netNode.AddressIndex.ToString() + ":SLOT" + (slotIndex + 1) + "{";
 								}
                                 if (node is Norvivex.Creator.Nodes.Output)
                                 {
-                                    if (node.IOCardType == NetworkNode.IOCardType.IN4OUT4 ||
-                                        node.IOCardType == NetworkNode.IOCardType.IN4OUT4_NEW)
+                                    if (node.IoCardType == NetworkNode.IOCardType.IN4OUT4 ||
+                                        node.IoCardType == NetworkNode.IOCardType.IN4OUT4_NEW)
                                     {
                                         // Outputs on IN4OUT4 cards are numbered after the four
                                         // inputs, so pin 0 becomes 5. Other nodes use pin+1, so
@@ -1064,7 +1064,7 @@ namespace Norvivex.Creator.PanelObjects.Groups
 					foreach (NetworkNode netNode in nodes)
 					{
 						foreach (AbstractNode node in hash[netNode] as ArrayList)
-							netList += netNode.Address + ":" + node.GetNetListID() + ",";
+							netList += netNode.AddressIndex + ":" + node.GetNetListID() + ",";
 					}
 
 					if (netList.EndsWith(","))

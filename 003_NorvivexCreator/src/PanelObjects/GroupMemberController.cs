@@ -148,8 +148,8 @@ namespace Norvivex.Creator.PanelObjects
 
                     // While a spinner drives this setting, only changes coming from its update are
                     // copied, so that intermediate values are not broadcast.
-                    if (SpinnerService.Instance.isSpinning(args.Property)
-                        && !SpinnerService.Instance.fromUpdate())
+                    if (SpinnerService.Instance.IsSpinning(args.Property)
+                        && !SpinnerService.Instance.FromUpdate())
                         return;
 
                     foreach(CreatorProperty p in _diffMap.Keys)

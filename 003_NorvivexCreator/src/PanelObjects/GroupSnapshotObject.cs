@@ -176,7 +176,7 @@ namespace Norvivex.Creator.PanelObjects
 					int syscounter=0;
 					// Every network node is counted, whether or not it has members, so syscounter
 					// reaches the total only on the last system.
-					foreach( NetworkNode _node in IDEForm.Instance.GetAbstractNodes( typeof( NetworkNode ) ) )
+					foreach( NetworkNode _node in IDEForm.Instance.GetAbstractNodes<NetworkNode>() )
 					{
 						NetworkNode node = _node as NetworkNode;
 						if( null != node )
@@ -212,16 +212,16 @@ namespace Norvivex.Creator.PanelObjects
 											// example slot 2, pin 0 gives "SLOT2{5"; everything
 											// else becomes one-based, so slot 2, pin 0 gives
 											// "SLOT3{1".
-											if( ioNode is Output && (ioNode.IOCardType == NetworkNode.IOCardType.IN4OUT4 || ioNode.IOCardType == NetworkNode.IOCardType.IN4OUT4_NEW) )
+											if( ioNode is Output && (ioNode.IoCardType == NetworkNode.IOCardType.IN4OUT4 || ioNode.IoCardType == NetworkNode.IOCardType.IN4OUT4_NEW) )
 											{
-												slotGroup = node.Address.ToString() + ":SLOT" + slot + "{";
+												slotGroup = node.AddressIndex.ToString() + ":SLOT" + slot + "{";
 											}
 											else
 											{
-												slotGroup = node.Address.ToString() + ":SLOT" + (slot+1) + "{";
+												slotGroup = node.AddressIndex.ToString() + ":SLOT" + (slot+1) + "{";
 											}
 										}
-										if( ioNode is Output && (ioNode.IOCardType == NetworkNode.IOCardType.IN4OUT4 || ioNode.IOCardType == NetworkNode.IOCardType.IN4OUT4_NEW) )
+										if( ioNode is Output && (ioNode.IoCardType == NetworkNode.IOCardType.IN4OUT4 || ioNode.IoCardType == NetworkNode.IOCardType.IN4OUT4_NEW) )
 										{
 											slotGroup += ( ioNode.PinIndex + 5 ) + ",";
 										}
@@ -236,7 +236,7 @@ namespace Norvivex.Creator.PanelObjects
 									if( slotGroup.Length > 0 ) slotGroup += "},";
 									// On the last system the trailing comma is dropped; this is
 									// only checked when that system has members.
-									if( syscounter == IDEForm.Instance.GetAbstractNodes( typeof( NetworkNode ) ).Length)
+									if( syscounter == IDEForm.Instance.GetAbstractNodes<NetworkNode>().Count)
 										slotGroup = slotGroup.Remove(  slotGroup.Length-1, 1 );
 									groupNodes += slotGroup;
 								}
@@ -247,7 +247,7 @@ namespace Norvivex.Creator.PanelObjects
 				}
 				else
 				{
-					foreach( AbstractNode _node in IDEForm.Instance.GetAbstractNodes( typeof( NetworkNode ) ) )
+					foreach( AbstractNode _node in IDEForm.Instance.GetAbstractNodes<NetworkNode>() )
 					{
 						NetworkNode node = _node as NetworkNode;
 						if( null != node )
@@ -259,7 +259,7 @@ namespace Norvivex.Creator.PanelObjects
 								// name; later ones only add a comma separator.
 								groupNodes += groupNodes.Length==0? groupBaseObject.GetNetListNodeName() + "{" : ",";
 								foreach(AbstractNode an in ownerNodes)
-									groupNodes += node.Address + ":" + an.GetNetListID() + ",";
+									groupNodes += node.AddressIndex + ":" + an.GetNetListID() + ",";
 								// Drops the comma after the last member of this system, e.g.
 								// "Name{10:A,10:B".
 								if(groupNodes.EndsWith(","))

@@ -1200,7 +1200,9 @@ namespace Norvivex.Creator.Views
             // for Output Config mode control
             int ocIndex_base = (_cbSource.TabIndex - 1) * 2;
 
-            NetworkNode.OutputConfigType oldValue = OwnerGonzo.GetChannelOutputMode(ocIndex_base);
+            // The amplifier reports the pair's mode as an object (a Summit D unit may report a PowerShare mode).
+            object oldMode = OwnerGonzo.GetChannelOutputMode(ocIndex_base);
+            NetworkNode.OutputConfigType oldValue = oldMode is NetworkNode.OutputConfigType ? (NetworkNode.OutputConfigType)oldMode : NetworkNode.OutputConfigType.Independent;
             OutputConfigTypeConverter converter = new OutputConfigTypeConverter(typeof(NetworkNode.OutputConfigType));
             string oldValueString = converter.ConvertToString(oldValue);
 
@@ -1245,7 +1247,7 @@ namespace Norvivex.Creator.Views
                 }
 
                 // Or changing between incompatible DSP modes? remove limiter
-                else if (!OwnerGonzo.modesAreCompatible(oldValue, newValueConvert) &&
+                else if (!OwnerGonzo.modesAreCompatible(ocIndex_base, newValueConvert) &&
                     OwnerGonzo.LimiterInProgramming(ocIndex_base))
                 {
                     
@@ -1258,7 +1260,7 @@ namespace Norvivex.Creator.Views
                     }
                     if (!cancel)
                     {
-                        OwnerGonzo.removeLimiterFromGroupsIfNotCompatible(oldValue, newValueConvert, ocIndex_base);
+                        OwnerGonzo.removeLimiterFromGroupsIfNotCompatible(ocIndex_base, newValueConvert);
                     }
                 }
             }

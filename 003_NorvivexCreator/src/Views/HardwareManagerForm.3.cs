@@ -16,11 +16,8 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Net.Deploy;
-using Norvivex.Creator.Net.Discovery;
 using Norvivex.Creator.Net.Firmware;
 using Norvivex.Creator.Net.Firmware.GonzoImageV2;
-using Norvivex.Creator.Net.Updates;
 using Norvivex.Creator.Net.Firmware.Aec;
 
 
@@ -228,7 +225,7 @@ namespace Norvivex.Creator.Views
             }
             // The success text appears only when every result is null. Otherwise only the non-null
             // errors are joined, with a blank line between each one.
-            MessageBox.Show(messages.All(x => x == null) ? allOK : string.Join("{0}{0}".FormatWith(Environment.NewLine), messages.Where(x => x != null)));
+            MessageBox.Show(messages.All(x => x == null) ? allOK : string.Join(string.Format("{0}{0}", Environment.NewLine), messages.Where(x => x != null)));
             if (rescanAfterMessage)
             {
                 this.Scan(true);
@@ -559,13 +556,13 @@ namespace Norvivex.Creator.Views
                 {
                     // The four parts are rejoined into dotted form, so 10, 2, 0 and 15 give
                     // 10.2.0.15.
-                    newIpAddress = "{0}.{1}".FormatWith(newIpAddress, updAdv.IpTriplet[x]);
+                    newIpAddress = string.Format("{0}.{1}", newIpAddress, updAdv.IpTriplet[x]);
                 }
 
                 string newMacAddress = updAdv.MacPair[0];
                 for (int x = 1; x < 6; x++)
                 {
-                    newMacAddress = "{0}-{1}".FormatWith(newMacAddress, updAdv.MacPair[x]);
+                    newMacAddress = string.Format("{0}-{1}", newMacAddress, updAdv.MacPair[x]);
                 }
                 // Nothing is sent unless the IP or the MAC actually changed. Comparing strings
                 // means a change only in letter case of the MAC also counts.
@@ -618,15 +615,15 @@ namespace Norvivex.Creator.Views
 
         private static void WarnAboutFwNotSupportingMaskGateway(string minFwVersion, string loadedVersion)
         {
-            string message = "Loaded FW ({0}) is too old to set mask and gateway.\n".FormatWith(loadedVersion);
-            message += "First you must update firmware to ({0}) or later.".FormatWith(minFwVersion);
+            string message = string.Format("Loaded FW ({0}) is too old to set mask and gateway.\n", loadedVersion);
+            message += string.Format("First you must update firmware to ({0}) or later.", minFwVersion);
             MessageBox.Show(IDEForm.Instance, message, "Mask and Gateway cannot be changed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         private static bool AbortIfFwNotSupportingMaskGateway(string minFwVersion, string loadedVersion)
         {
-            string message = "Loaded FW ({0}) is too old to set mask and gateway.\n".FormatWith(loadedVersion);
-            message += "First you must update firmware to ({0}) or later.\n\n".FormatWith(minFwVersion);
+            string message = string.Format("Loaded FW ({0}) is too old to set mask and gateway.\n", loadedVersion);
+            message += string.Format("First you must update firmware to ({0}) or later.\n\n", minFwVersion);
             message += "Allow change to IP Address now?";
             // This returns true when the user chooses Cancel, which tells the caller to stop. OK
             // allows an IP-only change.

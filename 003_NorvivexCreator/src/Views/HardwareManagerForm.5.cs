@@ -10,18 +10,13 @@ using Norvivex.LegoLib;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Net.Firmware.Cloud;
-using Norvivex.Creator.Net.Threading;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Net.Firmware;
 using Norvivex.Creator.Net.Firmware.Aec;
-using Norvivex.Creator.Net.Firmware.Audiocom;
-using Norvivex.Creator.Net.Networking;
 using System.ComponentModel.Design;
 using System.Net;
 using Norvivex.Creator.Net.Dante;
-using Norvivex.Creator.Net.Firmware.Upload;
 
 namespace Norvivex.Creator.Views
 {

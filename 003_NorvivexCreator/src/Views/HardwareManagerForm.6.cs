@@ -553,7 +553,7 @@ namespace Norvivex.Creator.Views
             var isDhcp = psxStatuses[3].ToString().EndsWith(":dynamic");
 
             // This writes the detected mode back onto the project node, not only into the grid.
-            gnz.NetworkType = isDhcp ? NetworkTypeType.Dynamic : NetworkTypeType.Static;
+            gnz.NetworkType = isDhcp ? NetworkTypeType.DHCP : NetworkTypeType.Fixed_IP;
 
             dataGridView1.Rows[targetIndex].Cells[5].Value = subMask;
             dataGridView1.Rows[targetIndex].Cells[7].Value = gateway;
@@ -713,7 +713,7 @@ namespace Norvivex.Creator.Views
             }
 
             // Find all DHCP / Static devices
-            var networkType = (findDhcp ? NetworkTypeType.Dynamic : NetworkTypeType.Static);
+            var networkType = (findDhcp ? NetworkTypeType.DHCP : NetworkTypeType.Fixed_IP);
             for (var index = 0; index < dataGridView1.RowCount; ++index)
             {
                 var node = GetNodeInRow(index) as NetworkNode;

@@ -607,7 +607,7 @@ namespace Norvivex.Creator.Views {
 		private void LoadSerialInfo() {
 			int row = GetSelectedRow();
 			if(row >= 0) {
-				Norvivex.Creator.Nodes.NetworkNode selectedDevice = SelectedNode as Norvivex.Creator.Nodes.FlexibleNetworkTypeNode;
+				Norvivex.Creator.Nodes.NetworkNode selectedDevice = SelectedNode as Norvivex.Creator.Nodes.NetworkNode;
 				// Serial settings exist only for ESP and Frank devices; the EX12AEC type hides the
 				// panel.
 				if((selectedDevice == null) || (!(selectedDevice is ESP) && !(selectedDevice is Frank))) {

@@ -21,7 +21,6 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Devices;
 
 using Norvivex.Creator.Net;
-using static Norvivex.Creator.Nodes.DeviceSeed;
 using System.Web;
 using Norvivex.Creator.Util;
 
@@ -510,7 +509,7 @@ namespace Norvivex.Creator.Views
                     var tempDialogResult = showMessages ? MessageBox.Show(this, "Batch Updates are now complete. Reboot Devices Now?", "Update Complete", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) : DialogResult.Yes;
                     if (tempDialogResult == DialogResult.Yes)
                     {
-                        foreach (var d in devicesToReboot)
+                        foreach (var d in devicesToReboot.OfType<VersionedNetworkDevice>())
                         {
                             IDEForm.Instance.SendRebootMsg(d, -1, silentRebootMode);
                         }

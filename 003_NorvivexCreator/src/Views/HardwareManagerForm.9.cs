@@ -40,7 +40,7 @@ namespace Norvivex.Creator.Views
 			{
 				IsDHCP = deviceAndIndex.Device.UsesDHCP
 			};
-			setIPDialog.SetIPAddress(deviceAndIndex.Device.IPAddress);
+			setIPDialog.SetIPAddress(deviceAndIndex.Device.IPAddress, projectMask);
 			setIPDialog.ShowTaskDialog(this);
 		}
 

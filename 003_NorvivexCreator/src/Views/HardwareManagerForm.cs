@@ -22,7 +22,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Controls;
 using Norvivex.Creator.Util;
-using Norvivex.Creator.Net.Util;
 
 namespace Norvivex.Creator.Views
 {

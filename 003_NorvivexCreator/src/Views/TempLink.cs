@@ -1,5 +1,6 @@
 namespace Norvivex.Creator.Views
 {
+    using Norvivex.Creator.ExpansionCards;
     using Norvivex.Creator.Nodes;
 	using Norvivex.Creator.Nodes.Shared;
     using Northwoods.Go;

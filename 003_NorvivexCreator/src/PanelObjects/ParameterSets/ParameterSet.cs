@@ -660,7 +660,7 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 				AbstractNode node = remote.SrcProperty != null ? remote.SrcProperty.OwnerNode : null;
 				if (node == null || node.NetworkNode == null || (node.OwnerDSP != ownerDSP && node != ownerDSP))
 					continue;
-				entries.Add(node.NetworkNode.Address + ":" + node.GetNetListNodeName() + node.GetNetListID()
+				entries.Add(node.NetworkNode.AddressIndex + ":" + node.GetNetListNodeName() + node.GetNetListID()
 					+ "." + remote.SrcProperty.Name + "=" + node.SerializeNetList(remote.SrcProperty, remote.GetValue()));
 			}
 			if (entries.Count == 0)
