@@ -1,6 +1,7 @@
 using Northwoods.Go;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Shared;
+using Norvivex.Creator.Nodes.SPModules.ViewModels.CRC;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Nodes.SPModules.Views.CRC;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
@@ -151,6 +152,71 @@ namespace Norvivex.Creator.Nodes
             {
                 bool advanced = (bool)GetProperty(PROP_ADVANCED_MODE).GetValue();
                 return $"{LabelString} - {(advanced ? "CRR Matrix" : "Speaker Matrix")}";
+            }
+        }
+        #endregion
+
+        #region Room windows
+        /// <summary>
+        /// Builds (or refreshes) the group's two room windows: the layout editor, laid out from
+        /// the saved layout state, and the combine window, which works on the canvas the layout
+        /// editor hands over.
+        /// </summary>
+        public void InitializeRCWindows()
+        {
+            var layoutWindow = RCLayoutWindow;
+            if (layoutWindow == null)
+            {
+                var layoutViewModel = new RCLayoutControlPanelViewModel(this);
+                RCLayoutWindow = layoutWindow = new RCLayoutControlPanel(layoutViewModel);
+                var interop = new System.Windows.Interop.WindowInteropHelper(layoutWindow);
+                interop.Owner = IDEForm.Instance.Handle;
+                System.Windows.Forms.Integration.ElementHost.EnableModelessKeyboardInterop(layoutWindow);
+
+                string stateProp = GetProperty(PROP_ROOM_LAYOUT_STATE).GetValue().ToString();
+                if (!stateProp.Equals(string.Empty))
+                {
+                    layoutWindow.MainCanvas = DeserializeRoomState(stateProp) as System.Windows.Controls.Canvas;
+                }
+
+                layoutWindow.SetOnMouseDownEvent(layoutWindow.MainCanvas);
+                layoutWindow.baseCanvas.Children.Clear();
+                layoutWindow.baseCanvas.Children.Add(layoutWindow.MainCanvas);
+            }
+
+            layoutWindow.RoomNumberPropertyToDictionary();
+            layoutWindow.CheckExistenceOfRoom();
+            layoutWindow.SendCanvas.Children.Clear();
+            layoutWindow.CreateCanvasForNextWindow();
+            layoutWindow.SetLayoutProperty();
+
+            if (GetPropertyValue(PROP_ROOM_COMBINE).Equals(string.Empty))
+                layoutWindow.CreateCombinePropValue();
+
+            var combineWindow = RCWindow;
+            if (combineWindow == null)
+            {
+                var viewModel = new RCControlPanelViewModel(this);
+                viewModel.CombineCanvas = layoutWindow.SendCanvas;
+                RCWindow = combineWindow = new RCControlPanel(viewModel);
+                var interop = new System.Windows.Interop.WindowInteropHelper(combineWindow);
+                interop.Owner = IDEForm.Instance.Handle;
+                System.Windows.Forms.Integration.ElementHost.EnableModelessKeyboardInterop(combineWindow);
+            }
+            else
+            {
+                combineWindow.Refresh(layoutWindow.SendCanvas);
+            }
+        }
+
+        /// <summary>Opens every wall of the group: the room combine value of each of its CRRs is emptied.</summary>
+        public void ClearRCPropOfBelongingToSameGrp()
+        {
+            foreach (CRR crr in GetCrrsInSameRcGroup(this, true))
+            {
+                var prop = crr.GetProperty(PROP_ROOM_COMBINE);
+                if (prop != null)
+                    prop.SetValue(string.Empty);
             }
         }
         #endregion

@@ -6,6 +6,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nodes.Routes;
+using Norvivex.Creator.Nodes.Shared;
 
 namespace Norvivex.Creator.Nodes
 {
@@ -88,6 +89,35 @@ namespace Norvivex.Creator.Nodes
         {
             bool isReady;
             return CompareDanteSubsEsps(out isReady) ? SubscriptionSetUpResult.OK : SubscriptionSetUpResult.QueryUser;
+        }
+        #endregion
+
+        #region Composite forms and label propagation
+        /// <summary>Shows the card's composite form for an input node; false when there is none to show.</summary>
+        public bool ShowCompositeInputForm(IONode node)
+        {
+            return ShowCompositeForm(node);
+        }
+
+        /// <summary>Shows the card's composite form for an output node; false when there is none to show.</summary>
+        public bool ShowCompositeOutputForm(IONode node)
+        {
+            return ShowCompositeForm(node);
+        }
+
+        private bool ShowCompositeForm(IONode node)
+        {
+            if (!CanOpen() || expansionCardManager == null)
+                return false;
+            return expansionCardManager.ShowCompositeForm(node);
+        }
+
+        /// <summary>Carries label changes of the processor's blocks along their links (made when the processor is built).</summary>
+        public LabelPropagationManager LabelPropagationManager { get; private set; }
+
+        public void CreateLabelPropagationManager()
+        {
+            LabelPropagationManager = new LabelPropagationManager(this);
         }
         #endregion
 

@@ -399,6 +399,78 @@ namespace Norvivex.Creator.Nodes
             IsDisposed = true;
         }
 
+        #region Composite forms and state kept for the project file
+        /// <summary>Shows the amplifier's input form (all inputs in one window), building it when needed.</summary>
+        public void ShowCompositeInputForm()
+        {
+            if (!CanOpen())
+                return;
+
+            if (_inputCompositeForm == null || _inputCompositeForm.IsDisposed)
+            {
+                _inputCompositeForm = new GonzoInputForm(this) { Owner = IDEForm.Instance };
+                _inputCompositeForm.Closed += OnCompositeFormClosed;
+            }
+            AnyCompositeFormsOpen = true;
+            _inputCompositeForm.Show();
+            _inputCompositeForm.Activate();
+        }
+
+        /// <summary>Shows the amplifier's output form (all outputs in one window), building it when needed.</summary>
+        public void ShowCompositeOutputForm()
+        {
+            if (!CanOpen())
+                return;
+
+            if (_outputCompositeForm == null || _outputCompositeForm.IsDisposed)
+            {
+                _outputCompositeForm = new GonzoOutputForm(this) { Owner = IDEForm.Instance };
+                _outputCompositeForm.Closed += OnCompositeFormClosed;
+            }
+            AnyCompositeFormsOpen = true;
+            _outputCompositeForm.Show();
+            _outputCompositeForm.Activate();
+        }
+
+        /// <summary>Set while the backup strategy block's form is open.</summary>
+        public bool BackupStrategyFormOpen { get; set; }
+
+        /// <summary>Set when the speaker EQ file on the device is to be updated with the firmware.</summary>
+        public bool NeedsEQUpdate { get; set; }
+
+        /// <summary>Set while a project file is read whose summing mixer links are to be rewired.</summary>
+        public bool patchSummingMixerWiring { get; set; }
+
+        // Reference load sweeps by IO slot: double[] curves, or ImpedanceDataForPsx on PowerShare-X.
+        private object[] sweepData;
+
+        public bool hasSweepData()
+        {
+            return sweepData != null && sweepData.Any(data => data != null);
+        }
+
+        public bool hasSweepData(int slotIndex)
+        {
+            return GetSweepData(slotIndex) != null;
+        }
+
+        public object GetSweepData(int slotIndex)
+        {
+            if (sweepData == null || slotIndex < 0 || slotIndex >= sweepData.Length)
+                return null;
+            return sweepData[slotIndex];
+        }
+
+        public void SetSweepData(int slotIndex, object data)
+        {
+            if (sweepData == null)
+                sweepData = new object[IO_SLOT_COUNT];
+            if (slotIndex < 0 || slotIndex >= sweepData.Length)
+                return;
+            sweepData[slotIndex] = data;
+        }
+        #endregion
+
         #region NetworkNode members of the amplifier
         // The amplifier's digital card slots take the PowerMatch ESPLink and AmpLink cards.
         public override IOCardType DefaultADATCardTypeIn
