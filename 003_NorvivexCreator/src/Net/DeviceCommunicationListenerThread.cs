@@ -193,12 +193,12 @@ namespace Norvivex.Creator.Net
         }
 
         /// <summary>
-        /// Waits for the next structured reply. The timeout is in tens of milliseconds, as in the
-        /// other listeners; a timeout throws.
+        /// Waits for the next structured reply, timeout milliseconds at most (the command's
+        /// receive timeout); 0 or less waits without limit, as a socket does. A timeout throws.
         /// </summary>
         public ActionMessage ReceiveResponseData(int timeout)
         {
-            DateTime expire = DateTime.Now.AddMilliseconds(timeout * 10d);
+            DateTime expire = timeout > 0 ? DateTime.Now.AddMilliseconds(timeout) : DateTime.MaxValue;
             do
             {
                 lock (ResponseQueue)
@@ -216,11 +216,12 @@ namespace Norvivex.Creator.Net
         }
 
         /// <summary>
-        /// Waits for the next reply string of an indirect port; a timeout throws.
+        /// Waits for the next reply string of an indirect port, timeout milliseconds at most (0 or
+        /// less: without limit); a timeout throws.
         /// </summary>
         public string ReceiveIndirectResponseData(int timeout)
         {
-            DateTime expire = DateTime.Now.AddMilliseconds(timeout * 10d);
+            DateTime expire = timeout > 0 ? DateTime.Now.AddMilliseconds(timeout) : DateTime.MaxValue;
             do
             {
                 lock (_responseStrings)
