@@ -61,6 +61,8 @@ namespace Norvivex.Creator.Nodes
 
         /// <summary>Prefix of the properties that hold the labels of the left (input) ports.</summary>
         public string LeftPropNamePrefix { get; protected set; }
+        /// <summary>The left ports before the first labelled one (the label properties number from the port after them).</summary>
+        protected int LeftPropNamePortOffset { get; set; }
         /// <summary>Prefix of the properties that hold the labels of the right (output) ports.</summary>
         public string RightPropNamePrefix { get; protected set; }
 
@@ -261,17 +263,17 @@ namespace Norvivex.Creator.Nodes
         /// <summary>Takes the port labels from the label properties (LeftPropNamePrefix + number).</summary>
         protected virtual void InitializePortLabelsFromProperties()
         {
-            SetPortLabelsFromProperties(leftPorts, LeftPropNamePrefix);
-            SetPortLabelsFromProperties(rightPorts, RightPropNamePrefix);
+            SetPortLabelsFromProperties(leftPorts, LeftPropNamePrefix, LeftPropNamePortOffset);
+            SetPortLabelsFromProperties(rightPorts, RightPropNamePrefix, 0);
         }
 
-        private void SetPortLabelsFromProperties(NodePortCollection ports, string prefix)
+        private void SetPortLabelsFromProperties(NodePortCollection ports, string prefix, int offset)
         {
             if (string.IsNullOrEmpty(prefix))
                 return;
-            for (int i = 0; i < ports.Count; i++)
+            for (int i = offset; i < ports.Count; i++)
             {
-                CreatorProperty prop = GetProperty(prefix + (i + 1));
+                CreatorProperty prop = GetProperty(prefix + (i - offset + 1));
                 if (prop != null && ports[i].Label != null)
                     ports[i].Label.Text = prop.GetValueString();
             }
@@ -282,30 +284,56 @@ namespace Norvivex.Creator.Nodes
         {
             if (property == null)
                 return;
-            UpdatePortLabel(leftPorts, LeftPropNamePrefix, property);
-            UpdatePortLabel(rightPorts, RightPropNamePrefix, property);
+            UpdatePortLabel(leftPorts, LeftPropNamePrefix, LeftPropNamePortOffset, property);
+            UpdatePortLabel(rightPorts, RightPropNamePrefix, 0, property);
         }
 
-        private static void UpdatePortLabel(NodePortCollection ports, string prefix, CreatorProperty property)
+        private static void UpdatePortLabel(NodePortCollection ports, string prefix, int offset, CreatorProperty property)
         {
             if (string.IsNullOrEmpty(prefix) || !property.Name.StartsWith(prefix))
                 return;
             int number;
             if (!int.TryParse(property.Name.Substring(prefix.Length), out number))
                 return;
-            NodePort port = ports[number - 1];
+            NodePort port = ports[number - 1 + offset];
             if (port != null && port.Label != null)
                 port.Label.Text = property.GetValueString();
         }
 
         protected virtual void UpdateLeftPorts()
         {
-            SetPortLabelsFromProperties(leftPorts, LeftPropNamePrefix);
+            SetPortLabelsFromProperties(leftPorts, LeftPropNamePrefix, LeftPropNamePortOffset);
         }
 
         protected virtual void UpdateRightPorts()
         {
-            SetPortLabelsFromProperties(rightPorts, RightPropNamePrefix);
+            SetPortLabelsFromProperties(rightPorts, RightPropNamePrefix, 0);
+        }
+
+        public void RemoveTopPort(NodePort port)
+        {
+            RemovePort(port, topPorts);
+        }
+
+        public void RemoveBottomPort(NodePort port)
+        {
+            RemovePort(port, bottomPorts);
+        }
+
+        /// <summary>Takes the port with its label and links off the node and its side's list.</summary>
+        protected void RemovePort(NodePort port, NodePortCollection ports)
+        {
+            if (port == null || !ports.Contains(port))
+                return;
+            port.ClearLinks();
+            port.OnLinkConnected -= OnPortLinkConnected;
+            port.OnLinkRemoved -= OnPortLinkRemoved;
+            ports.Remove(port);
+            if (port.Label != null)
+                Remove(port.Label);
+            Remove(port);
+            NodePort.ReindexPorts(ports);
+            LayoutChildren(null);
         }
 
         /// <summary>Numbers the ports of each side again from 0, in their order.</summary>
@@ -544,6 +572,14 @@ namespace Norvivex.Creator.Nodes
         {
             if (Body != null && color != Color.Empty)
                 Body.Pen = new Pen(color);
+        }
+
+        /// <summary>Draws the warning sign at the top right corner of the body (for example a missing calibration).</summary>
+        protected void DrawWarningIcon(Graphics g)
+        {
+            RectangleF body = GetPortBaseBounds();
+            int size = (int)Math.Min(16f, body.Height);
+            g.DrawIcon(SystemIcons.Warning, new Rectangle((int)(body.Right - size), (int)body.Top, size, size));
         }
 
         /// <summary>Whether the bodies of the two nodes overlap on the drawing.</summary>

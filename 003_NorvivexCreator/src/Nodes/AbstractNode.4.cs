@@ -43,6 +43,12 @@ namespace Norvivex.Creator.Nodes
             set { nodeGui = value; }
         }
 
+        /// <summary>Whether the block's form or window is open.</summary>
+        public bool IsFormOpen()
+        {
+            return NodeForm != null || NodeGui != null;
+        }
+
         /// <summary>The property form of the block; null when it has none.</summary>
         protected virtual AbstractForm CreateNodeForm()
         {

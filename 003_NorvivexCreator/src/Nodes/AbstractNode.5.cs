@@ -364,7 +364,7 @@ namespace Norvivex.Creator.Nodes
             string prefix = port.PortAlign == PortAlign.LEFT ? LeftPropNamePrefix : port.PortAlign == PortAlign.RIGHT ? RightPropNamePrefix : null;
             if (string.IsNullOrEmpty(prefix))
                 return;
-            CreatorProperty prop = GetProperty(prefix + (port.Index + 1));
+            CreatorProperty prop = GetProperty(prefix + (port.Index + 1 - (port.PortAlign == PortAlign.LEFT ? LeftPropNamePortOffset : 0)));
             if (prop != null)
                 port.Label.Text = prop.GetValueString();
         }

@@ -451,6 +451,15 @@ namespace Norvivex.Creator.Nodes
             property.BrowsableChanged += OnPropertyBrowsableChanged;
         }
 
+        /// <summary>Binds the node's change handlers to every property again.</summary>
+        public void RebindAllPropertyEvents()
+        {
+            foreach (CreatorProperty prop in properties)
+            {
+                RebindPropertyEvents(prop);
+            }
+        }
+
         public virtual CreatorProperty GetProperty(string propertyName)
         {
             return properties[propertyName];
