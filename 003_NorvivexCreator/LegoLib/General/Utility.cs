@@ -258,6 +258,25 @@ namespace Norvivex.Creator.General
 
         #endregion
 
+        #region Grid
+
+        /// <summary>The side of a grid cell of the diagrams (the views' GRID_CELL_SIZE).</summary>
+        private const float GridCellSize = 10f;
+
+        /// <summary>The value on the nearest grid line, e.g. 34 gives 30 and 35 gives 40.</summary>
+        public static float RoundToCellSize(float value)
+        {
+            return (float)Math.Round(value / GridCellSize, MidpointRounding.AwayFromZero) * GridCellSize;
+        }
+
+        /// <summary>Both sides put on the nearest grid line.</summary>
+        public static SizeF RoundToCellSize(SizeF size)
+        {
+            return new SizeF(RoundToCellSize(size.Width), RoundToCellSize(size.Height));
+        }
+
+        #endregion
+
         #region Colours
 
         /// <summary>

@@ -42,9 +42,9 @@ namespace Norvivex.Creator.Views {
 		/// </summary>
 		public const int ChangedLocation = 10013+10;
 
-        private NodeEventHandler nodeAdded = null;
+        private GraphDocEventHandler nodeAdded = null;
 
-        private NodeEventHandler nodeRemoved = null;
+        private GraphDocEventHandler nodeRemoved = null;
 
         private NodeEventHandler nodeLinked = null;
 
@@ -158,8 +158,8 @@ namespace Norvivex.Creator.Views {
         public override void Remove(GoObject obj) {
 			if(obj is AbstractNode) ((obj as AbstractNode)).DeleteAbsForm();
 			if(obj is ESP) {
-				foreach(GoObject tObj in ((ESP)obj).Doc.Nodes) {
-					((ESP)obj).Doc.Remove(tObj);
+				foreach(GoObject tObj in ((ESP)obj).CompositeView.GraphDoc.Nodes) {
+					((ESP)obj).CompositeView.GraphDoc.Remove(tObj);
 				}
 				((ESP)obj).ClearInputsList();
 				((ESP)obj).ClearOutputsList();
@@ -463,7 +463,7 @@ namespace Norvivex.Creator.Views {
 						}else {
 							
 							if(n is Duplo) {
-								if(targetEsp.IsMainESP()) {
+								if(targetEsp.IsMainESP) {
 									n.Serialize(serializer);
 								}
 								
@@ -512,7 +512,7 @@ namespace Norvivex.Creator.Views {
 			w.WriteEndElement();
 
 			// Timers belong to the main ESP, so other ESPs never send them.
-			if(targetEsp.IsMainESP()) {
+			if(targetEsp.IsMainESP) {
 				w.WriteStartElement("timers");
 				for (int i=0, max = AppProject.Instance.TIMERS.Count; i < max; ++i) {
 					if(AppProject.Instance.TIMERS[i]!=null) {
@@ -1192,15 +1192,15 @@ namespace Norvivex.Creator.Views {
         /// <param name="n">Selected Node</param>
         public void OnNodeAdded(AbstractNode n) {
             if (n != null && nodeAdded != null) {
-                nodeAdded(n, new NodeEventArgs(NodeEventType.ADD_NODE));
-				// After a node is added, the mute flags of its left ports (PortCount[0]) and right
-				// ports (PortCount[1]) are set again from their current mute and polarity values.
-				for(int i=0;i < n.PortCount[0]; i++) {
-					AbstractNodePort curPort = n.GetLeftPort(i);
+                nodeAdded(this, new GraphDocEventArgs(n));
+				// After a node is added, the mute flags of its left ports and right ports are set
+				// again from their current mute and polarity values.
+				for(int i=0;i < n.GetLeftPorts().Length; i++) {
+					GoPort curPort = n.GetLeftPort(i);
 					n.SetPortMuteFlag(curPort, n.GetPortMute(curPort), n.GetThisPolarityTotal(curPort));
 				}
-				for(int i=0;i < n.PortCount[1]; i++) {
-					AbstractNodePort curPort = n.GetRightPort(i);
+				for(int i=0;i < n.GetRightPorts().Length; i++) {
+					GoPort curPort = n.GetRightPort(i);
 					n.SetPortMuteFlag(curPort, n.GetPortMute(curPort), n.GetThisPolarityTotal(curPort));
 				}
             }
@@ -1216,7 +1216,7 @@ namespace Norvivex.Creator.Views {
                 }
                 if (nodeRemoved != null)
                 {
-                    nodeRemoved(n, new NodeEventArgs(NodeEventType.REMOVE_NODE));
+                    nodeRemoved(this, new GraphDocEventArgs(n));
                 }
 
             }
@@ -1235,27 +1235,27 @@ namespace Norvivex.Creator.Views {
                }
         }
 
-		public event NodeEventHandler NodeAdded {
+		public event GraphDocEventHandler NodeAdded {
 			// Synchronized locks on this document, so concurrent subscriptions do not lose
 			// handlers.
 			[MethodImplAttribute(MethodImplOptions.Synchronized)]
 			add {
-				nodeAdded=(NodeEventHandler)Delegate.Combine(nodeAdded,value);
+				nodeAdded=(GraphDocEventHandler)Delegate.Combine(nodeAdded,value);
 			}
 			[MethodImplAttribute(MethodImplOptions.Synchronized)]
 			remove {
-				nodeAdded=(NodeEventHandler)Delegate.Remove(nodeAdded,value);
+				nodeAdded=(GraphDocEventHandler)Delegate.Remove(nodeAdded,value);
 			}
 		}
 
-		public event NodeEventHandler NodeRemoved {
+		public event GraphDocEventHandler NodeRemoved {
 			[MethodImplAttribute(MethodImplOptions.Synchronized)]
 			add {
-				nodeRemoved=(NodeEventHandler)Delegate.Combine(nodeRemoved,value);
+				nodeRemoved=(GraphDocEventHandler)Delegate.Combine(nodeRemoved,value);
 			}
 			[MethodImplAttribute(MethodImplOptions.Synchronized)]
 			remove {
-				nodeRemoved=(NodeEventHandler)Delegate.Remove(nodeRemoved,value);
+				nodeRemoved=(GraphDocEventHandler)Delegate.Remove(nodeRemoved,value);
 			}
 		}
 

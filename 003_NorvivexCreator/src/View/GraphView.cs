@@ -102,11 +102,15 @@ namespace Norvivex.Creator.Views
 		}
 
 		/// <summary>
-		/// Counts as active when this view has focus or when any AbstractForm is the active form.
+		/// Counts as active when it was set so (the main window while it is the active window, a
+		/// logic view while it has focus), when this view has focus or when any AbstractForm is the
+		/// active form.
 		/// Otherwise focus moves to palettes and dialogs while editing would paint the selection as
 		/// inactive.
 		/// </summary>
-		public bool IsActive()
+		public bool IsActive
+		{
+		get
 		{
 			// 何か動かすときにフォーカスが当たらなくなっている。そこで同じアプリケーション内ならＯＫとすることにした。
 			// パレットへの当りなどよくわからないが移行アプリへの表示なので、詳細な動作チェックはまた別が必要。
@@ -124,13 +128,19 @@ namespace Norvivex.Creator.Views
 			}else{
 				b = false;
 			}
-			return b;
+			return b || isActive;
+		}
+		set
+		{
+			isActive = value;
+			Invalidate();
+		}
 		}
 		protected override void PaintObjects(bool doc, bool view, Graphics g, RectangleF clipRect)
 		{
 			// The selection is painted as focused or unfocused according to IsActive, not
 			// according to the value GoDiagram passed in.
-			view = IsActive();
+			view = IsActive;
 			IDEForm.App.OnCurrentViewActivateChanged();
 			base.PaintObjects(doc, view, g, clipRect);
 		}
@@ -780,9 +790,9 @@ namespace Norvivex.Creator.Views
 
 			if(this is ESPView)
 			{
-				if(((ESPView)this).esp != null)
+				if(((ESPView)this).CompositeNode != null)
 				{
-					mainForm.SetESPInfoSingle(((ESPView)this).esp);
+					mainForm.SetESPInfoSingle(((ESPView)this).CompositeNode);
 				}
 			}else{
 				GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -37,16 +38,25 @@ namespace Norvivex.Creator.Views
 			get { return Document as GraphDoc; }
 		}
 
-		/// <summary>Whether the view is shown in the main window (a tab of it).</summary>
+		private bool isInIde;
+
+		/// <summary>Whether the view is shown in the main window (a tab of it); the main window sets it when it adds the view.</summary>
 		public bool IsInIde
 		{
-			get { return FindForm() is IDEForm; }
+			get { return isInIde || FindForm() is IDEForm; }
+			set { isInIde = value; }
 		}
 
-		/// <summary>The zoom as the zoom box shows it, e.g. "80%".</summary>
+		/// <summary>The zoom as the zoom box shows it, e.g. "80%"; set from that text (e.g. "150%" gives a scale of 1.5, text that is no number is ignored).</summary>
 		public string CurrentZoom
 		{
 			get { return ((int)Math.Round(DocScale * 100)).ToString() + "%"; }
+			set
+			{
+				float percent;
+				if (value != null && float.TryParse(value.Replace("%", "").Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out percent) && percent > 0)
+					DocScale = percent / 100f;
+			}
 		}
 
 		/// <summary>Whether the blocks of the view are fixed (cannot be moved or edited).</summary>
