@@ -764,7 +764,7 @@ namespace Norvivex.Creator.Nodes
             byte value2 = inputPinInfo[index + 1];
             // The bytes are written high byte first, then reversed so that BitConverter reads them
             // as little-endian on x86. The caller must make sure index + 1 is within inputPinInfo.
-            int retVal = BitConverter.ToInt16(new byte[] { Utility.IntToByte(value1), value2 }.Reverse().ToArray(), 0);
+            int retVal = BitConverter.ToInt16(new byte[] { Utility.IntToByte(value1), value2 }.AsEnumerable().Reverse().ToArray(), 0);
             return retVal;
         }
 

@@ -362,7 +362,7 @@ namespace Norvivex.Creator.Nodes {
             }
 
             // Nodes must All be in place from pulls
-            for (int baseChannelIndex = 1; baseChannelIndex <= Gonzo.IO_SLOT_COUNT; baseChannelIndex++) {
+            for (int baseChannelIndex = 1; baseChannelIndex <= IO_SLOT_COUNT; baseChannelIndex++) {
                 bool isIndependantChannel = !this.gonzoOutput[baseChannelIndex - 1].Dependent;
                 bool dependantDisplaysLabel = (IsBridgedOutput(this._outputConfigList[baseChannelIndex - 1]) ||
                                               this._outputConfigList[baseChannelIndex - 1] == OutputConfigType.Parallel);
@@ -1040,7 +1040,7 @@ namespace Norvivex.Creator.Nodes {
         public void handle_advanced_alarm_array(bool[] currAlarms, PSXAlarmSetupDetail.AlarmSetupType alarmType)
         {
             bool[] activityArray = null;
-            if (alarmType == PSXAlarmSetupDetail.AlarmSetupType.PilotTone) {
+            if (alarmType == PSXAlarmSetupDetail.AlarmSetupType.PTVoltage) {
                 activityArray = this._ptVoltageArray;
             } else if (alarmType == PSXAlarmSetupDetail.AlarmSetupType.PTLoad) {
                 activityArray = this._ptLoadArray;
@@ -1065,7 +1065,7 @@ namespace Norvivex.Creator.Nodes {
             DateTime myDateTime = DateTime.Now;
             string myStr = getTimeStamp(myDateTime);
             string subjectName = "";
-            if (alarmType == PSXAlarmSetupDetail.AlarmSetupType.PilotTone) {
+            if (alarmType == PSXAlarmSetupDetail.AlarmSetupType.PTVoltage) {
                 subjectName = "pilot tone voltage alarm on ch ";
             } else if (alarmType == PSXAlarmSetupDetail.AlarmSetupType.PTLoad) {
                 subjectName = "pilot tone load alarm on ch ";

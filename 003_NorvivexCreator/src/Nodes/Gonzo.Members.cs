@@ -176,10 +176,11 @@ namespace Norvivex.Creator.Nodes
         private bool[] _advancedAlarmState = new bool[0];
         private string _alarmLogString = string.Empty;
         private bool _alarmsModified;
-        private bool[] _thermalStressArray;
-        private bool[] _ptVoltageArray;
-        private bool[] _ptLoadArray;
-        private bool[] _nomImpArray;
+        // Per amplifier channel (up to eight): thermal stress and the three advanced alarms.
+        private bool[] _thermalStressArray = new bool[8];
+        private bool[] _ptVoltageArray = new bool[8];
+        private bool[] _ptLoadArray = new bool[8];
+        private bool[] _nomImpArray = new bool[8];
         private bool[] faultArray = new bool[200];
         private byte[] faultByteArray = new byte[25];
         private bool[] limitArray = new bool[8];
