@@ -43,6 +43,15 @@ namespace Norvivex.Creator.Nodes
             set { nodeGui = value; }
         }
 
+        /// <summary>The view model of the block's window; subclasses read it as their own type.</summary>
+        protected object nodeViewModel;
+
+        public General.ViewModels.BaseViewModel NodeViewModel
+        {
+            get { return nodeViewModel as General.ViewModels.BaseViewModel; }
+            set { nodeViewModel = value; }
+        }
+
         /// <summary>Whether the block's form or window is open.</summary>
         public bool IsFormOpen()
         {
