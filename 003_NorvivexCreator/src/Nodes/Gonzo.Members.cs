@@ -199,6 +199,34 @@ namespace Norvivex.Creator.Nodes
         public event EventHandler GoOnlineUSB;
         public event EventHandler<ActivePriorityChangeEventArgs> ActivePriorityChanged;
 
+        /// <summary>
+        /// Clears the amplifier's alarm state: with sendToDevice the device is told to clear its
+        /// alarms too; with clearIndicators the alarm indicators of the open forms go dark.
+        /// </summary>
+        public void ClearAlarms(bool sendToDevice, bool clearIndicators)
+        {
+            if (sendToDevice)
+            {
+                SendClearAlarms();
+            }
+
+            clearFaultArray();
+            Array.Clear(_thermalStressArray, 0, _thermalStressArray.Length);
+            Array.Clear(_ptVoltageArray, 0, _ptVoltageArray.Length);
+            Array.Clear(_ptLoadArray, 0, _ptLoadArray.Length);
+            Array.Clear(_nomImpArray, 0, _nomImpArray.Length);
+            DeviceAlarmState = false;
+            AdvancedAlarmState = new bool[_advancedAlarmState.Length];
+
+            if (!clearIndicators)
+                return;
+
+            (NodeForm as GonzoForm)?.ClearAlarmIndicators();
+            (NodeForm as GonzoShortForm)?.ClearAlarmIndicators();
+            OutputCompositeForm?.ClearAlarmIndicators();
+            AlarmLogForm?.ClearAlarmIndicators();
+        }
+
         /// <summary>A log line's time stamp, in the 17 characters the device writes: "HH:mm:ss,MM/dd/yy".</summary>
         private static string getTimeStamp(DateTime time)
         {
