@@ -66,6 +66,8 @@ namespace Norvivex.Creator.Views {
 			// With MaintainsPartID on, base.Add may hand out a PartID. Add, AddOnline and the
 			// loaders rely on this when they overwrite or restore the PartID afterwards.
 			MaintainsPartID = true;
+			// Each document keeps its own undo history; the edit menu's undo and redo walk it.
+			UndoManager = new GraphUndoManager();
 			IsModified = true;
 			this.total_cpu_power = 0.0;
 			this.samples = 0;

@@ -2900,7 +2900,7 @@ namespace Norvivex.Creator.Views
 			for (int i = 0; i < TargetCount; i++)
 			{
 				IDEForm.App.OnDeleteESPView((ESP)ESPList[i]);
-				((ESP)ESPList[i]).Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+				((ESP)ESPList[i]).Doc.NodeRemoved += new GraphDocEventHandler(OnNodeRemoved);
 				Doc.Remove((ESP)ESPList[i]);
 			}
 			TargetCount = OtherList.Count;
@@ -2917,7 +2917,7 @@ namespace Norvivex.Creator.Views
 			}
 			AppMain.GetMainForm().FormalizeFromNowProjectNode();
 		}
-		private void OnNodeRemoved(AbstractNode node, NodeEventArgs args)
+		private void OnNodeRemoved(object sender, GraphDocEventArgs args)
 		{
 		}
 		//-------------------
