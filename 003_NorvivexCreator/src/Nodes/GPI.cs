@@ -1126,5 +1126,13 @@ namespace Norvivex.Creator.Nodes
         }
 
         #endregion
+
+        // The names the file converters, the GPI control property and its tree entry use.
+        public const string PROP_DIGITAL = PropDigital;
+        public const string PROP_DIGITAL_ON = PropDigitalOn;
+        public const string PROP_DIGITAL_OFF = PropDigitalOff;
+        public const string PROP_DIGITAL_UPDOWN = PropDigitalUpdown;
+        public const string PROP_ANALOG = PropAnalog;
+        public const string PROP_ANALOG_NEGATIVE = PropAnalogNegative;
     }
 }

@@ -521,5 +521,8 @@ namespace Norvivex.Creator.Nodes {
             }
         }
 
+        // The names the file converters use for the channel properties.
+        public const String PROP_LEVEL = PropChannelLevel;
+        public const String PROP_MUTE = PropChannelMute;
     }
 }

@@ -612,5 +612,9 @@ namespace Norvivex.Creator.Nodes
             }
             return netListBase;
         }
+
+        // The names the file converters use for the cross point properties.
+        public const string PROP_CROSS_POINT = PropCrossPointActive;
+        public const string PROP_CROSS_LEVEL = PropCrossPointLevel;
     }
 }

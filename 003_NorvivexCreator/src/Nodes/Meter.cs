@@ -487,5 +487,11 @@ namespace Norvivex.Creator.Nodes
         }
         #endregion
         #endregion "Node Level Monitoring"
+
+        // The names the file converters use for the meter properties.
+        public const string PROP_PEAK_HOLD = PropPeakHold;
+        public const string PROP_LEVEL_METER = PropLevelMeter;
+        public const string PROP_METER_TYPE = PropMeterType;
+        public const string PROP_CHANNEL = PropChannel;
     }
 }

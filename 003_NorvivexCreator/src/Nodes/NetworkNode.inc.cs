@@ -220,6 +220,39 @@ namespace Norvivex.Creator.Nodes
             [IsESPLink]
             [UnsupportedOn(DeviceTypes.ESP00)]
             OUT4_ADAT = 54,
+
+            // Kinds that the expansion card manager gives its own entries: a spare slot with no
+            // card class behind it, the DSP card entry that is never laid out, the hidden channel
+            // blocks of a Dante stream (DANTECARD on the right, DANTECARD_X2 on the left) and a
+            // device's own channel blocks.
+            NONE = 55,
+            DSP9624 = 56,
+            DANTECARD = 57,
+            DANTECARD_X2 = 58,
+            DEVICE_LEFT = 59,
+            DEVICE_RIGHT = 60,
+
+            [System.ComponentModel.Description("Dante 16In8Out")]
+            [IsDante]
+            DANTE16_8 = 61,
+
+            // The analog cards that the manager leaves out of the port index correction.
+            [System.ComponentModel.Description("ANALOG2")]
+            ANALOG2 = 62,
+            [System.ComponentModel.Description("ANALOG4")]
+            ANALOG4 = 63,
+            [System.ComponentModel.Description("ANALOG8")]
+            ANALOG8 = 64,
+            [System.ComponentModel.Description("VAR_ANALOG")]
+            VAR_ANALOG = 65,
+            [System.ComponentModel.Description("ANALOG8_4")]
+            ANALOG8_4 = 66,
+            [System.ComponentModel.Description("ANALOG8_HB4")]
+            ANALOG8_HB4 = 67,
+            [System.ComponentModel.Description("ANALOG8_4_4")]
+            ANALOG8_4_4 = 68,
+            [System.ComponentModel.Description("VAR_ANALOG_DAC")]
+            VAR_ANALOG_DAC = 69,
         }
 
         [System.ComponentModel.TypeConverter(typeof(InputSourceTypeConverter))]

@@ -1061,5 +1061,9 @@ namespace Norvivex.Creator.Nodes
         }
 
         #endregion
+
+        // The names the file converters use.
+        public const string PROP_SOURCE_TYPE = PropSourceType;
+        public const string PROP_CHANNEL_COUNT = PropChannelCount;
     }
 }
