@@ -50,16 +50,16 @@ namespace Tftp.Net
 
     public class TftpTransferProgress
     {
-        public TftpTransferProgress(long transferredBytes, long totalBytes)
+        public TftpTransferProgress(int transferredBytes, int totalBytes)
         {
             this.TransferredBytes = transferredBytes;
             this.TotalBytes = totalBytes;
         }
 
-        public long TransferredBytes { get; }
+        public int TransferredBytes { get; }
 
         /// <summary>Size of the data being sent; -1 while receiving, where TFTP does not tell the size.</summary>
-        public long TotalBytes { get; }
+        public int TotalBytes { get; }
 
         public override string ToString()
         {

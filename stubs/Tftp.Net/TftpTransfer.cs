@@ -147,7 +147,7 @@ namespace Tftp.Net
                 Buffer.BlockCopy(buffer, 0, packet, 4, count);
                 this.SendAndWaitForAck(packet, block);
                 sent += count;
-                this.OnProgress?.Invoke(this, new TftpTransferProgress(sent, total));
+                this.OnProgress?.Invoke(this, new TftpTransferProgress((int)sent, (int)total));
                 if (count < blockSize)
                 {
                     return;
@@ -169,7 +169,7 @@ namespace Tftp.Net
                 this.stream.Write(data, 4, count);
                 received += count;
                 ack = AckPacket(expected);
-                this.OnProgress?.Invoke(this, new TftpTransferProgress(received, -1));
+                this.OnProgress?.Invoke(this, new TftpTransferProgress((int)received, -1));
                 if (count < blockSize)
                 {
                     this.stream.Flush();
