@@ -19,6 +19,7 @@ using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
+using Norvivex.Creator.Forms;
 
 using Norvivex.LegoLib;
 using System.Windows.Forms;

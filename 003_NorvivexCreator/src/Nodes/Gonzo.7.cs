@@ -14,6 +14,7 @@ using SPForms = Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Properties;
 using System.Runtime.CompilerServices;
 using Norvivex.Creator.Forms;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.Nodes
 {
