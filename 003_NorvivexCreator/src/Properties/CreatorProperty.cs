@@ -54,6 +54,12 @@ namespace Norvivex.Creator.Properties
         /// <summary>Before the value changes; a handler may alter NewValue or cancel.</summary>
         public event CreatorPropertyEventHandler ValueChanging;
         public event CreatorPropertyEventHandler ValueChanged;
+        /// <summary>The older name of ValueChanging.</summary>
+        public event CreatorPropertyEventHandler BeforeValueChange
+        {
+            add { ValueChanging += value; }
+            remove { ValueChanging -= value; }
+        }
         public event CreatorPropertyEventHandler ReadOnlyChanged;
         public event CreatorPropertyEventHandler BrowsableChanged;
         public event RemotePropertyEventHandler RemotePropertyAdded;
