@@ -514,7 +514,7 @@ namespace Norvivex.Creator.Timers
 			}
 			switch (repeat .Pattern )
 			{
-				case TRP.NONE :
+				case TRP.ONCE :
 					OnceType.Checked = true ;
 					// An empty repeat keeps the calendar's default date.
 					if (repeat.Count>0 )

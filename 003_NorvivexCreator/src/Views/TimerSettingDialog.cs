@@ -131,7 +131,8 @@ namespace Norvivex.Creator.Views
 
             this.Text = _timer.LabelString;
 
-            Icon = Norvivex.LegoLib.Util.ResourceUtil.GetImageObject("Images\\Commands\\Window.Timer.ico") as Icon;
+            // The timer window icon (the image file Images\Commands\Window.Timer.ico is not in the tree).
+            Icon = Global.GetTimerIcon();
 
             // Disabling has to come after the repeat type is selected above, because the radio
             // handlers re-enable the time and date groups. While online, every group ends up
