@@ -1063,7 +1063,7 @@ namespace Norvivex.Creator.ExpansionCards
             else
             {
                 // Netlist Serialize
-                InputOutputLabels labels = OwnerDsp.GetSoipSlotLabels(slotIndex);
+                NetworkNode.InputOutputLabels labels = OwnerDsp.GetSoipSlotLabels(slotIndex);
                 if (labels != null)
                 {
                     netListValue += string.Join(",", labels.All.Select(x => $"\"{x}\""));
