@@ -311,7 +311,7 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public bool CanAssignedPSXProxy()
         {
-            if (AssignedPSXProxyLists == null) AssignedPSXProxyLists = new System.Collections.Generic.List<PSXProxiesDialog.PSXProxyStatus>();
+            if (AssignedPSXProxyLists == null) AssignedPSXProxyLists = new System.Collections.Generic.List<Gonzo>();
 
             // The limit is 12 on Inferno and INFERNO_PSTN_SLOT otherwise. A device with TypeNumber
             // 0 can never have a proxy assigned, whatever the count.

@@ -611,7 +611,7 @@ namespace Norvivex.Creator.Nodes
                         var sfw = string.Concat("v", fwVersionRequired);
                         // Firmware too old for gateway calls: the callback reports the required
                         // version and may set abort, which stops the IP send below.
-                        parms.warnAlertCallback(ipAddrModified || frontPanelEnetModified, sfw, this.FirmVersion, out abort);
+                        parms.warnAlertCallback(ipAddrModified || frontPanelEnetModified, sfw, this.FirmVersion, ref abort);
                     }
                 }
                 // An IP send happens only when something was actually sent or the address or front
