@@ -1106,7 +1106,15 @@ namespace Norvivex.Creator.General
       public void RecallParameterSet(int channel_index, bool fromDsp)
       {
          // channel_index is 1-based. Channel 1 recalls ProjectParamSets[0], and 0 is out of range.
-         ProjectParamSets[channel_index - 1].DoRecall(fromDsp);
+         pSetInRecall = ProjectParamSets[channel_index - 1];
+         try
+         {
+            pSetInRecall.DoRecall(fromDsp);
+         }
+         finally
+         {
+            pSetInRecall = null;
+         }
       }
 
       #endregion //Recall Parameter Sets
