@@ -1,7 +1,6 @@
 using System;
 using Northwoods.Go;
 
-using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.View;
 
 namespace Norvivex.Creator.Nodes

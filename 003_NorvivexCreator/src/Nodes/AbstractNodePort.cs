@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Northwoods.Go;
 
-using Norvivex.Creator.Nodes.Commands;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.View;

@@ -6,12 +6,11 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Tree;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Converters;
-using Norvivex.Creator.Nodes.GPI;
+using static Norvivex.Creator.Nodes.GPI;
 using Norvivex.Creator.PanelObjects.Groups;
 using System.Linq;
 using System.Windows.Forms;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.General.Nets;
 
 namespace Norvivex.Creator.Properties {
     /// <summary>

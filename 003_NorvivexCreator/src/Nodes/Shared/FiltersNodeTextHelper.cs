@@ -1,5 +1,4 @@
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.PlatformIO;
 using Norvivex.Creator.Properties;
 using Northwoods.Go;
 using System;
