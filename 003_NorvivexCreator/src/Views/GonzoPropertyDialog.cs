@@ -14,7 +14,7 @@ using Norvivex.Creator.Nodes;
 namespace Norvivex.Creator.Views
 {
 
-    public class GonzoPropertyDialog : System.Windows.Forms.Form
+    public partial class GonzoPropertyDialog : System.Windows.Forms.Form
     {
         # region WinDev Defined variables
         private System.Windows.Forms.GroupBox groupCommon;
