@@ -311,7 +311,7 @@ namespace Norvivex.Creator.Views
 
                                     //This will be done only when it happens from the second time.
                                     //If count is changed, the links may disappear or become disjointed.
-                                    if ((gprcVM.InputCount != previousInputCount) || (gprcVM.bgmCount != previousBgmCount))
+                                    if ((gprcVM.InputCount != previousInputCount) || (gprcVM.BgmCount != previousBgmCount))
                                     {
                                         if (System.Windows.Forms.MessageBox.Show("This RC Group already has StRC block(s). Are you sure you want to change the settings?",
                                             "Caution", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.None) == System.Windows.Forms.DialogResult.Yes)
@@ -327,7 +327,7 @@ namespace Norvivex.Creator.Views
                                                     // Only GPRCs in the same RC group as the wizard's
                                                     // group number are rebuilt. A non-numeric group
                                                     // number skips every GPRC.
-                                                    if (int.TryParse(gprcVM.rcGroupNumber, out numberOfRcGroup))
+                                                    if (int.TryParse(gprcVM.RcGroupNumber, out numberOfRcGroup))
                                                     {
                                                         //Will restore links if vm and remote data setting are the same, because button condition can't be compared to vm.
                                                         if (numberOfRcGroup == (int)gprc["rcGroupNumber"]!)
