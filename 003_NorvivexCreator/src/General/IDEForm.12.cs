@@ -108,12 +108,12 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// A PowerShare-X device proxied by this PC is reached through its proxy on this machine,
-        /// at the device's port; the proxy takes a moment to start after LAUNCH.
+        /// A PowerShare-X device is reached through its proxy (on this PC or on a processor), at
+        /// the device's port; a proxy takes a moment to start after LAUNCH.
         /// </summary>
-        private bool ConnectThroughLocalProxy(Gonzo gonzo)
+        private bool ConnectThroughProxy(Gonzo gonzo)
         {
-            var communicator = new TcpLocalCommunicator(gonzo, LocalProxyHost);
+            var communicator = new TcpLocalCommunicator(gonzo, gonzo.ProxyHost);
             for (int attempt = 0; attempt < 5; attempt++)
             {
                 if (communicator.Connect(gonzo.IPPort))
@@ -224,8 +224,9 @@ namespace Norvivex.Creator.General
 
                 List<NetworkNode> devices = scanInfo.GetMatched().OfType<NetworkNode>()
                     .Where(device => !device.IsPowerShareX && !scanInfo.IsDuplicatedAddress(device.IPAddress)).ToList();
-                List<Gonzo> localPsx = PsxProxy == PSXProxyType.DeviceProxyOnly ? new List<Gonzo>() : GetLocallyProxiedPsx();
-                if (devices.Count == 0 && localPsx.Count == 0)
+                CheckRTCDevicePSXProxyValidESP(true);
+                List<Gonzo> psx = GetAbstractNodes<Gonzo>().Where(gonzo => gonzo.IsPowerShareX && !string.IsNullOrEmpty(gonzo.ProxyHost)).ToList();
+                if (devices.Count == 0 && psx.Count == 0)
                 {
                     CloseProgressBarWindow();
                     MessageBox.Show(this, "None of the project's devices was found on the network.", "Go Online", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -257,17 +258,13 @@ namespace Norvivex.Creator.General
                     }
                 }
 
-                if (localPsx.Count > 0)
+                List<Gonzo> localPsx = GetLocallyProxiedPsx();
+                if (localPsx.Count > 0 && !LaunchPsxProxies(localPsx, projectFile))
                 {
-                    if (LaunchPsxProxies(localPsx, projectFile))
-                    {
-                        online.AddRange(localPsx.Where(ConnectThroughLocalProxy));
-                    }
-                    else
-                    {
-                        ApplicationLog.Debug("PSXService", "No PSXService on port " + PSXServicePort);
-                    }
+                    ApplicationLog.Debug("PSXService", "No PSXService on port " + PSXServicePort);
+                    psx = psx.Except(localPsx).ToList();
                 }
+                online.AddRange(psx.Where(ConnectThroughProxy));
 
                 if (online.Count == 0)
                 {
@@ -456,7 +453,8 @@ namespace Norvivex.Creator.General
 
             if (!ExtractFileOnly)
             {
-                GoOnline();
+                // After the caller's going-online flag is gone.
+                BeginInvoke(new Action(GoOnline));
             }
             onComplete(true, scanInfo);
         }
