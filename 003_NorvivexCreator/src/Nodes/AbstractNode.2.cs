@@ -86,9 +86,10 @@ namespace Norvivex.Creator.Nodes
             get { return rightPorts.Count; }
         }
 
-        public int PortCount
+        /// <summary>The number of left ports and of right ports ({left, right}).</summary>
+        public int[] PortCount
         {
-            get { return leftPorts.Count + rightPorts.Count + topPorts.Count + bottomPorts.Count; }
+            get { return new[] { leftPorts.Count, rightPorts.Count }; }
         }
 
         public NodePort[] Ports
