@@ -416,7 +416,7 @@ namespace Norvivex.Creator.Nodes
         /// <param name="insideESP"></param>
         /// <param name="gDoc"></param>
         /// <returns>node port object</returns>
-        public static AbstractNodePort Deserialize(XmlElement item, ESP insideESP, GraphDoc gDoc)
+        public static NodePort Deserialize(XmlElement item, ESP insideESP, GraphDoc gDoc)
         {
             // The "nid", "position" and "index" attributes must be present, or the Value reads
             // throw.
