@@ -3,8 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using Norvivex.Creator.General;
-using Norvivex.Lib.Communication;
-using LogModel = Norvivex.Lib.Communication.LogModel;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views
 {

@@ -265,7 +265,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			if (!lockedGraphUpdate)
 			{
 				double[] array = new double[PlotNumber];
-				ParametricEQ.GenerateFreqs(20.0, 20000.0, log: true, PlotNumber, array);
+				ParametricEQ.GenerateFreqs(20.0, 20000.0, logScale: true, PlotNumber, array);
 				UpdateGraph(array, null, generateDataOnly: false);
 			}
 		}
