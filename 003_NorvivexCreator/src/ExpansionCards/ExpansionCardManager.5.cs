@@ -126,7 +126,7 @@ namespace Norvivex.Creator.ExpansionCards
                 // One port is wired per channel. This loop runs only for analog input and output
                 // streams, whose port count was sized from StreamCount when the composite stream
                 // was built.
-                while (n < node.StreamCount)
+                while (n < ((DigitalStream)node).StreamCount)
                 {
                     // Each cardPinN property holds the physical pin for channel N-1 and replaces
                     // the running pin value; a missing or non-numeric property throws here.
@@ -203,7 +203,7 @@ namespace Norvivex.Creator.ExpansionCards
 
                 n.SetSoIPPrefix(outputPort);
 
-                List<string> propNames = stream.GetPropertyNames();
+                List<string> propNames = new List<string>(stream.GetPropertyNames());
 
                 string nodeIDPropString = "nodeID" + (i + 1);
                 CreatorProperty dialogPropNodeID = stream.GetProperty(nodeIDPropString);

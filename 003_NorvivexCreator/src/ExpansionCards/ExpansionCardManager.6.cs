@@ -759,7 +759,7 @@ namespace Norvivex.Creator.ExpansionCards
             if (rx.IsEmbeddedInDeviceEndpoint && rx.TypeNumber == 7)
             {
 
-                DanteTx devTx = rx.ParentEndpoint;
+                DeviceEndpoint devTx = rx.ParentEndpoint;
             }
         }
         public void SynchroniseHiddenChannels()

@@ -485,7 +485,7 @@ public partial class ExpansionCardManager
 
 	public void RegisterCompositeForm(NodeWindow compositeForm)
 	{
-		((Form)compositeForm).Closed += OnCompositeFormClosed;
+		compositeForm.Closed += OnCompositeFormClosed;
 		AnyCompositeFormsOpen = true;
 	}
 
@@ -848,10 +848,10 @@ public partial class ExpansionCardManager
 		}
 		// View updates are bypassed only while the stream is built and turned back on before the
 		// node is added to the document.
-		ownerDSP.SetProjectViewUpdateBypassState(state: true);
+		ownerDSP.SetProjectViewUpdateBypassState(true);
 		CardStream cardStream = BuildCardStream(danteSlotIndex, nextAvailableChannels, portAlign);
 		Console.WriteLine(cardStream.dump());
-		ownerDSP.SetProjectViewUpdateBypassState(state: false);
+		ownerDSP.SetProjectViewUpdateBypassState(false);
 		DigitalStream digitalStream = (DigitalStream)(object)cardStream.GetCompositeNode();
 		if (digitalStream == null)
 		{

@@ -1,9 +1,17 @@
+using Norvivex.Creator.Config;
 using Norvivex.Creator.Nodes.Shared;
 
 namespace Norvivex.Creator.Nodes
 {
     public abstract partial class NetworkNode
     {
+        /// <summary>A new port of a side's kind that has no place among the side's ports yet
+        /// (index -1); the caller places it.</summary>
+        public NodePort CreatePort(PortInfo info)
+        {
+            return CreatePort(info, -1);
+        }
+
         /// <summary>
         /// A card stream's host port joins the device's ports of its side (once; a card's static
         /// port that is already there stays where it is). The caller reindexes the ports.
