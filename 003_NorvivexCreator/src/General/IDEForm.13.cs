@@ -216,7 +216,8 @@ namespace Norvivex.Creator.General
         {
             if (InvokeRequired)
             {
-                Invoke(new Action<NetworkNode, bool>(PrematureDeath), device, showWarning);
+                // Not Invoke: going offline on the window's thread waits for the death thread to end.
+                BeginInvoke(new Action<NetworkNode, bool>(PrematureDeath), device, showWarning);
                 return;
             }
             if (!IsOnline || !device.IsConnected)
