@@ -244,10 +244,20 @@ namespace Norvivex.Creator.General
                     try
                     {
                         device.Connect();
+                        device.SendCurrentTime();
                         device.SendNetListReq();
                         if (device.IsMainESP && projectFile != null)
                         {
                             device.SendProjectFileReq(projectFile);
+                        }
+                        // The check opens and closes its own connection.
+                        if (device.HasNetListError())
+                        {
+                            throw new Exception("The device reports an error in the netlist it was sent.");
+                        }
+                        if (!device.IsConnected)
+                        {
+                            device.Connect();
                         }
                         online.Add(device);
                     }
@@ -272,6 +282,16 @@ namespace Norvivex.Creator.General
                 }
 
                 IsOnline = true;
+                // The system mute state is the main device's.
+                NetworkNode main = online.FirstOrDefault(device => device.IsMainESP) ?? online[0];
+                try
+                {
+                    IsSystemMute = main.ReceiveSystemMuteInfo()?.SystemMute ?? false;
+                }
+                catch (Exception e)
+                {
+                    ApplicationLog.Error(e);
+                }
                 foreach (NetworkNode device in online)
                 {
                     BringDeviceOnline(device);
