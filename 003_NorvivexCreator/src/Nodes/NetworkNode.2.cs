@@ -209,7 +209,7 @@ namespace Norvivex.Creator.Nodes
                             MessageBoxButtons.OK,
                             MessageBoxIcon.Exclamation,
                             false,
-                            ioType);
+                            ioType.ToString());
 
                             return false;
                         }
@@ -226,7 +226,7 @@ namespace Norvivex.Creator.Nodes
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Exclamation,
 							false,
-							ioType);
+							ioType.ToString());
 
 							return false;
 						}

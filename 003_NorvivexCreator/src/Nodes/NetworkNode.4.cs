@@ -13,11 +13,12 @@ namespace Norvivex.Creator.Nodes
     using Norvivex.Creator.ExpansionCards;
     using Norvivex.Creator.General;
     using Norvivex.Creator.Net;
+    using Norvivex.Creator.Net.Define;
     using Norvivex.Creator.Nodes.Devices;
     using Norvivex.Creator.Nodes.Shared;
     using Norvivex.Creator.PanelObjects.Groups;
     using Norvivex.Creator.PanelObjects.ParameterSets;
-    using Norvivex.Creator.PanelObjects.PanelList;
+    using static Norvivex.Creator.PanelObjects.PanelList;
     using Norvivex.Creator.PanelObjects.Timers;
     using Norvivex.Creator.Properties;
     using static Norvivex.Creator.Net.GatewayManager;

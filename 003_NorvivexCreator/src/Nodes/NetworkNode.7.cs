@@ -8,6 +8,7 @@ namespace Norvivex.Creator.Nodes
 	using Norvivex.Creator.General;
 	using Norvivex.Creator.Net;
 	using Norvivex.Creator.Net.Dante;
+	using Norvivex.Creator.Net.Define;
 	using Norvivex.Creator.Nodes.Shared;
 	using Norvivex.Creator.Properties;
 	using Norvivex.LegoLib;
@@ -782,7 +783,7 @@ namespace Norvivex.Creator.Nodes
 			bool isMatched = false;
 			var expansionCardList = DanteNetworkController.Instance.Model.GetNetworkDeviceList();
 			foreach (ExpansionCard expansionCard in expansionCardList) {
-				DSP ownerDSP = expansionCard.OwnerDsp;
+				NetworkNode ownerDSP = expansionCard.OwnerDsp;
 
 				if (ownerDSP == null || ownerDSP.MacAddress == null)
 					continue;
