@@ -300,6 +300,8 @@ namespace Norvivex.Creator.General
                 {
                     node.OnOnlineStateChange(true);
                 }
+                // End clears a watch thread that stopped itself after the last device was lost.
+                PrematureDeathService.Instance.End();
                 PrematureDeathService.Instance.Start();
                 UpdateAllCommandState();
                 UpdateStatusBarOfConnect();
@@ -340,6 +342,7 @@ namespace Norvivex.Creator.General
             try
             {
                 PrematureDeathService.Instance.End();
+                SpinnerService.Instance.End();
                 IsOnline = false;
                 IsSystemMute = false;
                 foreach (NetworkNode device in GetAbstractNodes<NetworkNode>())
