@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Norvivex.Creator.View {
+namespace Norvivex.Creator.Views {
 	/// <summary>
 	/// Summary description for AboutBoxForm.
 	/// </summary>
@@ -57,7 +57,15 @@ namespace Norvivex.Creator.View {
 			// 
 			// pictureBox2
 			// 
-			this.pictureBox2.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("pictureBox2.BackgroundImage")));
+			// The splash picture is a resource of the form; without its resource file the box shows no picture.
+			try
+			{
+				this.pictureBox2.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("pictureBox2.BackgroundImage")));
+			}
+			catch (System.Resources.MissingManifestResourceException)
+			{
+				this.pictureBox2.BackgroundImage = null;
+			}
 			this.pictureBox2.Location = new System.Drawing.Point(0, 0);
 			this.pictureBox2.Name = "pictureBox2";
 			this.pictureBox2.Size = new System.Drawing.Size(376, 264);
@@ -91,7 +99,7 @@ namespace Norvivex.Creator.View {
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.pictureBox2);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Icon = Norvivex.Creator.General.Global.GetAppIcon();
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "AboutBoxForm";
