@@ -108,6 +108,53 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// The project file that PSXService keeps for the PowerShare-X devices of this PC: the
+        /// reply to GETPROJECTFILE is that word and the COBS-coded bytes up to their final zero.
+        /// Read on a connection of its own, since the reply is not a device message.
+        /// </summary>
+        private byte[] ReceiveProjectFileFromPsxService()
+        {
+            using (var client = new System.Net.Sockets.TcpClient())
+            {
+                if (!client.ConnectAsync(LocalProxyHost, PSXServicePort).Wait(1000))
+                {
+                    return null;
+                }
+                var stream = client.GetStream();
+                stream.ReadTimeout = 5000;
+                byte[] request = CreatorNetClient.Encode.GetBytes("GETPROJECTFILE\0");
+                stream.Write(request, 0, request.Length);
+                var reply = new List<byte>();
+                for (int b = stream.ReadByte(); b > 0; b = stream.ReadByte())
+                {
+                    reply.Add((byte)b);
+                }
+                return CobsDecode(reply.Skip("GETPROJECTFILE".Length).ToList());
+            }
+        }
+
+        /// <summary>
+        /// The reverse of CobsEncode, for the bytes before the final zero.
+        /// </summary>
+        private static byte[] CobsDecode(IList<byte> coded)
+        {
+            var output = new List<byte>(coded.Count);
+            for (int i = 0; i < coded.Count; )
+            {
+                int code = coded[i++];
+                for (int j = 1; j < code && i < coded.Count; j++)
+                {
+                    output.Add(coded[i++]);
+                }
+                if (code < 0xFF && i < coded.Count)
+                {
+                    output.Add(0);
+                }
+            }
+            return output.ToArray();
+        }
+
+        /// <summary>
         /// A PowerShare-X device is reached through its proxy (on this PC or on a processor), at
         /// the device's port; a proxy takes a moment to start after LAUNCH.
         /// </summary>
@@ -425,8 +472,15 @@ namespace Norvivex.Creator.General
             byte[] stored = null;
             try
             {
-                targetESP.Connect();
-                stored = targetESP.ReceiveProjectFile();
+                if (targetESP.IsPowerShareX)
+                {
+                    stored = ReceiveProjectFileFromPsxService();
+                }
+                else
+                {
+                    targetESP.Connect();
+                    stored = targetESP.ReceiveProjectFile();
+                }
             }
             catch (Exception e)
             {
