@@ -94,6 +94,40 @@ namespace Norvivex.Creator.General
             return double.TryParse(majorMinor, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0.0;
         }
 
+        /// <summary>
+        /// The text of a file on a device's FTP server (anonymous login), e.g.
+        /// "ftp://10.0.0.5/%2F/etc/HW_VERSION"; attempts is how many times the read is tried
+        /// before giving up. Empty when the file cannot be read.
+        /// </summary>
+        public static string GetContentsViaFTP(string url, int attempts)
+        {
+            for (int attempt = 0; attempt < Math.Max(1, attempts); attempt++)
+            {
+                try
+                {
+                    var request = (System.Net.FtpWebRequest)System.Net.WebRequest.Create(url);
+                    request.Method = System.Net.WebRequestMethods.Ftp.DownloadFile;
+                    request.UseBinary = false;
+                    request.Timeout = 5000;
+                    using (var response = (System.Net.FtpWebResponse)request.GetResponse())
+                    using (var stream = response.GetResponseStream())
+                    using (var reader = new System.IO.StreamReader(stream))
+                    {
+                        return reader.ReadToEnd();
+                    }
+                }
+                catch (System.Net.WebException)
+                {
+                    // Tried again, up to the attempts given.
+                }
+                catch (UriFormatException)
+                {
+                    return string.Empty;
+                }
+            }
+            return string.Empty;
+        }
+
         #endregion
 
         #region Node IDs
