@@ -269,10 +269,11 @@ namespace Norvivex.Creator.General
                     return;
                 }
 
+                // A processor without output cards cannot go online (it says so itself).
                 List<NetworkNode> devices = scanInfo.GetMatched().OfType<NetworkNode>()
-                    .Where(device => !device.IsPowerShareX && !scanInfo.IsDuplicatedAddress(device.IPAddress)).ToList();
+                    .Where(device => !device.IsPowerShareX && !scanInfo.IsDuplicatedAddress(device.IPAddress) && (!(device is ESP esp) || esp.HasOutputs())).ToList();
                 CheckRTCDevicePSXProxyValidESP(true);
-                List<Gonzo> psx = GetAbstractNodes<Gonzo>().Where(gonzo => gonzo.IsPowerShareX && !string.IsNullOrEmpty(gonzo.ProxyHost)).ToList();
+                List<Gonzo> psx = scanInfo.MatchedGonzoList.Where(gonzo => gonzo.IsPowerShareX && !string.IsNullOrEmpty(gonzo.ProxyHost)).ToList();
                 if (devices.Count == 0 && psx.Count == 0)
                 {
                     CloseProgressBarWindow();
@@ -315,7 +316,7 @@ namespace Norvivex.Creator.General
                     }
                 }
 
-                List<Gonzo> localPsx = GetLocallyProxiedPsx();
+                List<Gonzo> localPsx = psx.Where(gonzo => LocalProxyHost.Equals(gonzo.ProxyHost)).ToList();
                 if (localPsx.Count > 0 && !LaunchPsxProxies(localPsx, projectFile))
                 {
                     ApplicationLog.Debug("PSXService", "No PSXService on port " + PSXServicePort);
@@ -369,7 +370,14 @@ namespace Norvivex.Creator.General
             device.IsCommunicationLost = false;
             device.ResetPingTime();
             device.OnOnlineStateChange(true);
-            device.LevelMonitorStart();
+            try
+            {
+                device.LevelMonitorStart();
+            }
+            catch (Exception e)
+            {
+                ApplicationLog.Error(e);
+            }
             PrematureDeathService.Instance.RegisterDevice(device);
             DeviceStatusPanel?.UpdateRow(device);
         }
