@@ -985,7 +985,7 @@ namespace Norvivex.Creator.Nodes.Logic
                 LogicView view = WiringView;
                 if (view != null && view.GraphDoc != null)
                 {
-                    List<AbstractNode> nodes = view.GraphDoc.GetNodes();
+                    AbstractNode[] nodes = view.GraphDoc.GetNodes();
                     foreach (AbstractNode node in nodes)
                     {
                         // The node list is taken before the loop so removing nodes does not change

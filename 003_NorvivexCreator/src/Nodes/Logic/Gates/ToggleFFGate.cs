@@ -197,7 +197,7 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
                     return;
                 }
             }
-            else if (propertyName.Equals(this.PropActionCount))
+            else if (propertyName.Equals(PropActionCount))
             {
                 // After a resize, the S/R labels and netlist indices must move to the new last two
                 // inputs.

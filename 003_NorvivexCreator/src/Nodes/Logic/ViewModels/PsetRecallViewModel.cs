@@ -17,7 +17,7 @@ namespace Norvivex.Creator.Nodes.Logic.ViewModels
 
         public PsetRecallViewModel(PsetRecallNode node) : base(node)
         {
-            RecallParamSet = new RecallCommand();
+            RecallParamSet = new RecallCommand(this);
         }
 
         public new PsetRecallNode Node
@@ -35,11 +35,33 @@ namespace Norvivex.Creator.Nodes.Logic.ViewModels
             }
         }
 
-        /// <summary>Recalls the parameter set given as parameter.</summary>
+        /// <summary>Recalls the parameter set given as parameter (the set, or its index as the
+        /// window's recall buttons hand it).</summary>
         public ICommand RecallParamSet { get; private set; }
 
         private class RecallCommand : ICommand
         {
+            private readonly PsetRecallViewModel owner;
+
+            public RecallCommand(PsetRecallViewModel owner)
+            {
+                this.owner = owner;
+            }
+
+            private ParameterSet Resolve(object parameter)
+            {
+                ParameterSet pset = parameter as ParameterSet;
+                if (pset != null || !(parameter is int) || owner.ParameterSets == null)
+                    return pset;
+                foreach (object item in owner.ParameterSets)
+                {
+                    ParameterSet candidate = item as ParameterSet;
+                    if (candidate != null && candidate.Index == (int)parameter)
+                        return candidate;
+                }
+                return null;
+            }
+
             public event EventHandler CanExecuteChanged
             {
                 add { CommandManager.RequerySuggested += value; }
@@ -48,13 +70,13 @@ namespace Norvivex.Creator.Nodes.Logic.ViewModels
 
             public bool CanExecute(object parameter)
             {
-                ParameterSet pset = parameter as ParameterSet;
+                ParameterSet pset = Resolve(parameter);
                 return pset != null && pset.CanRecall();
             }
 
             public void Execute(object parameter)
             {
-                ParameterSet pset = parameter as ParameterSet;
+                ParameterSet pset = Resolve(parameter);
                 if (pset != null && pset.CanRecall())
                     pset.DoRecall();
             }
