@@ -6,7 +6,6 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.IO.Views;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.UI;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
 using Northwoods.Go;

@@ -3,7 +3,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Widgets;
 using Northwoods.Go;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
 using IDE.Menus;
 
-using DataRouter = Norvivex.Creator.Nodes.Logic.DataRouter;
 using Norvivex.Creator.Nodes.Devices;
 using System.Windows.Forms;
 using Norvivex.Creator.Properties;

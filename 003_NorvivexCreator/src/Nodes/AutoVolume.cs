@@ -22,6 +22,7 @@ namespace Norvivex.Creator.Nodes
         int minLimit;
         Norvivex.Creator.Forms.Calibration m_CalibrationForm = null;
         bool CalibrationCancelFlg = false;
+        int samples;
 
         public AutoVolume()
         {

@@ -2839,7 +2839,7 @@ namespace Norvivex.Creator.Nodes
         public void SendWinkReq()
         {
             // A one-shot UDP datagram to port 9010. No reply is awaited.
-            IPEndPoint     sendEP    = new IPEndPoint(IPAddress.Parse(this.IPAddress), 9010);
+            IPEndPoint     sendEP    = new IPEndPoint(System.Net.IPAddress.Parse(this.IPAddress), 9010);
             var            sendData  = System.Text.Encoding.UTF8.GetBytes("Wink");
             var            udpClient = new Socket(SocketType.Dgram, ProtocolType.Udp);
             udpClient.SendTo(sendData, sendEP);

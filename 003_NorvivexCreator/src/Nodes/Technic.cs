@@ -15,7 +15,7 @@ using IDE.Menus;
 
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Net.ScanInfoController;
+using static Norvivex.Creator.Net.ScanInfoController;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;
