@@ -470,8 +470,9 @@ namespace Norvivex.Creator.Views
 
 		private BetaconMode PickAverageMode(IEnumerable<Ccxd> ccxds)
 		{
+			// Each panel votes: ControlSpace +1, Betacon -1, an unknown mode 0.
 			int num = (from x in ccxds
-				select x.Mode).Sum<int>();
+				select x.BetaconMode == BetaconMode.ControlSpace ? 1 : (x.BetaconMode == BetaconMode.Betacon ? -1 : 0)).Sum();
 			// Returns ControlSpace when the sum of the modes is zero or positive, including an
 			// empty set, and Betacon only when the sum is negative.
 			if (0 <= num)
