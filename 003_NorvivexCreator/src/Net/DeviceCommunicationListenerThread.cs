@@ -11,7 +11,7 @@ namespace Norvivex.Creator.Net
     /// <summary>
     /// Background reader of a device link. The TCP form below reads the communicator's socket:
     /// on the direct port each STX..ETX frame is an ActionMessage that goes to the reply queue
-    /// (change notices go to the message processor); on the indirect ports (9009, 9802) the text
+    /// (change notices go to the message processor); on the indirect ports (9009, 9802, and 10004 of the local PSXService) the text
     /// that arrives is a reply string for SendIndirectMessage/SendDelimitedMessage. The USB link
     /// replaces ListenerThreadMethod.
     /// </summary>
@@ -91,7 +91,7 @@ namespace Norvivex.Creator.Net
             {
                 NetworkStream stream = client.GetStream();
                 int remotePort = client.RemotePort;
-                bool indirect = remotePort == 9009 || remotePort == 9802 ||
+                bool indirect = remotePort == 9009 || remotePort == 9802 || remotePort == 10004 ||
                                 (Communicator.MyDevice != null && remotePort == Communicator.MyDevice.IndirectPort);
                 var frame = new MemoryStream();
 
