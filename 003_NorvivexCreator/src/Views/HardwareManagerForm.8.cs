@@ -748,6 +748,7 @@ namespace Norvivex.Creator.Views
                 }
 
                 var threadedDeviceCount = selectedDevices.Values.Where(x => x.ThreadedUpdateEnabled).Count();
+                int threadedStarted = 0;
 
 
                 
@@ -867,6 +868,7 @@ namespace Norvivex.Creator.Views
                                     if (UpdateThreadedDeviceFirmware(ThreadedUpdateSequencer.DefaultManager, networkDeviceRow, networkDevice, assemblyFile, updateGroup, targetVersion, callback))
                                     {
                                         haveThreaded = true;
+                                        ++threadedStarted;
                                     }
                                 }
                                 else
@@ -877,6 +879,16 @@ namespace Norvivex.Creator.Views
                             }
                         }
                     }
+                }
+
+                // Threaded devices skipped above (no version chosen, no file, unsupported) never
+                // report; they are taken off the count so that the last started update (or this
+                // line, when those have already ended) hands over the results.
+                int notStarted = threadedDeviceCount - threadedStarted;
+                if (threadedDeviceCount > 0 && notStarted > 0
+                    && Interlocked.Add(ref this.numCallbacksPending, -notStarted) <= 0 && haveThreaded)
+                {
+                    callback(GetUpdateResults());
                 }
             }
             finally
