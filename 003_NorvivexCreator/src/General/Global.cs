@@ -111,7 +111,7 @@ namespace Norvivex.Creator.Nodes
 	/// <summary>
 	/// DSPx1 (0) is the default. StatusBarEx counts DSPx1 as one DSP and DSPx4 as four.
 	/// </summary>
-	public  enum DSPType {DSPx1=0,DSPx4};
+	public  enum DSPType {DSPx1=0,DSPx4,DSPe};
 
 	public  enum InputLevel{None, Green, orange, Red}
 	

@@ -39,5 +39,19 @@ namespace Norvivex.Creator.General
         {
             pool.Clear();
         }
+
+        /// <summary>
+        /// Begins adding or deleting blocks: IDs handed out before and left unused go back to the
+        /// pool; IDs in use stay taken as the nodes hold them.
+        /// </summary>
+        public void StartTransaction(int transactionType)
+        {
+            ClearThePool();
+        }
+
+        public void StartTransaction(UndoManager.TransactionType transactionType)
+        {
+            StartTransaction((int)transactionType);
+        }
     }
 }
