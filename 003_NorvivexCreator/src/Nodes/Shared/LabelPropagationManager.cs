@@ -64,7 +64,7 @@ namespace Norvivex.Creator.Nodes.Shared
 
         /// <summary>
         /// Takes in the ports that the block has now (a new port's current label is its default)
-        /// and forgets the ports that it no longer has.
+        /// and forgets the ports that it no longer has (and ports taken off every block).
         /// </summary>
         public void UpdateDefaultLabelMap(AbstractNode node)
         {
@@ -90,7 +90,7 @@ namespace Norvivex.Creator.Nodes.Shared
 
         private void UpdateSide(AbstractNode node, Dictionary<NodePort, PortPropertyInfo> map, NodePort[] ports, PortAlign align)
         {
-            foreach (var gone in map.Keys.Where(p => p.ParentNode == node && !ports.Contains(p)).ToList())
+            foreach (var gone in map.Keys.Where(p => p.ParentNode == null || (p.ParentNode == node && !ports.Contains(p))).ToList())
             {
                 map.Remove(gone);
             }
