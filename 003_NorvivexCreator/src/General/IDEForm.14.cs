@@ -361,6 +361,12 @@ namespace Norvivex.Creator.General
             SetViewShowGridText();
         }
 
+        public void OnViewWireStyleLine(object sender, EventArgs args) { DoViewWireStyle(WireStyleType.Line); }
+        public void OnViewWireStyleOrthogonalRoundedLineWithJumpOvers(object sender, EventArgs args) { DoViewWireStyle(WireStyleType.OrthogonalRoundedLineWithJumpOvers); }
+        public void OnViewWireStyleOrthogonalRoundedLine(object sender, EventArgs args) { DoViewWireStyle(WireStyleType.OrthogonalRoundedLine); }
+        public void OnViewWireStyleOrthogonalLine(object sender, EventArgs args) { DoViewWireStyle(WireStyleType.OrthogonalLine); }
+        public void OnViewWireStyleBezier(object sender, EventArgs args) { DoViewWireStyle(WireStyleType.Bezier); }
+
         /// <summary>
         /// The zoom box shows the current drawing's zoom.
         /// </summary>
