@@ -6,10 +6,8 @@ using Norvivex.Creator.Nodes.SPModules;
 using System.Windows.Forms;
 using System.Drawing;
 using Norvivex.Creator.Nodes.SPModules.Views;
-using Norvivex.Lib;
 using Xceed.Wpf.Toolkit.Primitives;
 using Newtonsoft.Json;
-using Version = Norvivex.Creator.General.Version;
 using System.Windows.Controls;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views

@@ -105,7 +105,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         {
             // Null when the owner node is not a CRR. Initialization and the label updates then
             // return early.
-            get { return this.OwnerNode as CRR; }
+            get { return this.OwnerNode as Nodes.CRR; }
         }
         #endregion
         #region Class Methods
@@ -176,7 +176,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
             {
                 return;
             }
-            CRR node = this.Node;
+            Nodes.CRR node = this.Node;
             this.InCount = node.CountOfCrrMatrixInput;
             this.OutCount = node.CountOfCrrMatrixOutput - 1;
             this.UpdateTitleText();
@@ -314,7 +314,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
                 this.panelOutLabel.Controls.Add(labelOutNum[i]);
 
                 //Master Volume
-                if (i < Node.FindFirstIndexByTypeFromRightPorts(CRR.CrrPortType.Aux))
+                if (i < Node.FindFirstIndexByTypeFromRightPorts(Nodes.CRR.CrrPortType.Aux))
                 {
                     this.TextBoxMasterVolume.Add(new TextBox());
                     this.TextBoxMasterVolume[i].Name = $"textBoxMasterVolume{labelNum}";
@@ -359,7 +359,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
                 this.textBoxIn[i].ReadOnly = true;
                 this.textBoxIn[i].TabStop = false;
                 //wizard表示小さいから表示ないのは除く
-                CRR.CrrIOInfo info = Node.GetLeftPortInfo(currentIndexOfLeftPorts);
+                Nodes.CRR.CrrIOInfo info = Node.GetLeftPortInfo(currentIndexOfLeftPorts);
                 while (info != null && Node.ExcludeLeftPortType.Contains(info.PortType)) {
                     currentIndexOfLeftPorts += 1;
                     info = Node.GetLeftPortInfo(currentIndexOfLeftPorts);
@@ -371,10 +371,10 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
                 this.panelInText.Controls.Add(textBoxIn[i]);
 
                 // ロック、シグ、Volume, mute Selection 生成
-                CRR.CrrIOInfo inInfo = Node.GetCrrMatrixInputInfo(i);
+                Nodes.CRR.CrrIOInfo inInfo = Node.GetCrrMatrixInputInfo(i);
                 if (inInfo != null) {
-                    if (inInfo.PortType == CRR.CrrPortType.Mic
-                        || inInfo.PortType == CRR.CrrPortType.MicsMix) {
+                    if (inInfo.PortType == Nodes.CRR.CrrPortType.Mic
+                        || inInfo.PortType == Nodes.CRR.CrrPortType.MicsMix) {
                         //Mic Volume
                         this.TextBoxMicMixVolume.Add(new TextBox());
                         var micVol = this.TextBoxMicMixVolume.Count - 1;
@@ -388,15 +388,15 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
                         this.TextBoxMicMixVolume[micVol].TabStop = false;
                         this.UpdateBgColorOfTextBox(TextBoxMicMixVolume[micVol], (bool)Node.GetProperty("micMixMute").GetValue());
 
-                        if (inInfo.PortType == CRR.CrrPortType.Mic) {
+                        if (inInfo.PortType == Nodes.CRR.CrrPortType.Mic) {
                             this.TextBoxMicMixVolume[micVol].Name = $"TextBoxPreMicsVolume{labelNum}";
                             this.TextBoxMicMixVolume[micVol].Tag = "preAecMicsLevel";
                             this.UpdateBgColorOfTextBox(TextBoxMicMixVolume[micVol], (bool)Node.GetProperty("preAecMicsMute").GetValue());
                         }
                         this.panelVolumeAndMuteSelection.Controls.Add(TextBoxMicMixVolume[micVol]);
                     }
-                    if (inInfo.PortType == CRR.CrrPortType.Program
-                        || inInfo.PortType == CRR.CrrPortType.FarEndIn) {
+                    if (inInfo.PortType == Nodes.CRR.CrrPortType.Program
+                        || inInfo.PortType == Nodes.CRR.CrrPortType.FarEndIn) {
                         //non Mic Input Volume
                         this.TextBoxNonMicMixVolume.Add(new TextBox());
                         var nonMicVol = this.TextBoxNonMicMixVolume.Count - 1;
