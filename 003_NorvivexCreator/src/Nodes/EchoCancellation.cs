@@ -1,6 +1,5 @@
 using Norvivex.Creator.Converters;
 using Norvivex.Creator.General;
-using Norvivex.Creator.NetworkDevices;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.SPModules.ViewModels;
 using Norvivex.Creator.Nodes.SPModules.Views;

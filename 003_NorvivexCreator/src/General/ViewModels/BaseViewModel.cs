@@ -9,9 +9,20 @@ namespace Norvivex.Creator.General.ViewModels
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public void NotifyPropertyChanged(string propertyName)
+        /// <summary>
+        /// With no name, every binding of the view model is refreshed.
+        /// </summary>
+        public void NotifyPropertyChanged(string propertyName = "")
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// A node property change refreshes the bindings of that property's name.
+        /// </summary>
+        public void NotifyPropertyChanged(Norvivex.Creator.Properties.CreatorPropertyEventArgs args)
+        {
+            NotifyPropertyChanged(args.Property?.Name ?? "");
         }
     }
 }
