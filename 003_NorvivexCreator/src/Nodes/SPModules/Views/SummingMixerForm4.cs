@@ -11,7 +11,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
     /// </summary>
     public class SummingMixerForm4 : NodePropertyForm
     {
-        public SummingMixerForm4(SPModuleNode summingMixer)
+        public SummingMixerForm4(SummingMixer summingMixer)
             : base(summingMixer)
         {
             AddPropertyRows();
