@@ -833,7 +833,7 @@ namespace Norvivex.Creator.Nodes
             {
                 stringWriter = new StringWriter(new StringBuilder());
 
-                List<PanelList> panelLists = IDEForm.Instance.ProjectPanelLists;
+                var panelLists = IDEForm.Instance.ProjectPanelLists;
                 foreach (PanelList itrPanelList in panelLists)
                 {
                     if (itrPanelList.HasRemote())
