@@ -687,7 +687,8 @@ namespace Norvivex.Creator.General
         /// </summary>
         public static int GetUsableUniqPartID(IGoIdentifiablePart part)
         {
-            int highest = Instance.GetAbstractNodesUnsorted().Select(node => node.PartID).DefaultIfEmpty(0).Max();
+            // Before the window has its tabs there are no blocks to look at.
+            int highest = Instance.tabControlMain == null ? 0 : Instance.GetAbstractNodesUnsorted().Select(node => node.PartID).DefaultIfEmpty(0).Max();
             lastPartID = Math.Max(lastPartID, highest) + 1;
             return lastPartID;
         }
