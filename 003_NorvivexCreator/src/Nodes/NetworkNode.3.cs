@@ -12,11 +12,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 
-using Norvivex.Creator.Dialogs;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Dialogs.MiscDialogs;
 using static Norvivex.Creator.Net.GatewayManager;
 
 

@@ -7,7 +7,6 @@ using System.Reflection;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.General;
-using Norvivex.Creator.General.Contracts;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Nodes.Devices;

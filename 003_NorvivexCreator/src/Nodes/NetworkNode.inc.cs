@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Northwoods.Go;
-using Norvivex.Creator.Nets;
 using IDE.Menus;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Properties;
@@ -15,7 +14,6 @@ using Norvivex.Creator.Views;
 using Norvivex.Creator.Nodes.Shared;
 using Xceed.Wpf.Toolkit;
 using Norvivex.Creator.Net.Define;
-using Norvivex.Creator.Nets.NetList;
 using System.ComponentModel;
 namespace Norvivex.Creator.Nodes
 {
