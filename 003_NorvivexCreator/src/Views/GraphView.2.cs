@@ -280,12 +280,12 @@ namespace Norvivex.Creator.Views
 
 		public bool CanCommandUndo()
 		{
-			return CanUndo();
+			return Document?.UndoManager != null && Document.UndoManager.CanUndo();
 		}
 
 		public bool CanCommandRedo()
 		{
-			return CanRedo();
+			return Document?.UndoManager != null && Document.UndoManager.CanRedo();
 		}
 
 		/// <summary>Whether the selected room controllers may join the RC group (all of one type, none in it yet).</summary>
@@ -317,7 +317,10 @@ namespace Norvivex.Creator.Views
 		public void CommandCopy()
 		{
 			if (CanCommandCopy())
+			{
 				EditCopy();
+				OnCopyCommand(this, EventArgs.Empty);
+			}
 		}
 
 		public void CommandDelete()
@@ -332,6 +335,7 @@ namespace Norvivex.Creator.Views
 			if (!CanCommandCopy())
 				return;
 			EditCopy();
+			OnCopyCommand(this, EventArgs.Empty);
 			OnPasteCommand(this, EventArgs.Empty);
 		}
 
