@@ -241,6 +241,7 @@ namespace Norvivex.Creator.Nodes
         {
             CopiedParametersType = GetType();
             CopiedParameters = new CreatorPropertyCollection(Properties.Where(p => p.AllowCopy));
+            General.IDEForm.Instance.EditClipboard.SetCopyParameterBase(this);
         }
 
         public void PasteParameterMenuItem_Click(object sender, EventArgs args)
