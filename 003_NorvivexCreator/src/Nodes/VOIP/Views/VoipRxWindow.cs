@@ -1,5 +1,5 @@
-using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
+using Norvivex.Creator.Nodes.VOIP.ViewModels;
 
 namespace Norvivex.Creator.Nodes.VOIP.Views
 {
@@ -8,7 +8,7 @@ namespace Norvivex.Creator.Nodes.VOIP.Views
     /// </summary>
     public class VoipRxWindow : NodePropertyWindow
     {
-        public VoipRxWindow(SpViewModel vm)
+        public VoipRxWindow(VoipRxViewModel vm)
             : base(vm)
         {
         }
