@@ -437,11 +437,11 @@ namespace Norvivex.Creator.Nodes.Logic
 										{
 											if( !invertedVal )
 											{
-												subParam += "=" + property.LimitProperty.Step.ToString( "0.0" );
+												subParam += "=" + Convert.ToDouble( property.LimitProperty.Step ).ToString( "0.0" );
 											}
 											else
 											{
-												subParam += "=" + ( property.LimitProperty.Step * -1 ).ToString( "0.0" );
+												subParam += "=" + ( Convert.ToDouble( property.LimitProperty.Step ) * -1 ).ToString( "0.0" );
 											}
 											subParam += "(D)";
 										}

@@ -264,7 +264,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
         }
         protected override AbstractNode CreateAbstractNode(NodesInfo info)
         {
-            var absNode = AbstractNode.CreateInstance(info, CompositeNode);
+            var absNode = AbstractNode.CreateInstance(info, CompositeNode.OwnerDSP);
             // Only gates are bound to the owning node and evaluated on creation. Any other node is
             // returned untouched.
             if (!(absNode is GateModuleNode gate)) return absNode;
