@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.Views
@@ -52,6 +53,8 @@ namespace Norvivex.Creator.Views
         /// <summary>Adds an empty row at the end; PopulateRow fills it.</summary>
         public void AddRow()
         {
+            if (RunOnMainWindowThread(AddRow))
+                return;
             devices.Add(new DeviceInfo());
             listDevices.Items.Add(new ListViewItem(new[] { string.Empty, string.Empty, string.Empty }));
             if (!Visible)
@@ -61,6 +64,8 @@ namespace Norvivex.Creator.Views
         /// <summary>Fills a row with the device that lost its connection.</summary>
         public void PopulateRow(int row, NetworkNode device)
         {
+            if (RunOnMainWindowThread(() => PopulateRow(row, device)))
+                return;
             DeviceInfo info = devices[row];
             info.Label = device.LabelString;
             info.IPAddress = device.IPAddress;
@@ -70,6 +75,18 @@ namespace Norvivex.Creator.Views
             item.SubItems[0].Text = info.Label;
             item.SubItems[1].Text = info.IPAddress;
             item.SubItems[2].Text = info.MacAddress;
+        }
+
+        /// <summary>
+        /// A connection is found lost on a communication thread: the rows are added and the form
+        /// shown on the main window's thread. Returns whether the action was passed there.
+        /// </summary>
+        private static bool RunOnMainWindowThread(Action action)
+        {
+            if (IDEForm.Instance == null || !IDEForm.Instance.InvokeRequired)
+                return false;
+            IDEForm.Instance.Invoke(action);
+            return true;
         }
 
         /// <summary>The device of a MAC address, or null when it is not being reconnected.</summary>

@@ -15,6 +15,8 @@ namespace Norvivex.Creator.Nodes.Devices.Views
             : base(ownerNode)
         {
             AddPropertyRows(prop => prop.Name.IndexOf("fault", StringComparison.OrdinalIgnoreCase) >= 0);
+            if (Body.Controls.Count == 0)
+                Body.Controls.Add(new Label { AutoSize = true, Location = new System.Drawing.Point(8, 12), Text = "This amplifier has no fault output settings." });
         }
 
         public Gonzo Node
