@@ -305,7 +305,7 @@ namespace Norvivex.Creator.General
 				// "__ALL__" expansion below changes it.
 				ArrayList connectable = GetConnectableProperties(mobj);
 				MAPTYPE mapType = GetMapType(mobj.GetType());
-				if(mapType == MAPTYPE.NONE || connectable == null || connectable.Count == 0)
+				if(mapType == MAPTYPE.UNKNOWN || connectable == null || connectable.Count == 0)
 				{
 					return false;
 				}
@@ -474,22 +474,22 @@ namespace Norvivex.Creator.General
 		{
 			if(IDEForm.App.ProjectPanel != null && IDEForm.App.ProjectPanel.Doc != null)
 			{
-				IDEForm.App.ProjectPanel.Doc.NodeAdded   += new NodeEventHandler(OnNodeAdded);
-				IDEForm.App.ProjectPanel.Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+				IDEForm.App.ProjectPanel.Doc.NodeAdded   += new Views.GraphDocEventHandler(OnNodeAdded);
+				IDEForm.App.ProjectPanel.Doc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
 				foreach(AbstractNode node in IDEForm.App.ProjectPanel.Doc.Nodes)
 				{
 					if(node is ESP)
 					{
-						((ESP)node).Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-						((ESP)node).Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
-						foreach(AbstractNode child in ((ESP)node).Doc.Nodes)
+						((ESP)node).CompositeView.GraphDoc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+						((ESP)node).CompositeView.GraphDoc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
+						foreach(AbstractNode child in ((ESP)node).CompositeView.GraphDoc.Nodes)
 						{
-							child.PropertyValueChanged += new NodeEventHandler(OnNodeChanged);
+							child.NodePropertyValueChanged += new NodeEventHandler(OnNodeChanged);
 						}
 					}
 					else if(node is Technic || node is Duplo)
 					{
-						node.PropertyValueChanged += new NodeEventHandler(OnNodeChanged);
+						node.NodePropertyValueChanged += new NodeEventHandler(OnNodeChanged);
 					}
 				}
 			}
@@ -502,58 +502,60 @@ namespace Norvivex.Creator.General
 		{
 			if(IDEForm.App.ProjectPanel != null && IDEForm.App.ProjectPanel.Doc != null)
 			{
-				IDEForm.App.ProjectPanel.Doc.NodeAdded   -= new NodeEventHandler(OnNodeAdded);
-				IDEForm.App.ProjectPanel.Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved);
+				IDEForm.App.ProjectPanel.Doc.NodeAdded   -= new Views.GraphDocEventHandler(OnNodeAdded);
+				IDEForm.App.ProjectPanel.Doc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
 				foreach(AbstractNode node in IDEForm.App.ProjectPanel.Doc.Nodes)
 				{
 					if(node is ESP)
 					{
-						((ESP)node).Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded);
-						((ESP)node).Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved);
-						foreach(AbstractNode child in ((ESP)node).Doc.Nodes)
+						((ESP)node).CompositeView.GraphDoc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded);
+						((ESP)node).CompositeView.GraphDoc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
+						foreach(AbstractNode child in ((ESP)node).CompositeView.GraphDoc.Nodes)
 						{
-							child.PropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
+							child.NodePropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
 						}
 					}
 					else if(node is Technic || node is Duplo)
 					{
-						node.PropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
+						node.NodePropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
 					}
 				}
 			}
 		}
 
-		protected virtual void OnNodeAdded(AbstractNode anode, NodeEventArgs args)
+		protected virtual void OnNodeAdded(object sender, Views.GraphDocEventArgs args)
 		{
+			AbstractNode anode = args.Node;
 			if(anode is ESP)
 			{
-				((ESP)anode).Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-				((ESP)anode).Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
-				foreach(AbstractNode child in ((ESP)anode).Doc.Nodes)
+				((ESP)anode).CompositeView.GraphDoc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+				((ESP)anode).CompositeView.GraphDoc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
+				foreach(AbstractNode child in ((ESP)anode).CompositeView.GraphDoc.Nodes)
 				{
-					child.PropertyValueChanged += new NodeEventHandler(OnNodeChanged);
+					child.NodePropertyValueChanged += new NodeEventHandler(OnNodeChanged);
 				}
 			}
 			// This also runs for ESP nodes, so an ESP gets its own change handler as well as its
 			// children's.
-			anode.PropertyValueChanged += new NodeEventHandler(OnNodeChanged);
+			anode.NodePropertyValueChanged += new NodeEventHandler(OnNodeChanged);
 		}
-		protected virtual void OnNodeRemoved(AbstractNode anode, NodeEventArgs args)
+		protected virtual void OnNodeRemoved(object sender, Views.GraphDocEventArgs args)
 		{
+			AbstractNode anode = args.Node;
 			// Links are dropped before unsubscribing. Children of a removed ESP lose their links
 			// too.
 			DisconnectNodeLinkedWithTarget(anode);
 			if(anode is ESP)
 			{
-				((ESP)anode).Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded);
-				((ESP)anode).Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved);
-				foreach(AbstractNode child in ((ESP)anode).Doc.Nodes)
+				((ESP)anode).CompositeView.GraphDoc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded);
+				((ESP)anode).CompositeView.GraphDoc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
+				foreach(AbstractNode child in ((ESP)anode).CompositeView.GraphDoc.Nodes)
 				{
 					DisconnectNodeLinkedWithTarget(child);
-					child.PropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
+					child.NodePropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
 				}
 			}
-			anode.PropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
+			anode.NodePropertyValueChanged -= new NodeEventHandler(OnNodeChanged);
 
 		}
 		protected virtual void OnNodeChanged(AbstractNode anode, NodeEventArgs args)
@@ -811,7 +813,7 @@ namespace Norvivex.Creator.General
 				abstractTreeNode.Nodes.Add(propTreeNode);
 			}
 		}
-		protected virtual ManagedTreeNode CreateESPTreeNode(ESP esp, ManagedObject ownerObject)
+		protected virtual ManagedTreeNode CreateESPTreeNode(NetworkNode esp, ManagedObject ownerObject)
 		{
 			if(esp == null || ownerObject == null)
 			{
