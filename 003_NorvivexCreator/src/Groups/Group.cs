@@ -441,22 +441,8 @@ namespace Norvivex.Creator.Groups
 			// never pushes the group past its range.
 			if (value > Maximum) value = Maximum; else if (value < Minimum) value = Minimum;
 
-			// Maps each device ID to whether its sending was already locked, so the second pass
-			// only unlocks devices this method locked.
-			Hashtable espList = new Hashtable();
-			// While online, sending is held on every device until all linked values are updated,
-			// then one group command goes out from the main device.
-			if (General.IDEForm.App.m_OnlineMode)
-			{
-				AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
-				foreach (AbstractNode anode in esps)
-				{
-					ESP wesp = (ESP)anode;
-					// Check for the original condition the group given onlines
-					espList.Add(wesp.EspID, wesp.IsLockSendMessage());
-					wesp.LockSendMessage();
-				}
-			}
+			// While online, one group command goes out from the main device once all linked
+			// values are updated.
 			// The offset is applied to every linked level, so each node keeps its own distance
 			// from the group level. Example: group at 0, new value -6 gives offset -6; a node
 			// stored 3 above the group lands at -3.
@@ -476,18 +462,11 @@ namespace Norvivex.Creator.Groups
 				foreach (AbstractNode anode in esps)
 				{
 					ESP wesp = (ESP)anode;
-					if (espList.ContainsKey(wesp.EspID))
-					{
-						// Unlock only when it was not locked originally
-						if (!(bool)espList[wesp.EspID])
-							wesp.UnLockSendMessage();
-						// Only main esp can send
-						if (wesp.IsMainESP())
-							wesp.SendGroup(this, 1, level);
-					}
+					// Only main esp can send, as "GROUPn=value;"
+					if (wesp.IsMainESP)
+						wesp.SendModuleParameterReq(PREFIX + index + "=" + level.ToString("0.0##", System.Globalization.CultureInfo.InvariantCulture) + ";");
 				}
 			}
-			espList.Clear();
 
 		}
 
@@ -519,18 +498,6 @@ namespace Norvivex.Creator.Groups
 			}
 			// A level-only group has no mute, so a non-forced mute change is ignored.
 			if (this.GroupingType == GROUPING_TYPE.Fader) return;
-			Hashtable espList = new Hashtable();
-			if (General.IDEForm.App.m_OnlineMode)
-			{
-				AbstractNode[] esps = General.IDEForm.App.ProjectPanel.GetDevicesList(typeof(ESP));
-				foreach (AbstractNode anode in esps)
-				{
-					ESP wesp = (ESP)anode;
-					// Check for the original condition the group given onlines
-					espList.Add(wesp.EspID, wesp.IsLockSendMessage());
-					wesp.LockSendMessage();
-				}
-			}
 			// The flag is stored before the links are updated and before the event, so handlers
 			// and the device send read the new state.
 			this.mute = value;
@@ -544,18 +511,11 @@ namespace Norvivex.Creator.Groups
 				foreach (AbstractNode anode in esps)
 				{
 					ESP wesp = (ESP)anode;
-					if (espList.ContainsKey(wesp.EspID))
-					{
-						// Unlock only when it was not locked originally
-						if (!(bool)espList[wesp.EspID])
-							wesp.UnLockSendMessage();
-						// Only main esp can send
-						if (wesp.IsMainESP())
-							wesp.SendGroup(this, 2, this.Mute);
-					}
+					// Only main esp can send, as "GROUPn=value;"
+					if (wesp.IsMainESP)
+						wesp.SendModuleParameterReq(PREFIX + index + "=" + (this.Mute ? "O" : "F") + ";");
 				}
 			}
-			espList.Clear();
 
 		}
 
@@ -817,7 +777,7 @@ namespace Norvivex.Creator.Groups
 						anode[strPropertyName] = GroupBaseNode[strPropertyName];
 					}
 				}
-				anode.PropertyValueChanged += new NodeEventHandler(OnNodePropertyChanged);
+				anode.NodePropertyValueChanged += new NodeEventHandler(OnNodePropertyChanged);
 			}
 			return true;
 		}
@@ -986,7 +946,7 @@ namespace Norvivex.Creator.Groups
 				AbstractNode anode = (AbstractNode)mobj;
 				if (!IsLevelNode(anode))
 				{
-					anode.PropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged);
+					anode.NodePropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged);
 				}
 			}
 			base.RemoveRemoteObjectAll();
@@ -1007,7 +967,7 @@ namespace Norvivex.Creator.Groups
 			{
 				AbstractNode anode = (AbstractNode)mobj;
 				if (!IsLevelNode(anode))
-					anode.PropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged);
+					anode.NodePropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged);
 			}
 
 			base.RemoveLink(mobj);
@@ -1464,8 +1424,8 @@ namespace Norvivex.Creator.Groups
 				{
 					if (node.ParentESP != null)
 					{
-					// EspID must parse as an integer.
-					int iESPNum = Int32.Parse(node.ParentESP.EspID);
+					// The device number is the ESP's address index.
+					int iESPNum = node.ParentESP.AddressIndex;
 					strNodeID = iESPNum.ToString();
 						str += String.Format("{0}:{1},",strNodeID, node.NameForDevice);
 					}
@@ -1561,7 +1521,7 @@ namespace Norvivex.Creator.Groups
 				// The first node in pin order supplies the device number and slot ID for the whole
 				// slot.
 				AbstractNode node = (AbstractNode)lyPin.GetByIndex(0);
-				int iNum = Int32.Parse(node.ParentESP.EspID);
+				int iNum = node.ParentESP.AddressIndex;
 				str += iNum.ToString() + ":"  + node.GetNodeNetListID() + "{";
 				foreach(int npin in lyPin.Keys)
 				{
@@ -1607,7 +1567,7 @@ namespace Norvivex.Creator.Groups
 				string[][] aslot = new string[8][];
 
 				int npinCount = 0;
-				foreach(AbstractNode node in forESP.Doc.Nodes)
+				foreach(AbstractNode node in forESP.CompositeView.GraphDoc.Nodes)
 				{
 					if(node is Input)
 					{
@@ -1643,7 +1603,7 @@ namespace Norvivex.Creator.Groups
 				string[][] aslot = new string[8][];
 
 				int npinCount = 0;
-				foreach(AbstractNode node in forESP.Doc.Nodes)
+				foreach(AbstractNode node in forESP.CompositeView.GraphDoc.Nodes)
 				{
 					if(node is Output)
 					{
@@ -1681,7 +1641,7 @@ namespace Norvivex.Creator.Groups
 				{
 					// Look for target
 					int iNodeID = Int32.Parse(strid.Substring(strid.Length - 4));
-					AbstractNode targetNode = forESP.Doc.SearchAbstractNode(iNodeID);
+					AbstractNode targetNode = forESP.CompositeView.GraphDoc.SearchAbstractNode(iNodeID);
 					if( targetNode != null )
 						this.AddNode(targetNode);
 				}
@@ -1714,7 +1674,7 @@ namespace Norvivex.Creator.Groups
 				{
 					// Look for target
 					int nPinNumber = Int32.Parse(strid);
-					AbstractNode targetnode = forESP.Doc.SearchInputOutputNode(nSlotNumber, nPinNumber);
+					AbstractNode targetnode = forESP.CompositeView.GraphDoc.SearchInputOutputNode(nSlotNumber, nPinNumber);
 					if( targetnode != null )
 					{
 						// set base node.
