@@ -40,15 +40,15 @@ namespace Norvivex.Creator.Groups
             {
 				// Only devices present now get handlers in the loop below; devices added later are
 				// hooked in OnNodeAdded.
-				IDEForm.App.ProjectPanel.Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-				IDEForm.App.ProjectPanel.Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+				IDEForm.App.ProjectPanel.Doc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+				IDEForm.App.ProjectPanel.Doc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
 
 		        foreach( AbstractNode node in IDEForm.App.ProjectPanel.Doc.Nodes)
 		        {
 		            if ( node is ESP )
 		            {
-		                ((ESP)node).Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-		                ((ESP)node).Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+		                ((ESP)node).CompositeView.GraphDoc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+		                ((ESP)node).CompositeView.GraphDoc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
 		            }
 		        }
             }
@@ -93,8 +93,8 @@ namespace Norvivex.Creator.Groups
 			this.group.GroupNodeAdded -= new GroupEventHandler(OnGroupChanged);
             if (IDEForm.App.ProjectPanel != null && IDEForm.App.ProjectPanel.Doc != null)
             {
-				IDEForm.App.ProjectPanel.Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded);
-				IDEForm.App.ProjectPanel.Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved);
+				IDEForm.App.ProjectPanel.Doc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded);
+				IDEForm.App.ProjectPanel.Doc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
 
 		        // Unhooks only the devices listed at this moment; a device removed earlier was
 		        // already unhooked in OnNodeRemoved.
@@ -102,8 +102,8 @@ namespace Norvivex.Creator.Groups
 		        {
 		            if ( node is ESP )
 		            {
-		                ((ESP)node).Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded);
-		                ((ESP)node).Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved);
+		                ((ESP)node).CompositeView.GraphDoc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded);
+		                ((ESP)node).CompositeView.GraphDoc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
 		            }
 		        }
             }
@@ -156,7 +156,7 @@ namespace Norvivex.Creator.Groups
         /// <param name="esp"></param>
         private void AddNodeToTreeView (ESP esp)
         {
-            AbstractNode[] modules = esp.GetSPModulesList();
+            AbstractNode[] modules = esp.GetAllModuleNodes().ToArray();
             
             foreach (AbstractNode node in modules)
             {
@@ -185,7 +185,7 @@ namespace Norvivex.Creator.Groups
 			
 			// The label is "device label.module label", for example "ESP1.Gain" for module Gain on
 			// device ESP1.
-			string strLabel = anode.ParentESP.TopLabel.Text + "." + anode.Label.Text;
+			string strLabel = anode.ParentESP.Label.Text + "." + anode.Label.Text;
 			ManagedTreeNode node = new ManagedTreeNode(strLabel, null, (ManagedObject)anode);
 			if (group.ContainsNode(anode))
 				node.Checked = true;
@@ -242,20 +242,22 @@ namespace Norvivex.Creator.Groups
 			}
 		}
 
-		private void OnNodeAdded (AbstractNode anode, NodeEventArgs args)
+		private void OnNodeAdded (object sender, Views.GraphDocEventArgs args)
 		{
+			AbstractNode anode = args.Node;
             // Called for devices and modules alike, so a new device adds its current modules at
             // once.
             this.AddNodeToTreeView (anode);
             if (anode is ESP)
             {
-                ((ESP)anode).Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-                ((ESP)anode).Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+                ((ESP)anode).CompositeView.GraphDoc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+                ((ESP)anode).CompositeView.GraphDoc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
             }
 		}
 
-		private void OnNodeRemoved(AbstractNode anode, NodeEventArgs args)
+		private void OnNodeRemoved(object sender, Views.GraphDocEventArgs args)
 		{
+			AbstractNode anode = args.Node;
 		    try
 		    {
 		        // Any failure to find or remove the entry closes the dialog rather than leave the
@@ -274,8 +276,8 @@ namespace Norvivex.Creator.Groups
             // form.
             if (anode is ESP)
             {
-                ((ESP)anode).Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded);
-                ((ESP)anode).Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved);
+                ((ESP)anode).CompositeView.GraphDoc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded);
+                ((ESP)anode).CompositeView.GraphDoc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved);
             }
 		}
 	}
