@@ -19,6 +19,7 @@ using System.Runtime.InteropServices;
 using Northwoods.Go;
 
 using Timer = Norvivex.Creator.Timers.Timer;
+using NodePort = Norvivex.Creator.Nodes.Shared.NodePort;
 
 
 namespace Norvivex.Creator.General
@@ -811,6 +812,44 @@ namespace Norvivex.Creator.General
 					m_iSameTypeIndex = 0;
 				}
 
+				public void Initialize(AbstractNode TargetNode)
+				{
+					m_ArrayPropertyData = new ArrayList();
+					m_ArrayPropertyName = new ArrayList();
+					m_ArrayInnerBottle = new ArrayList();
+
+					m_iPartsID = TargetNode.PartID;
+					m_DataType = TargetNode.GetType();
+					m_iTypeNumber = TargetNode.TypeNumber;
+					m_Location = TargetNode.Location;
+					m_strText = TargetNode.Text;
+
+					CopyProperty_DataToArray(TargetNode, ref m_ArrayPropertyData, ref m_ArrayPropertyName);
+
+					if(TargetNode.ParentESP != null){
+						m_iParentPartsID = TargetNode.ParentESP.PartID;
+					}else{
+						m_iParentPartsID = -1;
+					}
+
+					// An ESP also keeps one bottle for each node and link of its own drawing.
+					if(TargetNode is ESP){
+						m_mainESP = ((ESP)TargetNode).IsMainESP;
+						if(((ESP)TargetNode).Doc != null){
+							foreach(GoObject InnerObject in ((ESP)TargetNode).Doc){
+								StorageBottle InnerBottle = new StorageBottle();
+								if(InnerObject is AbstractNode){
+									InnerBottle.Initialize((AbstractNode)InnerObject);
+									m_ArrayInnerBottle.Add(InnerBottle);
+								}else if(InnerObject is GraphLink){
+									InnerBottle.Initialize((GraphLink)InnerObject);
+									m_ArrayInnerBottle.Add(InnerBottle);
+								}
+							}
+						}
+					}
+				}
+
 				public void Initialize(GraphLink TargetLink)
 				{
 					m_ArrayPropertyData = new ArrayList();
@@ -875,7 +914,7 @@ namespace Norvivex.Creator.General
 
 							((ESP)TargetObject).Text = m_strText;
 
-						((ESP)TargetObject).MainESP = m_mainESP;
+						((ESP)TargetObject).IsMainESP = m_mainESP;
 
 						int iCount;
 
@@ -1094,13 +1133,13 @@ if(bSearched == false){
 								// ports. Each port's mute flag is reapplied from its current mute
 								// and total polarity.
 								for(n = 0;n < ANode.PortCount[0];n++){
-									AbstractNodePort Port = ANode.GetLeftPort(n);
+									NodePort Port = ANode.GetLeftPort(n);
 
 									ANode.SetPortMuteFlag(Port, ANode.GetPortMute(Port), ANode.GetThisPolarityTotal(Port));
 								}
 
 								for(n = 0;n < ANode.PortCount[1];n++){
-									AbstractNodePort Port = ANode.GetRightPort(n);
+									NodePort Port = ANode.GetRightPort(n);
 
 									ANode.SetPortMuteFlag(Port, ANode.GetPortMute(Port), ANode.GetThisPolarityTotal(Port));
 								}
@@ -1211,9 +1250,9 @@ if(bSearched == false){
 							m_ArrayPropertyData.Add(((AbstractNode)Link.FromNode).PartID);
 
 							int iIndex;
-							iIndex = ((AbstractNode)Link.FromNode).SearchIndexInLeftPort((AbstractNodePort)Link.FromPort);
+							iIndex = ((AbstractNode)Link.FromNode).SearchIndexInLeftPort((NodePort)Link.FromPort);
 							if(iIndex < 0){
-								iIndex = ((AbstractNode)Link.FromNode).SearchIndexInRightPort((AbstractNodePort)Link.FromPort);
+								iIndex = ((AbstractNode)Link.FromNode).SearchIndexInRightPort((NodePort)Link.FromPort);
 								// Port indices are packed into one int. Left ports keep their
 								// index, and right ports get 65536 added. For example, right port
 								// 2 is stored as 65538.
@@ -1230,9 +1269,9 @@ if(bSearched == false){
 							m_ArrayPropertyData.Add(((AbstractNode)Link.ToNode).PartID);
 
 							int iIndex;
-							iIndex = ((AbstractNode)Link.ToNode).SearchIndexInLeftPort((AbstractNodePort)Link.ToPort);
+							iIndex = ((AbstractNode)Link.ToNode).SearchIndexInLeftPort((NodePort)Link.ToPort);
 							if(iIndex < 0){
-								iIndex = ((AbstractNode)Link.ToNode).SearchIndexInRightPort((AbstractNodePort)Link.ToPort);
+								iIndex = ((AbstractNode)Link.ToNode).SearchIndexInRightPort((NodePort)Link.ToPort);
 								iIndex += 65536;
 							}
 							m_ArrayPropertyData.Add(iIndex);
@@ -1324,8 +1363,8 @@ if(bSearched == false){
 							}
 						}
 
-						AbstractNodePort FromPort;
-						AbstractNodePort ToPort;
+						NodePort FromPort;
+						NodePort ToPort;
 
 						// A link between an ESP and a Technic always uses the ESP's top port and
 						// the Technic's bottom port. The stored port indices are ignored in that
@@ -2645,7 +2684,7 @@ if(bSearched == false){
 				// find mainESP
 				ArrayList arrayMainESP = new ArrayList();
 				foreach(ESP ESPNode in arrayESP){
-					if(ESPNode.IsMainESP()){
+					if(ESPNode.IsMainESP){
 						arrayMainESP.Add(ESPNode);
 					}
 				}
@@ -2655,7 +2694,7 @@ if(bSearched == false){
 					// fix :: find out ESP who has lowest PartID number, and set it as Main-ESP
 					case 0:
 						arrayESP.Sort(sort);
-						((ESP)arrayESP[0]).MainESP = true;
+						((ESP)arrayESP[0]).IsMainESP = true;
 						break;
 
 					// no error :: only one mainESP
@@ -2668,7 +2707,7 @@ if(bSearched == false){
 					default:
 						arrayMainESP.Sort(sort);
 						for(int i=1; i<arrayMainESP.Count; i++){
-							((ESP)arrayMainESP[i]).MainESP = false;
+							((ESP)arrayMainESP[i]).IsMainESP = false;
 						}
 						break;
 				}

@@ -498,13 +498,13 @@ namespace Norvivex.Creator.Views {
 			foreach(GoObject oTmp in this) {
 				o = oTmp;
 				if(o is GraphLink) {
-					// Both link ends are assumed to be AbstractNodePort. Any other port type
+					// Both link ends are assumed to be NodePort. Any other port type
 					// throws InvalidCastException here.
-					AbstractNodePort prt = (AbstractNodePort)(((GraphLink)o).FromPort.GoObject);
-					AbstractNode node = prt.AbstractNode;
+					Nodes.Shared.NodePort prt = (Nodes.Shared.NodePort)(((GraphLink)o).FromPort.GoObject);
+					AbstractNode node = prt.ParentNode;
 
-					AbstractNodePort prt2 = (AbstractNodePort)(((GraphLink)o).ToPort.GoObject);
-					AbstractNode node2 = prt2.AbstractNode;
+					Nodes.Shared.NodePort prt2 = (Nodes.Shared.NodePort)(((GraphLink)o).ToPort.GoObject);
+					AbstractNode node2 = prt2.ParentNode;
 					// Only links touching the target ESP directly are written.
 					if(node == targetEsp || node2 == targetEsp) {
 						((GraphLink)o).Serialize(serializer);

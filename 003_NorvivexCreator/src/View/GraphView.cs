@@ -15,6 +15,7 @@ using Norvivex.Creator.Forms;
 using Norvivex.Creator.View;
 using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
 using GPIOCardType = Norvivex.Creator.Nodes.NetworkNode.GPIOCardType;
+using NodePort = Norvivex.Creator.Nodes.Shared.NodePort;
 
 namespace Norvivex.Creator.Views
 {
@@ -305,7 +306,7 @@ namespace Norvivex.Creator.Views
 		/// and returns the first match, or null. The comparison is by reference, so a copied port
 		/// never matches.
 		/// </summary>
-		public GraphLink GetMatchedLink(AbstractNodePort FromPort, AbstractNodePort ToPort)
+		public GraphLink GetMatchedLink(NodePort FromPort, NodePort ToPort)
 		{
 			object[] ObjectList;  
 			GraphLink Result = null;
@@ -1243,10 +1244,10 @@ namespace Norvivex.Creator.Views
                                     {
                                         GraphLink LinkDataBackUp = (GraphLink)LinkData;
                                         int FromNameIndex = IndexofAbstractNodes(((ESP)CopyDataCE).Doc.Nodes, (AbstractNode)LinkDataBackUp.FromNode);
-                                        AbstractNodePort CopyFromPort;
+                                        NodePort CopyFromPort;
                                         if (FromNameIndex >= 0)
                                         {
-                                            int FromPortIndex = IndexofAbstractNodePorts(((ESP)CopyDataCE).Doc.Nodes[FromNameIndex], (AbstractNodePort)LinkDataBackUp.FromPort);
+                                            int FromPortIndex = IndexofAbstractNodePorts(((ESP)CopyDataCE).Doc.Nodes[FromNameIndex], (NodePort)LinkDataBackUp.FromPort);
                                             if (FromPortIndex >= 0)
                                             {
                                                 CopyFromPort = AbstractNodePortfromIndex(((ESP)EditNode).Doc.Nodes[FromNameIndex], FromPortIndex);
@@ -1261,10 +1262,10 @@ namespace Norvivex.Creator.Views
                                             CopyFromPort = null;
                                         }
                                         int ToNameIndex = IndexofAbstractNodes(((ESP)CopyDataCE).Doc.Nodes, (AbstractNode)LinkDataBackUp.ToNode);
-                                        AbstractNodePort CopyToPort;
+                                        NodePort CopyToPort;
                                         if (ToNameIndex >= 0)
                                         {
-                                            int ToPortIndex = IndexofAbstractNodePorts(((ESP)CopyDataCE).Doc.Nodes[ToNameIndex], (AbstractNodePort)LinkDataBackUp.ToPort);
+                                            int ToPortIndex = IndexofAbstractNodePorts(((ESP)CopyDataCE).Doc.Nodes[ToNameIndex], (NodePort)LinkDataBackUp.ToPort);
                                             if (ToPortIndex >= 0)
                                             {
                                                 CopyToPort = AbstractNodePortfromIndex(((ESP)EditNode).Doc.Nodes[ToNameIndex], ToPortIndex);
@@ -1587,10 +1588,10 @@ namespace Norvivex.Creator.Views
 			}
 			return -1;
 		}
-		public static int IndexofAbstractNodePorts(AbstractNode Node, AbstractNodePort TargetPort)
+		public static int IndexofAbstractNodePorts(AbstractNode Node, NodePort TargetPort)
 		{
 			int iCount = 0;
-			foreach(AbstractNodePort AnyObject in Node.Ports)
+			foreach(NodePort AnyObject in Node.Ports)
 			{
 				if(object.ReferenceEquals(AnyObject,TargetPort))
 				{
@@ -1616,10 +1617,10 @@ namespace Norvivex.Creator.Views
 			}
 			return null;
 		}
-		public static AbstractNodePort AbstractNodePortfromIndex(AbstractNode Node, int iIndex)
+		public static NodePort AbstractNodePortfromIndex(AbstractNode Node, int iIndex)
 		{
 			int iCount = 0;
-			foreach(AbstractNodePort AnyPort in Node.Ports)
+			foreach(NodePort AnyPort in Node.Ports)
 			{
 				if(iCount == iIndex)
 				{
@@ -2624,7 +2625,7 @@ namespace Norvivex.Creator.Views
 							MainESPFindRef = this.Doc.FindMainESP();
 							if(MainESPFindRef.Length == 0)
 							{
-								((ESP)obj).MainESP = true;
+								((ESP)obj).IsMainESP = true;
 							}
 						}
 						try
@@ -3234,9 +3235,9 @@ namespace Norvivex.Creator.Views
 			private Type m_MyDataType;
 
 			private AbstractNode	m_FromNode = null;
-			private AbstractNodePort m_FromPort = null;
+			private NodePort m_FromPort = null;
 			private AbstractNode	m_ToNode = null;
-			private AbstractNodePort m_ToPort = null;
+			private NodePort m_ToPort = null;
 			public CheckValueObject()
 			{
 				m_iPartID = -1;
@@ -3257,17 +3258,17 @@ namespace Norvivex.Creator.Views
 					{
 						m_FromNode = (AbstractNode)LinkData.FromNode;
 					}
-					if(LinkData.FromPort != null && LinkData.FromPort is AbstractNodePort)
+					if(LinkData.FromPort != null && LinkData.FromPort is NodePort)
 					{
-						m_FromPort = (AbstractNodePort)LinkData.FromPort;
+						m_FromPort = (NodePort)LinkData.FromPort;
 					}
 					if(LinkData.ToNode != null)
 					{
 						m_ToNode = (AbstractNode)LinkData.ToNode;
 					}
-					if(LinkData.ToPort != null && LinkData.ToPort is AbstractNodePort)
+					if(LinkData.ToPort != null && LinkData.ToPort is NodePort)
 					{
-						m_ToPort = (AbstractNodePort)LinkData.ToPort;
+						m_ToPort = (NodePort)LinkData.ToPort;
 					}
 				}else if(ObjectData is AbstractNode){
 					m_MyDataType = ObjectData.GetType();
@@ -3313,7 +3314,7 @@ namespace Norvivex.Creator.Views
 			{
 				return m_FromNode;
 			}
-			public AbstractNodePort GetFromPort()
+			public NodePort GetFromPort()
 			{
 				return m_FromPort;
 			}
@@ -3321,7 +3322,7 @@ namespace Norvivex.Creator.Views
 			{
 				return m_ToNode;
 			}
-			public AbstractNodePort GetToPort()
+			public NodePort GetToPort()
 			{
 				return m_ToPort;
 			}

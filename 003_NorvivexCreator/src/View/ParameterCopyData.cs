@@ -67,7 +67,7 @@ namespace Norvivex.Creator.View
 		{
 			m_MyDataType = ANode.GetType();
 			this.m_MyDataTypeNumber = ANode.type_number;
-			this.m_MyDataTitle			= string.Copy(ANode.Title);
+			this.m_MyDataTitle			= string.Copy(ANode.TitleString);
 			// Both lists are cleared and filled together, so index i in one matches index i in the
 			// other.
 			this.m_ArrayPropertyNames.Clear();
