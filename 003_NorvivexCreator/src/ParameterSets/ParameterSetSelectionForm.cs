@@ -35,14 +35,14 @@ namespace Norvivex.Creator.ParameterSets
 			if (IDEForm.App.ProjectPanel != null && 
 				IDEForm.App.ProjectPanel.Doc != null)
 			{
-				IDEForm.App.ProjectPanel.Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-				IDEForm.App.ProjectPanel.Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+				IDEForm.App.ProjectPanel.Doc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+				IDEForm.App.ProjectPanel.Doc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
 				foreach (AbstractNode anode in IDEForm.App.ProjectPanel.Doc.Nodes)
 				{
 					if (anode is ESP)
 					{
-						((ESP)anode).Doc.NodeAdded += new NodeEventHandler(OnNodeAdded);
-						((ESP)anode).Doc.NodeRemoved += new NodeEventHandler(OnNodeRemoved);
+						((ESP)anode).CompositeView.GraphDoc.NodeAdded += new Views.GraphDocEventHandler(OnNodeAdded);
+						((ESP)anode).CompositeView.GraphDoc.NodeRemoved += new Views.GraphDocEventHandler(OnNodeRemoved);
 					}
 				}
 			}
@@ -91,14 +91,14 @@ namespace Norvivex.Creator.ParameterSets
 			if (IDEForm.App.ProjectPanel != null && 
 				IDEForm.App.ProjectPanel.Doc != null)
 			{
-				IDEForm.App.ProjectPanel.Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded) ;
-				IDEForm.App.ProjectPanel.Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved) ;
+				IDEForm.App.ProjectPanel.Doc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded) ;
+				IDEForm.App.ProjectPanel.Doc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved) ;
 				foreach (AbstractNode anode in IDEForm.App.ProjectPanel.Doc.Nodes)
 				{
 					if (anode is ESP)
 					{
-						((ESP)anode).Doc.NodeAdded -= new NodeEventHandler(OnNodeAdded) ;
-						((ESP)anode).Doc.NodeRemoved -= new NodeEventHandler(OnNodeRemoved) ;
+						((ESP)anode).CompositeView.GraphDoc.NodeAdded -= new Views.GraphDocEventHandler(OnNodeAdded) ;
+						((ESP)anode).CompositeView.GraphDoc.NodeRemoved -= new Views.GraphDocEventHandler(OnNodeRemoved) ;
 					}
 				}
 			}
@@ -113,7 +113,7 @@ namespace Norvivex.Creator.ParameterSets
 			{
 				if (rootNode.OwnerObject is AbstractNode)
 				{
-					((AbstractNode)(rootNode.OwnerObject)).PropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged); 
+					((AbstractNode)(rootNode.OwnerObject)).NodePropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged); 
 				}
 			}
 			if( disposing )
@@ -155,7 +155,7 @@ namespace Norvivex.Creator.ParameterSets
 
 		private void AddNodeToTreeView(ESP esp)
 		{
-			AbstractNode[] spModules = esp.GetSPModulesList();
+			AbstractNode[] spModules = esp.GetAllModuleNodes().ToArray();
 			foreach (AbstractNode spModule in spModules)
 			{
 				AddNodeToTreeView(spModule);
@@ -190,7 +190,7 @@ namespace Norvivex.Creator.ParameterSets
 				nodeToAdd.Nodes.Add(anode.GetPropertyTree(AbstractNode.DefaultBankName, "Lock", new PropertyModel()));
 			}
 			if (anode.ParentESP != null)
-				nodeToAdd.Text = anode.ParentESP.TopLabel.Text + "." + anode.Label.Text;
+				nodeToAdd.Text = anode.ParentESP.Label.Text + "." + anode.Label.Text;
 			else
 				nodeToAdd.Text = anode.Label.Text;
 
@@ -226,7 +226,7 @@ namespace Norvivex.Creator.ParameterSets
 			TreeView.Nodes.Add(nodeToAdd);
 			// Subscribes per added block; Dispose unsubscribes only for blocks that are root rows
 			// of the tree at that time.
-			anode.PropertyValueChanged += new NodeEventHandler(OnNodePropertyChanged); 
+			anode.NodePropertyValueChanged += new NodeEventHandler(OnNodePropertyChanged); 
 		}
 
 		private void RemoveNodeFromTreeView(AbstractNode anode)
@@ -245,7 +245,7 @@ namespace Norvivex.Creator.ParameterSets
 				treeListNode.Checked = false;
 
 			TreeView.Nodes.Remove(treeListNode);
-			anode.PropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged); 
+			anode.NodePropertyValueChanged -= new NodeEventHandler(OnNodePropertyChanged); 
 		}
 
 		public void OnNodePropertyChanged(AbstractNode node, NodeEventArgs args)
@@ -420,13 +420,15 @@ namespace Norvivex.Creator.ParameterSets
 		}
 
 		#region Events
-		public void OnNodeAdded(AbstractNode anode, NodeEventArgs args)
+		public void OnNodeAdded(object sender, Views.GraphDocEventArgs args)
 		{
+			AbstractNode anode = args.Node;
 			AddNodeToTreeView(anode);
 		}
 
-		public void OnNodeRemoved(AbstractNode anode, NodeEventArgs args)
+		public void OnNodeRemoved(object sender, Views.GraphDocEventArgs args)
 		{
+			AbstractNode anode = args.Node;
 			try
 			{
 				RemoveNodeFromTreeView(anode);
