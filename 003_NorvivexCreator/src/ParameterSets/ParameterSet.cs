@@ -844,7 +844,7 @@ namespace Norvivex.Creator.ParameterSets
 				result = PrefixFmt + (string)snapMap[index];
 			// Duplo snapshots are carried only in the main ESP's string; Technic snapshots go to
 			// the ESP whose PartID matches their ParentESP.
-			if(forEsp.MainESP)
+			if(forEsp.IsMainESP)
 			{
 				AbstractNode[] duplos = IDEForm.App.ProjectPanel.GetDevicesList(typeof(Duplo)) ;
 				foreach(Duplo duplo in duplos)
@@ -873,9 +873,8 @@ namespace Norvivex.Creator.ParameterSets
 			foreach(Technic technic in technics)
 			{
 				if(snapMap.ContainsKey(technic.PartID)==false)continue;
-				// ParentESP is compared with the ESP's PartID, so a Technic is sent only to its
-				// own ESP.
-				if(technic.ParentESP!=((GoNode)forEsp).PartID)continue;
+				// A Technic is sent only to its own ESP.
+				if(technic.ParentESP!=forEsp)continue;
 				string buff = (string)snapMap[technic.PartID];
 				if(buff.Length < 1) continue;
 				string[] infoList = buff.Split(",".ToCharArray());
@@ -996,8 +995,22 @@ namespace Norvivex.Creator.ParameterSets
 				Regex pattern = new Regex(@"\([0-9]{4}\)=.*?{");
 				StringWriter stringWriter = new StringWriter();
 				XmlTextWriter writer = new XmlTextWriter(stringWriter);
-				CreatorSerializer srlzr = new CreatorSerializer(writer);
-				node.Serialize(srlzr, propNames);
+				// The linked properties in the node's bank, as ConvertFrom reads them back.
+				writer.WriteStartElement("bank");
+				writer.WriteAttributeString("name", AbstractNode.DefaultBankName);
+				writer.WriteStartElement("properties");
+				foreach(string propName in propNames)
+				{
+					Norvivex.Creator.Properties.CreatorProperty property = node.GetProperty(propName);
+					if(property == null || property.GetValue() == null) continue;
+					writer.WriteStartElement("property");
+					writer.WriteAttributeString("name", propName);
+					writer.WriteAttributeString("propType", property.PropertyType.FullName);
+					writer.WriteAttributeString("propValue", TypeDescriptor.GetConverter(property.PropertyType).ConvertToString(property.GetValue()));
+					writer.WriteEndElement();
+				}
+				writer.WriteEndElement();
+				writer.WriteEndElement();
 				writer.Close();
 			
 				string content = stringWriter.ToString();
@@ -1075,7 +1088,7 @@ namespace Norvivex.Creator.ParameterSets
 					if(node is Technic && node.ParentESP!=null)
 					{
 						string value = node.SerializePropertyValue(SerializationProtocol.Device, "Lock", this.GetLinkOf(node, "Lock").PresetValue);
-						int espId = int.Parse(node.ParentESP.EspID);
+						int espId = node.ParentESP.AddressIndex;
 						int technicId = ((Technic)node).TechnicID;
 						change = "LOCKPUI{TECHNIC," + espId + "," + technicId.ToString() + "," + value + "};";
 					}
