@@ -109,6 +109,14 @@ namespace Norvivex.Creator.Presets
 		
 		#endregion
 		public int Count { get { return snap.Count; } }
+		/// <summary>Memorizes each of the nodes, as Memorize(node, true) does.</summary>
+		public virtual void Memorize(AbstractNode[] nodes)
+		{
+			foreach (AbstractNode node in nodes)
+			{
+				this.Memorize(node, true);
+			}
+		}
 		public virtual void Memorize(AbstractNode node, bool isAdd)
 		{
 			this.Memorize(node, isAdd, null);
@@ -283,7 +291,7 @@ namespace Norvivex.Creator.Presets
 				MakeNetList(ANode.ParentESP, null);
 				try
 				{
-					String[] arr = ANode.ParentESP.MakeTriggersActionsLinktablesFromPreset(Index);
+					String[] arr = ANode.ParentESP.SerializeNetListTriggerActionLinktable(ANode.ParentESP, Index);
 					TriggersActionsLinktable[ANode.ParentESP] = arr;
 				}
 				catch (Exception)
@@ -343,7 +351,7 @@ namespace Norvivex.Creator.Presets
 					CreatorSerializer serializer = new CreatorSerializer(sw);
 					// The node's serialized netlist text is split on ":" so that each module's
 					// block can be located and cut out of the stored netlist.
-					ANode.Serialize(serializer, strPropertyNames);
+					sw.Write(ANode.SerializeNetList());
 					
 					string TempStr = sw.ToString();
 					String[] SingleParam = TempStr.Split(":".ToCharArray());
@@ -425,7 +433,7 @@ namespace Norvivex.Creator.Presets
 					}
 					// Every non-GPI node in the processor's document is captured again, replacing
 					// any earlier data for it.
-					foreach(GoObject obj in ((ESP)ANode).Doc.Nodes)
+					foreach(GoObject obj in ((ESP)ANode).CompositeView.GraphDoc.Nodes)
 					{
 						if (obj != null && !(obj is GPI))
 						{
@@ -480,7 +488,7 @@ namespace Norvivex.Creator.Presets
 					// previous entry is kept.
 					try
 					{
-						String[] arr = ((ESP)ANode).MakeTriggersActionsLinktablesFromPreset(Index);
+						String[] arr = ((ESP)ANode).SerializeNetListTriggerActionLinktable((ESP)ANode, Index);
 						TriggersActionsLinktable[ANode] = arr;
 					}
 					catch (Exception)
@@ -1246,6 +1254,45 @@ namespace Norvivex.Creator.Presets
             this.MakeNetList(node, null);
         }
 		/// <summary>
+		/// Rebuilds the netlist slot of the node's processor from what is memorized: the preset's
+		/// link table entry, then one ":{...}" block per memorized module of that processor and
+		/// its Technic panels (the node itself with the named properties only, all when the names
+		/// are null), closed by ";". Input, output, GPI and serial blocks carry no preset values.
+		/// </summary>
+		protected virtual void MakeNetList(AbstractNode node, String[] strPropertyNames)
+		{
+			int nIndex = GetNetListIndex(node);
+			if (nIndex == -1)
+				return;
+			ArrayList modules = new ArrayList();
+			foreach (object key in snap.Keys)
+			{
+				if (key is ESP && snap[key] is Hashtable && GetNetListIndex((AbstractNode)key) == nIndex)
+					modules.AddRange(((Hashtable)snap[key]).Keys);
+				else if (key is Technic && GetNetListIndex((AbstractNode)key) == nIndex)
+					modules.Add(key);
+			}
+			if (!(node is ESP) && !modules.Contains(node))
+				modules.Add(node);
+
+			String strNetList = PREFIX + index + "={LINKTABLE={" + index + "=O}}";
+			foreach (AbstractNode module in modules)
+			{
+				if (module is Input || module is Output || module is GPI
+						|| module is Serialin || module is Serialout)
+					continue;
+				Norvivex.Creator.Properties.CreatorPropertyCollection props = module.Properties;
+				if (module == node && strPropertyNames != null)
+				{
+					props = new Norvivex.Creator.Properties.CreatorPropertyCollection();
+					foreach (String strName in strPropertyNames)
+						props.Add(module.GetProperty(strName));
+				}
+				strNetList += ":{" + module.SerializeNetList(props) + "}";
+			}
+			netList[nIndex] = strNetList + ";";
+		}
+		/// <summary>
 		/// Returns the netList slot for the processor that owns node. Slots are handed out in order
 		/// of first request per PartID, so the first processor seen gets 0 and the next new one
 		/// gets 1. It returns -1 when no owning processor can be found.
@@ -1259,11 +1306,10 @@ namespace Norvivex.Creator.Presets
 			}
 			else if (node is Technic)
 			{
-				// For Technic, ParentESP is compared and used as an int PartID rather than as a
-				// node.
-				if(((Technic)node).ParentESP == -1)
+				// A Technic takes the slot of the processor it belongs to.
+				if(((Technic)node).ParentESP == null)
 				    return -1;
-				PartID = ((Technic)node).ParentESP;
+				PartID = ((Technic)node).ParentESP.PartID;
 			}
 			else if( node.ParentESP != null)
 			{
@@ -1318,19 +1364,12 @@ namespace Norvivex.Creator.Presets
 					}
 				}
 			}
-			// The processor ID must parse as an integer; if it does not, only the stored XML is
-			// updated and the netlist and link tables are left untouched.
+			// Without a processor only the stored XML is updated and the netlist and link tables
+			// are left untouched.
 			int espID = -1;
-			try
-			{
-				string espIDStr = ((AbstractNode)technic).ParentESP.EspID;
-
-				espID = int.Parse(espIDStr);
-			}
-			catch
-			{
+			if (((AbstractNode)technic).ParentESP == null)
 				return;
-			}
+			espID = ((AbstractNode)technic).ParentESP.AddressIndex;
 			if (espID == -1)
 				return;
 			for (int i = 0; i < this.netList.Length; ++i)
@@ -1863,7 +1902,7 @@ namespace Norvivex.Creator.Presets
 					}
 					
 					// GPI nodes are never stored in a processor snapshot.
-					foreach (GoObject objECSubNode in ((ESP)ANode).Doc)
+					foreach (GoObject objECSubNode in ((ESP)ANode).CompositeView.GraphDoc)
 					{
 						if (objECSubNode is AbstractNode && !(objECSubNode is GPI))
 						{
@@ -1891,7 +1930,7 @@ namespace Norvivex.Creator.Presets
 						snap.Add(ANode.PartID, ANode.SerializeForRecalAbleData());
 						
 						this.UpdateTargetTreeNode(ANode);
-	                    String[] arr = ((ESP)ANode).MakeTriggersActionsLinktablesFromPreset(Index);
+	                    String[] arr = ((ESP)ANode).SerializeNetListTriggerActionLinktable((ESP)ANode, Index);
 	                    TriggersActionsLinktable[ANode] = arr;
 					}
 
@@ -1916,7 +1955,7 @@ namespace Norvivex.Creator.Presets
 							{
 								if (TriggersActionsLinktable.Contains(ANode))
 								{
-									String[] arr = ((ESP)ANode).MakeTriggersActionsLinktablesFromPreset(Index);
+									String[] arr = ((ESP)ANode).SerializeNetListTriggerActionLinktable((ESP)ANode, Index);
 									TriggersActionsLinktable[ANode] = arr;
 								}
 							}
