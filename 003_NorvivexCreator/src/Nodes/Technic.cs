@@ -3440,5 +3440,11 @@ namespace Norvivex.Creator.Nodes
         /// Levels are assumed to go no lower than -60.
         /// </summary>
         public static readonly double LEVEL_MIN_VALUE = -60;
+
+        /// <summary>The panel is reached over TCP, as the other networked controllers are.</summary>
+        public override DeviceCommunicator CreateCommunicator()
+        {
+            return new Norvivex.Creator.Net.TCP.TcpCommunicator(this);
+        }
 	}
 }
