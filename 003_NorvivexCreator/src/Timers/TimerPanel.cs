@@ -468,16 +468,16 @@ namespace Norvivex.Creator.Timers {
 			if (timer == null) {
 				return;
 			}
-			// Toggles the timer, refreshes its buttons, then sends the trigger to the first main
-			// ESP only.
+			// Toggles the timer, refreshes its buttons, then sends its state to the first main
+			// ESP only, as "TIMERn=O;" (on) or "TIMERn=F;" (off).
 			timer.Active = !timer.Active;
 			ChangeButtonState(timer);
 
 			foreach (Nodes.AbstractNode nd in General.IDEForm.App.ProjectPanel.Doc.Nodes)
 			{
-				if (nd is Nodes.ESP && ((Nodes.ESP)nd).IsMainESP())
+				if (nd is Nodes.ESP && ((Nodes.ESP)nd).IsMainESP)
 				{
-					((Nodes.ESP)nd).SendTimerTriggerPUI(index);
+					((Nodes.ESP)nd).SendModuleParameterReq(Timer.PREFIX + timer.Index + "=" + (timer.Active ? "O" : "F") + ";");
                     break;
 				}
 			}
