@@ -953,7 +953,7 @@ namespace Norvivex.Creator.ExpansionCards {
                             }
 
                             // here is our drop-digital-channels code:
-                            if (gonzo.DigitalRange == Gonzo.DigitalRangeType.DR_FIVE_THRU_EIGHT) {
+                            if (gonzo.DigitalRange == Gonzo.DigitalRangeType.Upper) {
                                 // With the digital range on 5 to 8, channel 6 becomes 2 and
                                 // addresses gonzoInput[1].
                                 channelIndex -= 4;
