@@ -49,10 +49,6 @@ namespace Norvivex.Creator.Groups
 			//常に親ウィンドウの側にしたい。
 			Owner = AppMain.GetMainForm() as Form;
 
-			{ //ボタンの再設定
-				ChangeButtonSet();
-			}
-
 			textBoxLevel.LostFocus += new System.EventHandler(this.OnLevelLostFocus);
 			textBoxLevel.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnLevelKeyUp);
 
@@ -65,13 +61,35 @@ namespace Norvivex.Creator.Groups
 			}
            
             //Set the color of caption and window surface disgorged for the time being.
-            SetTitleColor(Color.FromArgb(60, 80, 90), Color.FromArgb(160, 190, 210));
-            SetBodyColor(Color.FromArgb(160, 170, 190), Color.FromArgb(210, 220, 240));
+            HeaderBackColor1 = Color.FromArgb(60, 80, 90);
+            HeaderBackColor2 = Color.FromArgb(160, 190, 210);
+            BodyBackColor1 = Color.FromArgb(160, 170, 190);
+            BodyBackColor2 = Color.FromArgb(210, 220, 240);
 
             //Basically, you should not change buttons, but this time the color is changed temporarily.
-            ChangeButtonImage(m_Button_Close_SP, GetControlAreaBitmap(m_Button_Close_SP), Color.FromArgb(10, 10, 10), Color.FromArgb(160, 160, 160));
-            ChangeButtonImage(m_Button_Mini_SP, GetControlAreaBitmap(m_Button_Mini_SP), Color.FromArgb(10, 10, 10), Color.FromArgb(160, 160, 160));
-            ChangeButtonImage(m_Button_Undo_SP, GetControlAreaBitmap(m_Button_Undo_SP), Color.FromArgb(10, 10, 10), Color.FromArgb(160, 160, 160));
+            ChangeButtonImage(buttonClose1, GetControlAreaBitmap(buttonClose1), Color.FromArgb(10, 10, 10), Color.FromArgb(160, 160, 160));
+            ChangeButtonImage(buttonMinimum1, GetControlAreaBitmap(buttonMinimum1), Color.FromArgb(10, 10, 10), Color.FromArgb(160, 160, 160));
+            ChangeButtonImage(buttonMaximum1, GetControlAreaBitmap(buttonMaximum1), Color.FromArgb(10, 10, 10), Color.FromArgb(160, 160, 160));
+        }
+
+        /// <summary>
+        /// The title bar as OnPaint draws it (HeaderBackColor1 to HeaderBackColor2, top to bottom)
+        /// under the control, in the control's size.
+        /// </summary>
+        private Bitmap GetControlAreaBitmap(Control control)
+        {
+            Point at = Point.Empty;
+            for (Control c = control; c != null && c != this; c = c.Parent)
+                at.Offset(c.Left, c.Top);
+            Bitmap area = new Bitmap(Math.Max(1, control.Width), Math.Max(1, control.Height));
+            Rectangle title = new Rectangle(0, 0, Math.Max(1, Width - 1), 40);
+            using (Graphics g = Graphics.FromImage(area))
+            using (var brush = new System.Drawing.Drawing2D.LinearGradientBrush(title, HeaderBackColor1, HeaderBackColor2, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+            {
+                g.TranslateTransform(-at.X, -at.Y);
+                g.FillRectangle(brush, title);
+            }
+            return area;
         }
 
         /// <summary>
@@ -419,7 +437,6 @@ namespace Norvivex.Creator.Groups
                     // The text box is hidden, so mute takes its place at the top.
                     buttonMute.Location = new System.Drawing.Point(10, textBoxLevel.Top);
 					Size = new System.Drawing.Size( 120, buttonMute.Bottom + 10 );
-                    ChangeButtonSet();
 					break;
 				case Group.GROUPING_TYPE.Fader:
                     trackBarLevel.Visible = true;
@@ -431,7 +448,6 @@ namespace Norvivex.Creator.Groups
                     label3.Visible = true;
 
                     Size = new System.Drawing.Size(120, trackBarLevel.Bottom + 10);
-                    ChangeButtonSet();
 					break;
 				case Group.GROUPING_TYPE.Both:
                     trackBarLevel.Visible = true;
@@ -443,7 +459,6 @@ namespace Norvivex.Creator.Groups
                     label3.Visible = true;
                     buttonMute.Location = new System.Drawing.Point(10, trackBarLevel.Bottom + 10);
                     Size = new System.Drawing.Size(120, buttonMute.Bottom + 10);
-                    ChangeButtonSet();
 					break;
 
 			}
@@ -489,17 +504,17 @@ namespace Norvivex.Creator.Groups
 
             // When minimised, only the title gradient is drawn, over the icon rectangle moved to
             // the origin. The name is yellow while the window has focus.
-            if (m_WindowInfo != null && m_WindowInfo.IsIconic())
+            if (IsMinimum)
 			{//1:最小化情報コントロールが消えている場合
-				Rectangle rect = m_WindowInfo.GetIconPosition();
+				Rectangle rect = ClientRectangle;
 				rect.Offset(-rect.X, -rect.Y);
 
                 System.Drawing.Drawing2D.LinearGradientBrush linearback;
-                linearback = new System.Drawing.Drawing2D.LinearGradientBrush(rect, m_ColorTitle_LeftTop, m_ColorTitle_RightBottom, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
+                linearback = new System.Drawing.Drawing2D.LinearGradientBrush(rect, HeaderBackColor1, HeaderBackColor2, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
 
                 // Fill the rectangle.
                 e.Graphics.FillRectangle(linearback, rect);
-                if (IsWindowFocused())
+                if (ContainsFocus)
                 {
                     e.Graphics.DrawString(strText, this.Font, Brushes.Yellow, 4, 9);
 
@@ -509,16 +524,16 @@ namespace Norvivex.Creator.Groups
                     e.Graphics.DrawString(strText, this.Font, Brushes.White, 4, 9);
 
                 }
-                DrawWindowEdge(e);
+                PaintFrameLines(e);
 
             }//1:
 			else
 			{
 
 				//ウィンドウの描画　規定では 160 , 170 , 190 , 210 , 220 , 240に設定する
-				Rectangle rect1 = new Rectangle(0,TITLE_HEIGHT, Width - 1, Height - 42);
+				Rectangle rect1 = new Rectangle(0,panelHeader.Height, Width - 1, Height - 42);
                 System.Drawing.Drawing2D.LinearGradientBrush linearback;
-                linearback = new System.Drawing.Drawing2D.LinearGradientBrush(rect1, m_ColorBody_LeftTop, m_ColorBody_RightBottom, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
+                linearback = new System.Drawing.Drawing2D.LinearGradientBrush(rect1, BodyBackColor1, BodyBackColor2, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
 
                 // Fill the rectangle.
                 e.Graphics.FillRectangle(linearback, rect1);
@@ -534,7 +549,7 @@ namespace Norvivex.Creator.Groups
 					e.Graphics.FillRectangle(sb1,0,0, Width - 1, 42 );
 
 					Rectangle rect = new Rectangle(0, 0, Width - 1, 40);
-                    linearback = new System.Drawing.Drawing2D.LinearGradientBrush(rect, m_ColorTitle_LeftTop, m_ColorTitle_RightBottom, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+                    linearback = new System.Drawing.Drawing2D.LinearGradientBrush(rect, HeaderBackColor1, HeaderBackColor2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                     // Fill the rectangle.
                     e.Graphics.FillRectangle(linearback, rect);
 				}
@@ -544,7 +559,7 @@ namespace Norvivex.Creator.Groups
 				e.Graphics.DrawString(strText,this.Font, Brushes.White,5,5+22);
 
 
-                DrawWindowEdge(e);
+                PaintFrameLines(e);
 
 			}//1:else
 		}//エンドメソッド OnPaint
