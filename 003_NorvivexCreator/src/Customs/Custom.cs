@@ -155,16 +155,16 @@ namespace Norvivex.Creator.Customs
 									SortedList tmpList = new SortedList();
 									// The attributes stay as strings here; nothing turns them back
 									// into numbers, colors or fonts in this method.
-									string channel_index = (string)serializer.ReadValue(reader, "index", typeof(string));
-									tmpList.Add("text", (string)serializer.ReadValue(reader, "text", typeof(string)));
-									tmpList.Add("left", (string)serializer.ReadValue(reader, "left", typeof(string)));
-									tmpList.Add("top", (string)serializer.ReadValue(reader, "top", typeof(string)));
-									tmpList.Add("width", (string)serializer.ReadValue(reader, "width", typeof(string)));
-									tmpList.Add("height", (string)serializer.ReadValue(reader, "height", typeof(string)));
-									tmpList.Add("forecolor", (string)serializer.ReadValue(reader, "forecolor", typeof(string)));
-									tmpList.Add("backcolor", (string)serializer.ReadValue(reader, "backcolor", typeof(string)));
-									tmpList.Add("font", (string)serializer.ReadValue(reader, "font", typeof(string)));
-									tmpList.Add("enabled", (string)serializer.ReadValue(reader, "enabled", typeof(string)));
+									string channel_index = (string)serializer.ReadValue(reader, "index", typeof(string), null);
+									tmpList.Add("text", (string)serializer.ReadValue(reader, "text", typeof(string), null));
+									tmpList.Add("left", (string)serializer.ReadValue(reader, "left", typeof(string), null));
+									tmpList.Add("top", (string)serializer.ReadValue(reader, "top", typeof(string), null));
+									tmpList.Add("width", (string)serializer.ReadValue(reader, "width", typeof(string), null));
+									tmpList.Add("height", (string)serializer.ReadValue(reader, "height", typeof(string), null));
+									tmpList.Add("forecolor", (string)serializer.ReadValue(reader, "forecolor", typeof(string), null));
+									tmpList.Add("backcolor", (string)serializer.ReadValue(reader, "backcolor", typeof(string), null));
+									tmpList.Add("font", (string)serializer.ReadValue(reader, "font", typeof(string), null));
+									tmpList.Add("enabled", (string)serializer.ReadValue(reader, "enabled", typeof(string), null));
 									// SortedList.Add throws on a duplicate key, so two channel
 									// elements with the same index stop the load.
 									ctrlList.Add("ctrl" + channel_index, tmpList);
