@@ -2039,13 +2039,11 @@ namespace Norvivex.Creator.Presets
 			// This is the same "(NNNN)=...{" to "={" rewrite that Memorize uses, so added modules
 			// take the form the delete search expects.
 			Regex aReg = new Regex("\\([0-9]{4}\\)=.*?{");
-			CreatorSerializer serializer = new CreatorSerializer(new StringWriter());
-			absNode.Serialize(serializer);
 
 			// Delete the last character from Netlist in order to append a new Module netlist.
 			NetList = NetList.Remove(NetList.Length-1, 1);
-			String SearchString = ((StringWriter)serializer.Writer).ToString();
-			// The serializer ends with "};". That terminator is folded into "}" so that only the
+			String SearchString = absNode.SerializeNetList();
+			// An older netlist line ends with "};". That terminator is folded into "}" so that only the
 			// outer ";" remains at the end of the netlist.
 			SearchString = SearchString.Replace("};", "}");
 			SearchString = aReg.Replace(SearchString, "={");
