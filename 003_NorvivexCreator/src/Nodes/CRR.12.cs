@@ -7,7 +7,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
-using static Norvivex.Creator.Nodes.Shared.GraphData;
 using Newtonsoft.Json.Linq;
 #endregion Headers
 

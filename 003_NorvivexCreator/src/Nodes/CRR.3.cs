@@ -10,7 +10,6 @@ using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.SPModules.Views;
-using Norvivex.Creator.Shapes;
 
 using Northwoods.Go;
 

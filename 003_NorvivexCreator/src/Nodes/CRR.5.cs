@@ -1,5 +1,4 @@
 using Norvivex.Creator.General;
-using Norvivex.Creator.Nodes.DesignReview;
 using Norvivex.Creator.Properties;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -5,18 +5,14 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using Norvivex.Creator.Nodes.SPModules.Views.CRR;
-using Norvivex.Creator.Controller;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.Nodes.SPModules.Interfaces;
 using Serilog;
-using MicsMix = Norvivex.Creator.Nodes.SPModules.MicsMix;
 using System.Windows.Controls;
 using Northwoods.Go;
 using System.Windows;
-using UsbLANRouter = Norvivex.Creator.Nodes.SPModules.UsbLANRouter;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -6,7 +6,6 @@ namespace Norvivex.Creator.Nodes
     using Norvivex.Creator.Nodes.SPModules.Views.CRC;
     using Norvivex.Creator.Nodes.SPModules.Views.CRR;
     using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;
-    using Norvivex.Creator.Nodes.SPModules.Views.CRR.Utility;
     using Norvivex.Creator.Properties;
     using Norvivex.Creator.Views;
     using Norvivex.Creator.Config;

@@ -5,7 +5,6 @@ using Norvivex.Creator.Nodes.SPModules.ViewModels.CRR;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects.RCGroups;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.Generic;
 using Norvivex.Creator.Tree;
 using Norvivex.Creator.Views;
 using IDE.Menus;

@@ -5,7 +5,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.PanelObjects.RCGroups;
 using Norvivex.Creator.Config;
-using Norvivex.Creator.PanelObjects.WzDetachedGroups;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;

@@ -1,9 +1,7 @@
 using Norvivex.Creator;
-using Norvivex.Creator.Dialogs;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Nodes.Properties;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.LegoLib;

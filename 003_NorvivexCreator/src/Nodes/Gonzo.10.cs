@@ -16,7 +16,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.Constraints;
 
 using Norvivex.LegoLib;
 

@@ -16,7 +16,6 @@ using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Nodes.Plugins;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.Editor;
 using Norvivex.Creator.Properties;

@@ -11,7 +11,6 @@ using System.Text.RegularExpressions;
 using Northwoods.Go;
 
 using Norvivex.Creator.Nodes;
-using Norvivex.Creator.Nodes.Blocks;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.Shared;

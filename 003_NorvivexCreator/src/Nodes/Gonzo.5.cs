@@ -2,7 +2,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes.Devices.Views;
-using Norvivex.Creator.Nodes.Properties;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Views;
 using Norvivex.LegoLib;
@@ -16,10 +15,7 @@ using System.Net.NetworkInformation;
 using System.Text;
 using static Norvivex.Creator.Nodes.NetworkNode;
 using static Norvivex.Creator.Net.Dante.DanteNetworkController;
-using static Norvivex.Creator.Net.ServiceProvider;
 using static Norvivex.Creator.Nodes.Shared.NodePort;
-using static Norvivex.Creator.Nodes.ToolBar;
-using static Norvivex.Creator.Workspaces.WorkspaceController;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Utilities;
 using Norvivex.Creator.Views;
 using IDE;
 using Norvivex.Creator.General.ProjectFile;
@@ -16,7 +15,6 @@ using System.ComponentModel;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Windows.Media.TextFormatting;
-using Norvivex.Creator.Utilities.Rest;
 using System.Xml.Linq;
 
 namespace Norvivex.Creator.Nodes

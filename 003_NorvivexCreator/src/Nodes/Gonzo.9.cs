@@ -3,7 +3,6 @@ namespace Norvivex.Creator.Nodes {
     using Northwoods.Go;
 
 
-    using BW = Norvivex.Creator.Nodes.Shared.BroadWidget;
     using Net = Norvivex.Creator.Net;
     using DT = Norvivex.Creator.Net.Define;
     using System.Windows.Forms;

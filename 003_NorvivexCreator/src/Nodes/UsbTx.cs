@@ -10,7 +10,6 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.USB.Views;
 using Norvivex.Creator.Nodes.USB.ViewModels;
 using Norvivex.Creator.Properties;
-using WpfSettings = Norvivex.Creator.Properties.Settings;
 using System.Drawing;
 
 namespace Norvivex.Creator.Nodes
