@@ -183,6 +183,28 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// Text with its full-width characters made narrow: the full-width forms of the ASCII
+        /// characters become those characters and the ideographic space a space, so a room
+        /// combine typed as "\uFF3B\uFF11\uFF0B\uFF12\uFF3D" reads as "[1+2]". Other characters stay.
+        /// </summary>
+        public static string ShapeAllPartitioned(this string text)
+        {
+            var result = new StringBuilder(text.Length);
+            foreach (char c in text)
+            {
+                if (c >= '\uFF01' && c <= '\uFF5E')
+                {
+                    result.Append((char)(c - 0xFEE0));
+                }
+                else
+                {
+                    result.Append(c == '\u3000' ? ' ' : c);
+                }
+            }
+            return result.ToString();
+        }
+
+        /// <summary>
         /// The contents of each top-level bracket pair in text, in order, for brackets given as
         /// (open, close): "[1+2][3|4]" with "[", "]" gives "1+2", "3|4". Text outside the pairs,
         /// and an unclosed pair, are left out.

@@ -524,6 +524,33 @@ namespace Norvivex.Creator.Nodes
                    rcGroup.CanLink(this) && !rcGroup.GetRemoteOwners().Contains(this);
         }
 
+        /// <summary>Puts this CRR alone into the RC group, when it may join it (see CanAddToRCGroup).</summary>
+        public void AddToRCGroup(RCGroup rcGroup)
+        {
+            if (CanAddToRCGroup(rcGroup))
+                rcGroup.AddRemoteObject(this);
+        }
+
+        /// <summary>
+        /// Whether a saved room layout can be rebuilt from its rooms, given as the rectangles of
+        /// its room path: every room is a rectangle of its own, so no two of them overlap (rooms
+        /// may share an edge). Overlapping rectangles make a room of another shape.
+        /// </summary>
+        public bool CanRestoreLayout(List<System.Windows.Shapes.Path> rooms)
+        {
+            for (int i = 0; i < rooms.Count; i++)
+            {
+                for (int j = i + 1; j < rooms.Count; j++)
+                {
+                    System.Windows.Rect overlap = rooms[i].Data.Bounds;
+                    overlap.Intersect(rooms[j].Data.Bounds);
+                    if (!overlap.IsEmpty && overlap.Width > 0 && overlap.Height > 0)
+                        return false;
+                }
+            }
+            return true;
+        }
+
         /// <summary>Puts a kept link (its ends already set) back into the document.</summary>
         private void AddLink(GraphLink link)
         {
