@@ -452,18 +452,9 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public void resetPropertyChangedHandlers()
         {
-            foreach (var prop in GetProperties())
-            {
-                // Removing before adding keeps a single subscription when this runs more than
-                // once, for example after repeated paste.
-                prop.ValueChanged -= this.OnPropertyValueChanged;
-                prop.ValueChanged += this.OnPropertyValueChanged;
-                if (prop.Name == "label")
-                {
-                    prop.ValueChanged -= this.OnLabelValueChanged;
-                    prop.ValueChanged += this.OnLabelValueChanged;
-                }
-            }
+            // Rebinding removes before adding, so a single subscription is kept when this runs
+            // more than once, for example after repeated paste; label changes go through it too.
+            RebindAllPropertyEvents();
         }
 
 

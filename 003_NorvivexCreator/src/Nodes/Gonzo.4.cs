@@ -666,23 +666,23 @@ namespace Norvivex.Creator.Nodes
 			}
 			CreatorProperty p = null;
 
-			p = GetProperty(NetworkNode.PROP_ALARMS_ENABLED);
+			p = GetProperty(PROP_ALARMS_ENABLED);
 			if (p != null) p.ReadOnly = online;
 
 			p = GetProperty(NetworkNode.PROP_NETWORK_TYPE);
 			if (p != null) p.ReadOnly = online;
 
-			p = GetProperty(NetworkNode.PROP_PANEL_BRIGHTNESS);
+			p = GetProperty(PROP_PANEL_BRIGHTNESS);
 			if (p != null) p.ReadOnly = online;
 
-			p = GetProperty(NetworkNode.PROP_USE_POWER_ON_STATE);
+			p = GetProperty(PROP_USE_POWER_ON_STATE);
 			if (p != null) p.ReadOnly = online;
 
 			// Alarm masks 3 to 8 follow the online state; masks with other numbers are left as
 			// they are.
 			for (var i = 3; i < 9; ++i)
 			{
-				p = GetProperty(NetworkNode.PROP_ALARM_MASK + i);
+				p = GetProperty(PROP_ALARM_MASK + i);
 				if (p != null) p.ReadOnly = online;
 			}
 

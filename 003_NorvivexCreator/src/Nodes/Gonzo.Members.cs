@@ -146,6 +146,27 @@ namespace Norvivex.Creator.Nodes
             set { _outputCompositeForm = value; }
         }
 
+        private GonzoSystemStatusForm _systemStatusForm;
+
+        /// <summary>The system status form while it is open, else null.</summary>
+        public GonzoSystemStatusForm GonzoSystemStatusForm
+        {
+            get { return _systemStatusForm != null && !_systemStatusForm.IsDisposed ? _systemStatusForm : null; }
+        }
+
+        /// <summary>
+        /// In system monitor mode (where the fault bundles fill it) the amplifier's system status
+        /// form is shown, made again once it was closed.
+        /// </summary>
+        private void ShowSystemStatusForm()
+        {
+            if (!IDEForm.Instance.IsSystemMonitorMode)
+                return;
+            if (GonzoSystemStatusForm == null)
+                _systemStatusForm = new GonzoSystemStatusForm(this);
+            _systemStatusForm.Show(IDEForm.Instance);
+        }
+
         /// <summary>A closed form is disposed and forgotten, so the next open builds a new one.</summary>
         private void OnCompositeFormClosed(object sender, EventArgs args)
         {
@@ -710,6 +731,145 @@ namespace Norvivex.Creator.Nodes
         private GoDrawing outLine3;
         private GoDrawing outLine5;
         private GoDrawing outLine7;
+        #endregion
+
+        #region Panel and alarm property names
+        public const string PROP_PANEL_BRIGHTNESS = "panelBrightness";
+        public const string PROP_USE_POWER_ON_STATE = "usePowerOnState";
+        /// <summary>Followed by the alarm number (alarmMask3 to alarmMask8).</summary>
+        public const string PROP_ALARM_MASK = "alarmMask";
+        #endregion
+
+        #region Scan, network setup, firmware
+        /// <summary>
+        /// Sets a Gonzo made for a scan result up from it: type, MAC and the address of the
+        /// scanned index. True with bContinue set when its mask differs from the project's (the
+        /// caller skips it); false with bContinue set when the address index could not be given
+        /// to it or another project device has it (the conflict is reported). reconnect stays
+        /// false: a device coming back is found by the caller through its MAC address.
+        /// </summary>
+        public bool InitializeGonzo(ScanResult newHardware, int projectMask, out bool bContinue, out bool reconnect)
+        {
+            bContinue = false;
+            reconnect = false;
+            InitializeNetworkDevice(projectMask, newHardware);
+            int addressIndex = IDEForm.Instance.GetAddressIndex(newHardware.IPAddress);
+            IDEForm.Instance.SetIPAddressFromIndex(this, addressIndex);
+            UpdateBottomStatus();
+
+            if (GatewayMask != IDEForm.Instance.ProjectGatewayMask)
+            {
+                bContinue = true;
+                return true;
+            }
+
+            if (AddressIndex != addressIndex || IDEForm.Instance.ProjectDeviceHasAddressIndex(addressIndex))
+            {
+                if (IsConnected)
+                {
+                    SetOutOfNetworkIP(newHardware.IPAddress);
+                    Disconnect();
+                }
+                ScanInfoController.ReportDeviceIPorTypeConflict(newHardware, IDEForm.Instance.GetProjectDeviceWithAddressIndex(addressIndex), this);
+                bContinue = true;
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Sends a PowerShare-X its network settings: the network type (DHCP or Fixed_IP), then
+        /// for a fixed address the address frame "N" MAC, address, "N", mask, gateway (each
+        /// address as hex octets, as the Ito4 devices take it). True when the device answers
+        /// "SUCCESSFUL"; false when not connected or refused.
+        /// </summary>
+        private bool SendNetworkParametersCore(NetworkTypeType newNetworkType, string newIPAddress, string gatewayMask, string gatewayAddress)
+        {
+            if (!IsConnected)
+                return false;
+
+            var srcAddress = new Address(TargetType.CREATOR, 0);
+            var destAddress = new Address(GetMyTargetType(), HardwareID);
+            Command typeCommand = Command.SendNetworkTypeReq;
+            typeCommand.Parameters = newNetworkType == NetworkTypeType.DHCP ? "DHCP" : "Fixed_IP";
+            ActionMessage typeResponse = Communicator.SendMessage(new ActionMessage(srcAddress, destAddress, typeCommand));
+            if (typeCommand.NeedsResponse && (typeResponse == null || typeResponse.Command.IsError))
+                return false;
+            if (newNetworkType == NetworkTypeType.DHCP)
+                return true;
+
+            Command addressCommand = Command.SendIPAddressReq;
+            addressCommand.Parameters = "N" + MacAddress.Replace("-", "") + HexOctets(newIPAddress) + "N" + HexOctets(gatewayMask) + HexOctets(gatewayAddress);
+            addressCommand.NeedsResponse = true;
+            string response = Communicator.SendIndirectMessage(new ActionMessage(srcAddress, destAddress, addressCommand));
+            return response != null && response.Contains("SUCCESSFUL");
+        }
+
+        /// <summary>A dotted address as two hex digits per octet: "192.168.1.10" gives "C0A8010A".</summary>
+        private static string HexOctets(string address)
+        {
+            return string.Concat(address.Split('.').Select(octet => string.Format("{0:X2}", int.Parse(octet))));
+        }
+
+        /// <summary>
+        /// The address the firmware's 'W' frames are written from (each frame at this address
+        /// plus its offset) and that the 'P' program command names. The designer holds no device
+        /// memory map, so the image is staged from the start of the device's buffer, address 0,
+        /// whatever the model and versions.
+        /// </summary>
+        public static long GetFirmwareStartAddress(bool isGonzo, double fileVersion, double deviceVersion)
+        {
+            return 0;
+        }
+
+        /// <summary>Sends the program's speaker EQ file ahead of the firmware when the device needs it (NeedsEQUpdate, cleared once sent).</summary>
+        private void UpdateEQFile(IProgress progressBar)
+        {
+            if (NeedsEQUpdate)
+                IDEForm.Instance.UploadEQPresetFile(this, progressBar as ProgressBarWindow);
+        }
+        #endregion
+
+        #region Fault and protection texts
+        /// <summary>
+        /// The texts of the fault bits by array slot (see getFaultString): slots 35 to 40 name an
+        /// input fault and are followed by the input number, the others name the fault bit. The
+        /// device's own fault names are not in the designer's sources, so the bits are named by
+        /// number.
+        /// </summary>
+        private static readonly string[] faultStrings = Enumerable.Range(0, 49)
+            .Select(slot => slot >= 35 && slot <= 40 ? "Input fault " + (slot - 34) + " on input " : "Fault " + slot)
+            .ToArray();
+
+        /// <summary>The texts of the protection bits 1 to 7, followed by the channel number (named by number, like faultStrings).</summary>
+        private static readonly string[] protectStrings = Enumerable.Range(0, 8)
+            .Select(bit => "Protection " + bit + " on channel ")
+            .ToArray();
+        #endregion
+
+        #region PowerShare settings
+        /// <summary>The digital input range (channels 1-4 or 5-8 of the digital card).</summary>
+        public DigitalRangeType DigitalRange
+        {
+            get { return (DigitalRangeType)this[PROP_DIGITAL_RANGE]; }
+        }
+
+        /// <summary>
+        /// The expected output voltages ("vpeak", "vrms") of a PowerShare setting, by model title,
+        /// output configuration and global output mode. The designer ships no table of them, so
+        /// none is known and the callers take their fallbacks (GetPowerShareSettingVPeak false).
+        /// </summary>
+        private sealed class PowerShareSettingsTable
+        {
+            private readonly Dictionary<string, double> values = new Dictionary<string, double>();
+
+            public bool Get(string title, object outputConfig, object globalOut, string propName, out double value)
+            {
+                return values.TryGetValue(title + "|" + outputConfig + "|" + globalOut + "|" + propName, out value);
+            }
+        }
+
+        private readonly PowerShareSettingsTable localPowerShareSettings = new PowerShareSettingsTable();
         #endregion
     }
 }
