@@ -532,7 +532,7 @@ namespace Norvivex.Creator.Nodes
         /// contiguous in LeftPorts and RightPorts, and returns the next free port index for each
         /// side. When the card has no ports, both out values equal their start values.
         /// </summary>
-        protected override void IndexSlotPorts(int slotIndex,
+        protected void IndexSlotPorts(int slotIndex,
                                                 int startInIndex,
                                       int startOutIndex,
                                       out int inPortIndex,

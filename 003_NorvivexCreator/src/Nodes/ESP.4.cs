@@ -48,7 +48,7 @@ namespace Norvivex.Creator.Nodes
                     // Special case with four in/out card.  It cannot be selected on the last AES slot
                     if (slotNumber == IO_SLOT_COUNT)
                     {
-                        ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "CannotSelect", IDEForm.Instance.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, false, cardType);
+                        ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "CannotSelect", IDEForm.Instance.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, false, cardType.ToString());
                         return;
                     }
 
@@ -175,7 +175,7 @@ namespace Norvivex.Creator.Nodes
                         ((prevCard != NetworkNode.IOCardType.IN4OUT4) || 
                         (prevTargetProperty.IsReadOnly == true)))
                     {
-                        ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "CannotSelect", IDEForm.Instance.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, false, currentCard);
+                        ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "CannotSelect", IDEForm.Instance.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, false, currentCard.ToString());
                         return;
                     }
 
@@ -184,7 +184,7 @@ namespace Norvivex.Creator.Nodes
                         ((prevCard != NetworkNode.IOCardType.IN4OUT4_NEW) || 
                         (prevTargetProperty.IsReadOnly == true)))
                     {
-                        ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "CannotSelect", IDEForm.Instance.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, false, currentCard);
+                        ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "CannotSelect", IDEForm.Instance.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, false, currentCard.ToString());
                         return;
                     }
                 }

@@ -5,6 +5,7 @@ using System.Linq;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
+using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Nodes.Shared;
 
@@ -218,6 +219,113 @@ namespace Norvivex.Creator.Nodes
         protected override float GetBaseHeightIonode()
         {
             return BASE_HEIGHT_IONODE;
+        }
+        #endregion
+
+        #region Main processor, telemetry, SoIP
+        /// <summary>Whether this processor is the project's main one (its isMainESP property).</summary>
+        public override bool IsMainESP
+        {
+            get
+            {
+                Norvivex.Creator.Properties.CreatorProperty property;
+                return TryGetProperty(PROP_IS_MAINESP, out property) && (bool)property.GetValue();
+            }
+            set
+            {
+                Norvivex.Creator.Properties.CreatorProperty property;
+                if (TryGetProperty(PROP_IS_MAINESP, out property) && (bool)property.GetValue() != value)
+                    property.SetValue(value);
+            }
+        }
+
+        /// <summary>The link to the telemetry service of a telemetry processor, made the first time it goes online.</summary>
+        public TcpTelemetryCommunicator TelemetryCommunicator { get; private set; }
+
+        /// <summary>
+        /// Follows the online state with the telemetry link: online, a telemetry processor opens
+        /// it (port TELEMETRY_IP_PORT) and asks for its telemetry state, whose answer sets the
+        /// cloud ID, telemetry and registration properties; offline the link is closed. The
+        /// property grid then shows the state.
+        /// </summary>
+        public void UpdateTelemetryGUIState()
+        {
+            bool linkWanted = IsTelemetryDevice && IsOnline && IsConnected;
+            if (linkWanted)
+            {
+                if (TelemetryCommunicator == null)
+                    TelemetryCommunicator = new TcpTelemetryCommunicator(this);
+                if (!TelemetryCommunicator.IsConnected && TelemetryCommunicator.Connect())
+                    TelemetryCommunicator.SendMessage(TcpTelemetryCommunicator.REQ_QUERY);
+            }
+            else if (TelemetryCommunicator != null && TelemetryCommunicator.IsConnected)
+            {
+                TelemetryCommunicator.Disconnect();
+                return;
+            }
+
+            if (IDEForm.Instance != null && IDEForm.Instance.PropertyPanel != null)
+                IDEForm.Instance.PropertyPanel.RefreshPropertyGrid(this);
+        }
+
+        /// <summary>
+        /// The processor's gains are addressed by SoIP slot and channel when one of its blocks is
+        /// SoIP addressable; otherwise by their level.
+        /// </summary>
+        public bool NeedsIO()
+        {
+            return GetAbstractNodes<AbstractNode>().Any(node => node.IsSoIPAddressable);
+        }
+        #endregion
+
+        #region Input and output lists, slots
+        /// <summary>Empties the processor's list of input blocks (dspInput).</summary>
+        public void ClearInputsList()
+        {
+            dspInput = new Input[0];
+        }
+
+        /// <summary>Empties the processor's list of output blocks (dspOutput).</summary>
+        public void ClearOutputsList()
+        {
+            dspOutput = new Output[0];
+        }
+
+        /// <summary>Appends an input block to the processor's list (dspInput).</summary>
+        public void AddInputsList(Input input)
+        {
+            dspInput = (dspInput ?? new Input[0]).Concat(new[] { input }).ToArray();
+        }
+
+        /// <summary>Appends an output block to the processor's list (dspOutput).</summary>
+        public void AddOutputsList(Output output)
+        {
+            dspOutput = (dspOutput ?? new Output[0]).Concat(new[] { output }).ToArray();
+        }
+
+        /// <summary>Brings the cards, ports and blocks of the slots in line with the slot properties (see UpdateIOSlots).</summary>
+        public void UpdateSLOTtoESP()
+        {
+            UpdateIOSlots();
+        }
+
+        /// <summary>
+        /// After the cards changed: the routing slots in use are counted again and the ports
+        /// numbered again, as after a change of a slot property.
+        /// </summary>
+        public void UpdateIOCard()
+        {
+            RoutingSlotsUsed = CalculateRoutingSlotsUsed();
+            if (expansionCardManager != null)
+                ReindexAllPorts();
+        }
+
+        /// <summary>Lays out and numbers the ports of every slot in turn, each slot going on from where the one before left off (see IndexSlotPorts).</summary>
+        private void IndexAllPorts()
+        {
+            int inIndex = 0, outIndex = 0;
+            for (int slot = 0; slot < IO_SLOT_COUNT; slot++)
+                IndexSlotPorts(slot, inIndex, outIndex, out inIndex, out outIndex);
         }
         #endregion
     }

@@ -154,15 +154,15 @@ namespace Norvivex.Creator.Nodes
             // green.
             if (maxInputSignal > -2)
             {
-                InputSignalColor = BlockLedRed;
+                InputSignalColor = Utility.BlockLedRed;
             }
             else if (maxInputSignal > -20)
             {
-                InputSignalColor = BlockLedYellow;
+                InputSignalColor = Utility.BlockLedYellow;
             }
             else if (maxInputSignal > -60)
             {
-                InputSignalColor = BlockLedGreen;
+                InputSignalColor = Utility.BlockLedGreen;
             }
             else
             {
@@ -173,15 +173,15 @@ namespace Norvivex.Creator.Nodes
             // to maxOutputSignal.
             if (maxOutputSignal > -2)
             {
-                OutputSignalColor = BlockLedRed;
+                OutputSignalColor = Utility.BlockLedRed;
             }
             else if (maxOutputSignal > -20)
             {
-                OutputSignalColor = BlockLedYellow;
+                OutputSignalColor = Utility.BlockLedYellow;
             }
             else if (maxOutputSignal > -60)
             {
-                OutputSignalColor = BlockLedGreen;
+                OutputSignalColor = Utility.BlockLedGreen;
             }
             else
             {
@@ -599,9 +599,9 @@ namespace Norvivex.Creator.Nodes
                 {
                     file = new StreamWriter(tempNetList, false, IDEForm.Instance.Encoding);
                     file.WriteLine("[MISC]");
-                    // The [MISC] header must come before the core netlist. Only NormalUVA and
-                    // DSPx4 write a DSP count, and other DSP types write just the header.
-                    if (DspType == DSPType.NormalUVA)
+                    // The [MISC] header must come before the core netlist. DSPx1 writes DSP=1
+                    // and DSPx4 DSP=4.
+                    if (DspType == DSPType.DSPx1)
                         file.WriteLine("DSP=1");
                     else if (DspType == DSPType.DSPx4)
                         file.WriteLine("DSP=4");

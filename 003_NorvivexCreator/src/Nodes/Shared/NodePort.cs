@@ -228,8 +228,8 @@ namespace Norvivex.Creator.Nodes.Shared
                 OnLinkRemoved?.Invoke(this, args);
         }
 
-        /// <summary>Numbers the ports in their order, from start.</summary>
-        public static void ReindexPorts(IEnumerable<NodePort> ports, int start = 0, bool renameLabels = false)
+        /// <summary>Numbers the ports in their order, from start; gives the index after the last one.</summary>
+        public static int ReindexPorts(IEnumerable<NodePort> ports, int start = 0, bool renameLabels = false)
         {
             int index = start;
             foreach (NodePort port in ports)
@@ -238,11 +238,12 @@ namespace Norvivex.Creator.Nodes.Shared
                 if (renameLabels && port.Label != null)
                     port.Label.Text = index.ToString();
             }
+            return index;
         }
 
-        public static void ReindexPorts(NodePortCollection ports, int start = 0, bool renameLabels = false)
+        public static int ReindexPorts(NodePortCollection ports, int start = 0, bool renameLabels = false)
         {
-            ReindexPorts(ports.Cast<NodePort>(), start, renameLabels);
+            return ReindexPorts(ports.Cast<NodePort>(), start, renameLabels);
         }
 
         public override string ToString()
