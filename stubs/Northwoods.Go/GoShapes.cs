@@ -87,6 +87,16 @@ namespace Northwoods.Go
             UpdateBoundsFromPoints();
         }
 
+        public void StartAt(float x, float y)
+        {
+            StartAt(new PointF(x, y));
+        }
+
+        public void LineTo(float x, float y)
+        {
+            LineTo(new PointF(x, y));
+        }
+
         public void LineTo(PointF p)
         {
             if (myFigures.Count == 0) myFigures.Add(new List<PointF>());

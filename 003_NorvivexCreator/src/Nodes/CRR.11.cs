@@ -270,12 +270,12 @@ namespace Norvivex.Creator.Nodes
 
             // The stored lists are cut or padded to the wizard length, so only entries the wizard
             // shows are compared.
-            bool[] telSrc = GetStereoSrc(PROP_TEL_SRC_LIST, viewmodel.FarEndStereo.Count);
+            bool[] telSrc = GetStereoSrc(PROP_TEL_SRC_LIST, viewmodel.FarEndStereo.Length);
             if (!viewmodel.FarEndStereo.SequenceEqual(telSrc))
             {
                 return true;
             }
-            bool[] auxSrc = GetStereoSrc(PROP_AUX_SRC_LIST, viewmodel.AuxStereo.Count);
+            bool[] auxSrc = GetStereoSrc(PROP_AUX_SRC_LIST, viewmodel.AuxStereo.Length);
             if (!viewmodel.AuxStereo.SequenceEqual(auxSrc))
             {
                 return true;

@@ -133,7 +133,7 @@ namespace Norvivex.Creator.Nodes
                             bool shouldBeDigital = false;
                             {
                                 // for port body LeftTexts
-                                if (DigitalCard != DigitalCardType.NotInstalled)
+                                if (DigitalCard != DigitalCardType.None)
                                 {
                                     // Wraps the running digital-card count into 1..IO_SLOT_COUNT
                                     // to pick the input source property. With 4 slots, the 5th
@@ -504,7 +504,7 @@ namespace Norvivex.Creator.Nodes
                     }
 
                     IOCardType iOCardType = (IOCardType)this[PROP_IOSLOT + i];
-                    if (iOCardType != IOCardType.NotInstalled)
+                    if (iOCardType != IOCardType.NOCARD)
                     {
                         // One entry covers the IO nodes of slot indices i-1 and i, each sorted by
                         // pin.

@@ -792,7 +792,7 @@ namespace Norvivex.Creator.Nodes
                         // Links are removed from the document while port.Links is being
                         // enumerated, so this depends on that collection allowing changes during
                         // the loop.
-                        View.Document.Remove(link);
+                        View.Document.Remove((GoObject)link);
                     }
                 }
             }
