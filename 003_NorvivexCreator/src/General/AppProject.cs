@@ -2824,7 +2824,7 @@ if(bSearched == false){
 				TargetEsp = (ESP)node;
 						
 				// ESPs that are not connected to hardware are skipped for the device message only.
-				if(TargetEsp.IsConnectedToDevice == false){
+				if(TargetEsp.IsConnected == false){
 					continue;
 				}
 
@@ -2860,7 +2860,7 @@ if(bSearched == false){
 			foreach(AbstractNode node in arraNowDevice){
 				TargetEsp = (ESP)node;
 						
-				if(TargetEsp.IsConnectedToDevice == false){
+				if(TargetEsp.IsConnected == false){
 					continue;
 				}
 

@@ -435,11 +435,11 @@ namespace Norvivex.Creator.Views
 							AbstractNode FromSelectNode = NowBackup2.GetFromNode();
 							AbstractNode ToSelectNode = NowBackup2.GetToNode();
 							// The link works in either direction. When the ESP has no free Technic
-							// space, the link is removed again. When it has space, the Technic
-							// records the ESP both as an object and by PartID.
+							// ID, the link is removed again. When it has one, the Technic
+							// records the ESP as its parent.
 							if((FromSelectNode is ESP) == true && (ToSelectNode is Technic) == true)
 							{
-								if((((ESP)FromSelectNode).IsFreeTechnicSpace() == false))
+								if((((ESP)FromSelectNode).GetUsableTechnicID() == -1))
 								{
 									GraphLink LinkTarget = GetMatchedLink(NowBackup2.GetFromPort(), NowBackup2.GetToPort());
 									if(LinkTarget != null)
@@ -448,11 +448,10 @@ namespace Norvivex.Creator.Views
 									}
 								}else{
 									ToSelectNode.ParentESP   = (ESP)FromSelectNode;
-									((Technic)ToSelectNode).ParentESP = FromSelectNode.PartID;
 								}
 							}else if((FromSelectNode is Technic) == true && (ToSelectNode is ESP) == true)
 							{
-								if((((ESP)ToSelectNode).IsFreeTechnicSpace() == false))
+								if((((ESP)ToSelectNode).GetUsableTechnicID() == -1))
 								{
 									GraphLink LinkTarget = GetMatchedLink(NowBackup2.GetFromPort(), NowBackup2.GetToPort());
 									if(LinkTarget != null)
@@ -461,7 +460,6 @@ namespace Norvivex.Creator.Views
 									}
 								}else{
 									FromSelectNode.ParentESP   = (ESP)ToSelectNode;
-									((Technic)FromSelectNode).ParentESP = ToSelectNode.PartID;
 								}
 							}
 						}
@@ -1320,7 +1318,7 @@ namespace Norvivex.Creator.Views
                                 }
                                 TargetDoc = Doc;
                                 NewObjectList.Add(EditNode);
-                                ((ESP)EditNode).MakeESPView();
+                                // The main window made the ESP's view when Doc.Add raised NodeAdded.
                                 EditNode.InvalidateViews();
                                 // Clipboard locations are offsets from the top-left node (see
                                 // OnCopyCommand), so adding the paste point moves the whole group
@@ -1393,7 +1391,7 @@ namespace Norvivex.Creator.Views
                                     if (MultiESPPaste == false && !object.ReferenceEquals(((AbstractNode)EditNode).ParentESP, Owner))
                                     {
                                         MultiESPPaste = true;
-                                        AnotherView = ((AbstractNode)EditNode).ParentESP.canvas.View;
+                                        AnotherView = ((AbstractNode)EditNode).ParentESP.CompositeView;
                                     }
                                     ((AbstractNode)EditNode).ParentESP = this.Owner;
                                     UniqueNameNumber(EditNode);
@@ -2564,7 +2562,7 @@ namespace Norvivex.Creator.Views
 				if (paths.Length > 0)
 				{
 					// only open the first file being dropped
-					IDEForm.App.OnFileOpen(this, EventArgs.Empty, paths[0]);
+					IDEForm.App.DoFileOpen(paths[0]);
 				}
 			}
 			else if (evt.Data.GetDataPresent(typeof(SubTreeNode)))
@@ -2647,11 +2645,7 @@ namespace Norvivex.Creator.Views
 						}
 						FinishTransaction("Insert from TreeView");
 						UpdateFormInfo(Document);
-						if(obj is ESP)
-						{
-							ESP newEsp = obj as ESP;
-							newEsp.MakeESPView();
-						}
+						// The main window makes an ESP's view when the ESP enters the document (NodeAdded).
 						Document.UpdateViews();
 						IDEForm.SetChangeFlag(true);
 						AppProject.Instance.ChangeModuleData();
@@ -2991,12 +2985,8 @@ namespace Norvivex.Creator.Views
 				}
 			}
 			UpdateFormInfo(this.Document);
-			if (ANode is ESP)
-			{
-				ESP newEsp = ANode as ESP;
-				newEsp.MakeESPView();
-			}
-			else if (ANode is Duplo || ANode is Technic)
+			// The main window makes an ESP's view when the ESP enters the document (NodeAdded).
+			if (ANode is Duplo || ANode is Technic)
 			{
 				AppProject.Instance.RefreshPresets();
 			}
