@@ -2541,12 +2541,12 @@ namespace Norvivex.Creator.Forms
                 // The lock is set only after the file parses. The finally block clears it and
                 // redraws whether deserialization succeeds or not.
                 _lockedGraphUpdate = true;
-                Node.DeserializeSettings(xDoc.FirstChild);
+                Util.FileSerializableHelper.LoadFromFile(Node.MakeSharedPeqSettings(), null, oDialog.Filter, "LoadSettingsError", "Load Settings", fileName);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(IDEForm.Instance, ex.Message, "Load Settings");
-                Logger.Error(ex);
+                ApplicationLog.Error(ex);
             }
             finally
             {
@@ -2574,18 +2574,14 @@ namespace Norvivex.Creator.Forms
 
             try
             {
-                xtw = new XmlTextWriter(fileName, IDEForm.Instance.Encoding);
-                Node.SerializeSettings(xtw);
-                // The writer is closed on success here and on failure in the catch, so the file is
-                // released either way.
-                xtw.Close();
+                Util.FileSerializableHelper.WriteSettings(Node.MakeSharedPeqSettings(), fileName);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(IDEForm.Instance, ex.Message, "Save Settings");
                 if (xtw != null)
                     xtw.Close();
-                Logger.Error(ex);
+                ApplicationLog.Error(ex);
             }
         }
 
@@ -2617,7 +2613,7 @@ namespace Norvivex.Creator.Forms
             bool inputVoltages = false;
             double[] freqDataArray = new double[numberOfPoints];
 
-            this.Node.GenerateFreqs(startFreq, endFreq, logScale, numberOfPoints, freqDataArray);
+            ParametricEQ.GenerateFreqs(startFreq, endFreq, logScale, numberOfPoints, freqDataArray);
             UpdateGraph(freqDataArray, null, inputVoltages);
         }
 
@@ -2951,7 +2947,7 @@ namespace Norvivex.Creator.Forms
             bool useJavaScriptData = false;
             if (useJavaScriptData)
             {
-                Node.DumpGraphData(dataPlotter.YData);
+                ParametricEQ.DumpGraphData(dataPlotter.YData);
             }
             else
             {

@@ -455,11 +455,11 @@ namespace Norvivex.Creator.Forms
                 doc.Load(filename);
                 // FirstChild is the document's first node. When the file has an XML declaration,
                 // that declaration is the first node, not the root element.
-                Node.DeserializeSettings( doc.FirstChild );
+                Node.DeserializeSettings( doc.FirstChild, SerialNode.DeserializeMode.AskUserAboutPsetBindings );
             } catch( Exception e2 ) {
                 // Any load failure is shown and logged, and nothing is rethrown.
                 MessageBox.Show(IDEForm.Instance, e2.Message,"Load Settings");
-                Logger.Error( e2 );
+                ApplicationLog.Error( e2 );
             }
         }
 
@@ -491,7 +491,7 @@ namespace Norvivex.Creator.Forms
                 MessageBox.Show(IDEForm.Instance, e1.Message,"Save Settings");
                 // The writer is closed on the failure path too, so the file handle is released.
                 if( xmlSaveDoc != null) xmlSaveDoc.Close();
-                Logger.Error( e1 );
+                ApplicationLog.Error( e1 );
             }
         }
 
@@ -649,15 +649,17 @@ namespace Norvivex.Creator.Forms
 
                 // Only ParameterSet and Timer objects are recalled; other linked panel objects are
                 // ignored.
-                if (panelObject is ParameterSet)
+                if (panelObject is PanelObjects.ParameterSets.ParameterSet)
                 {
-                    ((ParameterSet)panelObject).DoRecall();
-                }else if (panelObject is Norvivex.Creator.PanelObjects.Timer)
+                    ((PanelObjects.ParameterSets.ParameterSet)panelObject).DoRecall();
+                }else if (panelObject is PanelObjects.Timers.Timer)
                 {
-                    ((Norvivex.Creator.PanelObjects.Timer)panelObject).DoRecall();
+                    ((PanelObjects.Timers.Timer)panelObject).DoRecall();
                 }
             }
         }
+
+        private System.ComponentModel.IContainer components = null;
 
         #region Dispose Method
         protected override void Dispose(bool disposing)

@@ -164,14 +164,15 @@ namespace Norvivex.Creator.Forms
         private static int _snapshotNameMaxIndexForDefault = 0;
 		private bool _pressControlKey = false;
 		private bool _pressAltKey = false;
+		private System.ComponentModel.IContainer components = null;
 
 	#region Constructors
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && Utility != null)
+			if (disposing && components != null)
 			{
-				Utility.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -2292,12 +2293,12 @@ namespace Norvivex.Creator.Forms
 					Doc.Load(sFile);
 					// The node gets the document's first child node, so the file must begin with
 					// the node that SerializeSettings wrote first.
-					Node.DeserializeSettings(Doc.FirstChild);
+					Node.DeserializeSettings(Doc.FirstChild, SerialNode.DeserializeMode.AskUserAboutPsetBindings);
 				}
 				catch (Exception ex)
 				{
 					MessageBox.Show(IDEForm.Instance, ex.Message, "Load Settings");
-					Logger.Error(ex);
+					ApplicationLog.Error(ex);
 				}
 			}
 		}
@@ -2334,7 +2335,7 @@ namespace Norvivex.Creator.Forms
 					{
 						PWriter.Close();
 					}
-					Logger.Error(ex);
+					ApplicationLog.Error(ex);
 				}
 			}
 		}
