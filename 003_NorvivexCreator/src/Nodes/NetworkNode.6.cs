@@ -488,8 +488,8 @@ namespace Norvivex.Creator.Nodes
                 || nodeId != node2Id || string.IsNullOrEmpty(pslName))
                 return;
 
-            // Panel lists are keyed by a six-digit zero-padded node id, so 42 becomes "000042".
-            PanelList crosspoint = PanelListManager.Instance.GetPanelListByNodeID(nodeId.ToString("000000"));
+            // The id is the number of the project's panel list.
+            PanelList crosspoint = IDEForm.Instance.ProjectPanelLists.FirstOrDefault(p => p.Index == nodeId);
             if (crosspoint == null)
                 return;
 
