@@ -17,7 +17,7 @@ using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.PanelObjects.Groups
 {
-	public class Group : PanelObject
+	public partial class Group : PanelObject
 	{
 		#region Static Members
 

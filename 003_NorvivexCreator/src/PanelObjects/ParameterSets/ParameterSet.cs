@@ -42,7 +42,7 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 	/// mute and member values); properties of linked nodes that link further objects (selectors,
 	/// controls) keep snapshots of those links.
 	/// </summary>
-	public class ParameterSet : PanelObject
+	public partial class ParameterSet : PanelObject
 	{
 		#region Static Members
 
