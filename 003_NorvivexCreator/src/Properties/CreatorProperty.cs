@@ -277,6 +277,11 @@ namespace Norvivex.Creator.Properties
             SetValue(component, newValue, sendParameter, refreshPropertyPanel, refreshPortShape, false);
         }
 
+        public void SetValue(object newValue, bool sendParameter, bool refreshPropertyPanel, bool refreshPortShape)
+        {
+            SetValue(null, newValue, sendParameter, refreshPropertyPanel, refreshPortShape, false);
+        }
+
         public void SetValue(object newValue, bool sendParameter, bool refreshPropertyPanel, bool refreshPortShape, bool forceUpdate)
         {
             SetValue(null, newValue, sendParameter, refreshPropertyPanel, refreshPortShape, forceUpdate);
@@ -387,6 +392,12 @@ namespace Norvivex.Creator.Properties
             return remotePanelObjects.ToArray();
         }
 
+        /// <summary>The links of one panel object to this property.</summary>
+        public RemotePanelObject[] GetRemotePanelObjects(PanelObject srcPanelObject)
+        {
+            return remotePanelObjects.Where(r => r.SrcPanelObject == srcPanelObject).ToArray();
+        }
+
         public int RemotePanelObjectsCount
         {
             get { return remotePanelObjects.Count; }
@@ -466,25 +477,37 @@ namespace Norvivex.Creator.Properties
         /// </summary>
         public virtual void AddRemoteObject(object srcObj)
         {
+            AddRemoteObject(srcObj, LinkType.UNKNOWN);
+        }
+
+        /// <summary>
+        /// Links an object with the given link type (UNKNOWN: the type that the object's kind
+        /// gets) and returns the type used, so that a drop of several objects links them alike.
+        /// </summary>
+        public virtual LinkType AddRemoteObject(object srcObj, LinkType linkType)
+        {
             if (srcObj is RemoteProperty)
             {
                 AddRemoteProperty((RemoteProperty)srcObj);
+                return ((RemoteProperty)srcObj).LinkType;
             }
-            else if (srcObj is AbstractNode)
+            if (linkType == LinkType.UNKNOWN && srcObj is ICreatorObject)
             {
-                AbstractNode node = (AbstractNode)srcObj;
-                AddRemoteNode(node, GetLinkType(node));
+                linkType = GetLinkType((ICreatorObject)srcObj);
+            }
+            if (srcObj is AbstractNode)
+            {
+                AddRemoteNode((AbstractNode)srcObj, linkType);
             }
             else if (srcObj is NodeProperty)
             {
-                NodeProperty property = (NodeProperty)srcObj;
-                AddRemoteNodeProperty(property, GetLinkType(property));
+                AddRemoteNodeProperty((NodeProperty)srcObj, linkType);
             }
             else if (srcObj is PanelObject)
             {
-                PanelObject panelObject = (PanelObject)srcObj;
-                AddRemotePanelObject(panelObject, GetLinkType(panelObject));
+                AddRemotePanelObject((PanelObject)srcObj, linkType);
             }
+            return linkType;
         }
 
         public virtual void AddRemoteNode(AbstractNode node, LinkType linkType)

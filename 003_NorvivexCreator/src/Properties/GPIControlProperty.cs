@@ -266,7 +266,7 @@ namespace Norvivex.Creator.Properties
         /// type for every later object. A non-UNKNOWN type passed in skips GetLinkType, which means
         /// the dialogs are shown at most for the first object of a batch.
         /// </summary>
-        private LinkType AddRemoteObject(object srcObj, LinkType linkType)
+        public override LinkType AddRemoteObject(object srcObj, LinkType linkType)
         {
             int index = GPI.ParseControlIndex(Name);
             // Control indexes are 1-based, running from 1 to GetControlCount(). For an

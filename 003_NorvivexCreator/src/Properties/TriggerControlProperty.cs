@@ -183,7 +183,7 @@ namespace Norvivex.Creator.Properties {
         /// Returns the link type actually used so a multi-object drop can reuse it. A type passed
         /// in other than UNKNOWN skips the user prompt.
         /// </summary>
-        public LinkType AddRemoteObject(Object srcObj, LinkType linkType) {
+        public override LinkType AddRemoteObject(Object srcObj, LinkType linkType) {
             int index = LogicModuleNode.ParseControlIndex(this.Name);
             if ((index < 1) || (index > OwnerLogicNode.TriggerCount))   // 나머지는 패스
                 return linkType;
