@@ -1,3 +1,4 @@
+using Northwoods.Go;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -326,6 +327,66 @@ namespace Norvivex.Creator.Nodes
             int inIndex = 0, outIndex = 0;
             for (int slot = 0; slot < IO_SLOT_COUNT; slot++)
                 IndexSlotPorts(slot, inIndex, outIndex, out inIndex, out outIndex);
+        }
+        #endregion
+
+        #region Project file reading
+        /// <summary>Creator 4.1: from it on the card ports are no longer aliased (older files are remapped when read).</summary>
+        public const double CreatorVersion4_1 = 4.1;
+
+        /// <summary>Creator 5.0: older files leave certain alias audio ports unassigned.</summary>
+        public const double CreatorVersion5_0 = 5.0;
+
+        /// <summary>The echo cancellation block read from the project file is the processor's AEC block (the card manager's too).</summary>
+        public void DeserializeAECBlock(EchoCancellation block)
+        {
+            echoCancellationBlock = block;
+            if (expansionCardManager != null)
+                expansionCardManager.EchoCancellationBlock = block;
+        }
+
+        /// <summary>The echo cancellation reference block read from the project file is the processor's (the card manager's too).</summary>
+        public void DeserializeAECRefBlock(EchoCancellationRef block)
+        {
+            echoCancellationRefBlock = block;
+            if (expansionCardManager != null)
+                expansionCardManager.EchoCancellationRefBlock = block;
+        }
+
+        /// <summary>
+        /// Before its Dante blocks are read back, an Inferno processor gets the ports that the
+        /// saved port indexes name and it lacks: Dante Rx blocks sit at input (left) ports, Dante
+        /// Tx blocks at output (right) ports. The port collections are rebuilt once the
+        /// processor is in the diagram (RebuildNodePortCollections).
+        /// </summary>
+        public void AugmentPorts(List<int> danteRxPortIndexes, List<int> danteTxPortIndexes)
+        {
+            AddPortsUpTo(PortAlign.LEFT, NodeInfo.LeftPortInfo, danteRxPortIndexes);
+            AddPortsUpTo(PortAlign.RIGHT, NodeInfo.RightPortInfo, danteTxPortIndexes);
+        }
+
+        private void AddPortsUpTo(PortAlign align, Config.PortInfo info, List<int> portIndexes)
+        {
+            if (info == null || portIndexes.Count == 0)
+                return;
+            int count = align == PortAlign.LEFT ? GetLeftPorts().Length : GetRightPorts().Length;
+            for (int index = count; index <= portIndexes.Max(); index++)
+                AddVariablePort(align, CreatePort(info, index));
+        }
+        #endregion
+
+        #region Outlines and Technic port
+        /// <summary>Keeps the card outlines that the expansion card manager drew for the inputs and outputs.</summary>
+        public void FillOutlines(List<GoDrawing> inputOutlines, List<GoDrawing> outputOutlines)
+        {
+            inputCardOutlines = inputOutlines.ToArray();
+            outputCardOutlines = outputOutlines.ToArray();
+        }
+
+        /// <summary>The port that Technic controllers link to (top ports carry the technician links).</summary>
+        public NodePort TechnicPort
+        {
+            get { return TopPorts[0]; }
         }
         #endregion
     }
