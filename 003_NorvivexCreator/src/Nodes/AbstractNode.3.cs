@@ -206,5 +206,14 @@ namespace Norvivex.Creator.Nodes
             property.SetValue(null, value, false, true, true, false);
             return true;
         }
+
+        /// <summary>
+        /// Whether the block lets the Summit D user parameter set be added to its links; a block
+        /// that already holds the set on a control (a panel's selector) says no.
+        /// </summary>
+        public virtual bool CanAddSummitDParameter(Norvivex.Creator.PanelObjects.ParameterSets.ParameterSet pset)
+        {
+            return true;
+        }
     }
 }
