@@ -743,8 +743,8 @@ namespace Norvivex.Creator.Nodes
         #region Scan, network setup, firmware
         /// <summary>
         /// Sets a Gonzo made for a scan result up from it: type, MAC and the address of the
-        /// scanned index. True with bContinue set when its mask differs from the project's (the
-        /// caller skips it); false with bContinue set when the address index could not be given
+        /// scanned index. True with bContinue set when a networked one's mask differs from the
+        /// project's (the caller skips it); false with bContinue set when the address index could not be given
         /// to it or another project device has it (the conflict is reported). reconnect stays
         /// false: a device coming back is found by the caller through its MAC address.
         /// </summary>
@@ -757,7 +757,7 @@ namespace Norvivex.Creator.Nodes
             IDEForm.Instance.SetIPAddressFromIndex(this, addressIndex);
             UpdateBottomStatus();
 
-            if (GatewayMask != IDEForm.Instance.ProjectGatewayMask)
+            if (IsNetworked && GatewayMask != IDEForm.Instance.ProjectGatewayMask)
             {
                 bContinue = true;
                 return true;
