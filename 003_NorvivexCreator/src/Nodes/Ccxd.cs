@@ -3631,7 +3631,7 @@ namespace Norvivex.Creator.Nodes
                     {
                         ret += "## Ccxd [" + this.IPAddress + "] Overriding Timer [" + pobj.Index + "]\r\n";
                     }
-                    ret += pobj.OverrideDutValue();
+                    pobj.OverrideDutValue();
                 }
             }
             if (this.memberControlObjs != null && this.memberControlObjs.Count > 0)
@@ -3828,7 +3828,7 @@ namespace Norvivex.Creator.Nodes
                     }
                 }
 
-                if( daylightSavingsStart < localtime && localtime < daylightSavingsEnd && General.Registry.IsInDaylightSaving() )
+                if( daylightSavingsStart < localtime && localtime < daylightSavingsEnd && TimeZoneInfo.Local.SupportsDaylightSavingTime )
                 {
                     ret = new DateTime(ret.Ticks - daylightChanges.Delta.Ticks);
                 }

@@ -108,8 +108,8 @@ namespace Norvivex.Creator.Nodes
                 }
 
                 // The offset is removed only when the time lies strictly inside the window and the
-                // registry also reports daylight saving. Both checks must hold.
-                if (daylightStart < returnedDateTime && returnedDateTime < daylightEnd && Registry.IsInDaylightSaving())
+                // local time zone adjusts for daylight saving. Both checks must hold.
+                if (daylightStart < returnedDateTime && returnedDateTime < daylightEnd && TimeZoneInfo.Local.SupportsDaylightSavingTime)
                 {
                     // The result is built from raw ticks, so its Kind is Unspecified.
                     // ConvertTimeToUtc below treats an Unspecified value as local time.
@@ -152,7 +152,7 @@ namespace Norvivex.Creator.Nodes
                     }
                 }
 
-                if (daylightStart < time && time < daylightEnd && Registry.IsInDaylightSaving())
+                if (daylightStart < time && time < daylightEnd && TimeZoneInfo.Local.SupportsDaylightSavingTime)
                 {
                     returnedDateTime = new DateTime(returnedDateTime.Ticks + daylightData.Delta.Ticks);
                 }

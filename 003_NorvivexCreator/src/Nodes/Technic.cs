@@ -2402,7 +2402,7 @@ namespace Norvivex.Creator.Nodes
                     {
                         result += "## Technic [" + LabelString + "] Overriding Timer [" + remoteObj.Index + "]\r\n";
                     }
-                    result += remoteObj.OverrideDutValue();
+                    remoteObj.OverrideDutValue();
                 }
             }
 
