@@ -464,16 +464,16 @@ namespace Norvivex.Creator.Nodes
                             switch (fileDeviceType)
                             {
                                 case 3:
-                                    VersionMatches = (base.DeviceType == DeviceFactory.DeviceType.P2x4x || base.DeviceType == DeviceFactory.DeviceType.P2x4xX);
+                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P2x4x || DeviceType == DeviceFactory.DeviceType.P2x4xX);
                                     break;
                                 case 4:
-                                    VersionMatches = (base.DeviceType == DeviceFactory.DeviceType.P8x2x || base.DeviceType == DeviceFactory.DeviceType.P8x2xX);
+                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P8x2x || DeviceType == DeviceFactory.DeviceType.P8x2xX);
                                     break;
                                 case 7:
-                                    VersionMatches = (base.DeviceType == DeviceFactory.DeviceType.P4xPlus || base.DeviceType == DeviceFactory.DeviceType.P4xPlusX);
+                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P4xPlus || DeviceType == DeviceFactory.DeviceType.P4xPlusX);
                                     break;
                                 case 8:
-                                    VersionMatches = (base.DeviceType == DeviceFactory.DeviceType.P16x4x || base.DeviceType == DeviceFactory.DeviceType.P16x4xX);
+                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P16x4x || DeviceType == DeviceFactory.DeviceType.P16x4xX);
                                     break;
                             }
 
