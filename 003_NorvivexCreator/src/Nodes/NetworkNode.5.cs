@@ -1206,6 +1206,55 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
+        /// <summary>
+        /// The [DUPLO] section: one line for each CC64 attached to this node, as the CC16 lines
+        /// are written: id={selector labels}:{O|F}; where O means locked.
+        /// </summary>
+        private string SerializeNetListForDuplo()
+        {
+            StringBuilder lines = new StringBuilder();
+            foreach (Duplo cc64 in IDEForm.Instance.GetAbstractNodes<Duplo>())
+            {
+                if (cc64.OwnerDSP != this)
+                {
+                    continue;
+                }
+                string[] labels = cc64.DuploLabels.GetSelectorLabels();
+                string labelText = string.Join(",", labels);
+                foreach (string label in labels)
+                {
+                    labelText = ReplaceCamma(labelText, label);
+                }
+                lines.AppendLine(cc64.DuploID + "={" + labelText + "}:{" + (Convert.ToBoolean(cc64[Duplo.PROP_LOCK]) ? "O" : "F") + "};");
+            }
+            return lines.ToString();
+        }
+
+        /// <summary>
+        /// The [SpeakerEQ] section: the IIR coefficients of each speaker preset that a SpeakerEQ
+        /// block of this node uses, keyed as the block names it: type number (from 1),index={IIR};
+        /// </summary>
+        private static string SerializeNetListForSpeakerEq(Config.SpeakerInfo[] speakers)
+        {
+            StringBuilder lines = new StringBuilder();
+            foreach (Config.SpeakerInfo info in speakers)
+            {
+                lines.AppendLine((info.Type + 1) + "," + info.Index + "={" + SpeakerEQ.SerializeNetListForIIR(info.Index, info.Type) + "};");
+            }
+            return lines.ToString();
+        }
+
+        /// <summary>
+        /// The commas inside one label of the joined labels text are written as $comma$ (as the
+        /// panel shows them), so that the labels stay apart in the netlist.
+        /// </summary>
+        private static string ReplaceCamma(string labels, string label)
+        {
+            if (string.IsNullOrEmpty(label) || label.IndexOf(',') < 0)
+                return labels;
+            return labels.Replace(label, label.Replace(",", "$comma$"));
+        }
+
         private string SerializeNetListForTechnic()
         {
             StringWriter stringWriter = null;

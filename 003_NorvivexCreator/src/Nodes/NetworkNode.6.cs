@@ -1033,6 +1033,50 @@ namespace Norvivex.Creator.Nodes
             _gpoList = null;
         }
 
+        /// <summary>
+        /// Makes the GPI and GPO blocks of each GPIO slot that holds a GPIO card, in the device's
+        /// own drawing, and drops those of the slots that hold none.
+        /// </summary>
+        public void UpdateGPIO()
+        {
+            GPI[] gpis = GetGPINodes();
+            GPO[] gpos = GetGPONodes();
+            for (int i = 0; i < gpis.Length && i < gpos.Length; i++)
+            {
+                object card = this[PROP_GPSLOT + (i + 1)];
+                bool hasCard = card is GPIOCardType && (GPIOCardType)card == GPIOCardType.GPIO;
+                if (hasCard)
+                {
+                    gpis[i] = gpis[i] ?? CreateGPIONode(typeof(GPI).FullName, i) as GPI;
+                    gpos[i] = gpos[i] ?? CreateGPIONode(typeof(GPO).FullName, i) as GPO;
+                    continue;
+                }
+                foreach (GPIONode node in new GPIONode[] { gpis[i], gpos[i] })
+                {
+                    if (node != null && CompositeView != null)
+                        CompositeView.GraphDoc.Remove(node);
+                }
+                gpis[i] = null;
+                gpos[i] = null;
+            }
+            if (expansionCardManager != null)
+            {
+                expansionCardManager.SetGPKernel();
+                expansionCardManager.SetGPAttributes();
+            }
+        }
+
+        private GPIONode CreateGPIONode(string className, int slotIndex)
+        {
+            GPIONode node = AbstractNode.CreateInstance(className, 0, this) as GPIONode;
+            if (node == null)
+                return null;
+            node.SlotIndex = slotIndex;
+            if (CompositeView != null)
+                CompositeView.GraphDoc.Add(node);
+            return node;
+        }
+
         public Serialin[] GetSerialinNodes()
         {
             // Like the GPIO arrays, this array is sized from SERIAL_PORT_COUNT the first time it
