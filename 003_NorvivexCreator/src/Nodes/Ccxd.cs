@@ -39,7 +39,6 @@ using Norvivex.Creator.PanelObjects.Groups;
 using IDE.Menus;
 using Norvivex.Creator.Views;
 using Newtonsoft.Json;
-using Norvivex.Creator.Tree.Actions;
 using Tftp.Net;
 
 using Serilog;
