@@ -225,11 +225,11 @@ namespace Norvivex.Creator.Forms
 			InitializeComponent();
 			InitializeGUIComponents();
 
-			_headerBackColor1 = System.Drawing.Color.FromArgb(60, 80, 90);
-			_headerBackColor2 = System.Drawing.Color.FromArgb(160, 190, 210);
-			_bodyBackColor1 = System.Drawing.Color.FromArgb(160, 170, 190);
-			_bodyBackColor2 = System.Drawing.Color.FromArgb(210, 220, 240);
-			_headerBodyBorderColor = System.Drawing.Color.Black;
+			HeaderBackColor1 = System.Drawing.Color.FromArgb(60, 80, 90);
+			HeaderBackColor2 = System.Drawing.Color.FromArgb(160, 190, 210);
+			BodyBackColor1 = System.Drawing.Color.FromArgb(160, 170, 190);
+			BodyBackColor2 = System.Drawing.Color.FromArgb(210, 220, 240);
+			HeaderBodyBorderColor = System.Drawing.Color.Black;
 
 			UpdateTitleText();
 			UpdateLabelText();
