@@ -19,6 +19,9 @@ namespace Norvivex.Creator.Forms
         /// <summary> 最小値文字列 </summary>
         public const string strMinimum = "-∞";
 
+        /// <summary>The block as stored after the last history entry a combo box change pushed (none until one is held).</summary>
+        private StorageBottle m_MyBackUp;
+
         /// <summary> 12cmスピーカでTrackBarを画面確認し決めた、単位長あたりの部数 </summary>
         public const double dBase = 121;
         /// <summary>

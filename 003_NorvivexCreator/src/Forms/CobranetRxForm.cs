@@ -1015,10 +1015,10 @@ namespace Norvivex.Creator.Forms
                 return;
             }
             if (propName.Equals(DigitalStream.PROP_BIT_DEPTH)) {
-                // Channel 8 is switched off only when the latency is Zero and the label reads
+                // Channel 8 is switched off only when the latency is Lowest and the label reads
                 // "24bit" together. Any other mix turns it back on.
                 var latency = (DigitalStream.Latency)Node[Global.PROP_COBRANET_LATENCY];
-                bool isZero = latency == DigitalStream.Latency.Zero;
+                bool isZero = latency == DigitalStream.Latency.Lowest;
                 bool disable = isZero && lblBitDepth.Text.Equals("24bit");
                 txtLevel8.Enabled = !disable;
                 btnMute8.Enabled = !disable;

@@ -554,10 +554,10 @@ namespace Norvivex.Creator.Forms
                  **/
                 DigitalStream.Latency latency = (DigitalStream.Latency)(Node[Global.PROP_COBRANET_LATENCY]);
                 // The last channel row is disabled and its light hidden only when latency is
-                // LowLatency and the label already reads "24bit"; any other combination re-enables
+                // Lowest and the label already reads "24bit"; any other combination re-enables
                 // them. The check reads the label text, so it depends on SyncFromNodeProperty
                 // having written "24bit" first.
-                bool A = latency == DigitalStream.Latency.LowLatency && lblBitDepth.Text.Equals("24bit");
+                bool A = latency == DigitalStream.Latency.Lowest && lblBitDepth.Text.Equals("24bit");
 
                 txtLevel8.Enabled = !A;
                 btnMute8.Enabled = !A;

@@ -1048,6 +1048,16 @@ namespace Norvivex.Creator.General
             public string NetworkAddressPrefix { get; set; } = "192.168.0";
             public int GatewayMask { get; set; } = 24;
             public string GatewayAddress { get; set; } = string.Empty;
+
+            /// <summary>The broadcast address of the project network (prefix and mask).</summary>
+            public string BroadcastAddress
+            {
+                get
+                {
+                    string address = NetworkAddressPrefix.Split('.').Length == 4 ? NetworkAddressPrefix : NetworkAddressPrefix + ".0";
+                    return GatewayManager.Instance.GetBroadcastAddress(GatewayMask, address);
+                }
+            }
         }
 
         /// <summary>

@@ -119,10 +119,14 @@ namespace Norvivex.Creator.Tree
         {
         }
 
+        /// <summary>False while the code sets Checked itself: AfterChecked is not raised then.</summary>
+        public bool AllowAfterCheck { get; set; } = true;
+
         /// <summary>Called by the tree view after Checked changed.</summary>
         public void RaiseAfterChecked()
         {
-            AfterChecked?.Invoke(this, EventArgs.Empty);
+            if (AllowAfterCheck)
+                AfterChecked?.Invoke(this, EventArgs.Empty);
         }
     }
 }

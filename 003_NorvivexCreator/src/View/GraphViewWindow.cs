@@ -188,7 +188,7 @@ namespace Norvivex.Creator.View
 					Doc.Store(fs, s);
 
 					// Add the file to recent file list
-					Registry.AddRecentFileList(s);
+					Registry.AddRecentFile(s);
 
 				}
 				catch (Exception e)
@@ -226,7 +226,7 @@ namespace Norvivex.Creator.View
 					Doc.Store(fs, filename);
 
 					// Add the file to recent file list
-					Registry.AddRecentFileList(filename);
+					Registry.AddRecentFile(filename);
 				}
 				catch (Exception e)
 				{
@@ -255,7 +255,7 @@ namespace Norvivex.Creator.View
 			{
 				FileStream fs = File.OpenRead(s);
 				// Add the file to recent file list
-				Registry.AddRecentFileList(s);
+				Registry.AddRecentFile(s);
 
 				GraphDoc oldDoc = this.View.Doc;
 				GraphDoc newDoc = null;
@@ -337,7 +337,7 @@ namespace Norvivex.Creator.View
 							s.Close();
 
 							// Add the file to recent file list
-							Registry.AddRecentFileList(dlg.FileName);
+							Registry.AddRecentFile(dlg.FileName);
 						}
 
 						if (newdoc != null)
@@ -393,7 +393,7 @@ namespace Norvivex.Creator.View
 		public ESP GetMainESP() {
 			AbstractNode[] esps = this.GetDevicesList(typeof(ESP));
 			foreach(ESP esp in esps) {
-				if(esp.IsMainESP())
+				if(esp.IsMainESP)
 					return esp;
 			}
 			return null;
@@ -431,7 +431,7 @@ namespace Norvivex.Creator.View
 			ArrayList ret = new ArrayList();
 			AbstractNode[] esps = this.GetDevicesList(typeof(ESP));
 			foreach(ESP esp in esps) {
-				AbstractNode[] sps = esp.GetSPModulesList();
+				AbstractNode[] sps = esp.GetSpModuleNodes();
 				ret.AddRange(sps);
 			}
 			return (AbstractNode[])ret.ToArray(typeof(AbstractNode));

@@ -154,7 +154,7 @@ namespace Norvivex.Creator.View
 			// Any exception from setting the docked pane's title is swallowed, so the tree switch
 			// still completes when the application form or its content pane is not available.
 			try {
-				Norvivex.Creator.General.IDEForm.App.m_Content_DeviceList.Title = this.Name;
+				Norvivex.Creator.General.IDEForm.App.m_Content_DeviceList.FullTitle = this.Name;
 			} catch (Exception) {
 
 			}

@@ -133,7 +133,7 @@ namespace Norvivex.Creator.View
             {
                 ESP inNode = (ESP)anode;
 				// In MAIN mode, only ESPs already flagged as main are listed.
-				if(this.showEspType==ESP_TYPE.MAIN && inNode.IsMainESP() == false)
+				if(this.showEspType==ESP_TYPE.MAIN && inNode.IsMainESP == false)
 					continue;
                 string[] listViewItem = new string[]{
 													"" ,
@@ -142,7 +142,7 @@ namespace Norvivex.Creator.View
 				System.Windows.Forms.ListViewItem lvi = new System.Windows.Forms.ListViewItem(listViewItem);
                 this.listView1.Items.Add(lvi);
                 lvi.Tag = inNode;
-                if (inNode.IsMainESP() == true)
+                if (inNode.IsMainESP == true)
                     arrListMainESP.Add(lvi);
             }
             // Picks the item to pre-check. With no main ESP it is the lowest IP among all listed
@@ -268,7 +268,7 @@ namespace Norvivex.Creator.View
 			// Closing is cancelled with an error unless exactly one item is checked.
 			if(this.listView1.CheckedItems.Count!=1)
             {
-				IDEForm.App.ShowErrorData(new Norvivex.Creator.Net.Message.FailureResult(-1,"Set MainESP Failure","Failed to Set MainESP.","MainESP which can be set is only one."));
+				IDEForm.App.ShowErrorData(-1,"Set MainESP Failure","Failed to Set MainESP.","MainESP which can be set is only one.");
 				e.Cancel = true;
 				return;
 			}	
@@ -280,17 +280,17 @@ namespace Norvivex.Creator.View
             {
 				if (anode is ESP)
                 {
-					changes.Add(anode,((ESP)anode).MainESP);
+					changes.Add(anode,((ESP)anode).IsMainESP);
 				}
 			}
 			ESP esp = (ESP)this.listView1.CheckedItems[0].Tag;
-			esp.MainESP = true;
+			esp.IsMainESP = true;
 			// Only listed items are cleared.
 			foreach(ListViewItem itm in this.listView1.Items)
 			{
 				ESP essp = (ESP)itm.Tag;
 				if(esp != essp)
-					essp.MainESP = false;
+					essp.IsMainESP = false;
 			}
 			// With fewer than two ESPs in the project, no redraw or push follows.
 			if(changes.Count<2)
@@ -298,7 +298,7 @@ namespace Norvivex.Creator.View
 			int count = 0;
 			foreach(ESP ss in changes.Keys)
             {
-				if(ss.MainESP != (bool)changes[ss])
+				if(ss.IsMainESP != (bool)changes[ss])
 					count++;
 			}
 			// Views are redrawn and data pushed only when at least one flag changed.

@@ -5,6 +5,7 @@ using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.Net.Dante
 {
