@@ -39,6 +39,12 @@ namespace Norvivex.Creator.Nodes
         public NodeText TopStatus { get; protected set; }
         public NodeText BottomStatus { get; protected set; }
 
+        /// <summary>
+        /// A device's Dante line under its status line ("Dante" and the domain name), made with the
+        /// status line and hidden until the device shows it.
+        /// </summary>
+        protected NodeText DanteDomainStatus { get; private set; }
+
         public NodePortCollection LeftPorts
         {
             get { return leftPorts; }
@@ -191,6 +197,11 @@ namespace Norvivex.Creator.Nodes
             Label = MakeText(NodeInfo.LabelInfo, LabelString);
             TopStatus = NodeInfo.TopStatusInfo != null ? MakeText(NodeInfo.TopStatusInfo, NodeInfo.TopStatusInfo.Text) : null;
             BottomStatus = NodeInfo.BottomStatusInfo != null ? MakeText(NodeInfo.BottomStatusInfo, NodeInfo.BottomStatusInfo.Text) : null;
+            if (BottomStatus != null)
+            {
+                DanteDomainStatus = MakeText(NodeInfo.BottomStatusInfo, string.Empty);
+                DanteDomainStatus.Visible = false;
+            }
 
             CreatePorts(NodeInfo.LeftPortInfo, leftPorts);
             CreatePorts(NodeInfo.RightPortInfo, rightPorts);
@@ -494,6 +505,8 @@ namespace Norvivex.Creator.Nodes
             }
             if (BottomStatus != null)
                 BottomStatus.SetSpotLocation(MiddleTop, new PointF(body.X + body.Width / 2, bottom));
+            if (DanteDomainStatus != null)
+                DanteDomainStatus.SetSpotLocation(MiddleTop, new PointF(body.X + body.Width / 2, BottomStatus.Bottom));
         }
 
         /// <summary>Places the ports on the body's edges, one pitch apart plus their spacing.</summary>

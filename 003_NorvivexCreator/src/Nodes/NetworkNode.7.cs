@@ -739,29 +739,6 @@ namespace Norvivex.Creator.Nodes
 			BottomStatus.TextColor = this.BasicBottomStatusColor;
 		}
 
-		/// <summary>
-		/// The device's Dante line under its status line: "Dante" and the domain name, hidden until
-		/// SetDanteDomainStatus shows it.
-		/// </summary>
-		protected NodeText DanteDomainStatus { get; private set; }
-
-		protected override void InitializeGraphics()
-		{
-			base.InitializeGraphics();
-			if (BottomStatus == null)
-				return;
-			DanteDomainStatus = new NodeText(BottomStatus.FontSize);
-			DanteDomainStatus.Visible = false;
-			Add(DanteDomainStatus);
-		}
-
-		protected override void UpdateBoxObjectsBounds()
-		{
-			base.UpdateBoxObjectsBounds();
-			if (DanteDomainStatus != null)
-				DanteDomainStatus.SetSpotLocation(MiddleTop, new PointF(BottomStatus.Center.X, BottomStatus.Bottom));
-		}
-
 		protected void SetDanteDomainStatus()
 		{
 			if (DanteDomainStatus == null)
