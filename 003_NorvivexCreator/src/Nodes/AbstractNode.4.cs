@@ -481,6 +481,14 @@ namespace Norvivex.Creator.Nodes
         {
         }
 
+        /// <summary>An object dropped on one property of the block (in a bank) is linked to that property.</summary>
+        public virtual void OnDropObject(Control frame, ManagedObjectContainer item, string bankName, string propertyName, object droppedObj)
+        {
+            CreatorProperty property = GetProperty(propertyName);
+            if (property != null && droppedObj != null)
+                property.AddRemoteObject(droppedObj);
+        }
+
         public virtual void UpdateDefaultTreeOnObjectChange(ManagedTreeNode targetTree, ManagedObjectEventArgs args)
         {
         }

@@ -488,6 +488,14 @@ namespace Norvivex.Creator.Nodes
             return properties != null ? properties[propertyName] : null;
         }
 
+        /// <summary>Sets the value of the named property of a collection; a missing property is skipped.</summary>
+        public static void SetPropertyValue(CreatorPropertyCollection properties, string propertyName, object value)
+        {
+            CreatorProperty property = FindProperty(properties, propertyName);
+            if (property != null)
+                property.SetValue(value);
+        }
+
         /// <summary>The property with the given netlist indexes; null when none has them.</summary>
         public virtual CreatorProperty FindProperty(string netListIndex1, string netListIndex2 = null, string netlistIndex3 = null)
         {

@@ -1066,6 +1066,12 @@ namespace Norvivex.Creator.Nodes
             }
         }
 
+        /// <summary>The hidden channel blocks of a card stream (those of the given channels), from the device's cards.</summary>
+        public object[] GetCompositeChildIONodes(IONode digitalStream, int[] selectedChannelArray)
+        {
+            return expansionCardManager != null ? expansionCardManager.GetCompositeChildIONodes(digitalStream, selectedChannelArray) : new object[0];
+        }
+
         private GPIONode CreateGPIONode(string className, int slotIndex)
         {
             GPIONode node = AbstractNode.CreateInstance(className, 0, this) as GPIONode;
