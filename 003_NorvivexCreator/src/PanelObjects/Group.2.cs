@@ -3,8 +3,24 @@ using Norvivex.Creator.Properties;
 
 namespace Norvivex.Creator.PanelObjects.Groups
 {
-	public partial class Group
+	public partial class Group : ISoIPObject
 	{
+		/// <summary>The DSP of the group's members (of its base object); null while it has none.</summary>
+		public NetworkNode OwnerDSP
+		{
+			get
+			{
+				AbstractNode baseObject = GetGroupBaseObject();
+				return baseObject != null ? baseObject.OwnerDSP : null;
+			}
+		}
+
+		/// <summary>How SoIP names the group: GROUPn, as in its netlist.</summary>
+		public string SoIPLabel
+		{
+			get { return SerializeNetList(); }
+		}
+
 		/// <summary>
 		/// The group's setting in a trigger or action of the netlist: GROUPn, with "=value" when a
 		/// value is given (callers add a level step or a selector channel themselves). A string
