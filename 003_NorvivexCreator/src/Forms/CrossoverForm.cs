@@ -768,6 +768,24 @@ namespace Norvivex.Creator.Forms
 			}
 		}
 		
+		/// <summary>The family of a filter type (the start of its name: Butterworth, Bessel, Linkwitz-Riley).</summary>
+		private static FilterGroup GetFilterGroupOf(FilterType type)
+		{
+			string name = type.ToString();
+			if (name.StartsWith("Bessel"))
+				return FilterGroup.BESSEL;
+			if (name.StartsWith("LinkwitzRiley"))
+				return FilterGroup.LINKWITZ_RILEY;
+			return FilterGroup.BUTTER_WORTH;
+		}
+
+		/// <summary>The slope of a filter type (the dB per octave its name ends with: Bessel18 gives dB18).</summary>
+		private static SlopeType GetSlopeTypeOf(FilterType type)
+		{
+			int dB = int.Parse(System.Text.RegularExpressions.Regex.Match(type.ToString(), "[0-9]+$").Value);
+			return (SlopeType)Enum.Parse(typeof(SlopeType), "dB" + dB.ToString("00"));
+		}
+
 		/// <summary>
 		/// Returns the magnitude response in dB of one filter shoulder at every entry of freqs. The
 		/// filter is a digital design at 48 kHz: an analog prototype is mapped through the bilinear

@@ -853,7 +853,7 @@ namespace Norvivex.Creator.Forms
 				{					
 					// An SSelector target enables one preset label per input channel. Other
 					// targets enable one label per bound handler.
-					enablePresetCount = ((SSelector)pModels[0].Target).InputChannelCount;
+					enablePresetCount = ((SSelector)pModels[0].Target).ChannelCount;
 				}
 				else
 				{

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using Norvivex.Creator.Dialogs;
 using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.Forms

@@ -1809,7 +1809,7 @@ namespace Norvivex.Creator.Forms
         {
             Gonzo gonzo = OwnerNode as Gonzo;
 
-            if ( Gonzo.isEightChannelDeviceType( gonzo.DeviceType ) )
+            if ( Gonzo.IsEightChannelDeviceType( gonzo.DeviceType ) )
             {
                 // meter is left null if the device type is neither eight- nor four-channel, and
                 // SetPeakHold, UpdateLevelValues and GoOffline all dereference it.
@@ -1823,7 +1823,7 @@ namespace Norvivex.Creator.Forms
                 meter[ 6] = levelMeter7;
                 meter[ 7] = levelMeter8;
             }
-            else if ( Gonzo.isFourChannelDeviceType( gonzo.DeviceType ) )
+            else if ( Gonzo.IsFourChannelDeviceType( gonzo.DeviceType ) )
             {
                 meter     = new style.net.lib.PM8500LevelMeter[4];
                 meter[ 0] = levelMeter1;

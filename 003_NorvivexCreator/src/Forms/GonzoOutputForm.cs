@@ -6,7 +6,6 @@ namespace Norvivex.Creator.Forms
 	using System.Windows.Forms;
 	using Norvivex.Creator.Properties;
 	using Norvivex.Creator.Nodes;
-	using Norvivex.Creator.Managers.Interfaces;
 	using Norvivex.Creator.General;
 	using style.net.lib;
 
@@ -3254,7 +3253,7 @@ namespace Norvivex.Creator.Forms
             for (int c = 1; c <= outNodesCount; c++)
             {
                 string ch = c.ToString();
-                Property l = OwnerNode.GetProperty("out" + ch + "Mute");
+                CreatorProperty l = OwnerNode.GetProperty("out" + ch + "Mute");
                 // The property values are cast directly, so out<n>Mute and out<n>Polarity must
                 // hold bool and out<n>FaultState a FaultStateType.
                 bool value = (bool)l.GetValue();
@@ -3484,8 +3483,8 @@ namespace Norvivex.Creator.Forms
         private void UpdateFaultStateField(int channelIndex, NetworkNode.FaultStateType faultStateValue)
         {
             Color backcolor = this.offColor;
-            // Any state other than NonFault lights the indicator red.
-            if (faultStateValue != NetworkNode.FaultStateType.NonFault)
+            // Any state other than NoAlarm lights the indicator red.
+            if (faultStateValue != NetworkNode.FaultStateType.NoAlarm)
                 backcolor = this.faultOnColor;
             faultIndicator[channelIndex - 1].BackColor = backcolor;
         }

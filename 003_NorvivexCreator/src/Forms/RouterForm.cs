@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Northwoods.Go;
 
 using Norvivex.Creator;
-using Norvivex.Creator.Dialogs;
 
 
 namespace Norvivex.Creator.Forms

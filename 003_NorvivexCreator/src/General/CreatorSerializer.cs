@@ -209,7 +209,7 @@ namespace Norvivex.Creator.General
 		// ファイルへの書きこみ前にRef-ObjectおRideを取得する
 		public int GetRefarenceID(Object o)
 		{
-			return Norvivex.Creator.Document.AppProject.Instance.GetRefarenceID(o);
+			return AppProject.Instance.GetRefarenceID(o);
 		}
 
 		public void Solve()

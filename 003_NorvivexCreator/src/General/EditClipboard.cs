@@ -87,8 +87,8 @@ namespace Norvivex.Creator.General
             }
             foreach (GraphLink link in (source ?? new GoObject[0]).OfType<GraphLink>())
             {
-                AbstractNodePort fromPort = link.FromPort as AbstractNodePort;
-                AbstractNodePort toPort = link.ToPort as AbstractNodePort;
+                Nodes.Shared.NodePort fromPort = link.FromPort as Nodes.Shared.NodePort;
+                Nodes.Shared.NodePort toPort = link.ToPort as Nodes.Shared.NodePort;
                 AbstractNode fromCopy, toCopy;
                 if (!(fromPort?.ParentNode is AbstractNode fromNode) || !(toPort?.ParentNode is AbstractNode toNode)
                     || !nodeCopies.TryGetValue(fromNode, out fromCopy) || !nodeCopies.TryGetValue(toNode, out toCopy))

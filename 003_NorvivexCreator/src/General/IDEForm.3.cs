@@ -21,7 +21,6 @@ using System.Security.Cryptography;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System.Security;
-using Norvivex.Creator.Net.Dante.Json;
 #pragma warning disable 108
 
 namespace Norvivex.Creator.General

@@ -473,7 +473,7 @@ namespace Norvivex.Creator.PanelObjects.Groups
 					GPI[] allGPIs = dsp.GetGPINodes();
 					foreach (GPI gpi in allGPIs)
 					{
-						if ((gpi != null) && gpi.grpInProgramming(this))
+						if ((gpi != null) && gpi.GroupIsInProgramming(this))
 						{
 							fIncludes = true;
 							outStr.WriteLine(prefix + "Grp [ " + Index + "] GPI is owned by " + dsp.LabelString);

@@ -9,7 +9,6 @@ using System.Xml;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Nodes.Subsystems.Shared;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.PanelObjects.ParameterSets;

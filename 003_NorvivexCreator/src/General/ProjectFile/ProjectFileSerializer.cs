@@ -1157,11 +1157,11 @@ namespace Norvivex.Creator.General.ProjectFile
             }
 
             // Reset the transmitter status and availability of Shure mics
-            if (property.OwnerObject is ShureMutableMic)
+            if (property.OwnerObject is DeviceEndpoint)
             {
                 if (property.Name.StartsWith("txStatus"))
                 {
-                    var shureMic = (property.OwnerObject as ShureMutableMic);
+                    var shureMic = (property.OwnerObject as DeviceEndpoint);
 
                     if (shureMic.TypeNumber == 16 || shureMic.TypeNumber == 17) 
                         valueStr = "UNKN";
