@@ -62,6 +62,9 @@ namespace Norvivex.Creator.ExpansionCards
 		}
 
 		public event EventHandler StreamNodeRemoved;
+
+		/// <summary>Raised when the stream is disposed; the channel blocks that it carries go with it.</summary>
+		public event EventHandler Disposed;
 		
 		/// <summary>
 		/// Each port's link back to its node is cleared before the array is dropped.
@@ -80,6 +83,8 @@ namespace Norvivex.Creator.ExpansionCards
 			}
 			
 			base.Dispose();
+			if (Disposed != null)
+				Disposed(this, EventArgs.Empty);
 		}
 		
 		public virtual int GetNumChannels()
