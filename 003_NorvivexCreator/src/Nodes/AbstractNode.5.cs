@@ -165,7 +165,7 @@ namespace Norvivex.Creator.Nodes
         }
 
         /// <summary>State of the echo canceller firmware of the device; null when it has none.</summary>
-        public virtual AecFirmwareStatusInfo GetAecFirmwareStatus()
+        public virtual Net.AecFirmwareStatusInfo GetAecFirmwareStatus()
         {
             return null;
         }
