@@ -93,7 +93,7 @@ namespace Norvivex.Creator.Nodes
 			wpfForms = pfrms;
 		}
 
-		public CobranetRx[] GetCobraNetRxNodes()
+		public System.Collections.Generic.List<CobranetRx> GetCobraNetRxNodes()
 		{
 			var cobraNetRxNodes = new System.Collections.Generic.List<CobranetRx>();
 			int pinIdx;
@@ -113,7 +113,7 @@ namespace Norvivex.Creator.Nodes
 					}
 				}
 			}
-			return cobraNetRxNodes.ToArray();
+			return cobraNetRxNodes;
 		}
 
 		public void UpdateChildMeterLevels(Norvivex.Creator.Net.ModuleLevelInfo[] levelInfo)
