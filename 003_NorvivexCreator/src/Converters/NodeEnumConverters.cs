@@ -56,6 +56,9 @@ namespace Norvivex.Creator.Converters
 
 	public class GroupTypeConverter : LabeledEnumConverter { public GroupTypeConverter(Type type) : base(type) { } }
 
+	/// <summary>A device's addressing: Fixed IP or DHCP.</summary>
+	public class NetworkTypeConverter : LabeledEnumConverter { public NetworkTypeConverter(Type type) : base(type) { } }
+
 	/// <summary>The input gain steps of a block's input.</summary>
 	public class GainTypeConverter : LabeledEnumConverter
 	{
