@@ -111,7 +111,7 @@ namespace Norvivex.Creator.Nodes
             bool ret = false;
 
             // Send to Board.
-            if (tcpConnection.IsConnected == false)
+            if (tcpConnection.Connected == false)
             {
                 return ret;
             }
@@ -150,7 +150,7 @@ namespace Norvivex.Creator.Nodes
             CreatorTcpClient tcpConnection = GraphDoc.SOCKET;
 
             // Send to Board.
-            if (tcpConnection.IsConnected == false)
+            if (tcpConnection.Connected == false)
             {
                 return;
             }
@@ -250,7 +250,7 @@ namespace Norvivex.Creator.Nodes
             CreatorTcpClient tcpConnection = GraphDoc.SOCKET;
 
             // Send to Board.
-            if (tcpConnection.IsConnected == false)
+            if (tcpConnection.Connected == false)
             {
                 return;
             }
@@ -317,7 +317,7 @@ namespace Norvivex.Creator.Nodes
             CalibrationCancelFlg = false;
 
             CreatorTcpClient tcpConnection = GraphDoc.SOCKET;
-            if (tcpConnection.IsConnected == false)
+            if (tcpConnection.Connected == false)
             {
                 return;
             }
