@@ -9,7 +9,7 @@ namespace Norvivex.Creator.Nodes
     using System.Linq;
 
     using Norvivex.Creator.Config;
-    using Norvivex.Creator.Config.ProgrammableObjects;
+    using NetlistValidation = PSXServiceLauncher.NetlistValidation;
     using Norvivex.Creator.ExpansionCards;
     using Norvivex.Creator.General;
     using Norvivex.Creator.Net;
