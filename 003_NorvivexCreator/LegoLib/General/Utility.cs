@@ -331,6 +331,13 @@ namespace Norvivex.Creator.General
             return new SizeF(RoundToCellSize(size.Width), RoundToCellSize(size.Height));
         }
 
+        /// <summary>The value put on the nearest half grid cell (a grid line or the middle between two).</summary>
+        public static float RoundToHalfCell(float value)
+        {
+            float half = GridCellSize / 2f;
+            return (float)Math.Round(value / half, MidpointRounding.AwayFromZero) * half;
+        }
+
         #endregion
 
         #region Colours

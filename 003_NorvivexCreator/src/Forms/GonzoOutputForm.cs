@@ -3085,6 +3085,46 @@ namespace Norvivex.Creator.Forms
         }
 
         /// <summary>
+        /// Going online the mute and polarity buttons and the fault lights show the node's values
+        /// again; the limit lights stay blank until the device reports them.
+        /// </summary>
+        public void GoOnline()
+        {
+            if (this.faultIndicator == null)
+                return;
+            for (int c = 1; c <= this.faultIndicator.Length; c++)
+            {
+                CreatorProperty l;
+                if (OwnerNode.TryGetProperty("out" + c + "Mute", out l))
+                    this.UpdateMuteButton(c, (bool)l.GetValue());
+                if (OwnerNode.TryGetProperty("out" + c + "Polarity", out l))
+                    this.UpdatePolarityButton(c, (bool)l.GetValue());
+            }
+            this.UpdateFaultFormAdvancedAlarm();
+        }
+
+        /// <summary>
+        /// A PowerShare-X lights a channel's fault light for its fault state or for an advanced
+        /// alarm of the channel (Gonzo.AdvancedAlarmState, by channel).
+        /// </summary>
+        public void UpdateFaultFormAdvancedAlarm()
+        {
+            Nodes.Gonzo gonzo = this.OwnerNode as Nodes.Gonzo;
+            if (gonzo == null || this.faultIndicator == null)
+                return;
+            bool[] advanced = gonzo.AdvancedAlarmState ?? new bool[0];
+            for (int c = 1; c <= this.faultIndicator.Length; c++)
+            {
+                CreatorProperty l;
+                bool fault = OwnerNode.TryGetProperty("out" + c + "FaultState", out l)
+                    && (NetworkNode.FaultStateType)l.GetValue() != NetworkNode.FaultStateType.NoAlarm;
+                if (c <= advanced.Length && advanced[c - 1])
+                    fault = true;
+                this.faultIndicator[c - 1].BackColor = fault ? this.faultOnColor : this.offColor;
+            }
+        }
+
+        /// <summary>
         /// Initializes the output panel type based on the op-combo type selected
         /// </summary>
         protected void InitTypeControls()

@@ -156,6 +156,35 @@ namespace Norvivex.Creator.Forms
             }
         }
 
+        /// <summary>
+        /// The stream's channel count changed: the rows past it (the form has eight) are hidden,
+        /// the rows up to it shown with their mute state.
+        /// </summary>
+        public void TotalChannelsUpdated(int streamCount)
+        {
+            numChannels = Math.Min(streamCount, 8);
+            muteButton = new Button[numChannels];
+            statusIndicator = new Control[numChannels];
+            for (int i = 1; i <= 8; i++)
+            {
+                bool used = i <= numChannels;
+                foreach (string name in new[] { "btnMute", "LED_", "lblRx", "txtLevel" })
+                {
+                    Control[] found = this.Controls.Find(name + i, true);
+                    if (found.Length > 0 && !(isDante && name == "LED_"))
+                        found[0].Visible = used;
+                }
+                if (used)
+                {
+                    muteButton[i - 1] = this.Controls.Find("btnMute" + i, true)[0];
+                    statusIndicator[i - 1] = this.Controls.Find("LED_" + i, true)[0];
+                    CreatorProperty channelMuteProp;
+                    if (OwnerNode.TryGetProperty("mute" + i, out channelMuteProp))
+                        UpdateMuteButton(i, (bool)channelMuteProp.GetValue());
+                }
+            }
+        }
+
         protected void InitTypeControls()
         {
             // Array lengths come from StreamCount. The Find calls below expect controls named
