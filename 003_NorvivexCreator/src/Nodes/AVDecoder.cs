@@ -20,7 +20,6 @@ using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Views;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.ProductInfo;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Net.Firmware;
 

@@ -7,7 +7,6 @@ using Northwoods.Go;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Dante;
-using Norvivex.Creator.Nodes.Endpoints.Controllers;
 using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.Shared;

@@ -3,8 +3,6 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Firmware;
 using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.Net.UDP;
-using Norvivex.Creator.Nodes.Design;
-using Norvivex.Creator.Shapes;
 using Northwoods.Go;
 using Newtonsoft.Json;
 using System;
@@ -27,7 +25,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Xml.Linq;
 using WpfControlLibrary;
-using Paths = Norvivex.Creator.Flow.Creator.Paths;
 using Timer = System.Timers.Timer;
 using Size = System.Windows.Size;
 

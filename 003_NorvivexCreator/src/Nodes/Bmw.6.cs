@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows.Controls;
 
 using System.Linq;
-using mwbmp = MenuUtility;
 using Norvivex.Creator.Net.Firmware;
 
 using System.IO.Compression;

@@ -12,7 +12,6 @@ using Color = System.Drawing.Color;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.General;
 using MessageBox = System.Windows.MessageBox;
-using DataRouter = Norvivex.Creator.Nodes.Logic.DataRouter;
 using Norvivex.Creator.Net;
 
 

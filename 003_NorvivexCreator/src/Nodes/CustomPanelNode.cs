@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Views;
-using Norvivex.Creator.Dialogs;
 
 using IDE.Menus;
 

@@ -5,7 +5,6 @@ using Norvivex.Creator.Converters;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net.Dante;
-using Norvivex.Creator.Net.Dante.Base;
 using Norvivex.Creator.Nodes.Endpoints;
 using Norvivex.Creator.Nodes.Endpoints.Views;
 using Norvivex.Creator.Nodes.Shared;

@@ -12,7 +12,6 @@ using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.PropertyDrawers;
 using Norvivex.Creator.Views;
 
 using Point = System.Drawing.Point;

@@ -10,7 +10,7 @@ using Norvivex.Creator.Config;
 using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Net;
-using Norvivex.Creator.Net.Dante.DanteEnums;
+using static Norvivex.Creator.Net.Dante.DanteEnums;
 using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects.Controls;

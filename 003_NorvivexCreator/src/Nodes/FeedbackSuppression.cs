@@ -1,7 +1,6 @@
 using System.Xml;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Nodes.RefBlocks;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;

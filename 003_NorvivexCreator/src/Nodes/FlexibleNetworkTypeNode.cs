@@ -6,7 +6,6 @@ using Northwoods.Go;
 
 using Norvivex.LegoLib;
 using Norvivex.Creator.Nodes.Devices;
-using Norvivex.Creator.Drivers.I2C;
 using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.TCP;
 using Norvivex.Creator.General;

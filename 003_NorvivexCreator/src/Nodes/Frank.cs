@@ -4,7 +4,7 @@ namespace Norvivex.Creator.Nodes
     using Norvivex.Creator.General;
     using Norvivex.Creator.Net;
     using Norvivex.Creator.Net.Define;
-    using Norvivex.Creator.Nodes.Devices.NetworkDevice;
+    using static Norvivex.Creator.Nodes.Devices.NetworkDevice;
     using Norvivex.Creator.Nodes.Devices.Views;
     using Norvivex.Creator.Properties;
     using Norvivex.Creator.Views;

@@ -15,7 +15,6 @@ using Norvivex.Creator.PanelObjects.ParameterSets;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Tree;
 using Norvivex.LegoLib;
-using Control = Norvivex.Creator.PanelObjects.Controls.Control;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 using PanelObject = Norvivex.Creator.PanelObjects.PanelObject;
 

@@ -16,7 +16,6 @@ namespace Norvivex.Creator.Nodes
   using System.Xml;
   using Norvivex.Creator.Config;
   using Norvivex.Creator.General;
-  using Norvivex.Creator.General.Licensing;
   using Norvivex.Creator.Nodes.Routes;
   using Norvivex.Creator.Nodes.Shared;
   using Norvivex.Creator.Nodes.SPModules.Views.GPRC;

@@ -6,7 +6,6 @@ using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Norvivex.Creator.AppUtility;
 
 namespace Norvivex.Creator.Nodes
 {

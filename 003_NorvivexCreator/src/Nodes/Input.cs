@@ -6,13 +6,14 @@ using System.Linq;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Nodes.AdselArray.Forms;
 using Norvivex.Creator.Nodes.IO.Views;
 using Norvivex.Creator.Properties;
 using Northwoods.Go;
 using Norvivex.LegoLib;
 using Norvivex.Creator.ExpansionCards;
 using IOCardType = Norvivex.Creator.Nodes.NetworkNode.IOCardType;
+using InputSourceType = Norvivex.Creator.Nodes.NetworkNode.InputSourceType;
+using DigitalCardType = Norvivex.Creator.Nodes.NetworkNode.DigitalCardType;
 namespace Norvivex.Creator.Nodes
 {
 	/// <summary>

@@ -9,7 +9,6 @@ using Norvivex.Creator.ExpansionCards;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.PropertyDrawers;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Views;
 

@@ -3,7 +3,6 @@ using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Nodes.Routes;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.PanelObjects.SpecialParameters;
 using IDE.Menus;
 using Northwoods.Go;
 using System;

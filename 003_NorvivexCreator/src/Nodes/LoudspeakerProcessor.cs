@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Norvivex.LegoLib;
 
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.NetList;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using System.Windows;

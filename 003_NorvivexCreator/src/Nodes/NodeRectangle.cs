@@ -1,4 +1,3 @@
-using Norvivex.Creator.Brushes;
 
 namespace Norvivex.Creator.Nodes
 {

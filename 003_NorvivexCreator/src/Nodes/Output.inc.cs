@@ -2,9 +2,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using Northwoods.Go;
-using Norvivex.Creator.Nets;
-using Norvivex.Creator.Nets.NetList;
-using Norvivex.Creator.Nets.NetList.Objects.Outputs;
 using static Norvivex.Creator.Net.GatewayManager;
 using IDE.Menus;
 using Norvivex.Creator.Properties;
@@ -611,6 +608,12 @@ namespace Norvivex.Creator.Nodes
         }
 
         #endregion
+
+        /// <summary>
+        /// Whether the output follows another one of its Gonzo (a bridged or grouped sub-output)
+        /// instead of being set on its own.
+        /// </summary>
+        public bool Dependent { get; set; }
 
     }
 }

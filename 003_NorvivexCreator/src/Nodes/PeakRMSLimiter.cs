@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Norvivex.LegoLib;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.Converters;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.SPModules.Views;
 

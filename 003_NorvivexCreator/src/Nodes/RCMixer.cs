@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Properties.Converters;
 using Norvivex.LegoLib;
 using System.Text.RegularExpressions;
 

@@ -18,7 +18,6 @@ using Norvivex.Creator.Net;
 using Norvivex.Creator.Net.Define;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Net.UDP;
-using Norvivex.Creator.Net.Utility;
 using Norvivex.Creator.Nodes.Endpoints.ViewModels;
 using Norvivex.Creator.Nodes.Endpoints.Views;
 using Norvivex.Creator.Nodes.Logic;

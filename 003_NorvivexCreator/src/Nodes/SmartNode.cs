@@ -13,7 +13,6 @@ using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Properties;
 using IDE.Menus;
 using Norvivex.Creator.Config.Reader;
-using Norvivex.Creator.Shapes;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Net.Define;
@@ -427,7 +426,7 @@ namespace Norvivex.Creator.Nodes
             // A card that is only partly discovered (unknown model, no carrier type, or no IP) is
             // treated as compatible rather than failing the check.
             if (cardMode.Equals("Unknown") ||
-               cardType == DanteEnums.CarrierCard.None ||
+               cardType == DanteEnums.CarrierCard.Unknown ||
                cardIPAdress.Equals(string.Empty))
             {
                 return true;
@@ -496,16 +495,16 @@ namespace Norvivex.Creator.Nodes
             switch (endpoint.DeviceType)
             {
                 case DeviceTypes.EX4ML:
-                    endpointMinFWVersion = FileVersion.Parse(appInfo.EX4MLCompatible);
+                    endpointMinFWVersion = appInfo.EX4MLCompatible;
                     break;
                 case DeviceTypes.EX8ML:
-                    endpointMinFWVersion = FileVersion.Parse(appInfo.EX8MLCompatible);
+                    endpointMinFWVersion = appInfo.EX8MLCompatible;
                     break;
                 case DeviceTypes.EXUH:
-                    endpointMinFWVersion = FileVersion.Parse(appInfo.EXUHCompatible);
+                    endpointMinFWVersion = appInfo.EXUHCompatible;
                     break;
                 case DeviceTypes.MSA12X:
-                    endpointMinFWVersion = FileVersion.Parse(appInfo.MSA12XCompatible);
+                    endpointMinFWVersion = appInfo.MSA12XCompatible;
                     break;
             }
 
@@ -1630,7 +1629,7 @@ namespace Norvivex.Creator.Nodes
 
             // Blue requires DDM to be active and unlocked and the device to be reachable. For
             // managed domains, the user must also be authorized. Otherwise the text is gray.
-            if (controller.IsDdmUserActive() && controller.DdmState == DdmState.Unlocked && IsPingValid)
+            if (controller.IsDdmUserActive() && controller.DdmState == DDM_States.IsRunning && IsPingValid)
             {
                 if (controller.IsDdmUnmanaged(CurrentDanteDomainUuid))
                 {

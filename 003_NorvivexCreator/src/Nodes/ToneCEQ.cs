@@ -7,7 +7,6 @@ using Norvivex.Creator.Nodes.SPModules.Views;
 using IDE.Menus;
 using Northwoods.Go;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Styles;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -10,8 +10,6 @@ using IDE.Menus;
 using Northwoods.Go;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Properties;
-using Norvivex.Creator.Shapes;
-using Norvivex.Creator.Styles;
 
 namespace Norvivex.Creator.Nodes
 {

@@ -10,7 +10,6 @@ using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Util;
-using Norvivex.LegoLib.Device;
 using Group = Norvivex.Creator.PanelObjects.Groups.Group;
 
 namespace Norvivex.Creator.Nodes

@@ -8,13 +8,9 @@ using System.Drawing;
 
 using Serilog.Core;
 
-using Settings = Norvivex.Creator.General.Settings;
 using NetworkAddress = Norvivex.Creator.General.IDEForm.NetworkAddressData;
-using DanteGeneralPanelState = Norvivex.Creator.Panel.GeneralPanel.DanteGeneralPanelState;
-using ExportOptions = Norvivex.Creator.Panel.ExportOptionsDialog.ExportOptions;
 using TargetType = Norvivex.Creator.Net.TargetType;
 
-using Norvivex.Comet.Info;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Properties;
 using Norvivex.Creator.Net;
@@ -22,7 +18,6 @@ using Norvivex.Creator.General;
 using static Norvivex.Creator.Nodes.VersionedNetworkDevice;
 using Serilog;
 using Norvivex.LegoLib;
-using Norvivex.Comet;
 
 namespace Norvivex.Creator.Nodes
 {
@@ -223,7 +218,7 @@ namespace Norvivex.Creator.Nodes
 			// device passes when its ESP version is at least the minimum it reports.
 			if (info == null) { return false; } // didn't get it so it is a fail
 			IDEForm ideForm = IDEForm.Instance;
-			string projectApplicationInfo = ideForm.ProjectConfiguration.ApplicationInfo;
+			var projectApplicationInfo = ideForm.ProjectConfiguration.ApplicationInfo;
 			if (info.Result != ESPCompatibilityInfo.ResultValues.MATCHED) { return false; } // didn't match so fail
 			return info.ESPVersion >= info.MinRequiredESPVersion; // just looking to see if the current ESP is new enough for the minVersion
 		}

@@ -1,4 +1,3 @@
-using Norvivex.Creator.Controls.AssignableControls;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Nodes.Logic;

@@ -376,5 +376,34 @@ namespace Norvivex.Creator.Nodes.Devices
                 : System.Drawing.Color.Black;
             Body.Pen = new System.Drawing.Pen(lost ? System.Drawing.Color.Red : normal, lost ? 2f : 1f);
         }
+
+        private NodeText danteDomainStatus;
+
+        /// <summary>
+        /// The Dante domain line under the bottom status (the footer and, in a managed domain, the
+        /// domain name). Made with the bottom status, hidden until the status shows it.
+        /// </summary>
+        public NodeText DanteDomainStatus
+        {
+            get
+            {
+                if (danteDomainStatus == null && BottomStatus != null)
+                {
+                    danteDomainStatus = new NodeText(BottomStatus.FontSize);
+                    danteDomainStatus.Visible = false;
+                    Add(danteDomainStatus);
+                }
+                return danteDomainStatus;
+            }
+        }
+
+        protected override void UpdateBoxObjectsBounds()
+        {
+            base.UpdateBoxObjectsBounds();
+            if (danteDomainStatus != null && BottomStatus != null)
+            {
+                danteDomainStatus.SetSpotLocation(MiddleTop, new System.Drawing.PointF(BottomStatus.Center.X, BottomStatus.Bottom));
+            }
+        }
     }
 }

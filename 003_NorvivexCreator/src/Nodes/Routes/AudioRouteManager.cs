@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Norvivex.Creator.Config;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
-using Norvivex.Creator.Nodes.Audio;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects.RCGroups;
 using Norvivex.Creator.Properties;

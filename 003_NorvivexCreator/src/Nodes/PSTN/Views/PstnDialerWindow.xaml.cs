@@ -5,12 +5,10 @@ using Norvivex.Creator.General.ViewModels;
 using Norvivex.Creator.Nodes.Endpoints.Views;
 using Norvivex.Creator.Nodes.PSTN.ViewModels;
 using Norvivex.Creator.Nodes.Shared;
-using Norvivex.Creator.Persistence;
 using Norvivex.Creator.Properties;
 
 using System.Windows.Data;
 using Telephony;
-using HardwareMonitor;
 
 namespace Norvivex.Creator.Nodes.PSTN.Views
 {
