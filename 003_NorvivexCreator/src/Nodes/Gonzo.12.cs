@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Norvivex.LegoLib.Functions;
+using Norvivex.Creator.Net.Define;
 using System.Threading;
 using Northwoods.Go;
 using System.Management;
@@ -464,16 +464,16 @@ namespace Norvivex.Creator.Nodes
                             switch (fileDeviceType)
                             {
                                 case 3:
-                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P2x4x || DeviceType == DeviceFactory.DeviceType.P2x4xX);
+                                    VersionMatches = (DeviceType == DeviceTypes.NAC3000Di || DeviceType == DeviceTypes.NAC3000Di_DMK);
                                     break;
                                 case 4:
-                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P8x2x || DeviceType == DeviceFactory.DeviceType.P8x2xX);
+                                    VersionMatches = (DeviceType == DeviceTypes.NAC6000Di || DeviceType == DeviceTypes.NAC6000Di_DMK);
                                     break;
                                 case 7:
-                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P4xPlus || DeviceType == DeviceFactory.DeviceType.P4xPlusX);
+                                    VersionMatches = (DeviceType == DeviceTypes.NAC3120 || DeviceType == DeviceTypes.NAC3120_WARP);
                                     break;
                                 case 8:
-                                    VersionMatches = (DeviceType == DeviceFactory.DeviceType.P16x4x || DeviceType == DeviceFactory.DeviceType.P16x4xX);
+                                    VersionMatches = (DeviceType == DeviceTypes.NAC6220 || DeviceType == DeviceTypes.NAC6220_WARP);
                                     break;
                             }
 
