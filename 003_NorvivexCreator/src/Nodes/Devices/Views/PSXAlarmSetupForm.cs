@@ -233,40 +233,20 @@ namespace Norvivex.Creator.Nodes.Devices.Views
             if (button == null)
                 return;
 
-            // The channel comes from the parent tab name. For example, "outputTab3" gives 3, which
-            // reads element 2 of each alarm array. Int32.Parse throws if the button sits on a tab
-            // not named "outputTab" plus a number.
-            String tabName = button.Parent.Name;
-            int outputChannel = Int32.Parse(button.Parent.Name.Replace("outputTab", ""));
-
-            if (button.Name.Equals("buttonSetupPTVoltage"))
-            {
-                OwnerGonzo.gonzoPTVolAlarm[outputChannel - 1].Open();
-            }
-            else if (button.Name.Equals("buttonSetupPTLoad"))
-            {
-                OwnerGonzo.gonzoPTLoadAlarm[outputChannel - 1].Open();
-            }
-            else if (button.Name.Equals("buttonSetupNomImp"))
-            {
-                OwnerGonzo.gonzoNominalImpedanceAlarm[outputChannel - 1].Open();
-            }
+            // The amplifier keeps one alarm setup window, holding the pilot tone voltage, pilot
+            // tone load and nominal impedance alarms of every channel; each button opens it.
+            OwnerGonzo.ShowPSXAlarmSetupDetailForm();
         }
 
         /// <summary>
-        /// The detail windows belong to OwnerGonzo rather than to this form, so they are closed
-        /// explicitly. Otherwise they would stay open after this dialog closes.
+        /// The detail window belongs to OwnerGonzo rather than to this form, so it is closed
+        /// explicitly. Otherwise it would stay open after this dialog closes.
         /// </summary>
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);
 
-            foreach (PSXAlarmSetupDetail alarmSetupDetail in OwnerGonzo.gonzoPTVolAlarm)
-                alarmSetupDetail.Close();
-            foreach (PSXAlarmSetupDetail alarmSetupDetail in OwnerGonzo.gonzoPTLoadAlarm)
-                alarmSetupDetail.Close();
-            foreach (PSXAlarmSetupDetail alarmSetupDetail in OwnerGonzo.gonzoNominalImpedanceAlarm)
-                alarmSetupDetail.Close();
+            OwnerGonzo.ForceClosePsxAlarmSetupForm();
         }
 
         /// <summary>
