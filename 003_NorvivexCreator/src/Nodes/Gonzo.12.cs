@@ -464,16 +464,16 @@ namespace Norvivex.Creator.Nodes
                             switch (fileDeviceType)
                             {
                                 case 3:
-                                    VersionMatches = (DeviceType == DeviceTypes.NAC3000Di || DeviceType == DeviceTypes.NAC3000Di_DMK);
+                                    VersionMatches = (DeviceType == DeviceTypes.GONZO8x8 || DeviceType == DeviceTypes.PM8500);
                                     break;
                                 case 4:
-                                    VersionMatches = (DeviceType == DeviceTypes.NAC6000Di || DeviceType == DeviceTypes.NAC6000Di_DMK);
+                                    VersionMatches = (DeviceType == DeviceTypes.PM8250 || DeviceType == DeviceTypes.PM8250N);
                                     break;
                                 case 7:
-                                    VersionMatches = (DeviceType == DeviceTypes.NAC3120 || DeviceType == DeviceTypes.NAC3120_WARP);
+                                    VersionMatches = (DeviceType == DeviceTypes.GONZO4x4 || DeviceType == DeviceTypes.PM4500);
                                     break;
                                 case 8:
-                                    VersionMatches = (DeviceType == DeviceTypes.NAC6220 || DeviceType == DeviceTypes.NAC6220_WARP);
+                                    VersionMatches = (DeviceType == DeviceTypes.PM4250 || DeviceType == DeviceTypes.PM4250N);
                                     break;
                             }
 
