@@ -165,9 +165,10 @@ namespace Norvivex.Creator.Views
 			// -1 sets every user flag bit on the document.
 			this.Document.UserFlags = -1;
 			this.NewLinkClass = typeof(GraphLink);
-			NoFocusSelectionColor	= AbstractForm.ColorActive;
-			PrimarySelectionColor	= AbstractForm.ColorActive;
-			SecondarySelectionColor	= AbstractForm.ColorActive;
+			// Selections take the colour a block window's frame shows while it is active.
+			NoFocusSelectionColor	= Color.RoyalBlue;
+			PrimarySelectionColor	= Color.RoyalBlue;
+			SecondarySelectionColor	= Color.RoyalBlue;
 			this.KeyDown+=new KeyEventHandler(this.OnKeyDown);
 			CornerControl = new ScrollableControl();
 			GotFocus += new EventHandler(OnGotFocus);
