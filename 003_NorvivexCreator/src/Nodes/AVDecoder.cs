@@ -246,7 +246,7 @@ namespace Norvivex.Creator.Nodes
 			return "EXUHDRX";
 		}
 
-		private static Command DecoderNameReq { get { return new Command(ESPCommandType.REQ, 0, null, "DecoderNameReq", true); } }
+		private static Command DecoderNameReq { get { return new Command(Command.SendDeviceNameReq.Main, 0, null, "DecoderNameReq", true); } }
 
 		/// <summary>
 		/// Returns null when not connected. It returns the name from a reply of the form
@@ -842,7 +842,7 @@ namespace Norvivex.Creator.Nodes
 		public override AbstractNode CreateCopyNode()
 		{
 			// Required for generic invocation.
-			DSP discardDsp = this.OwnerDSP;
+			NetworkNode discardDsp = this.OwnerDSP;
 
 			// Instance the new node.
 			AbstractNode newNode = CreateInstance(this.NodeInfo, null);

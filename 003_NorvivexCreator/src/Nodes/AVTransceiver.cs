@@ -98,7 +98,7 @@ namespace Norvivex.Creator.Nodes
         /// index through its endpoint is unlinked, because the stored index may now point at a
         /// different camera or past the end of the list.
         /// </summary>
-        private void OnRemotePropertyRemoved(object sender, Properties.RemotePropertyEventArgs args)
+        private void OnRemotePropertyRemoved(object sender, PanelObjects.RemotePropertyEventArgs args)
         {
             Properties.NodeProperty node = (sender as Properties.NodeProperty);
             if (node.Name == AVTransceiver.PROP_CAMERAS)

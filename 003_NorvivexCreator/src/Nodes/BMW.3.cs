@@ -934,7 +934,7 @@ namespace Norvivex.Creator.Nodes
       {
         // Beam 2 channels are counted as three per module, so 2 modules give channels 1 to 6. Beam
         // 2 is also muted whenever a driver check mode is set, whatever Beam2MuteActive says.
-        Send_SetBeam2Mute(i, ActiveConfiguration.Beam2MuteActive || ( DriverCheckMode != AmpStatusCheck.None ));
+        Send_SetBeam2Mute(i, ActiveConfiguration.Beam2MuteActive || ( DriverCheckMode != DriverCheckModes.Off ));
       }
       EndBatchMessage();
 

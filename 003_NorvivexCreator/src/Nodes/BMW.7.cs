@@ -675,7 +675,7 @@ namespace Norvivex.Creator.Nodes
 
             if(!string.IsNullOrEmpty(dataString))
             {
-                string[] commentsSeparator = new string[] { this.CommentsSeparator };
+                string[] commentsSeparator = new string[] { CommentsSeparator };
                 string[] commentsParts = dataString.Split(commentsSeparator, 2, StringSplitOptions.None);
 
                 // The comments are everything after the first separator, with the rest of the

@@ -594,9 +594,9 @@ namespace Norvivex.Creator.Nodes
                             {
                                 if (uint.TryParse(valueString, out uint intValue))
                                 {
-                                    // Zero selects no speaker EQ; any other value selects
-                                    // parametric EQ.
-                                    ActiveConfiguration.SpeakerEQ = (intValue == 0) ? SpeakerEqType.None : SpeakerEqType.ParametricEQ;
+                                    // Zero selects the voice speaker EQ; any other value the
+                                    // music one (as SPEQMODE answers).
+                                    ActiveConfiguration.SpeakerEQ = (intValue == 0) ? SpeakerEqType.Voice : SpeakerEqType.Music;
                                     debugWriteLine(string.Format("GA: Speaker EQ Mode is {0}", ActiveConfiguration.SpeakerEQ), DebugMessageType.Nonmessage);
                                 }
                             }

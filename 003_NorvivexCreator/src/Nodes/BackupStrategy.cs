@@ -5,7 +5,6 @@ namespace Norvivex.Creator.Nodes
     using Norvivex.Creator.Nodes.SPModules.Views;
     using Norvivex.Creator.Properties;
     using Norvivex.LegoLib;
-    using Gonzo.Common.Properties;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

@@ -1044,7 +1044,7 @@ namespace Norvivex.Creator.Nodes
                                     {
                                         if (!string.IsNullOrEmpty (BmwConfigurations[lastReceivedPreset].Name))
                                         {
-                                            LoadPreset (lastReceivedPreset, romOnly: true);
+                                            LoadPreset (lastReceivedPreset, send: false);
                                         }
                                         else if (forcePresetRetrieval)
                                         {

@@ -77,7 +77,7 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public override AbstractNode CreateCopyNode()
         {
-            DigitalSignalProcessor dsp = OwnerDSP;
+            NetworkNode dsp = OwnerDSP;
             AbstractNode copyNode = CreateInstance(NodeInfo);
             if (copyNode == null)
                 return null;

@@ -1360,5 +1360,17 @@ namespace Norvivex.Creator.Nodes
         public virtual void AddLabelModifier(ref string labelString)
         {
         }
+
+        /// <summary>Whether the stream's Properties... item may open its card settings, as for Set Properties.</summary>
+        public bool CanSetPropertiesForCobraNet()
+        {
+            return CanSetProperties();
+        }
+
+        /// <summary>Properties... of a stream's menu: the stream's network card settings (Set Properties).</summary>
+        protected void OnSetPropertiesForCobraNet(object sender, EventArgs args)
+        {
+            SetProperties();
+        }
     }
 }

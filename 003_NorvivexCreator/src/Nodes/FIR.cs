@@ -173,7 +173,7 @@ namespace Norvivex.Creator.Nodes
             
             if (IDEForm.Instance.IsFIRMode)
             {
-                Norvivex.IDE.Menus.MenuItemEx FIRManagerMenuItem = new Norvivex.IDE.Menus.MenuItemEx("FIR Manager...", new EventHandler(IDEForm.Instance.OnMenuFIRManager), Shortcut.None);
+                IDE.Menus.MenuItemEx FIRManagerMenuItem = new IDE.Menus.MenuItemEx("FIR Manager...", new EventHandler(IDEForm.Instance.OnMenuFIRManager), Shortcut.None);
                 contextMenu.MenuItems.Add(FIRManagerMenuItem);
                 AddSeparatorMenuItem(contextMenu);
             }

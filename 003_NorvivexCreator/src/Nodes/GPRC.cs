@@ -1492,7 +1492,7 @@ namespace Norvivex.Creator.Nodes
             RestoreLinks();
             RestoreLogicLinks();
 
-            AddRcGroup(vm.rcGroupNumber);
+            AddRcGroup(vm.RcGroupNumber);
             AddNewGprcNode(vm, currGprcList, targetRCGroup);
             UpdatePortLabels(wizard);
 
@@ -4835,5 +4835,29 @@ namespace Norvivex.Creator.Nodes
     #endregion GprcIOInfo
 
     #endregion Methods
+
+    /// <summary>Whether this GPRC may go into the RC group: offline, of a kind the group takes, and not in it yet.</summary>
+    public bool CanMoveToRCGroup(RCGroup rcGroup)
+    {
+      return rcGroup != null && !IDEForm.Instance.IsOnline &&
+             rcGroup.CanLink(this) && !rcGroup.GetRemoteOwners().Contains(this);
+    }
+
+    /// <summary>Puts this GPRC alone into the RC group, when it may go there (see CanMoveToRCGroup).</summary>
+    public void AddToRCGroup(RCGroup rcGroup)
+    {
+      if (CanMoveToRCGroup(rcGroup))
+        rcGroup.AddRemoteObject(this);
+    }
+
+    /// <summary>Takes this GPRC out of its RC group and puts it into the other one.</summary>
+    public void MoveToRCGroup(RCGroup fromGroup, RCGroup toGroup)
+    {
+      if (!CanMoveToRCGroup(toGroup))
+        return;
+      if (fromGroup != null)
+        fromGroup.RemoveRemoteObject(this);
+      toGroup.AddRemoteObject(this);
+    }
   }
 }

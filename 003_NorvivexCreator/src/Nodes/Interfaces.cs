@@ -1,4 +1,5 @@
 using Norvivex.Creator.General;
+using Norvivex.Creator.PanelObjects;
 using System.Windows.Forms;
 
 namespace Norvivex.Creator.Nodes

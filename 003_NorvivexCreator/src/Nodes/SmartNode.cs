@@ -1815,5 +1815,17 @@ namespace Norvivex.Creator.Nodes
         }
 
         #endregion
+
+        /// <summary>
+        /// Tells the node's view model that one property changed, so the bindings of that name
+        /// refresh.
+        /// </summary>
+        public void NotifyPropertyChanged(CreatorPropertyEventArgs args)
+        {
+            if (NodeViewModel != null)
+            {
+                NodeViewModel.NotifyPropertyChanged(args);
+            }
+        }
     }
 }
