@@ -571,7 +571,8 @@ namespace Norvivex.Creator.Nodes
             }
 
             OutputCompositeForm.UpdateLevelValues(outputLevelValues);
-            OutputCompositeForm.UpdateVoltageValues(outputPeakVoltageValues, outputRmsVoltageValues);
+            // The composite form has one volts field a channel; it shows the RMS voltage.
+            OutputCompositeForm.UpdateVoltageValues(outputRmsVoltageValues);
             OutputCompositeForm.SetLimitIndicators(limiterTotalValues);
             if(IsPowerShareX)
                 OutputCompositeForm.UpdateFaultFormAdvancedAlarm();
