@@ -950,7 +950,7 @@ namespace Norvivex.Creator.Views {
 										if(node is ESP) {
 											
 											((ESP)node).UpdateSLOTtoESP();
-											((ESP)node).FormalizePortCountFromSelfValue();
+											((ESP)node).UpdateIOCard();
 										}
 										this.Add(node);
 										if(node is Output)  parentESP.AddOutputsList((Output)node);
