@@ -256,7 +256,7 @@ namespace Norvivex.Creator.Nodes
                 // overwritten.
                 if (GetProperty(propName) == null)
                 {
-                    CreatorPropertyInfo clonedInfo = firstProp.Info.Clone(firstSrcInitLabel, propName);
+                    Norvivex.Creator.Config.CreatorPropertyInfo clonedInfo = firstProp.Info.Clone(firstSrcInitLabel, propName);
                     clonedInfo.DisplayName = firstProp.DisplayName.Replace("1", pass);
                     CreatorProperty newProp = NodeProperty.CreateInstance(this, clonedInfo);
                     if (newProp != null)

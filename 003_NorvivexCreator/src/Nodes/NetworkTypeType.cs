@@ -3,7 +3,7 @@ namespace Norvivex.Creator.Nodes
     /// <summary>
     /// Network type options: DHCP or fixed.
     /// </summary>
-    [System.ComponentModel.TypeConverter(typeof(NetworkTypeConverter))]
+    [System.ComponentModel.TypeConverter(typeof(Converters.NetworkTypeConverter))]
     public enum NetworkTypeType
     {
         /// <summary>

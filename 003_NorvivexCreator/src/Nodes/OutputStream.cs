@@ -47,7 +47,7 @@ namespace Norvivex.Creator.Nodes
 
         public override string[] GetGenericPropertyNames()
         {
-            return new string[] { "nodeID", DigitalStream.PROP_LEVEL, DigitalStream.PROP_MUTE, TalkerStream.PROP_POLARITY, this.PropTriggerLabel, "cardPin" };
+            return new string[] { "nodeID", DigitalStream.PROP_LEVEL, DigitalStream.PROP_MUTE, TalkerStream.PROP_POLARITY, PropTriggerLabel, "cardPin" };
         }
 
         protected override AbstractForm CreateNodeForm()

@@ -858,7 +858,7 @@ namespace Norvivex.Creator.Nodes
                             LeftPorts[portIndex].Label.StringTrimming = StringTrimming.EllipsisCharacter;
                             LeftPorts[portIndex].Label.AutoResizes = false;
                             LeftPorts[portIndex].Label.Width = halfBodyWidth;
-                            LeftPorts[portIndex].Label.Alignment = PortLabelAlignment.PORTLABEL_RIGHT_OF_PORT;
+                            LeftPorts[portIndex].Label.Alignment = GoObject.TopLeft;
                         }
                     }
                 }
@@ -873,7 +873,7 @@ namespace Norvivex.Creator.Nodes
                         RightPorts[i].Label.StringTrimming = StringTrimming.EllipsisCharacter;
                         RightPorts[i].Label.AutoResizes = false;
                         RightPorts[i].Label.Width = halfBodyWidth;
-                        RightPorts[i].Label.Alignment = PortLabelAlignment.PORTLABEL_LEFT_OF_PORT;
+                        RightPorts[i].Label.Alignment = GoObject.TopRight;
                     }
                 }
             }

@@ -382,7 +382,7 @@ namespace Norvivex.Creator.Nodes
             }
             #endregion
 
-            var esp = this.OwnerDSP as Norvivex.Creator.ESP;
+            var esp = this.OwnerDSP as ESP;
             // Skipped while label propagation is already running, so a label update triggered from
             // propagation does not re-enter it.
             if (esp != null && esp.LabelPropagationManager != null && !esp.LabelPropagationManager.IsPropagating)

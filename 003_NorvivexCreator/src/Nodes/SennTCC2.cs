@@ -1029,5 +1029,21 @@ namespace Norvivex.Creator.Nodes
             get { return (double)GetPropertyValue(PROP_SIGNAL_LEVEL1); }
             set { SetPropertyValue(PROP_SIGNAL_LEVEL1, value); }
         }
+
+        /// <summary>
+        /// The value at the path of member names in an SSC reply (its nesting), or null when a
+        /// member is missing or the value is of another kind.
+        /// </summary>
+        private static T GetSubobject<T>(JToken json, IEnumerable<string> path) where T : JToken
+        {
+            JToken token = json;
+            foreach (string name in path)
+            {
+                token = (token as JObject)?[name];
+                if (token == null)
+                    return null;
+            }
+            return token as T;
+        }
     }
 }

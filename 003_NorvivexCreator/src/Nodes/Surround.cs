@@ -1255,7 +1255,7 @@ namespace Norvivex.Creator.Nodes
 		{
 			if (online == true)
 			{
-				List<NodePort> lists = OwnerDSP.GetLeftPorts();
+				NodePort[] lists = OwnerDSP.GetLeftPorts();
 				foreach (NodePort fromPort in lists)
 				{
 					if (fromPort.IONode is Surround)

@@ -1482,5 +1482,17 @@ namespace Norvivex.Creator.Nodes.IO.Views
         }
 
         #endregion
+
+        /// <summary>
+        /// Fits the window to what it shows: without the card properties group the form is the
+        /// group's height shorter, as the listener's form.
+        /// </summary>
+        private void UpdateWindowSize()
+        {
+            if (!Node.IncludeCardPropertiesOnForm)
+            {
+                Size = new Size(Size.Width, Size.Height - groupBox1.Height);
+            }
+        }
     }
 }
