@@ -690,25 +690,25 @@ namespace Norvivex.Creator.Nodes
                         if (spkrOutputInfo_.PortType == CrrPortType.Spkr ||
                             spkrOutputInfo_.PortType == CrrPortType.Output)
                         {
-                            // Gathers every crosspoint whose port label matches the output's port
-                            // name. They are then all set to active if any one of them is active,
-                            // so crosspoints sharing a port name stay in step.
-                            List<string> inputPortNameStr_ = this.Properties.GetPropertyNames()
-                                .Where(test_p => test_p.Contains(NodeProperty.PORT_LABEL))
+                            // Gathers every CRR matrix crosspoint whose output is this speaker
+                            // output (same port type and type index, as FindSpeakerMatrixOutputIndex
+                            // pairs them; the name's output number is the CRR output index). They
+                            // are then all set to active if any one of them is active, so the
+                            // crosspoints of one speaker stay in step.
+                            List<string> crossPointNames_ = this.Properties.GetPropertyNames()
+                                .Where(test_p => test_p.StartsWith(CrrCrossPointActive))
                                 .ToList()
-                                .Where(test_p => spkrOutputInfo_.PortName == (string) GetPropertyValue(test_p))
+                                .Where(test_p =>
+                                {
+                                    CrrIOInfo crrOutputInfo_ = GetCrrMatrixOutputInfo(int.Parse(test_p.Substring(CrrCrossPointActive.Length).Split('_')[1]));
+                                    return null != crrOutputInfo_ &&
+                                           crrOutputInfo_.PortType == spkrOutputInfo_.PortType &&
+                                           crrOutputInfo_.TypeIndex == spkrOutputInfo_.TypeIndex;
+                                })
                                 .ToList();
-                            bool isAnyActive = inputPortNameStr_.Any(test_p =>
-                                (bool) this.GetProperty(test_p.Replace(NodeProperty.PORT_LABEL, CrrCrossPointActive))
-                                    .GetValue());
-                            foreach (var item in this.Properties.GetPropertyNames()
-                                         .Where(test_p => test_p.Contains(CrrCrossPointActive))
-                                         .ToList()
-                                         .Where(test_p => this.GetProperty(test_p
-                                                     .Replace(CrrCrossPointActive, NodeProperty.PORT_LABEL))
-                                                 .GetValue().ToString() ==
-                                             spkrOutputInfo_.PortName)
-                                         .ToList())
+                            bool isAnyActive = crossPointNames_.Any(test_p =>
+                                (bool) this.GetProperty(test_p).GetValue());
+                            foreach (var item in crossPointNames_)
                             {
                                 this.GetProperty(item).SetValue(isAnyActive);
                             }
