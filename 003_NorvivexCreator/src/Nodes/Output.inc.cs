@@ -615,5 +615,53 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public bool Dependent { get; set; }
 
+        /// <summary>The limiter (driver protection) of this output's channel on its Gonzo amplifier, or null.</summary>
+        private DriverProtection ChannelLimiter
+        {
+            get
+            {
+                Gonzo gonzo = OwnerDSP as Gonzo;
+                if (gonzo == null)
+                    return null;
+                int index = gonzo.getOutputChainIndex(this) - 1;
+                return index >= 0 && index < gonzo.gonzoDriverProtect.Length ? gonzo.gonzoDriverProtect[index] : null;
+            }
+        }
+
+        /// <summary>
+        /// The output level the amplifier reported last with the channel's limiter meters (peak,
+        /// RMS, total, output level); -100, below the meter, before any report.
+        /// </summary>
+        public float LevelValue
+        {
+            get
+            {
+                DriverProtection limiter = ChannelLimiter;
+                return limiter != null && limiter.MeterValues.Length > 3 ? limiter.MeterValues[3] : -100f;
+            }
+        }
+
+        /// <summary>Whether the channel's limiter reported a total reduction other than 0 dB.</summary>
+        public bool IsLimiting
+        {
+            get
+            {
+                DriverProtection limiter = ChannelLimiter;
+                return limiter != null && limiter.MeterValues.Length > 2 && limiter.MeterValues[2] != 0f;
+            }
+        }
+
+        /// <summary>Shows the alarm log of the amplifier that owns the output.</summary>
+        public void ViewAlarms()
+        {
+            (OwnerDSP as Gonzo)?.ShowAlarmLogForm();
+        }
+
+        /// <summary>Clears the amplifier's alarms, on the device and in the indicators (as its Clear Alarms item).</summary>
+        public void ClearAlarms()
+        {
+            (OwnerDSP as Gonzo)?.ClearAlarms(true, true);
+        }
+
     }
 }

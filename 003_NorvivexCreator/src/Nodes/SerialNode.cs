@@ -75,6 +75,7 @@ namespace Norvivex.Creator.Nodes
             // before InitSnapshots runs.
             base.InitializeSubNode();
             InitSnapshots();
+            StoreSnapshot(DefaultSnapshotName);
         }
 
 
@@ -398,6 +399,69 @@ namespace Norvivex.Creator.Nodes
                     prop.SetValue(String.Empty);
                 }
             }
+        }
+
+        /// <summary>The snapshot of the values the block starts with; it is never deleted.</summary>
+        public const string DefaultSnapshotName = "Default Setting";
+
+        /// <summary>The stored snapshots, by name in the order stored: the values of the snapshot properties.</summary>
+        private readonly List<KeyValuePair<string, Dictionary<string, object>>> snapshots = new List<KeyValuePair<string, Dictionary<string, object>>>();
+
+        public string[] GetSnapshotNames()
+        {
+            return snapshots.Select(x => x.Key).ToArray();
+        }
+
+        /// <summary>The number after which a new default name ("Snapshot N") is free: one more than the highest one used.</summary>
+        public int GetSnapshotNextIndex()
+        {
+            int next = 1;
+            foreach (var snapshot in snapshots)
+            {
+                int n;
+                if (snapshot.Key.StartsWith("Snapshot ") && int.TryParse(snapshot.Key.Substring(9), out n) && n >= next)
+                {
+                    next = n + 1;
+                }
+            }
+            return next;
+        }
+
+        /// <summary>Stores the values of the snapshot properties under the name (replacing a snapshot of that name).</summary>
+        public void StoreSnapshot(string name)
+        {
+            var values = new Dictionary<string, object>();
+            foreach (var propName in this.snapshotPropNames)
+            {
+                CreatorProperty prop;
+                if (TryGetProperty(propName, out prop))
+                {
+                    values[propName] = prop.GetValue();
+                }
+            }
+            DeleteSnapshot(name);
+            snapshots.Add(new KeyValuePair<string, Dictionary<string, object>>(name, values));
+        }
+
+        /// <summary>Puts the values stored under the name back into the properties.</summary>
+        public void RecallSnapshot(string name)
+        {
+            foreach (var snapshot in snapshots.Where(x => x.Key == name))
+            {
+                foreach (var value in snapshot.Value)
+                {
+                    CreatorProperty prop;
+                    if (TryGetProperty(value.Key, out prop))
+                    {
+                        prop.SetValue(value.Value);
+                    }
+                }
+            }
+        }
+
+        public void DeleteSnapshot(string name)
+        {
+            snapshots.RemoveAll(x => x.Key == name);
         }
     }
 }
