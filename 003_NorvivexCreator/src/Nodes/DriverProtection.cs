@@ -81,5 +81,28 @@ namespace Norvivex.Creator.Nodes
             base.OnPropertyValueChanged(sender, args);
             OutputPropertyChanged?.Invoke(this, args);
         }
+
+        /// <summary>
+        /// The hidden mute, level and polarity follow the channel's output block, as the block
+        /// follows them back (Output.RegisterForLimiterUpdates).
+        /// </summary>
+        public void RegisterForOutputUpdates(Output output)
+        {
+            output.GonzoOutputPropertyChanged += OnChannelOutputPropertyChanged;
+        }
+
+        private void OnChannelOutputPropertyChanged(object sender, CreatorPropertyEventArgs args)
+        {
+            if (args == null || args.Property == null)
+                return;
+            string name = args.Property.Name;
+            string hiddenName = name == Output.PROP_MUTE ? "hiddenMute"
+                : name == Output.PROP_LEVEL ? "hiddenLevel"
+                : name == Output.PROP_POLARITY ? "hiddenPolarity" : null;
+            CreatorProperty hidden = hiddenName != null ? GetProperty(hiddenName) : null;
+            object value = args.Property.GetValue();
+            if (hidden != null && !Equals(hidden.GetValue(), value))
+                hidden.SetValue(value);
+        }
     }
 }
