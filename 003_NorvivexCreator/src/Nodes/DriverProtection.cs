@@ -104,5 +104,17 @@ namespace Norvivex.Creator.Nodes
             if (hidden != null && !Equals(hidden.GetValue(), value))
                 hidden.SetValue(value);
         }
+
+        /// <summary>Takes the output configuration of its channel anew, after the amplifier changed it.</summary>
+        public void OutputModeChanged()
+        {
+            Gonzo gonzo = OwnerDSP as Gonzo;
+            if (gonzo == null)
+                return;
+            int index = System.Array.IndexOf(gonzo.gonzoDriverProtect, this);
+            if (index >= 0 && index < gonzo.gonzoOutput.Length && gonzo.gonzoOutput[index] != null
+                && gonzo.gonzoOutput[index][NetworkNode.PROP_OUTPUT_CONFIG] is NetworkNode.OutputConfigType mode)
+                OutputMode = mode;
+        }
     }
 }
