@@ -118,5 +118,11 @@ namespace Norvivex.Creator.Nodes
         {
             return new CrossoverForm(this);
         }
+
+        /// <summary>The filter settings of the same names follow the channel's speaker equalizer (its bandpass).</summary>
+        public void RegisterForPeqUpdates(HybridSpeakerEQ peq)
+        {
+            peq.PropertyValueChanged += (sender, args) => HybridSpeakerEQ.FollowProperty(this, args, HybridSpeakerEQ.BandpassPropertyNames);
+        }
     }
 }
