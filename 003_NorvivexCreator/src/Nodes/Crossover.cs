@@ -124,5 +124,38 @@ namespace Norvivex.Creator.Nodes
         {
             peq.PropertyValueChanged += (sender, args) => HybridSpeakerEQ.FollowProperty(this, args, HybridSpeakerEQ.BandpassPropertyNames);
         }
+
+        /// <summary>
+        /// A new crossover starts with the edges of neighbouring bands together: the lower edge of
+        /// each band takes the upper edge of the band below (a mono crossover splits at one
+        /// frequency).
+        /// </summary>
+        public void InitializePropertyValue()
+        {
+            string[] lowerEdges;
+            string[] upperEdges;
+            switch (TypeNumber)
+            {
+                case TYPE_ACTIVE_3WAY:
+                    upperEdges = new[] { PROP_LOW_FREQ, PROP_MID1_FREQ2 };
+                    lowerEdges = new[] { PROP_MID1_FREQ1, PROP_HIGH_FREQ };
+                    break;
+                case TYPE_ACTIVE_4WAY:
+                    upperEdges = new[] { PROP_LOW_FREQ, PROP_MID1_FREQ2, PROP_MID2_FREQ2 };
+                    lowerEdges = new[] { PROP_MID1_FREQ1, PROP_MID2_FREQ1, PROP_HIGH_FREQ };
+                    break;
+                default:
+                    upperEdges = new[] { PROP_LOW_FREQ };
+                    lowerEdges = new[] { PROP_HIGH_FREQ };
+                    break;
+            }
+            for (int i = 0; i < upperEdges.Length; i++)
+            {
+                CreatorProperty upper = GetProperty(upperEdges[i]);
+                CreatorProperty lower = GetProperty(lowerEdges[i]);
+                if (upper != null && lower != null && !Equals(upper.GetValue(), lower.GetValue()))
+                    lower.SetValue(upper.GetValue());
+            }
+        }
     }
 }

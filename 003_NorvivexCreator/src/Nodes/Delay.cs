@@ -170,5 +170,27 @@ namespace Norvivex.Creator.Nodes
         {
             return new Norvivex.Creator.Nodes.SPModules.Views.DelayForm(this);
         }
+
+        /// <summary>The delay follows the alignment delay of the channel's speaker EQ (its time and sample part).</summary>
+        public void RegisterForPeqUpdates(HybridSpeakerEQ peq)
+        {
+            peq.PropertyValueChanged += (sender, args) =>
+            {
+                if (args == null || args.Property == null)
+                    return;
+                if (args.Property.Name == LoudspeakerProcessor.PROP_TIME)
+                {
+                    Properties.CreatorProperty time = GetProperty(PROP_TIME);
+                    object value = args.Property.GetValue();
+                    if (time != null && value != null && time.GetValue() != null
+                        && time.GetValue().GetType() == value.GetType() && !Equals(time.GetValue(), value))
+                        time.SetValue(value);
+                }
+                else
+                {
+                    HybridSpeakerEQ.FollowProperty(this, args, new[] { PROP_NONSAMPLE });
+                }
+            };
+        }
     }
 }

@@ -116,5 +116,42 @@ namespace Norvivex.Creator.Nodes
                 && gonzo.gonzoOutput[index][NetworkNode.PROP_OUTPUT_CONFIG] is NetworkNode.OutputConfigType mode)
                 OutputMode = mode;
         }
+
+        /// <summary>
+        /// The thresholds of the same names follow the channel's speaker EQ, and a new rail of the
+        /// EQ sets them: peak at the rail, RMS at the rms voltage of a sine of that peak.
+        /// </summary>
+        public void RegisterForPeqUpdates(HybridSpeakerEQ peq)
+        {
+            peq.PropertyValueChanged += (sender, args) =>
+            {
+                HybridSpeakerEQ.FollowProperty(this, args, HybridSpeakerEQ.ThresholdPropertyNames);
+                if (args != null && args.Property != null && args.Property.Name == HybridSpeakerEQ.PROP_RAIL_VOLTAGE)
+                {
+                    double rail = System.Convert.ToDouble(args.Property.GetValue());
+                    SetThreshold("peakThreshold", rail);
+                    SetThreshold("rmsThreshold", System.Math.Round(rail / System.Math.Sqrt(2.0)));
+                }
+            };
+        }
+
+        private void SetThreshold(string name, double value)
+        {
+            CreatorProperty property = GetProperty(name);
+            if (property != null && System.Convert.ToDouble(property.GetValue()) != value)
+                property.SetValue(value);
+        }
+
+        /// <summary>On a constant-voltage line (70 V or 100 V) the thresholds are fixed by the line: read-only there, editable otherwise.</summary>
+        public void SetCvAndEqLock()
+        {
+            bool constantVoltage = LoadKind(OutputMode) != 0;
+            foreach (string name in HybridSpeakerEQ.ThresholdPropertyNames)
+            {
+                CreatorProperty property = GetProperty(name);
+                if (property != null)
+                    property.ReadOnly = constantVoltage;
+            }
+        }
     }
 }

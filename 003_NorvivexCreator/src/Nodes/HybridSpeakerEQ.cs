@@ -151,5 +151,33 @@ namespace Norvivex.Creator.Nodes
             if (value != null && current != null && current.GetType() == value.GetType() && !Equals(current, value))
                 property.SetValue(value);
         }
+
+        /// <summary>The limiter thresholds that the speaker EQ and the channel's limiter share by name.</summary>
+        internal static readonly string[] ThresholdPropertyNames = { "peakThreshold", "rmsThreshold" };
+
+        /// <summary>Follows the output configuration of the channel's output block (OutputModeChanged).</summary>
+        public void RegisterForOutputUpdates(Output output)
+        {
+            output.GonzoOutputPropertyChanged += (sender, args) =>
+            {
+                if (args != null && args.Property != null && args.Property.Name == Output.PROP_MODE
+                    && args.Property.GetValue() is NetworkNode.OutputConfigType mode)
+                    OutputModeChanged(mode);
+            };
+        }
+
+        /// <summary>The thresholds of the same names follow the channel's limiter.</summary>
+        public void RegisterForLimiterUpdates(DriverProtection limiter)
+        {
+            limiter.PropertyValueChanged += (sender, args) => FollowProperty(this, args, ThresholdPropertyNames);
+        }
+
+        /// <summary>Puts the equalizer in force (the speaker preset applies) or bypasses it all.</summary>
+        public void ApplySpeakerPreset(bool apply)
+        {
+            Properties.CreatorProperty bypassAll = GetProperty(PROP_BYPASS_ALL);
+            if (bypassAll != null && !Equals(bypassAll.GetValue(), !apply))
+                bypassAll.SetValue(!apply);
+        }
     }
 }

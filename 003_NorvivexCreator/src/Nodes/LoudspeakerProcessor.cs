@@ -315,5 +315,65 @@ namespace Norvivex.Creator.Nodes
 
          return propertyVal;
       }
+
+      /// <summary>
+      /// Loads the speaker's preset (found by its description, as the SmartBass wizard names it):
+      /// the EQ gain, polarity and bands and the alignment delay; the preset's name is kept and
+      /// the data counts as unmodified.
+      /// </summary>
+      public void LoadSpeakerPeq(string speakerName)
+      {
+         Config.SpeakerInfo speaker = null;
+         foreach (Config.SpeakerInfo info in General.IDEForm.Instance.ProjectConfiguration.SpeakersInfo.GetSmartBassSpeakerInfo())
+         {
+            if (info.Description == speakerName)
+            {
+               speaker = info;
+               break;
+            }
+         }
+         if (speaker == null)
+            return;
+
+         BeforeSettingsLoaded();
+         try
+         {
+            SetConverted(PROP_INITIAL_PRESET_NAME, speakerName);
+            SetConverted(PROP_IS_NORVIVEX_PRESET, speaker.IsNorvivexPreset);
+            if (speaker.peqInfo != null)
+            {
+               SetConverted(PROP_EQ_GAIN, speaker.peqInfo.EQGain);
+               SetConverted(PROP_EQ_POLARITY, speaker.peqInfo.EQPolarity);
+               if (speaker.peqInfo.BandList != null)
+               {
+                  foreach (Config.PEQBandInfo band in speaker.peqInfo.BandList)
+                  {
+                     SetConverted(PROP_FREQ + band.Index, band.Frequency);
+                     SetConverted(PROP_GAIN + band.Index, band.Gain);
+                     SetConverted(PROP_BYPASS + band.Index, band.Bypass);
+                  }
+               }
+            }
+            if (speaker.delayInfo != null)
+               SetConverted(PROP_TIME, speaker.delayInfo.AlignmentDelay);
+         }
+         finally
+         {
+            AfterSettingsLoaded();
+         }
+         DataIsModified = false;
+      }
+
+      /// <summary>Sets the property, when present and of a plain value type, to the value in that type.</summary>
+      private void SetConverted(string propertyName, object value)
+      {
+         CreatorProperty property = GetProperty(propertyName);
+         object current = property != null ? property.GetValue() : null;
+         if (current == null || current is Enum || !(current is IConvertible) || !(value is IConvertible))
+            return;
+         object converted = Convert.ChangeType(value, current.GetType(), System.Globalization.CultureInfo.InvariantCulture);
+         if (!Equals(current, converted))
+            property.SetValue(converted);
+      }
    }
 }
