@@ -812,7 +812,7 @@ namespace Norvivex.Creator.Nodes
                 SSelectorForm thisForm = NodeForm as SSelectorForm;
                 if (thisForm != null)
                 {
-                    thisForm.UpdateInputModeControls();
+                    thisForm.OnOnlineStateChange(online);
                 }
             }
         }
