@@ -12,7 +12,7 @@ namespace Norvivex.Creator.General
 		/// <summary>
 		/// The path is built once from the executable's folder, not the current directory.
 		/// </summary>
-		private static string CONFIG_PATH = Application.StartupPath + "./configuration.xml";
+		private static string CONFIG_PATH = Path.Combine(Application.StartupPath, "configuration.xml");
 		private static Configuration instance = null;
 
 		private static SortedList appConfigs = new SortedList();
