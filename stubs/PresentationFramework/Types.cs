@@ -12,6 +12,10 @@ namespace System.Windows
 
     public class Window : System.Windows.Controls.ContentControl
     {
+        /// <summary>A window that never opens has nothing to close.</summary>
+        public void Close()
+        {
+        }
     }
 }
 
@@ -26,6 +30,19 @@ namespace System.Windows.Controls
     }
 
     public class UserControl : ContentControl
+    {
+    }
+
+    // The room layouts a CRR's saved room state is read back into (the project file reader names it).
+    public class Canvas : FrameworkElement
+    {
+    }
+}
+
+namespace System.Windows.Shapes
+{
+    // The type of node fields (CRR's room outlines): nodes load, and files that hold them are read and written.
+    public sealed class Path : FrameworkElement
     {
     }
 }
