@@ -8,6 +8,15 @@ namespace System.Windows.Media
     public abstract class Visual : System.Windows.DependencyObject
     {
     }
+
+    // The types of node fields (CRR's combine line colours and room shapes): nodes load, and files that hold them are read and written.
+    public sealed class SolidColorBrush
+    {
+    }
+
+    public sealed class RectangleGeometry
+    {
+    }
 }
 
 namespace System.Windows

@@ -634,7 +634,7 @@ namespace Norvivex.Creator.General
         public Dictionary<string, AbstractNode> GetNodeHashtable(AbstractNode[] nodes, out List<Tuple<AbstractNode, string, string>> collisions)
         {
             var table = new Dictionary<string, AbstractNode>();
-            collisions = null;
+            collisions = new List<Tuple<AbstractNode, string, string>>();
             foreach (AbstractNode node in nodes)
             {
                 if (node.NodeID == null)
@@ -645,7 +645,6 @@ namespace Norvivex.Creator.General
                 {
                     string oldID = node.NodeID;
                     node.NodeID = GetUsableNodeIDString();
-                    collisions = collisions ?? new List<Tuple<AbstractNode, string, string>>();
                     collisions.Add(Tuple.Create(node, oldID, node.NodeID));
                 }
                 table[node.NodeID] = node;
