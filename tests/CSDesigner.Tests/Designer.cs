@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// Runs steps in the designer's main window (IDEForm.Instance, InitMenusAndTools, as AppMain.Run
+    /// builds it) in a Mono process of its own. The designer reads its configuration from
+    /// Application.StartupPath, which is the folder of the process's first argument, so the C#
+    /// script host that runs the steps is started through a link beside the designer and its data
+    /// files in the test's folder.
+    /// </summary>
+    static class Designer
+    {
+        public static readonly string Here = AppDomain.CurrentDomain.BaseDirectory;
+        const string ScriptHost = "/usr/lib/mono/4.5/csharp.exe";
+
+        public static string Run(string script, string home)
+        {
+            string scriptFile = Path.Combine(home, "steps.csx");
+            File.WriteAllText(scriptFile, script);
+            string host = Path.Combine(Here, "csharp-" + Guid.NewGuid().ToString("N") + ".exe");
+            Process.Start("ln", "-s " + ScriptHost + " " + host).WaitForExit();
+            try
+            {
+                var info = new ProcessStartInfo("mono", "\"" + host + "\" -r:System.Windows.Forms -r:System.Xml -r:CSDesigner.exe -r:Serilog.dll -r:Northwoods.Go.dll \"" + scriptFile + "\"")
+                {
+                    WorkingDirectory = Here, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
+                };
+                info.EnvironmentVariables["HOME"] = home;
+                info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, "data");
+                info.EnvironmentVariables["MONO_IOMAP"] = "all";
+                var p = Process.Start(info);
+                var error = p.StandardError.ReadToEndAsync();
+                string output = p.StandardOutput.ReadToEnd();
+                if (!p.WaitForExit(120000)) p.Kill();
+                return output + error.Result;
+            }
+            finally
+            {
+                File.Delete(host);
+            }
+        }
+
+        /// <summary>The start of a script: the main window with a new project, logging to home.</summary>
+        public static string Prelude(string home)
+        {
+            return @"using System.IO;
+using Norvivex.Creator.General;
+using Norvivex.Creator.Nodes;
+Directory.SetCurrentDirectory(System.Windows.Forms.Application.StartupPath);
+DalneDex.Logging.ApplicationLog.Initialize(Path.Combine(""" + home + @""", ""CSD.log""), Serilog.Events.LogEventLevel.Information);
+var form = IDEForm.Instance;
+form.InitMenusAndTools();
+form.OnFileNew(null, EventArgs.Empty);";
+        }
+
+        /// <summary>A new empty folder for one test's files.</summary>
+        public static string NewHome()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "csd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            return home;
+        }
+    }
+}
