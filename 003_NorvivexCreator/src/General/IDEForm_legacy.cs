@@ -681,6 +681,14 @@ namespace Norvivex.Creator.General
                 // Create Expansion Card manager before populating other nodes
                 esp.CreateExpansionCardManager();
             }
+            else if (esp.expansionCardManager == null)
+            {
+                // A new ESP (from the device list) has no cards yet: the device type of its
+                // definition (read first, as the getter caches it) sets up its expansion card
+                // manager and slots.
+                var deviceType = esp.DeviceType;
+                esp.SetUpDeviceTypeInfo();
+            }
 
             ESPView view = new ESPView(esp);
             view.Text = esp.LabelString;
