@@ -805,7 +805,7 @@ namespace Norvivex.Creator.General
                 newIndex = (start - 1 + (decrement ? -step : step) + 254) % 254 + 1;
                 if (!ProjectDeviceHasAddressIndex(newIndex))
                 {
-                    return ConvertAddress(ip) + "." + newIndex;
+                    return NetworkPart(ip) + "." + newIndex;
                 }
             }
             throw new SubnetNoVacancyTypeException("No free address in the network of " + ip);
@@ -824,15 +824,26 @@ namespace Norvivex.Creator.General
         /// <summary>
         /// The network part of an address ("192.168.0.20" gives "192.168.0").
         /// </summary>
-        public string ConvertAddress(string address)
+        private static string NetworkPart(string address)
         {
             int last = (address ?? string.Empty).LastIndexOf('.');
             return last < 0 ? address : address.Substring(0, last);
         }
 
+        /// <summary>
+        /// The address in the project's network: its host part in the project's network
+        /// ("10.0.0.20" in the network 192.168.0.0/24 gives "192.168.0.20"); a project file's address
+        /// that differs from this was written for another network.
+        /// </summary>
+        public string ConvertAddress(string address)
+        {
+            int index = GetAddressIndex(address);
+            return index < 0 ? address : Net.GatewayManager.Instance.GetIPAddressFromAddressIndex(ProjectGatewayMask, GetProjectNetworkAddressPrefix(), index);
+        }
+
         public string GetBroadcastAddress(string address)
         {
-            return ConvertAddress(address) + ".255";
+            return NetworkPart(address) + ".255";
         }
 
         public string GetProjectNetworkBroadcastAddress()
@@ -842,7 +853,7 @@ namespace Norvivex.Creator.General
 
         public bool OnTheNetwork(string ipAddress)
         {
-            return ConvertAddress(ipAddress) == GetProjectNetworkAddressPrefix();
+            return NetworkPart(ipAddress) == GetProjectNetworkAddressPrefix();
         }
 
         public bool OnTheNetwork(NetworkNode device)

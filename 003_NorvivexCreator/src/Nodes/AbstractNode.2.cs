@@ -602,10 +602,10 @@ namespace Norvivex.Creator.Nodes
             return other != null && GetPortBaseBounds().IntersectsWith(other.GetPortBaseBounds());
         }
 
-        /// <summary>The drawing view that shows the block, or null.</summary>
+        /// <summary>The drawing view that shows the block (the view of its document), or null.</summary>
         public new GraphView View
         {
-            get { return base.View as GraphView; }
+            get { return base.View as GraphView ?? (Document as GraphDoc)?.GraphView; }
         }
 
         /// <summary>Redraws the node in every view that shows it.</summary>

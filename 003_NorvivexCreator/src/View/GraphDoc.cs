@@ -1193,6 +1193,10 @@ namespace Norvivex.Creator.Views {
         /// </summary>
         /// <param name="n">Selected Node</param>
         public void OnNodeAdded(AbstractNode n) {
+            // A new block still has its definition's node ID; it gets one that no other block
+            // uses, as the project file's links name blocks by it.
+            if (n != null && n.NodeID == "000000")
+                n.NodeID = IDEForm.Instance.GetUsableNodeIDString();
             if (n != null && nodeAdded != null) {
                 nodeAdded(this, new GraphDocEventArgs(n));
 				// After a node is added, the mute flags of its left ports and right ports are set
