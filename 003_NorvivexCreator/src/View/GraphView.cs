@@ -553,7 +553,7 @@ namespace Norvivex.Creator.Views
 			if (this is ESPView)
 			{
 				ESP esp = Owner;
-				DSPType dsp = (DSPType)esp["DSPType"];
+				DSPType dsp = (DSPType)esp[NetworkNode.PROP_DSPTYPE];
 				// DSPは内部ウィンド数が異なるため条件分岐させる
 				if (dsp == DSPType.DSPe)
 				{
@@ -604,7 +604,7 @@ namespace Norvivex.Creator.Views
 			if (this is ESPView)
 			{
 				ESP esp = Owner;
-				DSPType dsp = (DSPType)esp["DSPType"];
+				DSPType dsp = (DSPType)esp[NetworkNode.PROP_DSPTYPE];
 				// DSPは使用可能パワーが異なるため条件分岐させる
 				if (dsp == DSPType.DSPe)
 				{
@@ -2667,6 +2667,27 @@ namespace Norvivex.Creator.Views
 					return coll;
 				}
 			}
+			else if (GetDragSourceObjectFrom(evt) != null)
+			{
+				// Items of the device and signal processing lists carry their TreeNodeInfo: the
+				// view makes each block whose type it takes at the drop point, snapped to the grid.
+				GoCollection added = new GoCollection();
+				foreach (object item in GetDragSourceObjectFrom(evt))
+				{
+					Config.TreeNodeInfo info = (item as TreeNode)?.Tag as Config.TreeNodeInfo;
+					Config.NodeInfo nodeInfo = info == null ? null : IDEForm.Instance.ProjectConfiguration.NodesInfo.GetNodeInfo(info.NodeClassName, info.TypeNumber);
+					Type type = nodeInfo == null ? null : Type.GetType(nodeInfo.ClassName);
+					if (type == null || !CanAdd(type))
+						continue;
+					AbstractNode node = CreateAbstractNode(nodeInfo);
+					node.Center = PointToGrid(ConvertViewToDoc(PointToClient(new Point(evt.X, evt.Y))));
+					StartTransaction();
+					Document.Add(node);
+					FinishTransaction("Insert from TreeView");
+					added.Add(node);
+				}
+				return added;
+			}
 			return null;
 		}
 
@@ -3049,7 +3070,7 @@ namespace Norvivex.Creator.Views
 		
 		public void OnSetDSPType()
 		{
-			targetEsp["DSPType"] = dspType;
+			targetEsp[NetworkNode.PROP_DSPTYPE] = dspType;
 			return;
 		}
 

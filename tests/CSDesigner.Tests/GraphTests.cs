@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The graph jobs of the main window (project view, a DSP's graph in its tab, blocks, links and
+    /// the edit, view and file commands on them), run in the designer's process (see Designer.Run).
+    /// The steps drop items of the main window's Device List and Signal Processing trees on a view
+    /// and press the mouse on it as a user does.
+    /// </summary>
+    public class GraphTests
+    {
+        /// <summary>
+        /// Script helpers: a tree item by text, a drop of it on a view, a mouse press, move or
+        /// release at a document point, a drag from one point to another, and a DSP dropped on the
+        /// project view with two blocks in its graph (an AGC and a compressor).
+        /// </summary>
+        const string Helpers = @"
+LoadAssembly(""System.Drawing"");
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Northwoods.Go;
+using Norvivex.Creator.Views;
+Func<TreeNodeCollection, string, TreeNode> FindTree = null;
+FindTree = (nodes, text) => { foreach (TreeNode n in nodes) { if (n.Text == text) return n; var f = FindTree(n.Nodes, text); if (f != null) return f; } return null; };
+Action<Control, TreeNode> Drop = (view, item) => typeof(Control).GetMethod(""OnDragDrop"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new DragEventArgs(new DataObject(item), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
+Action<GraphView, string, PointF, int> Mouse = (view, what, doc, clicks) => {
+  var e = new MouseEventArgs(MouseButtons.Left, clicks, (int)((doc.X - view.Origin.X) * view.DocScale), (int)((doc.Y - view.Origin.Y) * view.DocScale), 0);
+  typeof(Control).GetMethod(""OnMouse"" + what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { e }); };
+Action<GraphView, PointF, PointF> Drag = (view, a, b) => { Mouse(view, ""Down"", a, 1); Mouse(view, ""Move"", new PointF((a.X + b.X) / 2, (a.Y + b.Y) / 2), 0); Mouse(view, ""Move"", b, 0); Mouse(view, ""Up"", b, 0); };
+form.Show();
+form.ProjectView.Size = new Size(900, 600);
+Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""ESP""));
+var esp = form.GetAbstractNodes<ESP>().First();
+var dsp = esp.CompositeView;
+dsp.Size = new Size(900, 600);
+Func<string, float, float, AbstractNode> AddBlock = (cls, x, y) => {
+  var block = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + cls, 0), esp);
+  block.Position = new PointF(x, y);
+  dsp.Document.Add(block);
+  return block; };
+";
+
+        static string Run(string home, string steps)
+        {
+            return Designer.Run(Designer.Prelude(home) + Helpers + steps, home);
+        }
+
+        [Fact]
+        public void DroppedDspOpensItsGraphInATab()
+        {
+            string output = Run(Designer.NewHome(), @"
+Console.WriteLine(""tabs: "" + string.Join("","", form.TabPages.Cast<Crownwood.DotNetMagic.Controls.TabPage>().Select(p => p.Title)));
+Mouse(form.ProjectView, ""Down"", esp.Center, 2);
+Mouse(form.ProjectView, ""Up"", esp.Center, 0);
+Console.WriteLine(""current after double-click: "" + form.CurrentView.Text + "" "" + (form.CurrentView == dsp));
+Console.WriteLine(""list: "" + form.NodeListPanel.Title);
+form.SelectProjectViewTab();
+Console.WriteLine(""current: "" + form.CurrentView.Text);
+");
+
+            Assert.Contains("tabs: Project View,ESP 1", output);
+            Assert.Contains("current after double-click: ESP 1 True", output);
+            Assert.Contains("list: Signal Processing", output);
+            Assert.Contains("current: Project View", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void DspGraphWithLinkedBlocksIsTheSameAfterSaveAndOpen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "dsp.cdp");
+            string output = Run(home, @"
+var agc = AddBlock(""AGC"", 100, 100);
+var comp = AddBlock(""Compressor"", 300, 100);
+comp.LabelString = ""Lobby comp"";
+Drag(dsp, agc.GetRightPort(0).Center, comp.GetLeftPort(0).Center);
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+Console.WriteLine(""after new: "" + form.GetAbstractNodes<ESP>().Count);
+form.DoFileOpen(""" + file + @""");
+foreach (var opened in form.GetAbstractNodes<ESP>())
+  foreach (GoObject o in opened.CompositeView.Document)
+    Console.WriteLine(""opened: "" + (o is IGoLink link ? ((AbstractNode)link.FromPort.GoObject.Parent).LabelString + "" -> "" + ((AbstractNode)link.ToPort.GoObject.Parent).LabelString : ((AbstractNode)o).LabelString + "" at "" + o.Position));
+");
+
+            Assert.Contains("after new: 0", output);
+            Assert.Contains("opened: AGC 1 at {X=100, Y=100}", output);
+            Assert.Contains("opened: Lobby comp at {X=300, Y=100}", output);
+            Assert.Contains("opened: AGC 1 -> Lobby comp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
