@@ -5,11 +5,57 @@ using Xunit;
 namespace CSDesigner.Tests
 {
     /// <summary>
-    /// The main window's project file commands (IDEForm.OnFileNew, DoFileSave, DoFileOpen), run in
-    /// the designer's process (see Designer.Run).
+    /// The main window's project file commands (IDEForm.OnFileNew, DoFileSave, DoFileOpen, the
+    /// File and Tools menu items), run in the designer's process (see Designer.Run).
     /// </summary>
     public class ProjectFileTests
     {
+        /// <summary>
+        /// Answers the dialogs that the commands open (they block in ShowDialog) as a user would,
+        /// from a timer of the window's message loop: a message box is reported and closed, a file
+        /// dialog gets Driver.FileName and its Save/Open button, the password dialogs get the
+        /// passwords queued in Driver.Answers (null cancels), the project information form gets
+        /// Driver.Engineer.
+        /// </summary>
+        const string Driver = @"
+using System.Windows.Forms;
+class Driver {
+  public static System.Collections.Generic.Queue<string> Answers = new System.Collections.Generic.Queue<string>();
+  public static string FileName, Engineer;
+  static Timer timer;
+  public static void Start() { timer = new Timer { Interval = 300 }; timer.Tick += Tick; timer.Start(); }
+  static void Click(Button b) { b.BeginInvoke(new MethodInvoker(b.PerformClick)); }
+  static void Tick(object s, EventArgs e) {
+    var forms = Application.OpenForms.Cast<Form>().ToList();
+    foreach (Form f in forms) {
+      if (f.GetType().Name.Contains(""MessageBox"")) { Console.WriteLine(""message box: "" + f.Text); f.Close(); return; }
+    }
+    foreach (Form f in forms) {
+      if (!f.Visible) continue;
+      if (f is SetPasswordDialog) { foreach (var box in f.Controls.OfType<TextBox>()) box.Text = Answers.Peek(); Answers.Dequeue(); Click((Button)f.AcceptButton); }
+      else if (f is LoginDialog) {
+        string answer = Answers.Dequeue();
+        Console.WriteLine(f.Text + ""? "" + (answer ?? ""cancel""));
+        if (answer == null) Click((Button)f.CancelButton);
+        else { f.Controls.OfType<TextBox>().First().Text = answer; Click((Button)f.AcceptButton); }
+      }
+      else if (f is Norvivex.Creator.View.ProjectInfoForm) {
+        var controls = f.Controls.Cast<Control>().ToList();
+        controls[controls.FindIndex(c => c.Text == ""Engineer:"") + 1].Text = Engineer;
+        Click((Button)f.AcceptButton);
+      }
+      else if (f.GetType().Name == ""DialogForm"") {
+        var name = f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+        Console.WriteLine(f.Text + "" dialog offers: '"" + name.Text + ""'"");
+        name.Text = FileName;
+        Click(f.Controls.OfType<Button>().First(b => b.Text == ""Save"" || b.Text == ""Open""));
+      }
+    }
+  }
+}
+Driver.Start();
+";
+
         [Fact]
         public void SavedProjectOpensWithItsBlockAndLabel()
         {
@@ -32,6 +78,163 @@ Console.WriteLine(""title: "" + form.Text);
             Assert.Contains("after new: 0", output);
             Assert.Contains("opened: Lobby mic", output);
             Assert.Contains("title: lobby.cdp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A project of the older format (lower-case elements, version 1.000, the smallest that
+        /// FileConverters.ProjectFileConverter reads) opens through the conversion.
+        /// </summary>
+        [Fact]
+        public void OlderProjectFileOpensConverted()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "hall.dmp");
+            File.WriteAllText(file, @"<?xml version=""1.0""?>
+<project version=""1.000"">
+  <projectInfo><engineer name=""Ann Old"" email="""" tel=""""/></projectInfo>
+  <nodes>
+    <node refid=""1"" class=""Norvivex.Creator.Nodes.Compressor"" typenumber=""0"" pid=""1"">
+      <position left=""200"" top=""100""/>
+      <banks><bank name=""Main""><properties><property name=""Name"" propValue=""Hall compressor""/></properties></bank></banks>
+    </node>
+  </nodes>
+</project>");
+            string output = Designer.Run(Designer.Prelude(home) + @"
+form.DoFileOpen(""" + file + @""");
+foreach (var node in form.GetAbstractNodes<Compressor>()) Console.WriteLine(""opened: "" + node.LabelString + "" at "" + node.Location);
+Console.WriteLine(""engineer: "" + form.ProjectInformation.Engineer);
+Console.WriteLine(""title: "" + form.Text);
+", home);
+
+            Assert.Contains("opened: Hall compressor", output);
+            Assert.Contains("engineer: Ann Old", output);
+            Assert.Contains("title: hall.dmp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>File > Open Model adds a saved design's blocks to the open project.</summary>
+        [Fact]
+        public void ModelOpensIntoTheProject()
+        {
+            string home = Designer.NewHome();
+            string model = Path.Combine(home, "model.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var info = form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0);
+var block = AbstractNode.CreateInstance(info, null);
+block.LabelString = ""From model"";
+form.ProjectView.AddGoObject(block);
+form.DoFileSave(""" + model + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+block = AbstractNode.CreateInstance(info, null);
+block.LabelString = ""Own"";
+form.ProjectView.AddGoObject(block);
+" + Driver + @"
+Driver.FileName = """ + model + @""";
+form.FindMenuItem(IDEForm.CommandType.FILE_OPEN_MODEL).PerformClick();
+foreach (var input in form.GetAbstractNodes<LineInput>()) Console.WriteLine(""block: "" + input.LabelString);
+Console.WriteLine(""title: "" + form.Text);
+", home);
+
+            Assert.Contains("Open Model dialog", output);
+            Assert.Contains("block: Own", output);
+            Assert.Contains("block: From model", output);
+            Assert.Contains("title: ControlSpace Designer *", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>File > Save As offers the current name and writes the project under the new one.</summary>
+        [Fact]
+        public void SaveAsWritesUnderTheNewName()
+        {
+            string home = Designer.NewHome();
+            string first = Path.Combine(home, "first.cdp");
+            string second = Path.Combine(home, "second.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + @"
+form.DoFileSave(""" + first + @""", false);
+" + Driver + @"
+Driver.FileName = """ + second + @""";
+form.FindMenuItem(IDEForm.CommandType.FILE_SAVE_AS).PerformClick();
+Console.WriteLine(""title: "" + form.Text);
+", home);
+
+            Assert.Contains("CSDesigner dialog offers: 'first.cdp'", output);
+            Assert.True(File.Exists(second), output);
+            Assert.Contains("<Project", File.ReadAllText(second));
+            Assert.Contains("title: second.cdp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// The File menu lists the recently saved projects, the newest first, and a listed one opens.
+        /// </summary>
+        [Fact]
+        public void RecentFilesListOpensAProject()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+form.DoFileSave(""" + Path.Combine(home, "older.cdp") + @""", false);
+form.DoFileSave(""" + Path.Combine(home, "newer.cdp") + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+var recent = form.FindMenuItem(IDEForm.CommandType.FILE_RECENT_FILES);
+// The File menu's popup, as opening the menu raises it.
+typeof(System.Windows.Forms.MenuItem).GetMethod(""OnPopup"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(recent.Parent, new object[] { EventArgs.Empty });
+foreach (System.Windows.Forms.MenuItem item in recent.MenuItems) Console.WriteLine(""recent: "" + item.Text);
+recent.MenuItems[1].PerformClick();
+Console.WriteLine(""title: "" + form.Text);
+", home);
+
+            Assert.Contains("recent: newer.cdp (&1)\nrecent: older.cdp (&2)", output);
+            Assert.Contains("title: older.cdp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>File > Project Information edits the details that the project file keeps.</summary>
+        [Fact]
+        public void ProjectInformationIsKeptInTheFile()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "info.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+Driver.Engineer = ""Bea Engineer"";
+form.FindMenuItem(IDEForm.CommandType.FILE_PROJECT_INFOMATION).PerformClick();
+Console.WriteLine(""title: "" + form.Text);
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+Console.WriteLine(""after new: '"" + form.ProjectInformation.Engineer + ""'"");
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""opened: '"" + form.ProjectInformation.Engineer + ""'"");
+", home);
+
+            Assert.Contains("title: ControlSpace Designer *", output);
+            Assert.Contains("after new: ''", output);
+            Assert.Contains("opened: 'Bea Engineer'", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// Tools > Set File Password protects the saved file: opening it asks for the password,
+        /// refuses a wrong one and leaves the open project as it was when cancelled.
+        /// </summary>
+        [Fact]
+        public void PasswordProtectedFileAsksForItsPassword()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "locked.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+foreach (var answer in new[] { ""secret"", ""wrong"", null, ""secret"" }) Driver.Answers.Enqueue(answer);
+form.FindMenuItem(IDEForm.CommandType.TOOLS_SET_FILE_PASSWORD).PerformClick();
+for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""after cancel: "" + form.Text);
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""after password: "" + form.Text);
+", home);
+
+            Assert.Contains("Enter Password? wrong\nmessage box: Enter Password\nEnter Password? cancel\nafter cancel: ControlSpace Designer\n", output);
+            Assert.Contains("Enter Password? secret\nafter password: locked.cdp", output);
             Assert.DoesNotContain("Exception", output);
         }
     }

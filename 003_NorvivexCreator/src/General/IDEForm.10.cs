@@ -29,6 +29,13 @@ namespace Norvivex.Creator.General
 
         private const string ProjectFileFilter = "CSDesigner Project Files (*.cdp)|*.cdp|All files (*.*)|*.*";
 
+        // Open also offers the older project files and the server files, which the reader takes too.
+        private const string OpenFileFilter = "CSDesigner Project Files (*.cdp)|*.cdp|Old CSDesigner Project Files (*.dmp)|" +
+                                              "*.dmp|CSDesigner Server Files (*.css)|*.css|All files (*.*)|*.*";
+
+        // The digest that a file without a password carries (see ProjectFileSerializer.SerializeProjectInfoTo).
+        private const string NoPasswordDigest = "d47674ac2c7e54972b55dccb0338e717";
+
         /// <summary>
         /// Empties the project: every tab and its nodes go, a new project view takes their place,
         /// and the panel objects start again from the configuration.
@@ -69,6 +76,7 @@ namespace Norvivex.Creator.General
 
                 IncludesESP = false;
                 ProjectFileFullName = null;
+                ProjectInformation = new ProjectInformation();
                 nodeIDService.ClearThePool();
                 ClearUndoManager();
             }
@@ -87,7 +95,7 @@ namespace Norvivex.Creator.General
         {
             if (fileName == null)
             {
-                using (var dialog = new OpenFileDialog { Filter = ProjectFileFilter, Title = "CSDesigner", RestoreDirectory = true })
+                using (var dialog = new OpenFileDialog { Filter = OpenFileFilter, Title = "CSDesigner", RestoreDirectory = true })
                 {
                     if (dialog.ShowDialog(this) != DialogResult.OK)
                     {
@@ -100,6 +108,30 @@ namespace Norvivex.Creator.General
             var document = new XmlDocument();
             document.Load(fileName);
             XmlNode projectNode = document["Project"];
+
+            // A project of the older format (a "project" element, version up to OLD_LAST_VERSION)
+            // is converted into the current format first, and the converted file is read.
+            double version;
+            if (projectNode == null || !double.TryParse(projectNode.Attributes["version"]?.Value, out version) || version <= Global.OLD_LAST_VERSION)
+            {
+                FileConverters.ProjectFileConverter.Convert(fileName, DSP_PROJECT_FILE_CONVERT);
+                document.Load(DSP_PROJECT_FILE_CONVERT);
+                projectNode = document["Project"];
+            }
+
+            // A file with a password opens only when the password is given; otherwise the open
+            // project stays as it is.
+            string password = projectNode["ProjectInfo"]?["Password"]?.Attributes["md5"]?.Value;
+            if (!string.IsNullOrEmpty(password) && password != NoPasswordDigest)
+            {
+                using (var loginDialog = new LoginDialog("Enter Password", password))
+                {
+                    if (loginDialog.ShowDialog(this) != DialogResult.OK)
+                    {
+                        return;
+                    }
+                }
+            }
 
             ClearProject();
             IsFileOpenActive = true;

@@ -6,14 +6,19 @@ namespace Norvivex.Creator.General
 {
 	/// <summary>
 	/// Asks for the project file password; closes with OK only when the password typed in is the
-	/// project's (its digest equals ProjectInformation.Password).
+	/// project's or the file's (its digest equals the one given, else ProjectInformation.Password).
 	/// </summary>
 	public class LoginDialog : Form
 	{
 		private readonly TextBox _passwordBox = new TextBox();
+		private readonly string _password;
 
-		public LoginDialog(string title)
+		/// <summary>
+		/// password: the digest to match (a file's, before it is opened); the project's when null.
+		/// </summary>
+		public LoginDialog(string title, string password = null)
 		{
+			_password = password;
 			Text = title;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			StartPosition = FormStartPosition.CenterParent;
@@ -47,7 +52,7 @@ namespace Norvivex.Creator.General
 
 		private void OnOk(object sender, EventArgs e)
 		{
-			if (SecretKeysHelper.ConvertPasswordToSecretKeys(_passwordBox.Text) != IDEForm.Instance.ProjectInformation.Password)
+			if (SecretKeysHelper.ConvertPasswordToSecretKeys(_passwordBox.Text) != (_password ?? IDEForm.Instance.ProjectInformation.Password))
 			{
 				MessageBox.Show(this, "The password is incorrect.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				_passwordBox.SelectAll();

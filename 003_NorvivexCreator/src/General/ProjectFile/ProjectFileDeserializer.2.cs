@@ -196,6 +196,12 @@ internal static partial class ProjectFileDeserializer
 			Project.LogicVisibleGlobal = false;
 			Project.LogicVisibleSp = false;
 		}
+		// The password's digest as the writer keeps it (SerializeProjectInfoTo).
+		XmlNode passwordNode = xmlNode["Password"];
+		if (passwordNode != null && passwordNode.Attributes["md5"] != null)
+		{
+			Project.ProjectInformation.Password = passwordNode.Attributes["md5"].Value;
+		}
 		// The element name is spelled this way in the file format and must match it exactly.
 		XmlNode contactNode = xmlNode["BusinessManeger"];
 		if (contactNode != null && contactNode.Attributes != null)
