@@ -222,7 +222,7 @@ Console.WriteLine(""opened: '"" + form.ProjectInformation.Engineer + ""'"");
             string home = Designer.NewHome();
             string file = Path.Combine(home, "locked.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Driver + @"
-foreach (var answer in new[] { ""secret"", ""wrong"", null, ""secret"" }) Driver.Answers.Enqueue(answer);
+foreach (var answer in new[] { ""secret"", ""wrong"", null, ""secret"", ""secret"", ""other"" }) Driver.Answers.Enqueue(answer);
 form.FindMenuItem(IDEForm.CommandType.TOOLS_SET_FILE_PASSWORD).PerformClick();
 for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
 form.DoFileSave(""" + file + @""", false);
@@ -231,10 +231,49 @@ form.DoFileOpen(""" + file + @""");
 Console.WriteLine(""after cancel: "" + form.Text);
 form.DoFileOpen(""" + file + @""");
 Console.WriteLine(""after password: "" + form.Text);
+form.FindMenuItem(IDEForm.CommandType.TOOLS_SET_FILE_PASSWORD).PerformClick();
+for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+Console.WriteLine(""changed: "" + (form.ProjectInformation.Password == SecretKeysHelper.ConvertPasswordToSecretKeys(""other"")) + "", "" + form.Text);
 ", home);
 
             Assert.Contains("Enter Password? wrong\nmessage box: Enter Password\nEnter Password? cancel\nafter cancel: ControlSpace Designer\n", output);
             Assert.Contains("Enter Password? secret\nafter password: locked.cdp", output);
+            Assert.Contains("Enter Old Password? secret\nchanged: True, locked.cdp - ControlSpace Designer *", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>System > Disable ProjectFile Upload turns into its Enable command and back.</summary>
+        [Fact]
+        public void ProjectFileUploadCommandToggles()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var upload = form.FindMenuItem(IDEForm.CommandType.SYSTEM_PROJECTFILE_UPLOAD);
+Console.WriteLine(""menu: "" + upload.Text);
+upload.PerformClick();
+Console.WriteLine(""menu: "" + upload.Text);
+upload.PerformClick();
+Console.WriteLine(""menu: "" + upload.Text);
+", home);
+
+            Assert.Contains("menu: Disable &ProjectFile Upload\nmenu: Enable &ProjectFile Upload\nmenu: Disable &ProjectFile Upload\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>File > Exit closes the shown main window, which keeps its layout for the next start.</summary>
+        [Fact]
+        public void ExitClosesTheMainWindow()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+form.Show();
+for (int i = 0; i < 10; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+form.FindMenuItem(IDEForm.CommandType.FILE_EXIT).PerformClick();
+for (int i = 0; i < 10; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+Console.WriteLine(""closed: "" + form.IsDisposed + "", layout kept: "" + Registry.ExistsWindowStateKey());
+", home);
+
+            Assert.Contains("closed: True, layout kept: True", output);
             Assert.DoesNotContain("Exception", output);
         }
     }
