@@ -100,13 +100,15 @@ Console.WriteLine(""title: "" + form.Text);
     </node>
   </nodes>
 </project>");
-            string output = Designer.Run(Designer.Prelude(home) + @"
-form.DoFileOpen(""" + file + @""");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+Driver.FileName = """ + file + @""";
+form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
 foreach (var node in form.GetAbstractNodes<Compressor>()) Console.WriteLine(""opened: "" + node.LabelString + "" at "" + node.Location);
 Console.WriteLine(""engineer: "" + form.ProjectInformation.Engineer);
 Console.WriteLine(""title: "" + form.Text);
 ", home);
 
+            Assert.Contains("CSDesigner dialog offers", output);
             Assert.Contains("opened: Hall compressor", output);
             Assert.Contains("engineer: Ann Old", output);
             Assert.Contains("title: hall.dmp", output);
