@@ -134,13 +134,14 @@ form.ProjectView.AddGoObject(block);
 " + Driver + @"
 Driver.FileName = """ + model + @""";
 form.FindMenuItem(IDEForm.CommandType.FILE_OPEN_MODEL).PerformClick();
-foreach (var input in form.GetAbstractNodes<LineInput>()) Console.WriteLine(""block: "" + input.LabelString);
+foreach (var input in form.GetAbstractNodes<LineInput>()) Console.WriteLine(""block: "" + input.LabelString + "" "" + input.NodeID);
 Console.WriteLine(""title: "" + form.Text);
 ", home);
 
+            // The model's block had the ID that the project's own block has: it gets a free one.
             Assert.Contains("Open Model dialog", output);
-            Assert.Contains("block: Own", output);
-            Assert.Contains("block: From model", output);
+            Assert.Contains("block: Own 000000", output);
+            Assert.Contains("block: From model 000001", output);
             Assert.Contains("title: ControlSpace Designer *", output);
             Assert.DoesNotContain("Exception", output);
         }
