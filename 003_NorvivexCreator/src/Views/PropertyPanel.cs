@@ -23,6 +23,24 @@ namespace Norvivex.Creator.Views
 
             panel = new PropertyPanelPanel { Dock = DockStyle.Fill };
             Controls.Add(panel);
+
+            // The grid follows the selection of the main window's current drawing.
+            TrackView(IDEForm.Instance.CurrentView);
+            IDEForm.Instance.CurrentViewChanged += OnCurrentViewChanged;
+        }
+
+        private void OnCurrentViewChanged(object sender, GraphViewEventArgs args)
+        {
+            TrackView(args.View);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                IDEForm.Instance.CurrentViewChanged -= OnCurrentViewChanged;
+            }
+            base.Dispose(disposing);
         }
 
         /// <summary>The hosted panel.</summary>
