@@ -88,6 +88,17 @@ namespace Norvivex.Creator.Tree {
 		public override void AfterSelect() {
 		}
 
+		/// <summary>Blocks dragged onto the entry are linked to the object (members of a group, items of a parameter set ...).</summary>
+		public override bool CanDrop( ICreatorObject[] objects ) {
+			return( OwnerPanelObject != null && OwnerPanelObject.CanLink( objects ) );
+		}
+
+		public override void DropObject( ICreatorObject[] objects ) {
+			foreach( ICreatorObject obj in objects ) {
+				OwnerPanelObject.AddRemoteObject( obj );
+			}
+		}
+
 		protected override string CreateTreeText() {
 			string text = "";
 			if( OwnerPanelObject == null ) {
