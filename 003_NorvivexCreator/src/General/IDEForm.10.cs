@@ -89,9 +89,10 @@ namespace Norvivex.Creator.General
 
         /// <summary>
         /// Opens a project file (asking for one when none is given): the project is emptied, then
-        /// the file's Project element is read into it.
+        /// the file's Project element is read into it. False when no file was read (the dialog or
+        /// the password was cancelled) and the open project stays.
         /// </summary>
-        public void DoFileOpen(string fileName)
+        public bool DoFileOpen(string fileName)
         {
             if (fileName == null)
             {
@@ -99,7 +100,7 @@ namespace Norvivex.Creator.General
                 {
                     if (dialog.ShowDialog(this) != DialogResult.OK)
                     {
-                        return;
+                        return false;
                     }
                     fileName = dialog.FileName;
                 }
@@ -128,7 +129,7 @@ namespace Norvivex.Creator.General
                 {
                     if (loginDialog.ShowDialog(this) != DialogResult.OK)
                     {
-                        return;
+                        return false;
                     }
                 }
             }
@@ -154,6 +155,7 @@ namespace Norvivex.Creator.General
             ProjectFileOpened?.Invoke(this, EventArgs.Empty);
             DeclareProjectContentChanged();
             UpdateAllCommandState();
+            return true;
         }
 
         /// <summary>

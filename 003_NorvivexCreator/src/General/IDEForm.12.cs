@@ -525,7 +525,12 @@ namespace Norvivex.Creator.General
             IsProjectDownload = true;
             try
             {
-                DoFileOpen(tempFile);
+                // A design whose password is not given leaves the open project as it is.
+                if (!DoFileOpen(tempFile))
+                {
+                    onComplete(false, scanInfo);
+                    return;
+                }
                 ProjectFileFullName = null;
                 UpdateTitle();
                 DirtyFlag = true;
