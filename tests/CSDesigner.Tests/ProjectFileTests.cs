@@ -230,17 +230,17 @@ form.FindMenuItem(IDEForm.CommandType.TOOLS_SET_FILE_PASSWORD).PerformClick();
 for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
 form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
-form.DoFileOpen(""" + file + @""");
-Console.WriteLine(""after cancel: "" + form.Text);
-form.DoFileOpen(""" + file + @""");
-Console.WriteLine(""after password: "" + form.Text);
+bool opened = form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""after cancel: "" + opened + "", "" + form.Text);
+opened = form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""after password: "" + opened + "", "" + form.Text);
 form.FindMenuItem(IDEForm.CommandType.TOOLS_SET_FILE_PASSWORD).PerformClick();
 for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
 Console.WriteLine(""changed: "" + (form.ProjectInformation.Password == SecretKeysHelper.ConvertPasswordToSecretKeys(""other"")) + "", "" + form.Text);
 ", home);
 
-            Assert.Contains("Enter Password? wrong\nmessage box: Enter Password\nEnter Password? cancel\nafter cancel: ControlSpace Designer\n", output);
-            Assert.Contains("Enter Password? secret\nafter password: locked.cdp", output);
+            Assert.Contains("Enter Password? wrong\nmessage box: Enter Password\nEnter Password? cancel\nafter cancel: False, ControlSpace Designer\n", output);
+            Assert.Contains("Enter Password? secret\nafter password: True, locked.cdp", output);
             Assert.Contains("Enter Old Password? secret\nchanged: True, locked.cdp - ControlSpace Designer *", output);
             Assert.DoesNotContain("Exception", output);
         }
