@@ -83,7 +83,7 @@ Console.WriteLine(""title: "" + form.Text);
 
         /// <summary>
         /// A project of the older format (lower-case elements, version 1.000, the smallest that
-        /// FileConverters.ProjectFileConverter reads) opens through the conversion.
+        /// FileConverters.ProjectFileConverter reads) opens through File > Open and the conversion.
         /// </summary>
         [Fact]
         public void OlderProjectFileOpensConverted()
@@ -99,18 +99,25 @@ Console.WriteLine(""title: "" + form.Text);
       <banks><bank name=""Main""><properties><property name=""Name"" propValue=""Hall compressor""/></properties></bank></banks>
     </node>
   </nodes>
+  <parametersets><pset class=""Norvivex.Creator.ParameterSets.ParameterSet"" refid=""2"" index=""2"" name=""Evening""/></parametersets>
+  <groups><group class=""Norvivex.Creator.Groups.Group"" refid=""3"" index=""3"" name=""Bar zone"" level=""0"" mute=""false"" groupingType=""0""/></groups>
 </project>");
             string output = Designer.Run(Designer.Prelude(home) + Driver + @"
 Driver.FileName = """ + file + @""";
 form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
 foreach (var node in form.GetAbstractNodes<Compressor>()) Console.WriteLine(""opened: "" + node.LabelString + "" at "" + node.Location);
 Console.WriteLine(""engineer: "" + form.ProjectInformation.Engineer);
+Console.WriteLine(""parameter sets: "" + form.ProjectParamSets.Count + "", second: "" + form.ProjectParamSets[1].LabelString);
+Console.WriteLine(""groups: "" + form.ProjectGroups.Count + "", third: "" + form.ProjectGroups[2].LabelString);
 Console.WriteLine(""title: "" + form.Text);
 ", home);
 
             Assert.Contains("CSDesigner dialog offers", output);
             Assert.Contains("opened: Hall compressor", output);
             Assert.Contains("engineer: Ann Old", output);
+            // The older file's panel objects keep their places among the 16 of each kind.
+            Assert.Contains("parameter sets: 16, second: Evening", output);
+            Assert.Contains("groups: 16, third: Bar zone", output);
             Assert.Contains("title: hall.dmp", output);
             Assert.DoesNotContain("Exception", output);
         }
