@@ -16,6 +16,18 @@ namespace System.Windows
         public void Close()
         {
         }
+
+        /// <summary>Showing a window does nothing: there is no WPF here (a block's Open calls it).</summary>
+        public void Show()
+        {
+        }
+
+        public bool Activate()
+        {
+            return false;
+        }
+
+        public event EventHandler Closed;
     }
 }
 

@@ -230,16 +230,20 @@ namespace Norvivex.Creator.Forms
             // These removals must match the subscriptions made in the constructor. Otherwise the
             // node keeps this disposed form alive and keeps calling into it. They run even when
             // disposing is false.
-            OwnerNode.PropertyReadOnlyChanged -= new CreatorPropertyEventHandler(this.OnPropertyReadOnlyChanged);
-            OwnerNode.PropertyBrowsableChanged -= new CreatorPropertyEventHandler(this.OnPropertyBrowsableChanged);
-            OwnerNode.PropertyValueChanged -= new CreatorPropertyEventHandler(this.OnPropertyChanged);
-            OwnerNode.LabelValueChanged -= new CreatorPropertyEventHandler(this.OnLabelChanged);
-
-            // The DSP subscription is removed only when OwnerDSP is set. If OwnerDSP is set or
-            // cleared after construction, the add and the remove no longer pair up.
-            if (OwnerNode.OwnerDSP != null)
+            // A form whose construction failed before it had its node is finalized without one.
+            if (OwnerNode != null)
             {
-                OwnerNode.OwnerDSP.LabelValueChanged -= new CreatorPropertyEventHandler(this.OnLabelChanged);
+                OwnerNode.PropertyReadOnlyChanged -= new CreatorPropertyEventHandler(this.OnPropertyReadOnlyChanged);
+                OwnerNode.PropertyBrowsableChanged -= new CreatorPropertyEventHandler(this.OnPropertyBrowsableChanged);
+                OwnerNode.PropertyValueChanged -= new CreatorPropertyEventHandler(this.OnPropertyChanged);
+                OwnerNode.LabelValueChanged -= new CreatorPropertyEventHandler(this.OnLabelChanged);
+
+                // The DSP subscription is removed only when OwnerDSP is set. If OwnerDSP is set or
+                // cleared after construction, the add and the remove no longer pair up.
+                if (OwnerNode.OwnerDSP != null)
+                {
+                    OwnerNode.OwnerDSP.LabelValueChanged -= new CreatorPropertyEventHandler(this.OnLabelChanged);
+                }
             }
 
             if (disposing && (Components != null))
