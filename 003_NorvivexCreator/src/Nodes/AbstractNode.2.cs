@@ -602,10 +602,22 @@ namespace Norvivex.Creator.Nodes
             return other != null && GetPortBaseBounds().IntersectsWith(other.GetPortBaseBounds());
         }
 
-        /// <summary>The drawing view that shows the block, or null.</summary>
+        /// <summary>The drawing view that shows the block (the main window's view of its document), or null.</summary>
         public new GraphView View
         {
-            get { return base.View as GraphView; }
+            get
+            {
+                GraphView view = base.View as GraphView;
+                if (view == null && Document != null)
+                {
+                    IDEForm ide = IDEForm.Instance;
+                    if (ide.CurrentView != null && ide.CurrentView.Document == Document)
+                        view = ide.CurrentView;
+                    else if (ide.ProjectView != null && ide.ProjectView.Document == Document)
+                        view = ide.ProjectView;
+                }
+                return view;
+            }
         }
 
         /// <summary>Redraws the node in every view that shows it.</summary>
