@@ -10,6 +10,29 @@ namespace System.Windows
     {
     }
 
+    /// <summary>The application object: one per process, on the thread that first asks for it (the
+    /// designer's UI thread), whose dispatcher the property panel posts its refreshes to.</summary>
+    public class Application : System.Windows.Threading.DispatcherObject
+    {
+        static Application current;
+
+        Application()
+        {
+            // Mono's DispatcherObject leaves its thread unset (its Dispatcher is then null); the
+            // object belongs to the thread that makes it, as in WPF.
+            System.Windows.Threading.Dispatcher dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            System.Reflection.FieldInfo thread = typeof(System.Windows.Threading.DispatcherObject).GetField("base_thread",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (thread != null && Dispatcher == null)
+                thread.SetValue(this, System.Threading.Thread.CurrentThread);
+        }
+
+        public static Application Current
+        {
+            get { return current ?? (current = new Application()); }
+        }
+    }
+
     public class Window : System.Windows.Controls.ContentControl
     {
         /// <summary>A window that never opens has nothing to close.</summary>

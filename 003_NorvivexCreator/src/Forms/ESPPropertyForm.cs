@@ -825,7 +825,7 @@ namespace Norvivex.Creator.Forms
 			this.TechnicIDCheckBox15.Checked = (bool)myesp["TECHNIC15"];
 
 			// DSP Type
-			if ( (DSPType)myesp["DSPType"] == DSPType.DSPx1 )
+			if ( (DSPType)myesp["dspType"] == DSPType.DSPx1 )
 			{
 				this.DSPTypeRadioButton1.Checked = true;
 				this.DSPTypeRadioButton2.Checked = false;
@@ -1539,17 +1539,17 @@ namespace Norvivex.Creator.Forms
 			// Both radio handlers fire when the selection moves, and each writes the type it
 			// implies. The last one to run leaves the same value either way.
 			if( this.DSPTypeRadioButton1.Checked == true )
-				myesp["DSPType"] = DSPType.DSPx1;
+				myesp["dspType"] = DSPType.DSPx1;
 			else
-				myesp["DSPType"] = DSPType.DSPx4;
+				myesp["dspType"] = DSPType.DSPx4;
 		}
 
 		private void DSPTypeRadioButton2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if( this.DSPTypeRadioButton2.Checked == true )
-				myesp["DSPType"] = DSPType.DSPx4;
+				myesp["dspType"] = DSPType.DSPx4;
 			else
-				myesp["DSPType"] = DSPType.DSPx1;
+				myesp["dspType"] = DSPType.DSPx1;
 		}
 
 		private void GPIOCheckBox1_CheckedChanged(object sender, System.EventArgs e)
