@@ -33,6 +33,55 @@ Func<System.Windows.Forms.Control, string, System.Windows.Forms.Control> Find = 
 " + steps, home);
         }
 
+        /// <summary>
+        /// Answers the file dialogs that a form opens (they block in ShowDialog) from a timer of
+        /// the window's message loop: the dialog gets Driver.FileName and its Save/Open button; a
+        /// message box is reported and closed.
+        /// </summary>
+        const string Driver = @"
+class Driver {
+  public static string FileName;
+  static System.Windows.Forms.Timer timer;
+  public static void Start() { timer = new System.Windows.Forms.Timer { Interval = 300 }; timer.Tick += Tick; timer.Start(); }
+  static void Tick(object s, EventArgs e) {
+    foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) {
+      if (f.GetType().Name.Contains(""MessageBox"")) { Console.WriteLine(""message box: "" + f.Text); f.Close(); return; }
+      if (f.Visible && f.GetType().Name == ""DialogForm"") {
+        f.Controls.OfType<System.Windows.Forms.ComboBox>().First(c => c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = FileName;
+        var b = f.Controls.OfType<System.Windows.Forms.Button>().First(x => x.Text == ""Save"" || x.Text == ""Open"");
+        b.BeginInvoke(new System.Windows.Forms.MethodInvoker(b.PerformClick));
+      }
+    }
+  }
+}
+Driver.Start();
+";
+
+        [Fact]
+        public void EqFormSetsABandGainAndItsSettingsFileSavesAndLoadsIt()
+        {
+            string file = System.IO.Path.Combine(Designer.NewHome(), "hall.peq");
+            string output = Run(Driver + @"
+Driver.FileName = """ + file + @""";
+var peq = Make(""ParametricEQ"");
+peq.Open();
+var band1Gain = (System.Windows.Forms.NumericUpDown)Find(peq.NodeForm, ""upDownBand1Gain"");
+band1Gain.Value = 6;
+Console.WriteLine(""gain1: "" + peq[""gain1""]);
+((System.Windows.Forms.Button)Find(peq.NodeForm, ""buttonSave"")).PerformClick();
+peq[""gain1""] = 0.0;
+Console.WriteLine(""reset: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
+((System.Windows.Forms.Button)Find(peq.NodeForm, ""buttonLoad"")).PerformClick();
+Console.WriteLine(""loaded: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
+");
+            Assert.Contains("gain1: 6", output);
+            Assert.Contains("reset: 0 shown 0", output);
+            Assert.Contains("loaded: 6 shown 6", output);
+            Assert.Contains("<Property name=\"gain1\" value=\"6\" />", System.IO.File.ReadAllText(file));
+            Assert.DoesNotContain("message box", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void DynamicsFormsSetThresholdAndBypass()
         {

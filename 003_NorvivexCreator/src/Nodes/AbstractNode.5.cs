@@ -380,10 +380,10 @@ namespace Norvivex.Creator.Nodes
             return value is T ? (T)value : default(T);
         }
 
-        /// <summary>The value of the numbered property prefix + index.</summary>
+        /// <summary>The value of the numbered property of a band or channel: index 0 is prefix + "1".</summary>
         public T GetValue<T>(string prefix, int index)
         {
-            return GetValue<T>(prefix + index);
+            return GetValue<T>(prefix + (index + 1));
         }
 
         /// <summary>The definition of the block (the older name).</summary>
