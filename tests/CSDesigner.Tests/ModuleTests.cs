@@ -123,5 +123,40 @@ Console.WriteLine(""ports: "" + gain.GetLeftPorts().Length + ""/"" + gain.GetRig
             Assert.Contains("ports: 4/4 label4: True", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void LogicBlockWiringWindowGatesGiveItsLuaScript()
+        {
+            string output = Run(@"
+var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)Make(""Logic.LogicNode"");
+var timer = new System.Windows.Forms.Timer { Interval = 300 };
+timer.Tick += (s, e) => {
+  foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) {
+    if (!(f is Norvivex.Creator.Nodes.Logic.Views.WiringViewContainer) || !f.Visible) continue;
+    timer.Stop();
+    var view = logic.WiringView;
+    var input = view.GetInputGates()[0];
+    var output = view.GetOutputGates()[0];
+    var and = view.CreateGate(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic.Gates.AndGate"", 0));
+    view.AddGoObject(and);
+    view.GraphDoc.LogicLayer.Add(new Norvivex.Creator.Views.GraphLink { FromPort = input.GetBottomPorts()[0], ToPort = and.GetTopPorts()[0] });
+    view.GraphDoc.LogicLayer.Add(new Norvivex.Creator.Views.GraphLink { FromPort = and.GetBottomPorts()[0], ToPort = output.GetTopPorts()[0] });
+    logic.GenerateLuaScript();
+    Console.WriteLine(logic.MainScript);
+    f.Close();
+  }
+};
+timer.Start();
+logic.Open();
+Console.WriteLine(""window closed"");
+");
+            Assert.Contains("input = gates.InputGate()\n", output);
+            Assert.Contains("output = gates.OutputGate()\n", output);
+            Assert.Contains("and1 = gates.AndGate(2)\n", output);
+            Assert.Contains("and1:AddInput(1,input.Output[1])\n", output);
+            Assert.Contains("output:AddInput(1,and1.Output[1])\n", output);
+            Assert.Contains("window closed", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
