@@ -14,7 +14,7 @@ namespace CSDesigner.Tests
         /// <summary>
         /// The steps after the prelude: the project has an ESP whose view is open (espView);
         /// Make(className) puts a new block of the ESP in its view (as the ESP view makes a
-        /// dropped one), Find(form, name) gives a form's control.
+        /// dropped one), Find(form, name) gives a form's control, FindAll(form) all of them.
         /// </summary>
         static string Run(string steps)
         {
@@ -30,6 +30,8 @@ Func<string, AbstractNode> Make = className => {
     return node;
 };
 Func<System.Windows.Forms.Control, string, System.Windows.Forms.Control> Find = (parent, name) => parent.Controls.Find(name, true)[0];
+Func<System.Windows.Forms.Control, IEnumerable<System.Windows.Forms.Control>> FindAll = null;
+FindAll = c => c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => new[] { x }.Concat(FindAll(x)));
 " + steps, home);
         }
 
@@ -156,6 +158,28 @@ Console.WriteLine(""window closed"");
             Assert.Contains("and1:AddInput(1,input.Output[1])\n", output);
             Assert.Contains("output:AddInput(1,and1.Output[1])\n", output);
             Assert.Contains("window closed", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void FirManagerListsTheFirBlocksAndLocksTheSelectedOne()
+        {
+            string output = Run(@"
+var fir = Make(""FIR"");
+fir.LabelString = ""Sub FIR"";
+form.OnMenuFIRManager(null, EventArgs.Empty);
+var manager = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.FIRManagerForm>().First();
+var list = FindAll(manager).OfType<System.Windows.Forms.ListView>().First();
+Action show = () => { foreach (System.Windows.Forms.ListViewItem row in list.Items) Console.WriteLine(""row: "" + string.Join("" | "", row.SubItems.Cast<System.Windows.Forms.ListViewItem.ListViewSubItem>().Select(x => x.Text))); };
+show();
+list.Items[0].Selected = true;
+FindAll(manager).OfType<System.Windows.Forms.Button>().First(b => b.Text == ""Lock"").PerformClick();
+Console.WriteLine(""lock: "" + fir[""lock""]);
+show();
+");
+            Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | False", output);
+            Assert.Contains("lock: True", output);
+            Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | True", output);
             Assert.DoesNotContain("Exception", output);
         }
     }
