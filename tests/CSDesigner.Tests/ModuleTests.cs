@@ -182,5 +182,24 @@ show();
             Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | True", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void GeneratorMuteButtonAndRouterSelectionSetTheirBlocks()
+        {
+            string output = Run(@"
+var generator = Make(""SGenerator"");
+generator.Open();
+Console.WriteLine(""generator mute: "" + generator[""mute""]);
+((System.Windows.Forms.Button)Find(generator.NodeForm, ""buttonMute"")).PerformClick();
+Console.WriteLine(""generator mute: "" + generator[""mute""]);
+var router = Make(""Router"");
+router.Open();
+((System.Windows.Forms.RadioButton)Find(router.NodeForm, ""radio1_1"")).Checked = true;
+Console.WriteLine(""router output 1 source: "" + router[""sourceSelect1""]);
+");
+            Assert.Contains("generator mute: True\ngenerator mute: False", output);
+            Assert.Contains("router output 1 source: 1", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
