@@ -201,5 +201,27 @@ Console.WriteLine(""router output 1 source: "" + router[""sourceSelect1""]);
             Assert.Contains("router output 1 source: 1", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void InputGainChoiceSwitchesItsTypeAndOutputPolaritySets()
+        {
+            string output = Run(@"
+Func<AbstractNode, string, System.Windows.Forms.Control> Bound = (node, name) => FindAll(node.NodeForm).First(c => name.Equals(c.Tag));
+var input = Make(""Input"");
+input.Open();
+var gain = (System.Windows.Forms.ComboBox)Bound(input, ""gain"");
+Console.WriteLine(""input gain: "" + gain.SelectedItem + "" type: "" + input[""type""]);
+gain.SelectedItem = ""14dB"";
+Console.WriteLine(""input gain: "" + input[""gain""] + "" type: "" + input[""type""] + "" shown: "" + ((System.Windows.Forms.ComboBox)Bound(input, ""type"")).SelectedItem);
+var block = Make(""Output"");
+block.Open();
+((System.Windows.Forms.CheckBox)Bound(block, ""polarity"")).Checked = true;
+Console.WriteLine(""output polarity: "" + block[""polarity""]);
+");
+            Assert.Contains("input gain: 42dB type: Mic", output);
+            Assert.Contains("input gain: _14dB type: Line shown: Line", output);
+            Assert.Contains("output polarity: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
