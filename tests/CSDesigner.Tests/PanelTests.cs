@@ -125,5 +125,46 @@ Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + 
             Assert.Contains("after delete: 15 first Group 2: \"Group\"", output);
             Assert.DoesNotContain("Exception", output);
         }
+    
+        [Fact]
+        public void ParameterSetStoresBlockValuesAndRecallsThemAfterReopen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "scenes.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var zoneA = gain(""Zone A"", 0, ""000101"");
+var zoneB = gain(""Zone B"", -10, ""000102"");
+Func<Norvivex.Creator.Tree.ParameterSetTreeNode> entry = () => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
+Action recall = () => typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
+var blocks = new Norvivex.Creator.General.ICreatorObject[] { zoneA, zoneB };
+if (entry().CanDrop(blocks)) entry().DropObject(blocks);
+zoneA.GetProperty(""level"").SetValue(-20.0);
+zoneB.GetProperty(""level"").SetValue(-30.0);
+recall();
+Console.WriteLine(""recalled: "" + zoneA.GetProperty(""level"").GetValue() + "" "" + zoneB.GetProperty(""level"").GetValue());
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Evening""; f.AcceptButton.PerformClick(); });
+entry().OnKeyDown(new KeyEventArgs(Keys.F2));
+new Answer(""SelectPSetItemsDialog"", f => { var list = f.Controls.OfType<CheckedListBox>().First(); list.SetItemChecked(list.Items.IndexOf(""Zone A: Mute""), false); f.AcceptButton.PerformClick(); });
+entry().DoubleClick();
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+dump(entry(), ""reopened: "");
+foreach (var g in form.GetAbstractNodes<Gain>()) { g.GetProperty(""level"").SetValue(-40.0); g.GetProperty(""mute"").SetValue(true); }
+recall();
+foreach (var g in form.GetAbstractNodes<Gain>()) Console.WriteLine(""recalled after reopen: "" + g.LabelString + "" "" + g.GetProperty(""level"").GetValue() + "" "" + g.GetProperty(""mute"").GetValue());
+new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
+entry().OnKeyDown(new KeyEventArgs(Keys.Delete));
+Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties().Length + "" "" + entry().Nodes.Count);
+", home);
+
+            Assert.Contains("recalled: 0 -10", output);
+            Assert.Contains("reopened: Parameter Set 1: \"Evening\"", output);
+            Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\nreopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
+            Assert.Contains("recalled after reopen: Zone A 0 True", output);
+            Assert.Contains("recalled after reopen: Zone B -10 False", output);
+            Assert.Contains("cleared: 0 0", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

@@ -12,6 +12,17 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 	/// </summary>
 	public partial class ParameterSet
 	{
+		/// <summary>
+		/// A parameter set keeps the values of the blocks it is given (a snapshot, written back on
+		/// recall); other panel objects link as their definition says.
+		/// </summary>
+		protected override LinkType GetLinkType(ICreatorObject obj)
+		{
+			if (!(obj is PanelObject) && GetLinkablePropNames(obj, LinkType.SNAPSHOT).Length > 0)
+				return LinkType.SNAPSHOT;
+			return base.GetLinkType(obj);
+		}
+
 		/// <summary>The objects linked to the property in the snapshot, each once.</summary>
 		public ICreatorObject[] GetSnapshotSrcRemoteOwnerObjects(CreatorProperty srcProperty)
 		{
