@@ -166,5 +166,46 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
             Assert.Contains("cleared: 0 0", output);
             Assert.DoesNotContain("Exception", output);
         }
+    
+        [Fact]
+        public void TimerGetsAParameterSetDateAndRepeatAndKeepsThemInTheFile()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "closing.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var zoneA = gain(""Zone A"", -3, ""000101"");
+var psEntry = (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
+psEntry.DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
+Func<Norvivex.Creator.Tree.TimerTreeNode> entry = () => (Norvivex.Creator.Tree.TimerTreeNode)((TreeView)((Form)field(""_timerPanel"")).Controls[0]).Nodes[0];
+psEntry.AddToTimer(entry().OwnerTimer);
+dump(entry(), ""timer: "");
+Func<Form, string, Control> ctl = (f, n) => (Control)f.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+new Answer(""TimerSettingDialog"", f => { ((RadioButton)ctl(f, ""radioWeekly"")).Checked = true; ((CheckBox)ctl(f, ""checkBoxMon"")).Checked = true; ((CheckBox)ctl(f, ""checkBoxFri"")).Checked = true; ((ComboBox)ctl(f, ""comboBoxHour"")).SelectedItem = ""7""; ((ComboBox)ctl(f, ""comboBoxMin"")).SelectedIndex = 30; ((ComboBox)ctl(f, ""comboBoxAMPM"")).SelectedItem = ""PM""; f.Close(); });
+entry().DoubleClick();
+var rep = entry().OwnerTimer.TimerRepeat;
+Console.WriteLine(""repeat: "" + rep.RepeatType + "" "" + rep.DateTime.ToString(""HH:mm"") + "" "" + string.Join("","", rep.DayOfWeekFlags));
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Closing""; f.AcceptButton.PerformClick(); });
+entry().OnKeyDown(new KeyEventArgs(Keys.F2));
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+dump(entry(), ""reopened: "");
+rep = entry().OwnerTimer.TimerRepeat;
+Console.WriteLine(""repeat: "" + rep.RepeatType + "" "" + rep.DateTime.ToString(""HH:mm"") + "" "" + string.Join("","", rep.DayOfWeekFlags));
+foreach (var g in form.GetAbstractNodes<Gain>()) g.GetProperty(""level"").SetValue(-40.0);
+typeof(Norvivex.Creator.Tree.TimerTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
+foreach (var g in form.GetAbstractNodes<Gain>()) Console.WriteLine(""timer recalled: "" + g.GetProperty(""level"").GetValue());
+new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
+entry().OnKeyDown(new KeyEventArgs(Keys.Delete));
+dump(entry(), ""cleared: "");
+", home);
+
+            Assert.Contains("timer:   Parameter Set 1: \"Parameter Set\"", output);
+            Assert.Contains("reopened: Timer 1: \"Closing\"\nreopened:   Parameter Set 1: \"Parameter Set\"\nrepeat: Weekly 19:30 False,True,False,False,False,True,False", output);
+            Assert.Contains("timer recalled: -3", output);
+            Assert.Contains("cleared: Timer 1: \"Closing\"\n", output);
+            Assert.DoesNotContain("cleared:   Parameter Set", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

@@ -8,6 +8,7 @@ using Norvivex.Creator.Config;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.PanelObjects.ParameterSets;
+using Norvivex.Creator.Tree;
 using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.PanelObjects.Timers
@@ -65,6 +66,63 @@ namespace Norvivex.Creator.PanelObjects.Timers
 				pset.DoRecall();
 			foreach (var remote in GetRemoteProperties())
 				remote.Flushback(true, false, false);
+		}
+
+		public bool CanRename()
+		{
+			return !IDEForm.Instance.IsOnline;
+		}
+
+		public bool CanClear()
+		{
+			return HasRemote() && !IDEForm.Instance.IsOnline;
+		}
+
+		public bool CanDelete()
+		{
+			return !IDEForm.Instance.IsOnline;
+		}
+
+		public void DoRename()
+		{
+			if (!CanRename())
+				return;
+			using (LabelSettingDialog dialog = new LabelSettingDialog(this))
+			{
+				dialog.ShowDialog(IDEForm.Instance);
+			}
+		}
+
+		/// <summary>Drops the parameter sets and properties of the timer (asking first when query is set).</summary>
+		public void DoClear(bool isQuery)
+		{
+			if (!CanClear())
+				return;
+			if (isQuery)
+			{
+				string message = "Would you like to clear the " + TitleString + " " + Index + ": " + LabelString + "?";
+				if (MessageBox.Show(message, "Clear " + TitleString, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) != DialogResult.OK)
+					return;
+			}
+			ClearRemoteObject();
+		}
+
+		public void DoDelete(bool isQuery)
+		{
+			if (!CanDelete())
+				return;
+			if (isQuery)
+			{
+				string message = "Would you like to delete the " + TitleString + " " + Index + ": " + LabelString + "?";
+				if (MessageBox.Show(message, "Delete " + TitleString, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) != DialogResult.OK)
+					return;
+			}
+			IDEForm.Instance.ProjectTimers.Remove(this);
+		}
+
+		public override CreatorTreeNode CreateTreeNode()
+		{
+			return new TimerTreeNode(this);
 		}
 
 		/// <summary>Opens the setting of the timer's repeat and time.</summary>
