@@ -207,5 +207,40 @@ dump(entry(), ""cleared: "");
             Assert.DoesNotContain("cleared:   Parameter Set", output);
             Assert.DoesNotContain("Exception", output);
         }
+    
+        [Fact]
+        public void PanelListTakesParameterSetsAndRecallsTheSelectedOneAfterReopen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "scenes.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var zoneA = gain(""Zone A"", -3, ""000101"");
+Func<int, Norvivex.Creator.Tree.ParameterSetTreeNode> pset = i => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[i];
+pset(0).DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
+zoneA.GetProperty(""level"").SetValue(-20.0);
+pset(1).DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
+Func<Norvivex.Creator.Tree.PanelListTreeNode> entry = () => (Norvivex.Creator.Tree.PanelListTreeNode)((TreeView)((Form)field(""_panelListPanel"")).Controls[0]).Nodes[0];
+typeof(Norvivex.Creator.Tree.PanelListTreeNode).GetMethod(""OnAddPsets"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
+dump(entry(), ""list: "");
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Scenes""; f.AcceptButton.PerformClick(); });
+entry().OnKeyDown(new KeyEventArgs(Keys.F2));
+new Answer(""SelectPSetItemsDialog"", f => { var list = f.Controls.OfType<CheckedListBox>().First(); list.SetItemChecked(0, false); list.SetItemChecked(2, true); f.AcceptButton.PerformClick(); });
+entry().DoubleClick();
+dump(entry(), ""chosen: "");
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+dump(entry(), ""reopened: "");
+entry().OwnerPanelList.SetSelectedListIndex(0, false);
+foreach (var g in form.GetAbstractNodes<Gain>()) Console.WriteLine(""selected: level "" + g.GetProperty(""level"").GetValue());
+dump(entry(), ""selected: "");
+", home);
+
+            Assert.Contains("list: Parameter Set List 1: \"Panel List\"\nlist:   Parameter Set 1: \"Parameter Set\"\nlist:   Parameter Set 2: \"Parameter Set\"\nAnswer", output);
+            Assert.Contains("reopened: Parameter Set List 1: \"Scenes\"\nreopened:   Parameter Set 2: \"Parameter Set\"\nreopened:   Parameter Set 3: \"Parameter Set\"\nselected", output);
+            Assert.Contains("selected: level -20", output);
+            Assert.Contains("selected:   Selection: Param. Set 2: \"Parameter Set\"", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
