@@ -242,5 +242,43 @@ dump(entry(), ""selected: "");
             Assert.Contains("selected:   Selection: Param. Set 2: \"Parameter Set\"", output);
             Assert.DoesNotContain("Exception", output);
         }
+    
+        [Fact]
+        public void ControlPanelIsNamedGetsAWidgetAndIsSavedToItsLayoutFile()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "lobby.xml");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+LoadAssembly(""System.Drawing"");
+using Norvivex.Creator.CustomControlPanels;
+using Norvivex.Creator.CustomControlPanels.Widgets;
+var group = form.ProjectGroups[0];
+Model_Facade.Instance.RegisterAppObject(group);
+var cp = openForm(""CP_Form"");
+Console.WriteLine(""panel window: "" + cp.Text);
+var panelObj = (CP_Object)cp.GetType().GetField(""panelObject"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cp);
+Model_Facade.Instance.DesignMode = true;
+var w = WidgetFactory.CreateWidget(""Button"", new System.Drawing.Size(80, 30), new System.Drawing.Point(20, 40));
+panelObj.AddWidget(w);
+w.AddToForm(cp, new System.Drawing.Point(0,0));
+var strip = cp.ContextMenuStrip;
+strip.Show(cp, new System.Drawing.Point(5, 5));
+new Answer(""RenameDialog"", f => { f.Controls.OfType<TextBox>().First().Text = ""Lobby Panel""; f.AcceptButton.PerformClick(); });
+Action<string> click = text => typeof(ToolStrip).GetMethod(""OnItemClicked"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(strip.Items.Cast<ToolStripItem>().First(i => i.Text == text)) });
+click(""Name Panel"");
+Console.WriteLine(""named: "" + cp.Text + "" / "" + panelObj.Name);
+strip.Show(cp, new System.Drawing.Point(5, 5));
+new Answer(""DialogForm"", f => { f.Controls.OfType<ComboBox>().First(c => c.Text == """").Text = """ + file + @"""; f.Controls.OfType<Button>().First(b => b.Text == ""Save"").PerformClick(); });
+click(""Save"");
+var back = CP_Controller.Instance.ReadCPFile(""" + file + @""", new System.Drawing.Point(0, 0));
+Console.WriteLine(""read back: "" + back.Name + "" "" + back.Widgets.Count + "" "" + back.Widgets[0].GetType().Name);
+", home);
+
+            Assert.Contains("panel window: Group Device View", output);
+            Assert.Contains("named: Lobby Panel / Lobby Panel", output);
+            Assert.Contains("read back: Lobby Panel 1 ButtonWidget", output);
+            Assert.Contains("<Location left=\"20\" top=\"40\" />", File.ReadAllText(file));
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
