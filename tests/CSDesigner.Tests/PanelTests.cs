@@ -125,5 +125,160 @@ Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + 
             Assert.Contains("after delete: 15 first Group 2: \"Group\"", output);
             Assert.DoesNotContain("Exception", output);
         }
+    
+        [Fact]
+        public void ParameterSetStoresBlockValuesAndRecallsThemAfterReopen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "scenes.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var zoneA = gain(""Zone A"", 0, ""000101"");
+var zoneB = gain(""Zone B"", -10, ""000102"");
+Func<Norvivex.Creator.Tree.ParameterSetTreeNode> entry = () => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
+Action recall = () => typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
+var blocks = new Norvivex.Creator.General.ICreatorObject[] { zoneA, zoneB };
+if (entry().CanDrop(blocks)) entry().DropObject(blocks);
+zoneA.GetProperty(""level"").SetValue(-20.0);
+zoneB.GetProperty(""level"").SetValue(-30.0);
+recall();
+Console.WriteLine(""recalled: "" + zoneA.GetProperty(""level"").GetValue() + "" "" + zoneB.GetProperty(""level"").GetValue());
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Evening""; f.AcceptButton.PerformClick(); });
+entry().OnKeyDown(new KeyEventArgs(Keys.F2));
+new Answer(""SelectPSetItemsDialog"", f => { var list = f.Controls.OfType<CheckedListBox>().First(); list.SetItemChecked(list.Items.IndexOf(""Zone A: Mute""), false); f.AcceptButton.PerformClick(); });
+entry().DoubleClick();
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+dump(entry(), ""reopened: "");
+foreach (var g in form.GetAbstractNodes<Gain>()) { g.GetProperty(""level"").SetValue(-40.0); g.GetProperty(""mute"").SetValue(true); }
+recall();
+foreach (var g in form.GetAbstractNodes<Gain>()) Console.WriteLine(""recalled after reopen: "" + g.LabelString + "" "" + g.GetProperty(""level"").GetValue() + "" "" + g.GetProperty(""mute"").GetValue());
+new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
+entry().OnKeyDown(new KeyEventArgs(Keys.Delete));
+Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties().Length + "" "" + entry().Nodes.Count);
+", home);
+
+            Assert.Contains("recalled: 0 -10", output);
+            Assert.Contains("reopened: Parameter Set 1: \"Evening\"", output);
+            Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\nreopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
+            Assert.Contains("recalled after reopen: Zone A 0 True", output);
+            Assert.Contains("recalled after reopen: Zone B -10 False", output);
+            Assert.Contains("cleared: 0 0", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    
+        [Fact]
+        public void TimerGetsAParameterSetDateAndRepeatAndKeepsThemInTheFile()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "closing.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var zoneA = gain(""Zone A"", -3, ""000101"");
+var psEntry = (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
+psEntry.DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
+Func<Norvivex.Creator.Tree.TimerTreeNode> entry = () => (Norvivex.Creator.Tree.TimerTreeNode)((TreeView)((Form)field(""_timerPanel"")).Controls[0]).Nodes[0];
+psEntry.AddToTimer(entry().OwnerTimer);
+dump(entry(), ""timer: "");
+Func<Form, string, Control> ctl = (f, n) => (Control)f.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+new Answer(""TimerSettingDialog"", f => { ((RadioButton)ctl(f, ""radioWeekly"")).Checked = true; ((CheckBox)ctl(f, ""checkBoxMon"")).Checked = true; ((CheckBox)ctl(f, ""checkBoxFri"")).Checked = true; ((ComboBox)ctl(f, ""comboBoxHour"")).SelectedItem = ""7""; ((ComboBox)ctl(f, ""comboBoxMin"")).SelectedIndex = 30; ((ComboBox)ctl(f, ""comboBoxAMPM"")).SelectedItem = ""PM""; f.Close(); });
+entry().DoubleClick();
+var rep = entry().OwnerTimer.TimerRepeat;
+Console.WriteLine(""repeat: "" + rep.RepeatType + "" "" + rep.DateTime.ToString(""HH:mm"") + "" "" + string.Join("","", rep.DayOfWeekFlags));
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Closing""; f.AcceptButton.PerformClick(); });
+entry().OnKeyDown(new KeyEventArgs(Keys.F2));
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+dump(entry(), ""reopened: "");
+rep = entry().OwnerTimer.TimerRepeat;
+Console.WriteLine(""repeat: "" + rep.RepeatType + "" "" + rep.DateTime.ToString(""HH:mm"") + "" "" + string.Join("","", rep.DayOfWeekFlags));
+foreach (var g in form.GetAbstractNodes<Gain>()) g.GetProperty(""level"").SetValue(-40.0);
+typeof(Norvivex.Creator.Tree.TimerTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
+foreach (var g in form.GetAbstractNodes<Gain>()) Console.WriteLine(""timer recalled: "" + g.GetProperty(""level"").GetValue());
+new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
+entry().OnKeyDown(new KeyEventArgs(Keys.Delete));
+dump(entry(), ""cleared: "");
+", home);
+
+            Assert.Contains("timer:   Parameter Set 1: \"Parameter Set\"", output);
+            Assert.Contains("reopened: Timer 1: \"Closing\"\nreopened:   Parameter Set 1: \"Parameter Set\"\nrepeat: Weekly 19:30 False,True,False,False,False,True,False", output);
+            Assert.Contains("timer recalled: -3", output);
+            Assert.Contains("cleared: Timer 1: \"Closing\"\n", output);
+            Assert.DoesNotContain("cleared:   Parameter Set", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    
+        [Fact]
+        public void PanelListTakesParameterSetsAndRecallsTheSelectedOneAfterReopen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "scenes.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var zoneA = gain(""Zone A"", -3, ""000101"");
+Func<int, Norvivex.Creator.Tree.ParameterSetTreeNode> pset = i => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[i];
+pset(0).DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
+zoneA.GetProperty(""level"").SetValue(-20.0);
+pset(1).DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
+Func<Norvivex.Creator.Tree.PanelListTreeNode> entry = () => (Norvivex.Creator.Tree.PanelListTreeNode)((TreeView)((Form)field(""_panelListPanel"")).Controls[0]).Nodes[0];
+typeof(Norvivex.Creator.Tree.PanelListTreeNode).GetMethod(""OnAddPsets"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
+dump(entry(), ""list: "");
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Scenes""; f.AcceptButton.PerformClick(); });
+entry().OnKeyDown(new KeyEventArgs(Keys.F2));
+new Answer(""SelectPSetItemsDialog"", f => { var list = f.Controls.OfType<CheckedListBox>().First(); list.SetItemChecked(0, false); list.SetItemChecked(2, true); f.AcceptButton.PerformClick(); });
+entry().DoubleClick();
+dump(entry(), ""chosen: "");
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+dump(entry(), ""reopened: "");
+entry().OwnerPanelList.SetSelectedListIndex(0, false);
+foreach (var g in form.GetAbstractNodes<Gain>()) Console.WriteLine(""selected: level "" + g.GetProperty(""level"").GetValue());
+dump(entry(), ""selected: "");
+", home);
+
+            Assert.Contains("list: Parameter Set List 1: \"Panel List\"\nlist:   Parameter Set 1: \"Parameter Set\"\nlist:   Parameter Set 2: \"Parameter Set\"\nAnswer", output);
+            Assert.Contains("reopened: Parameter Set List 1: \"Scenes\"\nreopened:   Parameter Set 2: \"Parameter Set\"\nreopened:   Parameter Set 3: \"Parameter Set\"\nselected", output);
+            Assert.Contains("selected: level -20", output);
+            Assert.Contains("selected:   Selection: Param. Set 2: \"Parameter Set\"", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    
+        [Fact]
+        public void ControlPanelIsNamedGetsAWidgetAndIsSavedToItsLayoutFile()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "lobby.xml");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+LoadAssembly(""System.Drawing"");
+using Norvivex.Creator.CustomControlPanels;
+using Norvivex.Creator.CustomControlPanels.Widgets;
+var group = form.ProjectGroups[0];
+Model_Facade.Instance.RegisterAppObject(group);
+var cp = openForm(""CP_Form"");
+Console.WriteLine(""panel window: "" + cp.Text);
+var panelObj = (CP_Object)cp.GetType().GetField(""panelObject"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cp);
+Model_Facade.Instance.DesignMode = true;
+var w = WidgetFactory.CreateWidget(""Button"", new System.Drawing.Size(80, 30), new System.Drawing.Point(20, 40));
+panelObj.AddWidget(w);
+w.AddToForm(cp, new System.Drawing.Point(0,0));
+var strip = cp.ContextMenuStrip;
+strip.Show(cp, new System.Drawing.Point(5, 5));
+new Answer(""RenameDialog"", f => { f.Controls.OfType<TextBox>().First().Text = ""Lobby Panel""; f.AcceptButton.PerformClick(); });
+Action<string> click = text => typeof(ToolStrip).GetMethod(""OnItemClicked"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(strip.Items.Cast<ToolStripItem>().First(i => i.Text == text)) });
+click(""Name Panel"");
+Console.WriteLine(""named: "" + cp.Text + "" / "" + panelObj.Name);
+strip.Show(cp, new System.Drawing.Point(5, 5));
+new Answer(""DialogForm"", f => { f.Controls.OfType<ComboBox>().First(c => c.Text == """").Text = """ + file + @"""; f.Controls.OfType<Button>().First(b => b.Text == ""Save"").PerformClick(); });
+click(""Save"");
+var back = CP_Controller.Instance.ReadCPFile(""" + file + @""", new System.Drawing.Point(0, 0));
+Console.WriteLine(""read back: "" + back.Name + "" "" + back.Widgets.Count + "" "" + back.Widgets[0].GetType().Name);
+", home);
+
+            Assert.Contains("panel window: Group Device View", output);
+            Assert.Contains("named: Lobby Panel / Lobby Panel", output);
+            Assert.Contains("read back: Lobby Panel 1 ButtonWidget", output);
+            Assert.Contains("<Location left=\"20\" top=\"40\" />", File.ReadAllText(file));
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
