@@ -28,6 +28,7 @@ namespace Crownwood.DotNetMagic.Docking
 		private readonly Dictionary<State, Zone> _zones = new Dictionary<State, Zone>();
 		private readonly List<WindowContent> _floating = new List<WindowContent>();
 		private Window _activeWindow;
+		private readonly System.Threading.Thread _thread = System.Threading.Thread.CurrentThread;
 
 		/// <summary>Docks panes in container (the main form); vs is the look, of which only the plain one exists.</summary>
 		public DockingManager(ContainerControl container, VisualStyle vs)
@@ -340,6 +341,12 @@ namespace Crownwood.DotNetMagic.Docking
 
 		private void OnIdle(object sender, EventArgs e)
 		{
+			// Mono raises Idle for the message loops of all threads (a splash screen's too); only
+			// the loop of the form's own thread may look at its windows.
+			if (System.Threading.Thread.CurrentThread != _thread)
+			{
+				return;
+			}
 			Window focused = null;
 			foreach (Zone zone in _zones.Values)
 			{

@@ -159,7 +159,7 @@ namespace Norvivex.Creator.General
                 {
                     // Returns early, leaving every copy running, when any Dante IPC process runs
                     // from outside this folder. The name match is a substring match.
-                    if (Process.GetProcesses().Any(process => process.ProcessName.Contains(DanteIpcProcessName) &&
+                    if (Process.GetProcesses().Any(process => ProcessNameOf(process).Contains(DanteIpcProcessName) &&
                                                               !process.MainModule.FileName.StartsWith(programExePath, StringComparison.OrdinalIgnoreCase)))
                         return;
                 }
@@ -185,7 +185,7 @@ namespace Norvivex.Creator.General
                     foundProcess = false;
                     foreach (Process p in Process.GetProcesses())
                     {
-                        if (p.ProcessName.Contains(DanteIpcProcessName))
+                        if (ProcessNameOf(p).Contains(DanteIpcProcessName))
                         {
                             // Kill the process which has the same name as DanteIpcProcessName
                             p.Kill(); foundProcess = true;
@@ -219,6 +219,22 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// The name of a process of the list, or an empty one when it has ended since the list was
+        /// read (its name can no longer be asked for then).
+        /// </summary>
+        private static string ProcessNameOf(Process process)
+        {
+            try
+            {
+                return process.ProcessName;
+            }
+            catch (InvalidOperationException)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
         /// Kick-starts PSXService to communicate with our DSPs
         /// </summary>
         /// <param name="path">path to where the IDE is located</param>
@@ -231,7 +247,7 @@ namespace Norvivex.Creator.General
             {
                 foreach (Process p in Process.GetProcesses())
                 {
-                    if (p.ProcessName.Contains("PSXService"))
+                    if (ProcessNameOf(p).Contains("PSXService"))
                     {
                         // The process we wanted is already running
                         foundProcess = true;

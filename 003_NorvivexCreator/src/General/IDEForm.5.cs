@@ -609,6 +609,9 @@ namespace Norvivex.Creator.General
             // Extra entries exist only when a custom value was inserted on an earlier call. Every
             // item not in _zoomValList is removed, iterating backwards so RemoveAt does not shift
             // indices still to be visited. At most one custom value stays in the list at a time.
+            // Under Mono, removing an item before the selection moves the selection and its text
+            // and raises the change event: the guard keeps that out, and the text is put back.
+            this.zoomInProgress = true;
             if (_comboBoxZoom.Items.Count > ((ICollection)this._zoomValList).Count)
 			{
                 for (int i = _comboBoxZoom.Items.Count - 1; i >= 0; i--)
@@ -618,7 +621,9 @@ namespace Norvivex.Creator.General
                         _comboBoxZoom.Items.RemoveAt(i);
 					}
 				}
+                this._comboBoxZoom.Text = currentZoom;
 			}
+            this.zoomInProgress = false;
             // A value not in the preset list is inserted in sorted position. The loop scans from
             // the end for the first item smaller than the new value and inserts just after it. For
             // example, with 50%, 75%, 100%, 150% and a value of 120%, the scan stops at 100%
