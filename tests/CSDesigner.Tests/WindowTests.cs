@@ -46,7 +46,11 @@ Console.WriteLine(""deleted: "" + form.GetAbstractNodes<LineInput>().Count + "",
 form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0), null));
 Console.WriteLine(""added: "" + form.GetAbstractNodes<LineInput>().Count);
 all(form).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).First(t => t.Text == ""New"").PerformClick();
-Console.WriteLine(""new from the tool bar: "" + form.GetAbstractNodes<LineInput>().Count);
+Console.WriteLine(""new from the tool bar: "" + form.GetAbstractNodes<LineInput>().Count + "", "" + state(""Tools"", ""Set Main Device..."") + "", "" + state(""Tools"", ""DSP Resources...""));
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.ProjectView.Selection.Select(esp);
+Console.WriteLine(""processor: "" + state(""Tools"", ""Set Main Device..."") + "", "" + state(""Tools"", ""DSP Resources..."") + "", "" + state(""Tools"", ""CPU Resources...""));
 ", home);
 
             // Offline, nothing selected: nothing to delete or align, mute needs a device online.
@@ -55,7 +59,9 @@ Console.WriteLine(""new from the tool bar: "" + form.GetAbstractNodes<LineInput>
             Assert.Contains("two: Delete on, Align Tops on", output);
             Assert.Contains("deleted: 0, Delete off", output);
             Assert.Contains("added: 1", output);
-            Assert.Contains("new from the tool bar: 0", output);
+            Assert.Contains("new from the tool bar: 0, Set Main Device... off, DSP Resources... off", output);
+            // A processor selected: its resources can be asked for; CPU resources only of a main one.
+            Assert.Contains("processor: Set Main Device... on, DSP Resources... on, CPU Resources... off", output);
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -119,7 +119,7 @@ namespace Norvivex.Creator.Views
                 if (node is ESP)
                 {
                     nESPCount++;
-                    DSPType enType = (DSPType)node["DSPType"];
+                    DSPType enType = (DSPType)node[NetworkNode.PROP_DSPTYPE];
                     switch (enType)
                     {
                         case DSPType.DSPx1:
@@ -170,7 +170,7 @@ namespace Norvivex.Creator.Views
             }
             else if (ArrayCurrentESP.Count == 1)
             {
-                strText = "\"" + ((ESP)ArrayCurrentESP[0])["Name"].ToString()
+                strText = "\"" + ((ESP)ArrayCurrentESP[0])[General.Global.PROP_COMMON_LABEL].ToString()
                         + "\" : " + nCurrentDSPCount.ToString() + " of DSPs";
             }
             else
