@@ -128,6 +128,10 @@ Console.WriteLine(""too big: "" + zoom.Text + "" view: "" + form.CurrentView.Doc
 direction.SelectedItem = ""Labels: All Downstream"";
 var labels = form.Menu.MenuItems.Cast<MenuItem>().First(m => m.Text == ""&Tools"").MenuItems.Cast<MenuItem>().First(m => m.Text == ""Label Propagation"");
 Console.WriteLine(""direction: "" + string.Join("", "", labels.MenuItems.Cast<MenuItem>().Where(m => m.Checked).Select(m => m.Text)) + "" / "" + form.GetCurrentLabelPropagationState().Direction);
+item(""Tools"", ""Next Label Propagation Mode"").PerformClick();
+Console.WriteLine(""next: "" + direction.Text + "" / "" + string.Join("", "", labels.MenuItems.Cast<MenuItem>().Where(m => m.Checked).Select(m => m.Text)));
+labels.MenuItems.Cast<MenuItem>().First(m => m.Text == ""Off"").PerformClick();
+Console.WriteLine(""off: "" + direction.Text + "" / "" + form.GetCurrentLabelPropagationState().PropagationEnable);
 ", home);
 
             Assert.Contains("zoom box: 80% view: 0.8", output);
@@ -137,6 +141,8 @@ Console.WriteLine(""direction: "" + string.Join("", "", labels.MenuItems.Cast<Me
             Assert.Contains("too big: 400% view: 4, Zoom In off", output);
             Assert.Contains("dialog: Label Propagation", output);
             Assert.Contains("direction: All Downstream Signals / TOOLS_ALL_DOWNSTREAM_SIGNALS", output);
+            Assert.Contains("next: Labels: All Upstream / All Upstream Signals", output);
+            Assert.Contains("off: Labels: Off / False", output);
             Assert.DoesNotContain("Exception", output);
         }
 
