@@ -1044,7 +1044,7 @@ namespace Norvivex.Creator.General
         /// </summary>
         public class NetworkAddressData
         {
-            public string NetworkAddressPrefix { get; set; } = "192.168.0";
+            public string NetworkAddressPrefix { get; set; } = NetworkSettings.ProjectNetworkAddress;
             public int GatewayMask { get; set; } = 24;
             public string GatewayAddress { get; set; } = string.Empty;
 

@@ -308,7 +308,7 @@ namespace Norvivex.Creator.Net
                 var ipRanges = new HashSet<UnicastIPAddressInformation>(NetworkInterface.GetAllNetworkInterfaces()
                     .Where(x => OperationalStatus.Up == x.OperationalStatus)
                     .Select(x => x.GetIPProperties()).SelectMany(x => x.UnicastAddresses)
-                    .Select(x => x).Where(x => AddressFamily.InterNetwork == x.Address.AddressFamily));
+                    .Select(x => x).Where(x => AddressFamily.InterNetwork == x.Address.AddressFamily && x.Address.ToString().StartsWith(NetworkSettings.ScanAdapterPrefix)));
 
                 // The host nic is where DISCOVERYREQ for PSX gets sent. FW no longer respond to DISCOVERYREQ, so
                 // if we don't add this workaround, we don't see any PSX devices.
@@ -508,7 +508,7 @@ namespace Norvivex.Creator.Net
 
                 var data = Encoding.ASCII.GetBytes(discvoeryReqMessage);
                 // Broadcast
-                udp.Send(data, data.Length, new IPEndPoint(IPAddress.Broadcast, PSX_UDP_PORT));
+                udp.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(NetworkSettings.PsxDiscoveryAddress), PSX_UDP_PORT));
                 #endregion
 
                 #region ReceiveData
