@@ -175,7 +175,7 @@ namespace Norvivex.Creator.Net
     /// reconciles it with the project. Units that fail or are ignored go to failedEspList. Returns
     /// the updated progress value.
     /// </summary>
-    private int CreateListOfEspFailedCommunicate(bool fromGoOnline, ScanInfo scanInfo, int increment, int nextIncrement, ICollection<ESP> failedEspList)
+    internal int CreateListOfEspFailedCommunicate(bool fromGoOnline, ScanInfo scanInfo, int increment, int nextIncrement, ICollection<ESP> failedEspList)
     {
       // The progress budget is split evenly across ESPs and matched Gonzo items. When there are
       // none, increment is left unchanged so there is no division by zero.

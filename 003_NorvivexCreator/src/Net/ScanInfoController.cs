@@ -660,6 +660,21 @@ namespace Norvivex.Creator.Net
                 increment = 70;
                 nextIncrement = 20;
 
+                // Each processor found is asked for its hardware, name, cards and compatibility. A
+                // new one that does not answer leaves the project again; a project one that does
+                // not answer stays in it but is not matched.
+                var failedEspList = new List<ESP>();
+                nextIncrement = ((DeviceSetESP)scanInfo.Devices.Get<ESP>()).CreateListOfEspFailedCommunicate(fromGoOnline, scanInfo, increment, nextIncrement, failedEspList);
+                foreach (ESP esp in failedEspList)
+                {
+                    bool isNew = scanInfo.IsNewESP(esp);
+                    scanInfo.RemoveMatched(esp);
+                    if (isNew)
+                    {
+                        IDEForm.Instance.ProjectView.GraphDoc.Remove(esp);
+                    }
+                }
+
                 if (progressBarUsed)
                 {
                     IDEForm.Instance.ProgressBarWindow.SetValue(50);
