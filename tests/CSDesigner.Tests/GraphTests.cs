@@ -19,6 +19,7 @@ namespace CSDesigner.Tests
         /// </summary>
         const string Helpers = @"
 LoadAssembly(""System.Drawing"");
+LoadAssembly(""Crownwood.DotNetMagic"");
 using System.Drawing;
 using System.Linq;
 using System.Reflection;

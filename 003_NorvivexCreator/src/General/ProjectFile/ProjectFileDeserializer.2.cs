@@ -36,7 +36,8 @@ internal static partial class ProjectFileDeserializer
 		if (networkAddressPrefixNode != null)
 		{
 			string innerText = networkAddressPrefixNode.InnerText;
-			if (Utility.IsValidIpAddressFormat(innerText))
+			// The project keeps its network as three numbers ("192.168.0"), as it writes it.
+			if (Utility.IsValidIpAddressFormat(innerText) || Utility.IsValidIpAddressFormat(innerText + ".0"))
 			{
 				networkAddressPrefix = innerText;
 			}
