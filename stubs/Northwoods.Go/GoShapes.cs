@@ -165,7 +165,7 @@ namespace Northwoods.Go
     /// where it was; editing in place goes through ComputeEdit.
     /// </summary>
     [Serializable]
-    public class GoText : GoObject
+    public class GoText : GoObject, IGoIdentifiablePart
     {
         internal const int ChangedText = 1501;
         internal const int ChangedFont = 1502;
@@ -178,6 +178,14 @@ namespace Northwoods.Go
         private static readonly Font theDefaultFont = new Font(FontFamily.GenericSansSerif, 10f);
 
         private string myText = "";
+        private int myPartID = -1;
+
+        /// <summary>A text that stands alone in a document (a note) is numbered like nodes and links.</summary>
+        public int PartID
+        {
+            get { return myPartID; }
+            set { myPartID = value; }
+        }
         private Font myFont = theDefaultFont;
         private int myAlignment = TopLeft;
         private Color myTextColor = Color.Black;

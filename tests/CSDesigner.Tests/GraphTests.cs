@@ -96,5 +96,138 @@ foreach (var opened in form.GetAbstractNodes<ESP>())
             Assert.Contains("opened: AGC 1 -> Lobby comp", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void EditCommandsChangeTheDspGraphAndUndoRedoTakeThemBack()
+        {
+            string output = Run(Designer.NewHome(), @"
+var agc = AddBlock(""AGC"", 100, 100);
+var comp = AddBlock(""Compressor"", 300, 160);
+form.ChangeCurrentView(dsp);
+Func<string> Blocks = () => string.Join("","", dsp.Document.Cast<GoObject>().OfType<AbstractNode>().Select(n => n.TitleString).OrderBy(t => t));
+dsp.Selection.Select(agc);
+form.OnEditCopy(null, EventArgs.Empty);
+form.OnEditPaste(null, EventArgs.Empty);
+Console.WriteLine(""paste: "" + Blocks());
+dsp.Selection.Select(comp);
+form.OnEditDuplicate(null, EventArgs.Empty);
+Console.WriteLine(""duplicate: "" + Blocks());
+dsp.Selection.Select(comp);
+form.OnEditDelete(null, EventArgs.Empty);
+Console.WriteLine(""delete: "" + Blocks());
+form.OnEditUndo(null, EventArgs.Empty);
+Console.WriteLine(""undo: "" + Blocks() + "" "" + (comp.Document == dsp.Document));
+form.OnEditRedo(null, EventArgs.Empty);
+Console.WriteLine(""redo: "" + Blocks());
+dsp.Selection.Select(agc);
+form.OnEditCut(null, EventArgs.Empty);
+Console.WriteLine(""cut: "" + Blocks());
+");
+
+            Assert.Contains("paste: AGC,AGC,Compressor", output);
+            Assert.Contains("duplicate: AGC,AGC,Compressor,Compressor", output);
+            Assert.Contains("delete: AGC,AGC,Compressor", output);
+            Assert.Contains("undo: AGC,AGC,Compressor,Compressor True", output);
+            Assert.Contains("redo: AGC,AGC,Compressor", output);
+            Assert.Contains("cut: AGC,Compressor", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void SelectAllAlignSameSizeAndZOrder()
+        {
+            string output = Run(Designer.NewHome(), @"
+var agc = AddBlock(""AGC"", 100, 100);
+var comp = AddBlock(""Compressor"", 300, 160);
+form.ChangeCurrentView(dsp);
+form.OnEditSelectAll(null, EventArgs.Empty);
+Console.WriteLine(""selected: "" + dsp.Selection.Count);
+form.OnEditAlignLeftSides(null, EventArgs.Empty);
+form.OnEditAlignTops(null, EventArgs.Empty);
+Console.WriteLine(""aligned: "" + agc.Position + "" "" + comp.Position);
+dsp.Selection.Select(agc);
+form.OnEditBringToFront(null, EventArgs.Empty);
+Console.WriteLine(""front: "" + ((AbstractNode)dsp.Document.Cast<GoObject>().Last(o => o is AbstractNode)).TitleString);
+form.OnEditSendToBack(null, EventArgs.Empty);
+Console.WriteLine(""back: "" + ((AbstractNode)dsp.Document.Cast<GoObject>().First(o => o is AbstractNode)).TitleString);
+");
+
+            Assert.Contains("selected: 2", output);
+            Assert.Contains("aligned: {X=100, Y=100} {X=100, Y=100}", output);
+            Assert.Contains("front: AGC", output);
+            Assert.Contains("back: AGC", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void ZoomGridLockOverviewAndWireStyle()
+        {
+            string output = Run(Designer.NewHome(), @"
+var agc = AddBlock(""AGC"", 100, 100);
+var comp = AddBlock(""Compressor"", 300, 160);
+form.ChangeCurrentView(dsp);
+Drag(dsp, agc.GetRightPort(0).Center, comp.GetLeftPort(0).Center);
+Console.WriteLine(""zoom: "" + dsp.CurrentZoom);
+form.OnViewZoomIn(null, EventArgs.Empty);
+Console.WriteLine(""zoom in: "" + dsp.CurrentZoom);
+form.OnViewZoomOut(null, EventArgs.Empty);
+form.OnViewZoomOut(null, EventArgs.Empty);
+Console.WriteLine(""zoom out: "" + dsp.CurrentZoom);
+form.OnViewZoomNormal(null, EventArgs.Empty);
+Console.WriteLine(""normal: "" + dsp.CurrentZoom);
+var grid = dsp.GridStyle;
+form.OnViewShowGrid(null, EventArgs.Empty);
+Console.WriteLine(""grid: "" + (dsp.GridStyle != grid));
+dsp.SetFixView(true);
+Drag(dsp, agc.Center, new PointF(agc.Center.X + 60, agc.Center.Y + 60));
+Console.WriteLine(""locked: "" + agc.Position);
+dsp.SetFixView(false);
+Drag(dsp, agc.Center, new PointF(agc.Center.X + 60, agc.Center.Y + 60));
+Console.WriteLine(""unlocked: "" + agc.Position);
+form.OnViewOverview(null, EventArgs.Empty);
+Console.WriteLine(""overview: "" + Application.OpenForms.Cast<Form>().Any(f => f.Text == ""Overview"" && f.Visible && f.Controls.OfType<GoOverview>().Any()));
+var link = dsp.Document.Cast<GoObject>().OfType<GoLabeledLink>().Single();
+form.OnViewWireStyleOrthogonalLine(null, EventArgs.Empty);
+Console.WriteLine(""orthogonal: "" + link.Orthogonal);
+form.OnViewWireStyleLine(null, EventArgs.Empty);
+Console.WriteLine(""line: "" + link.Orthogonal);
+");
+
+            Assert.Contains("zoom: 80%", output);
+            Assert.Contains("zoom in: 100%", output);
+            Assert.Contains("zoom out: 50%", output);
+            Assert.Contains("normal: 100%", output);
+            Assert.Contains("grid: True", output);
+            Assert.Contains("locked: {X=100, Y=100}", output);
+            Assert.Contains("unlocked: {X=160, Y=160}", output);
+            Assert.Contains("overview: True", output);
+            Assert.Contains("orthogonal: True", output);
+            Assert.Contains("line: False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void TextNoteAndExportedCsvOfTheProject()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "notes.cdp");
+            string output = Run(home, @"
+var agc = AddBlock(""AGC"", 100, 100);
+form.SelectProjectViewTab();
+form.OnAddTextBlock(null, EventArgs.Empty);
+var note = form.ProjectView.Document.Cast<GoObject>().OfType<TextNote>().Single();
+note.Text = ""Rack 2"";
+Console.Write(""csv: "" + form.ExportCsv().Replace(""\r\n"", ""|""));
+Console.WriteLine();
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""note: "" + string.Join("","", form.ProjectView.Document.Cast<GoObject>().OfType<TextNote>().Select(n => n.Text)));
+");
+
+            Assert.Contains("csv: \"Project\"|,\"Devices\"|,,ESP,\"ESP 1\"|,,,AGC,\"AGC 1\"|", output);
+            Assert.Contains("note: Rack 2", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
