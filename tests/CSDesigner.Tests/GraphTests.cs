@@ -46,9 +46,17 @@ Func<string, float, float, AbstractNode> AddBlock = (cls, x, y) => {
   return block; };
 ";
 
+        /// <summary>
+        /// The output of the steps, up to their end: Mono's WinForms may throw in a finalizer of
+        /// the tool bar's combo boxes as the process ends, after the steps (the output of a run
+        /// that stopped early has no end mark and is returned whole).
+        /// </summary>
         static string Run(string home, string steps)
         {
-            return Designer.Run(Designer.Prelude(home) + Helpers + steps, home);
+            const string End = "-- end of steps --";
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + steps + "\nConsole.WriteLine(\"" + End + "\");\n", home);
+            int end = output.IndexOf(End, StringComparison.Ordinal);
+            return end < 0 ? output : output.Substring(0, end);
         }
 
         [Fact]
