@@ -237,5 +237,32 @@ Console.WriteLine(""note: "" + string.Join("","", form.ProjectView.Document.Cast
             Assert.Contains("note: Rack 2", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void LinksJoinAnOutputToAnInputOnce()
+        {
+            string output = Run(Designer.NewHome(), @"
+var agc = AddBlock(""AGC"", 20, 20);
+var comp = AddBlock(""Compressor"", 200, 20);
+form.ChangeCurrentView(dsp);
+// At 200% a port takes a link end dropped within 50 units, so the ends of a block stay apart.
+dsp.CurrentZoom = ""200%"";
+Func<string> Links = () => string.Join("","", dsp.Document.Cast<GoObject>().OfType<GraphLink>().Select(l => ((AbstractNode)l.FromPort.GoObject.Parent).TitleString + ""->"" + ((AbstractNode)l.ToPort.GoObject.Parent).TitleString + "" "" + l.WireType));
+Drag(dsp, agc.GetRightPort(0).Center, comp.GetRightPort(0).Center);
+Console.WriteLine(""output to output: "" + Links());
+Drag(dsp, agc.GetRightPort(0).Center, agc.GetLeftPort(0).Center);
+Console.WriteLine(""own input: "" + Links());
+Drag(dsp, comp.GetLeftPort(0).Center, agc.GetRightPort(0).Center);
+Console.WriteLine(""input to output: "" + Links());
+Drag(dsp, agc.GetRightPort(0).Center, comp.GetLeftPort(0).Center);
+Console.WriteLine(""again: "" + Links());
+");
+
+            Assert.Contains("output to output: \n", output);
+            Assert.Contains("own input: \n", output);
+            Assert.Contains("input to output: AGC->Compressor Audio\n", output);
+            Assert.Contains("again: AGC->Compressor Audio\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
