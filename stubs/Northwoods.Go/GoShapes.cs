@@ -343,10 +343,18 @@ namespace Northwoods.Go
             return newtext;
         }
 
-        /// <summary>Finishes an in-place edit: the text becomes what ComputeEdit returns.</summary>
+        /// <summary>
+        /// Finishes an in-place edit: the text becomes what ComputeEdit returns. The text that
+        /// shows its node's Text (the node's label) is renamed through the node's Text.
+        /// </summary>
         internal void DoEdit(GoView view, string oldtext, string newtext)
         {
-            Text = ComputeEdit(oldtext, newtext);
+            string text = ComputeEdit(oldtext, newtext);
+            GoNode node = Parent as GoNode;
+            if (node != null && node.Text == oldtext)
+                node.Text = text;
+            else
+                Text = text;
         }
 
         public override void DoBeginEdit(GoView view)

@@ -264,5 +264,25 @@ Console.WriteLine(""again: "" + Links());
             Assert.Contains("again: AGC->Compressor Audio\n", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void BlockRenamedThroughItsMenu()
+        {
+            string output = Run(Designer.NewHome(), @"
+var comp = AddBlock(""Compressor"", 300, 100);
+form.ChangeCurrentView(dsp);
+dsp.Selection.Select(comp);
+comp.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Re&name"").PerformClick();
+var box = dsp.Controls.OfType<TextBox>().Single();
+Console.WriteLine(""editing: "" + box.Text);
+box.Text = ""Main comp"";
+dsp.DoEndEdit();
+Console.WriteLine(""renamed: "" + comp.LabelString + "" / "" + comp.Label.Text);
+");
+
+            Assert.Contains("editing: Compressor 1", output);
+            Assert.Contains("renamed: Main comp / Main comp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
