@@ -284,5 +284,27 @@ Console.WriteLine(""renamed: "" + comp.LabelString + "" / "" + comp.Label.Text);
             Assert.Contains("renamed: Main comp / Main comp", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// This machine has no printer: Print Preview tells so, as the main window does where no
+        /// printer is installed, and opens no preview.
+        /// </summary>
+        [Fact]
+        public void PrintPreviewWithoutPrinterTellsSo()
+        {
+            string output = Run(Designer.NewHome(), @"
+form.ChangeCurrentView(dsp);
+Func<Form, string> Message = f => f.Text + "": "" + f.GetType().GetField(""msgbox_text"", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
+var closer = new Timer { Interval = 1500 };
+closer.Tick += (s, e) => { closer.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) { Console.WriteLine(""dialog: "" + Message(f)); f.Close(); } };
+closer.Start();
+form.OnFilePrintPreview(null, EventArgs.Empty);
+Console.WriteLine(""previews: "" + Application.OpenForms.OfType<PrintPreviewDialog>().Count());
+");
+
+            Assert.Contains("dialog: ControlSpace Designer: Printer is not installed.", output);
+            Assert.Contains("previews: 0", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
