@@ -191,8 +191,9 @@ Console.WriteLine(""ended"");
         public void CommandLineModesChangeTheWindowAndTheLayoutIsKeptForTheNextStart()
         {
             string home = Designer.NewHome();
-            string monitor = Start(home, "\"-d\", \"-m\"", @"form.Menu.MenuItems[2].MenuItems[0].PerformClick();");
-            string normal = Start(home, "\"-c\", \"-adv\"", @"Console.WriteLine(""modes: "" + form.IsSystemMonitorMode + "" "" + form.IsAdvancedMode + "" "" + form.IsMonitorMode);");
+            string file = Path.Combine(home, "hall.cdp");
+            string monitor = Start(home, "\"-d\", \"-m\"", @"form.Menu.MenuItems[2].MenuItems[0].PerformClick(); form.DoFileSave(""" + file + @""", false);");
+            string normal = Start(home, "\"-c\", \"-adv\", \"" + file + "\"", @"Console.WriteLine(""modes: "" + form.IsSystemMonitorMode + "" "" + form.IsAdvancedMode + "" "" + form.IsMonitorMode + "", title: "" + form.Text);");
 
             // -m: the monitor mode's own menu and tool bar.
             Assert.Contains("File: Open...\n", monitor);
@@ -205,7 +206,8 @@ Console.WriteLine(""ended"");
             Assert.Contains("File: New, Open..., Open Model...,", normal);
             Assert.Contains("System: Hardware Manager..., Host NIC Setup..., Update Firmware...,", normal);
             Assert.Contains(", Crash\n", normal);
-            Assert.Contains("modes: True True False", normal);
+            // The file named on the command line is open once the window is up.
+            Assert.Contains("modes: True True False, title: hall.cdp", normal);
             // The device list hidden in the first run stays hidden: its layout was stored on close.
             Assert.Contains("Window: Device List, Project Directory*, Properties*,", normal);
             Assert.Contains("ended", normal);
