@@ -47,6 +47,9 @@ form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfigurati
 Console.WriteLine(""added: "" + form.GetAbstractNodes<LineInput>().Count);
 all(form).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).First(t => t.Text == ""New"").PerformClick();
 Console.WriteLine(""new from the tool bar: "" + form.GetAbstractNodes<LineInput>().Count + "", "" + state(""Tools"", ""Set Main Device..."") + "", "" + state(""Tools"", ""DSP Resources...""));
+form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0), null));
+typeof(Form).GetMethod(""ProcessCmdKey"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { new Message(), Keys.Control | Keys.N });
+Console.WriteLine(""new by its shortcut: "" + form.GetAbstractNodes<LineInput>().Count);
 var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
 form.ProjectView.AddGoObject(esp);
 form.ProjectView.Selection.Select(esp);
@@ -60,6 +63,7 @@ Console.WriteLine(""processor: "" + state(""Tools"", ""Set Main Device..."") + "
             Assert.Contains("deleted: 0, Delete off", output);
             Assert.Contains("added: 1", output);
             Assert.Contains("new from the tool bar: 0, Set Main Device... off, DSP Resources... off", output);
+            Assert.Contains("new by its shortcut: 0", output);
             // A processor selected: its resources can be asked for; CPU resources only of a main one.
             Assert.Contains("processor: Set Main Device... on, DSP Resources... on, CPU Resources... off", output);
             Assert.DoesNotContain("Exception", output);
