@@ -1,0 +1,227 @@
+using System;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The module blocks' own forms, run in the designer's process (see Designer.Run): a block is
+    /// made from its definition as the library makes it, opened as a double click opens it
+    /// (AbstractNode.Open), one of its form's controls is changed and the block's property shows
+    /// the change.
+    /// </summary>
+    public class ModuleTests
+    {
+        /// <summary>
+        /// The steps after the prelude: the project has an ESP whose view is open (espView);
+        /// Make(className) puts a new block of the ESP in its view (as the ESP view makes a
+        /// dropped one), Find(form, name) gives a form's control, FindAll(form) all of them.
+        /// </summary>
+        static string Run(string steps)
+        {
+            string home = Designer.NewHome();
+            return Designer.Run(Designer.Prelude(home) + @"
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+var espView = form.CurrentView;
+Func<string, AbstractNode> Make = className => {
+    var node = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + className, 0), esp);
+    espView.AddGoObject(node);
+    return node;
+};
+Func<System.Windows.Forms.Control, string, System.Windows.Forms.Control> Find = (parent, name) => parent.Controls.Find(name, true)[0];
+Func<System.Windows.Forms.Control, IEnumerable<System.Windows.Forms.Control>> FindAll = null;
+FindAll = c => c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => new[] { x }.Concat(FindAll(x)));
+" + steps, home);
+        }
+
+        /// <summary>
+        /// Answers the file dialogs that a form opens (they block in ShowDialog) from a timer of
+        /// the window's message loop: the dialog gets Driver.FileName and its Save/Open button; a
+        /// message box is reported and closed.
+        /// </summary>
+        const string Driver = @"
+class Driver {
+  public static string FileName;
+  static System.Windows.Forms.Timer timer;
+  public static void Start() { timer = new System.Windows.Forms.Timer { Interval = 300 }; timer.Tick += Tick; timer.Start(); }
+  static void Tick(object s, EventArgs e) {
+    foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) {
+      if (f.GetType().Name.Contains(""MessageBox"")) { Console.WriteLine(""message box: "" + f.Text); f.Close(); return; }
+      if (f.Visible && f.GetType().Name == ""DialogForm"") {
+        f.Controls.OfType<System.Windows.Forms.ComboBox>().First(c => c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = FileName;
+        var b = f.Controls.OfType<System.Windows.Forms.Button>().First(x => x.Text == ""Save"" || x.Text == ""Open"");
+        b.BeginInvoke(new System.Windows.Forms.MethodInvoker(b.PerformClick));
+      }
+    }
+  }
+}
+Driver.Start();
+";
+
+        [Fact]
+        public void EqFormSetsABandGainAndItsSettingsFileSavesAndLoadsIt()
+        {
+            string file = System.IO.Path.Combine(Designer.NewHome(), "hall.peq");
+            string output = Run(Driver + @"
+Driver.FileName = """ + file + @""";
+var peq = Make(""ParametricEQ"");
+peq.Open();
+var band1Gain = (System.Windows.Forms.NumericUpDown)Find(peq.NodeForm, ""upDownBand1Gain"");
+band1Gain.Value = 6;
+Console.WriteLine(""gain1: "" + peq[""gain1""]);
+((System.Windows.Forms.Button)Find(peq.NodeForm, ""buttonSave"")).PerformClick();
+peq[""gain1""] = 0.0;
+Console.WriteLine(""reset: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
+((System.Windows.Forms.Button)Find(peq.NodeForm, ""buttonLoad"")).PerformClick();
+Console.WriteLine(""loaded: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
+");
+            Assert.Contains("gain1: 6", output);
+            Assert.Contains("reset: 0 shown 0", output);
+            Assert.Contains("loaded: 6 shown 6", output);
+            Assert.Contains("<Property name=\"gain1\" value=\"6\" />", System.IO.File.ReadAllText(file));
+            Assert.DoesNotContain("message box", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void DynamicsFormsSetThresholdAndBypass()
+        {
+            string output = Run(@"
+var compressor = Make(""Compressor"");
+compressor.Open();
+((System.Windows.Forms.TrackBar)Find(compressor.NodeForm, ""trackBarThreshold"")).Value = -1500;
+Console.WriteLine(""compressor threshold: "" + compressor[""threshold""]);
+var gate = Make(""Gate"");
+gate.Open();
+((System.Windows.Forms.Button)Find(gate.NodeForm, ""buttonBypass"")).PerformClick();
+Console.WriteLine(""gate bypass: "" + gate[""bypass""]);
+");
+            Assert.Contains("compressor threshold: -15", output);
+            Assert.Contains("gate bypass: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void GainFormSetsItsLevelAndItsChannelCountChanges()
+        {
+            string output = Run(@"
+var gain = Make(""Gain"");
+gain.Open();
+((System.Windows.Forms.TrackBar)Find(gain.NodeForm, ""trackBarLevel"")).Value = -600;
+Console.WriteLine(""level: "" + gain[""level""]);
+espView.Selection.Select(gain);
+var timer = new System.Windows.Forms.Timer { Interval = 100 };
+timer.Tick += (s, e) => {
+    foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+        if (open is Norvivex.Creator.Forms.PortCountRequest request) { timer.Stop(); request.InputCount = 4; request.OutputCount = 4; request.DialogResult = System.Windows.Forms.DialogResult.OK; break; }
+};
+timer.Start();
+foreach (System.Windows.Forms.MenuItem item in gain.CreateContextMenu(true).MenuItems)
+    if (item.Text == ""Change Channel Count"") item.PerformClick();
+Console.WriteLine(""ports: "" + gain.GetLeftPorts().Length + ""/"" + gain.GetRightPorts().Length + "" label4: "" + (gain.GetProperty(""label4"") != null));
+");
+            Assert.Contains("level: -6", output);
+            Assert.Contains("ports: 4/4 label4: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void LogicBlockWiringWindowGatesGiveItsLuaScript()
+        {
+            string output = Run(@"
+var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)Make(""Logic.LogicNode"");
+var timer = new System.Windows.Forms.Timer { Interval = 300 };
+timer.Tick += (s, e) => {
+  foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) {
+    if (!(f is Norvivex.Creator.Nodes.Logic.Views.WiringViewContainer) || !f.Visible) continue;
+    timer.Stop();
+    var view = logic.WiringView;
+    var input = view.GetInputGates()[0];
+    var output = view.GetOutputGates()[0];
+    var and = view.CreateGate(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic.Gates.AndGate"", 0));
+    view.AddGoObject(and);
+    view.GraphDoc.LogicLayer.Add(new Norvivex.Creator.Views.GraphLink { FromPort = input.GetBottomPorts()[0], ToPort = and.GetTopPorts()[0] });
+    view.GraphDoc.LogicLayer.Add(new Norvivex.Creator.Views.GraphLink { FromPort = and.GetBottomPorts()[0], ToPort = output.GetTopPorts()[0] });
+    logic.GenerateLuaScript();
+    Console.WriteLine(logic.MainScript);
+    f.Close();
+  }
+};
+timer.Start();
+logic.Open();
+Console.WriteLine(""window closed"");
+");
+            Assert.Contains("input = gates.InputGate()\n", output);
+            Assert.Contains("output = gates.OutputGate()\n", output);
+            Assert.Contains("and1 = gates.AndGate(2)\n", output);
+            Assert.Contains("and1:AddInput(1,input.Output[1])\n", output);
+            Assert.Contains("output:AddInput(1,and1.Output[1])\n", output);
+            Assert.Contains("window closed", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void FirManagerListsTheFirBlocksAndLocksTheSelectedOne()
+        {
+            string output = Run(@"
+var fir = Make(""FIR"");
+fir.LabelString = ""Sub FIR"";
+form.OnMenuFIRManager(null, EventArgs.Empty);
+var manager = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.FIRManagerForm>().First();
+var list = FindAll(manager).OfType<System.Windows.Forms.ListView>().First();
+Action show = () => { foreach (System.Windows.Forms.ListViewItem row in list.Items) Console.WriteLine(""row: "" + string.Join("" | "", row.SubItems.Cast<System.Windows.Forms.ListViewItem.ListViewSubItem>().Select(x => x.Text))); };
+show();
+list.Items[0].Selected = true;
+FindAll(manager).OfType<System.Windows.Forms.Button>().First(b => b.Text == ""Lock"").PerformClick();
+Console.WriteLine(""lock: "" + fir[""lock""]);
+show();
+");
+            Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | False", output);
+            Assert.Contains("lock: True", output);
+            Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void GeneratorMuteButtonAndRouterSelectionSetTheirBlocks()
+        {
+            string output = Run(@"
+var generator = Make(""SGenerator"");
+generator.Open();
+Console.WriteLine(""generator mute: "" + generator[""mute""]);
+((System.Windows.Forms.Button)Find(generator.NodeForm, ""buttonMute"")).PerformClick();
+Console.WriteLine(""generator mute: "" + generator[""mute""]);
+var router = Make(""Router"");
+router.Open();
+((System.Windows.Forms.RadioButton)Find(router.NodeForm, ""radio1_1"")).Checked = true;
+Console.WriteLine(""router output 1 source: "" + router[""sourceSelect1""]);
+");
+            Assert.Contains("generator mute: True\ngenerator mute: False", output);
+            Assert.Contains("router output 1 source: 1", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void InputGainChoiceSwitchesItsTypeAndOutputPolaritySets()
+        {
+            string output = Run(@"
+Func<AbstractNode, string, System.Windows.Forms.Control> Bound = (node, name) => FindAll(node.NodeForm).First(c => name.Equals(c.Tag));
+var input = Make(""Input"");
+input.Open();
+var gain = (System.Windows.Forms.ComboBox)Bound(input, ""gain"");
+Console.WriteLine(""input gain: "" + gain.SelectedItem + "" type: "" + input[""type""]);
+gain.SelectedItem = ""14dB"";
+Console.WriteLine(""input gain: "" + input[""gain""] + "" type: "" + input[""type""] + "" shown: "" + ((System.Windows.Forms.ComboBox)Bound(input, ""type"")).SelectedItem);
+var block = Make(""Output"");
+block.Open();
+((System.Windows.Forms.CheckBox)Bound(block, ""polarity"")).Checked = true;
+Console.WriteLine(""output polarity: "" + block[""polarity""]);
+");
+            Assert.Contains("input gain: 42dB type: Mic", output);
+            Assert.Contains("input gain: _14dB type: Line shown: Line", output);
+            Assert.Contains("output polarity: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
