@@ -7,8 +7,8 @@ namespace CSDesigner.Tests
     /// <summary>
     /// The main window itself: its menus and tool bar built from AppConfig.xml and their state,
     /// the docking panels of the Window menu and the saved layout, the tool bar's boxes, the Help
-    /// menu and the command-line modes (IDEForm.2/4/5/6.cs, AppMain.Run), run in the designer's
-    /// process (see Designer.Run).
+    /// menu, the command-line modes (IDEForm.2/4/5/6.cs, AppMain.Run) and the debug mode's windows,
+    /// run in the designer's process (see Designer.Run).
     /// </summary>
     public class WindowTests
     {
@@ -166,6 +166,40 @@ Console.WriteLine(""still open: "" + form.Text);
             Assert.Contains("still open: ", output);
             // The addendum's reader is missing here: the menu's handler logs the failure.
             Assert.Contains("OnHelpAddendum", File.ReadAllText(Path.Combine(home, "CSD.log")));
+        }
+
+        [Fact]
+        public void DebugModeMenusShowProgrammingAndNetListInADebugWindow()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Windows.Forms;
+Func<AbstractNode, string> tests = n => string.Join("", "", n.CreateContextMenu(true).MenuItems.Cast<MenuItem>().Where(m => m.Text.StartsWith(""For Test"")).Select(m => m.Text));
+Action<AbstractNode, string> click = (n, text) => n.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == text).PerformClick();
+Action windows = () => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Text.StartsWith(""Debug"")).ToList()) { Console.WriteLine(""window: "" + f.Text + "" / "" + string.Join("""", f.Controls.Cast<Control>().Select(c => c.Text)).Replace(""\r\n"", "" | "")); f.Close(); } };
+var wall = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Technic).FullName, 0), null);
+wall.LabelString = ""Lobby wall"";
+form.ProjectView.AddGoObject(wall);
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+var endpoint = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(AVDecoderEndpoint).FullName, 0), esp);
+endpoint.LabelString = ""Screen"";
+esp.CompositeView.AddGoObject(endpoint);
+Console.WriteLine(""not debug: ["" + tests(wall) + ""] ["" + tests(endpoint) + ""]"");
+AppMain.DebugMode = true;
+Console.WriteLine(""debug: ["" + tests(wall) + ""] ["" + tests(endpoint) + ""]"");
+click(wall, ""For Test: ShowProgramming"");
+windows();
+click(endpoint, ""For Test: ShowNetList"");
+windows();
+", home);
+
+            Assert.Contains("not debug: [] []", output);
+            Assert.Contains("debug: [For Test: ShowProgramming] [For Test: ShowNetList]", output);
+            Assert.Contains("window: Debug [\"Lobby wall\"] / Programming for Lobby wall", output);
+            Assert.Contains("window: Debug [\"Screen\"] / EXUHDRX", output);
+            Assert.Contains("{\"Screen\"}", output);
+            Assert.DoesNotContain("Exception", output);
         }
 
         /// <summary>The window that AppMain.Run builds for the arguments, looked at once it runs, then
