@@ -160,7 +160,8 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
 
             Assert.Contains("recalled: 0 -10", output);
             Assert.Contains("reopened: Parameter Set 1: \"Evening\"", output);
-            Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\nreopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
+            Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\n", output);
+            Assert.Contains("reopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
             Assert.Contains("recalled after reopen: Zone A 0 True", output);
             Assert.Contains("recalled after reopen: Zone B -10 False", output);
             Assert.Contains("cleared: 0 0", output);

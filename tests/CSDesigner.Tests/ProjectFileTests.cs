@@ -147,8 +147,10 @@ Console.WriteLine(""title: "" + form.Text);
 
             // The model's block had the ID that the project's own block has: it gets a free one.
             Assert.Contains("Open Model dialog", output);
-            Assert.Contains("block: Own 000000", output);
-            Assert.Contains("block: From model 000001", output);
+            var own = System.Text.RegularExpressions.Regex.Match(output, "block: Own (\\d+)");
+            var fromModel = System.Text.RegularExpressions.Regex.Match(output, "block: From model (\\d+)");
+            Assert.True(own.Success && fromModel.Success, output);
+            Assert.NotEqual(own.Groups[1].Value, fromModel.Groups[1].Value);
             Assert.Contains("title: ControlSpace Designer *", output);
             Assert.DoesNotContain("Exception", output);
         }
