@@ -223,5 +223,27 @@ Console.WriteLine(""output polarity: "" + block[""polarity""]);
             Assert.Contains("output polarity: True", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void RoomCombiningMixerKeepsOneRoomOfACombinedPairSelected()
+        {
+            string output = Run(@"
+Func<AbstractNode, string, System.Windows.Forms.CheckBox> Box = (node, name) => (System.Windows.Forms.CheckBox)FindAll(node.NodeForm).First(c => name.Equals(c.Tag));
+var mixer = Make(""RCMixer"");
+mixer.Open();
+Box(mixer, ""combine1_2"").Checked = true;
+Box(mixer, ""selectLocal2"").Checked = false;
+Console.WriteLine(""combined: "" + mixer[""combine1_2""] + "" room 2 local: "" + mixer[""selectLocal2""]);
+Box(mixer, ""selectLocal1"").Checked = false;
+Console.WriteLine(""room 1 local: "" + mixer[""selectLocal1""] + "" shown: "" + Box(mixer, ""selectLocal1"").Checked);
+Box(mixer, ""selectLocal2"").Checked = true;
+Box(mixer, ""selectLocal1"").Checked = false;
+Console.WriteLine(""room 2 selected again, room 1 local: "" + mixer[""selectLocal1""]);
+");
+            Assert.Contains("combined: True room 2 local: False", output);
+            Assert.Contains("room 1 local: True shown: True", output);
+            Assert.Contains("room 2 selected again, room 1 local: False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
