@@ -245,5 +245,20 @@ Console.WriteLine(""room 2 selected again, room 1 local: "" + mixer[""selectLoca
             Assert.Contains("room 2 selected again, room 1 local: False", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void CardsInTheEspSlotsBringTheirChannelBlocksAndPorts()
+        {
+            string output = Run(@"
+Action show = () => Console.WriteLine(""inputs "" + espView.GetAbstractNodes<Input>().Count + "" outputs "" + espView.GetAbstractNodes<Output>().Count + "" esp ports "" + esp.GetLeftPorts().Length + ""/"" + esp.GetRightPorts().Length);
+esp[""slot1""] = NetworkNode.IOCardType.IN4_STD;
+esp[""slot2""] = NetworkNode.IOCardType.OUT4_STD;
+show();
+esp[""slot1""] = NetworkNode.IOCardType.NOCARD;
+show();
+");
+            Assert.Contains("inputs 4 outputs 4 esp ports 4/4\ninputs 0 outputs 4 esp ports 0/4", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

@@ -180,6 +180,23 @@ namespace Norvivex.Creator.ExpansionCards {
             return true;
         }
 
+        /// <summary>Puts a new channel block of the card into its stream at the pin (counted over the streams of its side).</summary>
+        public override void AddChannelToStream(IONode channel, int index) {
+            if (channel == null) {
+                return;
+            }
+            int pin = channel.PinIndex;
+            channel.PinIndex = index;
+            CardStream stream;
+            int channelIndex;
+            if (FindChannelSlot(channel, out stream, out channelIndex)) {
+                stream.AddChannel(channel, channelIndex);
+            }
+            else {
+                channel.PinIndex = pin;
+            }
+        }
+
         /// <summary>Puts a pasted block into its stream at its pin, in place of any block there.</summary>
         public void AddIONodeForPaste(IONode node) {
             CardStream stream;
