@@ -60,7 +60,7 @@ Driver.Start();
 ";
 
         [Fact]
-        public void EqFormSetsABandGainAndItsSettingsFileSavesAndLoadsIt()
+        public void EqFormsSetABandGainAndThePeqSettingsFileSavesAndLoadsIt()
         {
             string file = System.IO.Path.Combine(Designer.NewHome(), "hall.peq");
             string output = Run(Driver + @"
@@ -75,17 +75,24 @@ peq[""gain1""] = 0.0;
 Console.WriteLine(""reset: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
 ((System.Windows.Forms.Button)Find(peq.NodeForm, ""buttonLoad"")).PerformClick();
 Console.WriteLine(""loaded: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
+var graphic = Make(""GraphicEQ"");
+graphic.Open();
+var band1k = FindAll(graphic.NodeForm).First(c => ""freq01000"".Equals(c.Tag));
+band1k.Text = ""3"";
+typeof(System.Windows.Forms.Control).GetMethod(""OnLostFocus"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(band1k, new object[] { EventArgs.Empty });
+Console.WriteLine(""graphic 1 kHz: "" + graphic[""freq01000""]);
 ");
             Assert.Contains("gain1: 6", output);
             Assert.Contains("reset: 0 shown 0", output);
             Assert.Contains("loaded: 6 shown 6", output);
+            Assert.Contains("graphic 1 kHz: 3", output);
             Assert.Contains("<Property name=\"gain1\" value=\"6\" />", System.IO.File.ReadAllText(file));
             Assert.DoesNotContain("message box", output);
             Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
-        public void DynamicsFormsSetThresholdAndBypass()
+        public void DynamicsFormsSetThresholdBypassAndRange()
         {
             string output = Run(@"
 var compressor = Make(""Compressor"");
@@ -96,9 +103,14 @@ var gate = Make(""Gate"");
 gate.Open();
 ((System.Windows.Forms.Button)Find(gate.NodeForm, ""buttonBypass"")).PerformClick();
 Console.WriteLine(""gate bypass: "" + gate[""bypass""]);
+var ducker = Make(""Ducker"");
+ducker.Open();
+((System.Windows.Forms.TrackBar)Find(ducker.NodeForm, ""trackBarRange"")).Value = -3000;
+Console.WriteLine(""ducker range: "" + ducker[""range""]);
 ");
             Assert.Contains("compressor threshold: -15", output);
             Assert.Contains("gate bypass: True", output);
+            Assert.Contains("ducker range: -30", output);
             Assert.DoesNotContain("Exception", output);
         }
 
