@@ -602,22 +602,10 @@ namespace Norvivex.Creator.Nodes
             return other != null && GetPortBaseBounds().IntersectsWith(other.GetPortBaseBounds());
         }
 
-        /// <summary>The drawing view that shows the block (the main window's view of its document), or null.</summary>
+        /// <summary>The drawing view that shows the block (the view of its document), or null.</summary>
         public new GraphView View
         {
-            get
-            {
-                GraphView view = base.View as GraphView;
-                if (view == null && Document != null)
-                {
-                    IDEForm ide = IDEForm.Instance;
-                    if (ide.CurrentView != null && ide.CurrentView.Document == Document)
-                        view = ide.CurrentView;
-                    else if (ide.ProjectView != null && ide.ProjectView.Document == Document)
-                        view = ide.ProjectView;
-                }
-                return view;
-            }
+            get { return base.View as GraphView ?? (Document as GraphDoc)?.GraphView; }
         }
 
         /// <summary>Redraws the node in every view that shows it.</summary>
