@@ -272,5 +272,25 @@ show();
             Assert.Contains("inputs 4 outputs 4 esp ports 4/4\ninputs 0 outputs 4 esp ports 0/4", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>The meter's window is WPF (it does not run here): its netlist line, which the device gets, and its reading back.</summary>
+        [Fact]
+        public void MeterWritesItsTypeChannelAndPeakHoldToItsNetlistAndReadsThemBack()
+        {
+            string output = Run(@"
+var meter = Make(""Meter"");
+meter[""meterType""] = Meter.MeterType.PEAK;
+meter[""channel""] = 3;
+meter[""peakHold""] = true;
+string line = meter.SerializeNetList(meter.Properties);
+Console.WriteLine(""netlist: "" + line.Substring(line.IndexOf('=') + 1));
+var other = Make(""Meter"");
+other.DeserializeNetList(other.Properties, line.Substring(line.IndexOf('=') + 1));
+Console.WriteLine(""read back: "" + other[""meterType""] + "" "" + other[""channel""] + "" "" + other[""peakHold""]);
+");
+            Assert.Contains("netlist: METER{P,03,O}", output);
+            Assert.Contains("read back: PEAK 3 True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
