@@ -292,5 +292,18 @@ Console.WriteLine(""read back: "" + other[""meterType""] + "" "" + other[""chann
             Assert.Contains("read back: PEAK 3 True", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void DelayFormTimeInMillisecondsSetsTheSamples()
+        {
+            string output = Run(@"
+var delay = Make(""Delay"");
+delay.Open();
+((System.Windows.Forms.NumericUpDown)Find(delay.NodeForm, ""upDownDelayTime1"")).Value = 10;
+Console.WriteLine(""delay: "" + delay[""nonsample1""] + "" ms = "" + delay[""time1""] + "" samples"");
+");
+            Assert.Contains("delay: 10 ms = 480 samples", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
