@@ -60,7 +60,7 @@ Driver.Start();
 ";
 
         [Fact]
-        public void EqFormSetsABandGainAndItsSettingsFileSavesAndLoadsIt()
+        public void EqFormsSetABandGainAndThePeqSettingsFileSavesAndLoadsIt()
         {
             string file = System.IO.Path.Combine(Designer.NewHome(), "hall.peq");
             string output = Run(Driver + @"
@@ -75,17 +75,24 @@ peq[""gain1""] = 0.0;
 Console.WriteLine(""reset: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
 ((System.Windows.Forms.Button)Find(peq.NodeForm, ""buttonLoad"")).PerformClick();
 Console.WriteLine(""loaded: "" + peq[""gain1""] + "" shown "" + band1Gain.Value);
+var graphic = Make(""GraphicEQ"");
+graphic.Open();
+var band1k = FindAll(graphic.NodeForm).First(c => ""freq01000"".Equals(c.Tag));
+band1k.Text = ""3"";
+typeof(System.Windows.Forms.Control).GetMethod(""OnLostFocus"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(band1k, new object[] { EventArgs.Empty });
+Console.WriteLine(""graphic 1 kHz: "" + graphic[""freq01000""]);
 ");
             Assert.Contains("gain1: 6", output);
             Assert.Contains("reset: 0 shown 0", output);
             Assert.Contains("loaded: 6 shown 6", output);
+            Assert.Contains("graphic 1 kHz: 3", output);
             Assert.Contains("<Property name=\"gain1\" value=\"6\" />", System.IO.File.ReadAllText(file));
             Assert.DoesNotContain("message box", output);
             Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
-        public void DynamicsFormsSetThresholdAndBypass()
+        public void DynamicsFormsSetThresholdBypassAndRange()
         {
             string output = Run(@"
 var compressor = Make(""Compressor"");
@@ -96,9 +103,14 @@ var gate = Make(""Gate"");
 gate.Open();
 ((System.Windows.Forms.Button)Find(gate.NodeForm, ""buttonBypass"")).PerformClick();
 Console.WriteLine(""gate bypass: "" + gate[""bypass""]);
+var ducker = Make(""Ducker"");
+ducker.Open();
+((System.Windows.Forms.TrackBar)Find(ducker.NodeForm, ""trackBarRange"")).Value = -3000;
+Console.WriteLine(""ducker range: "" + ducker[""range""]);
 ");
             Assert.Contains("compressor threshold: -15", output);
             Assert.Contains("gate bypass: True", output);
+            Assert.Contains("ducker range: -30", output);
             Assert.DoesNotContain("Exception", output);
         }
 
@@ -221,6 +233,76 @@ Console.WriteLine(""output polarity: "" + block[""polarity""]);
             Assert.Contains("input gain: 42dB type: Mic", output);
             Assert.Contains("input gain: _14dB type: Line shown: Line", output);
             Assert.Contains("output polarity: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void RoomCombiningMixerKeepsOneRoomOfACombinedPairSelected()
+        {
+            string output = Run(@"
+Func<AbstractNode, string, System.Windows.Forms.CheckBox> Box = (node, name) => (System.Windows.Forms.CheckBox)FindAll(node.NodeForm).First(c => name.Equals(c.Tag));
+var mixer = Make(""RCMixer"");
+mixer.Open();
+Box(mixer, ""combine1_2"").Checked = true;
+Box(mixer, ""selectLocal2"").Checked = false;
+Console.WriteLine(""combined: "" + mixer[""combine1_2""] + "" room 2 local: "" + mixer[""selectLocal2""]);
+Box(mixer, ""selectLocal1"").Checked = false;
+Console.WriteLine(""room 1 local: "" + mixer[""selectLocal1""] + "" shown: "" + Box(mixer, ""selectLocal1"").Checked);
+Box(mixer, ""selectLocal2"").Checked = true;
+Box(mixer, ""selectLocal1"").Checked = false;
+Console.WriteLine(""room 2 selected again, room 1 local: "" + mixer[""selectLocal1""]);
+");
+            Assert.Contains("combined: True room 2 local: False", output);
+            Assert.Contains("room 1 local: True shown: True", output);
+            Assert.Contains("room 2 selected again, room 1 local: False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void CardsInTheEspSlotsBringTheirChannelBlocksAndPorts()
+        {
+            string output = Run(@"
+Action show = () => Console.WriteLine(""inputs "" + espView.GetAbstractNodes<Input>().Count + "" outputs "" + espView.GetAbstractNodes<Output>().Count + "" esp ports "" + esp.GetLeftPorts().Length + ""/"" + esp.GetRightPorts().Length);
+esp[""slot1""] = NetworkNode.IOCardType.IN4_STD;
+esp[""slot2""] = NetworkNode.IOCardType.OUT4_STD;
+show();
+esp[""slot1""] = NetworkNode.IOCardType.NOCARD;
+show();
+");
+            Assert.Contains("inputs 4 outputs 4 esp ports 4/4\ninputs 0 outputs 4 esp ports 0/4", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>The meter's window is WPF (it does not run here): its netlist line, which the device gets, and its reading back.</summary>
+        [Fact]
+        public void MeterWritesItsTypeChannelAndPeakHoldToItsNetlistAndReadsThemBack()
+        {
+            string output = Run(@"
+var meter = Make(""Meter"");
+meter[""meterType""] = Meter.MeterType.PEAK;
+meter[""channel""] = 3;
+meter[""peakHold""] = true;
+string line = meter.SerializeNetList(meter.Properties);
+Console.WriteLine(""netlist: "" + line.Substring(line.IndexOf('=') + 1));
+var other = Make(""Meter"");
+other.DeserializeNetList(other.Properties, line.Substring(line.IndexOf('=') + 1));
+Console.WriteLine(""read back: "" + other[""meterType""] + "" "" + other[""channel""] + "" "" + other[""peakHold""]);
+");
+            Assert.Contains("netlist: METER{P,03,O}", output);
+            Assert.Contains("read back: PEAK 3 True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void DelayFormTimeInMillisecondsSetsTheSamples()
+        {
+            string output = Run(@"
+var delay = Make(""Delay"");
+delay.Open();
+((System.Windows.Forms.NumericUpDown)Find(delay.NodeForm, ""upDownDelayTime1"")).Value = 10;
+Console.WriteLine(""delay: "" + delay[""nonsample1""] + "" ms = "" + delay[""time1""] + "" samples"");
+");
+            Assert.Contains("delay: 10 ms = 480 samples", output);
             Assert.DoesNotContain("Exception", output);
         }
     }
