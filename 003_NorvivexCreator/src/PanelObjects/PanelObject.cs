@@ -21,7 +21,7 @@ namespace Norvivex.Creator.PanelObjects
 	/// its own properties, and the links (remote properties and remote panel objects) that tie
 	/// it to the nodes and other panel objects it controls or recalls.
 	/// </summary>
-	public abstract class PanelObject : ICreatorObject, IDisposable
+	public abstract class PanelObject : ICreatorObject, IDisposable, ICustomTypeDescriptor
 	{
 		#region Static Members
 
@@ -786,6 +786,71 @@ namespace Norvivex.Creator.PanelObjects
 			if (objects == null)
 				return null;
 			return objects.OfType<PanelObject>().FirstOrDefault(o => o.Index == index);
+		}
+
+		#endregion
+
+		#region Property grid (ICustomTypeDescriptor)
+
+		/// <summary>The property grid shows the object's browsable properties (label, level, group type ...), as a block's.</summary>
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes)
+		{
+			return new PropertyDescriptorCollection(Properties.Where(p => p.IsBrowsable).ToArray<PropertyDescriptor>());
+		}
+
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties()
+		{
+			return ((ICustomTypeDescriptor)this).GetProperties(null);
+		}
+
+		object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd)
+		{
+			return this;
+		}
+
+		AttributeCollection ICustomTypeDescriptor.GetAttributes()
+		{
+			return TypeDescriptor.GetAttributes(this, true);
+		}
+
+		string ICustomTypeDescriptor.GetClassName()
+		{
+			return TypeDescriptor.GetClassName(this, true);
+		}
+
+		string ICustomTypeDescriptor.GetComponentName()
+		{
+			return LabelString;
+		}
+
+		TypeConverter ICustomTypeDescriptor.GetConverter()
+		{
+			return TypeDescriptor.GetConverter(this, true);
+		}
+
+		EventDescriptor ICustomTypeDescriptor.GetDefaultEvent()
+		{
+			return null;
+		}
+
+		PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty()
+		{
+			return null;
+		}
+
+		object ICustomTypeDescriptor.GetEditor(Type editorBaseType)
+		{
+			return TypeDescriptor.GetEditor(this, editorBaseType, true);
+		}
+
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents(Attribute[] attributes)
+		{
+			return EventDescriptorCollection.Empty;
+		}
+
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents()
+		{
+			return EventDescriptorCollection.Empty;
 		}
 
 		#endregion

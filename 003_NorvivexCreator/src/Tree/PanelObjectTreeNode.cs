@@ -85,7 +85,9 @@ namespace Norvivex.Creator.Tree {
 		#endregion
 		#region overridable methods
 
+		/// <summary>The selected object's properties show in the property panel.</summary>
 		public override void AfterSelect() {
+			IDEForm.Instance.PropertiesPanel.ShowManagedObject( OwnerPanelObject );
 		}
 
 		/// <summary>Blocks dragged onto the entry are linked to the object (members of a group, items of a parameter set ...).</summary>

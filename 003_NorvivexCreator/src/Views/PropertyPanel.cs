@@ -100,7 +100,7 @@ namespace Norvivex.Creator.Views
         /// <summary>Shows the object (a node, panel object or custom control) in the grid.</summary>
         public void ShowManagedObject(object obj)
         {
-            panel.SetSelectedObject(obj);
+            panel.ShowManagedObject(obj);
         }
 
         /// <summary>

@@ -450,6 +450,15 @@ namespace Norvivex.Creator.Views
             }
         }
 
+        /// <summary>
+        /// Shows an object chosen outside the drawings (a panel object's tree entry), whatever
+        /// view is tracked; the next selection in the view replaces it.
+        /// </summary>
+        public void ShowManagedObject(object obj)
+        {
+            this.DoSetSelectedObject(obj);
+        }
+
         public void SetSelectedObject(object obj)
         {
             if (this._trackedView != null)
