@@ -10,49 +10,26 @@ namespace System.Windows
     {
     }
 
-    /// <summary>
-    /// The application object: the designer asks it for the dispatcher of the window thread
-    /// (the property panel refreshes through it) and for its open WPF windows. The designer's
-    /// start makes none, so the first use (on the window thread) makes it.
-    /// </summary>
+    /// <summary>The application object: one per process, on the thread that first asks for it (the
+    /// designer's UI thread), whose dispatcher the property panel posts its refreshes to.</summary>
     public class Application : System.Windows.Threading.DispatcherObject
     {
-        private static Application current;
+        static Application current;
+
+        Application()
+        {
+            // Mono's DispatcherObject leaves its thread unset (its Dispatcher is then null); the
+            // object belongs to the thread that makes it, as in WPF.
+            System.Windows.Threading.Dispatcher dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            System.Reflection.FieldInfo thread = typeof(System.Windows.Threading.DispatcherObject).GetField("base_thread",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (thread != null && Dispatcher == null)
+                thread.SetValue(this, System.Threading.Thread.CurrentThread);
+        }
 
         public static Application Current
         {
             get { return current ?? (current = new Application()); }
-        }
-
-        public Application()
-        {
-            // Makes the dispatcher of this thread, which the Dispatcher property then finds.
-            System.Windows.Threading.Dispatcher.CurrentDispatcher.VerifyAccess();
-            Windows = new WindowCollection();
-            if (current == null)
-                current = this;
-        }
-
-        /// <summary>The open WPF windows: none open here.</summary>
-        public WindowCollection Windows { get; private set; }
-    }
-
-    public sealed class WindowCollection : System.Collections.ICollection
-    {
-        private readonly System.Collections.ArrayList windows = new System.Collections.ArrayList();
-
-        public int Count { get { return windows.Count; } }
-        public bool IsSynchronized { get { return false; } }
-        public object SyncRoot { get { return windows; } }
-
-        public void CopyTo(Array array, int index)
-        {
-            windows.CopyTo(array, index);
-        }
-
-        public System.Collections.IEnumerator GetEnumerator()
-        {
-            return windows.GetEnumerator();
         }
     }
 
@@ -62,6 +39,18 @@ namespace System.Windows
         public void Close()
         {
         }
+
+        /// <summary>Showing a window does nothing: there is no WPF here (a block's Open calls it).</summary>
+        public void Show()
+        {
+        }
+
+        public bool Activate()
+        {
+            return false;
+        }
+
+        public event EventHandler Closed;
     }
 }
 
