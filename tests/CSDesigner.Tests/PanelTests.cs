@@ -21,13 +21,10 @@ dump = (n, indent) => { Console.WriteLine(indent + n.Text); foreach (TreeNode c 
 
         /// <summary>
         /// Script lines: Answer(form type, action) acts on the dialog of that type when it opens (a
-        /// modal dialog blocks the script), and gain(label, level, nodeID) adds a gain block with a
-        /// level and a mute to the project (the gain definition in AppConfig.xml has neither yet;
-        /// the node ID stands for the one a processor gives its blocks).
+        /// modal dialog blocks the script), and gain(label, level) adds a gain block to the project.
         /// </summary>
         const string Dialogs = @"
 using System.Linq;
-using System.Xml;
 class Answer
 {
     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -37,10 +34,7 @@ class Answer
     void OnTick(object s, EventArgs e) { foreach (Form f in Application.OpenForms) if (f.GetType().Name == typeName) { timer.Stop(); Console.WriteLine(""answered: "" + f.Text); act(f); return; } }
 }
 var gainInfo = form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0);
-var gainXml = new XmlDocument();
-gainXml.LoadXml(""<Properties><Property name='level' displayName='Level' valueType='System.Double' value='0' minValue='-100' maxValue='12' stepValue='0.5'/><Property name='mute' displayName='Mute' valueType='System.Boolean' value='False'/></Properties>"");
-foreach (XmlNode p in gainXml.DocumentElement.ChildNodes) gainInfo.NodePropertyInfoList.Add(Norvivex.Creator.Config.CreatorPropertyInfo.Parse(p, 0, 0));
-Func<string, double, string, AbstractNode> gain = (label, level, id) => { var g = AbstractNode.CreateInstance(gainInfo, null); g.LabelString = label; g.GetProperty(""nodeID"").SetValue(id); g.GetProperty(""level"").SetValue(level); form.ProjectView.AddGoObject(g); return g; };
+Func<string, double, AbstractNode> gain = (label, level) => { var g = AbstractNode.CreateInstance(gainInfo, null); g.LabelString = label; g.GetProperty(""level"").SetValue(level); form.ProjectView.AddGoObject(g); return g; };
 Func<string, Form> openForm = typeName => Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == typeName);
 ";
 
@@ -82,8 +76,8 @@ foreach (TreeNode n in ((Norvivex.Creator.Views.NodeListPanel)field(""_nodeListP
             string home = Designer.NewHome();
             string file = Path.Combine(home, "zones.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", 0, ""000101"");
-var zoneB = gain(""Zone B"", -10, ""000102"");
+var zoneA = gain(""Zone A"", 0);
+var zoneB = gain(""Zone B"", -10);
 Func<Norvivex.Creator.Tree.GroupTreeNode> entry = () => (Norvivex.Creator.Tree.GroupTreeNode)((TreeView)((Form)field(""_groupPanel"")).Controls[0]).Nodes[0];
 var blocks = new Norvivex.Creator.General.ICreatorObject[] { zoneA, zoneB };
 new Answer(""GroupPropertySettingDialog"", f => { f.Controls[0].Controls.OfType<RadioButton>().First(r => r.Text == ""Level"").Checked = true; f.AcceptButton.PerformClick(); });
@@ -145,8 +139,8 @@ Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + 
             string home = Designer.NewHome();
             string file = Path.Combine(home, "scenes.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", 0, ""000101"");
-var zoneB = gain(""Zone B"", -10, ""000102"");
+var zoneA = gain(""Zone A"", 0);
+var zoneB = gain(""Zone B"", -10);
 Func<Norvivex.Creator.Tree.ParameterSetTreeNode> entry = () => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
 Action recall = () => typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
 var blocks = new Norvivex.Creator.General.ICreatorObject[] { zoneA, zoneB };
@@ -173,7 +167,8 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
 
             Assert.Contains("recalled: 0 -10", output);
             Assert.Contains("reopened: Parameter Set 1: \"Evening\"", output);
-            Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\nreopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
+            Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\nreopened:     Label 1", output);
+            Assert.Contains("reopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
             Assert.Contains("recalled after reopen: Zone A 0 True", output);
             Assert.Contains("recalled after reopen: Zone B -10 False", output);
             Assert.Contains("cleared: 0 0", output);
@@ -186,7 +181,7 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
             string home = Designer.NewHome();
             string file = Path.Combine(home, "closing.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", -3, ""000101"");
+var zoneA = gain(""Zone A"", -3);
 var psEntry = (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
 psEntry.DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
 Func<Norvivex.Creator.Tree.TimerTreeNode> entry = () => (Norvivex.Creator.Tree.TimerTreeNode)((TreeView)((Form)field(""_timerPanel"")).Controls[0]).Nodes[0];
@@ -227,7 +222,7 @@ dump(entry(), ""cleared: "");
             string home = Designer.NewHome();
             string file = Path.Combine(home, "scenes.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", -3, ""000101"");
+var zoneA = gain(""Zone A"", -3);
 Func<int, Norvivex.Creator.Tree.ParameterSetTreeNode> pset = i => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[i];
 pset(0).DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
 zoneA.GetProperty(""level"").SetValue(-20.0);
