@@ -149,6 +149,12 @@ zoneA.GetProperty(""level"").SetValue(-20.0);
 zoneB.GetProperty(""level"").SetValue(-30.0);
 recall();
 Console.WriteLine(""recalled: "" + zoneA.GetProperty(""level"").GetValue() + "" "" + zoneB.GetProperty(""level"").GetValue());
+var second = (Norvivex.Creator.Tree.ParameterSetTreeNode)entry().TreeView.Nodes[1];
+entry().OnKeyDown(new KeyEventArgs(Keys.Control | Keys.C));
+second.OnKeyDown(new KeyEventArgs(Keys.Control | Keys.V));
+zoneA.GetProperty(""level"").SetValue(-20.0);
+typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(second, new object[] { null, EventArgs.Empty });
+Console.WriteLine(""pasted set recalled: "" + zoneA.GetProperty(""level"").GetValue());
 new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Evening""; f.AcceptButton.PerformClick(); });
 entry().OnKeyDown(new KeyEventArgs(Keys.F2));
 new Answer(""SelectPSetItemsDialog"", f => { var list = f.Controls.OfType<CheckedListBox>().First(); list.SetItemChecked(list.Items.IndexOf(""Zone A: Mute""), false); f.AcceptButton.PerformClick(); });
@@ -166,6 +172,7 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
 ", home);
 
             Assert.Contains("recalled: 0 -10", output);
+            Assert.Contains("pasted set recalled: 0", output);
             Assert.Contains("reopened: Parameter Set 1: \"Evening\"", output);
             Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\nreopened:     Label 1", output);
             Assert.Contains("reopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
