@@ -117,6 +117,9 @@ Console.WriteLine(""cleared: "" + entry().OwnerGroup.GetRemoteOwners().Length + 
 new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
 typeof(Norvivex.Creator.Tree.GroupTreeNode).GetMethod(""OnDelete"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
 Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + entry().Text);
+var gains = form.GetAbstractNodes<Gain>().ToArray();
+foreach (var g in gains) { new Answer(""GroupPropertySettingDialog"", f => f.CancelButton.PerformClick()); entry().DropObject(new Norvivex.Creator.General.ICreatorObject[] { g }); }
+Console.WriteLine(""untyped group: "" + entry().OwnerGroup.GroupingType + "" "" + string.Join("" "", gains.Select(g => g.LabelString + "" "" + g.NodeID)));
 ", home);
 
             Assert.Contains("type: Fader", output);
@@ -130,6 +133,8 @@ Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + 
             Assert.Contains("members left: Zone B", output);
             Assert.Contains("cleared: 0 None", output);
             Assert.Contains("after delete: 15 first Group 2: \"Group\"", output);
+            // A member of a group without a type keeps its own label and node ID.
+            Assert.Contains("untyped group: None Zone A 000001 Zone B 000002", output);
             Assert.DoesNotContain("Exception", output);
         }
     

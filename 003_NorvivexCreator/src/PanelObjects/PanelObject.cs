@@ -515,10 +515,12 @@ namespace Norvivex.Creator.PanelObjects
 			return srcObjects.All(o => CanLink(o));
 		}
 
+		private static readonly string[] IdentityPropNames = { "title", AbstractNode.PROP_LABEL, Global.PROP_COMMON_NODE_ID };
+
 		/// <summary>
 		/// The names of the properties of srcObject that may be linked with the given link type:
 		/// those that the matching linkable-object entries of the definition allow (every
-		/// property when an entry names none), less the denied ones; numbered properties only up
+		/// property but the identity when an entry names none), less the denied ones; numbered properties only up
 		/// to the entry's limit.
 		/// </summary>
 		public virtual string[] GetLinkablePropNames(ICreatorObject srcObject, LinkType linkType)
@@ -538,7 +540,9 @@ namespace Norvivex.Creator.PanelObjects
 				if (!linkInfo.Matches(className, parentType))
 					continue;
 				string[] allowed = linkInfo.GetAllowPropNames();
-				IEnumerable<string> names = allowed.Length > 0 ? allowed : (srcNode != null ? srcNode.PropertyNames : new string[0]);
+				// An entry that names none offers the block's settings, not its identity (title, label, node ID),
+				// which a group would copy from member to member and a recall would write back.
+				IEnumerable<string> names = allowed.Length > 0 ? allowed : (srcNode != null ? srcNode.PropertyNames.Except(IdentityPropNames) : new string[0]);
 				string[] denied = linkInfo.GetDenyPropNames();
 				foreach (string name in names)
 				{
