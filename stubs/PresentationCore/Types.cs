@@ -12,6 +12,38 @@ namespace System.Windows.Media
     // The types of node fields (CRR's combine line colours and room shapes): nodes load, and files that hold them are read and written.
     public sealed class SolidColorBrush
     {
+        public SolidColorBrush()
+        {
+        }
+
+        public SolidColorBrush(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+    }
+
+    // The status colours of the endpoint view models (a beam microphone's node reads them when its values change).
+    public struct Color
+    {
+        public byte A, R, G, B;
+
+        public static Color FromArgb(byte a, byte r, byte g, byte b)
+        {
+            return new Color { A = a, R = r, G = g, B = b };
+        }
+    }
+
+    public static class Colors
+    {
+        public static Color Red { get { return Color.FromArgb(255, 255, 0, 0); } }
+        public static Color Gold { get { return Color.FromArgb(255, 255, 215, 0); } }
+        public static Color LimeGreen { get { return Color.FromArgb(255, 50, 205, 50); } }
+        public static Color Gray { get { return Color.FromArgb(255, 128, 128, 128); } }
+        public static Color Lime { get { return Color.FromArgb(255, 0, 255, 0); } }
+        public static Color DarkGray { get { return Color.FromArgb(255, 169, 169, 169); } }
+        public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
     }
 
     public sealed class RectangleGeometry

@@ -1032,6 +1032,8 @@ namespace Norvivex.Creator.Nodes
 
         public void SerializeOutputConfig(XmlTextWriter writer)
         {
+            // A new amplifier has no list yet: every slot starts Independent.
+            InitOutputConfig();
             OutputConfigTypeConverter converter = new OutputConfigTypeConverter(typeof(OutputConfigType));
             for (int i = 0; i < IO_SLOT_COUNT; i++)
             {
