@@ -941,6 +941,13 @@ namespace Norvivex.Creator.Nodes
             return false;
         }
 
+        /// <summary>A new amplifier starts with every output slot Independent.</summary>
+        protected override void InitializeSubNode()
+        {
+            base.InitializeSubNode();
+            InitOutputConfig();
+        }
+
         /// <summary>
         /// Fills IO_SLOT_COUNT slots with Independent, but only when the list is null or empty. An
         /// existing list is kept as is.
@@ -1032,8 +1039,6 @@ namespace Norvivex.Creator.Nodes
 
         public void SerializeOutputConfig(XmlTextWriter writer)
         {
-            // A new amplifier has no list yet: every slot starts Independent.
-            InitOutputConfig();
             OutputConfigTypeConverter converter = new OutputConfigTypeConverter(typeof(OutputConfigType));
             for (int i = 0; i < IO_SLOT_COUNT; i++)
             {
