@@ -72,5 +72,76 @@ foreach (var node in form.GetAbstractNodes<AbstractNode>()) Console.WriteLine(""
             Assert.Contains("opened: Gonzo in the lobby\n", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// Open (double-click) shows a device's form; a change in the control center's and the
+        /// network controller's forms reaches the device.
+        /// </summary>
+        [Fact]
+        public void DeviceFormsOpenAndChangeTheirDevices()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+foreach (var cls in new[] { ""Frank"", ""Ccxd"", ""Technic"", ""AVDecoder"", ""AVTransceiver"", ""Camera"" }) {
+  var device = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + cls, 0), null);
+  form.ProjectView.AddGoObject(device);
+  device.Open();
+  Console.WriteLine(cls + "" form: "" + device.NodeForm.GetType().Name);
+  if (device is Ccxd) {
+    ((CheckBox)Driver.Find(device.NodeForm, ""mute"")).Checked = true;
+    Console.WriteLine(""control center muted: "" + device[""mute""]);
+  }
+  if (device is Frank) {
+    ((ComboBox)Driver.Find(device.NodeForm, ""networkType"")).SelectedItem = ""DHCP"";
+    Console.WriteLine(""network controller: "" + ((Frank)device).NetworkType);
+  }
+}
+", home);
+
+            Assert.Contains("Frank form: FrankForm\nnetwork controller: DHCP", output);
+            Assert.Contains("Ccxd form: CcxdForm\ncontrol center muted: True", output);
+            Assert.Contains("Technic form: TechnicForm", output);
+            Assert.Contains("AVDecoder form: AVDecoderForm", output);
+            Assert.Contains("AVTransceiver form: AVTransceiverForm", output);
+            Assert.Contains("Camera form: CameraForm", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// Properties... (SetProperties) opens the amplifier's, the CC-64's and the AV decoder's
+        /// property dialogs; a change made in each reaches the device.
+        /// </summary>
+        [Fact]
+        public void PropertyDialogsChangeTheirDevices()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+class Steps {
+  public static void Change(Form f) {
+    if (f is Norvivex.Creator.Views.GonzoPropertyDialog) ((ComboBox)Driver.Find(f, ""panelBrightness"")).SelectedItem = ""Low"";
+    else if (f is Norvivex.Creator.Views.DuploPropertyDialog) ((CheckBox)Driver.Find(f, ""Bank1useOff1"")).Checked = true;
+    else {
+      // The property grid's row of the address, edited as the grid does it.
+      var grid = f.Controls.OfType<PropertyGrid>().First();
+      System.ComponentModel.TypeDescriptor.GetProperties(grid.SelectedObject).Find(""address"", false).SetValue(grid.SelectedObject, 7);
+    }
+  }
+}
+Driver.OnDialog = Steps.Change;
+foreach (var cls in new[] { ""Gonzo"", ""Duplo"", ""AVDecoder"" }) {
+  var device = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + cls, 0), null);
+  form.ProjectView.AddGoObject(device);
+  device.SetProperties();
+  if (device is Gonzo) Console.WriteLine(""amplifier panel brightness: "" + device[""panelBrightness""]);
+  if (device is Duplo) Console.WriteLine(""CC-64 bank 1 control 1 off at minimum: "" + device[""Bank1useOff1""]);
+  if (device is AVDecoder) Console.WriteLine(""decoder address: "" + device[""address""] + "" "" + ((AVDecoder)device).IPAddress);
+}
+", home);
+
+            Assert.Contains("dialog: GonzoPropertyDialog\namplifier panel brightness: Low", output);
+            Assert.Contains("dialog: DuploPropertyDialog\nCC-64 bank 1 control 1 off at minimum: True", output);
+            Assert.Contains("dialog: AVDecoderPropertyDialog\ndecoder address: 7 127.0.0.7", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
