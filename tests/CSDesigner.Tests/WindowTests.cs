@@ -7,8 +7,8 @@ namespace CSDesigner.Tests
     /// <summary>
     /// The main window itself: its menus and tool bar built from AppConfig.xml and their state,
     /// the docking panels of the Window menu and the saved layout, the tool bar's boxes, the Help
-    /// menu and the command-line modes (IDEForm.2/4/5/6.cs, AppMain.Run), run in the designer's
-    /// process (see Designer.Run).
+    /// menu, the command-line modes (IDEForm.2/4/5/6.cs, AppMain.Run) and the debug mode's windows,
+    /// run in the designer's process (see Designer.Run).
     /// </summary>
     public class WindowTests
     {
@@ -47,6 +47,9 @@ form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfigurati
 Console.WriteLine(""added: "" + form.GetAbstractNodes<LineInput>().Count);
 all(form).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).First(t => t.Text == ""New"").PerformClick();
 Console.WriteLine(""new from the tool bar: "" + form.GetAbstractNodes<LineInput>().Count + "", "" + state(""Tools"", ""Set Main Device..."") + "", "" + state(""Tools"", ""DSP Resources...""));
+form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0), null));
+typeof(Form).GetMethod(""ProcessCmdKey"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { new Message(), Keys.Control | Keys.N });
+Console.WriteLine(""new by its shortcut: "" + form.GetAbstractNodes<LineInput>().Count);
 var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
 form.ProjectView.AddGoObject(esp);
 form.ProjectView.Selection.Select(esp);
@@ -60,6 +63,7 @@ Console.WriteLine(""processor: "" + state(""Tools"", ""Set Main Device..."") + "
             Assert.Contains("deleted: 0, Delete off", output);
             Assert.Contains("added: 1", output);
             Assert.Contains("new from the tool bar: 0, Set Main Device... off, DSP Resources... off", output);
+            Assert.Contains("new by its shortcut: 0", output);
             // A processor selected: its resources can be asked for; CPU resources only of a main one.
             Assert.Contains("processor: Set Main Device... on, DSP Resources... on, CPU Resources... off", output);
             Assert.DoesNotContain("Exception", output);
@@ -164,6 +168,40 @@ Console.WriteLine(""still open: "" + form.Text);
             Assert.Contains("OnHelpAddendum", File.ReadAllText(Path.Combine(home, "CSD.log")));
         }
 
+        [Fact]
+        public void DebugModeMenusShowProgrammingAndNetListInADebugWindow()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Windows.Forms;
+Func<AbstractNode, string> tests = n => string.Join("", "", n.CreateContextMenu(true).MenuItems.Cast<MenuItem>().Where(m => m.Text.StartsWith(""For Test"")).Select(m => m.Text));
+Action<AbstractNode, string> click = (n, text) => n.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == text).PerformClick();
+Action windows = () => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Text.StartsWith(""Debug"")).ToList()) { Console.WriteLine(""window: "" + f.Text + "" / "" + string.Join("""", f.Controls.Cast<Control>().Select(c => c.Text)).Replace(""\r\n"", "" | "")); f.Close(); } };
+var wall = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Technic).FullName, 0), null);
+wall.LabelString = ""Lobby wall"";
+form.ProjectView.AddGoObject(wall);
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+var endpoint = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(AVDecoderEndpoint).FullName, 0), esp);
+endpoint.LabelString = ""Screen"";
+esp.CompositeView.AddGoObject(endpoint);
+Console.WriteLine(""not debug: ["" + tests(wall) + ""] ["" + tests(endpoint) + ""]"");
+AppMain.DebugMode = true;
+Console.WriteLine(""debug: ["" + tests(wall) + ""] ["" + tests(endpoint) + ""]"");
+click(wall, ""For Test: ShowProgramming"");
+windows();
+click(endpoint, ""For Test: ShowNetList"");
+windows();
+", home);
+
+            Assert.Contains("not debug: [] []", output);
+            Assert.Contains("debug: [For Test: ShowProgramming] [For Test: ShowNetList]", output);
+            Assert.Contains("window: Debug [\"Lobby wall\"] / Programming for Lobby wall", output);
+            Assert.Contains("window: Debug [\"Screen\"] / EXUHDRX", output);
+            Assert.Contains("{\"Screen\"}", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         /// <summary>The window that AppMain.Run builds for the arguments, looked at once it runs, then
         /// closed. (-d, -c keep Run from stopping Dante helpers of other folders.)</summary>
         static string Start(string home, string args, string steps)
@@ -191,8 +229,9 @@ Console.WriteLine(""ended"");
         public void CommandLineModesChangeTheWindowAndTheLayoutIsKeptForTheNextStart()
         {
             string home = Designer.NewHome();
-            string monitor = Start(home, "\"-d\", \"-m\"", @"form.Menu.MenuItems[2].MenuItems[0].PerformClick();");
-            string normal = Start(home, "\"-c\", \"-adv\"", @"Console.WriteLine(""modes: "" + form.IsSystemMonitorMode + "" "" + form.IsAdvancedMode + "" "" + form.IsMonitorMode);");
+            string file = Path.Combine(home, "hall.cdp");
+            string monitor = Start(home, "\"-d\", \"-m\"", @"form.Menu.MenuItems[2].MenuItems[0].PerformClick(); form.DoFileSave(""" + file + @""", false);");
+            string normal = Start(home, "\"-c\", \"-adv\", \"" + file + "\"", @"Console.WriteLine(""modes: "" + form.IsSystemMonitorMode + "" "" + form.IsAdvancedMode + "" "" + form.IsMonitorMode + "", title: "" + form.Text);");
 
             // -m: the monitor mode's own menu and tool bar.
             Assert.Contains("File: Open...\n", monitor);
@@ -205,7 +244,8 @@ Console.WriteLine(""ended"");
             Assert.Contains("File: New, Open..., Open Model...,", normal);
             Assert.Contains("System: Hardware Manager..., Host NIC Setup..., Update Firmware...,", normal);
             Assert.Contains(", Crash\n", normal);
-            Assert.Contains("modes: True True False", normal);
+            // The file named on the command line is open once the window is up.
+            Assert.Contains("modes: True True False, title: hall.cdp", normal);
             // The device list hidden in the first run stays hidden: its layout was stored on close.
             Assert.Contains("Window: Device List, Project Directory*, Properties*,", normal);
             Assert.Contains("ended", normal);
