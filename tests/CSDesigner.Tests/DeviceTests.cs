@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The devices of the project view (processors, amplifiers, control panels, endpoints): made
+    /// from the Device List's entries, saved and opened again, their forms and property dialogs,
+    /// run in the designer's process (see Designer.Run).
+    /// </summary>
+    public class DeviceTests
+    {
+        /// <summary>
+        /// Answers the dialogs that the steps open (they block in ShowDialog) from a timer of the
+        /// window's message loop: a message box is reported and closed, any other dialog is given
+        /// to Driver.OnDialog (which changes it as a user would) and closed.
+        /// </summary>
+        const string Driver = @"
+using System.Windows.Forms;
+class Driver {
+  public static Action<Form> OnDialog;
+  static Timer timer;
+  public static void Start() { timer = new Timer { Interval = 300 }; timer.Tick += Tick; timer.Start(); }
+  public static Control Find(Control parent, string tag) {
+    foreach (Control c in parent.Controls) { if ((c.Tag as string) == tag) return c; var f = Find(c, tag); if (f != null) return f; }
+    return null;
+  }
+  static void Tick(object s, EventArgs e) {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) {
+      if (f.GetType().Name.Contains(""MessageBox"")) { Console.WriteLine(""message box: "" + f.Text); f.Close(); return; }
+      if (f.Visible && f.Modal && OnDialog != null) { Console.WriteLine(""dialog: "" + f.GetType().Name); OnDialog(f); f.Close(); return; }
+    }
+  }
+}
+Driver.Start();
+";
+
+        /// <summary>
+        /// Every entry of the Device List (and the Redline and Inferno processors that a scan
+        /// makes through IDEForm.CreateESP) is added to the project view, saved and opened again.
+        /// </summary>
+        [Fact]
+        public void EachDeviceIsAddedSavedAndReopened()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "devices.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+var entries = new List<Norvivex.Creator.Config.TreeNodeInfo>();
+var pending = new Queue<Norvivex.Creator.Config.TreeNodeInfo>();
+pending.Enqueue(form.ProjectConfiguration.DeviceListTreeInfo);
+while (pending.Count > 0) { foreach (Norvivex.Creator.Config.TreeNodeInfo k in pending.Dequeue().Nodes) { if (k.NodeClassName != null) entries.Add(k); pending.Enqueue(k); } }
+var devices = entries.Select(k => AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(k.NodeClassName, k.TypeNumber), null)).ToList();
+devices.Add(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP88F, 1));
+devices.Add(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.INF128, 3));
+foreach (var device in devices) { device.LabelString = device.GetType().Name + "" in the lobby""; form.ProjectView.AddGoObject(device); }
+LoadAssembly(""Crownwood.DotNetMagic"");
+Console.WriteLine(""tabs: "" + string.Join("","", form.TabPages.Cast<Crownwood.DotNetMagic.Controls.TabPage>().Select(p => p.Title)));
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+foreach (var node in form.GetAbstractNodes<AbstractNode>()) Console.WriteLine(""opened: "" + node.LabelString + (node is ESP ? "" redline "" + ((ESP)node).IsRedline() + "" inferno "" + ((ESP)node).IsInferno() : """"));
+", home);
+
+            Assert.Contains("tabs: Project View,ESP in the lobby,Ex1280 in the lobby,Ex12AEC in the lobby,Ex440c in the lobby,Gonzo in the lobby", output);
+            foreach (string device in new[] { "Ccxd", "Technic", "Frank", "AVDecoder", "AVTransceiver", "BMW", "ShureMic", "DanteMic", "SennTCC2", "Duplo", "Camera" })
+                Assert.Contains("opened: " + device + " in the lobby\n", output);
+            Assert.Contains("opened: ESP in the lobby redline False inferno False", output);
+            Assert.Contains("opened: Ex440c in the lobby redline False inferno True", output);
+            Assert.Contains("opened: ESP in the lobby redline True inferno False", output);
+            Assert.Contains("opened: InfernoEsp in the lobby redline False inferno True", output);
+            Assert.Contains("opened: Gonzo in the lobby\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// Open (double-click) shows a device's form; a change in the control center's and the
+        /// network controller's forms reaches the device.
+        /// </summary>
+        [Fact]
+        public void DeviceFormsOpenAndChangeTheirDevices()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+foreach (var cls in new[] { ""Frank"", ""Ccxd"", ""Technic"", ""AVDecoder"", ""AVTransceiver"", ""Camera"" }) {
+  var device = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + cls, 0), null);
+  form.ProjectView.AddGoObject(device);
+  device.Open();
+  Console.WriteLine(cls + "" form: "" + device.NodeForm.GetType().Name);
+  if (device is Ccxd) {
+    ((CheckBox)Driver.Find(device.NodeForm, ""mute"")).Checked = true;
+    Console.WriteLine(""control center muted: "" + device[""mute""]);
+  }
+  if (device is Frank) {
+    ((ComboBox)Driver.Find(device.NodeForm, ""networkType"")).SelectedItem = ""DHCP"";
+    Console.WriteLine(""network controller: "" + ((Frank)device).NetworkType);
+  }
+}
+", home);
+
+            Assert.Contains("Frank form: FrankForm\nnetwork controller: DHCP", output);
+            Assert.Contains("Ccxd form: CcxdForm\ncontrol center muted: True", output);
+            Assert.Contains("Technic form: TechnicForm", output);
+            Assert.Contains("AVDecoder form: AVDecoderForm", output);
+            Assert.Contains("AVTransceiver form: AVTransceiverForm", output);
+            Assert.Contains("Camera form: CameraForm", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// Properties... (SetProperties) opens the amplifier's, the CC-64's and the AV decoder's
+        /// property dialogs; a change made in each reaches the device.
+        /// </summary>
+        [Fact]
+        public void PropertyDialogsChangeTheirDevices()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+class Steps {
+  public static void Change(Form f) {
+    if (f is Norvivex.Creator.Views.GonzoPropertyDialog) ((ComboBox)Driver.Find(f, ""panelBrightness"")).SelectedItem = ""Low"";
+    else if (f is Norvivex.Creator.Views.DuploPropertyDialog) ((CheckBox)Driver.Find(f, ""Bank1useOff1"")).Checked = true;
+    else {
+      // The property grid's row of the address, edited as the grid does it.
+      var grid = f.Controls.OfType<PropertyGrid>().First();
+      System.ComponentModel.TypeDescriptor.GetProperties(grid.SelectedObject).Find(""address"", false).SetValue(grid.SelectedObject, 7);
+    }
+  }
+}
+Driver.OnDialog = Steps.Change;
+foreach (var cls in new[] { ""Gonzo"", ""Duplo"", ""AVDecoder"" }) {
+  var device = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + cls, 0), null);
+  form.ProjectView.AddGoObject(device);
+  device.SetProperties();
+  if (device is Gonzo) Console.WriteLine(""amplifier panel brightness: "" + device[""panelBrightness""]);
+  if (device is Duplo) Console.WriteLine(""CC-64 bank 1 control 1 off at minimum: "" + device[""Bank1useOff1""]);
+  if (device is AVDecoder) Console.WriteLine(""decoder address: "" + device[""address""] + "" "" + ((AVDecoder)device).IPAddress);
+}
+", home);
+
+            Assert.Contains("dialog: GonzoPropertyDialog\namplifier panel brightness: Low", output);
+            Assert.Contains("dialog: DuploPropertyDialog\nCC-64 bank 1 control 1 off at minimum: True", output);
+            Assert.Contains("dialog: AVDecoderPropertyDialog\ndecoder address: 7 127.0.0.7", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
