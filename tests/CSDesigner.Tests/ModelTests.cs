@@ -99,12 +99,11 @@ namespace CSDesigner.Tests
         [Fact]
         public void AnAgcWritesItsChannelTagAndValuesInItsOwnOrder()
         {
-            AbstractNode agc = Make("AGC",
-                "<Property name=\"threshold\" valueType=\"System.Double\" value=\"-20\"/>",
-                "<Property name=\"bypass\" valueType=\"System.Boolean\" value=\"false\"/>",
-                "<Property name=\"gateBypass\" valueType=\"System.Boolean\" value=\"true\"/>");
+            AbstractNode agc = Make("AGC");
             AbstractNode.FindProperty(agc.Properties, "nodeID").SetValue("000007");
-            Assert.Equal("000007=AGC{M}:{,-20.0,,,,F,O}", agc.SerializeNetList());
+            AbstractNode.FindProperty(agc.Properties, "threshold").SetValue(-12.5);
+            AbstractNode.FindProperty(agc.Properties, "gateAttack").SetValue(2.5);
+            Assert.Equal("000007=AGC{M}:{L,-12.5,-60.0,2.5,100.0,F,O}", agc.SerializeNetList());
         }
     }
 }
