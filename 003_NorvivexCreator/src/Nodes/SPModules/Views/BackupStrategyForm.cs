@@ -279,7 +279,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
                         ICollection stdValues = priorityProp.Converter.GetStandardValues();
                         if (stdValues != null)
                         {
-                            foreach (string item in stdValues)
+                            foreach (string item in stdValues.Cast<object>().Select(priorityProp.Converter.ConvertToString))
                             {
                                 // In Force mode the "None" priority is left out of the list, so
                                 // every slot must name a concrete priority.
