@@ -48,6 +48,21 @@ namespace Norvivex.Creator.ExpansionCards {
             return moved;
         }
 
+        /// <summary>
+        /// Puts a channel block at its index in the first stream of its side whose place is still
+        /// free: a block with ports on its right (an input) on the card's left side, others on the
+        /// right.
+        /// </summary>
+        public override void AddChannelToStream(IONode channel, int index) {
+            PortAlign side = channel.RightPorts.Count > 0 ? PortAlign.LEFT : PortAlign.RIGHT;
+            foreach (CardStream stream in Streams(side)) {
+                if (stream != null && index < stream.GetNumChannels() && stream.GetChannel(index) == null) {
+                    stream.AddChannel(channel, index);
+                    return;
+                }
+            }
+        }
+
         /// <summary>Whether a side still has a pin without a channel block.</summary>
         public override bool HasCapacity(PortAlign portAlign) {
             int pinCount = ExpansionCardFactory.Instance.GetPinCount(portAlign, card_type);
