@@ -143,5 +143,31 @@ foreach (var cls in new[] { ""Gonzo"", ""Duplo"", ""AVDecoder"" }) {
             Assert.Contains("dialog: AVDecoderPropertyDialog\ndecoder address: 7 127.0.0.7", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// A processor with an input and an output card in its slots is saved and opened again
+        /// with the same cards and its ports for their channels.
+        /// </summary>
+        [Fact]
+        public void ProcessorKeepsItsSlotCardsThroughSaveAndOpen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "processor.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+var esp = (ESP)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(ESP).FullName, 0), null);
+form.ProjectView.AddGoObject(esp);
+esp[""slot1""] = NetworkNode.IOCardType.IN4_STD;
+esp[""slot3""] = NetworkNode.IOCardType.OUT4_STD;
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+foreach (var opened in form.GetAbstractNodes<ESP>())
+  Console.WriteLine(""opened: "" + opened[""slot1""] + "" "" + opened[""slot2""] + "" "" + opened[""slot3""] + "" "" + opened[""slot4""]
+    + "", ports "" + opened.GetLeftPorts().Length + ""/"" + opened.GetRightPorts().Length + "", tab "" + (opened.CompositeView != null));
+", home);
+
+            Assert.Contains("opened: IN4_STD NOCARD OUT4_STD NOCARD, ports 4/4, tab True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
