@@ -146,7 +146,8 @@ foreach (var cls in new[] { ""Gonzo"", ""Duplo"", ""AVDecoder"" }) {
 
         /// <summary>
         /// A processor with an input and an output card in its slots is saved and opened again
-        /// with the same cards and its ports for their channels.
+        /// with the same cards, one block per channel in its graph (the file's, with its label,
+        /// which the card's stream holds) and its ports for them.
         /// </summary>
         [Fact]
         public void ProcessorKeepsItsSlotCardsThroughSaveAndOpen()
@@ -158,15 +159,17 @@ var esp = (ESP)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.G
 form.ProjectView.AddGoObject(esp);
 esp[""slot1""] = NetworkNode.IOCardType.IN4_STD;
 esp[""slot3""] = NetworkNode.IOCardType.OUT4_STD;
+esp.GetInputNodes()[0].LabelString = ""Lectern mic"";
 form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
 foreach (var opened in form.GetAbstractNodes<ESP>())
   Console.WriteLine(""opened: "" + opened[""slot1""] + "" "" + opened[""slot2""] + "" "" + opened[""slot3""] + "" "" + opened[""slot4""]
-    + "", ports "" + opened.GetLeftPorts().Length + ""/"" + opened.GetRightPorts().Length + "", tab "" + (opened.CompositeView != null));
+    + "", graph inputs "" + opened.CompositeView.GetAbstractNodes<Input>().Count + "" outputs "" + opened.CompositeView.GetAbstractNodes<Output>().Count
+    + "", first card channel "" + opened.GetInputNodes()[0].LabelString + "", ports "" + opened.GetLeftPorts().Length + ""/"" + opened.GetRightPorts().Length);
 ", home);
 
-            Assert.Contains("opened: IN4_STD NOCARD OUT4_STD NOCARD, ports 4/4, tab True", output);
+            Assert.Contains("opened: IN4_STD NOCARD OUT4_STD NOCARD, graph inputs 4 outputs 4, first card channel Lectern mic, ports 4/4", output);
             Assert.DoesNotContain("Exception", output);
         }
     }

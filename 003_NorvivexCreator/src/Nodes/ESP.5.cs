@@ -419,7 +419,57 @@ namespace Norvivex.Creator.Nodes
 
         public override void SetUsePortNodes(bool value)
         {
+            // A device read from a file leaves its port blocks in use: its card streams take the
+            // blocks that the file put on their ports.
+            if (usePortIONodes && !value)
+            {
+                AdoptPortNodesIntoCardStreams();
+            }
             usePortIONodes = value;
+        }
+
+        /// <summary>
+        /// Each channel of a card stream becomes the block on its port (the one read from the
+        /// file); the block that the card made when its slot was read leaves the view.
+        /// </summary>
+        private void AdoptPortNodesIntoCardStreams()
+        {
+            if (expansionCardManager == null || expansionCardManager.expansionCards == null)
+            {
+                return;
+            }
+            foreach (ExpansionCard card in expansionCardManager.expansionCards)
+            {
+                if (card == null)
+                {
+                    continue;
+                }
+                foreach (PortAlign align in new[] { PortAlign.LEFT, PortAlign.RIGHT })
+                {
+                    for (int streamIndex = 0; streamIndex < card.NumCardStreams(align); streamIndex++)
+                    {
+                        ChannelAudioStream stream = card.GetStream(align, streamIndex) as ChannelAudioStream;
+                        if (stream == null || stream.GetChannels() == null)
+                        {
+                            continue;
+                        }
+                        for (int channel = 0; channel < stream.GetChannels().Count; channel++)
+                        {
+                            NodePort port = stream.GetPort(channel);
+                            IONode made = stream.GetChannel(channel);
+                            if (port == null || port.IONode == null || port.IONode == made)
+                            {
+                                continue;
+                            }
+                            stream.AddChannel(port.IONode, channel);
+                            if (made != null && made.Document != null)
+                            {
+                                made.Document.Remove(made);
+                            }
+                        }
+                    }
+                }
+            }
         }
         public IONode[] GetPortInputNodes()
         {
