@@ -170,6 +170,8 @@ foreach (var opened in form.GetAbstractNodes<ESP>())
 ", home);
 
             Assert.Contains("opened: IN4_STD NOCARD OUT4_STD NOCARD, graph inputs 4 outputs 4, first card channel Lectern mic, ports 4/4", output);
+            // The file's network prefix is the project's: its address raises no mismatch warning.
+            Assert.DoesNotContain("Network Mismatch", output);
             Assert.DoesNotContain("Exception", output);
         }
     }

@@ -36,7 +36,8 @@ internal static partial class ProjectFileDeserializer
 		if (networkAddressPrefixNode != null)
 		{
 			string innerText = networkAddressPrefixNode.InnerText;
-			if (Utility.IsValidIpAddressFormat(innerText))
+			// The writer stores the prefix as the project keeps it, in three parts ("192.168.0").
+			if (Utility.IsValidIpAddressFormat(innerText) || Utility.IsValidIpAddressFormat(innerText + ".0"))
 			{
 				networkAddressPrefix = innerText;
 			}
