@@ -21,7 +21,7 @@ namespace Norvivex.Creator.PanelObjects
 	/// its own properties, and the links (remote properties and remote panel objects) that tie
 	/// it to the nodes and other panel objects it controls or recalls.
 	/// </summary>
-	public abstract class PanelObject : ICreatorObject, IDisposable
+	public abstract class PanelObject : ICreatorObject, IDisposable, ICustomTypeDescriptor
 	{
 		#region Static Members
 
@@ -515,10 +515,12 @@ namespace Norvivex.Creator.PanelObjects
 			return srcObjects.All(o => CanLink(o));
 		}
 
+		private static readonly string[] IdentityPropNames = { "title", AbstractNode.PROP_LABEL, Global.PROP_COMMON_NODE_ID };
+
 		/// <summary>
 		/// The names of the properties of srcObject that may be linked with the given link type:
 		/// those that the matching linkable-object entries of the definition allow (every
-		/// property when an entry names none), less the denied ones; numbered properties only up
+		/// property but the identity when an entry names none), less the denied ones; numbered properties only up
 		/// to the entry's limit.
 		/// </summary>
 		public virtual string[] GetLinkablePropNames(ICreatorObject srcObject, LinkType linkType)
@@ -538,7 +540,9 @@ namespace Norvivex.Creator.PanelObjects
 				if (!linkInfo.Matches(className, parentType))
 					continue;
 				string[] allowed = linkInfo.GetAllowPropNames();
-				IEnumerable<string> names = allowed.Length > 0 ? allowed : (srcNode != null ? srcNode.PropertyNames : new string[0]);
+				// An entry that names none offers the block's settings, not its identity (title, label, node ID),
+				// which a group would copy from member to member and a recall would write back.
+				IEnumerable<string> names = allowed.Length > 0 ? allowed : (srcNode != null ? srcNode.PropertyNames.Except(IdentityPropNames) : new string[0]);
 				string[] denied = linkInfo.GetDenyPropNames();
 				foreach (string name in names)
 				{
@@ -786,6 +790,71 @@ namespace Norvivex.Creator.PanelObjects
 			if (objects == null)
 				return null;
 			return objects.OfType<PanelObject>().FirstOrDefault(o => o.Index == index);
+		}
+
+		#endregion
+
+		#region Property grid (ICustomTypeDescriptor)
+
+		/// <summary>The property grid shows the object's browsable properties (label, level, group type ...), as a block's.</summary>
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes)
+		{
+			return new PropertyDescriptorCollection(Properties.Where(p => p.IsBrowsable).ToArray<PropertyDescriptor>());
+		}
+
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties()
+		{
+			return ((ICustomTypeDescriptor)this).GetProperties(null);
+		}
+
+		object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd)
+		{
+			return this;
+		}
+
+		AttributeCollection ICustomTypeDescriptor.GetAttributes()
+		{
+			return TypeDescriptor.GetAttributes(this, true);
+		}
+
+		string ICustomTypeDescriptor.GetClassName()
+		{
+			return TypeDescriptor.GetClassName(this, true);
+		}
+
+		string ICustomTypeDescriptor.GetComponentName()
+		{
+			return LabelString;
+		}
+
+		TypeConverter ICustomTypeDescriptor.GetConverter()
+		{
+			return TypeDescriptor.GetConverter(this, true);
+		}
+
+		EventDescriptor ICustomTypeDescriptor.GetDefaultEvent()
+		{
+			return null;
+		}
+
+		PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty()
+		{
+			return null;
+		}
+
+		object ICustomTypeDescriptor.GetEditor(Type editorBaseType)
+		{
+			return TypeDescriptor.GetEditor(this, editorBaseType, true);
+		}
+
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents(Attribute[] attributes)
+		{
+			return EventDescriptorCollection.Empty;
+		}
+
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents()
+		{
+			return EventDescriptorCollection.Empty;
 		}
 
 		#endregion

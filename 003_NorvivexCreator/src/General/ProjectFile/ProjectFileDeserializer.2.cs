@@ -36,7 +36,7 @@ internal static partial class ProjectFileDeserializer
 		if (networkAddressPrefixNode != null)
 		{
 			string innerText = networkAddressPrefixNode.InnerText;
-			// The writer stores the prefix as the project keeps it, in three parts ("192.168.0").
+			// The project keeps its network as three numbers ("192.168.0"), as it writes it.
 			if (Utility.IsValidIpAddressFormat(innerText) || Utility.IsValidIpAddressFormat(innerText + ".0"))
 			{
 				networkAddressPrefix = innerText;
