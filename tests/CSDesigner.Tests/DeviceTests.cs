@@ -143,5 +143,36 @@ foreach (var cls in new[] { ""Gonzo"", ""Duplo"", ""AVDecoder"" }) {
             Assert.Contains("dialog: AVDecoderPropertyDialog\ndecoder address: 7 127.0.0.7", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// A processor with an input and an output card in its slots is saved and opened again
+        /// with the same cards, one block per channel in its graph (the file's, with its label,
+        /// which the card's stream holds) and its ports for them.
+        /// </summary>
+        [Fact]
+        public void ProcessorKeepsItsSlotCardsThroughSaveAndOpen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "processor.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+var esp = (ESP)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(ESP).FullName, 0), null);
+form.ProjectView.AddGoObject(esp);
+esp[""slot1""] = NetworkNode.IOCardType.IN4_STD;
+esp[""slot3""] = NetworkNode.IOCardType.OUT4_STD;
+esp.GetInputNodes()[0].LabelString = ""Lectern mic"";
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+foreach (var opened in form.GetAbstractNodes<ESP>())
+  Console.WriteLine(""opened: "" + opened[""slot1""] + "" "" + opened[""slot2""] + "" "" + opened[""slot3""] + "" "" + opened[""slot4""]
+    + "", graph inputs "" + opened.CompositeView.GetAbstractNodes<Input>().Count + "" outputs "" + opened.CompositeView.GetAbstractNodes<Output>().Count
+    + "", first card channel "" + opened.GetInputNodes()[0].LabelString + "", ports "" + opened.GetLeftPorts().Length + ""/"" + opened.GetRightPorts().Length);
+", home);
+
+            Assert.Contains("opened: IN4_STD NOCARD OUT4_STD NOCARD, graph inputs 4 outputs 4, first card channel Lectern mic, ports 4/4", output);
+            // The file's network prefix is the project's: its address raises no mismatch warning.
+            Assert.DoesNotContain("Network Mismatch", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
