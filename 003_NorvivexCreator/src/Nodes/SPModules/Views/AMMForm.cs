@@ -59,8 +59,38 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         {
             Body.Controls.Add(new Label { Location = new Point(8, nextTop + 4), Size = new Size(110, 18), Text = label });
             Body.Controls.Add(new TextBox { Name = levelName, Tag = levelName, Location = new Point(124, nextTop), Size = new Size(56, 20) });
-            Body.Controls.Add(new Button { Name = muteName, Tag = muteName, Location = new Point(186, nextTop - 1), Size = new Size(56, 22), Text = "Mute" });
+            Body.Controls.Add(new Button { Name = muteName, Tag = muteName, Location = new Point(186, nextTop - 1), Size = new Size(56, 22), Text = "Mute",
+                ImageList = MuteImages, ImageAlign = ContentAlignment.MiddleLeft });
             nextTop += RowHeight;
+        }
+
+        private static ImageList muteImages;
+
+        /// <summary>
+        /// The mute buttons' frames (0 off, 1 on: a grey or a red mark), since a bound button keeps
+        /// its property's state as its image index.
+        /// </summary>
+        private static ImageList MuteImages
+        {
+            get
+            {
+                if (muteImages == null)
+                {
+                    muteImages = new ImageList { ColorDepth = ColorDepth.Depth24Bit, ImageSize = new Size(12, 12) };
+                    foreach (Color color in new[] { Color.Gray, Color.Red })
+                    {
+                        Bitmap frame = new Bitmap(12, 12);
+                        using (Graphics g = Graphics.FromImage(frame))
+                        using (Brush brush = new SolidBrush(color))
+                        {
+                            g.Clear(Color.WhiteSmoke);
+                            g.FillEllipse(brush, 2, 2, 8, 8);
+                        }
+                        muteImages.Images.Add(frame);
+                    }
+                }
+                return muteImages;
+            }
         }
 
         protected void AddLabeled(string label, Control control, string propertyName)
