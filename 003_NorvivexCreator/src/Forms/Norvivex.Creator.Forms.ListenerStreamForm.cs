@@ -53,7 +53,7 @@ namespace Norvivex.Creator.Forms
             // Track bars are created after InitializeGUIComponents. Each one is passed through
             // InitializeGUIComponents individually, which hides it and remaps its tag; the
             // remapped tag then becomes its key in _trackBarMap.
-            InitTrackBars(8, DigitalStream.PROP_LEVEL, true);
+            InitTrackBars(numChannels, DigitalStream.PROP_LEVEL, true);
 
             // Removing the handler before adding it keeps repeated wiring from stacking duplicate
             // handlers.
