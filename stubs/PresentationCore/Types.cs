@@ -16,7 +16,6 @@ namespace System.Windows.Media
         {
         }
 
-        // GPRC's room colours are brushes of a colour given as text.
         public SolidColorBrush(Color color)
         {
             Color = color;
@@ -25,12 +24,10 @@ namespace System.Windows.Media
         public Color Color { get; set; }
     }
 
+    // The status colours of the endpoint view models (a beam microphone's node reads them when its values change).
     public struct Color
     {
-        public byte A { get; set; }
-        public byte R { get; set; }
-        public byte G { get; set; }
-        public byte B { get; set; }
+        public byte A, R, G, B;
 
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
@@ -38,9 +35,20 @@ namespace System.Windows.Media
         }
     }
 
+    public static class Colors
+    {
+        public static Color Red { get { return Color.FromArgb(255, 255, 0, 0); } }
+        public static Color Gold { get { return Color.FromArgb(255, 255, 215, 0); } }
+        public static Color LimeGreen { get { return Color.FromArgb(255, 50, 205, 50); } }
+        public static Color Gray { get { return Color.FromArgb(255, 128, 128, 128); } }
+        public static Color Lime { get { return Color.FromArgb(255, 0, 255, 0); } }
+        public static Color DarkGray { get { return Color.FromArgb(255, 169, 169, 169); } }
+        public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
+    }
+
     public sealed class ColorConverter
     {
-        /// <summary>A colour written "#AARRGGBB" or "#RRGGBB" (the form that the designer's code uses).</summary>
+        /// <summary>A colour written "#AARRGGBB" or "#RRGGBB" (GPRC's room colours are brushes of such a colour).</summary>
         public static object ConvertFromString(string value)
         {
             string hex = value.Trim().TrimStart('#');

@@ -21,13 +21,10 @@ dump = (n, indent) => { Console.WriteLine(indent + n.Text); foreach (TreeNode c 
 
         /// <summary>
         /// Script lines: Answer(form type, action) acts on the dialog of that type when it opens (a
-        /// modal dialog blocks the script), and gain(label, level, nodeID) adds a gain block with a
-        /// level and a mute to the project (the gain definition in AppConfig.xml has neither yet;
-        /// the node ID stands for the one a processor gives its blocks).
+        /// modal dialog blocks the script), and gain(label, level) adds a gain block to the project.
         /// </summary>
         const string Dialogs = @"
 using System.Linq;
-using System.Xml;
 class Answer
 {
     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -37,10 +34,7 @@ class Answer
     void OnTick(object s, EventArgs e) { foreach (Form f in Application.OpenForms) if (f.GetType().Name == typeName) { timer.Stop(); Console.WriteLine(""answered: "" + f.Text); act(f); return; } }
 }
 var gainInfo = form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0);
-var gainXml = new XmlDocument();
-gainXml.LoadXml(""<Properties><Property name='level' displayName='Level' valueType='System.Double' value='0' minValue='-100' maxValue='12' stepValue='0.5'/><Property name='mute' displayName='Mute' valueType='System.Boolean' value='False'/></Properties>"");
-foreach (XmlNode p in gainXml.DocumentElement.ChildNodes) gainInfo.NodePropertyInfoList.Add(Norvivex.Creator.Config.CreatorPropertyInfo.Parse(p, 0, 0));
-Func<string, double, string, AbstractNode> gain = (label, level, id) => { var g = AbstractNode.CreateInstance(gainInfo, null); g.LabelString = label; g.GetProperty(""nodeID"").SetValue(id); g.GetProperty(""level"").SetValue(level); form.ProjectView.AddGoObject(g); return g; };
+Func<string, double, AbstractNode> gain = (label, level) => { var g = AbstractNode.CreateInstance(gainInfo, null); g.LabelString = label; g.GetProperty(""level"").SetValue(level); form.ProjectView.AddGoObject(g); return g; };
 Func<string, Form> openForm = typeName => Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == typeName);
 ";
 
@@ -82,8 +76,8 @@ foreach (TreeNode n in ((Norvivex.Creator.Views.NodeListPanel)field(""_nodeListP
             string home = Designer.NewHome();
             string file = Path.Combine(home, "zones.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", 0, ""000101"");
-var zoneB = gain(""Zone B"", -10, ""000102"");
+var zoneA = gain(""Zone A"", 0);
+var zoneB = gain(""Zone B"", -10);
 Func<Norvivex.Creator.Tree.GroupTreeNode> entry = () => (Norvivex.Creator.Tree.GroupTreeNode)((TreeView)((Form)field(""_groupPanel"")).Controls[0]).Nodes[0];
 var blocks = new Norvivex.Creator.General.ICreatorObject[] { zoneA, zoneB };
 new Answer(""GroupPropertySettingDialog"", f => { f.Controls[0].Controls.OfType<RadioButton>().First(r => r.Text == ""Level"").Checked = true; f.AcceptButton.PerformClick(); });
@@ -96,6 +90,16 @@ var fader = openForm(""GroupMasterFader"");
 ((TrackBar)fader.GetType().GetField(""trackBarLevel"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fader)).Value = -600;
 fader.Close();
 Console.WriteLine(""levels: "" + zoneA.GetProperty(""level"").GetValue() + "" "" + zoneB.GetProperty(""level"").GetValue());
+var groupTree = entry().TreeView;
+typeof(TreeView).GetMethod(""OnAfterSelect"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(groupTree, new object[] { new TreeViewEventArgs(entry(), TreeViewAction.ByMouse) });
+var grid = form.PropertyPanel.Grid;
+GridItem row = grid.SelectedGridItem;
+while (row.Parent != null) row = row.Parent;
+foreach (GridItem r in row.GridItems[0].GridItems) Console.WriteLine(""grid row: "" + r.Label + "" = "" + r.Value);
+row = row.GridItems[0].GridItems.Cast<GridItem>().First(r => r.Label == ""Level"");
+string error = null;
+row.GetType().GetMethod(""SetValue"", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(row, new object[] { ""-8"", error });
+Console.WriteLine(""levels from grid: "" + zoneA.GetProperty(""level"").GetValue() + "" "" + zoneB.GetProperty(""level"").GetValue());
 form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
@@ -113,16 +117,24 @@ Console.WriteLine(""cleared: "" + entry().OwnerGroup.GetRemoteOwners().Length + 
 new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
 typeof(Norvivex.Creator.Tree.GroupTreeNode).GetMethod(""OnDelete"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
 Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + entry().Text);
+var gains = form.GetAbstractNodes<Gain>().ToArray();
+foreach (var g in gains) { new Answer(""GroupPropertySettingDialog"", f => f.CancelButton.PerformClick()); entry().DropObject(new Norvivex.Creator.General.ICreatorObject[] { g }); }
+Console.WriteLine(""untyped group: "" + entry().OwnerGroup.GroupingType + "" "" + string.Join("" "", gains.Select(g => g.LabelString + "" "" + g.NodeID)));
 ", home);
 
             Assert.Contains("type: Fader", output);
             Assert.Contains("levels: -6 -16", output);
-            Assert.Contains("reopened: Group 1: \"Zones\" Fader -6", output);
-            Assert.Contains("member: Zone A -6", output);
-            Assert.Contains("member: Zone B -16", output);
+            Assert.Contains("grid row: Group Type = Fader", output);
+            Assert.Contains("grid row: Level = -6", output);
+            Assert.Contains("levels from grid: -8 -18", output);
+            Assert.Contains("reopened: Group 1: \"Zones\" Fader -8", output);
+            Assert.Contains("member: Zone A -8", output);
+            Assert.Contains("member: Zone B -18", output);
             Assert.Contains("members left: Zone B", output);
             Assert.Contains("cleared: 0 None", output);
             Assert.Contains("after delete: 15 first Group 2: \"Group\"", output);
+            // A member of a group without a type keeps its own label and node ID.
+            Assert.Contains("untyped group: None Zone A 000001 Zone B 000002", output);
             Assert.DoesNotContain("Exception", output);
         }
     
@@ -132,8 +144,8 @@ Console.WriteLine(""after delete: "" + form.ProjectGroups.Count + "" first "" + 
             string home = Designer.NewHome();
             string file = Path.Combine(home, "scenes.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", 0, ""000101"");
-var zoneB = gain(""Zone B"", -10, ""000102"");
+var zoneA = gain(""Zone A"", 0);
+var zoneB = gain(""Zone B"", -10);
 Func<Norvivex.Creator.Tree.ParameterSetTreeNode> entry = () => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
 Action recall = () => typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(), new object[] { null, EventArgs.Empty });
 var blocks = new Norvivex.Creator.General.ICreatorObject[] { zoneA, zoneB };
@@ -142,6 +154,12 @@ zoneA.GetProperty(""level"").SetValue(-20.0);
 zoneB.GetProperty(""level"").SetValue(-30.0);
 recall();
 Console.WriteLine(""recalled: "" + zoneA.GetProperty(""level"").GetValue() + "" "" + zoneB.GetProperty(""level"").GetValue());
+var second = (Norvivex.Creator.Tree.ParameterSetTreeNode)entry().TreeView.Nodes[1];
+entry().OnKeyDown(new KeyEventArgs(Keys.Control | Keys.C));
+second.OnKeyDown(new KeyEventArgs(Keys.Control | Keys.V));
+zoneA.GetProperty(""level"").SetValue(-20.0);
+typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(second, new object[] { null, EventArgs.Empty });
+Console.WriteLine(""pasted set recalled: "" + zoneA.GetProperty(""level"").GetValue());
 new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Evening""; f.AcceptButton.PerformClick(); });
 entry().OnKeyDown(new KeyEventArgs(Keys.F2));
 new Answer(""SelectPSetItemsDialog"", f => { var list = f.Controls.OfType<CheckedListBox>().First(); list.SetItemChecked(list.Items.IndexOf(""Zone A: Mute""), false); f.AcceptButton.PerformClick(); });
@@ -159,6 +177,7 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
 ", home);
 
             Assert.Contains("recalled: 0 -10", output);
+            Assert.Contains("pasted set recalled: 0", output);
             Assert.Contains("reopened: Parameter Set 1: \"Evening\"", output);
             Assert.Contains("reopened:   Gain: \"Zone A\"\nreopened:     Level: \"0\"\n", output);
             Assert.Contains("reopened:   Gain: \"Zone B\"\nreopened:     Level: \"-10\"\nreopened:     Mute: \"False\"", output);
@@ -174,7 +193,7 @@ Console.WriteLine(""cleared: "" + entry().OwnerParameterSet.GetRemoteProperties(
             string home = Designer.NewHome();
             string file = Path.Combine(home, "closing.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", -3, ""000101"");
+var zoneA = gain(""Zone A"", -3);
 var psEntry = (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[0];
 psEntry.DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
 Func<Norvivex.Creator.Tree.TimerTreeNode> entry = () => (Norvivex.Creator.Tree.TimerTreeNode)((TreeView)((Form)field(""_timerPanel"")).Controls[0]).Nodes[0];
@@ -215,7 +234,7 @@ dump(entry(), ""cleared: "");
             string home = Designer.NewHome();
             string file = Path.Combine(home, "scenes.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
-var zoneA = gain(""Zone A"", -3, ""000101"");
+var zoneA = gain(""Zone A"", -3);
 Func<int, Norvivex.Creator.Tree.ParameterSetTreeNode> pset = i => (Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[i];
 pset(0).DropObject(new Norvivex.Creator.General.ICreatorObject[] { zoneA });
 zoneA.GetProperty(""level"").SetValue(-20.0);

@@ -941,6 +941,13 @@ namespace Norvivex.Creator.Nodes
             return false;
         }
 
+        /// <summary>A new amplifier starts with every output slot Independent.</summary>
+        protected override void InitializeSubNode()
+        {
+            base.InitializeSubNode();
+            InitOutputConfig();
+        }
+
         /// <summary>
         /// Fills IO_SLOT_COUNT slots with Independent, but only when the list is null or empty. An
         /// existing list is kept as is.
