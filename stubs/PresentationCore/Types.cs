@@ -10,7 +10,11 @@ namespace System.Windows.Media
     }
 
     // The types of node fields (CRR's combine line colours and room shapes): nodes load, and files that hold them are read and written.
-    public sealed class SolidColorBrush
+    public abstract class Brush
+    {
+    }
+
+    public sealed class SolidColorBrush : Brush
     {
         public SolidColorBrush()
         {
@@ -59,7 +63,11 @@ namespace System.Windows.Media
         }
     }
 
-    public sealed class RectangleGeometry
+    public abstract class Geometry
+    {
+    }
+
+    public sealed class RectangleGeometry : Geometry
     {
     }
 }

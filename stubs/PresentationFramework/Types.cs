@@ -72,6 +72,63 @@ namespace System.Windows.Controls
     public class Canvas : FrameworkElement
     {
     }
+
+    // The named elements of GPRC's room windows (their fields): the block touches those windows
+    // when its properties change, so their types load.
+    public class Panel : FrameworkElement
+    {
+    }
+
+    public class Grid : Panel
+    {
+    }
+
+    public class StackPanel : Panel
+    {
+    }
+
+    public class Border : FrameworkElement
+    {
+    }
+
+    public class Image : FrameworkElement
+    {
+    }
+
+    public class TextBlock : FrameworkElement
+    {
+    }
+
+    public class TextBox : Control
+    {
+    }
+
+    public class Button : ContentControl
+    {
+    }
+
+    public class Label : ContentControl
+    {
+    }
+
+    public class ComboBox : Control
+    {
+    }
+
+    public class Slider : Control
+    {
+    }
+
+    public sealed class RowDefinition : FrameworkContentElement
+    {
+    }
+}
+
+namespace System.Windows
+{
+    public class FrameworkContentElement : DependencyObject
+    {
+    }
 }
 
 namespace System.Windows.Shapes
