@@ -10,7 +10,11 @@ namespace System.Windows.Media
     }
 
     // The types of node fields (CRR's combine line colours and room shapes): nodes load, and files that hold them are read and written.
-    public sealed class SolidColorBrush
+    public abstract class Brush
+    {
+    }
+
+    public sealed class SolidColorBrush : Brush
     {
         public SolidColorBrush()
         {
@@ -46,14 +50,40 @@ namespace System.Windows.Media
         public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
     }
 
-    public sealed class RectangleGeometry
+    public sealed class ColorConverter
+    {
+        /// <summary>A colour written "#AARRGGBB" or "#RRGGBB" (GPRC's room colours are brushes of such a colour).</summary>
+        public static object ConvertFromString(string value)
+        {
+            string hex = value.Trim().TrimStart('#');
+            if (hex.Length == 6)
+                hex = "FF" + hex;
+            uint argb = uint.Parse(hex, System.Globalization.NumberStyles.HexNumber);
+            return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
+        }
+    }
+
+    public abstract class Geometry
+    {
+    }
+
+    public sealed class RectangleGeometry : Geometry
     {
     }
 }
 
 namespace System.Windows
 {
+    // Read by the blocks that close or raise their WPF windows when shown (PSTN dialer, GPRC rooms).
+    public enum Visibility
+    {
+        Visible,
+        Hidden,
+        Collapsed
+    }
+
     public class UIElement : System.Windows.Media.Visual
     {
+        public Visibility Visibility { get; set; }
     }
 }
