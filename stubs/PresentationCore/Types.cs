@@ -10,7 +10,12 @@ namespace System.Windows.Media
     }
 
     // The types of node fields (CRR's combine line colours and room shapes): nodes load, and files that hold them are read and written.
-    public sealed class SolidColorBrush
+    // The base of the brush fields of the CRR's room windows.
+    public abstract class Brush
+    {
+    }
+
+    public sealed class SolidColorBrush : Brush
     {
         public SolidColorBrush()
         {
@@ -35,6 +40,19 @@ namespace System.Windows.Media
         }
     }
 
+    // Parses the "#AARRGGBB" / "#RRGGBB" texts of the CRR's adjacent room colours.
+    public static class ColorConverter
+    {
+        public static object ConvertFromString(string value)
+        {
+            string hex = value.Trim().TrimStart('#');
+            uint argb = Convert.ToUInt32(hex, 16);
+            if (hex.Length == 6)
+                argb |= 0xFF000000;
+            return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
+        }
+    }
+
     public static class Colors
     {
         public static Color Red { get { return Color.FromArgb(255, 255, 0, 0); } }
@@ -46,7 +64,16 @@ namespace System.Windows.Media
         public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
     }
 
-    public sealed class RectangleGeometry
+    // The outline types of the room windows' fields.
+    public abstract class Geometry
+    {
+    }
+
+    public sealed class RectangleGeometry : Geometry
+    {
+    }
+
+    public sealed class LineGeometry : Geometry
     {
     }
 }

@@ -397,9 +397,9 @@ namespace Norvivex.Creator.Nodes
             CountOfMatrixOutput = ((bool)frontEnableProp.Value) ? CountOfVoicelift + 1 : CountOfVoicelift;
 
             var propertyInfoList = new List<CreatorPropertyInfo>();
-            // The first 98 template entries are copied as they are, so the list must hold at least
-            // that many.
-            for (int i = 0; i < 98; i++)
+            // The entries before the telecon template (teleconLevel1) are copied as they are.
+            int baseCount = nodePropDescList.FindIndex(item => item.Name.Equals("teleconLevel1"));
+            for (int i = 0; i < baseCount; i++)
             {
                 propertyInfoList.Add(nodePropertyInfoList[i]);
             }
