@@ -8,6 +8,8 @@ namespace System.Windows
 {
     public class FrameworkElement : UIElement
     {
+        /// <summary>The object a window's bindings read (a wizard's view model).</summary>
+        public object DataContext { get; set; }
     }
 
     /// <summary>The application object: one per process, on the thread that first asks for it (the
@@ -46,6 +48,12 @@ namespace System.Windows
         }
 
         public bool Activate()
+        {
+            return false;
+        }
+
+        /// <summary>A dialog that cannot be displayed is not accepted: false, as when the user cancels it.</summary>
+        public bool? ShowDialog()
         {
             return false;
         }
@@ -101,6 +109,7 @@ namespace System.Windows.Controls
 
     public class TextBox : Control
     {
+        public string Text { get; set; }
     }
 
     public class Button : ContentControl

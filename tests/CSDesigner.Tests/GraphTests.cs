@@ -17,7 +17,7 @@ namespace CSDesigner.Tests
         /// release at a document point, a drag from one point to another, and a DSP dropped on the
         /// project view with two blocks in its graph (an AGC and a compressor).
         /// </summary>
-        const string Helpers = @"
+        internal const string Helpers = @"
 LoadAssembly(""System.Drawing"");
 LoadAssembly(""Crownwood.DotNetMagic"");
 using System.Drawing;
@@ -51,7 +51,7 @@ Func<string, float, float, AbstractNode> AddBlock = (cls, x, y) => {
         /// the tool bar's combo boxes as the process ends, after the steps (the output of a run
         /// that stopped early has no end mark and is returned whole).
         /// </summary>
-        static string Run(string home, string steps)
+        internal static string Run(string home, string steps)
         {
             const string End = "-- end of steps --";
             string output = Designer.Run(Designer.Prelude(home) + Helpers + steps + "\nConsole.WriteLine(\"" + End + "\");\n", home);
