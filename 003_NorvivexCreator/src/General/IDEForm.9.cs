@@ -770,12 +770,12 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// The address of a device: the project prefix with the index as its last part,
-        /// e.g. prefix "192.168.0" and index 5 give "192.168.0.5".
+        /// The address of a device: the index as the host part of the project network,
+        /// e.g. network "192.168.0.0" (/24) and index 5 give "192.168.0.5".
         /// </summary>
         public string GetIPAddressFromAddressIndex(int addressIndex)
         {
-            return GetProjectNetworkAddressPrefix() + "." + addressIndex;
+            return Net.GatewayManager.Instance.GetIPAddressFromAddressIndex(ProjectGatewayMask, GetProjectNetworkAddressPrefix(), addressIndex);
         }
 
         /// <summary>
@@ -848,12 +848,12 @@ namespace Norvivex.Creator.General
 
         public string GetProjectNetworkBroadcastAddress()
         {
-            return GetBroadcastAddress(GetProjectNetworkAddressPrefix() + ".0");
+            return NetworkAddress.BroadcastAddress;
         }
 
         public bool OnTheNetwork(string ipAddress)
         {
-            return NetworkPart(ipAddress) == GetProjectNetworkAddressPrefix();
+            return ipAddress != null && Net.GatewayManager.Instance.GetPrefixAddress(ProjectGatewayMask, ipAddress) == GetProjectNetworkAddressPrefix();
         }
 
         public bool OnTheNetwork(NetworkNode device)

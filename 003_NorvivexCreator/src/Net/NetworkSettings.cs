@@ -39,11 +39,11 @@ namespace Norvivex.Creator.Net
         }
 
         /// <summary>
-        /// The network prefix of a new project ("192.168.0" by default).
+        /// The network prefix of a new project ("192.168.0.0" by default).
         /// </summary>
         public static string ProjectNetworkAddress
         {
-            get { return Get("ProjectNetworkAddress", "192.168.0"); }
+            get { return Get("ProjectNetworkAddress", "192.168.0.0"); }
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace Norvivex.Creator.Views
             string prefix = prefixBox.Text.Trim().TrimEnd('.');
             if (!IsValidPrefix(prefix))
             {
-                MessageBox.Show(this, "Enter the network address as three numbers from 0 to 255, e.g. 192.168.0.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, "Enter the network address as four numbers from 0 to 255, e.g. 192.168.0.0.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 prefixBox.Focus();
                 return;
             }
@@ -92,11 +92,11 @@ namespace Norvivex.Creator.Views
             Close();
         }
 
-        /// <summary>Three dot-separated numbers from 0 to 255.</summary>
+        /// <summary>Four dot-separated numbers from 0 to 255.</summary>
         private static bool IsValidPrefix(string prefix)
         {
             string[] parts = prefix.Split('.');
-            if (parts.Length != 3)
+            if (parts.Length != 4)
             {
                 return false;
             }

@@ -36,8 +36,7 @@ internal static partial class ProjectFileDeserializer
 		if (networkAddressPrefixNode != null)
 		{
 			string innerText = networkAddressPrefixNode.InnerText;
-			// The project keeps its network as three numbers ("192.168.0"), as it writes it.
-			if (Utility.IsValidIpAddressFormat(innerText) || Utility.IsValidIpAddressFormat(innerText + ".0"))
+			if (Utility.IsValidIpAddressFormat(innerText))
 			{
 				networkAddressPrefix = innerText;
 			}
