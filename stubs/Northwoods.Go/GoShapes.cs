@@ -405,7 +405,15 @@ namespace Northwoods.Go
         {
             switch (e.SubHint)
             {
-                case ChangedText: Text = (string)e.GetValue(undo); return;
+                case ChangedText:
+                    {
+                        // As DoEdit: the text a node shows as its own goes back through the node's Text.
+                        string text = (string)e.GetValue(undo);
+                        GoNode node = Parent as GoNode;
+                        if (node != null && node.Text == Text) node.Text = text;
+                        Text = text;
+                        return;
+                    }
                 case ChangedFont: Font = (Font)e.GetValue(undo); return;
                 case ChangedAlignment: Alignment = e.GetInt(undo); return;
                 case ChangedTextColor: TextColor = (Color)e.GetValue(undo); return;

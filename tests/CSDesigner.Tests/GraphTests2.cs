@@ -48,5 +48,56 @@ Console.WriteLine(""opened: "" + form.ProjectNetworkAddress + "" "" + string.Joi
             Assert.Contains("opened: 127.0.0.0 127.0.0.1", output);
             Assert.DoesNotContain("Exception", output);
         }
+        /// <summary>
+        /// With label propagation on (all downstream signals), a label set on the input of a block
+        /// goes through it to the blocks linked after it. The notice the command shows is closed
+        /// as a user does.
+        /// </summary>
+        [Fact]
+        public void InputLabelPropagatesDownstreamThroughLinkedBlocks()
+        {
+            string output = Run(Designer.NewHome(), @"
+var first = AddBlock(""VariablePEQ"", 100, 100);
+var second = AddBlock(""VariablePEQ"", 300, 100);
+var third = AddBlock(""VariablePEQ"", 500, 100);
+form.ChangeCurrentView(dsp);
+Drag(dsp, first.GetRightPort(0).Center, second.GetLeftPort(0).Center);
+Drag(dsp, second.GetRightPort(0).Center, third.GetLeftPort(0).Center);
+var closer = new Timer { Interval = 1000 };
+closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) { Console.WriteLine(""notice: "" + f.GetType().GetField(""msgbox_text"", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f)); f.Close(); } };
+closer.Start();
+form.onLabelPropagationDirection(form.FindMenuItem(IDEForm.CommandType.TOOLS_ALL_DOWNSTREAM_SIGNALS), EventArgs.Empty);
+closer.Stop();
+first[""label1""] = ""Podium"";
+Console.WriteLine(""labels: "" + string.Join("","", new[] { first, second, third }.Select(n => n[""label1""] + ""/"" + n.GetRightPort(0).Label?.Text)));
+");
+
+            Assert.Contains("notice: Enabling label propagation", output);
+            Assert.Contains("labels: Podium/Podium,Podium/Podium,Podium/Podium", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void UndoTakesBackAnInPlaceRename()
+        {
+            string output = Run(Designer.NewHome(), @"
+var comp = AddBlock(""Compressor"", 300, 100);
+form.ChangeCurrentView(dsp);
+dsp.Selection.Select(comp);
+comp.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Re&name"").PerformClick();
+dsp.Controls.OfType<TextBox>().Single().Text = ""Main comp"";
+dsp.DoEndEdit();
+Console.WriteLine(""renamed: "" + comp.LabelString + "" / "" + comp.Label.Text);
+form.OnEditUndo(null, EventArgs.Empty);
+Console.WriteLine(""undone: "" + comp.LabelString + "" / "" + comp.Label.Text);
+form.OnEditRedo(null, EventArgs.Empty);
+Console.WriteLine(""redone: "" + comp.LabelString + "" / "" + comp.Label.Text);
+");
+
+            Assert.Contains("renamed: Main comp / Main comp", output);
+            Assert.Contains("undone: Compressor 1 / Compressor 1", output);
+            Assert.Contains("redone: Main comp / Main comp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
