@@ -418,6 +418,8 @@ namespace Norvivex.Creator.Nodes
                 NodeProperty prop = MakeProperty(info);
                 if (prop != null)
                     collection.Add(prop);
+                // Bound here too: bank properties reach the node's list by AddRange, not by PropertiesList.
+                RebindPropertyEvents(prop);
             }
             return collection;
         }
