@@ -37,8 +37,8 @@ Driver.Start();
 ";
 
         /// <summary>
-        /// Every entry of the Device List (and the Redline and Inferno processors that a scan
-        /// makes through IDEForm.CreateESP) is added to the project view, saved and opened again.
+        /// Every entry of the Device List dropped on the project view (and the Redline and Inferno
+        /// processors that a scan makes through IDEForm.CreateESP) is saved and opened again.
         /// </summary>
         [Fact]
         public void EachDeviceIsAddedSavedAndReopened()
@@ -46,11 +46,16 @@ Driver.Start();
             string home = Designer.NewHome();
             string file = Path.Combine(home, "devices.cdp");
             string output = Designer.Run(Designer.Prelude(home) + Driver + @"
-var entries = new List<Norvivex.Creator.Config.TreeNodeInfo>();
-var pending = new Queue<Norvivex.Creator.Config.TreeNodeInfo>();
-pending.Enqueue(form.ProjectConfiguration.DeviceListTreeInfo);
-while (pending.Count > 0) { foreach (Norvivex.Creator.Config.TreeNodeInfo k in pending.Dequeue().Nodes) { if (k.NodeClassName != null) entries.Add(k); pending.Enqueue(k); } }
-var devices = entries.Select(k => AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(k.NodeClassName, k.TypeNumber), null)).ToList();
+var items = new List<TreeNode>();
+var pending = new Queue<TreeNode>();
+foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
+while (pending.Count > 0) { var n = pending.Dequeue(); if (n.Nodes.Count == 0) items.Add(n); foreach (TreeNode k in n.Nodes) pending.Enqueue(k); }
+form.Show();
+// Each entry of the Device List dropped on the project view, as a user drags it there.
+foreach (var item in items)
+  typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(item), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
+foreach (var device in form.GetAbstractNodes<AbstractNode>()) device.LabelString = device.GetType().Name + "" in the lobby"";
+var devices = new List<AbstractNode>();
 devices.Add(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP88F, 1));
 devices.Add(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.INF128, 3));
 foreach (var device in devices) { device.LabelString = device.GetType().Name + "" in the lobby""; form.ProjectView.AddGoObject(device); }
@@ -62,7 +67,7 @@ form.DoFileOpen(""" + file + @""");
 foreach (var node in form.GetAbstractNodes<AbstractNode>()) Console.WriteLine(""opened: "" + node.LabelString + (node is ESP ? "" redline "" + ((ESP)node).IsRedline() + "" inferno "" + ((ESP)node).IsInferno() : """"));
 ", home);
 
-            Assert.Contains("tabs: Project View,ESP in the lobby,Ex1280 in the lobby,Ex12AEC in the lobby,Ex440c in the lobby,Gonzo in the lobby", output);
+            Assert.Contains("tabs: Project View,ESP 1,Ex1280 1,Ex12AEC 1,Ex440c 1,Gonzo 1", output);
             foreach (string device in new[] { "Ccxd", "Technic", "Frank", "AVDecoder", "AVTransceiver", "BMW", "ShureMic", "DanteMic", "SennTCC2", "Duplo", "Camera" })
                 Assert.Contains("opened: " + device + " in the lobby\n", output);
             Assert.Contains("opened: ESP in the lobby redline False inferno False", output);
