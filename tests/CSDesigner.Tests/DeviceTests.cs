@@ -75,6 +75,8 @@ foreach (var node in form.GetAbstractNodes<AbstractNode>()) Console.WriteLine(""
             Assert.Contains("opened: ESP in the lobby redline True inferno False", output);
             Assert.Contains("opened: InfernoEsp in the lobby redline False inferno True", output);
             Assert.Contains("opened: Gonzo in the lobby\n", output);
+            // Every device's address is in the project's network (an endpoint's Dante address is not given yet).
+            Assert.DoesNotContain("Network Mismatch", output);
             Assert.DoesNotContain("Exception", output);
         }
 

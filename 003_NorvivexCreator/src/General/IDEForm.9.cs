@@ -833,12 +833,13 @@ namespace Norvivex.Creator.General
         /// <summary>
         /// The address in the project's network: its host part in the project's network
         /// ("10.0.0.20" in the network 192.168.0.0/24 gives "192.168.0.20"); a project file's address
-        /// that differs from this was written for another network.
+        /// that differs from this was written for another network. An address without a host
+        /// part (an endpoint's 0.0.0.0 before it is associated) is kept as it is.
         /// </summary>
         public string ConvertAddress(string address)
         {
             int index = GetAddressIndex(address);
-            return index < 0 ? address : Net.GatewayManager.Instance.GetIPAddressFromAddressIndex(ProjectGatewayMask, GetProjectNetworkAddressPrefix(), index);
+            return index <= 0 ? address : Net.GatewayManager.Instance.GetIPAddressFromAddressIndex(ProjectGatewayMask, GetProjectNetworkAddressPrefix(), index);
         }
 
         public string GetBroadcastAddress(string address)
