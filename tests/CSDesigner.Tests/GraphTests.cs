@@ -264,5 +264,47 @@ Console.WriteLine(""again: "" + Links());
             Assert.Contains("again: AGC->Compressor Audio\n", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        [Fact]
+        public void BlockRenamedThroughItsMenu()
+        {
+            string output = Run(Designer.NewHome(), @"
+var comp = AddBlock(""Compressor"", 300, 100);
+form.ChangeCurrentView(dsp);
+dsp.Selection.Select(comp);
+comp.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Re&name"").PerformClick();
+var box = dsp.Controls.OfType<TextBox>().Single();
+Console.WriteLine(""editing: "" + box.Text);
+box.Text = ""Main comp"";
+dsp.DoEndEdit();
+Console.WriteLine(""renamed: "" + comp.LabelString + "" / "" + comp.Label.Text);
+");
+
+            Assert.Contains("editing: Compressor 1", output);
+            Assert.Contains("renamed: Main comp / Main comp", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// This machine has no printer: Print Preview tells so, as the main window does where no
+        /// printer is installed, and opens no preview.
+        /// </summary>
+        [Fact]
+        public void PrintPreviewWithoutPrinterTellsSo()
+        {
+            string output = Run(Designer.NewHome(), @"
+form.ChangeCurrentView(dsp);
+Func<Form, string> Message = f => f.Text + "": "" + f.GetType().GetField(""msgbox_text"", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
+var closer = new Timer { Interval = 1500 };
+closer.Tick += (s, e) => { closer.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) { Console.WriteLine(""dialog: "" + Message(f)); f.Close(); } };
+closer.Start();
+form.OnFilePrintPreview(null, EventArgs.Empty);
+Console.WriteLine(""previews: "" + Application.OpenForms.OfType<PrintPreviewDialog>().Count());
+");
+
+            Assert.Contains("dialog: ControlSpace Designer: Printer is not installed.", output);
+            Assert.Contains("previews: 0", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
