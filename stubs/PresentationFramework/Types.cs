@@ -73,13 +73,60 @@ namespace System.Windows.Controls
     {
     }
 
-    // The named elements of GPRC's room windows that the CRR's do not have (their fields): the
-    // block touches those windows when its properties change, so their types load.
+    // The named elements of GPRC's room windows (their fields): the block touches those windows
+    // when its properties change, so their types load.
+    public class Panel : FrameworkElement
+    {
+    }
+
+    public class Grid : Panel
+    {
+    }
+
+    public class StackPanel : Panel
+    {
+    }
+
+    public class Border : FrameworkElement
+    {
+    }
+
     public class Image : FrameworkElement
     {
     }
 
+    public class TextBlock : FrameworkElement
+    {
+    }
+
+    public class TextBox : Control
+    {
+    }
+
+    public class Button : ContentControl
+    {
+    }
+
+    public class Label : ContentControl
+    {
+    }
+
+    public class ComboBox : Control
+    {
+    }
+
     public class Slider : Control
+    {
+    }
+
+    public sealed class RowDefinition : FrameworkContentElement
+    {
+    }
+}
+
+namespace System.Windows
+{
+    public class FrameworkContentElement : DependencyObject
     {
     }
 }
