@@ -31,7 +31,8 @@ namespace Norvivex.Creator.Nodes
                 retValue[i] = ParseCombineInfo(str);
                 i++;
             }
-            return retValue;
+            // A part of one room only (the all-split value "[1][2]") names no wall.
+            return retValue.Where(t => t != null).ToArray();
         }
 
         /// <summary>

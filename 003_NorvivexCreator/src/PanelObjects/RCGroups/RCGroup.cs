@@ -10,6 +10,7 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Properties;
+using Norvivex.Creator.Tree;
 using Norvivex.Creator.Views;
 
 namespace Norvivex.Creator.PanelObjects.RCGroups
@@ -97,6 +98,110 @@ namespace Norvivex.Creator.PanelObjects.RCGroups
 			if (baseObj != null && baseObj.GetType() != srcObj.GetType())
 				return false;
 			return base.CanLink(srcObj);
+		}
+
+		/// <summary>
+		/// A room controller joins the group with the group's number and the smallest room
+		/// number (1 to 6) that no other member has.
+		/// </summary>
+		public override void AddRemoteObject(object srcObj)
+		{
+			base.AddRemoteObject(srcObj);
+			AbstractNode node = srcObj as AbstractNode;
+			if (node == null || !ContainsNode(node))
+				return;
+			node.GetProperty(CRR.PROP_RC_GROUP_NUMBER).SetValue(Index);
+			int roomNumber = (int)node.GetProperty(CRR.PROP_ROOM_NUMBER).GetValue();
+			List<int> used = GetRemoteOwners().OfType<AbstractNode>().Where(n => n != node)
+				.Select(n => (int)n.GetProperty(CRR.PROP_ROOM_NUMBER).GetValue()).ToList();
+			if (roomNumber < 1 || used.Contains(roomNumber))
+				node.GetProperty(CRR.PROP_ROOM_NUMBER).SetValue(Enumerable.Range(1, 6).First(n => !used.Contains(n)));
+		}
+
+		/// <summary>A room controller that leaves the group keeps no group or room number.</summary>
+		public override void RemoveRemoteObject(object remoteObject)
+		{
+			base.RemoveRemoteObject(remoteObject);
+			AbstractNode node = remoteObject as AbstractNode;
+			if (node != null && !ContainsNode(node))
+				LeaveGroup(node);
+		}
+
+		public override void ClearRemoteObject()
+		{
+			AbstractNode[] members = GetRemoteOwners().OfType<AbstractNode>().ToArray();
+			base.ClearRemoteObject();
+			foreach (AbstractNode node in members)
+				LeaveGroup(node);
+		}
+
+		private void LeaveGroup(AbstractNode node)
+		{
+			if (node is GPRC)
+			{
+				((GPRC)node).ClearRCGroupProperty();
+				return;
+			}
+			foreach (string name in new[] { CRR.PROP_RC_GROUP_NUMBER, CRR.PROP_ROOM_NUMBER })
+			{
+				if (node.GetProperty(name) != null)
+					node.GetProperty(name).SetValue(0);
+			}
+		}
+
+		/// <summary>The entry of the RC groups panel, with its menu.</summary>
+		public override CreatorTreeNode CreateTreeNode()
+		{
+			return new Norvivex.Creator.Tree.RCGroupTreeNode(this);
+		}
+
+		public bool CanRename()
+		{
+			return !IDEForm.Instance.IsOnline;
+		}
+
+		public bool CanClear()
+		{
+			return HasRemote() && !IDEForm.Instance.IsOnline;
+		}
+
+		public bool CanDelete()
+		{
+			return !IDEForm.Instance.IsOnline;
+		}
+
+		public void DoRename()
+		{
+			if (!CanRename())
+				return;
+			using (LabelSettingDialog dialog = new LabelSettingDialog(this))
+				dialog.ShowDialog(IDEForm.Instance);
+		}
+
+		public void DoClear(bool isQuery)
+		{
+			if (!CanClear())
+				return;
+			if (isQuery && !Ask("clear"))
+				return;
+			IDEForm.Instance.RCProjectGroups.Clear(this);
+		}
+
+		public void DoDelete(bool isQuery)
+		{
+			if (!CanDelete())
+				return;
+			if (isQuery && !Ask("delete"))
+				return;
+			ClearRemoteObject();
+			IDEForm.Instance.RCProjectGroups.Remove(this);
+		}
+
+		private bool Ask(string action)
+		{
+			string message = "Would you like to " + action + " the " + TitleString + " " + Index + ": " + LabelString + "?";
+			return System.Windows.Forms.MessageBox.Show(message, char.ToUpper(action[0]) + action.Substring(1) + " " + TitleString,
+				System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.OK;
 		}
 
 		/// <summary>Shows the new room number in a room's number control of the layout.</summary>

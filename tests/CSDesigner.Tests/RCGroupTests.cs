@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// RC groups and the CRR (room combining) blocks they hold, run in the designer's process
+    /// (see Designer.Run).
+    /// </summary>
+    public class RCGroupTests
+    {
+        /// <summary>Script lines: an ESP whose view is open, and crr(label) making a CRR in it.</summary>
+        const string Esp = @"
+using System.Windows.Forms;
+using System.Reflection;
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+var espView = form.CurrentView;
+Func<string, AbstractNode> crr = label => {
+    var node = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.CRR"", 0), esp);
+    node.LabelString = label;
+    espView.AddGoObject(node);
+    return node;
+};
+";
+
+        /// <summary>
+        /// 3.16: two CRRs dropped on the RC group's entry join it with their rooms numbered, a
+        /// gain block may not; the entry renames the group (F2), which with its members survives
+        /// save and reopen; a member taken out, Clear (Del) and Delete leave the CRRs without
+        /// group and room numbers.
+        /// </summary>
+        [Fact]
+        public void RCGroupTakesCrrsNumbersTheirRoomsAndKeepsThemInTheFile()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "rooms.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Esp + @"
+Func<string, object> field = name => typeof(IDEForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+Func<int, Norvivex.Creator.Tree.PanelObjectTreeNode> entry = i => (Norvivex.Creator.Tree.PanelObjectTreeNode)((TreeView)((Form)field(""_rcGroupPanel"")).Controls[0]).Nodes[i];
+Func<Norvivex.Creator.Tree.PanelObjectTreeNode, string> members = e => string.Join("", "", e.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
+Action<AbstractNode> rooms = n => Console.WriteLine(""room: "" + n.LabelString + "" group "" + n.GetProperty(""rcGroupNumber"").GetValue() + "" room "" + n.GetProperty(""roomNumber"").GetValue());
+class Answer
+{
+    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+    string typeName;
+    Action<Form> act;
+    public Answer(string typeName, Action<Form> act) { this.typeName = typeName; this.act = act; timer.Tick += OnTick; timer.Start(); }
+    void OnTick(object s, EventArgs e) { foreach (Form f in Application.OpenForms) if (f.GetType().Name == typeName) { timer.Stop(); act(f); return; } }
+}
+var a = crr(""Hall A"");
+var b = crr(""Hall B"");
+var blocks = new Norvivex.Creator.General.ICreatorObject[] { a, b };
+if (entry(0).CanDrop(blocks)) entry(0).DropObject(blocks);
+Console.WriteLine(""members: "" + members(entry(0)));
+rooms(a); rooms(b);
+Console.WriteLine(""gain joins: "" + entry(0).CanDrop(new Norvivex.Creator.General.ICreatorObject[] { AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0), esp) }));
+new Answer(""LabelSettingDialog"", f => { ((Norvivex.Creator.Views.LabelSettingDialog)f).Label = ""Ballroom""; f.AcceptButton.PerformClick(); });
+entry(0).OnKeyDown(new KeyEventArgs(Keys.F2));
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""reopened: "" + entry(0).Text + "" members: "" + members(entry(0)));
+foreach (var n in form.GetAbstractNodes<AbstractNode>().Where(n => n.GetType().Name == ""CRR"")) rooms(n);
+var first = form.GetAbstractNodes<AbstractNode>().First(n => n.LabelString == ""Hall A"");
+typeof(Norvivex.Creator.PanelObjects.PanelObject).GetMethod(""RemoveRemoteObject"").Invoke(entry(0).OwnerPanelObject, new object[] { first });
+rooms(first);
+new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
+entry(0).OnKeyDown(new KeyEventArgs(Keys.Delete));
+Console.WriteLine(""cleared: "" + entry(0).Text + "" members: "" + members(entry(0)));
+foreach (var n in form.GetAbstractNodes<AbstractNode>().Where(n => n.GetType().Name == ""CRR"")) rooms(n);
+new Answer(""MessageBoxForm"", f => f.DialogResult = DialogResult.OK);
+typeof(Norvivex.Creator.Tree.RCGroupTreeNode).GetMethod(""OnDelete"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(0), new object[] { null, EventArgs.Empty });
+Console.WriteLine(""after delete: "" + form.RCProjectGroups.Count + "" first "" + entry(0).Text);
+", home);
+
+            Assert.Contains("members: CRR: \"Hall A\", CRR: \"Hall B\"", output);
+            Assert.Contains("room: Hall A group 1 room 1", output);
+            Assert.Contains("room: Hall B group 1 room 2", output);
+            Assert.Contains("gain joins: False", output);
+            Assert.Contains("reopened: RC Group 1: \"Ballroom\" members: CRR: \"Hall A\", CRR: \"Hall B\"", output);
+            Assert.Contains("room: Hall A group 0 room 0", output);
+            Assert.Contains("cleared: RC Group 1: \"Ballroom\" members: \n", output);
+            Assert.Contains("room: Hall B group 0 room 0", output);
+            Assert.Contains("after delete: 15 first RC Group 2: \"RC Group\"", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
