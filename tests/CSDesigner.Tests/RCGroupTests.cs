@@ -87,5 +87,42 @@ Console.WriteLine(""after delete: "" + form.RCProjectGroups.Count + "" first "" 
             Assert.Contains("after delete: 15 first RC Group 2: \"RC Group\"", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// The CRR block made in an ESP's view, as its control panel (a WPF window, which does
+        /// not run here) reads it: the program input's port, a telecon's far end label, the
+        /// rooms of its RC group by "group,room"; its netlist carries its group and the master
+        /// volume and mute set on it.
+        /// </summary>
+        [Fact]
+        public void CrrBlockGivesItsControlPanelTheRoomsAndWritesItsGroupAndLevelsToTheNetlist()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Esp + @"
+var a = crr(""Hall A"");
+var b = crr(""Hall B"");
+Func<object, string, object[], object> call = (o, n, args) => o.GetType().GetMethods().First(m => m.Name == n && m.GetParameters().Length == args.Length).Invoke(o, args);
+Func<object, string, object> member = (o, n) => o.GetType().GetProperty(n).GetValue(o);
+Func<string, object> field = name => typeof(IDEForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+var group = (Norvivex.Creator.Tree.PanelObjectTreeNode)((TreeView)((Form)field(""_rcGroupPanel"")).Controls[0]).Nodes[0];
+group.DropObject(new Norvivex.Creator.General.ICreatorObject[] { a, b });
+var programType = Enum.Parse(a.GetType().GetNestedType(""CrrPortType""), ""Program"");
+Console.WriteLine(""program: "" + call(a, ""IsProgramSrcEnabled"", new object[0]) + "" port "" + call(a, ""FindFirstIndexByTypeFromLeftPorts"", new object[] { programType }));
+Console.WriteLine(""labels: "" + string.Join("","", a.GetLeftPorts().Select(p => p.Label == null ? ""-"" : p.Label.Text)) + "" / "" + string.Join("","", a.GetRightPorts().Select(p => p.Label == null ? ""-"" : p.Label.Text)));
+Console.WriteLine(""far end: "" + call(a, ""GetFarEndLabel"", new object[] { 1 }) + "" telSrc1 "" + a.GetProperty(""telSrc1"").GetValue());
+call(a, ""RefreshRCGroupRemoteObjectDictionary"", new object[0]);
+Console.WriteLine(""rooms: "" + string.Join("" "", ((System.Collections.IDictionary)member(a, ""RCGroupRemoteObjectDic"")).Keys.Cast<string>()));
+a.GetProperty(""masterVolume"").SetValue(-6.0);
+a.GetProperty(""masterMute"").SetValue(true);
+Console.WriteLine(""netlist: "" + a.GetType().GetMethods().First(m => m.Name == ""SerializeNetList"" && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.Name == ""CreatorPropertyCollection"").Invoke(a, new object[] { member(a, ""Properties"") }));
+", home);
+
+            Assert.Contains("program: True port 5", output);
+            Assert.Contains("far end: Far End 1 telSrc1 False", output);
+            Assert.Contains("rooms: 1,1 1,2", output);
+            Assert.Contains("netlist: 000002=CRR(1){4,{\"Mono\"},M,{1,\"RC Group\",1,", output);
+            Assert.Contains("}:{-6.0,O,0.0,F,", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
