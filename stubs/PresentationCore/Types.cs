@@ -80,7 +80,16 @@ namespace System.Windows.Media
 
 namespace System.Windows
 {
+    // Read by the blocks that close or raise their WPF windows when shown (PSTN dialer, GPRC rooms).
+    public enum Visibility
+    {
+        Visible,
+        Hidden,
+        Collapsed
+    }
+
     public class UIElement : System.Windows.Media.Visual
     {
+        public Visibility Visibility { get; set; }
     }
 }
