@@ -93,7 +93,7 @@ namespace CSDesigner.Tests
                 "<Property name=\"name\" valueType=\"System.String\" value=\"Mic\"><NetList index1=\"3\"/></Property>",
                 "<Property name=\"note\" valueType=\"System.String\" value=\"not in the netlist\"/>");
             AbstractNode.FindProperty(input.Properties, "nodeID").SetValue("000123");
-            Assert.Equal("000123=LINEINPUT:{O,-6.0,\"Mic\"}", input.SerializeNetList());
+            Assert.Equal("000123=LINEINPUT:{O,-6.0,Mic}", input.SerializeNetList());
         }
 
         [Fact]

@@ -667,8 +667,6 @@ namespace Norvivex.Creator.PanelObjects
 				return Convert.ToInt64(val, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
 			if (val is double || val is float || val is decimal)
 				return Convert.ToDouble(val, CultureInfo.InvariantCulture).ToString("0.0##", CultureInfo.InvariantCulture);
-			if (val is string)
-				return "\"" + val + "\"";
 			IFormattable formattable = val as IFormattable;
 			return formattable != null ? formattable.ToString(null, CultureInfo.InvariantCulture) : val.ToString();
 		}
