@@ -517,6 +517,7 @@ namespace DeviceSimulator
 			finally
 			{
 				timer?.Dispose();
+				Log("level monitor link closed");
 			}
 		}
 

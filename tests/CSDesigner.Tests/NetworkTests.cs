@@ -1,0 +1,232 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The main window's network commands (IDEForm.OnToolsScan, OnToolsConnect, OnToolsMute,
+    /// OnToolsSetMainESP, OnSystemRetrieveSavedDesign), run in the designer's process (see
+    /// Designer.Run) against the device stand-in (stubs/DeviceSimulator) on loopback addresses.
+    /// Each test has a network of its own (127.0.N.0/24), so the scan broadcast reaches its devices
+    /// only.
+    /// </summary>
+    public class NetworkTests
+    {
+        /// <summary>
+        /// The script lines that wait (pumping the window's messages) until a condition holds.
+        /// </summary>
+        const string WaitHelper = @"
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+";
+
+        static string Script(string home, string network, string steps)
+        {
+            return Designer.Prelude(home) + WaitHelper + @"
+form.ProjectNetworkAddress = """ + network + @""";
+" + steps;
+        }
+
+        /// <summary>The project's processors after a scan has brought count of them in.</summary>
+        const string ScanSteps = @"
+form.OnToolsScan(null, EventArgs.Empty);
+waitFor(() => form.GetAbstractNodes<ESP>().Count >= {0} && !Norvivex.Creator.Net.Scanner.Instance.Busy, 60);
+";
+
+        [Fact]
+        public void ScanBringsTheDevicesFoundIntoTheProjectAndMatchesThemLater()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.1.255",
+                "type=ESP,ip=127.0.1.2,mac=00-0C-8A-01-00-02,fw=2.000,name=Stage,main=yes,cards=IN4/OUT4",
+                "type=ESP,ip=127.0.1.3,mac=00-0C-8A-01-00-03,fw=2.000,name=Lobby,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.1", "using System.Linq;" + ScanSteps.Replace("{0}", "2") + @"
+foreach (var esp in form.GetAbstractNodes<ESP>().OrderBy(e => e.IPAddress)) Console.WriteLine(""found: "" + esp.IPAddress + "" "" + esp.MacAddress + "" "" + esp.FirmVersion + "" main="" + esp.IsMainESP);
+form.OnToolsScan(null, EventArgs.Empty);
+waitFor(() => !Norvivex.Creator.Net.Scanner.Instance.Busy, 30);
+System.Threading.Thread.Sleep(2000);
+waitFor(() => false, 2);
+Console.WriteLine(""after second scan: "" + form.GetAbstractNodes<ESP>().Count);
+"), home);
+
+                Assert.Contains("found: 127.0.1.2 00-0C-8A-01-00-02 2.000 main=True", output);
+                Assert.Contains("found: 127.0.1.3 00-0C-8A-01-00-03 2.000 main=False", output);
+                Assert.Contains("after second scan: 2", output);
+                Assert.Contains("Scan from", devices.Log("127.0.1.2"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void GoingOnlineSendsTheDesignMetersMutesAndGoingOfflineEndsIt()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.2.255", "type=ESP,ip=127.0.2.2,mac=00-0C-8A-02-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.2", ScanSteps.Replace("{0}", "1") + @"
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+var rack = form.GetAbstractNodes<ESP>()[0];
+Console.WriteLine(""metered: "" + waitFor(() => rack.MostRecentMeterCommunication > 0, 10));
+form.OnToolsMute(null, EventArgs.Empty);
+Console.WriteLine(""mute: "" + form.IsSystemMute + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.2.2") + @""").Contains(""mute=ON""));
+form.OnToolsMute(null, EventArgs.Empty);
+Console.WriteLine(""unmute: "" + form.IsSystemMute + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.2.2") + @""").Contains(""mute=OFF""));
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""offline: "" + !form.IsOnline + "" "" + form.GetAbstractNodes<ESP>()[0].IsConnected);
+"), home);
+
+                Assert.Contains("online: True", output);
+                Assert.Contains("metered: True", output);
+                Assert.Contains("mute: True True", output);
+                Assert.Contains("unmute: False True", output);
+                Assert.Contains("offline: True False", output);
+                // The processor holds the netlist and the project file (GZip-compressed XML) it was sent,
+                // and it was metered until the project went offline.
+                Assert.NotEqual("", devices.Text("127.0.2.2", "netlist.txt"));
+                Assert.Contains("<", Decompress(devices.Bytes("127.0.2.2", "project.bin")));
+                string log = devices.Log("127.0.2.2");
+                Assert.Contains("level monitor start", log);
+                Assert.Contains("level monitor link closed", log);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void TheMainProcessorChosenInItsDialogGetsTheDesignFile()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.4.255",
+                "type=ESP,ip=127.0.4.2,mac=00-0C-8A-04-00-02,fw=2.000,name=Stage,main=yes,cards=IN4/OUT4",
+                "type=ESP,ip=127.0.4.3,mac=00-0C-8A-04-00-03,fw=2.000,name=Lobby,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.4", "using System.Linq;" + ScanSteps.Replace("{0}", "2") + @"
+// The dialog is answered as a user would: pick ""Lobby"" and press OK.
+var timer = new System.Windows.Forms.Timer { Interval = 200 };
+timer.Tick += (s, e) => {
+    var dialog = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.MainESPSettingDialog>().FirstOrDefault();
+    if (dialog == null) return;
+    timer.Stop();
+    var list = dialog.Controls.OfType<System.Windows.Forms.ListBox>().First();
+    list.SelectedIndex = list.Items.IndexOf(""Lobby"");
+    dialog.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().First().Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == ""OK"").PerformClick();
+};
+timer.Start();
+form.OnToolsSetMainESP(null, EventArgs.Empty);
+foreach (var esp in form.GetAbstractNodes<ESP>().OrderBy(e => e.IPAddress)) Console.WriteLine(""main: "" + esp.LabelString + "" "" + esp.IsMainESP);
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+form.OnToolsConnect(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("main: Stage False", output);
+                Assert.Contains("main: Lobby True", output);
+                Assert.Contains("online: True", output);
+                Assert.NotEmpty(devices.Bytes("127.0.4.3", "project.bin"));
+                Assert.Empty(devices.Bytes("127.0.4.2", "project.bin"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void TheDesignStoredInAProcessorIsRetrievedIntoANewProject()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.3.255", "type=ESP,ip=127.0.3.2,mac=00-0C-8A-03-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                // The design goes to the processor when the project goes online; a new project then
+                // takes it back from the processor.
+                string output = Designer.Run(Script(home, "127.0.3", ScanSteps.Replace("{0}", "1") + @"
+var block = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0), null);
+block.LabelString = ""Lobby mic"";
+form.ProjectView.AddGoObject(block);
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+form.OnToolsConnect(null, EventArgs.Empty);
+form.OnFileNew(null, EventArgs.Empty);
+form.ProjectNetworkAddress = ""127.0.3"";
+Console.WriteLine(""after new: "" + form.GetAbstractNodes<LineInput>().Count);
+form.OnSystemRetrieveSavedDesign(null, EventArgs.Empty);
+waitFor(() => form.GetAbstractNodes<LineInput>().Count > 0 && !form.IsGoingOnline, 60);
+foreach (var input in form.GetAbstractNodes<LineInput>()) Console.WriteLine(""retrieved: "" + input.LabelString);
+foreach (var esp in form.GetAbstractNodes<ESP>()) Console.WriteLine(""processor: "" + esp.IPAddress);
+"), home);
+
+                Assert.Contains("online: True", output);
+                Assert.Contains("after new: 0", output);
+                Assert.Contains("retrieved: Lobby mic", output);
+                Assert.Contains("processor: 127.0.3.2", output);
+                Assert.Contains("0803", devices.Log("127.0.3.2"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        static string Decompress(byte[] data)
+        {
+            using (var gzip = new GZipStream(new MemoryStream(data), CompressionMode.Decompress))
+            using (var reader = new StreamReader(gzip, Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>
+        /// The device stand-in with the given devices, its state in home/devices/IP/.
+        /// </summary>
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+            readonly string state;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                state = Path.Combine(home, "devices");
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
+                    string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
+
+            public string Text(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+
+            public byte[] Bytes(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+            }
+
+            public string Log(string ip) => Text(ip, "log.txt");
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
+            }
+        }
+    }
+}
