@@ -31,7 +31,7 @@ Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
         static string Script(string home, string network, string steps)
         {
             return Designer.Prelude(home) + WaitHelper + @"
-form.ProjectNetworkAddress = """ + network + @""";
+form.ProjectNetworkAddress = """ + network + @".0"";
 " + steps;
         }
 
@@ -158,7 +158,7 @@ form.OnToolsConnect(null, EventArgs.Empty);
 Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
 form.OnToolsConnect(null, EventArgs.Empty);
 form.OnFileNew(null, EventArgs.Empty);
-form.ProjectNetworkAddress = ""127.0.3"";
+form.ProjectNetworkAddress = ""127.0.3.0"";
 Console.WriteLine(""after new: "" + form.GetAbstractNodes<LineInput>().Count);
 form.OnSystemRetrieveSavedDesign(null, EventArgs.Empty);
 waitFor(() => form.GetAbstractNodes<LineInput>().Count > 0 && !form.IsGoingOnline, 60);
