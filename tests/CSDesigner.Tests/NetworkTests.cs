@@ -142,7 +142,7 @@ form.OnToolsConnect(null, EventArgs.Empty);
             }
         }
 
-        [Fact(Skip = "its script runs to the end when started by hand, but under dotnet test the test host ends during it (not yet found why)")]
+        [Fact]
         public void TheDesignStoredInAProcessorIsRetrievedIntoANewProject()
         {
             string home = Designer.NewHome();

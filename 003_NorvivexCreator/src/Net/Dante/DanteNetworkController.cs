@@ -61,7 +61,10 @@ namespace Norvivex.Creator.Net.Dante
 
         #region State
 
-        public NetworkModel Model { get; private set; }
+        NetworkModel model;
+
+        /// <summary>The Dante devices and routes; made when first asked for (a retrieved design checks its labels against it before Dante is started).</summary>
+        public NetworkModel Model { get { return model ?? (model = new NetworkModel()); } private set { model = value; } }
 
         public bool IsConnected { get; private set; }
 
