@@ -22,6 +22,7 @@
 // - TCP port (monitor=) on the device's address: the level monitor. A start request
 //   (length, 0, count, interval, module ids) makes the device send level packets for those
 //   modules every interval until an end request (length, 1) or the link closes.
+// - Firmware updates (TFTP and the flash request): see Firmware.cs.
 // The program runs until it is killed or its standard input closes.
 using System;
 using System.Collections.Generic;
@@ -119,7 +120,7 @@ namespace DeviceSimulator
 	/// <summary>
 	/// One device: its identity, what it was sent, and its sockets.
 	/// </summary>
-	class Device
+	partial class Device
 	{
 		const char STX = '\x02';
 		const char ETX = '\x03';
@@ -193,6 +194,7 @@ namespace DeviceSimulator
 			var monitor = new TcpListener(address, MonitorPort);
 			monitor.Start();
 			new Thread(() => AcceptLoop(monitor, ServeLevelMonitor)) { IsBackground = true }.Start();
+			StartFirmware();
 		}
 
 		#region Scan

@@ -30,5 +30,125 @@ Console.WriteLine(""tool log after return: "" + (File.Exists(log) ? File.ReadAll
             Assert.Contains(" run in " + Designer.Here.TrimEnd('/') + " with 0 argument(s)", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// The script lines that wait (pumping the window's messages) until a condition holds, and a
+        /// progress display for the updates (the hardware manager gives each row one).
+        /// </summary>
+        const string Helpers = @"
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+class Progress : Norvivex.Creator.Nodes.Devices.IProgress {
+    public int Value; public string Label = """";
+    public void Set(string label, int progress) { Label = label; Value = progress; }
+    public void SetLabel(string label) { Label = label; }
+    public void SetProgressBarStyle(System.Windows.Forms.ProgressBarStyle style) {}
+    public void SetValue(int progress) { Value = progress; }
+    public void SetProgressBarMarqueeAnimationSpeed(int speed) {}
+    public void Reset() {}
+    public void SetWidth(int width) {}
+    public void SetTitle(string text) {}
+    public void Refresh() {}
+}
+";
+
+        /// <summary>A scan from the main window into the project on the given network (see NetworkTests).</summary>
+        static string ScanSteps(string network) => @"
+using System.Linq;
+form.ProjectNetworkAddress = """ + network + @".0"";
+form.OnToolsScan(null, EventArgs.Empty);
+Console.WriteLine(""scanned: "" + waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60));
+";
+
+        [Fact]
+        public void AScannedDecoderGetsItsFirmwareOverTftpAndFlashesIt()
+        {
+            string home = Designer.NewHome();
+            string image = Path.Combine(Designer.Here, "exuhdrx_v1.100.bin");
+            var bytes = new byte[3000];
+            new Random(10).NextBytes(bytes);
+            File.WriteAllBytes(image, bytes);
+            try
+            {
+                using (var devices = new Devices(home, "127.0.10.255", "type=EX-UHDRX,ip=127.0.10.2,fw=1.000,name=Display,port=10001"))
+                {
+                    // The update that the hardware manager's firmware tab starts for a decoder's row
+                    // (NetworkDevice.DoThreadedUpdate with the firmware file beside the program).
+                    string output = Designer.Run(Designer.Prelude(home) + Helpers + ScanSteps("127.0.10") + @"
+var decoder = form.GetAbstractNodes<AVDecoder>().Single();
+Console.WriteLine(""decoder: "" + decoder.IPAddress);
+bool? updated = null;
+var progress = new Progress();
+decoder.DoThreadedUpdate(Norvivex.Creator.Nodes.Devices.ThreadedUpdateSequencer.DefaultManager, """ + image + @""",
+    Norvivex.Creator.General.FileVersion.Parse(""1.000""), ""1.100"", progress, ok => updated = ok);
+Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 60) + "" "" + updated);
+", home);
+
+                    Assert.Contains("scanned: True", output);
+                    Assert.Contains("decoder: 127.0.10.2", output);
+                    Assert.Contains("update ended: True True", output);
+                    // The decoder holds the file it was sent and runs the version it was flashed with.
+                    Assert.Equal(bytes, devices.Bytes("127.0.10.2", "firmware/exuhdrx_v1.100.bin"));
+                    Assert.Contains("fw=1.100", devices.Text("127.0.10.2", "firmware.txt"));
+                    Assert.Contains("flash request: FWUPDATE exuhdrx_v1.100.bin", devices.Log("127.0.10.2"));
+                    Assert.DoesNotContain("Exception", output);
+                }
+            }
+            finally
+            {
+                File.Delete(image);
+            }
+        }
+
+        /// <summary>
+        /// The device stand-in with the given devices, its state in home/devices/IP/ (as in NetworkTests).
+        /// </summary>
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+            readonly string state;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                state = Path.Combine(home, "devices");
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
+                    string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string Text(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+
+            public byte[] Bytes(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+            }
+
+            public string Log(string ip) => Text(ip, "log.txt");
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
+            }
+        }
     }
 }
