@@ -5,10 +5,19 @@
 // - UDP port 69 on the device's address: a TFTP server (RFC 1350) that takes write requests in
 //   512-byte blocks (no options) and keeps each file received as DIR/<ip>/firmware/<name>; read
 //   requests are refused.
-// - TCP port 9009 on the device's address: "FWUPDATE <name>" (framed by STX and ETX) flashes a file
-//   received before; the answer, raw, is "FWUPDATE <name> SUCCESS" and the device then reports the
-//   version of the file's name (..._v1.234.bin) as its firmware, or "FWUPDATE <name> FAILED: ..."
-//   when no such file came. DIR/<ip>/firmware.txt holds the firmware version and the file flashed.
+// - TCP port 9009 on the device's address, the indirect link (requests framed by STX and ETX, answers
+//   raw):
+//   "FWUPDATE <name>" flashes a file received before; the answer is "FWUPDATE <name> SUCCESS" and the
+//   device then reports the version of the file's name (..._v1.234.bin) as its firmware, or
+//   "FWUPDATE <name> FAILED: ..." when no such file came. DIR/<ip>/firmware.txt holds the firmware
+//   version and the file flashed.
+//   The firmware image of Nodes/NetworkNode.3.cs (SendFWChunk, SendFWChecksum, SendFWProcess,
+//   SendProcessDoneMsg), as ESP.LegacyUpdate.cs and Gonzo.13.cs send it: "W<address:8 hex><data
+//   hex><sum:2 hex>" lines (no answer), "C<byte sum:8 hex>" answered "COK" or "CNG", "P<start:8>
+//   <block size:8><length:8><sum:2>" answered "POK" when the lines since the last P hold exactly
+//   that block (it is written as DIR/<ip>/firmware/<start>.bin) or "FAIL", and "D" when all is
+//   sent (no answer; firmware.txt then names the blocks written). The sums are those of the
+//   designer's lines: each character after the first added, the carry folded back into 8 bits.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +46,7 @@ namespace DeviceSimulator
 			new Thread(() => ServeTftp(tftp, address)) { IsBackground = true }.Start();
 			var flash = new TcpListener(address, FlashPort);
 			flash.Start();
-			new Thread(() => AcceptLoop(flash, ServeFlash)) { IsBackground = true }.Start();
+			new Thread(() => AcceptLoop(flash, ServeIndirect)) { IsBackground = true }.Start();
 		}
 
 		#region TFTP
@@ -165,9 +174,9 @@ namespace DeviceSimulator
 
 		#endregion
 
-		#region Flash
+		#region Indirect link: flash requests and firmware images
 
-		void ServeFlash(TcpClient client)
+		void ServeIndirect(TcpClient client)
 		{
 			NetworkStream stream = client.GetStream();
 			var request = new StringBuilder();
@@ -189,15 +198,109 @@ namespace DeviceSimulator
 					continue;
 				}
 				string text = request.ToString();
-				Log("flash request: " + text);
-				if (!text.StartsWith("FWUPDATE "))
+				string answer;
+				if (text.StartsWith("FWUPDATE "))
 				{
-					continue;
+					Log("flash request: " + text);
+					string filename = Path.GetFileName(text.Substring("FWUPDATE ".Length).Trim().Replace('\\', '/'));
+					answer = text + " " + Flash(filename);
 				}
-				string filename = Path.GetFileName(text.Substring("FWUPDATE ".Length).Trim().Replace('\\', '/'));
-				byte[] reply = Wire.GetBytes(text + " " + Flash(filename));
-				stream.Write(reply, 0, reply.Length);
+				else
+				{
+					answer = ImageLine(text);
+				}
+				if (answer != null)
+				{
+					byte[] reply = Wire.GetBytes(answer);
+					stream.Write(reply, 0, reply.Length);
+				}
 			}
+		}
+
+		// The lines of the image block being sent: address of each line's first byte, and its data.
+		readonly SortedDictionary<long, byte[]> imageLines = new SortedDictionary<long, byte[]>();
+		readonly List<string> blocksWritten = new List<string>();
+
+		/// <summary>One line of a firmware image on the indirect link; the answer, or null for none.</summary>
+		string ImageLine(string line)
+		{
+			lock (sync)
+			{
+				if (line.StartsWith("W") && line.Length >= 11 && LineSumMatches(line))
+				{
+					long address = Convert.ToInt64(line.Substring(1, 8), 16);
+					string hex = line.Substring(9, line.Length - 11);
+					imageLines[address] = Hex(hex);
+					return null;
+				}
+				if (line.StartsWith("C") && line.Length == 9)
+				{
+					ulong sum = 0;
+					foreach (byte[] data in imageLines.Values)
+						foreach (byte b in data)
+							sum = (sum + b) & 0xFFFFFFFF;
+					bool same = sum == Convert.ToUInt64(line.Substring(1, 8), 16);
+					Log("image checksum " + (same ? "matches" : "differs"));
+					return same ? "COK" : "CNG";
+				}
+				if (line.StartsWith("P") && line.Length == 27 && LineSumMatches(line))
+				{
+					long start = Convert.ToInt64(line.Substring(1, 8), 16);
+					int length = Convert.ToInt32(line.Substring(17, 8), 16);
+					var block = new MemoryStream();
+					foreach (KeyValuePair<long, byte[]> data in imageLines)
+					{
+						if (data.Key != start + block.Length)
+						{
+							break;
+						}
+						block.Write(data.Value, 0, data.Value.Length);
+					}
+					imageLines.Clear();
+					if (block.Length != length)
+					{
+						Log("image block at " + start.ToString("X8") + " incomplete: " + block.Length + " of " + length + " bytes");
+						return "FAIL";
+					}
+					string folder = Path.Combine(StateDir, "firmware");
+					Directory.CreateDirectory(folder);
+					File.WriteAllBytes(Path.Combine(folder, start.ToString("X8") + ".bin"), block.ToArray());
+					blocksWritten.Add(start.ToString("X8") + ":" + length);
+					Log("image block written at " + start.ToString("X8") + " (" + length + " bytes)");
+					return "POK";
+				}
+				if (line == "D")
+				{
+					File.WriteAllText(Path.Combine(StateDir, "firmware.txt"), "fw=" + Firmware + "\nblocks=" + string.Join(",", blocksWritten) + "\n");
+					Log("image done: " + blocksWritten.Count + " block(s)");
+					blocksWritten.Clear();
+					return null;
+				}
+				Log("indirect request not understood: " + (line.Length > 40 ? line.Substring(0, 40) + "..." : line));
+				return null;
+			}
+		}
+
+		/// <summary>The last two characters are the folded sum of those after the first.</summary>
+		static bool LineSumMatches(string line)
+		{
+			int sum = 0;
+			for (int i = 1; i < line.Length - 2; i++)
+			{
+				sum += line[i];
+				sum = (sum & 0xFF) ^ (sum >> 8);
+			}
+			return sum.ToString("X2") == line.Substring(line.Length - 2);
+		}
+
+		static byte[] Hex(string hex)
+		{
+			byte[] data = new byte[hex.Length / 2];
+			for (int i = 0; i < data.Length; i++)
+			{
+				data[i] = Convert.ToByte(hex.Substring(2 * i, 2), 16);
+			}
+			return data;
 		}
 
 		/// <summary>

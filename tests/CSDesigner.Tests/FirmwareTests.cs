@@ -103,6 +103,44 @@ Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 60) + "" "
             }
         }
 
+        [Fact]
+        public void AScannedProcessorGetsItsFirmwareImageBlockByBlock()
+        {
+            string home = Designer.NewHome();
+            // A processor's firmware image: records of length, address and data, ended by length 0.
+            var first = new byte[5000];
+            var second = new byte[300];
+            new Random(12).NextBytes(first);
+            new Random(13).NextBytes(second);
+            string image = Path.Combine(home, "esp_v2.100.frm");
+            using (var writer = new BinaryWriter(File.Create(image)))
+            {
+                writer.Write(first.Length); writer.Write(0x10000); writer.Write(first);
+                writer.Write(second.Length); writer.Write(0x40000); writer.Write(second);
+                writer.Write(0); writer.Write(0);
+            }
+            using (var devices = new Devices(home, "127.0.12.255", "type=ESP,ip=127.0.12.2,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                // The update that the hardware manager's firmware tab starts for a processor's row.
+                string output = Designer.Run(Designer.Prelude(home) + Helpers + ScanSteps("127.0.12") + @"
+var rack = form.GetAbstractNodes<ESP>().Single();
+bool? updated = null;
+var progress = new Progress();
+rack.DoThreadedUpdate(Norvivex.Creator.Nodes.Devices.ThreadedUpdateSequencer.DefaultManager, """ + image + @""",
+    Norvivex.Creator.General.FileVersion.Parse(""2.000""), ""2.100"", progress, ok => updated = ok);
+Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 60) + "" "" + updated + "" "" + progress.Value);
+", home);
+
+                Assert.Contains("scanned: True", output);
+                Assert.Contains("update ended: True True 100", output);
+                // Each record reached the processor whole, at its address, and the image was finished.
+                Assert.Equal(first, devices.Bytes("127.0.12.2", "firmware/00010000.bin"));
+                Assert.Equal(second, devices.Bytes("127.0.12.2", "firmware/00040000.bin"));
+                Assert.Contains("blocks=00010000:5000,00040000:300", devices.Text("127.0.12.2", "firmware.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
         /// <summary>
         /// The device stand-in with the given devices, its state in home/devices/IP/ (as in NetworkTests).
         /// </summary>
