@@ -119,7 +119,7 @@ namespace DeviceSimulator
 	/// <summary>
 	/// One device: its identity, what it was sent, and its sockets.
 	/// </summary>
-	class Device
+	partial class Device
 	{
 		const char STX = '\x02';
 		const char ETX = '\x03';
@@ -193,23 +193,29 @@ namespace DeviceSimulator
 			var monitor = new TcpListener(address, MonitorPort);
 			monitor.Start();
 			new Thread(() => AcceptLoop(monitor, ServeLevelMonitor)) { IsBackground = true }.Start();
+			StartIndirect(address, listener, monitor);
 		}
 
 		#region Scan
 
 		void ScanLoop()
 		{
+			UdpClient socket = scanSocket;
 			while (true)
 			{
 				IPEndPoint from = null;
 				byte[] data;
 				try
 				{
-					data = scanSocket.Receive(ref from);
+					data = socket.Receive(ref from);
 				}
 				catch (SocketException)
 				{
 					continue;
+				}
+				catch (ObjectDisposedException)
+				{
+					return;   // the device moved to another address
 				}
 				if (Wire.GetString(data) == "Scan")
 				{
@@ -239,7 +245,15 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				TcpClient client = listener.AcceptTcpClient();
+				TcpClient client;
+				try
+				{
+					client = listener.AcceptTcpClient();
+				}
+				catch (Exception)
+				{
+					return;   // stopped: the device moved to another address
+				}
 				new Thread(() =>
 				{
 					try

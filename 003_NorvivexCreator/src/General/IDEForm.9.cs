@@ -760,6 +760,10 @@ namespace Norvivex.Creator.General
             set
             {
                 NetworkAddress.NetworkAddressPrefix = value;
+                // The project's devices keep their host part in the new network, as a project
+                // file's devices do when it opens (ConvertAddress).
+                foreach (NetworkNode device in GetAbstractNodes<NetworkNode>().Where(IsNetworkedNode))
+                    device.IPAddress = ConvertAddress(device.IPAddress);
                 ProjectNetworkChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -790,7 +794,12 @@ namespace Norvivex.Creator.General
 
         public void SetIPAddressFromIndex(NetworkDevice device, int addressIndex)
         {
-            device.IPAddress = GetIPAddressFromAddressIndex(addressIndex);
+            string address = GetIPAddressFromAddressIndex(addressIndex);
+            // A new device (address 0.0.0.0) takes the first address from the index on that no
+            // project device has; one in the project network moves as its address property says.
+            if (device is NetworkNode && !OnTheNetwork(device.IPAddress))
+                address = GetUsableAddress(ProjectGatewayMask, address, false, out addressIndex);
+            device.IPAddress = address;
         }
 
         /// <summary>

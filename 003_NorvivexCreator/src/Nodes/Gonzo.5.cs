@@ -778,7 +778,7 @@ namespace Norvivex.Creator.Nodes
 
                 // The background, bottom status and title are refreshed only when the first output
                 // has a GonzoView.
-                GonzoView view = (this.gonzoOutput[0].View as GonzoView);
+                GonzoView view = (this.gonzoOutput.FirstOrDefault()?.View as GonzoView);
 
                 if (view == null)
                 {

@@ -1,0 +1,211 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The main window's amplifier standby (IDEForm.OnToolsToggleStandby) and network setup
+    /// (OnSystemNetworkSetup: the hardware manager's scan and address update), run in the
+    /// designer's process (see Designer.Run) against the device stand-in (stubs/DeviceSimulator)
+    /// on loopback addresses, and the project network rules that they rest on: the addresses of new
+    /// devices and a changed project network. Each test has a network of its own (127.0.5-8.0/24).
+    /// </summary>
+    public class NetSetupTests
+    {
+        /// <summary>
+        /// The script lines that wait (pumping the window's messages) until a condition holds, and
+        /// a timer that answers message boxes with their first button, printing their text.
+        /// </summary>
+        const string Helpers = @"
+using System.Linq;
+using System.Windows.Forms;
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+var boxes = new System.Windows.Forms.Timer { Interval = 300 };
+boxes.Tick += (s, e) => {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
+    {
+        Console.WriteLine(""message box: "" + f.Text);
+        f.Close();
+    }
+};
+boxes.Start();
+";
+
+        static string Script(string home, string network, string steps)
+        {
+            return Designer.Prelude(home) + Helpers + @"
+form.ProjectNetworkAddress = """ + network + @".0"";
+" + steps;
+        }
+
+        [Fact]
+        public void AmplifierStandbyIsToggledFromTheMainWindow()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.5.255",
+                "type=ESP,ip=127.0.5.2,mac=00-0C-8A-05-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=PM8250N,ip=127.0.5.3,mac=00-0C-8A-05-00-03,fw=2.000,name=Amp"))
+            {
+                string output = Designer.Run(Script(home, "127.0.5", @"
+form.OnToolsScan(null, EventArgs.Empty);
+waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60);
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+form.ProjectView.Selection.Select(amp);
+form.OnToolsToggleStandby(null, EventArgs.Empty);
+Console.WriteLine(""standby: "" + amp.IsInStandby + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.5.3") + @""").Contains(""standby=ON""));
+form.OnToolsToggleStandby(null, EventArgs.Empty);
+Console.WriteLine(""on: "" + amp.IsInStandby + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.5.3") + @""").Contains(""standby=OFF""));
+waitFor(() => false, 1);
+form.OnToolsConnect(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("online: True", output);
+                Assert.Contains("standby: True True", output);
+                Assert.Contains("on: False True", output);
+                // The processor beside it was not put in standby.
+                Assert.Contains("standby=OFF", devices.Text("127.0.5.2", "state.txt"));
+                Assert.DoesNotContain("message box", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void NetworkSetupGivesAProcessorANewAddressWhereALaterScanFindsIt()
+        {
+            string home = Designer.NewHome();
+            // The hardware manager scans the networks of the machine's adapters: here the
+            // loopback adapter's (127.255.255.255).
+            using (var devices = new Devices(home, "127.255.255.255", "type=ESP,ip=127.0.6.2,mac=00-0C-8A-06-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.6", @"
+Func<Norvivex.Creator.Views.HardwareManagerForm, string[]> rows = hm =>
+    ((DataGridView)hm.Controls.Find(""dataGridView1"", true)[0]).Rows.Cast<DataGridViewRow>().Select(r => string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+foreach (string row in rows(manager)) Console.WriteLine(""found: "" + row);
+// The user ticks the processor's row, types the new last number and presses Update.
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+Console.WriteLine(""shown: "" + string.Join(""."", new[] { ""octet1"", ""octet2"", ""octet3"", ""octet4"" }.Select(n => manager.Controls.Find(n, true)[0].Text)));
+manager.Controls.Find(""octet4"", true)[0].Text = ""9"";
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+waitFor(() => false, 3);
+((Button)manager.Controls.Find(""ButtonScan"", true)[0]).PerformClick();
+foreach (string row in rows(manager)) Console.WriteLine(""later: "" + row);
+manager.Close();
+"), home);
+
+                Assert.Contains("found: ", output);
+                Assert.Contains("127.0.6.2", output.Split('\n').First(line => line.StartsWith("found: ")));
+                Assert.Contains("shown: 127.0.6.2", output);
+                Assert.Contains("127.0.6.9", output.Split('\n').First(line => line.StartsWith("later: ")));
+                // The processor took the address and now keeps its state under it.
+                Assert.Contains("indirect n7F000609", devices.Log("127.0.6.2"));
+                Assert.Contains("ip=127.0.6.9", devices.Text("127.0.6.9", "state.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void ProcessorsAddedToTheProjectGetAddressesOfTheirOwn()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Script(home, "127.0.7", @"
+for (int i = 0; i < 3; i++)
+    form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(ESP).FullName, 0), null));
+foreach (var esp in form.GetAbstractNodes<ESP>()) Console.WriteLine(""address: "" + esp.IPAddress);
+"), home);
+
+            string[] addresses = output.Split('\n').Where(line => line.StartsWith("address: ")).Select(line => line.Substring(9).Trim()).ToArray();
+            Assert.Equal(3, addresses.Length);
+            Assert.Equal(3, addresses.Distinct().Count());
+            Assert.All(addresses, address => Assert.StartsWith("127.0.7.", address));
+        }
+
+        [Fact]
+        public void AProjectSavedAfterItsNetworkChangedOpensWithoutANetworkMismatch()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "moved.cdp");
+            // The project network is changed in its dialog, as a user does.
+            string output = Designer.Run(Script(home, "127.0.8", @"
+form.ProjectView.AddGoObject(AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(ESP).FullName, 0), null));
+var answer = new System.Windows.Forms.Timer { Interval = 300 };
+answer.Tick += (s, e) => {
+    var dialog = Application.OpenForms.OfType<Norvivex.Creator.Views.SetNetworkAddressDialog>().FirstOrDefault();
+    if (dialog == null) return;
+    answer.Stop();
+    var texts = dialog.Controls.OfType<TextBox>().ToList();
+    texts.First(b => b.Text == ""127.0.8.0"").Text = ""127.0.7.0"";
+    dialog.Controls.OfType<Button>().First(b => b.Text == ""OK"").PerformClick();
+};
+answer.Start();
+form.OnToolsNetworkAddress(null, EventArgs.Empty);
+Console.WriteLine(""network: "" + form.ProjectNetworkAddress + "" "" + form.GetAbstractNodes<ESP>()[0].IPAddress);
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+waitFor(() => false, 1);
+Console.WriteLine(""opened: "" + form.ProjectNetworkAddress + "" "" + form.GetAbstractNodes<ESP>()[0].IPAddress);
+"), home);
+
+            Assert.Contains("network: 127.0.7.0 127.0.7.1", output);
+            Assert.Contains("opened: 127.0.7.0 127.0.7.1", output);
+            Assert.DoesNotContain("Network Mismatch", output);
+        }
+
+        /// <summary>
+        /// The device stand-in with the given devices, its state in home/devices/IP/.
+        /// </summary>
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+            readonly string state;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                state = Path.Combine(home, "devices");
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
+                    string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
+
+            public string Text(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+
+            public string Log(string ip) => Text(ip, "log.txt");
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
+            }
+        }
+    }
+}
