@@ -32,7 +32,6 @@ namespace DeviceSimulator
 	partial class Device
 	{
 		const int TftpPort = 69;
-		const int FlashPort = 9009;
 		const int TftpBlockSize = 512;
 		const ushort OpReadRequest = 1, OpWriteRequest = 2, OpData = 3, OpAck = 4, OpError = 5;
 
@@ -44,9 +43,6 @@ namespace DeviceSimulator
 			var address = System.Net.IPAddress.Parse(IPAddress);
 			var tftp = new UdpClient(new IPEndPoint(address, TftpPort));
 			new Thread(() => ServeTftp(tftp, address)) { IsBackground = true }.Start();
-			var flash = new TcpListener(address, FlashPort);
-			flash.Start();
-			new Thread(() => AcceptLoop(flash, ServeIndirect)) { IsBackground = true }.Start();
 		}
 
 		#region TFTP
@@ -176,45 +172,16 @@ namespace DeviceSimulator
 
 		#region Indirect link: flash requests and firmware images
 
-		void ServeIndirect(TcpClient client)
+		/// <summary>A flash request or a firmware image line on the indirect link (Setup.cs reads the link); the answer, or null for none.</summary>
+		string FirmwareRequest(string text)
 		{
-			NetworkStream stream = client.GetStream();
-			var request = new StringBuilder();
-			while (true)
+			if (text.StartsWith("FWUPDATE "))
 			{
-				int b = stream.ReadByte();
-				if (b < 0)
-				{
-					return;
-				}
-				if (b == STX)
-				{
-					request.Clear();
-					continue;
-				}
-				if (b != ETX)
-				{
-					request.Append((char)b);
-					continue;
-				}
-				string text = request.ToString();
-				string answer;
-				if (text.StartsWith("FWUPDATE "))
-				{
-					Log("flash request: " + text);
-					string filename = Path.GetFileName(text.Substring("FWUPDATE ".Length).Trim().Replace('\\', '/'));
-					answer = text + " " + Flash(filename);
-				}
-				else
-				{
-					answer = ImageLine(text);
-				}
-				if (answer != null)
-				{
-					byte[] reply = Wire.GetBytes(answer);
-					stream.Write(reply, 0, reply.Length);
-				}
+				Log("flash request: " + text);
+				string filename = Path.GetFileName(text.Substring("FWUPDATE ".Length).Trim().Replace('\\', '/'));
+				return text + " " + Flash(filename);
 			}
+			return ImageLine(text);
 		}
 
 		// The lines of the image block being sent: address of each line's first byte, and its data.

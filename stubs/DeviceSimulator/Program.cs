@@ -194,6 +194,7 @@ namespace DeviceSimulator
 			var monitor = new TcpListener(address, MonitorPort);
 			monitor.Start();
 			new Thread(() => AcceptLoop(monitor, ServeLevelMonitor)) { IsBackground = true }.Start();
+			StartIndirect(address, listener, monitor);
 			StartFirmware();
 		}
 
@@ -201,17 +202,22 @@ namespace DeviceSimulator
 
 		void ScanLoop()
 		{
+			UdpClient socket = scanSocket;
 			while (true)
 			{
 				IPEndPoint from = null;
 				byte[] data;
 				try
 				{
-					data = scanSocket.Receive(ref from);
+					data = socket.Receive(ref from);
 				}
 				catch (SocketException)
 				{
 					continue;
+				}
+				catch (ObjectDisposedException)
+				{
+					return;   // the device moved to another address
 				}
 				if (Wire.GetString(data) == "Scan")
 				{
@@ -241,7 +247,15 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				TcpClient client = listener.AcceptTcpClient();
+				TcpClient client;
+				try
+				{
+					client = listener.AcceptTcpClient();
+				}
+				catch (Exception)
+				{
+					return;   // stopped: the device moved to another address
+				}
 				new Thread(() =>
 				{
 					try
