@@ -13,6 +13,13 @@ namespace Norvivex.Creator.Nodes
         /// matrix input, then two advanced banks per advanced input, and only then the trigger and
         /// action counts.
         /// </summary>
+        /// <summary>Made once: CreatePropertyList makes the graphics of a new block before its ports are read.</summary>
+        protected override void InitializeGraphics()
+        {
+            if (Body == null)
+                base.InitializeGraphics();
+        }
+
         protected override void CreatePropertyList()
         {
             PropertiesList = MakeProperties(NodeInfo.CreatorPropertyInfoList);
@@ -78,6 +85,10 @@ namespace Norvivex.Creator.Nodes
                 PropertiesList.AddRange(bankProperties);
                 BankPropertyList.Add(bankProperties);
             }
+
+            // The switch counts, port visibility and port label properties below work on the
+            // ports, so a new block makes them here, from the properties made above.
+            InitializeGraphics();
 
             int programSwitchCount = 0;
             if (IsProgramSrcEnabled())
