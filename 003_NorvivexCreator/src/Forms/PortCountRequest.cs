@@ -21,10 +21,12 @@ namespace Norvivex.Creator.Forms
         private readonly Button buttonOK = new Button();
         private readonly Button buttonCancel = new Button();
 
+        private readonly bool hasOutputs;
+
         public PortCountRequest(NodeInfo nodeInfo, bool changeExisting)
         {
             bool hasInputs = nodeInfo == null || nodeInfo.LeftPortInfo != null;
-            bool hasOutputs = nodeInfo != null && nodeInfo.RightPortInfo != null;
+            hasOutputs = nodeInfo != null && nodeInfo.RightPortInfo != null;
 
             Text = changeExisting ? "Change Channel Count" : "Channel Count";
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -78,9 +80,10 @@ namespace Norvivex.Creator.Forms
             set { numericInput.Value = Math.Min(MaxPortCount, Math.Max(1, value)); }
         }
 
+        /// <summary>The number of outputs; of a block with ports on one side only (a USB Tx stream), the one count asked.</summary>
         public int OutputCount
         {
-            get { return (int)numericOutput.Value; }
+            get { return (int)(hasOutputs ? numericOutput.Value : numericInput.Value); }
             set { numericOutput.Value = Math.Min(MaxPortCount, Math.Max(1, value)); }
         }
 

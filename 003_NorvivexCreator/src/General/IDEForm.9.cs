@@ -443,6 +443,18 @@ namespace Norvivex.Creator.General
         private void AddGonzoNode(ref Gonzo gonzo)
         {
             AddGonzoView(gonzo);
+
+            // A new amplifier's input and output blocks (made for its slot cards) go into its
+            // view, as a new processor's do in AddESPNode; one read from a file brings its own.
+            if (!ProjectFileDeserializer.IsDeserializing)
+            {
+                GraphView view = FindCompositeView(gonzo);
+                foreach (IONode node in gonzo.GetInputNodes().Concat(gonzo.GetOutputNodes()))
+                {
+                    if (node != null && !view.Document.Contains(node))
+                        view.Document.Add(node);
+                }
+            }
         }
 
         private void GraphDoc_Changed(object sender, GoChangedEventArgs args)

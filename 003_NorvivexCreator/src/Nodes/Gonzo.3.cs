@@ -142,13 +142,13 @@ namespace Norvivex.Creator.Nodes
                 }
             }
             else if (Regex.IsMatch(args.Property.Name, "^mute[0-9]+$")) {
-                if (gonzoInput != null) {
+                if (gonzoInput != null && gonzoInput.Length > 0) {
                     int index = int.Parse(args.Property.Name.Replace("mute", ""));
                     gonzoInput[index-1].GetProperty("mute").SetValue(args.NewValue);
                 }
             }
             else if (Regex.IsMatch(args.Property.Name, "^inputSource[0-9]+$")) {
-                if (gonzoInput != null) {
+                if (gonzoInput != null && gonzoInput.Length > 0) {
                     string inputSourceString = args.Property.Name;
                     inputSourceString = inputSourceString.Replace(PROP_INPUT_SOURCE, "");
                     int index = int.Parse(inputSourceString);
@@ -165,13 +165,13 @@ namespace Norvivex.Creator.Nodes
 
             }
             else if (Regex.IsMatch(args.Property.Name, "^gain[0-9]+$")) {
-                if (gonzoInput != null) {
+                if (gonzoInput != null && gonzoInput.Length > 0) {
                     int index = int.Parse(args.Property.Name.Replace("gain", ""));
                     gonzoInput[index-1].GetProperty("gain").SetValue(args.NewValue);
                 }
             }
             else if (Regex.IsMatch(args.Property.Name, "^out[0-9]Mute+$")) {
-                if (gonzoOutput != null) {
+                if (gonzoOutput != null && gonzoOutput.Length > 0) {
                     int index = int.Parse(args.Property.Name.Replace("Mute", "").Replace("out", ""));
 
                     // make sure mute all is not on if the mute control is clicked
@@ -199,14 +199,14 @@ namespace Norvivex.Creator.Nodes
 
             }
             else if (Regex.IsMatch(args.Property.Name, "^out[0-9]Polarity+$")) {
-                if (gonzoOutput != null) {
+                if (gonzoOutput != null && gonzoOutput.Length > 0) {
                     int index = int.Parse(args.Property.Name.Replace("Polarity", "").Replace("out", ""));
                     gonzoOutput[index-1].GetProperty("polarity").SetValue(args.NewValue);
                 }
 
             }
             else if (Regex.IsMatch(args.Property.Name, "^out[0-9]Level+$")) {
-                if (gonzoOutput != null) {
+                if (gonzoOutput != null && gonzoOutput.Length > 0) {
                    
                     int index = int.Parse(args.Property.Name.Replace("Level", "").Replace("out", ""));
                     gonzoOutput[index-1].GetProperty("level").SetValue(args.NewValue);
@@ -224,7 +224,7 @@ namespace Norvivex.Creator.Nodes
                     alarmForm.UpdateFaultStateField(outStr, (FaultStateType)args.NewValue);
                 }
 
-                if (gonzoOutput != null) {
+                if (gonzoOutput != null && gonzoOutput.Length > 0) {
                     gonzoOutput[index-1].GetProperty("faultState").SetValue(args.NewValue);
                 }
             }

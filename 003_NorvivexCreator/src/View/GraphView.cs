@@ -2684,6 +2684,8 @@ namespace Norvivex.Creator.Views
 					StartTransaction();
 					Document.Add(node);
 					FinishTransaction("Insert from TreeView");
+					// A new amplifier is brought up as a scan brings up a new one (ScanInfoController).
+					(node as Gonzo)?.DoPostReadInitialization(true);
 					added.Add(node);
 				}
 				return added;

@@ -1,0 +1,80 @@
+using System;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The amplifier's form, the USB stream's channel count and what the WPF wizards rest on, run
+    /// in the designer's process (see Designer.Run).
+    /// </summary>
+    public class ModuleTests5
+    {
+        /// <summary>
+        /// The Amplifier of the Device List dropped on the project view is brought up with its
+        /// input and output blocks; Open shows its form, whose output mute reaches the output block.
+        /// </summary>
+        [Fact]
+        public void AmplifierFormMutesAnOutputBlock()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Windows.Forms;
+TreeNode amp = null;
+var pending = new Queue<TreeNode>();
+foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
+while (pending.Count > 0) { var n = pending.Dequeue(); if (n.Text == ""Amplifier"") amp = n; foreach (TreeNode k in n.Nodes) pending.Enqueue(k); }
+typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(amp), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
+var gonzo = form.GetAbstractNodes<Gonzo>()[0];
+Console.WriteLine(""amplifier blocks: "" + gonzo.CompositeView.GetAbstractNodes<Input>().Count + "" in, "" + gonzo.CompositeView.GetAbstractNodes<Output>().Count + "" out"");
+gonzo.Open();
+Console.WriteLine(""form: "" + gonzo.NodeForm.GetType().Name);
+((CheckBox)gonzo.NodeForm.Controls.Find(""out3Mute"", true)[0]).Checked = true;
+Console.WriteLine(""output 3 muted: "" + gonzo[""out3Mute""] + "", its block: "" + gonzo.gonzoOutput[2][""mute""]);
+", home);
+
+            Assert.Contains("amplifier blocks: 8 in, 8 out", output);
+            Assert.Contains("form: GonzoForm", output);
+            Assert.Contains("output 3 muted: True, its block: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A USB card in a slot of an ESP of type 3 brings its USB Tx stream, whose menu offers
+        /// Change Channel Count (disabled while the card's USB Rx stream is there). Its handler
+        /// asks the count in the channel count dialog; four channels give the stream four ports,
+        /// the labels Ch 1 to Ch 4 and four groups in its netlist.
+        /// </summary>
+        [Fact]
+        public void UsbTxChangesItsChannelCount()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Windows.Forms;
+var timer = new Timer { Interval = 300 };
+timer.Tick += (s, e) => {
+  foreach (var f in Application.OpenForms.OfType<Norvivex.Creator.Forms.PortCountRequest>().ToList()) {
+    Console.WriteLine(""dialog: "" + f.Text + "" "" + f.InputCount);
+    f.InputCount = 4;
+    f.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+  }
+};
+timer.Start();
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 3);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+esp[""slot3""] = NetworkNode.IOCardType.USB;
+var usb = form.CurrentView.GetAbstractNodes<UsbTx>()[0];
+form.CurrentView.Selection.Select(usb);
+var item = usb.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Change Channel Count"");
+Console.WriteLine(""menu enabled: "" + item.Enabled);
+item.PerformClick();
+Console.WriteLine(""usb channels: "" + usb.ChannelCount + "", ports "" + usb.GetLeftPorts().Length + "", labels "" + usb[""label1""] + "" "" + usb[""label4""] + "", netlist "" + usb.SerializeNetList(usb.Properties));
+", home);
+
+            Assert.Contains("menu enabled: False", output);
+            Assert.Contains("dialog: Channel Count 2", output);
+            Assert.Contains("usb channels: 4, ports 4, labels Ch 1 Ch 4, netlist {0.0,F}:{0.0,F}:{0.0,F}:{0.0,F}", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
