@@ -76,5 +76,46 @@ Console.WriteLine(""usb channels: "" + usb.ChannelCount + "", ports "" + usb.Get
             Assert.Contains("usb channels: 4, ports 4, labels Ch 1 Ch 4, netlist {0.0,F}:{0.0,F}:{0.0,F}:{0.0,F}", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// The SmartBass wizard's window is WPF: what the ESP view's drop does with its answers,
+        /// through the view's own code. The wizard's model (made as the drop makes it) lists the
+        /// Dante card's free outputs; with the distributed amplifier at 100 V and output 2 chosen,
+        /// the new block takes that amplifier and impedance and is linked to output 2.
+        /// </summary>
+        [Fact]
+        public void SmartBassWizardAnswersSetTheBlockAndItsOutputLink()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Reflection;
+using Norvivex.Creator.Nodes.SPModules.ViewModels;
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+var espView = (Norvivex.Creator.Views.ESPView)form.CurrentView;
+esp[""slot3""] = NetworkNode.IOCardType.DANTE8_8;
+var info = form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.SmartBass"", 0);
+var vm = new SmartBassWizardViewModel(esp, info);
+Console.WriteLine(""free outputs: "" + vm.AvailableOutputCount);
+vm.OutputCollection[0].Children[1].IsChecked = true;
+vm.CurrentAmplifier = vm.AmplifierList.Last();
+vm.CurrentImpedance = vm.ImpedanceList.Last();
+Func<System.Windows.Forms.TreeNodeCollection, string, System.Windows.Forms.TreeNode> FindTree = null;
+FindTree = (nodes, text) => { foreach (System.Windows.Forms.TreeNode n in nodes) { if (n.Text == text) return n; var f = FindTree(n.Nodes, text); if (f != null) return f; } return null; };
+var item = FindTree(form.NodeListPanel.TreeViewSpList.Nodes, ""SmartBass"");
+var bass = (SmartBass)AbstractNode.CreateInstance(info, esp);
+espView.Document.Add(bass);
+var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+var peq = typeof(Norvivex.Creator.Views.ESPView).GetMethod(""ApplySmartBassWizardConfig"", flags).Invoke(espView, new object[] { bass, vm, item.Tag, bass.Center });
+typeof(Norvivex.Creator.Views.ESPView).GetMethod(""AddSmartBassLinks"", flags).Invoke(espView, new object[] { peq, bass, vm.OutputCollection });
+var dante = espView.GetAbstractNodes<DanteTx>()[0];
+Console.WriteLine(""smartbass: "" + bass[""amplifierName""] + "" "" + bass[""amplifierImpedance""] + "", linked outputs "" + string.Join("","", dante.GetLeftPorts().Select((p, i) => p.LinksCount > 0 ? (i + 1).ToString() : null).Where(s => s != null)));
+", home);
+
+            Assert.Contains("free outputs: 8", output);
+            Assert.Contains("smartbass: Generic Distributed Amplifier High Z (100V), linked outputs 2", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
