@@ -117,5 +117,37 @@ Console.WriteLine(""smartbass: "" + bass[""amplifierName""] + "" "" + bass[""amp
             Assert.Contains("smartbass: Generic Distributed Amplifier High Z (100V), linked outputs 2", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// The room combiner wizard's window is WPF: what its OK does when the room count grows,
+        /// through the block's own step (AddNewGprcNode). A GPRC in RC group 1 whose wizard asks
+        /// for three rooms gets two more GPRC blocks in the ESP, each in the group with the
+        /// wizard's input.
+        /// </summary>
+        [Fact]
+        public void GprcWizardRoomCountAddsRoomBlocksToTheGroup()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Reflection;
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+var espView = form.CurrentView;
+var gprc = (GPRC)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.GPRC"", 0), esp);
+espView.AddGoObject(gprc);
+var group = form.RCProjectGroups[0];
+group.AddRemoteObject(gprc);
+var vm = new Norvivex.Creator.Nodes.SPModules.ViewModels.GPRC.GprcConfigWizardViewmodel(gprc);
+vm.RcGroupNumber = ""1"";
+vm.RoomCount = 3;
+typeof(GPRC).GetMethod(""AddNewGprcNode"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gprc, new object[] { vm, new List<GPRC> { gprc }, group });
+var added = espView.GetAbstractNodes<GPRC>().Where(g => g != gprc).ToList();
+Console.WriteLine(""room blocks: "" + espView.GetAbstractNodes<GPRC>().Count + "", in group: "" + group.GetRemoteOwnerObjects().OfType<GPRC>().Count() + "", new inputs: "" + string.Join("" | "", added.Select(g => g[""leftLabelList""])));
+", home);
+
+            Assert.Contains("room blocks: 3, in group: 3, new inputs: Input 1 | Input 1", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
