@@ -641,7 +641,7 @@ namespace Norvivex.Creator.General.ProjectFile
 
                     if (rcGroupSnapshotObj != null)
                     {
-                        rcGroupSnapshotObj.GroupingType.SetValue(snapshotRCGrpNode.Attributes["groupingType"].Value);
+                        rcGroupSnapshotObj.GroupingType.SetValue(snapshotRCGrpNode.Attributes["rcGroupingType"].Value);
 
                         foreach (XmlNode subNode in snapshotRCGrpNode) // assignment level
                         {

@@ -463,7 +463,7 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 				GroupSnapshotObject snapshot = new GroupSnapshotObject(this, group);
 				_groupSnapshots[group] = snapshot;
 				foreach (RemoteProperty member in group.GetRemoteProperties())
-					AddSnapshotRemoteGroup(group, SnapshotRemoteProperty.CreateInstance(member));
+					AddSnapshotRemoteGroup(group, TakeValueNow(member));
 			}
 			else if (src is RCGroup && !_rcGroupSnapshots.ContainsKey((RCGroup)src))
 			{
@@ -471,8 +471,20 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 				RCGroupSnapshotObject snapshot = new RCGroupSnapshotObject(this, rcGroup);
 				_rcGroupSnapshots[rcGroup] = snapshot;
 				foreach (RemoteProperty member in rcGroup.GetRemoteProperties())
-					AddSnapshotRemoteRCGroup(rcGroup, SnapshotRemoteProperty.CreateInstance(member));
+					AddSnapshotRemoteRCGroup(rcGroup, TakeValueNow(member));
 			}
+		}
+
+		/// <summary>
+		/// A stored copy of a group member's link with the member's value as it is now: the group's
+		/// link keeps the value of the time the member joined (before the group's level or the RC
+		/// group's room numbers reached it).
+		/// </summary>
+		private static SnapshotRemoteProperty TakeValueNow(RemoteProperty member)
+		{
+			SnapshotRemoteProperty stored = SnapshotRemoteProperty.CreateInstance(member);
+			stored.SetValue(null, member.SrcProperty.GetValue(), false, false, false, true);
+			return stored;
 		}
 
 		private void OnRemotePanelObjectRemoved(object sender, RemotePanelObjectEventArgs args)

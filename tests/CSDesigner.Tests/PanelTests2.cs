@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// More panel object jobs of the main window (parameter sets holding groups and RC groups,
+    /// presets, custom control panels), run in the designer's process (see Designer.Run).
+    /// </summary>
+    public class PanelTests2
+    {
+        /// <summary>
+        /// Script lines: entry(panel field) is the first entry of a docking panel's tree, and
+        /// Answer(form type, action) acts on the dialog of that type when it opens.
+        /// </summary>
+        const string Helpers = @"
+using System.Windows.Forms;
+using System.Reflection;
+Func<string, object> field = name => typeof(IDEForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+Func<string, Norvivex.Creator.Tree.PanelObjectTreeNode> entry = panel => (Norvivex.Creator.Tree.PanelObjectTreeNode)((TreeView)((Form)field(panel)).Controls[0]).Nodes[0];
+class Answer
+{
+    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+    string typeName;
+    Action<Form> act;
+    public Answer(string typeName, Action<Form> act) { this.typeName = typeName; this.act = act; timer.Tick += OnTick; timer.Start(); }
+    void OnTick(object s, EventArgs e) { foreach (Form f in Application.OpenForms) if (f.GetType().Name == typeName) { timer.Stop(); act(f); return; } }
+}
+";
+
+        /// <summary>
+        /// 3.16: a level group and an RC group of two CRRs (rooms 1 and 2 combined) dragged onto
+        /// a parameter set are stored with their settings and their members' values; after the
+        /// group level, mute, the rooms' combining and a CRR's volume change, Recall brings them
+        /// back, also after save and reopen.
+        /// </summary>
+        [Fact]
+        public void ParameterSetStoresGroupAndRCGroupAndRecallsThemAfterReopen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "rooms.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + @"
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+var espView = form.CurrentView;
+Func<string, string, AbstractNode> block = (type, label) => { var n = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(type, 0), esp); n.LabelString = label; espView.AddGoObject(n); return n; };
+Action recall = () => typeof(Norvivex.Creator.Tree.ParameterSetTreeNode).GetMethod(""OnRecall"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entry(""_parameterSetPanel""), new object[] { null, EventArgs.Empty });
+Action<string> show = when => {
+    var g = form.ProjectGroups[0];
+    Console.WriteLine(when + "": group "" + g.GetProperty(""level"").GetValue() + "" "" + g.GetProperty(""mute"").GetValue() + "" members "" + string.Join("" "", form.GetAbstractNodes<Gain>().Select(n => n.GetProperty(""level"").GetValue())));
+    foreach (var n in form.GetAbstractNodes<AbstractNode>().Where(n => n.GetType().Name == ""CRR""))
+        Console.WriteLine(when + "": "" + n.LabelString + "" "" + n.GetProperty(""roomCombine"").GetValue() + "" room "" + n.GetProperty(""rcGroupNumber"").GetValue() + "","" + n.GetProperty(""roomNumber"").GetValue() + "" volume "" + n.GetProperty(""masterVolume"").GetValue());
+};
+Action change = () => {
+    form.ProjectGroups[0].GetProperty(""level"").SetValue(-20.0);
+    form.ProjectGroups[0].GetProperty(""mute"").SetValue(true);
+    form.GetAbstractNodes<AbstractNode>().First(n => n.LabelString == ""Hall A"").GetProperty(""roomCombine"").SetValue(""[1][2]"");
+    form.GetAbstractNodes<AbstractNode>().First(n => n.LabelString == ""Hall A"").GetProperty(""masterVolume"").SetValue(-12.0);
+};
+var zones = new Norvivex.Creator.General.ICreatorObject[] { block(typeof(Gain).FullName, ""Zone A""), block(typeof(Gain).FullName, ""Zone B"") };
+zones[1].GetProperty(""level"").SetValue(-10.0);
+new Answer(""GroupPropertySettingDialog"", f => { f.Controls[0].Controls.OfType<RadioButton>().First(r => r.Text == ""Level"").Checked = true; f.AcceptButton.PerformClick(); });
+entry(""_groupPanel"").DropObject(zones);
+form.ProjectGroups[0].GetProperty(""level"").SetValue(-4.0);
+var a = block(""Norvivex.Creator.Nodes.CRR"", ""Hall A"");
+var b = block(""Norvivex.Creator.Nodes.CRR"", ""Hall B"");
+entry(""_rcGroupPanel"").DropObject(new Norvivex.Creator.General.ICreatorObject[] { a, b });
+a.GetProperty(""roomCombine"").SetValue(""[1,2]"");
+a.GetProperty(""masterVolume"").SetValue(-3.0);
+show(""stored"");
+var groups = new Norvivex.Creator.General.ICreatorObject[] { entry(""_groupPanel"").OwnerPanelObject, entry(""_rcGroupPanel"").OwnerPanelObject };
+if (entry(""_parameterSetPanel"").CanDrop(groups)) entry(""_parameterSetPanel"").DropObject(groups);
+foreach (TreeNode n in entry(""_parameterSetPanel"").Nodes) Console.WriteLine(""set holds: "" + n.Text);
+change();
+show(""changed"");
+recall();
+show(""recalled"");
+change();
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+show(""reopened"");
+recall();
+show(""recalled after reopen"");
+", home);
+
+            Assert.Contains("set holds: Group 1: \"Group\"\nset holds: RC Group 1: \"RC Group\"\n", output);
+            Assert.Contains("changed: group -20 True members -20 -30\nchanged: Hall A [1][2] room 1,1 volume -12\nchanged: Hall B [1][2] room 1,2 volume 0", output);
+            Assert.Contains("recalled: group -4 False members -4 -14\nrecalled: Hall A [1,2] room 1,1 volume -3\nrecalled: Hall B [1,2] room 1,2 volume 0", output);
+            Assert.Contains("reopened: group -20 True members -20 -30\nreopened: Hall A [1][2] room 1,1 volume -12", output);
+            Assert.Contains("recalled after reopen: group -4 False members -4 -14\nrecalled after reopen: Hall A [1,2] room 1,1 volume -3\nrecalled after reopen: Hall B [1,2] room 1,2 volume 0", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
