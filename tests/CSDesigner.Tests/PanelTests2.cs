@@ -93,5 +93,83 @@ show(""recalled after reopen"");
             Assert.Contains("recalled after reopen: group -4 False members -4 -14\nrecalled after reopen: Hall A [1,2] room 1,1 volume -3\nrecalled after reopen: Hall B [1,2] room 1,2 volume 0", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// 3.6: Edit > Copy Parameters on a gain block and Paste Parameters on another gain give it
+        /// the values the first had when copied (not its label); the command is off for a block
+        /// of another type.
+        /// </summary>
+        [Fact]
+        public void PastedParametersAreThoseOfTheCopyOnABlockOfTheSameType()
+        {
+            string output = GraphTests.Run(Designer.NewHome(), @"
+var lobby = AddBlock(""Gain"", 100, 100);
+var stage = AddBlock(""Gain"", 300, 100);
+var comp = AddBlock(""Compressor"", 500, 100);
+form.ChangeCurrentView(dsp);
+lobby.LabelString = ""Lobby"";
+stage.LabelString = ""Stage"";
+lobby.GetProperty(""level"").SetValue(-6.0);
+lobby.GetProperty(""mute"").SetValue(true);
+dsp.Selection.Select(lobby);
+form.OnEditCopyParameters(null, EventArgs.Empty);
+lobby.GetProperty(""level"").SetValue(-9.0);
+dsp.Selection.Select(comp);
+Console.WriteLine(""paste on compressor: "" + form.FindMenuItem(IDEForm.CommandType.EDIT_PASTE_PARAMETERS).Enabled);
+dsp.Selection.Select(stage);
+Console.WriteLine(""paste on gain: "" + form.FindMenuItem(IDEForm.CommandType.EDIT_PASTE_PARAMETERS).Enabled);
+form.OnEditPasteParameters(null, EventArgs.Empty);
+Console.WriteLine(""pasted: "" + stage.LabelString + "" "" + stage.GetProperty(""level"").GetValue() + "" "" + stage.GetProperty(""mute"").GetValue());
+");
+
+            Assert.Contains("paste on compressor: False", output);
+            Assert.Contains("paste on gain: True", output);
+            Assert.Contains("pasted: Stage -6 True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// 3.13: a label set while label propagation is off goes along the links when mass
+        /// propagation is enabled (Tools menu) and the direction box is set to all downstream
+        /// signals; View > Show Labels on Single Channel Blocks shows and hides the port labels
+        /// of a one-channel gain.
+        /// </summary>
+        [Fact]
+        public void MassPropagationCarriesEarlierLabelsAndSingleChannelLabelsShowOnRequest()
+        {
+            string output = GraphTests.Run(Designer.NewHome(), @"
+Func<string, string, MenuItem> item = (menu, text) => form.Menu.MenuItems.Cast<MenuItem>().First(m => m.Text.Replace(""&"", """") == menu).MenuItems.Cast<MenuItem>().First(m => m.Text.Replace(""&"", """") == text);
+Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+var closer = new Timer { Interval = 500 };
+closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) { Console.WriteLine(""dialog: "" + f.Text); f.Close(); } };
+closer.Start();
+var first = AddBlock(""VariablePEQ"", 100, 100);
+var second = AddBlock(""VariablePEQ"", 300, 100);
+var third = AddBlock(""VariablePEQ"", 500, 100);
+var gain = AddBlock(""Gain"", 100, 300);
+form.ChangeCurrentView(dsp);
+Drag(dsp, first.GetRightPort(0).Center, second.GetLeftPort(0).Center);
+Drag(dsp, second.GetRightPort(0).Center, third.GetLeftPort(0).Center);
+Action<string> labels = when => Console.WriteLine(when + "": "" + string.Join("","", new[] { first, second, third }.Select(n => n[""label1""] + ""/"" + n.GetRightPort(0).Label?.Text)));
+first[""label1""] = ""Podium"";
+labels(""propagation off"");
+item(""Tools"", ""Enable Mass Propagation"").PerformClick();
+all(form).OfType<ComboBox>().First(c => c.Items.Contains(""Labels: Off"")).SelectedItem = ""Labels: All Downstream"";
+labels(""mass propagation"");
+Action<string> shown = when => Console.WriteLine(when + "": "" + gain.GetLeftPort(0).Label?.Visible + "" "" + gain.GetRightPort(0).Label?.Visible);
+shown(""gain labels"");
+item(""View"", ""Show Labels on Single Channel Blocks"").PerformClick();
+shown(""shown"");
+item(""View"", ""Show Labels on Single Channel Blocks"").PerformClick();
+shown(""hidden"");
+");
+
+            Assert.Contains("propagation off: Podium/Podium,/,/", output);
+            Assert.Contains("mass propagation: Podium/Podium,Podium/Podium,Podium/Podium", output);
+            Assert.Contains("shown: True True", output);
+            Assert.Contains("hidden: False False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

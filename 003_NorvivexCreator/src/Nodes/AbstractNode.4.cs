@@ -240,7 +240,8 @@ namespace Norvivex.Creator.Nodes
         public void CopyParameterMenuItem_Click(object sender, EventArgs args)
         {
             CopiedParametersType = GetType();
-            CopiedParameters = new CreatorPropertyCollection(Properties.Where(p => p.AllowCopy));
+            // The values as they are now: a later change of this block does not reach the paste.
+            CopiedParameters = new CreatorPropertyCollection(Properties.Where(p => p.AllowCopy).Select(p => { CreatorProperty copy = NodeProperty.CreateInstance(null, p.Info); copy.SetValue(null, p.GetValue(), false, false, false, true); return copy; }));
             General.IDEForm.Instance.EditClipboard.SetCopyParameterBase(this);
         }
 

@@ -183,11 +183,25 @@ namespace Norvivex.Creator.Nodes.Shared
                 return;
             }
 
+            bool seen = leftPortMap.Keys.Concat(rightPortMap.Keys).Any(p => p.ParentNode == node);
             UpdateDefaultLabelMap(node);
             var ports = GetPortsOfProperty(node, property.Name);
             if (ports.Count == 0)
             {
                 return;
+            }
+
+            // A block first seen now showed the old label until this change.
+            if (!seen)
+            {
+                foreach (var port in ports)
+                {
+                    PortPropertyInfo info;
+                    if (leftPortMap.TryGetValue(port, out info) || rightPortMap.TryGetValue(port, out info))
+                    {
+                        info.DefaultLabel = Convert.ToString(oldValue);
+                    }
+                }
             }
 
             bool downstream, upstream, all;
