@@ -119,7 +119,7 @@ namespace DeviceSimulator
 	/// <summary>
 	/// One device: its identity, what it was sent, and its sockets.
 	/// </summary>
-	class Device
+	partial class Device
 	{
 		const char STX = '\x02';
 		const char ETX = '\x03';
@@ -428,6 +428,8 @@ namespace DeviceSimulator
 						return "NETWORK_TYPE=" + networkType + ";";
 					case 3900:   // NetListErrorReq: an error when no netlist is held
 						return string.IsNullOrEmpty(netlist) ? "TRUE" : "FALSE";
+					case 5001:   // EndPointSetReq: may the designer control the device's endpoints (Dante.cs)
+						return SetEndpointControl(parameters);
 					case 5100:   // ScanReq
 						return ScanText();
 					default:
@@ -574,6 +576,7 @@ namespace DeviceSimulator
 				"networkType=" + networkType,
 				"pendingAddress=" + (pendingAddress ?? ""),
 				"reboots=" + reboots,
+				"endpointControl=" + endpointControl,
 				"clock=" + (clock ?? ""),
 				"netlistLength=" + (netlist ?? "").Length,
 				"projectFileLength=" + (projectFile == null ? 0 : projectFile.Length),

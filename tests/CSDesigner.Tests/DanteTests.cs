@@ -1,0 +1,234 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The main window's Dante and endpoint commands (IDEForm.OnSystemToggleDanteEnable, the View
+    /// menu's Dante domain filter, OnSystemStoreDanteSubscriptions, OnSystemToggleEnableEndpointControl,
+    /// OnSystemToggleEndpointAssociation), run in the designer's process (see Designer.Run) against
+    /// the device stand-in (stubs/DeviceSimulator) and the Dante helper stand-in
+    /// (stubs/norvivex_dante_lib) on loopback. Each test has a network of its own (127.0.17.0/24 to
+    /// 127.0.20.0/24).
+    /// </summary>
+    public class DanteTests
+    {
+        const string WaitHelper = @"
+using System.Linq;
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+Func<IDEForm.CommandType, string> menu = type => form.FindMenuItem(type).Text;
+";
+
+        /// <summary>The main window on the given network, with the devices found by its scan.</summary>
+        static string Script(string home, string network, string steps)
+        {
+            return Designer.Prelude(home) + WaitHelper + @"
+form.ProjectNetworkAddress = """ + network + @".0"";
+form.OnToolsScan(null, EventArgs.Empty);
+Console.WriteLine(""scanned: "" + waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60) + "" "" + form.GetAbstractNodes<ESP>().Count);
+" + steps;
+        }
+
+        [Fact]
+        public void DanteControlTurnsOffAndOnAndTheDomainFilterShowsDanteAndOtherDevices()
+        {
+            string home = Designer.NewHome();
+            using (var helper = new DanteHelper())
+            using (var devices = new Devices(home, "127.0.19.255",
+                "type=ESP,ip=127.0.19.2,mac=00-0C-8A-13-00-02,fw=2.000,name=Stage,main=yes,cards=DANTE16_16",
+                "type=ESP,ip=127.0.19.3,mac=00-0C-8A-13-00-03,fw=2.000,name=Lobby,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.19", @"
+// View > Dante Domains: the menu is filled when the View menu opens; one entry is clicked.
+var domains = form.FindMenuItem(IDEForm.CommandType.VIEW_DANTE_DOMAINS);
+var popup = typeof(System.Windows.Forms.MenuItem).GetMethod(""OnPopup"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+Action<string> pick = text => {
+    popup.Invoke(domains.Parent, new object[] { EventArgs.Empty });
+    domains.MenuItems.Cast<System.Windows.Forms.MenuItem>().First(item => item.Text == text).PerformClick();
+    Console.WriteLine(text + "": "" + string.Join("" "", form.GetAbstractNodes<ESP>().OrderBy(e => e.IPAddress).Select(e => e.LabelString + ""="" + e.Visible)));
+};
+pick(""Show Ad-hoc"");
+pick(""Show Non-Dante"");
+var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+Console.WriteLine(""off: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_DANTE_ENABLE) + "" "" + dante.IsConnected);
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+Console.WriteLine(""on: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_DANTE_ENABLE) + "" "" + dante.IsConnected);
+waitFor(() => false, 3);
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("scanned: True 2", output);
+                Assert.Contains("Show Ad-hoc: Stage=True Lobby=False", output);
+                Assert.Contains("Show Non-Dante: Stage=True Lobby=True", output);
+                Assert.Contains("off: Enable Dante &Control False", output);
+                Assert.Contains("on: Disable Dante &Control True", output);
+                // Turned on, the designer asks the helper for the domain managers and their state.
+                string log = helper.Log;
+                Assert.Contains("REQ\\n78", log);
+                Assert.Contains("REQ\\n81", log);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void StoredDanteSubscriptionsReachTheProcessorAsItsPowerOnSubscriptions()
+        {
+            string home = Designer.NewHome();
+            using (new DanteHelper())
+            using (var devices = new Devices(home, "127.0.18.255",
+                "type=ESP,ip=127.0.18.2,mac=00-0C-8A-12-00-02,fw=2.000,name=Stage,main=yes,cards=DANTE16_16",
+                "type=ESP,ip=127.0.18.3,mac=00-0C-8A-12-00-03,fw=2.000,name=Lobby,cards=DANTE16_16"))
+            {
+                string output = Designer.Run(Script(home, "127.0.18", @"
+var stage = form.GetAbstractNodes<DanteRx>().First(rx => rx.OwnerDSP.LabelString == ""Stage"");
+stage.GetProperty(""subscription1"").SetValue(""01@Lobby"");
+form.OnSystemToggleDynamicRoutingEnable(null, EventArgs.Empty);
+Console.WriteLine(""store enabled: "" + form.FindMenuItem(IDEForm.CommandType.SYSTEM_STORE_DANTE_SUBSCRIPTIONS).Enabled);
+form.OnSystemStoreDanteSubscriptions(null, EventArgs.Empty);
+Console.WriteLine(""power-on: "" + stage.GetProperty(""powerOnSubscription1"").GetValueString());
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+form.OnToolsConnect(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("scanned: True 2", output);
+                Assert.Contains("store enabled: True", output);
+                Assert.Contains("power-on: 01@Lobby", output);
+                Assert.Contains("online: True", output);
+                Assert.Contains("01@Lobby", devices.Text("127.0.18.2", "netlist.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void EndpointControlIsSentToEveryProcessorAndAssociationTurnsOnAndOff()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.20.255",
+                "type=ESP,ip=127.0.20.2,mac=00-0C-8A-14-00-02,fw=2.000,name=Stage,main=yes,cards=DANTE16_16",
+                "type=ESP,ip=127.0.20.3,mac=00-0C-8A-14-00-03,fw=2.000,name=Lobby,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.20", @"
+form.OnSystemToggleEnableEndpointControl(null, EventArgs.Empty);
+Console.WriteLine(""control: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL) + "" "" + form.GetIsEndpointControl());
+Console.WriteLine(""sent: "" + File.ReadAllText(""" + devices.StateFile("127.0.20.2") + @""").Contains(""endpointControl=O"") + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.20.3") + @""").Contains(""endpointControl=O""));
+form.OnSystemToggleEnableEndpointControl(null, EventArgs.Empty);
+Console.WriteLine(""control: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL) + "" "" + form.GetIsEndpointControl());
+Console.WriteLine(""sent: "" + File.ReadAllText(""" + devices.StateFile("127.0.20.2") + @""").Contains(""endpointControl=F"") + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.20.3") + @""").Contains(""endpointControl=F""));
+form.OnSystemToggleEndpointAssociation(null, EventArgs.Empty);
+Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENDPOINT_ASSOCIATION) + "" "" + form.IsEndpointAssociationEnabled);
+form.OnSystemToggleEndpointAssociation(null, EventArgs.Empty);
+Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENDPOINT_ASSOCIATION) + "" "" + form.IsEndpointAssociationEnabled);
+"), home);
+
+                Assert.Contains("scanned: True 2", output);
+                Assert.Contains("control: Disable E&ndpoint Control True", output);
+                Assert.Contains("sent: True True", output);
+                Assert.Contains("control: Enable E&ndpoint Control False", output);
+                Assert.Contains("association: Disable Endpoint &Association True", output);
+                Assert.Contains("association: Enable Endpoint &Association False", output);
+                // The processors were connected for the flag only, and the flag is all they were sent.
+                Assert.Contains("5001 O", devices.Log("127.0.20.3"));
+                Assert.Contains("5001 F", devices.Log("127.0.20.3"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// The Dante helper stand-in on 127.0.0.1:5555, logging each request and its reply.
+        /// </summary>
+        sealed class DanteHelper : IDisposable
+        {
+            readonly Process process;
+            readonly StringBuilder log = new StringBuilder();
+
+            public DanteHelper()
+            {
+                process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Designer.Here, "norvivex_dante_lib.exe") + "\" v")
+                {
+                    UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                var started = new System.Threading.ManualResetEvent(false);
+                process.OutputDataReceived += (sender, args) =>
+                {
+                    lock (log) log.AppendLine(args.Data);
+                    started.Set();
+                };
+                process.BeginOutputReadLine();
+                started.WaitOne(10000);
+                if (!Log.Contains("listening"))
+                {
+                    Dispose();
+                    Assert.Fail("the Dante helper stand-in did not start: " + Log + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string Log
+            {
+                get { lock (log) return log.ToString(); }
+            }
+
+            public void Dispose()
+            {
+                if (!process.HasExited)
+                {
+                    process.Kill();
+                }
+                process.WaitForExit(5000);
+            }
+        }
+
+        /// <summary>
+        /// The device stand-in with the given devices, its state in home/devices/IP/.
+        /// </summary>
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+            readonly string state;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                state = Path.Combine(home, "devices");
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
+                    string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
+
+            public string Text(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+
+            public string Log(string ip) => Text(ip, "log.txt");
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
+            }
+        }
+    }
+}
