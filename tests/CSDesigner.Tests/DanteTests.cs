@@ -95,6 +95,14 @@ form.OnSystemToggleDynamicRoutingEnable(null, EventArgs.Empty);
 Console.WriteLine(""store enabled: "" + form.FindMenuItem(IDEForm.CommandType.SYSTEM_STORE_DANTE_SUBSCRIPTIONS).Enabled);
 form.OnSystemStoreDanteSubscriptions(null, EventArgs.Empty);
 Console.WriteLine(""power-on: "" + stage.GetProperty(""powerOnSubscription1"").GetValueString());
+// One stream's own menu stores its subscriptions and shows them (the latter in debug mode).
+AppMain.DebugMode = true;
+stage.GetProperty(""subscription2"").SetValue(""02@Lobby"");
+var streamMenu = stage.CreateContextMenu(false).MenuItems.Cast<System.Windows.Forms.MenuItem>();
+streamMenu.First(item => item.Text == ""Update Power-On Subscriptions"").PerformClick();
+streamMenu.First(item => item.Text == ""Display Subscriptions"").PerformClick();
+var shown = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.DebugWindow>().First();
+Console.WriteLine(""shown: "" + shown.DebugString.Split('\n').First(line => line.Contains(""Channel 2"")).Trim());
 form.OnToolsConnect(null, EventArgs.Empty);
 Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
 form.OnToolsConnect(null, EventArgs.Empty);
@@ -103,8 +111,11 @@ form.OnToolsConnect(null, EventArgs.Empty);
                 Assert.Contains("scanned: True 2", output);
                 Assert.Contains("store enabled: True", output);
                 Assert.Contains("power-on: 01@Lobby", output);
+                Assert.Matches(@"shown: Channel 2\s+02@Lobby\s+02@Lobby", output);
                 Assert.Contains("online: True", output);
-                Assert.Contains("01@Lobby", devices.Text("127.0.18.2", "netlist.txt"));
+                string netlist = devices.Text("127.0.18.2", "netlist.txt");
+                Assert.Contains("01@Lobby", netlist);
+                Assert.Contains("02@Lobby", netlist);
                 Assert.DoesNotContain("Exception", output);
             }
         }

@@ -241,6 +241,19 @@ namespace Norvivex.Creator.Nodes
             return output;
         }
 
+        protected override void OnTransferDanteSubscriptions(object sender, EventArgs args)
+        {
+            TransferDanteSubscriptions();
+        }
+
+        protected override void OnDisplayDanteSubscriptions(object sender, EventArgs args)
+        {
+            DebugWindow dw = new DebugWindow();
+            dw.Text += " [\"Dante Subscriptions\"]";
+            dw.DebugString = LabelString + "\r\n" + DisplayDanteSubscriptions();
+            dw.Show();
+        }
+
         public override String CreateTitleText()
         {
             return "Dante In";
