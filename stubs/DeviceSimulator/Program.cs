@@ -444,6 +444,8 @@ namespace DeviceSimulator
 						return "NETWORK_TYPE=" + networkType + ";";
 					case 3900:   // NetListErrorReq: an error when no netlist is held
 						return string.IsNullOrEmpty(netlist) ? "TRUE" : "FALSE";
+					case 5001:   // EndPointSetReq: may the designer control the device's endpoints (Dante.cs)
+						return SetEndpointControl(parameters);
 					case 5100:   // ScanReq
 						return ScanText();
 					default:
@@ -590,6 +592,7 @@ namespace DeviceSimulator
 				"networkType=" + networkType,
 				"pendingAddress=" + (pendingAddress ?? ""),
 				"reboots=" + reboots,
+				"endpointControl=" + endpointControl,
 				"clock=" + (clock ?? ""),
 				"netlistLength=" + (netlist ?? "").Length,
 				"projectFileLength=" + (projectFile == null ? 0 : projectFile.Length),
