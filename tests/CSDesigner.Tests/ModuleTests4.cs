@@ -53,21 +53,25 @@ Action<int[]> PickChannels = picks => {
 
         /// <summary>
         /// A new CRR block has a label property for each of its ports (made after its ports, as
-        /// its property list reads them); a port label set on it shows on the block's port.
+        /// its property list reads them); a port label set on it shows on the block's port. The
+        /// room combiner (GPRC) block builds its port label properties the same way.
         /// </summary>
         [Fact]
-        public void CrrBlockHasALabelPropertyForEachPort()
+        public void CrrAndGprcBlocksHaveALabelPropertyForEachPort()
         {
             string output = Run(@"
 var crr = Make(""CRR"");
-Func<string, int> Count = prefix => crr.Properties.Cast<Norvivex.Creator.Properties.CreatorProperty>().Count(p => System.Text.RegularExpressions.Regex.IsMatch(p.Name, ""^"" + prefix + ""[0-9]+$""));
-Console.WriteLine(""ports: "" + crr.GetLeftPorts().Length + ""/"" + crr.GetRightPorts().Length + "" label properties: "" + Count(""leftPortLabel"") + ""/"" + Count(""rightPortLabel""));
+Func<AbstractNode, string, int> Count = (node, prefix) => node.Properties.Cast<Norvivex.Creator.Properties.CreatorProperty>().Count(p => System.Text.RegularExpressions.Regex.IsMatch(p.Name, ""^"" + prefix + ""[0-9]+$""));
+Console.WriteLine(""ports: "" + crr.GetLeftPorts().Length + ""/"" + crr.GetRightPorts().Length + "" label properties: "" + Count(crr, ""leftPortLabel"") + ""/"" + Count(crr, ""rightPortLabel""));
 crr[""leftPortLabel2""] = ""Lectern"";
 crr[""rightPortLabel1""] = ""Ceiling"";
 Console.WriteLine(""port labels: "" + crr.GetLeftPorts()[1].Label.Text + "" / "" + crr.GetRightPorts()[0].Label.Text);
+var gprc = Make(""GPRC"");
+Console.WriteLine(""gprc ports: "" + gprc.GetLeftPorts().Length + ""/"" + gprc.GetRightPorts().Length + "" label properties: "" + Count(gprc, ""leftPortLabel"") + ""/"" + Count(gprc, ""rightPortLabel""));
 ");
             Assert.Contains("ports: 8/4 label properties: 8/4", output);
             Assert.Contains("port labels: Lectern / Ceiling", output);
+            Assert.Contains("gprc ports: 2/2 label properties: 2/2", output);
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -4119,9 +4119,18 @@ namespace Norvivex.Creator.Nodes
     }
     #endregion
 
+    /// <summary>Made once: CreatePropertyList makes the graphics of a new block before its ports are read.</summary>
+    protected override void InitializeGraphics()
+    {
+      if (Body == null)
+        base.InitializeGraphics();
+    }
+
     protected override void CreatePropertyList()
     {
       base.CreatePropertyList();
+      // The port label properties follow the ports, so a new block makes them here.
+      InitializeGraphics();
       UpdatePortLabelProperty();
     }
 
