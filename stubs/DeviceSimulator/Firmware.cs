@@ -42,8 +42,16 @@ namespace DeviceSimulator
 		void StartFirmware()
 		{
 			var address = System.Net.IPAddress.Parse(IPAddress);
-			var tftp = new UdpClient(new IPEndPoint(address, TftpPort));
-			new Thread(() => ServeTftp(tftp, address)) { IsBackground = true }.Start();
+			try
+			{
+				var tftp = new UdpClient(new IPEndPoint(address, TftpPort));
+				new Thread(() => ServeTftp(tftp, address)) { IsBackground = true }.Start();
+			}
+			catch (SocketException ex)
+			{
+				// Port 69 needs root on Linux; the rest of the device works without it.
+				Log("no TFTP server: " + ex.Message);
+			}
 			var flash = new TcpListener(address, FlashPort);
 			flash.Start();
 			new Thread(() => AcceptLoop(flash, ServeIndirect)) { IsBackground = true }.Start();
