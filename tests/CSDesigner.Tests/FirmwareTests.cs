@@ -9,8 +9,9 @@ namespace CSDesigner.Tests
     /// <summary>
     /// The firmware jobs of the main window, run in the designer's process (see Designer.Run):
     /// System > Update Firmware starting the external update tool (stubs/CSupdate), and the device
-    /// updates that the designer sends over TFTP to the device stand-in (stubs/DeviceSimulator) on
-    /// loopback addresses 127.0.9.x to 127.0.12.x.
+    /// updates that the designer sends to the device stand-in (stubs/DeviceSimulator) on loopback
+    /// addresses 127.0.9.x to 127.0.12.x: a decoder's file over TFTP, a processor's image over its
+    /// indirect link.
     /// </summary>
     public class FirmwareTests
     {
@@ -19,7 +20,6 @@ namespace CSDesigner.Tests
         {
             string home = Designer.NewHome();
             string output = Designer.Run(Designer.Prelude(home) + @"
-var started = DateTime.Now;
 form.OnSystemUpdateFirmware(null, EventArgs.Empty);
 string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ""CSupdate"", ""CSupdate.log"");
 Console.WriteLine(""tool log after return: "" + (File.Exists(log) ? File.ReadAllText(log).Trim() : ""none""));
