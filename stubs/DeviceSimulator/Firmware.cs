@@ -41,8 +41,16 @@ namespace DeviceSimulator
 		void StartFirmware()
 		{
 			var address = System.Net.IPAddress.Parse(IPAddress);
-			var tftp = new UdpClient(new IPEndPoint(address, TftpPort));
-			new Thread(() => ServeTftp(tftp, address)) { IsBackground = true }.Start();
+			try
+			{
+				var tftp = new UdpClient(new IPEndPoint(address, TftpPort));
+				new Thread(() => ServeTftp(tftp, address)) { IsBackground = true }.Start();
+			}
+			catch (SocketException ex)
+			{
+				// Port 69 needs root on Linux; the rest of the device works without it.
+				Log("no TFTP server: " + ex.Message);
+			}
 		}
 
 		#region TFTP
