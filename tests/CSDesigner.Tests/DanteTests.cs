@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace CSDesigner.Tests
@@ -58,11 +57,14 @@ Action<string> pick = text => {
 pick(""Show Ad-hoc"");
 pick(""Show Non-Dante"");
 var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
+bool discovered = false;
+dante.DanteDeviceDiscovered += (sender, args) => discovered = true;
 form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
 Console.WriteLine(""off: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_DANTE_ENABLE) + "" "" + dante.IsConnected);
 form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
 Console.WriteLine(""on: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_DANTE_ENABLE) + "" "" + dante.IsConnected);
-waitFor(() => false, 3);
+// Turned on, the designer asks the helper for the Dante devices on the network.
+Console.WriteLine(""discovered: "" + waitFor(() => discovered, 30));
 form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
 "), home);
 
@@ -71,10 +73,12 @@ form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
                 Assert.Contains("Show Non-Dante: Stage=True Lobby=True", output);
                 Assert.Contains("off: Enable Dante &Control False", output);
                 Assert.Contains("on: Disable Dante &Control True", output);
-                // Turned on, the designer asks the helper for the domain managers and their state.
-                string log = helper.Log;
-                Assert.Contains("REQ\\n78", log);
-                Assert.Contains("REQ\\n81", log);
+                Assert.Contains("discovered: True", output);
+                if (helper.Serving)
+                {
+                    // Its discovery asked the helper how many devices the ad-hoc domain holds.
+                    Assert.Contains("REQ\\n15\\n00000000-0000-0000-0000-000000000000", helper.Log);
+                }
                 Assert.DoesNotContain("Exception", output);
             }
         }
@@ -83,7 +87,6 @@ form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
         public void StoredDanteSubscriptionsReachTheProcessorAsItsPowerOnSubscriptions()
         {
             string home = Designer.NewHome();
-            using (new DanteHelper())
             using (var devices = new Devices(home, "127.0.18.255",
                 "type=ESP,ip=127.0.18.2,mac=00-0C-8A-12-00-02,fw=2.000,name=Stage,main=yes,cards=DANTE16_16",
                 "type=ESP,ip=127.0.18.3,mac=00-0C-8A-12-00-03,fw=2.000,name=Lobby,cards=DANTE16_16"))
@@ -129,12 +132,14 @@ form.OnToolsConnect(null, EventArgs.Empty);
                 "type=ESP,ip=127.0.20.3,mac=00-0C-8A-14-00-03,fw=2.000,name=Lobby,cards=IN4/OUT4"))
             {
                 string output = Designer.Run(Script(home, "127.0.20", @"
+// The flag needs no reply, so the processor may store it after the command returns.
+Func<string, string, bool> holds = (file, text) => { try { return File.ReadAllText(file).Contains(text); } catch (IOException) { return false; } };
 form.OnSystemToggleEnableEndpointControl(null, EventArgs.Empty);
 Console.WriteLine(""control: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL) + "" "" + form.GetIsEndpointControl());
-Console.WriteLine(""sent: "" + File.ReadAllText(""" + devices.StateFile("127.0.20.2") + @""").Contains(""endpointControl=O"") + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.20.3") + @""").Contains(""endpointControl=O""));
+Console.WriteLine(""sent on: "" + waitFor(() => holds(""" + devices.StateFile("127.0.20.2") + @""", ""endpointControl=O"") && holds(""" + devices.StateFile("127.0.20.3") + @""", ""endpointControl=O""), 10));
 form.OnSystemToggleEnableEndpointControl(null, EventArgs.Empty);
 Console.WriteLine(""control: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL) + "" "" + form.GetIsEndpointControl());
-Console.WriteLine(""sent: "" + File.ReadAllText(""" + devices.StateFile("127.0.20.2") + @""").Contains(""endpointControl=F"") + "" "" + File.ReadAllText(""" + devices.StateFile("127.0.20.3") + @""").Contains(""endpointControl=F""));
+Console.WriteLine(""sent off: "" + waitFor(() => holds(""" + devices.StateFile("127.0.20.2") + @""", ""endpointControl=F"") && holds(""" + devices.StateFile("127.0.20.3") + @""", ""endpointControl=F""), 10));
 form.OnSystemToggleEndpointAssociation(null, EventArgs.Empty);
 Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_ENDPOINT_ASSOCIATION) + "" "" + form.IsEndpointAssociationEnabled);
 form.OnSystemToggleEndpointAssociation(null, EventArgs.Empty);
@@ -143,11 +148,12 @@ Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_END
 
                 Assert.Contains("scanned: True 2", output);
                 Assert.Contains("control: Disable E&ndpoint Control True", output);
-                Assert.Contains("sent: True True", output);
+                Assert.Contains("sent on: True", output);
                 Assert.Contains("control: Enable E&ndpoint Control False", output);
+                Assert.Contains("sent off: True", output);
                 Assert.Contains("association: Disable Endpoint &Association True", output);
                 Assert.Contains("association: Enable Endpoint &Association False", output);
-                // The processors were connected for the flag only, and the flag is all they were sent.
+                // The processor logged both flags as it received them.
                 Assert.Contains("5001 O", devices.Log("127.0.20.3"));
                 Assert.Contains("5001 F", devices.Log("127.0.20.3"));
                 Assert.DoesNotContain("Exception", output);
@@ -155,12 +161,15 @@ Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_END
         }
 
         /// <summary>
-        /// The Dante helper stand-in on 127.0.0.1:5555, logging each request and its reply.
+        /// The Dante helper stand-in on 127.0.0.1:5555, as the designer starts it from its folder,
+        /// logging each request and its reply. Any copy serves the designer alike: when one
+        /// already holds the port (the start test's designer starts its own), this copy ends at
+        /// once, that one answers, and this one's log stays empty.
         /// </summary>
         sealed class DanteHelper : IDisposable
         {
             readonly Process process;
-            readonly StringBuilder log = new StringBuilder();
+            readonly System.Text.StringBuilder log = new System.Text.StringBuilder();
 
             public DanteHelper()
             {
@@ -168,20 +177,23 @@ Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_END
                 {
                     UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
                 });
-                var started = new System.Threading.ManualResetEvent(false);
-                process.OutputDataReceived += (sender, args) =>
+                // The first line, written once the port is held, tells whether this copy serves.
+                string first = process.StandardOutput.ReadLine();
+                Serving = first != null && first.Contains("listening");
+                if (Serving)
                 {
-                    lock (log) log.AppendLine(args.Data);
-                    started.Set();
-                };
-                process.BeginOutputReadLine();
-                started.WaitOne(10000);
-                if (!Log.Contains("listening"))
-                {
-                    Dispose();
-                    Assert.Fail("the Dante helper stand-in did not start: " + Log + process.StandardError.ReadToEnd());
+                    System.Threading.Tasks.Task.Run(() =>
+                    {
+                        string line;
+                        while ((line = process.StandardOutput.ReadLine()) != null)
+                        {
+                            lock (log) log.AppendLine(line);
+                        }
+                    });
                 }
             }
+
+            public bool Serving { get; }
 
             public string Log
             {
