@@ -3,13 +3,13 @@
 // Net/TCP/TcpCommunicator.cs (ConnectIndirect, SendIndirectMessage: STX parameters ETX on the
 // device's indirect port, replies read as plain text by Net/DeviceCommunicationListenerThread.cs)
 // and the requests of Nodes/FlexibleNetworkTypeNode.cs (SendIPAddressCore, SendGatewayMask,
-// SendGatewayAddress, SendRebootMsg).
+// SendGatewayAddress, SendRebootMsg) and Nodes/NetworkNode.3.cs (CorruptedFW).
 //
-// - TCP port 9009 on the device's address: "n" and the new address as hex octets
-//   ("n7F000509" for 127.0.5.9; "N" MAC hex address in advanced mode) is answered "nOK" ("NOK"),
-//   "nm" mask is answered "nmOK", "ng" gateway "ngOK"; "reboot" (or "reboot=ms") restarts the
-//   device: a new address takes effect, the device's sockets move there and its state goes to
-//   DIR/<new ip>/.
+// - TCP port 9009 on the device's address: "V" is answered with the firmware version; "n" and
+//   the new address as hex octets ("n7F000509" for 127.0.5.9; "N" MAC hex address in advanced
+//   mode) is answered "nOK" ("NOK"), "nm" mask is answered "nmOK", "ng" gateway "ngOK"; "reboot"
+//   (or "reboot=ms") restarts the device: a new address takes effect, the device's sockets move
+//   there and its state goes to DIR/<new ip>/.
 using System;
 using System.Globalization;
 using System.IO;
@@ -90,6 +90,12 @@ namespace DeviceSimulator
 			}
 			lock (sync)
 			{
+				if (text == "V")
+				{
+					// The firmware check (NetworkNode.CorruptedFW): a device that runs its
+					// firmware, not in recovery, reports the version.
+					return Firmware;
+				}
 				if (text.StartsWith("nm", StringComparison.Ordinal) && text.Length == 10)
 				{
 					gatewayMask = Dotted(text.Substring(2));

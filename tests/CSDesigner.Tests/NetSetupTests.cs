@@ -17,7 +17,7 @@ namespace CSDesigner.Tests
     {
         /// <summary>
         /// The script lines that wait (pumping the window's messages) until a condition holds, and
-        /// a timer that answers message boxes with their first button, printing their text.
+        /// a timer that answers message boxes with OK (or Yes), printing their titles.
         /// </summary>
         const string Helpers = @"
 using System.Linq;
@@ -32,7 +32,8 @@ boxes.Tick += (s, e) => {
     foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
     {
         Console.WriteLine(""message box: "" + f.Text);
-        f.Close();
+        var button = f.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).OfType<Button>().FirstOrDefault(b => b.Text == ""OK"" || b.Text == ""Yes"");
+        if (button != null) button.PerformClick(); else f.Close();
     }
 };
 boxes.Start();
@@ -94,8 +95,8 @@ var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManage
 foreach (string row in rows(manager)) Console.WriteLine(""found: "" + row);
 // The user ticks the processor's row, types the new last number and presses Update.
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
-typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
 Console.WriteLine(""shown: "" + string.Join(""."", new[] { ""octet1"", ""octet2"", ""octet3"", ""octet4"" }.Select(n => manager.Controls.Find(n, true)[0].Text)));
 manager.Controls.Find(""octet4"", true)[0].Text = ""9"";
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();

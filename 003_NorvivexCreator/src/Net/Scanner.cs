@@ -305,8 +305,9 @@ namespace Norvivex.Creator.Net
 
                 AccumulateScanResults = false;
 
+                // The loopback adapter counts as up: Mono reports its status as Unknown.
                 var ipRanges = new HashSet<UnicastIPAddressInformation>(NetworkInterface.GetAllNetworkInterfaces()
-                    .Where(x => OperationalStatus.Up == x.OperationalStatus)
+                    .Where(x => OperationalStatus.Up == x.OperationalStatus || NetworkInterfaceType.Loopback == x.NetworkInterfaceType)
                     .Select(x => x.GetIPProperties()).SelectMany(x => x.UnicastAddresses)
                     .Select(x => x).Where(x => AddressFamily.InterNetwork == x.Address.AddressFamily && x.Address.ToString().StartsWith(NetworkSettings.ScanAdapterPrefix)));
 
@@ -371,6 +372,8 @@ namespace Norvivex.Creator.Net
             if (udp == null) return new ScanResult[0] { }; //empty
             udp.SendTimeout = Timeout;
             udp.ReceiveTimeout = Timeout;
+            // The request goes to the broadcast address of the adapter's network.
+            udp.EnableBroadcast = true;
             try
             {
                 var data = CreatorUdpClient.Encode.GetBytes(Message);
