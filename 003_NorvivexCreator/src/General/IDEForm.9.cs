@@ -797,7 +797,7 @@ namespace Norvivex.Creator.General
             string address = GetIPAddressFromAddressIndex(addressIndex);
             // A new device (address 0.0.0.0) takes the first address from the index on that no
             // project device has; one in the project network moves as its address property says.
-            if (device is NetworkNode && !OnTheNetwork(device.IPAddress))
+            if (device is NetworkNode node && node.UsesIpAddress() && !OnTheNetwork(device.IPAddress))
                 address = GetUsableAddress(ProjectGatewayMask, address, false, out addressIndex);
             device.IPAddress = address;
         }
