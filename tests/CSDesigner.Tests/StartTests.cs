@@ -35,25 +35,26 @@ namespace CSDesigner.Tests
             var designer = Process.Start(info);
             try
             {
+                // Other tests' designers may show their windows on the same display: this one's
+                // window counts once its own log is there.
+                string log = Path.Combine(home, "data", "Norvivex Professional", "ControlSpace", "Logs", "CSD.log");
                 string windows = "";
-                for (int i = 0; i < 120 && !windows.Contains("ControlSpace Designer"); i++)
+                for (int i = 0; i < 120 && !(windows.Contains("ControlSpace Designer") && File.Exists(log)); i++)
                 {
                     Thread.Sleep(1000);
                     Assert.False(designer.HasExited, "the designer ended at start");
                     windows = Run("xwininfo", "-root -tree");
                 }
                 Assert.Contains("ControlSpace Designer", windows);
-
-                string log = Path.Combine(home, "data", "Norvivex Professional", "ControlSpace", "Logs", "CSD.log");
                 Assert.True(File.Exists(log), "no CSD.log");
-                string psx = Run("pgrep", "-f PSXService.exe");
+                string psx = Run("pgrep", "-P " + designer.Id + " -f PSXService.exe");
                 Assert.False(string.IsNullOrWhiteSpace(psx), "PSXService.exe was not started");
             }
             finally
             {
+                // Only this designer's helpers: other tests run theirs at the same time.
+                Run("pkill", "-P " + designer.Id);
                 if (!designer.HasExited) designer.Kill();
-                foreach (var name in new[] { "PSXService.exe", "PSXProxy.exe", "norvivex_dante_lib.exe" })
-                    Run("pkill", "-f " + name);
             }
         }
     }
