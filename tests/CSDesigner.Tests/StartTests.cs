@@ -47,7 +47,12 @@ namespace CSDesigner.Tests
                 }
                 Assert.Contains("ControlSpace Designer", windows);
                 Assert.True(File.Exists(log), "no CSD.log");
-                string psx = Run("pgrep", "-P " + designer.Id + " -f PSXService.exe");
+                string psx = "";
+                for (int i = 0; i < 60 && string.IsNullOrWhiteSpace(psx); i++)
+                {
+                    psx = Run("pgrep", "-P " + designer.Id + " -f PSXService.exe");
+                    if (string.IsNullOrWhiteSpace(psx)) Thread.Sleep(1000);
+                }
                 Assert.False(string.IsNullOrWhiteSpace(psx), "PSXService.exe was not started");
             }
             finally
