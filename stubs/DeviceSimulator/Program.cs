@@ -119,7 +119,7 @@ namespace DeviceSimulator
 	/// <summary>
 	/// One device: its identity, what it was sent, and its sockets.
 	/// </summary>
-	class Device
+	partial class Device
 	{
 		const char STX = '\x02';
 		const char ETX = '\x03';
@@ -430,6 +430,8 @@ namespace DeviceSimulator
 						return string.IsNullOrEmpty(netlist) ? "TRUE" : "FALSE";
 					case 5100:   // ScanReq
 						return ScanText();
+					case 5600:   // PSXProxiesStatus (Tools.cs)
+						return PSXProxiesStatus();
 					default:
 						return "NORMAL";
 				}
