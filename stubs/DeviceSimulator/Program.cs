@@ -193,6 +193,7 @@ namespace DeviceSimulator
 			var monitor = new TcpListener(address, MonitorPort);
 			monitor.Start();
 			new Thread(() => AcceptLoop(monitor, ServeLevelMonitor)) { IsBackground = true }.Start();
+			StartTcpScan(address);
 		}
 
 		#region Scan
