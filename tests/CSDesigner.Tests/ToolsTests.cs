@@ -234,7 +234,7 @@ form.OnToolsConnect(null, EventArgs.Empty);
 var run = form.FindMenuItem(IDEForm.CommandType.TOOLS_TOGGLE_RUN_PSXPROXY);
 var without = form.FindMenuItem(IDEForm.CommandType.TOOLS_TOGGLE_RUN_WITHOUT_PSXPROXY);
 form.UpdateToolsCommandState();
-Console.WriteLine(""amplifier: "" + form.GetAbstractNodes<Gonzo>().Count(g => g.IsPowerShareX));
+Console.WriteLine(""amplifier: "" + form.GetAbstractNodes<Gonzo>().Count(g => g.IsPowerShareX) + "" "" + form.GetAbstractNodes<Gonzo>()[0].LabelString);
 Console.WriteLine(""menus: "" + run.Text + "" "" + run.Enabled + "" "" + run.Checked + "", "" + without.Text + "" "" + without.Enabled + "" "" + without.Checked);
 form.OnToolsRunPSXProxy(null, EventArgs.Empty);
 form.OnToolsRunWithoutPSXProxy(null, EventArgs.Empty);
@@ -261,7 +261,8 @@ form.OnToolsConnect(null, EventArgs.Empty);
 ", home);
 
                 Assert.Contains("scanned: True 1", output);
-                Assert.Contains("amplifier: 1", output);
+                // The scan names the amplifier as the device's own API gives its name.
+                Assert.Contains("amplifier: 1 Amp", output);
                 Assert.Contains("menus: Run PSX Proxy on PC True False, Run without PSX Proxy False False", output);
                 Assert.Contains("on the PC: PCProxyOnly True, True True", output);
                 Assert.Contains("opened: PCProxyOnly True proxy at localhost", output);
