@@ -196,6 +196,7 @@ namespace DeviceSimulator
 			new Thread(() => AcceptLoop(monitor, ServeLevelMonitor)) { IsBackground = true }.Start();
 			StartIndirect(address, listener, monitor);
 			StartFirmware();
+			StartTcpScan(address);
 		}
 
 		#region Scan
@@ -448,6 +449,8 @@ namespace DeviceSimulator
 						return SetEndpointControl(parameters);
 					case 5100:   // ScanReq
 						return ScanText();
+					case 5600:   // PSXProxiesStatus (Tools.cs)
+						return PSXProxiesStatus();
 					default:
 						return "NORMAL";
 				}
