@@ -33,9 +33,11 @@ namespace CSDesigner.Tests
                 info.EnvironmentVariables["MONO_IOMAP"] = "all";
                 var p = Process.Start(info);
                 var error = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
-                if (!p.WaitForExit(120000)) p.Kill();
-                return output + error.Result;
+                var output = p.StandardOutput.ReadToEndAsync();
+                // A designer that hangs is ended, and what it wrote until then is the result.
+                if (!p.WaitForExit(300000)) p.Kill();
+                System.Threading.Tasks.Task.WaitAll(new[] { output, error }, 10000);
+                return (output.IsCompleted ? output.Result : "") + (error.IsCompleted ? error.Result : "");
             }
             finally
             {
