@@ -77,7 +77,16 @@ namespace Northwoods.Go
             int page = myPrintPage;
             int h = page % hmax, v = page / hmax;
 
-            Graphics g = e.Graphics;
+            // Mono's printer graphics place text 100/72 too far from the page's corner, so a page
+            // for the printer is drawn first on a bitmap of 300 dots an inch, as the preview draws it.
+            Bitmap sheet = pd != null && !pd.PrintController.IsPreview ? new Bitmap(e.PageBounds.Width * 3, e.PageBounds.Height * 3) : null;
+            sheet?.SetResolution(100, 100);
+            Graphics g = sheet != null ? Graphics.FromImage(sheet) : e.Graphics;
+            if (sheet != null)
+            {
+                g.Clear(Color.White);
+                g.ScaleTransform(3, 3);
+            }
             RectangleF area = new RectangleF(docBounds.X + h * pageW, docBounds.Y + v * pageH, pageW, pageH);
             var state = g.Save();
             g.SetClip(margins);
@@ -95,6 +104,12 @@ namespace Northwoods.Go
                 g.Restore(state);
             }
             PrintDecoration(g, e, h, hmax, v, vmax);
+            if (sheet != null)
+            {
+                g.Dispose();
+                e.Graphics.DrawImage(sheet, e.PageBounds);
+                sheet.Dispose();
+            }
 
             myPrintPage++;
             e.HasMorePages = myPrintPage < hmax * vmax;

@@ -1,0 +1,141 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// File > Print and Print Preview of the main window on a DSP's graph, to the PDF printer that
+    /// .ci/run sets up: a CUPS daemon of its own on /tmp/cups-pdf/cups.sock whose queue writes each
+    /// job as a PDF into /tmp/cups-pdf/out. The designer's process reaches it through the
+    /// client.conf in its home (the machine's usual CUPS has no printer, as the no-printer test
+    /// wants). Where that daemon is not there, the tests say so and assert nothing.
+    /// </summary>
+    public class PrintTests
+    {
+        const string Cups = "/tmp/cups-pdf";
+        readonly ITestOutputHelper log;
+
+        public PrintTests(ITestOutputHelper log)
+        {
+            this.log = log;
+        }
+
+        /// <summary>A DSP's graph in the current view, two pages wide: an AGC at each end.</summary>
+        const string Graph = @"
+form.ChangeCurrentView(dsp);
+AddBlock(""AGC"", 100, 100);
+AddBlock(""AGC"", 1000, 100);
+";
+
+        /// <summary>A home whose CUPS client asks the PDF printer's daemon; null without it.</summary>
+        string PrinterHome()
+        {
+            if (!File.Exists(Path.Combine(Cups, "cups.sock")))
+            {
+                log.WriteLine("No PDF printer installed (" + Cups + "/cups.sock is missing): nothing asserted.");
+                return null;
+            }
+            string home = Designer.NewHome();
+            Directory.CreateDirectory(Path.Combine(home, ".cups"));
+            File.WriteAllText(Path.Combine(home, ".cups", "client.conf"), "ServerName " + Cups + "/cups.sock\n");
+            return home;
+        }
+
+        /// <summary>
+        /// Print of a graph two pages wide (a block at each end) asks for the printer (its dialog's
+        /// OK is pressed) and the printer writes a PDF of two pages, each with its block's label drawn
+        /// in its place.
+        /// </summary>
+        [Fact]
+        public void PrintWritesTheGraphToThePrinter()
+        {
+            string home = PrinterHome();
+            if (home == null) return;
+            DateTime start = DateTime.Now.AddSeconds(-1);
+
+            string output = GraphTests.Run(home, Graph + @"
+var pressOk = new Timer { Interval = 1500 };
+pressOk.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) { pressOk.Stop(); Console.WriteLine(""dialog: "" + f.Text); f.AcceptButton.PerformClick(); } };
+pressOk.Start();
+form.OnFilePrint(null, EventArgs.Empty);
+");
+            Assert.Contains("dialog: Print", output);
+            Assert.DoesNotContain("Exception", output);
+
+            string pdf = null;
+            for (int i = 0; i < 60 && pdf == null; i++)
+            {
+                Thread.Sleep(1000);
+                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start && Tool("pdfinfo", f).Contains("Pages:"));
+            }
+            Assert.NotNull(pdf);
+            Assert.Matches(@"Pages:\s+2\n", Tool("pdfinfo", pdf));
+            // Each block's label "AGC 1" under its body, where the preview draws it: 1.25 inches
+            // in on page 1, 4 inches in on page 2.
+            Assert.True(Ink(pdf, 1, 125, 158, 50, 24) > 10, "page 1 shows the first block's label");
+            Assert.True(Ink(pdf, 2, 400, 158, 50, 24) > 10, "page 2 shows the second block's label");
+        }
+
+        /// <summary>
+        /// Print Preview of the graph two pages wide opens the preview with its two pages drawn.
+        /// </summary>
+        [Fact]
+        public void PrintPreviewShowsThePage()
+        {
+            string home = PrinterHome();
+            if (home == null) return;
+
+            string output = GraphTests.Run(home, Graph + @"
+var look = new Timer { Interval = 1500 };
+look.Tick += (s, e) => {
+  foreach (var f in Application.OpenForms.OfType<PrintPreviewDialog>().ToList()) {
+    look.Stop();
+    var pages = (System.Drawing.Printing.PreviewPageInfo[])typeof(PrintPreviewControl).GetField(""page_infos"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f.PrintPreviewControl);
+    var page = (Bitmap)pages[0].Image;
+    int inked = 0;
+    for (int x = 0; x < page.Width; x += 2) for (int y = 0; y < page.Height; y += 2) if (page.GetPixel(x, y).GetBrightness() < 0.5f) inked++;
+    Console.WriteLine(""preview: "" + f.Text + "", pages "" + pages.Length + "", inked "" + (inked > 20));
+    f.Close();
+  } };
+look.Start();
+form.OnFilePrintPreview(null, EventArgs.Empty);
+");
+            Assert.Contains("preview: , pages 2, inked True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        static string Tool(string name, string arguments)
+        {
+            var p = Process.Start(new ProcessStartInfo(name, "\"" + arguments + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+
+        /// <summary>
+        /// Dark dots of a page of a PDF in a rectangle given in hundredths of an inch from the
+        /// page's corner, the page drawn at 50 dots an inch.
+        /// </summary>
+        static int Ink(string pdf, int page, int x, int y, int width, int height)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "print-" + Guid.NewGuid().ToString("N"));
+            Process.Start("pdftoppm", "-f " + page + " -l " + page + " -r 50 -gray -singlefile \"" + pdf + "\" " + root).WaitForExit();
+            byte[] pgm = File.ReadAllBytes(root + ".pgm");
+            File.Delete(root + ".pgm");
+            // "P5\n<width> <height>\n255\n", then one byte a dot.
+            string[] header = System.Text.Encoding.ASCII.GetString(pgm, 0, 40).Split('\n');
+            int w = int.Parse(header[1].Split(' ')[0]);
+            int start = header[0].Length + header[1].Length + header[2].Length + 3;
+            int ink = 0;
+            for (int row = y / 2; row < (y + height) / 2; row++)
+                for (int col = x / 2; col < (x + width) / 2; col++)
+                    if (pgm[start + row * w + col] < 128) ink++;
+            return ink;
+        }
+    }
+}
