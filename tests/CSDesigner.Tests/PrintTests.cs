@@ -9,11 +9,12 @@ using Xunit.Abstractions;
 namespace CSDesigner.Tests
 {
     /// <summary>
-    /// File > Print and Print Preview of the main window on a DSP's graph, to the PDF printer that
-    /// .ci/run sets up: a CUPS daemon of its own on /tmp/cups-pdf/cups.sock whose queue writes each
-    /// job as a PDF into /tmp/cups-pdf/out. The designer's process reaches it through the
-    /// client.conf in its home (the machine's usual CUPS has no printer, as the no-printer test
-    /// wants). Where that daemon is not there, the tests say so and assert nothing.
+    /// File > Export of the main window, and its Print and Print Preview of a DSP's graph to the
+    /// PDF printer that .ci/run sets up: a CUPS daemon of its own on /tmp/cups-pdf/cups.sock whose
+    /// queue writes each job as a PDF into /tmp/cups-pdf/out. The designer's process reaches it
+    /// through the client.conf in its home (the machine's usual CUPS has no printer, as the
+    /// no-printer test wants). Where that daemon is not there, the print tests say so and assert
+    /// nothing.
     /// </summary>
     public class PrintTests
     {
@@ -107,6 +108,30 @@ form.OnFilePrintPreview(null, EventArgs.Empty);
 ");
             Assert.Contains("preview: , pages 2, inked True", output);
             Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// File > Export asks for a file name (typed into its Save As dialog, Save pressed) and
+        /// writes the project there as CSV: the device and, one column in, its block.
+        /// </summary>
+        [Fact]
+        public void ExportWritesTheProjectAsCsv()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "project.csv");
+            string output = GraphTests.Run(home, @"
+AddBlock(""AGC"", 100, 100);
+var save = new Timer { Interval = 1500 };
+save.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) {
+  save.Stop(); Console.WriteLine(""dialog: "" + f.Text);
+  f.Controls.OfType<ComboBox>().First(c => c.Text == """").Text = """ + file + @""";
+  f.AcceptButton.PerformClick(); } };
+save.Start();
+form.OnFileExport(null, EventArgs.Empty);
+");
+            Assert.Contains("dialog: Save As", output);
+            Assert.DoesNotContain("Exception", output);
+            Assert.StartsWith("\"Project\"\r\n,\"Devices\"\r\n,,ESP,\"ESP 1\"\r\n,,,AGC,\"AGC 1\"\r\n", File.ReadAllText(file));
         }
 
         static string Tool(string name, string arguments)
