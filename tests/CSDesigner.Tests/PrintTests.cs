@@ -9,12 +9,12 @@ using Xunit.Abstractions;
 namespace CSDesigner.Tests
 {
     /// <summary>
-    /// File > Export of the main window, and its Print and Print Preview of a DSP's graph to the
-    /// PDF printer that .ci/run sets up: a CUPS daemon of its own on /tmp/cups-pdf/cups.sock whose
-    /// queue writes each job as a PDF into /tmp/cups-pdf/out. The designer's process reaches it
-    /// through the client.conf in its home (the machine's usual CUPS has no printer, as the
-    /// no-printer test wants). Where that daemon is not there, the print tests say so and assert
-    /// nothing.
+    /// File > Export of the main window, the wire colours it keeps in the project, and its Print
+    /// and Print Preview of a DSP's graph to the PDF printer that .ci/run sets up: a CUPS daemon
+    /// of its own on /tmp/cups-pdf/cups.sock whose queue writes each job as a PDF into
+    /// /tmp/cups-pdf/out. The designer's process reaches it through the client.conf in its home
+    /// (the machine's usual CUPS has no printer, as the no-printer test wants). Where that daemon
+    /// is not there, the print tests say so and assert nothing.
     /// </summary>
     public class PrintTests
     {
@@ -132,6 +132,29 @@ form.OnFileExport(null, EventArgs.Empty);
             Assert.Contains("dialog: Save As", output);
             Assert.DoesNotContain("Exception", output);
             Assert.StartsWith("\"Project\"\r\n,\"Devices\"\r\n,,ESP,\"ESP 1\"\r\n,,,AGC,\"AGC 1\"\r\n", File.ReadAllText(file));
+        }
+
+        /// <summary>
+        /// The wire colours that the Wire Colors window gives the main window through its view
+        /// model (the window is WPF, which does not run here) go into the saved project and come
+        /// back when it is opened.
+        /// </summary>
+        [Fact]
+        public void WireColoursAreSavedWithTheProject()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "colours.cdp");
+            string output = GraphTests.Run(home, @"
+var colours = new Norvivex.Creator.General.ViewModels.WireColorViewModel(form);
+colours.AudioWireColor = Color.Orange; colours.NetworkWireColor = Color.Red; colours.LogicWireColor = Color.Purple;
+form.DoFileSave(""" + file + @""", false);
+colours.AudioWireColor = Color.Black; colours.NetworkWireColor = Color.Green; colours.LogicWireColor = Color.Blue;
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""opened: "" + form.AudioWireColor.Name + "","" + form.NetworkWireColor.Name + "","" + form.LogicWireColor.Name);
+");
+            Assert.Contains("opened: Orange,Red,Purple", output);
+            Assert.DoesNotContain("Exception", output);
         }
 
         static string Tool(string name, string arguments)
