@@ -95,8 +95,10 @@ form.OnFilePrint(null, EventArgs.Empty);
 var look = new Timer { Interval = 1500 };
 look.Tick += (s, e) => {
   foreach (var f in Application.OpenForms.OfType<PrintPreviewDialog>().ToList()) {
-    look.Stop();
+    // The preview draws its pages when it is first laid out.
     var pages = (System.Drawing.Printing.PreviewPageInfo[])typeof(PrintPreviewControl).GetField(""page_infos"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f.PrintPreviewControl);
+    if (pages == null) return;
+    look.Stop();
     var page = (Bitmap)pages[0].Image;
     int inked = 0;
     for (int x = 0; x < page.Width; x += 2) for (int y = 0; y < page.Height; y += 2) if (page.GetPixel(x, y).GetBrightness() < 0.5f) inked++;
@@ -106,7 +108,7 @@ look.Tick += (s, e) => {
 look.Start();
 form.OnFilePrintPreview(null, EventArgs.Empty);
 ");
-            Assert.Contains("preview: , pages 2, inked True", output);
+            Assert.True(output.Contains("preview: , pages 2, inked True"), output);
             Assert.DoesNotContain("Exception", output);
         }
 
