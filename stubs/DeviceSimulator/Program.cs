@@ -22,6 +22,7 @@
 // - TCP port (monitor=) on the device's address: the level monitor. A start request
 //   (length, 0, count, interval, module ids) makes the device send level packets for those
 //   modules every interval until an end request (length, 1) or the link closes.
+// - Firmware updates (TFTP and the flash request): see Firmware.cs.
 // The program runs until it is killed or its standard input closes.
 using System;
 using System.Collections.Generic;
@@ -119,7 +120,7 @@ namespace DeviceSimulator
 	/// <summary>
 	/// One device: its identity, what it was sent, and its sockets.
 	/// </summary>
-	class Device
+	partial class Device
 	{
 		const char STX = '\x02';
 		const char ETX = '\x03';
@@ -193,23 +194,30 @@ namespace DeviceSimulator
 			var monitor = new TcpListener(address, MonitorPort);
 			monitor.Start();
 			new Thread(() => AcceptLoop(monitor, ServeLevelMonitor)) { IsBackground = true }.Start();
+			StartIndirect(address, listener, monitor);
+			StartFirmware();
 		}
 
 		#region Scan
 
 		void ScanLoop()
 		{
+			UdpClient socket = scanSocket;
 			while (true)
 			{
 				IPEndPoint from = null;
 				byte[] data;
 				try
 				{
-					data = scanSocket.Receive(ref from);
+					data = socket.Receive(ref from);
 				}
 				catch (SocketException)
 				{
 					continue;
+				}
+				catch (ObjectDisposedException)
+				{
+					return;   // the device moved to another address
 				}
 				if (Wire.GetString(data) == "Scan")
 				{
@@ -239,7 +247,15 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				TcpClient client = listener.AcceptTcpClient();
+				TcpClient client;
+				try
+				{
+					client = listener.AcceptTcpClient();
+				}
+				catch (Exception)
+				{
+					return;   // stopped: the device moved to another address
+				}
 				new Thread(() =>
 				{
 					try
@@ -428,6 +444,8 @@ namespace DeviceSimulator
 						return "NETWORK_TYPE=" + networkType + ";";
 					case 3900:   // NetListErrorReq: an error when no netlist is held
 						return string.IsNullOrEmpty(netlist) ? "TRUE" : "FALSE";
+					case 5001:   // EndPointSetReq: may the designer control the device's endpoints (Dante.cs)
+						return SetEndpointControl(parameters);
 					case 5100:   // ScanReq
 						return ScanText();
 					default:
@@ -574,6 +592,7 @@ namespace DeviceSimulator
 				"networkType=" + networkType,
 				"pendingAddress=" + (pendingAddress ?? ""),
 				"reboots=" + reboots,
+				"endpointControl=" + endpointControl,
 				"clock=" + (clock ?? ""),
 				"netlistLength=" + (netlist ?? "").Length,
 				"projectFileLength=" + (projectFile == null ? 0 : projectFile.Length),

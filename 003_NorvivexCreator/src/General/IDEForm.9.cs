@@ -443,6 +443,18 @@ namespace Norvivex.Creator.General
         private void AddGonzoNode(ref Gonzo gonzo)
         {
             AddGonzoView(gonzo);
+
+            // A new amplifier's input and output blocks (made for its slot cards) go into its
+            // view, as a new processor's do in AddESPNode; one read from a file brings its own.
+            if (!ProjectFileDeserializer.IsDeserializing)
+            {
+                GraphView view = FindCompositeView(gonzo);
+                foreach (IONode node in gonzo.GetInputNodes().Concat(gonzo.GetOutputNodes()))
+                {
+                    if (node != null && !view.Document.Contains(node))
+                        view.Document.Add(node);
+                }
+            }
         }
 
         private void GraphDoc_Changed(object sender, GoChangedEventArgs args)
@@ -760,6 +772,10 @@ namespace Norvivex.Creator.General
             set
             {
                 NetworkAddress.NetworkAddressPrefix = value;
+                // The project's devices keep their host part in the new network, as a project
+                // file's devices do when it opens (ConvertAddress).
+                foreach (NetworkNode device in GetAbstractNodes<NetworkNode>().Where(IsNetworkedNode))
+                    device.IPAddress = ConvertAddress(device.IPAddress);
                 ProjectNetworkChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -790,7 +806,12 @@ namespace Norvivex.Creator.General
 
         public void SetIPAddressFromIndex(NetworkDevice device, int addressIndex)
         {
-            device.IPAddress = GetIPAddressFromAddressIndex(addressIndex);
+            string address = GetIPAddressFromAddressIndex(addressIndex);
+            // A new device (address 0.0.0.0) takes the first address from the index on that no
+            // project device has; one in the project network moves as its address property says.
+            if (device is NetworkNode node && node.UsesIpAddress() && !OnTheNetwork(device.IPAddress))
+                address = GetUsableAddress(ProjectGatewayMask, address, false, out addressIndex);
+            device.IPAddress = address;
         }
 
         /// <summary>
