@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 
 namespace CSDesigner.Tests
 {
@@ -31,13 +32,20 @@ namespace CSDesigner.Tests
                 info.EnvironmentVariables["HOME"] = home;
                 info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, "data");
                 info.EnvironmentVariables["MONO_IOMAP"] = "all";
-                var p = Process.Start(info);
-                var error = p.StandardError.ReadToEndAsync();
-                var output = p.StandardOutput.ReadToEndAsync();
-                // A designer that hangs is ended, and what it wrote until then is the result.
+                // The output is taken line by line as it comes: the helper processes that the
+                // designer starts keep its output open after it ends, and a designer that hangs is
+                // ended; what it wrote until then is the result.
+                var output = new StringBuilder();
+                var error = new StringBuilder();
+                var p = new Process { StartInfo = info };
+                p.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
+                p.ErrorDataReceived += (sender, e) => { if (e.Data != null) lock (error) error.Append(e.Data).Append('\n'); };
+                p.Start();
+                p.BeginOutputReadLine();
+                p.BeginErrorReadLine();
                 if (!p.WaitForExit(300000)) p.Kill();
-                System.Threading.Tasks.Task.WaitAll(new[] { output, error }, 10000);
-                return (output.IsCompleted ? output.Result : "") + (error.IsCompleted ? error.Result : "");
+                System.Threading.Thread.Sleep(1000);
+                lock (output) lock (error) return output.ToString() + error;
             }
             finally
             {
