@@ -252,7 +252,7 @@ namespace Norvivex.Creator.PanelObjects
 		/// <summary>The links to the properties of one object.</summary>
 		public RemoteProperty[] GetRemoteProperties(ICreatorObject srcOwner)
 		{
-			return _remoteProperties.Where(r => r.SrcProperty != null && r.SrcProperty.OwnerObject == srcOwner).ToArray();
+			return _remoteProperties.Where(r => r.SrcPanelProperty.OwnerObject == srcOwner).ToArray();
 		}
 
 		public RemoteProperty GetRemoteProperty(ICreatorObject srcOwner, string propertyName)
@@ -387,9 +387,9 @@ namespace Norvivex.Creator.PanelObjects
 		/// </summary>
 		public virtual void AddRemoteProperty(RemoteProperty remoteProperty)
 		{
-			if (remoteProperty == null || remoteProperty.SrcProperty == null || remoteProperty.LinkType == LinkType.UNKNOWN)
+			if (remoteProperty == null || remoteProperty.LinkType == LinkType.UNKNOWN)
 				return;
-			int index = _remoteProperties.FindIndex(r => r.SrcProperty == remoteProperty.SrcProperty);
+			int index = _remoteProperties.FindIndex(r => r.SrcPanelProperty == remoteProperty.SrcPanelProperty);
 			if (index >= 0)
 			{
 				RemoteProperty old = _remoteProperties[index];
@@ -438,7 +438,7 @@ namespace Norvivex.Creator.PanelObjects
 			}
 			else if (remoteObject is CreatorProperty)
 			{
-				foreach (RemoteProperty remote in _remoteProperties.Where(r => r.SrcProperty == remoteObject).ToArray())
+				foreach (RemoteProperty remote in _remoteProperties.Where(r => r.SrcPanelProperty == remoteObject).ToArray())
 					RemoveRemoteProperty(remote);
 			}
 			else if (remoteObject is ICreatorObject)
@@ -742,10 +742,14 @@ namespace Norvivex.Creator.PanelObjects
 			if (targetType == AssignTargetType.Property)
 			{
 				XmlAttribute propAttr = assignNode.Attributes["targetProp"];
-				AbstractNode target = project.MatchNodeFromID(targetId, nodes);
+				// "PSL" and a list index names a property of a panel list (its selection).
+				int listIndex;
+				ICreatorObject target = targetId.StartsWith(PanelList.NETLIST_NODE_NAME) && int.TryParse(targetId.Substring(PanelList.NETLIST_NODE_NAME.Length), out listIndex)
+					? GetAt(project.ProjectPanelLists, inMerge && remapIndex != null ? remapIndex(AssignTargetType.PanelList, listIndex) : listIndex)
+					: (ICreatorObject)project.MatchNodeFromID(targetId, nodes);
 				if (target == null || propAttr == null)
 					return;
-				NodeProperty srcProperty = target.GetProperty(propAttr.Value) as NodeProperty;
+				CreatorProperty srcProperty = target.GetProperty(propAttr.Value);
 				if (srcProperty == null)
 					return;
 				RemoteProperty remote = RemoteProperty.CreateInstance(this, srcProperty, linkType);

@@ -20,10 +20,11 @@ namespace Norvivex.Creator.Properties
         /// <summary>The node's property changed.</summary>
         public event RemotePropertyEventHandler RemoteValueChanged;
 
-        protected RemoteProperty(ICreatorObject ownerObject, NodeProperty srcProperty, LinkType linkType)
+        protected RemoteProperty(ICreatorObject ownerObject, CreatorProperty srcProperty, LinkType linkType)
             : base(srcProperty.Attributes.Cast<Attribute>().ToArray(), ownerObject, srcProperty.Info)
         {
-            SrcProperty = srcProperty;
+            SrcProperty = srcProperty as NodeProperty;
+            SrcPanelProperty = srcProperty;
             LinkType = linkType;
             BrowsableTree = srcProperty.BrowsableTree;
             LimitProperty = srcProperty.LimitProperty != null ? srcProperty.LimitProperty.Clone(this) : null;
@@ -32,7 +33,7 @@ namespace Norvivex.Creator.Properties
         }
 
         /// <summary>Returns null when there is no source property.</summary>
-        public static RemoteProperty CreateInstance(ICreatorObject ownerObject, NodeProperty srcProperty, LinkType linkType)
+        public static RemoteProperty CreateInstance(ICreatorObject ownerObject, CreatorProperty srcProperty, LinkType linkType)
         {
             if (srcProperty == null)
                 return null;
@@ -44,7 +45,7 @@ namespace Norvivex.Creator.Properties
         {
             if (other == null)
                 return null;
-            RemoteProperty copy = new RemoteProperty(other.OwnerObject, other.SrcProperty, other.LinkType);
+            RemoteProperty copy = new RemoteProperty(other.OwnerObject, other.SrcPanelProperty, other.LinkType);
             copy.CopyStateFrom(other);
             return copy;
         }
@@ -56,17 +57,15 @@ namespace Norvivex.Creator.Properties
                 LimitProperty = other.LimitProperty.Clone(this);
         }
 
+        /// <summary>The source property when it is a node's (null for a panel object's).</summary>
         public NodeProperty SrcProperty { get; private set; }
         /// <summary>The source property as a property of any object (a panel object's too).</summary>
-        public CreatorProperty SrcPanelProperty
-        {
-            get { return SrcProperty; }
-        }
+        public CreatorProperty SrcPanelProperty { get; private set; }
         public LinkType LinkType { get; set; }
 
         public override TypeConverter Converter
         {
-            get { return SrcProperty.Converter; }
+            get { return SrcPanelProperty.Converter; }
         }
 
         private void OnSrcPropertyValueChanged(object sender, CreatorPropertyEventArgs args)
@@ -77,7 +76,7 @@ namespace Norvivex.Creator.Properties
         /// <summary>Stops following the node's property.</summary>
         public void Dispose()
         {
-            SrcProperty.ValueChanged -= OnSrcPropertyValueChanged;
+            SrcPanelProperty.ValueChanged -= OnSrcPropertyValueChanged;
         }
 
         public void Flushback(bool forced, bool updateRemoteProp, bool allowQueryUser)
@@ -93,11 +92,11 @@ namespace Norvivex.Creator.Properties
         public virtual void Flushback(bool forced, bool updateRemoteProp, bool allowQueryUser, object destGroup)
         {
             object value = GetValue();
-            if (!forced && Equals(SrcProperty.GetValue(), value))
+            if (!forced && Equals(SrcPanelProperty.GetValue(), value))
                 return;
-            SrcProperty.SetValue(null, value, true, true, true, forced);
+            SrcPanelProperty.SetValue(null, value, true, true, true, forced);
             if (updateRemoteProp)
-                SetValue(null, SrcProperty.GetValue(), false, false, false, false);
+                SetValue(null, SrcPanelProperty.GetValue(), false, false, false, false);
         }
 
         public override CreatorTreeNode CreateTreeNode(AbstractNode srcNode = null)
@@ -111,12 +110,12 @@ namespace Norvivex.Creator.Properties
         public override bool Equals(object obj)
         {
             RemoteProperty other = obj as RemoteProperty;
-            return other != null && other.GetType() == GetType() && other.OwnerObject == OwnerObject && other.SrcProperty == SrcProperty;
+            return other != null && other.GetType() == GetType() && other.OwnerObject == OwnerObject && other.SrcPanelProperty == SrcPanelProperty;
         }
 
         public override int GetHashCode()
         {
-            return SrcProperty.GetHashCode();
+            return SrcPanelProperty.GetHashCode();
         }
     }
 
@@ -126,7 +125,7 @@ namespace Norvivex.Creator.Properties
     public class SnapshotRemoteProperty : RemoteProperty
     {
         protected SnapshotRemoteProperty(RemoteProperty other)
-            : base(other.OwnerObject, other.SrcProperty, LinkType.SNAPSHOT)
+            : base(other.OwnerObject, other.SrcPanelProperty, LinkType.SNAPSHOT)
         {
             CopyStateFrom(other);
         }

@@ -273,7 +273,7 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 
 			foreach (RemoteProperty remote in _copySource.GetRemoteProperties())
 			{
-				RemoteProperty copy = RemoteProperty.CreateInstance(this, remote.SrcProperty, remote.LinkType);
+				RemoteProperty copy = RemoteProperty.CreateInstance(this, remote.SrcPanelProperty, remote.LinkType);
 				if (copy == null)
 					continue;
 				if (!defaultParams)
@@ -298,7 +298,7 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 			foreach (RemoteProperty remote in GetRemoteProperties())
 			{
 				items.Add(remote);
-				names.Add((remote.SrcProperty.OwnerObject != null ? remote.SrcProperty.OwnerObject.LabelString : "") + ": " + remote.DisplayName);
+				names.Add((remote.SrcPanelProperty.OwnerObject != null ? remote.SrcPanelProperty.OwnerObject.LabelString : "") + ": " + remote.DisplayName);
 			}
 			foreach (RemotePanelObject remote in GetRemotePanelObjects())
 			{
@@ -473,6 +473,9 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 				foreach (RemoteProperty member in rcGroup.GetRemoteProperties())
 					AddSnapshotRemoteRCGroup(rcGroup, TakeValueNow(member));
 			}
+			// A panel list is stored with its selection, which the recall writes back.
+			else if (src is PanelList && GetRemoteProperties(src).Length == 0)
+				AddRemoteProperty(RemoteProperty.CreateInstance(this, src.GetProperty(PROP_SELECTION), LinkType.SNAPSHOT));
 		}
 
 		/// <summary>
@@ -514,6 +517,8 @@ namespace Norvivex.Creator.PanelObjects.ParameterSets
 				}
 				rcSnapshot.Dispose();
 			}
+			if (src is PanelList)
+				RemoveRemoteObject(src.GetProperty(PROP_SELECTION));
 		}
 
 		private static void DisposeSnapshotObject(object snapshotRemoteObject)
