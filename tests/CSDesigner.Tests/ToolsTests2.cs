@@ -1,0 +1,127 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The main window's device commands of the tools group (reboot a device; an amplifier's
+    /// alarms and monitoring), run in the designer's process (see Designer.Run) against the device
+    /// stand-in (stubs/DeviceSimulator) on 127.0.29.x to 127.0.32.x.
+    /// </summary>
+    public class ToolsTests2
+    {
+        /// <summary>
+        /// Answers the dialogs that the steps open from a timer of the window's message loop (see
+        /// ToolsTests) and waits, pumping the messages, until a condition holds.
+        /// </summary>
+        const string Driver = @"
+using System.Linq;
+using System.Windows.Forms;
+class Driver {
+  public static Func<Form, bool> OnDialog;
+  static Timer timer;
+  public static void Start() { timer = new Timer { Interval = 300 }; timer.Tick += Tick; timer.Start(); }
+  public static string Texts(Control c) {
+    var message = c.GetType().GetField(""msgbox_text"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+    return message != null ? (string)message.GetValue(c) : c.Text + "" ["" + string.Join("" ; "", c.Controls.Cast<Control>().Select(Texts)) + ""]"";
+  }
+  public static T Find<T>(Control parent, Func<T, bool> match) where T : Control {
+    foreach (Control c in parent.Controls) { var t = c as T; if (t != null && match(t)) return t; var f = Find(c, match); if (f != null) return f; }
+    return null;
+  }
+  public static bool Press(Form f, string button) { var b = Find<Button>(f, x => x.Text == button); if (b == null) return false; b.PerformClick(); return true; }
+  static void Tick(object s, EventArgs e) {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) {
+      if (f.Visible && (f.Modal || f.GetType().Name.Contains(""MessageBox"")) && !(f is Norvivex.Creator.Views.ProgressBarWindow)) {
+        Console.WriteLine(""dialog: "" + f.Text + "": "" + Texts(f).Replace(""\n"", "" ""));
+        if (OnDialog == null || !OnDialog(f)) f.Close();
+        return;
+      }
+    }
+  }
+}
+Driver.Start();
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+";
+
+        static string Scan(string network)
+        {
+            return @"
+form.ProjectNetworkAddress = """ + network + @".0"";
+form.OnToolsScan(null, EventArgs.Empty);
+Console.WriteLine(""scanned: "" + waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60) + "" "" + form.GetAbstractNodes<NetworkNode>().Count);
+";
+        }
+
+        [Fact]
+        public void TheMainWindowRebootsADevice()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.29.255", "type=ESP,ip=127.0.29.2,mac=00-0C-8A-1D-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Designer.Prelude(home) + Driver + Scan("127.0.29") + @"
+var esp = form.GetAbstractNodes<ESP>().Single();
+form.RebootDevice(esp);
+Console.WriteLine(""after: "" + esp.IsConnected);
+waitFor(() => File.ReadAllText(""" + devices.StateFile("127.0.29.2") + @""").Contains(""reboots=1""), 10);
+", home);
+
+                Assert.Contains("scanned: True 1", output);
+                Assert.Contains("after: False", output);
+                Assert.Contains("indirect reboot", devices.Text("127.0.29.2", "log.txt"));
+                Assert.Contains("reboots=1", devices.Text("127.0.29.2", "state.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// The device stand-in with the given devices (answering the project's broadcast scan when
+        /// scanAddress is given), its state in home/devices/IP/.
+        /// </summary>
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+            readonly string state;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                state = Path.Combine(home, "devices");
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\"" +
+                    (scanAddress != null ? " --scan " + scanAddress : "") + string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
+
+            public string Text(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
+            }
+        }
+    }
+}
