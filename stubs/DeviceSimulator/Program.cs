@@ -451,6 +451,10 @@ namespace DeviceSimulator
 						return ScanText();
 					case 5600:   // PSXProxiesStatus (Tools.cs)
 						return PSXProxiesStatus();
+					case 2800:   // ClearAlarmReq, ClearAlarmLogReq, AlarmLogReceiveReq (Alarms.cs)
+					case 2802:
+					case 2803:
+						return AlarmRequest(main * 100 + sub, parameters);
 					default:
 						return "NORMAL";
 				}

@@ -82,6 +82,57 @@ waitFor(() => File.ReadAllText(""" + devices.StateFile("127.0.29.2") + @""").Con
         }
 
         /// <summary>
+        /// The amplifier's context menu on an amplifier of the stand-in that holds an active alarm
+        /// and a logged fault: its alarm log is shown (read from the device with Refresh, as the
+        /// log of a connected amplifier is only what it sent since it went online), cleared alarms are logged by the device,
+        /// the log is erased; Setup Alarms opens the fault output settings.
+        /// </summary>
+        [Fact]
+        public void AnAmplifiersAlarmsAreShownClearedAndErasedFromItsMenu()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.30.255",
+                "type=ESP,ip=127.0.30.2,mac=00-0C-8A-1E-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=PM8250N,ip=127.0.30.3,mac=00-0C-8A-1E-00-03,fw=2.000,name=Amp"))
+            {
+                devices.Write("127.0.30.3", "alarms.txt", "FAULT:DC detected on ch 2\n");
+                devices.Write("127.0.30.3", "alarmlog.txt", "10:11:12,03/04/26R:FAULT:DC detected on ch 2\r\n");
+                string output = Designer.Run(Designer.Prelude(home) + Driver + Scan("127.0.30") + @"
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+Func<string, MenuItem> item = text => amp.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == text);
+item(""View Alarm Log..."").PerformClick();
+var logForm = Application.OpenForms.OfType<Norvivex.Creator.Nodes.Devices.Views.AlarmLogForm>().Single();
+var log = Driver.Find<TextBox>(logForm, b => true);
+Driver.Find<Button>(logForm, b => b.Text == ""Refresh"").PerformClick();
+Console.WriteLine(""log: "" + (logForm.Text == ""Alarm Log - "" + amp.LabelString) + "": "" + log.Text.Trim());
+item(""Clear Alarms"").PerformClick();
+waitFor(() => false, 1);
+Driver.Find<Button>(logForm, b => b.Text == ""Refresh"").PerformClick();
+Console.WriteLine(""cleared: "" + log.Text.Replace(Environment.NewLine, "" | "").Trim());
+Driver.OnDialog = f => Driver.Press(f, ""Yes"");
+Driver.Find<Button>(logForm, b => b.Text == ""Erase Log"").PerformClick();
+waitFor(() => log.Text.Trim() == """", 5);
+Console.WriteLine(""erased: ["" + log.Text.Trim() + ""]"");
+item(""Setup Alarms"").PerformClick();
+Console.WriteLine(""setup: "" + Application.OpenForms.OfType<Norvivex.Creator.Nodes.Devices.Views.FaultOutputForm>().Count());
+form.OnToolsConnect(null, EventArgs.Empty);
+", home);
+
+                Assert.Contains("online: True", output);
+                Assert.Contains("log: True: 10:11:12,03/04/26R:FAULT:DC detected on ch 2", output);
+                Assert.Contains("CLEAR:DC detected on ch 2", output.Substring(output.IndexOf("cleared: ")));
+                Assert.Contains("dialog: Erase Log: This will erase the alarm log stored in Gonzo 1.", output);
+                Assert.Contains("erased: []", output);
+                Assert.Contains("setup: 1", output);
+                Assert.Equal("", devices.Text("127.0.30.3", "alarms.txt"));
+                Assert.Contains("2800", devices.Text("127.0.30.3", "log.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
         /// The device stand-in with the given devices (answering the project's broadcast scan when
         /// scanAddress is given), its state in home/devices/IP/.
         /// </summary>
@@ -104,6 +155,12 @@ waitFor(() => File.ReadAllText(""" + devices.StateFile("127.0.29.2") + @""").Con
                 {
                     Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
                 }
+            }
+
+            public void Write(string ip, string file, string text)
+            {
+                Directory.CreateDirectory(Path.Combine(state, ip));
+                File.WriteAllText(Path.Combine(state, ip, file), text);
             }
 
             public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
