@@ -12,6 +12,16 @@
 // - "2802" erases the log; no reply.
 // - "2803" is answered with the log; a PowerShare-X amplifier is asked for a count ("0042") and
 //   sends that many of the newest entries (0: all).
+// The load test of an output, from the amplifier's load monitor (Nodes/Devices/Views/
+// LoadMonitorForm.cs: Sweep) through Nodes/NetworkNode.3.cs (SendStopGroupChanges,
+// RequestLoadTest, RetrieveLoadTestData, CancelLoadTest, SendRestartGroupChanges), commands 0x20
+// 0x01 to 0x09 ("3201" to "3209"): DIR/<ip>/loads.txt holds the load on each output (a line an
+// output, from output 1), which the test measures.
+// - "3201" and the output's index starts the test; the reply (LoadTestTriggerResp) "NORMAL" tells
+//   that it is done, or "NG" for an output that the amplifier lacks.
+// - "3203" and the index is answered with the load measured on that output.
+// - "3205" and "3207" stop and restart the group changes around a test; no reply.
+// - "3209" cancels a test: "NORMAL".
 using System;
 using System.Globalization;
 using System.IO;
@@ -41,6 +51,21 @@ namespace DeviceSimulator
 				case 2802:
 					WriteAtomically(log, new byte[0]);
 					return null;
+				case 3201:
+				case 3203:
+					string loads = Path.Combine(StateDir, "loads.txt");
+					string[] outputs = File.Exists(loads) ? File.ReadAllLines(loads) : new string[0];
+					int output;
+					if (!int.TryParse(parameters, NumberStyles.None, CultureInfo.InvariantCulture, out output) || output >= outputs.Length)
+					{
+						return "NG";
+					}
+					return request == 3201 ? "NORMAL" : outputs[output];
+				case 3205:
+				case 3207:
+					return null;
+				case 3209:
+					return "NORMAL";
 				default:
 					int count;
 					if (int.TryParse(parameters, NumberStyles.None, CultureInfo.InvariantCulture, out count) && count > 0 && count < entries.Length)

@@ -454,6 +454,11 @@ namespace DeviceSimulator
 					case 2800:   // ClearAlarmReq, ClearAlarmLogReq, AlarmLogReceiveReq (Alarms.cs)
 					case 2802:
 					case 2803:
+					case 3201:   // the load test (Alarms.cs)
+					case 3203:
+					case 3205:
+					case 3207:
+					case 3209:
 						return AlarmRequest(main * 100 + sub, parameters);
 					default:
 						return "NORMAL";

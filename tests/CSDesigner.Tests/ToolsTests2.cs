@@ -35,7 +35,7 @@ class Driver {
   public static bool Press(Form f, string button) { var b = Find<Button>(f, x => x.Text == button); if (b == null) return false; b.PerformClick(); return true; }
   static void Tick(object s, EventArgs e) {
     foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) {
-      if (f.Visible && (f.Modal || f.GetType().Name.Contains(""MessageBox"")) && !(f is Norvivex.Creator.Views.ProgressBarWindow)) {
+      if (f.Visible && (f.Modal || f.GetType().Name.Contains(""MessageBox"")) && !(f is Norvivex.Creator.Views.ProgressBarWindow || f is Norvivex.Creator.Views.SweepProgressBarWindow)) {
         Console.WriteLine(""dialog: "" + f.Text + "": "" + Texts(f).Replace(""\n"", "" ""));
         if (OnDialog == null || !OnDialog(f)) f.Close();
         return;
@@ -128,6 +128,41 @@ form.OnToolsConnect(null, EventArgs.Empty);
                 Assert.Contains("setup: 1", output);
                 Assert.Equal("", devices.Text("127.0.30.3", "alarms.txt"));
                 Assert.Contains("2800", devices.Text("127.0.30.3", "log.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// An amplifier's load monitor (as an output's Measure Load opens it): its sweep has the
+        /// stand-in measure the load on that output and shows what it measured.
+        /// </summary>
+        [Fact]
+        public void TheLoadOnAnAmplifierOutputIsMeasured()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.31.255",
+                "type=ESP,ip=127.0.31.2,mac=00-0C-8A-1F-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=PM8250N,ip=127.0.31.3,mac=00-0C-8A-1F-00-03,fw=2.000,name=Amp"))
+            {
+                devices.Write("127.0.31.3", "loads.txt", "7.9 ohm\n4.2 ohm\n");
+                string output = Designer.Run(Designer.Prelude(home) + Driver + Scan("127.0.31") + @"
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+// The output's Measure Load (Output.OnMenuLoadTest) opens the amplifier's load monitor on it.
+amp.ShowLoadMonitorForm(1);
+var monitor = Application.OpenForms.OfType<Norvivex.Creator.Nodes.Devices.Views.LoadMonitorForm>().Single();
+var data = Driver.Find<TextBox>(monitor, b => true);
+Driver.Find<Button>(monitor, b => b.Text == ""Sweep"").PerformClick();
+waitFor(() => data.Text != """", 30);
+Console.WriteLine(""measured: "" + monitor.Text + "": "" + data.Text);
+form.OnToolsConnect(null, EventArgs.Empty);
+", home);
+
+                Assert.Contains("online: True", output);
+                Assert.Contains("measured: Load Monitor - Gonzo 1: 4.2 ohm", output);
+                Assert.Contains("3201 1", devices.Text("127.0.31.3", "log.txt"));
+                Assert.Contains("3207", devices.Text("127.0.31.3", "log.txt"));
                 Assert.DoesNotContain("Exception", output);
             }
         }

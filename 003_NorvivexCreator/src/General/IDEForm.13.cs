@@ -61,6 +61,10 @@ namespace Norvivex.Creator.General
                     gonzo.IsInStandby = "STANDBY".Equals(command.Parameters);
                 }
             }
+            else if (command.Main == Command.LoadTestTriggerResp.Main && command.Sub == Command.LoadTestTriggerResp.Sub)
+            {
+                (dsp as Gonzo)?.LoadSweepFinished();
+            }
             DeviceStatusPanel?.UpdateRow(dsp);
         }
 

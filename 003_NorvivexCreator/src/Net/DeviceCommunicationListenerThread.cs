@@ -160,6 +160,16 @@ namespace Norvivex.Creator.Net
                         continue;
                     }
 
+                    if (message.Command.Main == Command.LoadTestTriggerResp.Main && message.Command.Sub == Command.LoadTestTriggerResp.Sub)
+                    {
+                        // The amplifier's load test is done; a cancelled sweep ignores it.
+                        if (message.Command.Parameters.Contains("NORMAL") && !Norvivex.Creator.General.IDEForm.Instance.isCancellingSweep)
+                        {
+                            InMsgProcessor.ReceiveDeviceLevelMessage(message, Communicator.MyDevice);
+                        }
+                        continue;
+                    }
+
                     if (message.Command.Main == Command.XMLFileReceiveResp.Main &&
                         message.Command.Sub == Command.XMLFileReceiveResp.Sub)
                     {

@@ -179,7 +179,7 @@ namespace Norvivex.Creator.Nodes
             AddMenuItem(menu, "&Open", OnMenuOpen, CanOpen());
             AddMenuItem(menu, "Re&name", OnMenuRename, CanRename());
             menu.MenuItems.Add("-");
-            AddClipboardMenuItems(true, menu);
+            AddEditMenuItems(menu);
             menu.MenuItems.Add("-");
             AddMenuItem(menu, "Bring to &Front", OnMenuBringToFront, CanToggleZOrder());
             AddMenuItem(menu, "Send to &Back", OnMenuSendToBack, CanToggleZOrder());
@@ -197,6 +197,12 @@ namespace Norvivex.Creator.Nodes
             item.Enabled = enabled;
             menu.MenuItems.Add(item);
             return item;
+        }
+
+        /// <summary>The clipboard items of the default menu.</summary>
+        protected virtual void AddEditMenuItems(ContextMenu menu)
+        {
+            AddClipboardMenuItems(true, menu);
         }
 
         /// <summary>Cut, Copy, Delete, Copy Parameter and Paste Parameter.</summary>

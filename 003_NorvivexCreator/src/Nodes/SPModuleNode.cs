@@ -81,6 +81,15 @@ namespace Norvivex.Creator.Nodes
             AddClipboardMenuItems(fromGraphView, contextMenu);
         }
 
+        /// <summary>Inside an amplifier the module's own items for it take the clipboard items' place.</summary>
+        protected override void AddEditMenuItems(ContextMenu menu)
+        {
+            if (OwnerDSP is Gonzo gonzo)
+                AddBasicCopyCutMenuItems(true, menu, gonzo);
+            else
+                base.AddEditMenuItems(menu);
+        }
+
         /// <summary>Registers the module with its owning device (for example as a routed source).</summary>
         protected virtual void RegisterOwner()
         {
