@@ -23,9 +23,13 @@ namespace DeviceSimulator
 
 		void StartTcpScan(IPAddress address)
 		{
-			var listener = new TcpListener(address, TcpScanPort);
-			listener.Start();
-			new Thread(() => AcceptLoop(listener, ServeCommands)) { IsBackground = true }.Start();
+			// A device whose command port is this one (a decoder) serves the scan there already.
+			if (Port != TcpScanPort)
+			{
+				var listener = new TcpListener(address, TcpScanPort);
+				listener.Start();
+				new Thread(() => AcceptLoop(listener, ServeCommands)) { IsBackground = true }.Start();
+			}
 			if (Type.StartsWith("PSX"))
 			{
 				var api = new HttpListener();
