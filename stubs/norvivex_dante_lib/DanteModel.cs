@@ -2,8 +2,14 @@
 // client code (Net/Dante/DanteListenerThread.cs: the DANTE_* and DDM_* request functions, the
 // listener's Process* methods that build their arguments, and DanteNetworkController, which reads
 // the texts). The function numbers are the ones those request functions send.
-// This machine has no Dante devices and no Dante domain manager: discovery finds nothing, requests
-// that only a device on the network can answer fail, and a domain manager login fails. What the
+// This machine has no Dante network and no Dante domain manager. The Dante devices that discovery
+// finds are the ones listed in the files *.txt of the folder norvivex_dante_lib in the temporary
+// folder, read anew at each discovery: one device a line, "name=...,product=...,ip=...,mac=..."
+// (optionally model=..., version=...; the product is the tag the device reports, e.g. MXA310).
+// Asked for a listed device's interface or manufacturer information, the stand-in reports them
+// (GetConMonInfo hands the reports over once); requests that only a device on the network can
+// answer otherwise fail, and a domain manager login (a user and password checked by a server that
+// does not run here) fails. What the
 // designer sets for a device name (channel names and labels, subscriptions, transmit flows,
 // latency, clock, interface, metering, switch and GPIO settings) is kept, so a later query for
 // that name reflects it.
@@ -23,8 +29,11 @@ namespace NorvivexDanteLib
 		// The ad-hoc (unmanaged) domain, sent without its curly brackets.
 		const string UnmanagedUuid = "00000000-0000-0000-0000-000000000000";
 
-		// Devices found on the network in the ad-hoc domain: none on this machine.
+		// Devices found on the network in the ad-hoc domain (from the device lists), their fields by
+		// name, and the ConMon reports not yet handed over.
 		readonly List<string> discovered = new List<string>();
+		readonly Dictionary<string, Dictionary<string, string>> listed = new Dictionary<string, Dictionary<string, string>>();
+		readonly StringBuilder conMon = new StringBuilder();
 		// Domain manager servers found ("name<US>ip<US>port") and the domains of the logged-in user
 		// ("uuid<RS>name"): none, since no domain manager runs here.
 		readonly List<string> ddmServers = new List<string>();
@@ -122,12 +131,17 @@ namespace NorvivexDanteLib
 						return Ok;
 					}
 				case 15:    // GetNumDevices: [domain uuid]
+					ReadDeviceLists();
 					return DevicesIn(a.Length > 0 ? a[0] : UnmanagedUuid).Count;
 
-				case 2:     // GetConMonInfo: buffer size
+				case 2:     // GetConMonInfo: buffer size; the pending reports, each starting with GS
+					if (Int(a, 0) <= 0) return Failed;
+					text.Append(conMon);
+					conMon.Clear();
+					return Ok;
 				case 4:     // GetMonitorInfo: buffer size
-					// Reports and monitor events come from devices on the network; there are none, so
-					// nothing is pending.
+					// Monitor events come from devices on the network; there are none, so nothing is
+					// pending.
 					if (Int(a, 0) <= 0) return Failed;
 					return Ok;
 				case 3:     // SubscribeToGlobalStatus
@@ -145,12 +159,22 @@ namespace NorvivexDanteLib
 				case 24:    // ReconfirmDevice: device
 				case 30:    // RequestClockInfo: device
 				case 31:    // RequestConfigInfo: device
-				case 32:    // RequestInterfaceInfo: device
-				case 33:    // RequestManfInfo: device
 				case 63:    // GetDeviceLatencyMin: device
 				case 71:    // RequestVersionInfo: device
 					// Only the device itself can tell these, and it is not on the network.
 					return discovered.Contains(Arg(a, 0)) ? Ok : Failed;
+				case 32:    // RequestInterfaceInfo: device; reported as "type=if"
+					{
+						if (!listed.TryGetValue(Arg(a, 0), out var f)) return Failed;
+						Report("if", a[0], "mac=" + Field(f, "mac"), "ip=" + Field(f, "ip"), "netmask=255.255.255.0", "gateway=0.0.0.0", "dhcp=0");
+						return Ok;
+					}
+				case 33:    // RequestManfInfo: device; reported as "type=if_aux"
+					{
+						if (!listed.TryGetValue(Arg(a, 0), out var f)) return Failed;
+						Report("if_aux", a[0], "product=" + Field(f, "product"), "product_version=" + Field(f, "version"), "model=" + Field(f, "model"));
+						return Ok;
+					}
 
 				case 10:    // GetDeviceChannelNum: device
 					return devices.TryGetValue(Arg(a, 0), out d) ? Math.Max(d.RxCount, d.TxCount) : 0;
@@ -467,6 +491,47 @@ namespace NorvivexDanteLib
 				default:
 					return Failed;
 			}
+		}
+
+		// Reads the device lists: the names found, in order, and each device's fields.
+		void ReadDeviceLists()
+		{
+			discovered.Clear();
+			listed.Clear();
+			var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "norvivex_dante_lib");
+			if (!System.IO.Directory.Exists(folder)) return;
+			foreach (var file in System.IO.Directory.GetFiles(folder, "*.txt").OrderBy(x => x))
+			{
+				string[] lines;
+				try
+				{
+					lines = System.IO.File.ReadAllLines(file);
+				}
+				catch (System.IO.IOException)
+				{
+					continue;
+				}
+				foreach (var line in lines)
+				{
+					var fields = line.Split(',').Select(x => x.Split(new[] { '=' }, 2)).Where(x => x.Length == 2)
+						.ToDictionary(x => x[0].Trim(), x => x[1].Trim());
+					if (!fields.TryGetValue("name", out var name) || name.Length == 0 || listed.ContainsKey(name)) continue;
+					listed[name] = fields;
+					discovered.Add(name);
+				}
+			}
+		}
+
+		static string Field(Dictionary<string, string> fields, string key)
+		{
+			return fields.TryGetValue(key, out var value) ? value : "";
+		}
+
+		// One ConMon report: GS, "type=...", then "name=..." and the fields, each after RS.
+		void Report(string type, string name, params string[] fields)
+		{
+			conMon.Append('\u001D').Append("type=").Append(type).Append(RS).Append("name=").Append(name);
+			foreach (var field in fields) conMon.Append(RS).Append(field);
 		}
 
 		// The devices of one domain: the discovered ones in the ad-hoc domain (current or named),

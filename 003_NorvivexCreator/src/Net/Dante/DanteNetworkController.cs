@@ -815,6 +815,7 @@ namespace Norvivex.Creator.Net.Dante
                         HasLoginError = ResultOf(data) != 0;
                         if (!HasLoginError)
                         {
+                            IDEForm.Instance.ChangeDanteDomainStatus(true);
                             DanteListenerThread.GetDDMNumDomains();
                         }
                         break;
@@ -1002,6 +1003,33 @@ namespace Norvivex.Creator.Net.Dante
                     if (fields.TryGetValue("software_version", out value)) device.ModuleSoftwareVersion = value;
                     if (fields.TryGetValue("meter", out value)) device.MeterCapable = value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
                     break;
+            }
+            if (type == "if" || type == "if_aux")
+            {
+                HandOn(device);
+            }
+        }
+
+        /// <summary>
+        /// A device whose interface is known is handed on: the Dante card of the project device
+        /// with its MAC address takes its information into the model, and a Norvivex endpoint is
+        /// matched to an endpoint node of the project or placed in it as a new one.
+        /// </summary>
+        private void HandOn(DanteDevice device)
+        {
+            if (device.MacAddress == null || device.PrimaryIPAddress == null)
+            {
+                return;
+            }
+            var card = new NetworkModel.FindCsnDeviceDefault().Find(device.MacAddress, device.MacAddress2);
+            if (card != null)
+            {
+                card.DanteInfo = device;
+                Model.AddDevice(device.MacAddress, card);
+            }
+            else if (IsNorvivexEndpointAttribute.IsDefined(device.DeviceProductType))
+            {
+                IDEForm.Instance.GetEndpointDevice(device, TypeNumberAttribute.Get(device.DeviceProductType, -1), device.PrimaryIPAddress);
             }
         }
 
