@@ -106,6 +106,50 @@ Console.WriteLine(""endpoint: "" + podium.LabelString + "" "" + podium.DanteIpAd
             }
         }
 
+        [Fact]
+        public void ScannedRedlineAndInfernoProcessorsComeInAndATxStreamIsSetAsAFlowToTheChosenProcessor()
+        {
+            string home = Designer.NewHome();
+            using (new Devices(home, "127.0.23.255",
+                "type=ESP,ip=127.0.23.2,mac=00-0C-8A-17-00-02,fw=2.000,name=Main,main=yes,cards=DANTE16_16",
+                "type=ESP88F,ip=127.0.23.3,mac=00-0C-8A-17-00-03,fw=2.000,name=Stage,cards=DANTE16_16",
+                "type=ESP88F,ip=127.0.23.4,mac=00-0C-8A-17-00-04,fw=2.000,name=Side,cards=DANTE16_16",
+                "type=IN1280,ip=127.0.23.5,mac=00-0C-8A-17-00-05,fw=2.000,name=Lobby"))
+            {
+                string output = Designer.Run(Designer.Prelude(home) + WaitHelper + @"
+form.ProjectNetworkAddress = ""127.0.23.0"";
+form.OnToolsScan(null, EventArgs.Empty);
+Console.WriteLine(""scanned: "" + waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60) + "" ""
+    + string.Join("" "", form.GetAbstractNodes<ESP>().OrderBy(e => e.IPAddress).Select(e => e.LabelString + ""="" + e.GetType().Name)));
+// Main's first Dante output stream is set as a flow; of the two processors offered, Stage is chosen.
+var tx = form.GetAbstractNodes<DanteTx>().First(node => node.OwnerDSP.LabelString == ""Main"");
+string offered = null;
+Func<System.Windows.Forms.ListViewItem, string> row = item => string.Join(""/"", item.SubItems.Cast<System.Windows.Forms.ListViewItem.ListViewSubItem>().Select(sub => sub.Text));
+var timer = new System.Windows.Forms.Timer { Interval = 200 };
+timer.Tick += (sender, args) => {
+    var dialog = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.SelectESPDialog>().FirstOrDefault();
+    if (dialog == null) return;
+    timer.Stop();
+    var items = dialog.Controls.OfType<System.Windows.Forms.ListView>().First().Items.Cast<System.Windows.Forms.ListViewItem>().ToList();
+    offered = string.Join("" "", items.Select(row));
+    foreach (var item in items) item.Checked = row(item).Contains(""Stage"");
+    dialog.Controls.OfType<System.Windows.Forms.Button>().First(button => button.Text == ""OK"").PerformClick();
+};
+timer.Start();
+tx.CreateContextMenu(false).MenuItems.Cast<System.Windows.Forms.MenuItem>().First(item => item.Text == ""Set Flow..."").PerformClick();
+Console.WriteLine(""offered: "" + offered);
+Func<string, string> flows = dsp => string.Join("" "", form.GetAbstractNodes<ESP>().First(e => e.LabelString == dsp).CompositeView.Document.OfType<DigitalStream>()
+    .Where(stream => stream.LabelString.Contains("" DAR "")).Select(stream => stream.LabelString));
+Console.WriteLine(""Stage: "" + flows(""Stage"") + "" Side: "" + flows(""Side"") + "" tx: "" + tx.LabelString);
+", home);
+
+                Assert.Contains("scanned: True Main=ESP Stage=ESP Side=ESP Lobby=Ex1280", output);
+                Assert.Contains("offered: /ESP88F/Stage/127.0.23.3 /ESP88F/Side/127.0.23.4", output);
+                Assert.Contains("Stage: Main DAR Dante Out 1 - 8 Side:  tx: Main DAR Dante Out 1 - 8", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
         /// <summary>
         /// The Dante helper stand-in on 127.0.0.1:5555, as the designer starts it from its folder.
         /// When another copy already holds the port, this one ends at once and that one answers:
@@ -131,6 +175,38 @@ Console.WriteLine(""endpoint: "" + podium.LabelString + "" "" + podium.DanteIpAd
                     process.Kill();
                 }
                 process.WaitForExit(5000);
+            }
+        }
+
+        /// <summary>
+        /// The device stand-in with the given devices, its state in home/devices/IP/.
+        /// </summary>
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + Path.Combine(home, "devices") + "\" --scan " + scanAddress +
+                    string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
             }
         }
 

@@ -79,8 +79,7 @@ namespace Norvivex.Creator.Net
     }
 
     /// <summary>
-    /// Types handled by this set. ESPTypeNumber maps IN12AE and IN1280 to -1, so CreateESP receives
-    /// -1 as the edition number for them.
+    /// Types handled by this set.
     /// </summary>
     private static readonly Define.DeviceTypes[] _supported =
     {
@@ -138,7 +137,7 @@ namespace Norvivex.Creator.Net
 
     /// <summary>
     /// Edition number passed to CreateESP: 0 for ESP/ESP00, 1 for the listed ESP/CSP variants, 3
-    /// for INF128/IN440C, and -1 for everything else.
+    /// for the Inferno processors, and -1 for everything else.
     /// </summary>
     private static int ESPTypeNumber(Define.DeviceTypes deviceType)
     {
@@ -160,6 +159,8 @@ namespace Norvivex.Creator.Net
           return 1;
         case Define.DeviceTypes.INF128:
         case Define.DeviceTypes.IN440C:
+        case Define.DeviceTypes.IN12AE:
+        case Define.DeviceTypes.IN1280:
           return 3;
         default:
           return -1;
