@@ -1,0 +1,154 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// Networked amplifiers from the main window's network commands (IDEForm.OnToolsScan,
+    /// OnToolsConnect) and the amplifier's own context menu, run in the designer's process (see
+    /// Designer.Run) against the device stand-in (stubs/DeviceSimulator) on loopback addresses.
+    /// Each test has a network of its own (127.0.25-28.0/24).
+    /// </summary>
+    public class AmplifierTests
+    {
+        /// <summary>
+        /// The script lines that wait (pumping the window's messages) until a condition holds, and
+        /// a timer that answers message boxes with OK (or Yes), printing their titles.
+        /// </summary>
+        const string Helpers = @"
+using System.Linq;
+using System.Windows.Forms;
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+var boxes = new System.Windows.Forms.Timer { Interval = 300 };
+boxes.Tick += (s, e) => {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
+    {
+        Console.WriteLine(""message box: "" + f.Text);
+        var button = f.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).OfType<Button>().FirstOrDefault(b => b.Text == ""OK"" || b.Text == ""Yes"");
+        if (button != null) button.PerformClick(); else f.Close();
+    }
+};
+boxes.Start();
+";
+
+        static string Script(string home, string network, string steps)
+        {
+            return Designer.Prelude(home) + Helpers + @"
+form.ProjectNetworkAddress = """ + network + @".0"";
+form.OnToolsScan(null, EventArgs.Empty);
+waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60);
+" + steps;
+        }
+
+        /// <summary>
+        /// A networked PowerMatch amplifier found by a scan comes into the project with its
+        /// outputs; going online meters it through its level monitor, and its form opens.
+        /// </summary>
+        [Fact]
+        public void AScannedAmplifierHasItsOutputsIsMeteredOnlineAndItsFormOpens()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.25.255", "type=PM8250N,ip=127.0.25.3,mac=00-0C-8A-19-00-03,fw=2.000,name=Amp"))
+            {
+                string output = Designer.Run(Script(home, "127.0.25", @"
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+Console.WriteLine(""amplifier: "" + amp.DeviceType + "" "" + amp.IPAddress + "", "" + amp.GetLeftPorts().Length + "" in, "" + amp.GetRightPorts().Length + "" out, blocks "" + amp.CompositeView.GetAbstractNodes<Output>().Count);
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+Console.WriteLine(""metered: "" + waitFor(() => amp.MostRecentMeterCommunication > 0, 10));
+amp.Open();
+Console.WriteLine(""form: "" + (amp.NodeForm == null ? ""none"" : amp.NodeForm.GetType().Name));
+form.OnToolsConnect(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("amplifier: PM8250N 127.0.25.3, 8 in, 8 out, blocks 8", output);
+                Assert.Contains("online: True", output);
+                Assert.Contains("metered: True", output);
+                Assert.Contains("form: GonzoForm", output);
+                Assert.Contains("level monitor start", devices.Log("127.0.25.3"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// The amplifier's context menu offers Wink in monitor mode (the designer started with -m)
+        /// while it is online; the device receives the wink request. The project goes online in
+        /// design mode first (monitor mode's own connect retrieves the design from the devices).
+        /// </summary>
+        [Fact]
+        public void WinkFromTheAmplifiersContextMenuReachesTheDevice()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.26.255", "type=PM8250N,ip=127.0.26.3,mac=00-0C-8A-1A-00-03,fw=2.000,name=Amp"))
+            {
+                string output = Designer.Run(Script(home, "127.0.26", @"
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
+form.IsMonitorMode = true;
+form.ProjectView.Selection.Select(amp);
+var wink = amp.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Wink"");
+Console.WriteLine(""wink enabled: "" + wink.Enabled);
+wink.PerformClick();
+form.IsMonitorMode = false;
+form.OnToolsConnect(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("online: True", output);
+                Assert.Contains("wink enabled: True", output);
+                // WinkReq: main command 0x16 (22), sub 0.
+                Assert.Contains(" 2200 ", devices.Log("127.0.26.3"));
+                Assert.DoesNotContain("message box", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        sealed class Devices : IDisposable
+        {
+            readonly Process process;
+            readonly string state;
+
+            public Devices(string home, string scanAddress, params string[] specs)
+            {
+                state = Path.Combine(home, "devices");
+                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
+                    string.Concat(specs.Select(spec => " --device " + spec));
+                process = Process.Start(new ProcessStartInfo("mono", args)
+                {
+                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                if (line != "ready")
+                {
+                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
+                }
+            }
+
+            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
+
+            public string Text(string ip, string file)
+            {
+                string path = Path.Combine(state, ip, file);
+                return File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+
+            public string Log(string ip) => Text(ip, "log.txt");
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                {
+                    process.Kill();
+                }
+            }
+        }
+    }
+}
