@@ -110,6 +110,28 @@ form.OnToolsConnect(null, EventArgs.Empty);
             }
         }
 
+        /// <summary>
+        /// Going online scans again and matches the project's amplifiers to the devices found; a
+        /// four-channel Summit-D amplifier (PS404D) is matched, not reported as a second device at
+        /// its address, and goes online.
+        /// </summary>
+        [Fact]
+        public void AScannedSummitDAmplifierIsMatchedWhenGoingOnline()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.27.255", "type=PS404D,ip=127.0.27.3,mac=00-0C-8A-1B-00-03,fw=2.000,name=Amp"))
+            {
+                string output = Designer.Run(Script(home, "127.0.27", @"
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60) + "" "" + form.GetAbstractNodes<Gonzo>().Count + "" "" + form.GetAbstractNodes<Gonzo>()[0].IsConnected);
+form.OnToolsConnect(null, EventArgs.Empty);
+"), home);
+
+                Assert.Contains("online: True 1 True", output);
+                Assert.DoesNotContain("message box", output);
+            }
+        }
+
         sealed class Devices : IDisposable
         {
             readonly Process process;

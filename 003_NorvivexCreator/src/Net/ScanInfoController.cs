@@ -1771,6 +1771,9 @@ namespace Norvivex.Creator.Net
                 List<Gonzo> list = IDEForm.Instance.GetAbstractNodes<Gonzo>((int) Define.NodeTypes.TX_GONZO4x4);
                 list.AddRange(IDEForm.Instance.GetAbstractNodes<Gonzo>((int) Define.NodeTypes.TX_PSX1204DS));
                 list.AddRange(IDEForm.Instance.GetAbstractNodes<Gonzo>((int) Define.NodeTypes.TX_PSX2404DS));
+                list.AddRange(IDEForm.Instance.GetAbstractNodes<Gonzo>((int) Define.NodeTypes.TX_PSX4804DS));
+                list.AddRange(IDEForm.Instance.GetAbstractNodes<Gonzo>((int) Define.NodeTypes.TX_PS604DS));
+                list.AddRange(IDEForm.Instance.GetAbstractNodes<Gonzo>((int) Define.NodeTypes.TX_PS404DS));
 
                 scanInfo.UnmatchedGonzo4x4List = list.ToArray();
             }
