@@ -919,8 +919,8 @@ namespace Northwoods.Go
             set { myPartID = value; }
         }
 
-        public IGoPort FromPort { get { return myLink.FromPort; } set { myLink.FromPort = value; } }
-        public IGoPort ToPort { get { return myLink.ToPort; } set { myLink.ToPort = value; } }
+        public virtual IGoPort FromPort { get { return myLink.FromPort; } set { myLink.FromPort = value; } }
+        public virtual IGoPort ToPort { get { return myLink.ToPort; } set { myLink.ToPort = value; } }
         public GoObject FromNode { get { return myLink.FromNode; } }
         public GoObject ToNode { get { return myLink.ToNode; } }
         public void Unlink() { myLink.Unlink(); }

@@ -142,19 +142,25 @@ form.OnFileExport(null, EventArgs.Empty);
         /// back when it is opened.
         /// </summary>
         [Fact]
-        public void WireColoursAreSavedWithTheProject()
+        public void WireColoursAreTakenByNewWiresAndSavedWithTheProject()
         {
             string home = Designer.NewHome();
             string file = Path.Combine(home, "colours.cdp");
             string output = GraphTests.Run(home, @"
 var colours = new Norvivex.Creator.General.ViewModels.WireColorViewModel(form);
 colours.AudioWireColor = Color.Orange; colours.NetworkWireColor = Color.Red; colours.LogicWireColor = Color.Purple;
+// A wire drawn now takes the audio colour.
+var agc = AddBlock(""AGC"", 100, 100);
+var comp = AddBlock(""Compressor"", 300, 100);
+Drag(dsp, agc.GetRightPort(0).Center, comp.GetLeftPort(0).Center);
+Console.WriteLine(""wire: "" + string.Join("","", dsp.Document.Cast<GoObject>().OfType<GraphLink>().Select(l => l.WireType + "" "" + l.WireColor.Name)));
 form.DoFileSave(""" + file + @""", false);
 colours.AudioWireColor = Color.Black; colours.NetworkWireColor = Color.Green; colours.LogicWireColor = Color.Blue;
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
 Console.WriteLine(""opened: "" + form.AudioWireColor.Name + "","" + form.NetworkWireColor.Name + "","" + form.LogicWireColor.Name);
 ");
+            Assert.Contains("wire: Audio Orange", output);
             Assert.Contains("opened: Orange,Red,Purple", output);
             Assert.DoesNotContain("Exception", output);
         }

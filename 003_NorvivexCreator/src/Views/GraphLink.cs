@@ -30,6 +30,30 @@ namespace Norvivex.Creator.Views
             Pen = new Pen(wireColor);
         }
 
+        /// <summary>A wire joined to a port takes the project's colour for its kind (View > Wire Colors).</summary>
+        public override IGoPort FromPort
+        {
+            get { return base.FromPort; }
+            set { base.FromPort = value; TakeProjectWireColor(); }
+        }
+
+        public override IGoPort ToPort
+        {
+            get { return base.ToPort; }
+            set { base.ToPort = value; TakeProjectWireColor(); }
+        }
+
+        private void TakeProjectWireColor()
+        {
+            IDEForm form = IDEForm.Instance;
+            switch (WireType)
+            {
+                case WireInfoType.Audio: WireColor = form.AudioWireColor; break;
+                case WireInfoType.Network: WireColor = form.NetworkWireColor; break;
+                case WireInfoType.Logic: WireColor = form.LogicWireColor; break;
+            }
+        }
+
         public NodePort FromNodePort
         {
             get { return FromPort as NodePort; }
