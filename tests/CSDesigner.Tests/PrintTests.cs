@@ -83,6 +83,45 @@ form.OnFilePrint(null, EventArgs.Empty);
         }
 
         /// <summary>
+        /// Page Setup (Landscape chosen in its dialog, OK pressed) sets the pages that Print then
+        /// writes: the PDF's pages are wider than high.
+        /// </summary>
+        [Fact]
+        public void PageSetupTurnsThePrintedPagesToLandscape()
+        {
+            string home = PrinterHome();
+            if (home == null) return;
+            DateTime start = DateTime.Now.AddSeconds(-1);
+
+            string output = GraphTests.Run(home, Graph + @"
+Func<Control, IEnumerable<Control>> All = null;
+All = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+var press = new Timer { Interval = 1500 };
+press.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Modal) {
+  var landscape = All(f).OfType<RadioButton>().FirstOrDefault(r => r.Text.Replace(""&"", """") == ""Landscape"");
+  if (landscape != null) landscape.Checked = true;
+  Console.WriteLine(""dialog: "" + f.Text + (landscape != null ? "", landscape"" : """"));
+  f.AcceptButton.PerformClick(); } };
+press.Start();
+form.OnFilePageSetup(null, EventArgs.Empty);
+form.OnFilePrint(null, EventArgs.Empty);
+press.Stop();
+");
+            Assert.Contains(", landscape", output);
+            Assert.DoesNotContain("Exception", output);
+
+            string pdf = null;
+            for (int i = 0; i < 60 && pdf == null; i++)
+            {
+                Thread.Sleep(1000);
+                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start && Tool("pdfinfo", f).Contains("Pages:"));
+            }
+            Assert.NotNull(pdf);
+            var size = System.Text.RegularExpressions.Regex.Match(Tool("pdfinfo", pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
+            Assert.True(double.Parse(size.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) > double.Parse(size.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), size.Value);
+        }
+
+        /// <summary>
         /// Print Preview of the graph two pages wide opens the preview with its two pages drawn.
         /// </summary>
         [Fact]
