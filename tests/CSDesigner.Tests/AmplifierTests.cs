@@ -14,33 +14,9 @@ namespace CSDesigner.Tests
     /// </summary>
     public class AmplifierTests
     {
-        /// <summary>
-        /// The script lines that wait (pumping the window's messages) until a condition holds, and
-        /// a timer that answers message boxes with OK (or Yes), printing their titles.
-        /// </summary>
-        const string Helpers = @"
-using System.Linq;
-using System.Windows.Forms;
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-var boxes = new System.Windows.Forms.Timer { Interval = 300 };
-boxes.Tick += (s, e) => {
-    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
-    {
-        Console.WriteLine(""message box: "" + f.Text);
-        var button = f.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).OfType<Button>().FirstOrDefault(b => b.Text == ""OK"" || b.Text == ""Yes"");
-        if (button != null) button.PerformClick(); else f.Close();
-    }
-};
-boxes.Start();
-";
-
         static string Script(string home, string network, string steps)
         {
-            return Designer.Prelude(home) + Helpers + @"
+            return Designer.Prelude(home) + NetSetupTests.Helpers + @"
 form.ProjectNetworkAddress = """ + network + @".0"";
 form.OnToolsScan(null, EventArgs.Empty);
 waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60);
@@ -129,47 +105,6 @@ form.OnToolsConnect(null, EventArgs.Empty);
 
                 Assert.Contains("online: True 1 True", output);
                 Assert.DoesNotContain("message box", output);
-            }
-        }
-
-        sealed class Devices : IDisposable
-        {
-            readonly Process process;
-            readonly string state;
-
-            public Devices(string home, string scanAddress, params string[] specs)
-            {
-                state = Path.Combine(home, "devices");
-                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
-                    string.Concat(specs.Select(spec => " --device " + spec));
-                process = Process.Start(new ProcessStartInfo("mono", args)
-                {
-                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
-                });
-                string line = process.StandardOutput.ReadLine();
-                if (line != "ready")
-                {
-                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
-                }
-            }
-
-            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
-
-            public string Text(string ip, string file)
-            {
-                string path = Path.Combine(state, ip, file);
-                return File.Exists(path) ? File.ReadAllText(path) : "";
-            }
-
-            public string Log(string ip) => Text(ip, "log.txt");
-
-            public void Dispose()
-            {
-                process.StandardInput.Close();
-                if (!process.WaitForExit(5000))
-                {
-                    process.Kill();
-                }
             }
         }
     }

@@ -179,38 +179,6 @@ Console.WriteLine(""Stage: "" + flows(""Stage"") + "" Side: "" + flows(""Side"")
         }
 
         /// <summary>
-        /// The device stand-in with the given devices, its state in home/devices/IP/.
-        /// </summary>
-        sealed class Devices : IDisposable
-        {
-            readonly Process process;
-
-            public Devices(string home, string scanAddress, params string[] specs)
-            {
-                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + Path.Combine(home, "devices") + "\" --scan " + scanAddress +
-                    string.Concat(specs.Select(spec => " --device " + spec));
-                process = Process.Start(new ProcessStartInfo("mono", args)
-                {
-                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
-                });
-                string line = process.StandardOutput.ReadLine();
-                if (line != "ready")
-                {
-                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
-                }
-            }
-
-            public void Dispose()
-            {
-                process.StandardInput.Close();
-                if (!process.WaitForExit(5000))
-                {
-                    process.Kill();
-                }
-            }
-        }
-
-        /// <summary>
         /// A device list of the Dante helper stand-in (one device a line), removed at the end.
         /// </summary>
         sealed class DanteDevices : IDisposable

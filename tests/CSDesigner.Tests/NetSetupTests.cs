@@ -19,7 +19,7 @@ namespace CSDesigner.Tests
         /// The script lines that wait (pumping the window's messages) until a condition holds, and
         /// a timer that answers message boxes with OK (or Yes), printing their titles.
         /// </summary>
-        const string Helpers = @"
+        internal const string Helpers = @"
 using System.Linq;
 using System.Windows.Forms;
 Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
@@ -163,50 +163,6 @@ Console.WriteLine(""opened: "" + form.ProjectNetworkAddress + "" "" + form.GetAb
             Assert.Contains("network: 127.0.7.0 127.0.7.1", output);
             Assert.Contains("opened: 127.0.7.0 127.0.7.1", output);
             Assert.DoesNotContain("Network Mismatch", output);
-        }
-
-        /// <summary>
-        /// The device stand-in with the given devices, its state in home/devices/IP/.
-        /// </summary>
-        sealed class Devices : IDisposable
-        {
-            readonly Process process;
-            readonly string state;
-
-            public Devices(string home, string scanAddress, params string[] specs)
-            {
-                state = Path.Combine(home, "devices");
-                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
-                    string.Concat(specs.Select(spec => " --device " + spec));
-                process = Process.Start(new ProcessStartInfo("mono", args)
-                {
-                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
-                });
-                string line = process.StandardOutput.ReadLine();
-                if (line != "ready")
-                {
-                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
-                }
-            }
-
-            public string StateFile(string ip) => Path.Combine(state, ip, "state.txt");
-
-            public string Text(string ip, string file)
-            {
-                string path = Path.Combine(state, ip, file);
-                return File.Exists(path) ? File.ReadAllText(path) : "";
-            }
-
-            public string Log(string ip) => Text(ip, "log.txt");
-
-            public void Dispose()
-            {
-                process.StandardInput.Close();
-                if (!process.WaitForExit(5000))
-                {
-                    process.Kill();
-                }
-            }
         }
     }
 }
