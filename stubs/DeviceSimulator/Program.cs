@@ -22,7 +22,7 @@
 // - TCP port (monitor=) on the device's address: the level monitor. A start request
 //   (length, 0, count, interval, module ids) makes the device send level packets for those
 //   modules every interval until an end request (length, 1) or the link closes.
-// - Firmware updates (TFTP and the flash request): see Firmware.cs.
+// - Firmware updates (TFTP and the flash request): see Firmware.cs; the speaker EQ file: EQ.cs.
 // The program runs until it is killed or its standard input closes.
 using System;
 using System.Collections.Generic;
@@ -414,6 +414,8 @@ namespace DeviceSimulator
 						return "LED_LIMIT=0;" + (Name.Length > 0 ? "ESPNAME=\"" + Name + "\";" : "") + "MAIN=" + (IsMain ? "YES" : "NO") + ";";
 					case 1700:   // CheckCompatibilityReq: "CREATOR=x.xxx;"
 						return Compatibility(parameters);
+					case 2300:   // SendEQPresetFileReq (EQ.cs)
+						return ReceiveEQFile(extension);
 					case 2100:   // StandbyStartReq
 						standby = true;
 						SaveState();
@@ -489,7 +491,7 @@ namespace DeviceSimulator
 				}
 			}
 			bool matched = creator >= MinCreatorVersion;
-			return "RESULT=" + (matched ? "MATCHED" : "UNMATCHED") + ";ESP_VERSION=" + Firmware + ";MIN_ESP_VERSION=" + Firmware + ";NETWORK_TYPE=" + networkType + ";";
+			return "RESULT=" + (matched ? "MATCHED" : "UNMATCHED") + ";ESP_VERSION=" + Firmware + ";MIN_ESP_VERSION=" + Firmware + ";NETWORK_TYPE=" + networkType + ";" + EQPresetVersionField();
 		}
 
 		#endregion

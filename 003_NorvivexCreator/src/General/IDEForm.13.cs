@@ -378,6 +378,8 @@ namespace Norvivex.Creator.General
         {
             progressBar?.SetLabel("Sending EQ Preset File to " + device.LabelString);
             bool succeeded = false;
+            // The file goes over the device's command link (as the hardware manager sends it), not the indirect one.
+            bool openedHere = !device.IsConnected && device.Connect();
             SendConnected(device, () =>
             {
                 device.SendEQPresetFileReq(Global.PROG_DATA_SPEAKERS_FILE);
@@ -388,6 +390,10 @@ namespace Norvivex.Creator.General
                 }
                 succeeded = true;
             }, true);
+            if (openedHere && device.IsConnected)
+            {
+                device.Disconnect();
+            }
             return succeeded;
         }
 
