@@ -68,47 +68,5 @@ Console.WriteLine(""closed"");
                 Assert.DoesNotContain("Exception", output);
             }
         }
-
-        /// <summary>
-        /// The device stand-in with the given devices, its state in home/devices/IP/ (as in FirmwareTests).
-        /// </summary>
-        sealed class Devices : IDisposable
-        {
-            readonly Process process;
-            readonly string state;
-
-            public Devices(string home, string scanAddress, params string[] specs)
-            {
-                state = Path.Combine(home, "devices");
-                string args = "\"" + Path.Combine(Designer.Here, "DeviceSimulator.exe") + "\" --state \"" + state + "\" --scan " + scanAddress +
-                    string.Concat(specs.Select(spec => " --device " + spec));
-                process = Process.Start(new ProcessStartInfo("mono", args)
-                {
-                    UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
-                });
-                string line = process.StandardOutput.ReadLine();
-                if (line != "ready")
-                {
-                    Assert.Fail("the device stand-in did not start: " + line + process.StandardError.ReadToEnd());
-                }
-            }
-
-            public string Text(string ip, string file)
-            {
-                string path = Path.Combine(state, ip, file);
-                return File.Exists(path) ? File.ReadAllText(path) : "";
-            }
-
-            public string Log(string ip) => Text(ip, "log.txt");
-
-            public void Dispose()
-            {
-                process.StandardInput.Close();
-                if (!process.WaitForExit(5000))
-                {
-                    process.Kill();
-                }
-            }
-        }
     }
 }
