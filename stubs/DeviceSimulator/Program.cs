@@ -282,9 +282,12 @@ namespace DeviceSimulator
 
 		#region Device commands
 
-		void ServeCommands(TcpClient client)
+		/// <summary>
+		/// The next request framed by STX and ETX (bytes outside a frame are skipped), or null when
+		/// the link closes.
+		/// </summary>
+		static string ReadFrame(NetworkStream stream)
 		{
-			NetworkStream stream = client.GetStream();
 			var frame = new StringBuilder();
 			bool inFrame = false;
 			while (true)
@@ -292,7 +295,7 @@ namespace DeviceSimulator
 				int b = stream.ReadByte();
 				if (b < 0)
 				{
-					return;
+					return null;
 				}
 				if (b == STX)
 				{
@@ -309,8 +312,20 @@ namespace DeviceSimulator
 					frame.Append((char)b);
 					continue;
 				}
-				inFrame = false;
-				string text = frame.ToString();
+				return frame.ToString();
+			}
+		}
+
+		void ServeCommands(TcpClient client)
+		{
+			NetworkStream stream = client.GetStream();
+			while (true)
+			{
+				string text = ReadFrame(stream);
+				if (text == null)
+				{
+					return;
+				}
 				if (text.Length < 20)
 				{
 					continue;

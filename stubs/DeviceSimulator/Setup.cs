@@ -42,32 +42,13 @@ namespace DeviceSimulator
 		void ServeIndirect(TcpClient client)
 		{
 			NetworkStream stream = client.GetStream();
-			var frame = new StringBuilder();
-			bool inFrame = false;
 			while (true)
 			{
-				int b = stream.ReadByte();
-				if (b < 0)
+				string text = ReadFrame(stream);
+				if (text == null)
 				{
 					return;
 				}
-				if (b == STX)
-				{
-					frame.Clear();
-					inFrame = true;
-					continue;
-				}
-				if (!inFrame)
-				{
-					continue;
-				}
-				if (b != ETX)
-				{
-					frame.Append((char)b);
-					continue;
-				}
-				inFrame = false;
-				string text = frame.ToString();
 				Log("indirect " + text);
 				string reply = HandleIndirect(text);
 				if (reply != null)

@@ -37,6 +37,18 @@ namespace Norvivex.Creator.Converters
 			return labels.ToArray();
 		}
 
+		/// <summary>
+		/// The labels of a converter's choices, as combo boxes list them (the standard values may
+		/// be the enum values themselves).
+		/// </summary>
+		public static string[] StandardLabels(TypeConverter converter)
+		{
+			System.Collections.Generic.List<string> labels = new System.Collections.Generic.List<string>();
+			foreach (object value in converter.GetStandardValues())
+				labels.Add(converter.ConvertToString(value));
+			return labels.ToArray();
+		}
+
 		/// <summary>The value whose label or name is the text, or null.</summary>
 		protected object ParseLabel(string text)
 		{

@@ -8,11 +8,6 @@ namespace Norvivex.Creator.Nodes
 {
     public partial class CRR : VariableNode, IDisposable
     {
-        /// <summary>
-        /// Property creation order matters: the base list comes first, then two speaker banks per
-        /// matrix input, then two advanced banks per advanced input, and only then the trigger and
-        /// action counts.
-        /// </summary>
         /// <summary>Made once: CreatePropertyList makes the graphics of a new block before its ports are read.</summary>
         protected override void InitializeGraphics()
         {
@@ -20,6 +15,11 @@ namespace Norvivex.Creator.Nodes
                 base.InitializeGraphics();
         }
 
+        /// <summary>
+        /// Property creation order matters: the base list comes first, then two speaker banks per
+        /// matrix input, then two advanced banks per advanced input, and only then the trigger and
+        /// action counts.
+        /// </summary>
         protected override void CreatePropertyList()
         {
             PropertiesList = MakeProperties(NodeInfo.CreatorPropertyInfoList);

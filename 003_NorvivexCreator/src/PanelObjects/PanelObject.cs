@@ -228,6 +228,14 @@ namespace Norvivex.Creator.PanelObjects
 
 		#endregion
 
+		/// <summary>Asks the user whether to clear or delete the object ("Would you like to clear the Timer 1: ...?").</summary>
+		protected bool Ask(string action)
+		{
+			string message = "Would you like to " + action + " the " + TitleString + " " + Index + ": " + LabelString + "?";
+			return System.Windows.Forms.MessageBox.Show(message, char.ToUpper(action[0]) + action.Substring(1) + " " + TitleString,
+				System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.OK;
+		}
+
 		#region Dispose
 
 		public bool IsDisposed { get; private set; }

@@ -83,20 +83,6 @@ namespace Norvivex.Creator.Views
         // to disable actions from program itself
         bool from_user_action = true;
 		#endregion
-		/// <summary>
-		/// The labels of a property's choices, as the combo boxes list them (the converter's
-		/// standard values may be the enum values themselves).
-		/// </summary>
-		private static string[] StandardLabels(TypeConverter converter)
-		{
-		    ArrayList labels = new ArrayList();
-		    foreach (object value in converter.GetStandardValues())
-		    {
-		        labels.Add(converter.ConvertToString(value));
-		    }
-		    return (string[])labels.ToArray(typeof(string));
-		}
-
 		public GonzoPropertyDialog()
 		{
 			InitializeComponent();
@@ -980,7 +966,7 @@ namespace Norvivex.Creator.Views
 
                         if (Property.PropertyType.IsEnum)
                         {
-                            foreach (string strEnumValue in StandardLabels(Property.Converter))
+                            foreach (string strEnumValue in LabeledEnumConverter.StandardLabels(Property.Converter))
                             {
                                 cb.Items.Add(strEnumValue);
                             }
@@ -1404,7 +1390,7 @@ namespace Norvivex.Creator.Views
 
                             int z = 0;
                             cb.Items.Clear();
-                            foreach (string strEnumValue in StandardLabels(Property.Converter))
+                            foreach (string strEnumValue in LabeledEnumConverter.StandardLabels(Property.Converter))
                             {
                                 // z runs in step with the converter's standard values, so the bool
                                 // list from getOCOptionsList must have at least as many entries.

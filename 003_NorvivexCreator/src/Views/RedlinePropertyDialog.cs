@@ -12,20 +12,6 @@ namespace Norvivex.Creator.Views
 {
     public class RedlinePropertyDialog : System.Windows.Forms.Form
     {
-        /// <summary>
-        /// The labels of a property's choices, as the combo boxes list them (the converter's
-        /// standard values may be the enum values themselves).
-        /// </summary>
-        private static string[] StandardLabels(TypeConverter converter)
-        {
-            ArrayList labels = new ArrayList();
-            foreach (object value in converter.GetStandardValues())
-            {
-                labels.Add(converter.ConvertToString(value));
-            }
-            return (string[])labels.ToArray(typeof(string));
-        }
-
 
         public RedlinePropertyDialog()
         {
@@ -656,7 +642,7 @@ namespace Norvivex.Creator.Views
                         {
                             // Enum choices come from the converter's standard values, so each list
                             // entry is the converter's display string and not the enum name.
-                            foreach (string value in StandardLabels(targetProp.Converter))
+                            foreach (string value in Norvivex.Creator.Converters.LabeledEnumConverter.StandardLabels(targetProp.Converter))
                             {
                                 comboBox.Items.Add(value);
                             }
@@ -1012,7 +998,7 @@ namespace Norvivex.Creator.Views
                             // we found a match, rebuild the dropdown list so this item is included
                             object selectedItem = comboBox.SelectedItem;	// capture, because Clear() operation will clear selection
                             comboBox.Items.Clear();
-                            foreach (string value in StandardLabels(creatorPropertyItem.Converter)) {
+                            foreach (string value in Norvivex.Creator.Converters.LabeledEnumConverter.StandardLabels(creatorPropertyItem.Converter)) {
                                 comboBox.Items.Add(value);
                             }
                             comboBox.SelectedItem = selectedItem;	// restore previous selection

@@ -197,13 +197,6 @@ namespace Norvivex.Creator.PanelObjects.RCGroups
 			IDEForm.Instance.RCProjectGroups.Remove(this);
 		}
 
-		private bool Ask(string action)
-		{
-			string message = "Would you like to " + action + " the " + TitleString + " " + Index + ": " + LabelString + "?";
-			return System.Windows.Forms.MessageBox.Show(message, char.ToUpper(action[0]) + action.Substring(1) + " " + TitleString,
-				System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.OK;
-		}
-
 		/// <summary>Shows the new room number in a room's number control of the layout.</summary>
 		public void SetNewRoomNumberForContentControl(AbstractNode roomController, ContentControl control, int roomNumber)
 		{

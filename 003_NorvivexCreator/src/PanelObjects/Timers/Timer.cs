@@ -98,12 +98,8 @@ namespace Norvivex.Creator.PanelObjects.Timers
 		{
 			if (!CanClear())
 				return;
-			if (isQuery)
-			{
-				string message = "Would you like to clear the " + TitleString + " " + Index + ": " + LabelString + "?";
-				if (MessageBox.Show(message, "Clear " + TitleString, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) != DialogResult.OK)
-					return;
-			}
+			if (isQuery && !Ask("clear"))
+				return;
 			ClearRemoteObject();
 		}
 
@@ -111,12 +107,8 @@ namespace Norvivex.Creator.PanelObjects.Timers
 		{
 			if (!CanDelete())
 				return;
-			if (isQuery)
-			{
-				string message = "Would you like to delete the " + TitleString + " " + Index + ": " + LabelString + "?";
-				if (MessageBox.Show(message, "Delete " + TitleString, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) != DialogResult.OK)
-					return;
-			}
+			if (isQuery && !Ask("delete"))
+				return;
 			IDEForm.Instance.ProjectTimers.Remove(this);
 		}
 
