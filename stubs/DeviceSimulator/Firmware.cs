@@ -94,7 +94,7 @@ namespace DeviceSimulator
 		/// One write request, on a port of its own (the transfer ID): ACK 0, then each DATA block is
 		/// acknowledged until one shorter than a full block ends the file.
 		/// </summary>
-		void ReceiveFile(System.Net.IPAddress address, IPEndPoint client, string filename)
+		void ReceiveFile(System.Net.IPAddress address, IPEndPoint client, string filename, int blockSize = TftpBlockSize)
 		{
 			using (var udp = new UdpClient(new IPEndPoint(address, 0)))
 			{
@@ -136,7 +136,7 @@ namespace DeviceSimulator
 					}
 					data.Write(packet, 4, packet.Length - 4);
 					ack = TftpPacket(OpAck, block, null, 0);
-					if (packet.Length - 4 < TftpBlockSize)
+					if (packet.Length - 4 < blockSize)
 					{
 						udp.Send(ack, ack.Length, client);
 						break;

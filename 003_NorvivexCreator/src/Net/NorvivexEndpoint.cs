@@ -47,6 +47,11 @@ namespace Norvivex.Creator.Net
             }
         }
 
+        /// <summary>
+        /// The endpoint is asked, and updated, on its Dante address.
+        /// </summary>
+        public override string IPAddress => DanteIpAddress;
+
         public override bool ThreadedUpdateEnabled => true;
 
         protected override bool DoThreadedUpdateBody(string path, IProgress progress, FileVersion currentVersion, string targetVersion)

@@ -1,0 +1,169 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// The main window's jobs with the smart endpoints that the designer asks over UDP (port 49494),
+    /// run in the designer's process (see Designer.Run) against the device stand-in
+    /// (stubs/DeviceSimulator, Endpoints.cs) and the Dante helper stand-in (stubs/norvivex_dante_lib),
+    /// on loopback addresses 127.0.36.x.
+    /// </summary>
+    public class EndpointTests
+    {
+        const string WaitHelper = @"
+using System.Linq;
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+";
+
+        /// <summary>
+        /// The main window with Dante control turned off and on again (as DanteTests2 does), the
+        /// given Dante devices put on the network, then the steps.
+        /// </summary>
+        static string Script(string home, DanteDevices network, string steps)
+        {
+            return Designer.Prelude(home) + WaitHelper + @"
+var handle = form.Handle;
+var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
+int discoveries = 0;
+dante.DanteDeviceDiscovered += (sender, args) => discoveries++;
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+Console.WriteLine(""dante on: "" + dante.IsConnected + "" "" + waitFor(() => discoveries > 0, 30));
+File.WriteAllText(""" + network.File + @""", """ + network.Lines + @""");
+" + steps + @"
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+";
+        }
+
+        [Fact]
+        public void AnEndpointAddedFromTheDanteNetworkIsAskedForItsSettingsAndFirmware()
+        {
+            string home = Designer.NewHome();
+            using (new DanteHelper())
+            using (var devices = new Devices(home, null, "type=EX-4ML,ip=127.0.36.5,fw=1.2.3"))
+            using (var network = new DanteDevices("name=Lobby-Box,product=EX-4ML,ip=127.0.36.5,mac=00-0C-8A-24-00-05,model=EX-4ML,version=1.2.3"))
+            {
+                string output = Designer.Run(Script(home, network, @"
+form.OnAddEndpoints(null, EventArgs.Empty);
+Func<Norvivex.Creator.Net.NorvivexEndpoint> box = () => form.GetAbstractNodes<Norvivex.Creator.Net.NorvivexEndpoint>().FirstOrDefault(node => node.DanteIpAddress == ""127.0.36.5"");
+Console.WriteLine(""asked: "" + waitFor(() => box() != null && box().FirmwareString != null, 30));
+Console.WriteLine(""endpoint: "" + box().LabelString + "" "" + box().DanteIpAddress + "" "" + box().FirmwareString + "" "" + box().ChannelCount + "" "" + form.ProjectView.Document.Contains(box()));
+"), home);
+
+                Assert.Contains("dante on: True True", output);
+                Assert.Contains("asked: True", output);
+                // The endpoint is in the project, knowing its channels and firmware as it answered them.
+                Assert.Contains("endpoint: Lobby-Box 127.0.36.5 1.2.3 4 True", output);
+                Assert.Contains("endpoint QUERY", devices.Log("127.0.36.5"));
+                Assert.Contains("endpoint VERSION", devices.Log("127.0.36.5"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void AnEndpointGetsItsFirmwareOverTftpAndReportsTheNewVersion()
+        {
+            string home = Designer.NewHome();
+            string image = Path.Combine(home, "ex4ml_v1.300.bin");
+            var bytes = new byte[1000];
+            new Random(36).NextBytes(bytes);
+            File.WriteAllBytes(image, bytes);
+            using (new DanteHelper())
+            using (var devices = new Devices(home, null, "type=EX-4ML,ip=127.0.36.6,fw=1.200"))
+            using (var network = new DanteDevices("name=Stage-Box,product=EX-4ML,ip=127.0.36.6,mac=00-0C-8A-24-00-06,model=EX-4ML,version=1.200"))
+            {
+                // The update that the hardware manager's firmware tab starts for an endpoint's row
+                // (NetworkDevice.DoThreadedUpdate), then the version its firmware column reads.
+                string output = Designer.Run(Script(home, network, @"
+class Progress : Norvivex.Creator.Nodes.Devices.IProgress {
+    public int Value; public string Label = """";
+    public void Set(string label, int progress) { Label = label; Value = progress; }
+    public void SetLabel(string label) { Label = label; }
+    public void SetProgressBarStyle(System.Windows.Forms.ProgressBarStyle style) {}
+    public void SetValue(int progress) { Value = progress; }
+    public void SetProgressBarMarqueeAnimationSpeed(int speed) {}
+    public void Reset() {}
+    public void SetWidth(int width) {}
+    public void SetTitle(string text) {}
+    public void Refresh() {}
+}
+form.OnAddEndpoints(null, EventArgs.Empty);
+Func<Norvivex.Creator.Net.NorvivexEndpoint> box = () => form.GetAbstractNodes<Norvivex.Creator.Net.NorvivexEndpoint>().FirstOrDefault(node => node.DanteIpAddress == ""127.0.36.6"");
+Console.WriteLine(""placed: "" + waitFor(() => box() != null && box().FirmwareString != null, 30) + "" "" + form.GetFirmwareString(box().IPAddress));
+bool? updated = null;
+var progress = new Progress();
+box().DoThreadedUpdate(Norvivex.Creator.Nodes.Devices.ThreadedUpdateSequencer.DefaultManager, """ + image + @""",
+    Norvivex.Creator.General.FileVersion.Parse(""1.200""), ""1.300"", progress, ok => updated = ok);
+Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 90) + "" "" + updated + "" "" + progress.Value);
+Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
+"), home);
+
+                Assert.Contains("placed: True 1.200", output);
+                Assert.Contains("update ended: True True 100", output);
+                Assert.Contains("firmware now: 1.300", output);
+                // The endpoint was told to await its file, took it whole and flashed it.
+                Assert.Contains("endpoint FWUPDATE 1", devices.Log("127.0.36.6"));
+                Assert.Equal(bytes, devices.Bytes("127.0.36.6", "firmware/ex4ml_v1.300.bin"));
+                Assert.Contains("firmwareUpdates=1", devices.Text("127.0.36.6", "endpoint.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// The Dante helper stand-in on 127.0.0.1:5555 (see DanteTests2).
+        /// </summary>
+        sealed class DanteHelper : IDisposable
+        {
+            readonly Process process;
+
+            public DanteHelper()
+            {
+                process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Designer.Here, "norvivex_dante_lib.exe") + "\"")
+                {
+                    UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                process.StandardOutput.ReadLine();
+            }
+
+            public void Dispose()
+            {
+                if (!process.HasExited)
+                {
+                    process.Kill();
+                }
+                process.WaitForExit(5000);
+            }
+        }
+
+        /// <summary>
+        /// A device list of the Dante helper stand-in (one device a line), removed at the end.
+        /// </summary>
+        sealed class DanteDevices : IDisposable
+        {
+            public DanteDevices(params string[] devices)
+            {
+                string folder = Path.Combine(Path.GetTempPath(), "norvivex_dante_lib");
+                Directory.CreateDirectory(folder);
+                File = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
+                Lines = string.Join("\\n", devices);
+            }
+
+            public string File { get; }
+
+            public string Lines { get; }
+
+            public void Dispose()
+            {
+                System.IO.File.Delete(File);
+            }
+        }
+    }
+}
