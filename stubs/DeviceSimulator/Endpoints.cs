@@ -16,6 +16,17 @@
 //   A TFTP write request (RFC 1350, 256-byte blocks, no options) on the same port, after a
 //   FWUPDATE: the file is taken as Firmware.cs takes files (DIR/<ip>/firmware/<name>) and flashed
 //   (the version in its name, ..._v1.234.bin, becomes the firmware; DIR/<ip>/firmware.txt).
+// type=MSA12X: a beam-steering loudspeaker array of one module, written from Nodes/BMW.7.cs
+// (ParseArrayPresence, ParseVersion), Nodes/Bmw.4.cs (UpdateFirmware, the cleanup's status
+// messages and WaitForModuleCountAndVersionUpdate) and Net/Firmware/TftpFirmwareUpdater.cs, on the
+// same port:
+//   "ARRAY\r" -> "ACK ARRAY 1\r";  "VERSION <module>\r" -> "ACK VERSION <module> <firmware>\r"
+//   "FWUPDATE <module>\r" -> no answer; the port it came from gets the update's status messages.
+//   The image then comes as TFTP packets each sent to port 49494 from a new port: a write request
+//   (00 02 00 00 <name> 00 00) answered ACK 0, DATA blocks of 256 bytes answered ACK n, a shorter
+//   block ends the file. It is kept as DIR/<ip>/firmware/<name> and flashed; two seconds later
+//   (the reboot) "ARRAY 1 FIRMWARE UPDATE COMPLETE\r" goes to the status port, and again in answer
+//   to each later request from that port.
 // The contacts of the inputs are read from DIR/<ip>/gpi.txt ("0101": one character per input) at
 // each request, the outputs from DIR/<ip>/gpo.txt; DIR/<ip>/endpoint.txt holds the endpoint's
 // state and log.txt a line per request.
@@ -39,7 +50,7 @@ namespace DeviceSimulator
 		static readonly Dictionary<string, int> EndpointChannels = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
 		{
 			{ "WP22B-D", 2 }, { "WP22BU-D", 2 }, { "EP22-D", 2 }, { "EP40-D", 4 }, { "EP40G-D", 4 }, { "EX-4ML", 4 },
-			{ "EPUH-D", 4 }, { "EX-UH", 4 }, { "EP80G-D", 8 }, { "EX-8ML", 8 },
+			{ "EPUH-D", 4 }, { "EX-UH", 4 }, { "EP80G-D", 8 }, { "EX-8ML", 8 }, { "MSA12X", 12 },
 		};
 
 		bool awaitingFirmware;
@@ -70,6 +81,15 @@ namespace DeviceSimulator
 				{
 					continue;
 				}
+				if (IsBeamArray && request.Length >= 4 && request[0] == 0)
+				{
+					byte[] ack = BeamArrayTftp(request, from);
+					if (ack != null)
+					{
+						udp.Send(ack, ack.Length, from);
+					}
+					continue;
+				}
 				if (request.Length >= 4 && request[0] == 0 && (request[0] << 8 | request[1]) == OpWriteRequest)
 				{
 					string filename = Path.GetFileName(Encoding.ASCII.GetString(request, 2, request.Length - 2).Split('\0')[0].Replace('\\', '/'));
@@ -79,11 +99,16 @@ namespace DeviceSimulator
 				}
 				string text = Wire.GetString(request);
 				Log("endpoint " + text.TrimEnd('\r', '\n'));
-				string reply = AnswerEndpoint(text.TrimEnd('\r', '\n', '\0').Trim());
+				string command = text.TrimEnd('\r', '\n', '\0').Trim();
+				string reply = IsBeamArray ? AnswerBeamArray(command, from) : AnswerEndpoint(command);
 				if (reply != null)
 				{
 					byte[] bytes = Wire.GetBytes(reply);
 					udp.Send(bytes, bytes.Length, from);
+				}
+				if (IsBeamArray && from.Equals(statusPort) && beamArrayFlashed)
+				{
+					SendStatus(udp);
 				}
 			}
 		}
@@ -155,6 +180,114 @@ namespace DeviceSimulator
 				SaveEndpointState();
 			}
 		}
+
+		#region Beam array
+
+		bool IsBeamArray => Type.Equals("MSA12X", StringComparison.OrdinalIgnoreCase);
+
+		// The port that asked for the update (its status messages go there), the image coming in,
+		// and whether it was flashed.
+		IPEndPoint statusPort;
+		MemoryStream beamArrayImage;
+		string beamArrayImageName;
+		ushort beamArrayBlock;
+		bool beamArrayFlashed;
+
+		string AnswerBeamArray(string command, IPEndPoint from)
+		{
+			lock (sync)
+			{
+				string[] words = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				switch (words.Length > 0 ? words[0] : "")
+				{
+					case "ARRAY":
+						return "ACK ARRAY 1\r";
+					case "VERSION":
+						return words.Length > 1 ? "ACK VERSION " + words[1] + " " + Firmware + "\r" : "ACK VERSION " + Firmware + "\r";
+					case "FWUPDATE":
+						statusPort = from;
+						awaitingFirmware = true;
+						beamArrayFlashed = false;
+						beamArrayImage = null;
+						SaveEndpointState();
+						return null;
+					default:
+						return "NAK " + command + "\r";
+				}
+			}
+		}
+
+		/// <summary>A write request or DATA block of the image; the ACK to send back, or null.</summary>
+		byte[] BeamArrayTftp(byte[] packet, IPEndPoint from)
+		{
+			lock (sync)
+			{
+				ushort opcode = (ushort)(packet[0] << 8 | packet[1]);
+				if (opcode == OpWriteRequest && awaitingFirmware)
+				{
+					beamArrayImageName = Path.GetFileName(Encoding.ASCII.GetString(packet, 4, packet.Length - 4).Split('\0')[0].Replace('\\', '/'));
+					beamArrayImage = new MemoryStream();
+					beamArrayBlock = 0;
+					Log("image write request: " + beamArrayImageName);
+					return TftpPacket(OpAck, 0, null, 0);
+				}
+				if (opcode != OpData || beamArrayImage == null)
+				{
+					return null;
+				}
+				ushort block = (ushort)(packet[2] << 8 | packet[3]);
+				Log("image block " + block + " (" + (packet.Length - 4) + " bytes) from " + from);
+				if (block == beamArrayBlock + 1)
+				{
+					beamArrayImage.Write(packet, 4, packet.Length - 4);
+					beamArrayBlock = block;
+					if (packet.Length - 4 < EndpointTftpBlockSize)
+					{
+						FlashBeamArray();
+					}
+				}
+				return block <= beamArrayBlock ? TftpPacket(OpAck, block, null, 0) : null;
+			}
+		}
+
+		/// <summary>The image is flashed (Firmware.cs's Flash); after the reboot the status port hears of it.</summary>
+		void FlashBeamArray()
+		{
+			byte[] file = beamArrayImage.ToArray();
+			beamArrayImage = null;
+			string folder = Path.Combine(StateDir, "firmware");
+			Directory.CreateDirectory(folder);
+			File.WriteAllBytes(Path.Combine(folder, beamArrayImageName), file);
+			receivedFiles[beamArrayImageName] = file;
+			Log("image received: " + beamArrayImageName + " (" + file.Length + " bytes)");
+			if (Flash(beamArrayImageName) == "SUCCESS")
+			{
+				firmwareUpdates++;
+			}
+			awaitingFirmware = false;
+			SaveEndpointState();
+			new Thread(() =>
+			{
+				Thread.Sleep(2000);
+				lock (sync)
+				{
+					beamArrayFlashed = true;
+				}
+				using (var udp = new UdpClient(new IPEndPoint(System.Net.IPAddress.Parse(IPAddress), 0)))
+				{
+					SendStatus(udp);
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		void SendStatus(UdpClient udp)
+		{
+			byte[] status = Wire.GetBytes("ARRAY 1 FIRMWARE UPDATE COMPLETE\r");
+			udp.Send(status, status.Length, statusPort);
+			Log("status to " + statusPort + ": update complete");
+		}
+
+		#endregion
 
 		void SaveEndpointState()
 		{

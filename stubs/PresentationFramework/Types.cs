@@ -33,6 +33,20 @@ namespace System.Windows
         {
             get { return current ?? (current = new Application()); }
         }
+
+        /// <summary>The program's open WPF windows: none, since WPF windows do not open here.</summary>
+        public WindowCollection Windows
+        {
+            get { return new WindowCollection(); }
+        }
+    }
+
+    public sealed class WindowCollection : System.Collections.IEnumerable
+    {
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return new Window[0].GetEnumerator();
+        }
     }
 
     public class Window : System.Windows.Controls.ContentControl

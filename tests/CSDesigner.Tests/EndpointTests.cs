@@ -82,19 +82,7 @@ Console.WriteLine(""endpoint: "" + box().LabelString + "" "" + box().DanteIpAddr
             {
                 // The update that the hardware manager's firmware tab starts for an endpoint's row
                 // (NetworkDevice.DoThreadedUpdate), then the version its firmware column reads.
-                string output = Designer.Run(Script(home, network, @"
-class Progress : Norvivex.Creator.Nodes.Devices.IProgress {
-    public int Value; public string Label = """";
-    public void Set(string label, int progress) { Label = label; Value = progress; }
-    public void SetLabel(string label) { Label = label; }
-    public void SetProgressBarStyle(System.Windows.Forms.ProgressBarStyle style) {}
-    public void SetValue(int progress) { Value = progress; }
-    public void SetProgressBarMarqueeAnimationSpeed(int speed) {}
-    public void Reset() {}
-    public void SetWidth(int width) {}
-    public void SetTitle(string text) {}
-    public void Refresh() {}
-}
+                string output = Designer.Run(Script(home, network, ProgressClass + @"
 form.OnAddEndpoints(null, EventArgs.Empty);
 Func<Norvivex.Creator.Net.NorvivexEndpoint> box = () => form.GetAbstractNodes<Norvivex.Creator.Net.NorvivexEndpoint>().FirstOrDefault(node => node.DanteIpAddress == ""127.0.36.6"");
 Console.WriteLine(""placed: "" + waitFor(() => box() != null && box().FirmwareString != null, 30) + "" "" + form.GetFirmwareString(box().IPAddress));
@@ -116,6 +104,22 @@ Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
                 Assert.DoesNotContain("Exception", output);
             }
         }
+
+        /// <summary>A progress display for the updates (the hardware manager gives each row one).</summary>
+        const string ProgressClass = @"
+class Progress : Norvivex.Creator.Nodes.Devices.IProgress {
+    public int Value; public string Label = """";
+    public void Set(string label, int progress) { Label = label; Value = progress; }
+    public void SetLabel(string label) { Label = label; }
+    public void SetProgressBarStyle(System.Windows.Forms.ProgressBarStyle style) {}
+    public void SetValue(int progress) { Value = progress; }
+    public void SetProgressBarMarqueeAnimationSpeed(int speed) {}
+    public void Reset() {}
+    public void SetWidth(int width) {}
+    public void SetTitle(string text) {}
+    public void Refresh() {}
+}
+";
 
         /// <summary>
         /// The Dante helper stand-in on 127.0.0.1:5555 (see DanteTests2).
