@@ -339,7 +339,8 @@ namespace Norvivex.Creator.Nodes
                 // create a directory that's named after the result of GetTempFileName()
                 Directory.CreateDirectory(temppath);
                 // convert to 8.3 path, which removes the spaces from e.g. c:\Documents and Settings... etc..
-                string shortpath = temppath.ConvertToShortPathName() + "\\";
+                // The system's separator: Mono splits the tool's command line as a shell does, where a backslash escapes.
+                string shortpath = temppath.ConvertToShortPathName() + Path.DirectorySeparatorChar;
 
                 tempNetList = shortpath + "LegoDSPNetList.txt";
                 tempResultList = shortpath + "LegoDSPResult.txt";
@@ -586,7 +587,8 @@ namespace Norvivex.Creator.Nodes
                 Directory.CreateDirectory(temppath);
 
                 // convert to 8.3 path, which removes the spaces from e.g. c:\Documents and Settings... etc..
-                string shortpath = temppath.ConvertToShortPathName() + "\\";
+                // The system's separator: Mono splits the tool's command line as a shell does, where a backslash escapes.
+                string shortpath = temppath.ConvertToShortPathName() + Path.DirectorySeparatorChar;
 
                 string tempNetList = shortpath + "LegoDSPNetList.txt";
                 string tempResultList = shortpath + "LegoDSPResult.txt";
