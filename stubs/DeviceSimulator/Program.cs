@@ -197,6 +197,7 @@ namespace DeviceSimulator
 			StartIndirect(address, listener, monitor);
 			StartFirmware();
 			StartTcpScan(address);
+			StartPsxOnline(address);
 		}
 
 		#region Scan
@@ -234,6 +235,7 @@ namespace DeviceSimulator
 
 		public void AnswerScan(IPEndPoint to)
 		{
+			if (IsPsx) return;   // found by its discovery only (PsxOnline.cs)
 			byte[] reply = Wire.GetBytes(STX + ScanText() + ETX);
 			lock (scanSocket)
 			{

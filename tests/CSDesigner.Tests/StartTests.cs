@@ -11,6 +11,7 @@ namespace CSDesigner.Tests
     /// Starts bin/CSDesigner.exe under the X display the tests run in (xvfb-run), with its own
     /// home folder, and looks at what a user sees: the main window, the log, the helper processes.
     /// </summary>
+    [Collection("PSXService")]
     public class StartTests
     {
         static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "bin"));

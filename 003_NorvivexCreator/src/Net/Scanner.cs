@@ -1572,8 +1572,11 @@ namespace Norvivex.Creator.Net
                 // Lowercase hex bytes joined by colons, e.g. 00-1A-2B-3C-4D-5E becomes
                 // "00:1a:2b:3c:4d:5e". DiscoverPSX sends this text and looks for it in replies
                 // with a case-sensitive Contains. Changing the case or separator changes which
-                // replies are accepted. An adapter with no physical address yields "".
-                result = string.Join(":", networkInterface.GetPhysicalAddress().GetAddressBytes().Select(b => b.ToString(@"X2")).ToArray()).ToLower();
+                // replies are accepted. An adapter with no physical address yields "", except the
+                // loopback adapter, which Mono gives none and whose hardware address is six zeros.
+                var address = networkInterface.GetPhysicalAddress().GetAddressBytes();
+                if (address.Length == 0 && networkInterface.NetworkInterfaceType == NetworkInterfaceType.Loopback) address = new byte[6];
+                result = string.Join(":", address.Select(b => b.ToString(@"X2")).ToArray()).ToLower();
             }
             return result;
         }
@@ -1975,7 +1978,8 @@ namespace Norvivex.Creator.Net
                 var isWireless = (networkInterface.NetworkInterfaceType == NetworkInterfaceType.Wireless80211);
                 var isPpp = (networkInterface.NetworkInterfaceType == NetworkInterfaceType.Ppp);
 
-                var isOkInterfaceType = (isEthernet || isWireless || isPpp);
+                // The loopback adapter is one too: it reaches the devices on this machine.
+                var isOkInterfaceType = (isEthernet || isWireless || isPpp || NetworkInterfaceType.Loopback == networkInterface.NetworkInterfaceType);
                 var hasIpAddresses = false;
 
                 var unicastIPAddressInformationCollection = networkInterface.GetIPProperties().UnicastAddresses;
