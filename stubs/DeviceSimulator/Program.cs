@@ -197,6 +197,7 @@ namespace DeviceSimulator
 			StartIndirect(address, listener, monitor);
 			StartFirmware();
 			StartTcpScan(address);
+			StartPsxApi(address);
 		}
 
 		#region Scan

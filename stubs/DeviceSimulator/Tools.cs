@@ -7,9 +7,6 @@
 // - TCP port 10001 on the device's address: the scan request of Net/Scanner.cs TcpScan, which
 //   remote connection mode (ExternalScan) sends to a design address whose UDP scan got no answer
 //   in time; served as the command port is;
-// - for a PowerShare-X amplifier (type PSX...), HTTP port 80 on its address: the device API that
-//   Net/Scanner.cs GetPsxDeviceName posts to /am (a READ action of /Device/Config/Name), answered
-//   with the device's name in payload.action.values[0].data.stringValue, as the scan reads it.
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -29,41 +26,6 @@ namespace DeviceSimulator
 				var listener = new TcpListener(address, TcpScanPort);
 				listener.Start();
 				new Thread(() => AcceptLoop(listener, ServeCommands)) { IsBackground = true }.Start();
-			}
-			if (Type.StartsWith("PSX"))
-			{
-				var api = new HttpListener();
-				api.Prefixes.Add("http://" + IPAddress + ":80/");
-				api.Start();
-				new Thread(() => ServePsxApi(api)) { IsBackground = true }.Start();
-			}
-		}
-
-		void ServePsxApi(HttpListener api)
-		{
-			while (true)
-			{
-				HttpListenerContext context = api.GetContext();
-				string request;
-				using (var reader = new StreamReader(context.Request.InputStream))
-				{
-					request = reader.ReadToEnd();
-				}
-				string compact = string.Concat(request.Split(' ', '\t', '\r', '\n'));
-				Log("PSX API " + context.Request.Url.AbsolutePath + " " + compact);
-				string reply = null;
-				if (context.Request.Url.AbsolutePath == "/am" && compact.Contains("\"type\":\"READ\"") && compact.Contains("\"id\":\"/Device/Config/Name\""))
-				{
-					lock (sync)
-					{
-						reply = "{\"payload\":{\"type\":\"ACTION\",\"action\":{\"type\":\"READ\",\"values\":[{\"id\":\"/Device/Config/Name\",\"data\":{\"stringValue\":\"" + Name + "\"}}]}}}";
-					}
-				}
-				context.Response.StatusCode = reply != null ? 200 : 400;
-				byte[] body = System.Text.Encoding.UTF8.GetBytes(reply ?? "");
-				context.Response.ContentType = "application/json";
-				context.Response.OutputStream.Write(body, 0, body.Length);
-				context.Response.Close();
 			}
 		}
 
