@@ -5,7 +5,8 @@
 //   replies the designer reads as payload.action.values[i].data.<type>Value (stringValue,
 //   boolValue), and a WRITE as done when the reply holds the text "result": 10;
 //   SPECIALACTION requests: DEVICE_MANAGEMENT BLINK (BlinkPsxDevice), NETWORK_STATUS
-//   (GetPsxNetworkStatuses: payload.specialAction.networkStatusResponse gateway and ips),
+//   (GetPsxNetworkStatuses: payload.specialAction.networkStatusResponse gateway and ips, the
+//   interface named "eth0:static" or "eth0:dynamic" as HardwareManagerForm.6.cs reads the mode),
 //   READ_AUDINATE_INFO (GetDanteFirmwareInfo: readdanteinfoResponse.data key/s_value) and
 //   GET_LIVE_IMPEDANCE (GetPsxLiveImpedance: getLiveImpedanceResponse channel, frequency,
 //   magnitude, variance).
@@ -388,7 +389,7 @@ namespace DeviceSimulator
 						{ "gateway", PsxValue("/Network/Gateway") },
 						{ "ips", new object[]
 							{
-								new Dictionary<string, object> { { "interface", "eth0" }, { "ip", IPAddress }, { "netmask", PsxValue("/Network/Netmask") }, { "macaddress", MacAddress.Replace('-', ':').ToLowerInvariant() } },
+								new Dictionary<string, object> { { "interface", "eth0:" + (networkType == "DHCP" ? "dynamic" : "static") }, { "ip", IPAddress }, { "netmask", PsxValue("/Network/Netmask") }, { "macaddress", MacAddress.Replace('-', ':').ToLowerInvariant() } },
 								new Dictionary<string, object> { { "interface", "dante-p" }, { "macaddress", PsxValue("/Network/DanteMacAddress") } },
 							}
 						},

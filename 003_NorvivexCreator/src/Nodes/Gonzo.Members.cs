@@ -600,6 +600,12 @@ namespace Norvivex.Creator.Nodes
             return UploadStandardFwFile(fwPath, progressBar, out warning);
         }
 
+        /// <summary>The hardware manager shows the amplifier's address and whether it is DHCP or static.</summary>
+        public override NetworkDevice.DhcpDisplayConfiguration GetDhcpDisplayConfiguration()
+        {
+            return new NetworkDevice.DhcpDisplayConfiguration(ToDisplayString(NetworkType), IPAddress);
+        }
+
         /// <summary>Blinks the device: a PowerShare-X through its API, others with a wink request.</summary>
         public override void SendWinkReq()
         {

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// PowerShare-X amplifiers through their HTTP device API (Net/Scanner.cs: POST /am, the
+    /// socket.io slow readings), from the main window's scan and its hardware manager, run in the
+    /// designer's process (see Designer.Run) against the device stand-in (stubs/DeviceSimulator,
+    /// PsxApi.cs) on 127.0.35.x. The stand-in's values are set in its psx.txt (id=data lines).
+    /// </summary>
+    [Collection("Loopback adapter scan")]
+    public class PsxApiTests
+    {
+        static string Value(string id, string type, string value)
+        {
+            return id + "={\"type\":\"" + type + "\",\"" + type.ToLowerInvariant() + "Value\":" + value + "}\n";
+        }
+
+        /// <summary>
+        /// A scanned PowerShare-X amplifier is named as its device API gives the name, and each
+        /// output channel takes the configuration the device's DIP switches (70V, 100V, low
+        /// impedance) and bridge settings give (Gonzo.UpdateOutputConfig).
+        /// </summary>
+        [Fact]
+        public void AScannedPsxTakesItsNameAndOutputConfigurationFromTheDevice()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.35.255", "type=PSX1204D,ip=127.0.35.3,mac=00-0C-8A-23-00-03,fw=2.000,name=Amp"))
+            {
+                devices.Write("127.0.35.3", "psx.txt",
+                    Value("/Device/Config/Name", "STRING", "\"Stage Left\"") +
+                    Value("/Meters/Slows/OutputProcess/Channel-0/DipSwitch", "INT", "0") +
+                    Value("/Meters/Slows/OutputProcess/Channel-1/DipSwitch", "INT", "1") +
+                    Value("/Device/Audio/Presets/Live/OutputProcess/Channels/Channel-2/Bridge/Value", "BOOL", "true"));
+                string output = Designer.Run(Designer.Prelude(home) + NetSetupTests.Helpers + @"
+form.ProjectNetworkAddress = ""127.0.35.0"";
+form.OnToolsScan(null, EventArgs.Empty);
+waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60);
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+Func<string> configs = () => string.Join("", "", Enumerable.Range(1, 4).Select(i => amp.GetProperty(Gonzo.PROP_OUTPUT_CONFIG + i).GetValueString()));
+waitFor(() => configs().Contains(""Bridged""), 10);
+Console.WriteLine(""amplifier: "" + amp.IsPowerShareX + "" "" + amp.LabelString);
+Console.WriteLine(""outputs: "" + configs());
+", home);
+
+                Assert.Contains("amplifier: True Stage Left", output);
+                Assert.Contains("outputs: Independent 70V, Independent 100V, Bridged, Bridged", output);
+                Assert.Contains("/socket.io: socket opened", devices.Log("127.0.35.3"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// System > Network Setup (the hardware manager) lists a PowerShare-X amplifier with the
+        /// name and network settings its device API reports; Identify with its row ticked makes
+        /// the device blink. The hardware manager scans the loopback adapter's network
+        /// (127.255.255.255), as NetSetupTests does, hence the shared collection.
+        /// </summary>
+        [Fact]
+        public void IdentifyInTheHardwareManagerBlinksThePsx()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.255.255.255", "type=PSX1204D,ip=127.0.35.4,mac=00-0C-8A-23-00-04,fw=2.000,name=Amp"))
+            {
+                devices.Write("127.0.35.4", "psx.txt",
+                    Value("/Device/Config/Name", "STRING", "\"Stage Right\"") +
+                    Value("/Network/Gateway", "STRING", "\"127.0.35.1\"") +
+                    Value("/Network/Netmask", "STRING", "\"255.255.255.0\""));
+                string output = Designer.Run(Designer.Prelude(home) + NetSetupTests.Helpers + @"
+form.ProjectNetworkAddress = ""127.0.35.0"";
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+Func<DataGridViewRow> row = () => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[2].Value == ""127.0.35.4"");
+waitFor(() => row() != null && (string)row().Cells[1].Value == ""Stage Right"" && (string)row().Cells[7].Value == ""127.0.35.1"", 10);
+Console.WriteLine(""row: "" + string.Join("" | "", row().Cells.Cast<DataGridViewCell>().Skip(1).Take(8).Select(c => c.Value)));
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row().Index) });
+var identify = (Button)manager.Controls.Find(""ButtonIdentify"", true)[0];
+Console.WriteLine(""identify: "" + identify.Enabled);
+identify.PerformClick();
+waitFor(() => File.ReadAllText(""" + Path.Combine(home, "devices", "127.0.35.4", "psx.txt") + @""").Contains(""Blink={\""type\"":\""INT\"",\""intValue\"":1}""), 10);
+manager.Close();
+", home);
+
+                Assert.Contains("row: Stage Right | 127.0.35.4 | PSX1204D | 00-0C-8A-23-00-04 | 255.255.255.0 |  | 127.0.35.1 | Static", output);
+                Assert.Contains("identify: True", output);
+                Assert.Contains("PSX API BLINK", devices.Log("127.0.35.4"));
+                Assert.Contains(Value("/SpecialActions/Blink", "INT", "1"), devices.Text("127.0.35.4", "psx.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+    }
+}
