@@ -93,5 +93,45 @@ manager.Close();
                 Assert.DoesNotContain("Exception", output);
             }
         }
+
+        /// <summary>
+        /// The firmware tab's update of a PowerShare-X row (the threaded update the hardware
+        /// manager starts, as FirmwareTests do for a processor) posts the image to the device's
+        /// /upload/update; the row then shows it flashing. The designer next waits two minutes for
+        /// the device to reboot, so the script stops there.
+        /// </summary>
+        [Fact]
+        public void APsxFirmwareImageIsUploadedToTheDevice()
+        {
+            string home = Designer.NewHome();
+            var image = new byte[70000];
+            new Random(35).NextBytes(image);
+            string file = Path.Combine(home, "psx1204d_v2.100_build.frm");
+            File.WriteAllBytes(file, image);
+            using (var devices = new Devices(home, "127.255.255.255", "type=PSX1204D,ip=127.0.35.5,mac=00-0C-8A-23-00-05,fw=2.000,name=Amp"))
+            {
+                string output = Designer.Run(Designer.Prelude(home) + NetSetupTests.Helpers + @"
+form.ProjectNetworkAddress = ""127.0.35.0"";
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+waitFor(() => grid.Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells[2].Value == ""127.0.35.5""), 10);
+int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.35.5"").Index;
+var amp = (Gonzo)manager.GetType().GetMethod(""GetNodeInRow"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(manager, new object[] { row });
+var progress = new Norvivex.Creator.Views.HardwareManagerForm.MultiProgressBarWrapper(manager, row, amp.IPAddress);
+amp.DoThreadedUpdate(Norvivex.Creator.Nodes.Devices.ThreadedUpdateSequencer.DefaultManager, """ + file + @""",
+    Norvivex.Creator.General.FileVersion.Parse(""2.000""), ""v2.100"", progress, ok => Console.WriteLine(""update ended: "" + ok));
+Func<string> status = () => string.Join("" | "", grid.Rows[row].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+waitFor(() => status().Contains(""(Flashing)""), 30);
+Console.WriteLine(""row: "" + status());
+Environment.Exit(0);
+", home);
+
+                Assert.Contains("% completed (Flashing)", output);
+                Assert.Equal(image, devices.Bytes("127.0.35.5", "psx-firmware.bin"));
+                Assert.Contains("PSX firmware received: psx1204d-2404d-4804d_v2.100_build.frm, 70000 bytes, version 2.100", devices.Log("127.0.35.5"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
     }
 }
