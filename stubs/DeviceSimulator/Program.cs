@@ -197,7 +197,7 @@ namespace DeviceSimulator
 			StartIndirect(address, listener, monitor);
 			StartFirmware();
 			StartTcpScan(address);
-			StartPsxOnline(address);
+			StartPsxApi(address);
 		}
 
 		#region Scan
@@ -235,7 +235,6 @@ namespace DeviceSimulator
 
 		public void AnswerScan(IPEndPoint to)
 		{
-			if (IsPsx) return;   // found by its discovery only (PsxOnline.cs)
 			byte[] reply = Wire.GetBytes(STX + ScanText() + ETX);
 			lock (scanSocket)
 			{
