@@ -81,6 +81,51 @@ waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.Pr
         }
 
         /// <summary>
+        /// The default proxy mode with a main processor: the code gives the amplifier's proxy to the
+        /// processor only when it can take one (this processor type takes none), else to this PC.
+        /// Going online sends the processor its netlist and the design, and the amplifier's netlist
+        /// to PSXService, whose proxy leads to the amplifier; the processor lists no proxies of its
+        /// own (ESP's "Show PSXProxies...").
+        /// </summary>
+        [Fact]
+        public void InTheDefaultModeAPsxAmplifierBesideAProcessorGoesOnlineThroughTheProxyTheCodeChooses()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.34.255",
+                "type=ESP,ip=127.0.34.2,mac=00-0C-8A-22-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=PSX2404D,ip=127.0.34.4,mac=00-0c-8a-22-00-04,fw=1.4.0,name=Amp"))
+            using (var service = new Service(home))
+            {
+                string output = Designer.Run(Script(home, "127.0.34", "127.0.34.4", @"
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+var rack = form.GetAbstractNodes<ESP>().Single();
+Console.WriteLine(""proxy: "" + form.PsxProxy + "" "" + rack.IsMainESP + "" "" + rack.CanAssignedPSXProxy());
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60) + "" "" + amp.ProxyHost + "" "" + amp.IsConnected + "" "" + rack.IsConnected);
+var menu = new ContextMenu();
+rack.CreateShowPSXProxiesMenu(menu);
+menu.MenuItems[0].PerformClick();
+waitFor(() => false, 1);
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""offline: "" + !form.IsOnline + "" "" + amp.IsConnected + "" "" + rack.IsConnected);
+"), home);
+
+                Assert.Contains("proxy: Both True False", output);
+                Assert.Contains("online: True localhost True True", output);
+                Assert.Contains("message box: PSXProxy", output);
+                Assert.Contains("offline: True False False", output);
+                Assert.NotEqual("", devices.Text("127.0.34.2", "netlist.txt"));
+                Assert.NotEmpty(devices.Bytes("127.0.34.2", "project.bin"));
+                Assert.Contains(" 5600", devices.Log("127.0.34.2"));
+                Assert.Matches(@"\{\d+,127\.0\.34\.4,ME=10056,MA=10055,", File.ReadAllText(Path.Combine(service.Machines, "netlist1")));
+                string log = devices.Log("127.0.34.4");
+                Assert.Contains("PSX discovery from", log);
+                Assert.Contains("level monitor link closed", log);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
         /// Tools > Run PSX Proxy on PC: going online gives PSXService the amplifier's netlist (it
         /// starts a PSXProxy for it) and the project file; the designer reaches the amplifier
         /// through that proxy until it goes offline.
