@@ -63,6 +63,7 @@ waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.Pr
                 process.OutputDataReceived += (s, e) => { };
                 process.BeginOutputReadLine();
                 for (int i = 0; i < 100 && !Listening(); i++) System.Threading.Thread.Sleep(100);
+                Assert.False(process.HasExited, "PSXService ended at start (is port 10004 taken?)");
             }
 
             static bool Listening()

@@ -2035,6 +2035,8 @@ namespace Norvivex.Creator.Net
                 if (!isReconnect)
                 {
                     IDEForm.Instance.ProjectView.GraphDoc.Add(gnz);
+                    // A PowerShare-X takes IP and serial ports that no other one of the project uses.
+                    if (gnz.IsPowerShareX) gnz.InitializePortNumber();
                 }
                 scanInfo.AddMatchedGonzo(gnz);
 
