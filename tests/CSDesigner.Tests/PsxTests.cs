@@ -24,6 +24,8 @@ namespace CSDesigner.Tests
         static string Script(string home, string network, string discovery, string steps)
         {
             return Designer.Prelude(home) + NetSetupTests.Helpers + @"
+// The PsxDiscoveryAddress setting points at this test's amplifier (the configuration file beside
+// the designer is shared by all tests, so the setting read from it is changed in this process).
 Norvivex.Creator.Net.NetworkSettings.Get(""PsxDiscoveryAddress"", null);
 var settings = (System.Xml.XmlDocument)typeof(Norvivex.Creator.Net.NetworkSettings).GetField(""document"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 ((System.Xml.XmlElement)settings.SelectSingleNode(""//add[@key='PsxDiscoveryAddress']"")).SetAttribute(""value"", """ + discovery + @""");
@@ -94,6 +96,8 @@ waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.Pr
             string home = Designer.NewHome();
             using (var devices = new Devices(home, "127.0.34.255",
                 "type=ESP,ip=127.0.34.2,mac=00-0C-8A-22-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                // The stand-in's amplifier also answers the processors' scan broadcast; with its MAC
+                // in the discovery's lower case both findings are one device.
                 "type=PSX2404D,ip=127.0.34.4,mac=00-0c-8a-22-00-04,fw=1.4.0,name=Amp"))
             using (var service = new Service(home))
             {
