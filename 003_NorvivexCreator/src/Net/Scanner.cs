@@ -1978,8 +1978,8 @@ namespace Norvivex.Creator.Net
                 var isWireless = (networkInterface.NetworkInterfaceType == NetworkInterfaceType.Wireless80211);
                 var isPpp = (networkInterface.NetworkInterfaceType == NetworkInterfaceType.Ppp);
 
-                // The loopback adapter is one too: it reaches the devices on this machine.
-                var isOkInterfaceType = (isEthernet || isWireless || isPpp || NetworkInterfaceType.Loopback == networkInterface.NetworkInterfaceType);
+                // The loopback adapter is one too where the scan setting points the designer at this machine.
+                var isOkInterfaceType = (isEthernet || isWireless || isPpp || (NetworkInterfaceType.Loopback == networkInterface.NetworkInterfaceType && NetworkSettings.ScanAdapterPrefix.StartsWith("127.")));
                 var hasIpAddresses = false;
 
                 var unicastIPAddressInformationCollection = networkInterface.GetIPProperties().UnicastAddresses;
