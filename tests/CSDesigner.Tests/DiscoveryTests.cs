@@ -1,0 +1,130 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace CSDesigner.Tests
+{
+    /// <summary>
+    /// Dante endpoints of every type the designer knows, found on the network by the Dante helper
+    /// stand-in (stubs/norvivex_dante_lib on 127.0.0.1:5555, listing the devices of the files in
+    /// its folder in the temporary folder) and placed in or tied to the project by the main
+    /// window's own code (IDEForm.OnAddEndpoints, the endpoint node's association menu), run in
+    /// the designer's process (see Designer.Run). The devices are on 127.0.37.0/24.
+    /// </summary>
+    public class DiscoveryTests
+    {
+        const string WaitHelper = @"
+using System.Linq;
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+";
+
+        /// <summary>
+        /// The main window with Dante control turned off and on again (the link to the helper
+        /// made), once its first discovery has answered; then the given Dante devices are put on
+        /// the network and the steps run. Dante control is left on at the end: turning it off asks
+        /// each beam microphone array (BMW) about unstored changes, which looks for its WPF windows,
+        /// and WPF does not run under Mono.
+        /// </summary>
+        static string Script(string home, DanteDevices network, string steps)
+        {
+            return Designer.Prelude(home) + WaitHelper + @"
+var handle = form.Handle;
+var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
+int discoveries = 0;
+dante.DanteDeviceDiscovered += (sender, args) => discoveries++;
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+Console.WriteLine(""dante on: "" + dante.IsConnected + "" "" + waitFor(() => discoveries > 0, 30));
+File.WriteAllText(""" + network.File + @""", """ + network.Lines + @""");
+" + steps;
+        }
+
+        [Fact]
+        public void AddDanteEndpointsPlacesAnEndpointOfEveryDefinedTypeFoundOnTheNetwork()
+        {
+            string home = Designer.NewHome();
+            string[] products = { "WP22B-D", "WP22BU-D", "EP22-D", "EP40-D", "ATND971", "ATND8677", "EP40G-D", "EPUH-D", "EP80G-D", "MXA910", "ATND8734", "MSA12X", "EXUC-D", "TCC2" };
+            string[] devices = new string[products.Length];
+            for (int i = 0; i < products.Length; i++)
+            {
+                devices[i] = string.Format("name=Ep-{0},product={1},ip=127.0.37.{2},mac=00-0E-DD-37-00-{2:X2},model={1},version=1.0.0", i, products[i], 10 + i);
+            }
+            using (new DanteHelper())
+            using (var network = new DanteDevices(devices))
+            {
+                string output = Designer.Run(Script(home, network, @"
+form.OnAddEndpoints(null, EventArgs.Empty);
+Console.WriteLine(""placed: "" + waitFor(() => form.GetAbstractNodes<SmartNode>().Count == " + products.Length + @", 60));
+foreach (var node in form.GetAbstractNodes<SmartNode>().OrderBy(n => int.Parse(n.LabelString.Substring(3))))
+    Console.WriteLine(""endpoint: "" + node.LabelString + "" "" + node.GetType().Name + "" "" + node.TypeNumber + "" "" + node.DanteIpAddress + "" "" + form.ProjectView.Document.Contains(node));
+"), home);
+
+                Assert.Contains("dante on: True True", output);
+                Assert.Contains("placed: True", output);
+                string[] expected = { "NorvivexEndpoint 0", "NorvivexEndpoint 1", "NorvivexEndpoint 2", "NorvivexEndpoint 3", "DanteMic 4", "DanteMic 5",
+                    "NorvivexEndpoint 6", "NorvivexEndpoint 7", "NorvivexEndpoint 8", "ShureMic 10", "DanteMic 11", "BMW 12", "AVTransceiver 18", "SennTCC2 20" };
+                for (int i = 0; i < expected.Length; i++)
+                {
+                    Assert.Contains("endpoint: Ep-" + i + " " + expected[i] + " 127.0.37." + (10 + i) + " True", output);
+                }
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// The Dante helper stand-in on 127.0.0.1:5555, as the designer starts it from its folder.
+        /// When another copy already holds the port, this one ends at once and that one answers:
+        /// every copy reads the same device lists.
+        /// </summary>
+        sealed class DanteHelper : IDisposable
+        {
+            readonly Process process;
+
+            public DanteHelper()
+            {
+                process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Designer.Here, "norvivex_dante_lib.exe") + "\"")
+                {
+                    UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                process.StandardOutput.ReadLine();
+            }
+
+            public void Dispose()
+            {
+                if (!process.HasExited)
+                {
+                    process.Kill();
+                }
+                process.WaitForExit(5000);
+            }
+        }
+
+        /// <summary>
+        /// A device list of the Dante helper stand-in (one device a line), removed at the end.
+        /// </summary>
+        sealed class DanteDevices : IDisposable
+        {
+            public DanteDevices(params string[] devices)
+            {
+                string folder = Path.Combine(Path.GetTempPath(), "norvivex_dante_lib");
+                Directory.CreateDirectory(folder);
+                File = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
+                Lines = string.Join("\\n", devices);
+            }
+
+            public string File { get; }
+
+            public string Lines { get; }
+
+            public void Dispose()
+            {
+                System.IO.File.Delete(File);
+            }
+        }
+    }
+}
