@@ -10,8 +10,11 @@ namespace CSDesigner.Tests
     /// stand-in (stubs/norvivex_dante_lib on 127.0.0.1:5555, listing the devices of the files in
     /// its folder in the temporary folder) and placed in or tied to the project by the main
     /// window's own code (IDEForm.OnAddEndpoints, the endpoint node's association menu), run in
-    /// the designer's process (see Designer.Run). The devices are on 127.0.37.0/24.
+    /// the designer's process (see Designer.Run). The devices are on 127.0.37.0/24. Every designer
+    /// that asks the helper finds the devices of all lists, so the test classes that list devices
+    /// share one collection and do not run at the same time.
     /// </summary>
+    [Collection("Dante helper")]
     public class DiscoveryTests
     {
         const string WaitHelper = @"
@@ -59,8 +62,9 @@ File.WriteAllText(""" + network.File + @""", """ + network.Lines + @""");
             {
                 string output = Designer.Run(Script(home, network, @"
 form.OnAddEndpoints(null, EventArgs.Empty);
-Console.WriteLine(""placed: "" + waitFor(() => form.GetAbstractNodes<SmartNode>().Count == " + products.Length + @", 60));
-foreach (var node in form.GetAbstractNodes<SmartNode>().OrderBy(n => int.Parse(n.LabelString.Substring(3))))
+Func<List<SmartNode>> placed = () => form.GetAbstractNodes<SmartNode>().Where(n => n.LabelString.StartsWith(""Ep-"")).ToList();
+Console.WriteLine(""placed: "" + waitFor(() => placed().Count == " + products.Length + @", 60));
+foreach (var node in placed().OrderBy(n => int.Parse(n.LabelString.Substring(3))))
     Console.WriteLine(""endpoint: "" + node.LabelString + "" "" + node.GetType().Name + "" "" + node.TypeNumber + "" "" + node.DanteIpAddress + "" "" + form.ProjectView.Document.Contains(node));
 "), home);
 
@@ -72,6 +76,52 @@ foreach (var node in form.GetAbstractNodes<SmartNode>().OrderBy(n => int.Parse(n
                 {
                     Assert.Contains("endpoint: Ep-" + i + " " + expected[i] + " 127.0.37." + (10 + i) + " True", output);
                 }
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void AnEndpointAssociatedWithItsDanteCardIsAssociatedAgainAfterBreakingAndAfterSaveAndReopen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "hall.cdp");
+            using (new DanteHelper())
+            using (var network = new DanteDevices("name=Lectern,product=ATND971,ip=127.0.37.40,mac=00-0E-DD-37-00-40,model=ATND971,version=1.0.0"))
+            {
+                string output = Designer.Run(Script(home, network, @"
+// The question to break an association is answered OK, the file dialog gets the project file.
+var answers = new System.Windows.Forms.Timer { Interval = 200 };
+answers.Tick += (sender, args) => {
+    foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) {
+        if (f.GetType().Name == ""MessageBoxForm"") { Console.WriteLine(""asked: "" + f.Text); f.DialogResult = System.Windows.Forms.DialogResult.OK; }
+        else if (f.GetType().Name == ""DialogForm"" && f.Visible) {
+            f.Controls.OfType<System.Windows.Forms.ComboBox>().First(c => c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = """ + file + @""";
+            f.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == ""Open"").PerformClick();
+        }
+    }
+};
+answers.Start();
+var manager = Norvivex.Creator.Net.Dante.DanteNetworkManager.Instance;
+Func<DanteMic> lectern = () => form.GetAbstractNodes<DanteMic>().FirstOrDefault(n => n.LabelString == ""Lectern"");
+Func<string> state = () => { var n = lectern(); return manager.IsAssociated(n) + "" "" + n.MacAddress + "" "" + n.GetProperty(""onTheNetwork"").GetValue(); };
+Func<string, System.Windows.Forms.MenuItem> menu = start => lectern().CreateContextMenu(false).MenuItems.Cast<System.Windows.Forms.MenuItem>().FirstOrDefault(item => item.Text.StartsWith(start));
+form.OnAddEndpoints(null, EventArgs.Empty);
+Console.WriteLine(""placed: "" + waitFor(() => lectern() != null && manager.IsAssociated(lectern()), 30) + "" "" + state());
+menu(""Break association"").PerformClick();
+Console.WriteLine(""broken: "" + state() + "" offered: "" + menu(""Associate with"")?.Text);
+menu(""Associate with"").PerformClick();
+Console.WriteLine(""associated: "" + state() + "" offered: "" + menu(""Break association"")?.Text);
+form.DoFileSave(""" + file + @""", false);
+form.OnFileOpen(null, EventArgs.Empty);
+Console.WriteLine(""reopened: "" + waitFor(() => lectern() != null && manager.IsAssociated(lectern()), 30) + "" "" + state() + "" "" + form.GetAbstractNodes<DanteMic>().Count);
+"), home);
+
+                Assert.Contains("dante on: True True", output);
+                Assert.Contains("placed: True True 00-0e-dd-37-00-40 True", output);
+                Assert.Contains("asked: Dante", output);
+                Assert.Contains("broken: False  False offered: Associate with Dante device \"Lectern\"", output);
+                Assert.Contains("associated: True 00-0e-dd-37-00-40 True offered: Break association to Dante device \"Lectern\"", output);
+                Assert.Contains("reopened: True True 00-0e-dd-37-00-40 True 1", output);
                 Assert.DoesNotContain("Exception", output);
             }
         }

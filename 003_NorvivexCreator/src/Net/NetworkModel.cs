@@ -153,6 +153,12 @@ namespace Norvivex.Creator.Net
 
             foreach (var danteCard in GetNetworkDeviceList())
             {
+                // An endpoint's card is tied to its node by association, not by a project device.
+                if (danteCard.isNorvivexEndpoint)
+                {
+                    continue;
+                }
+
                 // look for the project node that corresponds to this device
                 var deviceNodeOnCanvas = findMethod.Find(
                             danteCard.DanteInfo.MacAddress,

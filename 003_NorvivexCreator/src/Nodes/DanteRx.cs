@@ -189,7 +189,7 @@ namespace Norvivex.Creator.Nodes
 
         private void OnLoadChannelNames(Object sender, EventArgs args)
         {
-            ExpansionCard dspCard = DanteNetworkController.Instance.Model.GetNetworkDeviceList().FirstOrDefault(e => e.OwnerDsp.NodeID == this.OwnerDSP.NodeID);
+            ExpansionCard dspCard = DanteNetworkController.Instance.Model.GetNetworkDeviceList().FirstOrDefault(e => e.OwnerDsp?.NodeID == this.OwnerDSP.NodeID);
             if (dspCard != null)
             {
                 try

@@ -163,7 +163,7 @@ namespace Norvivex.Creator.Nodes
         private void OnLoadChannelNames(object sender, EventArgs args)
         {
             // Retrieve the expansion card of the owning DSP by its node ID.
-            ExpansionCard offLineDspCard = DanteNetworkController.Instance.Model.GetNetworkDeviceList().FirstOrDefault(e => e.OwnerDsp.NodeID == OwnerDSP.NodeID);
+            ExpansionCard offLineDspCard = DanteNetworkController.Instance.Model.GetNetworkDeviceList().FirstOrDefault(e => e.OwnerDsp?.NodeID == OwnerDSP.NodeID);
             if (offLineDspCard != null)
             {
                 try

@@ -1662,7 +1662,7 @@ namespace Norvivex.Creator.Nodes
             {
                 // Cards whose owner has no MAC are skipped. If this node has no MAC, any other
                 // card counts as a match.
-                if (currentCardDevice.OwnerDsp.MacAddress != null)
+                if (currentCardDevice.OwnerDsp?.MacAddress != null)
                 {
                     if (string.IsNullOrEmpty(this.MacAddress) ||
                         this.MacAddress.Equals(currentCardDevice.OwnerDsp.MacAddress))

@@ -1012,8 +1012,10 @@ namespace Norvivex.Creator.Net.Dante
 
         /// <summary>
         /// A device whose interface is known is handed on: the Dante card of the project device
-        /// with its MAC address takes its information into the model, and a Norvivex endpoint is
-        /// matched to an endpoint node of the project or placed in it as a new one.
+        /// with its MAC address takes its information into the model, and a Norvivex endpoint
+        /// joins the model as a card of its own, is matched to an endpoint node of the project or
+        /// placed in it as a new one, and that node is associated with the card unless it
+        /// associates only by the user's choice.
         /// </summary>
         private void HandOn(DanteDevice device)
         {
@@ -1029,7 +1031,19 @@ namespace Norvivex.Creator.Net.Dante
             }
             else if (IsNorvivexEndpointAttribute.IsDefined(device.DeviceProductType))
             {
-                IDEForm.Instance.GetEndpointDevice(device, TypeNumberAttribute.Get(device.DeviceProductType, -1), device.PrimaryIPAddress);
+                card = Model.GetDevice(device.MacAddress);
+                if (card == null)
+                {
+                    card = ExpansionCardFactory.Instance.CreateExpansionCard(Nodes.NetworkNode.IOCardType.DANTE_MODULE);
+                    card.isNorvivexEndpoint = true;
+                    card.DanteInfo = device;
+                    Model.AddDevice(device.MacAddress, card);
+                }
+                var node = IDEForm.Instance.GetEndpointDevice(device, TypeNumberAttribute.Get(device.DeviceProductType, -1), device.PrimaryIPAddress);
+                if (node != null && node.AutoAssociateToDevice && !DanteNetworkManager.Instance.IsAssociated(node))
+                {
+                    DanteNetworkManager.Instance.CreateAssociation(node, card);
+                }
             }
         }
 

@@ -78,6 +78,7 @@ namespace Norvivex.Creator.Net.Dante
             }
             _associations[node] = card;
             card.DanteInfo.DeviceInProject = true;
+            node.Associate(card.DanteInfo.PrimaryIPAddress);
 
             var endpoint = GetDeviceEndpointFromSmartNode(node);
             if (endpoint != null)
@@ -104,6 +105,7 @@ namespace Norvivex.Creator.Net.Dante
             }
             _associations.Remove(node);
             card.DanteInfo.DeviceInProject = false;
+            node.Disassociate();
         }
 
         /// <summary>
@@ -282,7 +284,9 @@ namespace Norvivex.Creator.Net.Dante
         }
 
         /// <summary>
-        /// After the project changed: forget the associations and ask the network anew.
+        /// After the project changed: forget the associations and ask the network anew. The
+        /// devices already known report their interface again, so they are paired with the
+        /// project's nodes (and endpoints associated) anew.
         /// </summary>
         public void RefillDanteQueue()
         {
@@ -290,6 +294,10 @@ namespace Norvivex.Creator.Net.Dante
             if (DanteNetworkController.IsInstanceNull || !DanteNetworkController.Instance.IsConnected)
             {
                 return;
+            }
+            foreach (var card in NetworkCards)
+            {
+                card.DanteInfo.DataConMonRequested = false;
             }
             DanteNetworkController.Instance.Discover(true);
             if (Model != null)
