@@ -12,9 +12,10 @@ namespace CSDesigner.Tests
     /// window's own code (IDEForm.OnAddEndpoints, the endpoint node's association menu), run in
     /// the designer's process (see Designer.Run). The devices are on 127.0.37.0/24. Every designer
     /// that asks the helper finds the devices of all lists, so the test classes that list devices
-    /// share one collection and do not run at the same time.
+    /// must not run at the same time: this class joins the collection that xunit makes for
+    /// DanteTests2 (a class without a Collection attribute gets one of this name).
     /// </summary>
-    [Collection("Dante helper")]
+    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
     public class DiscoveryTests
     {
         const string WaitHelper = @"
