@@ -10,8 +10,11 @@ namespace CSDesigner.Tests
     /// socket.io slow readings), from the main window's scan and its hardware manager, run in the
     /// designer's process (see Designer.Run) against the device stand-in (stubs/DeviceSimulator,
     /// PsxApi.cs) on 127.0.35.x. The stand-in's values are set in its psx.txt (id=data lines).
+    /// The hardware manager tests answer its scan of the loopback adapter's network
+    /// (127.255.255.255) as NetSetupTests does, so they share that class's test collection (the
+    /// name xunit gives a class's own collection) and never run beside it.
     /// </summary>
-    [Collection("Loopback adapter scan")]
+    [Collection("Test collection for CSDesigner.Tests.NetSetupTests")]
     public class PsxApiTests
     {
         static string Value(string id, string type, string value)
@@ -56,8 +59,7 @@ Console.WriteLine(""outputs: "" + configs());
         /// <summary>
         /// System > Network Setup (the hardware manager) lists a PowerShare-X amplifier with the
         /// name and network settings its device API reports; Identify with its row ticked makes
-        /// the device blink. The hardware manager scans the loopback adapter's network
-        /// (127.255.255.255), as NetSetupTests does, hence the shared collection.
+        /// the device blink.
         /// </summary>
         [Fact]
         public void IdentifyInTheHardwareManagerBlinksThePsx()

@@ -600,10 +600,13 @@ namespace Norvivex.Creator.Nodes
             return UploadStandardFwFile(fwPath, progressBar, out warning);
         }
 
-        /// <summary>The hardware manager shows the amplifier's address and whether it is DHCP or static.</summary>
+        /// <summary>
+        /// The hardware manager shows the amplifier's address (the unknown-version text while the
+        /// address is in limbo) and whether it is DHCP or static.
+        /// </summary>
         public override NetworkDevice.DhcpDisplayConfiguration GetDhcpDisplayConfiguration()
         {
-            return new NetworkDevice.DhcpDisplayConfiguration(ToDisplayString(NetworkType), IPAddress);
+            return new NetworkDevice.DhcpDisplayConfiguration(ToDisplayString(NetworkType), IpInLimbo ? UnkownFirmVersion : IPAddress);
         }
 
         /// <summary>Blinks the device: a PowerShare-X through its API, others with a wink request.</summary>
