@@ -10,8 +10,10 @@ namespace CSDesigner.Tests
     /// The main window's jobs with the smart endpoints that the designer asks over UDP (port 49494),
     /// run in the designer's process (see Designer.Run) against the device stand-in
     /// (stubs/DeviceSimulator, Endpoints.cs) and the Dante helper stand-in (stubs/norvivex_dante_lib),
-    /// on loopback addresses 127.0.36.x.
+    /// on loopback addresses 127.0.36.x. Every designer that asks the Dante helper finds the devices
+    /// of all lists, so this class joins DanteTests2's collection (as DiscoveryTests do).
     /// </summary>
+    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
     public class EndpointTests
     {
         const string WaitHelper = @"
