@@ -12,8 +12,10 @@ namespace CSDesigner.Tests
     /// OnSystemToggleEndpointAssociation), run in the designer's process (see Designer.Run) against
     /// the device stand-in (stubs/DeviceSimulator) and the Dante helper stand-in
     /// (stubs/norvivex_dante_lib) on loopback. Each test has a network of its own (127.0.17.0/24 to
-    /// 127.0.20.0/24).
+    /// 127.0.20.0/24). The classes that use the Dante helper run one after another (its copies
+    /// serve every designer, and this class ends its own copy).
     /// </summary>
+    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
     public class DanteTests
     {
         const string WaitHelper = @"
