@@ -200,6 +200,9 @@ namespace IDE.CommandBars
 			else if (item.Style == ToolBarItemStyle.ComboBox && item.Control != null)
 			{
 				stripItem = new ToolStripControlHost(item.Control);
+				// Mono's finalizer of a host disposes its combo box, which a rebuilt bar shows again, and at exit
+				// after the box's font is gone; the box is disposed with its form.
+				GC.SuppressFinalize(stripItem);
 			}
 			else
 			{

@@ -16,7 +16,7 @@ namespace CSDesigner.Tests
     /// </summary>
     public class DanteTests2
     {
-        const string WaitHelper = @"
+        internal const string WaitHelper = @"
 using System.Linq;
 Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
     var end = DateTime.Now.AddSeconds(seconds);
@@ -30,7 +30,7 @@ Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
         /// made), once its first discovery has answered; then the given Dante devices are put on
         /// the network and the steps run.
         /// </summary>
-        static string Script(string home, DanteDevices network, string steps)
+        internal static string Script(string home, DanteDevices network, string steps)
         {
             return Designer.Prelude(home) + WaitHelper + @"
 // The helper's answers reach the window's thread as they do once the window is shown.
@@ -155,7 +155,7 @@ Console.WriteLine(""Stage: "" + flows(""Stage"") + "" Side: "" + flows(""Side"")
         /// When another copy already holds the port, this one ends at once and that one answers:
         /// every copy reads the same device lists.
         /// </summary>
-        sealed class DanteHelper : IDisposable
+        internal sealed class DanteHelper : IDisposable
         {
             readonly Process process;
 
@@ -181,7 +181,7 @@ Console.WriteLine(""Stage: "" + flows(""Stage"") + "" Side: "" + flows(""Side"")
         /// <summary>
         /// A device list of the Dante helper stand-in (one device a line), removed at the end.
         /// </summary>
-        sealed class DanteDevices : IDisposable
+        internal sealed class DanteDevices : IDisposable
         {
             public DanteDevices(params string[] devices)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
+using static CSDesigner.Tests.DanteTests2;
 
 namespace CSDesigner.Tests
 {
@@ -13,41 +14,12 @@ namespace CSDesigner.Tests
     /// the designer's process (see Designer.Run). The devices are on 127.0.37.0/24. Every designer
     /// that asks the helper finds the devices of all lists, so the test classes that list devices
     /// must not run at the same time: this class joins the collection that xunit makes for
-    /// DanteTests2 (a class without a Collection attribute gets one of this name).
+    /// DanteTests2 (a class without a Collection attribute gets one of this name) and takes its script
+    /// and helpers.
     /// </summary>
     [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
     public class DiscoveryTests
     {
-        const string WaitHelper = @"
-using System.Linq;
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-";
-
-        /// <summary>
-        /// The main window with Dante control turned off and on again (the link to the helper
-        /// made), once its first discovery has answered; then the given Dante devices are put on
-        /// the network and the steps run. Dante control is left on at the end: turning it off asks
-        /// each beam microphone array (BMW) about unstored changes, which looks for its WPF windows,
-        /// and WPF does not run under Mono.
-        /// </summary>
-        static string Script(string home, DanteDevices network, string steps)
-        {
-            return Designer.Prelude(home) + WaitHelper + @"
-var handle = form.Handle;
-var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
-int discoveries = 0;
-dante.DanteDeviceDiscovered += (sender, args) => discoveries++;
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-Console.WriteLine(""dante on: "" + dante.IsConnected + "" "" + waitFor(() => discoveries > 0, 30));
-File.WriteAllText(""" + network.File + @""", """ + network.Lines + @""");
-" + steps;
-        }
-
         [Fact]
         public void AddDanteEndpointsPlacesAnEndpointOfEveryDefinedTypeFoundOnTheNetwork()
         {
@@ -124,57 +96,6 @@ Console.WriteLine(""reopened: "" + waitFor(() => lectern() != null && manager.Is
                 Assert.Contains("associated: True 00-0e-dd-37-00-40 True offered: Break association to Dante device \"Lectern\"", output);
                 Assert.Contains("reopened: True True 00-0e-dd-37-00-40 True 1", output);
                 Assert.DoesNotContain("Exception", output);
-            }
-        }
-
-        /// <summary>
-        /// The Dante helper stand-in on 127.0.0.1:5555, as the designer starts it from its folder.
-        /// When another copy already holds the port, this one ends at once and that one answers:
-        /// every copy reads the same device lists.
-        /// </summary>
-        sealed class DanteHelper : IDisposable
-        {
-            readonly Process process;
-
-            public DanteHelper()
-            {
-                process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Designer.Here, "norvivex_dante_lib.exe") + "\"")
-                {
-                    UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
-                });
-                process.StandardOutput.ReadLine();
-            }
-
-            public void Dispose()
-            {
-                if (!process.HasExited)
-                {
-                    process.Kill();
-                }
-                process.WaitForExit(5000);
-            }
-        }
-
-        /// <summary>
-        /// A device list of the Dante helper stand-in (one device a line), removed at the end.
-        /// </summary>
-        sealed class DanteDevices : IDisposable
-        {
-            public DanteDevices(params string[] devices)
-            {
-                string folder = Path.Combine(Path.GetTempPath(), "norvivex_dante_lib");
-                Directory.CreateDirectory(folder);
-                File = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
-                Lines = string.Join("\\n", devices);
-            }
-
-            public string File { get; }
-
-            public string Lines { get; }
-
-            public void Dispose()
-            {
-                System.IO.File.Delete(File);
             }
         }
     }

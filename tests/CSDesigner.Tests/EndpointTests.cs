@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static CSDesigner.Tests.DanteTests2;
 
 namespace CSDesigner.Tests
 {
@@ -11,40 +12,12 @@ namespace CSDesigner.Tests
     /// run in the designer's process (see Designer.Run) against the device stand-in
     /// (stubs/DeviceSimulator, Endpoints.cs) and the Dante helper stand-in (stubs/norvivex_dante_lib),
     /// on loopback addresses 127.0.36.x. Every designer that asks the Dante helper finds the devices
-    /// of all lists, so this class joins DanteTests2's collection (as DiscoveryTests do).
+    /// of all lists, so this class joins DanteTests2's collection (as DiscoveryTests do) and takes its
+    /// script and helpers.
     /// </summary>
     [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
     public class EndpointTests
     {
-        const string WaitHelper = @"
-using System.Linq;
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-";
-
-        /// <summary>
-        /// The main window with Dante control turned off and on again (as DanteTests2 does), the
-        /// given Dante devices put on the network, then the steps.
-        /// </summary>
-        static string Script(string home, DanteDevices network, string steps)
-        {
-            return Designer.Prelude(home) + WaitHelper + @"
-var handle = form.Handle;
-var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
-int discoveries = 0;
-dante.DanteDeviceDiscovered += (sender, args) => discoveries++;
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-Console.WriteLine(""dante on: "" + dante.IsConnected + "" "" + waitFor(() => discoveries > 0, 30));
-File.WriteAllText(""" + network.File + @""", """ + network.Lines + @""");
-" + steps + @"
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-";
-        }
-
         [Fact]
         public void AnEndpointAddedFromTheDanteNetworkIsAskedForItsSettingsAndFirmware()
         {
@@ -84,7 +57,7 @@ Console.WriteLine(""endpoint: "" + box().LabelString + "" "" + box().DanteIpAddr
             {
                 // The update that the hardware manager's firmware tab starts for an endpoint's row
                 // (NetworkDevice.DoThreadedUpdate), then the version its firmware column reads.
-                string output = Designer.Run(Script(home, network, ProgressClass + @"
+                string output = Designer.Run(Script(home, network, FirmwareTests.ProgressClass + @"
 form.OnAddEndpoints(null, EventArgs.Empty);
 Func<Norvivex.Creator.Net.NorvivexEndpoint> box = () => form.GetAbstractNodes<Norvivex.Creator.Net.NorvivexEndpoint>().FirstOrDefault(node => node.DanteIpAddress == ""127.0.36.6"");
 Console.WriteLine(""placed: "" + waitFor(() => box() != null && box().FirmwareString != null, 30) + "" "" + form.GetFirmwareString(box().IPAddress));
@@ -104,71 +77,6 @@ Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
                 Assert.Equal(bytes, devices.Bytes("127.0.36.6", "firmware/ex4ml_v1.300.bin"));
                 Assert.Contains("firmwareUpdates=1", devices.Text("127.0.36.6", "endpoint.txt"));
                 Assert.DoesNotContain("Exception", output);
-            }
-        }
-
-        /// <summary>A progress display for the updates (the hardware manager gives each row one).</summary>
-        const string ProgressClass = @"
-class Progress : Norvivex.Creator.Nodes.Devices.IProgress {
-    public int Value; public string Label = """";
-    public void Set(string label, int progress) { Label = label; Value = progress; }
-    public void SetLabel(string label) { Label = label; }
-    public void SetProgressBarStyle(System.Windows.Forms.ProgressBarStyle style) {}
-    public void SetValue(int progress) { Value = progress; }
-    public void SetProgressBarMarqueeAnimationSpeed(int speed) {}
-    public void Reset() {}
-    public void SetWidth(int width) {}
-    public void SetTitle(string text) {}
-    public void Refresh() {}
-}
-";
-
-        /// <summary>
-        /// The Dante helper stand-in on 127.0.0.1:5555 (see DanteTests2).
-        /// </summary>
-        sealed class DanteHelper : IDisposable
-        {
-            readonly Process process;
-
-            public DanteHelper()
-            {
-                process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Designer.Here, "norvivex_dante_lib.exe") + "\"")
-                {
-                    UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
-                });
-                process.StandardOutput.ReadLine();
-            }
-
-            public void Dispose()
-            {
-                if (!process.HasExited)
-                {
-                    process.Kill();
-                }
-                process.WaitForExit(5000);
-            }
-        }
-
-        /// <summary>
-        /// A device list of the Dante helper stand-in (one device a line), removed at the end.
-        /// </summary>
-        sealed class DanteDevices : IDisposable
-        {
-            public DanteDevices(params string[] devices)
-            {
-                string folder = Path.Combine(Path.GetTempPath(), "norvivex_dante_lib");
-                Directory.CreateDirectory(folder);
-                File = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
-                Lines = string.Join("\\n", devices);
-            }
-
-            public string File { get; }
-
-            public string Lines { get; }
-
-            public void Dispose()
-            {
-                System.IO.File.Delete(File);
             }
         }
     }

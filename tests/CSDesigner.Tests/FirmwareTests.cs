@@ -41,6 +41,10 @@ Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
     while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
     return condition();
 };
+" + ProgressClass;
+
+        /// <summary>A progress display for the updates (the hardware manager gives each row one).</summary>
+        internal const string ProgressClass = @"
 class Progress : Norvivex.Creator.Nodes.Devices.IProgress {
     public int Value; public string Label = """";
     public void Set(string label, int progress) { Label = label; Value = progress; }
