@@ -253,13 +253,8 @@ namespace DeviceSimulator
 		/// <summary>The image is flashed (Firmware.cs's Flash); after the reboot the status port hears of it.</summary>
 		void FlashBeamArray()
 		{
-			byte[] file = beamArrayImage.ToArray();
+			KeepReceivedFile(beamArrayImageName, beamArrayImage.ToArray());
 			beamArrayImage = null;
-			string folder = Path.Combine(StateDir, "firmware");
-			Directory.CreateDirectory(folder);
-			File.WriteAllBytes(Path.Combine(folder, beamArrayImageName), file);
-			receivedFiles[beamArrayImageName] = file;
-			Log("image received: " + beamArrayImageName + " (" + file.Length + " bytes)");
 			if (Flash(beamArrayImageName) == "SUCCESS")
 			{
 				firmwareUpdates++;

@@ -143,16 +143,21 @@ namespace DeviceSimulator
 					}
 					expected++;
 				}
-				byte[] file = data.ToArray();
-				lock (sync)
-				{
-					receivedFiles[filename] = file;
-				}
-				string folder = Path.Combine(StateDir, "firmware");
-				Directory.CreateDirectory(folder);
-				File.WriteAllBytes(Path.Combine(folder, filename), file);
-				Log("TFTP received " + filename + " (" + file.Length + " bytes)");
+				KeepReceivedFile(filename, data.ToArray());
 			}
+		}
+
+		/// <summary>A file received whole: kept for its flash request and in DIR/&lt;ip&gt;/firmware/.</summary>
+		void KeepReceivedFile(string filename, byte[] file)
+		{
+			lock (sync)
+			{
+				receivedFiles[filename] = file;
+			}
+			string folder = Path.Combine(StateDir, "firmware");
+			Directory.CreateDirectory(folder);
+			File.WriteAllBytes(Path.Combine(folder, filename), file);
+			Log("TFTP received " + filename + " (" + file.Length + " bytes)");
 		}
 
 		static byte[] TftpPacket(ushort opcode, ushort number, byte[] payload, int count)
