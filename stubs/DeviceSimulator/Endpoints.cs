@@ -71,16 +71,7 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				IPEndPoint from = null;
-				byte[] request;
-				try
-				{
-					request = udp.Receive(ref from);
-				}
-				catch (SocketException)
-				{
-					continue;
-				}
+				byte[] request = ReceiveDatagram(udp, out IPEndPoint from);
 				if (IsBeamArray && request.Length >= 4 && request[0] == 0)
 				{
 					byte[] ack = BeamArrayTftp(request, from);

@@ -59,16 +59,7 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				IPEndPoint from = null;
-				byte[] request;
-				try
-				{
-					request = udp.Receive(ref from);
-				}
-				catch (SocketException)
-				{
-					continue;
-				}
+				byte[] request = ReceiveDatagram(udp, out IPEndPoint from);
 				if (request.Length < 4)
 				{
 					continue;

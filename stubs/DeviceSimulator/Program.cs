@@ -96,16 +96,7 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				IPEndPoint from = null;
-				byte[] data;
-				try
-				{
-					data = udp.Receive(ref from);
-				}
-				catch (SocketException)
-				{
-					continue;
-				}
+				byte[] data = Device.ReceiveDatagram(udp, out IPEndPoint from);
 				if (Encoding.ASCII.GetString(data) == "Scan")
 				{
 					foreach (Device device in devices)
@@ -245,6 +236,22 @@ namespace DeviceSimulator
 		}
 
 		#endregion
+
+		/// <summary>The next datagram on the socket; a failed receive (a port-unreachable report) is passed over.</summary>
+		internal static byte[] ReceiveDatagram(UdpClient udp, out IPEndPoint from)
+		{
+			while (true)
+			{
+				from = null;
+				try
+				{
+					return udp.Receive(ref from);
+				}
+				catch (SocketException)
+				{
+				}
+			}
+		}
 
 		static void AcceptLoop(TcpListener listener, Action<TcpClient> serve)
 		{

@@ -539,16 +539,7 @@ namespace DeviceSimulator
 		{
 			while (true)
 			{
-				IPEndPoint from = null;
-				byte[] data;
-				try
-				{
-					data = socket.Receive(ref from);
-				}
-				catch (SocketException)
-				{
-					continue;
-				}
+				byte[] data = ReceiveDatagram(socket, out IPEndPoint from);
 				string[] request = Encoding.ASCII.GetString(data).TrimEnd('\0').Split('\n');
 				if (request.Length < 3 || request[2] != "DISCOVERYREQ")
 				{
