@@ -32,25 +32,33 @@ namespace CSDesigner.Tests
                 info.EnvironmentVariables["HOME"] = home;
                 info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, "data");
                 info.EnvironmentVariables["MONO_IOMAP"] = "all";
-                // The output is taken line by line as it comes: the helper processes that the
-                // designer starts keep its output open after it ends, and a designer that hangs is
-                // ended; what it wrote until then is the result.
+                // The output is taken line by line as it comes, each stream by a thread of its own
+                // (the thread pool's readers came too late on a busy machine): the helper processes
+                // that the designer starts keep its output open after it ends, and a designer that
+                // hangs is ended; what it wrote until then is the result.
                 var output = new StringBuilder();
                 var error = new StringBuilder();
-                var p = new Process { StartInfo = info };
-                p.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
-                p.ErrorDataReceived += (sender, e) => { if (e.Data != null) lock (error) error.Append(e.Data).Append('\n'); };
-                p.Start();
-                p.BeginOutputReadLine();
-                p.BeginErrorReadLine();
+                var p = Process.Start(info);
+                var readers = new[] { Read(p.StandardOutput, output), Read(p.StandardError, error) };
                 if (!p.WaitForExit(300000)) p.Kill();
-                System.Threading.Thread.Sleep(1000);
+                foreach (var reader in readers) reader.Join(5000);
                 lock (output) lock (error) return output.ToString() + error;
             }
             finally
             {
                 File.Delete(host);
             }
+        }
+
+        static System.Threading.Thread Read(StreamReader reader, StringBuilder text)
+        {
+            var thread = new System.Threading.Thread(() =>
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null) lock (text) text.Append(line).Append('\n');
+            }) { IsBackground = true };
+            thread.Start();
+            return thread;
         }
 
         /// <summary>The start of a script: the main window with a new project, logging to home.</summary>
