@@ -184,15 +184,8 @@ Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_END
                 Serving = first != null && first.Contains("listening");
                 if (Serving)
                 {
-                    // A thread of its own: a busy thread pool read the log too late.
-                    new System.Threading.Thread(() =>
-                    {
-                        string line;
-                        while ((line = process.StandardOutput.ReadLine()) != null)
-                        {
-                            lock (log) log.AppendLine(line);
-                        }
-                    }) { IsBackground = true }.Start();
+                    // By a thread of its own: a busy thread pool read the log too late.
+                    Designer.Read(process.StandardOutput, log);
                 }
             }
 

@@ -50,7 +50,8 @@ namespace CSDesigner.Tests
             }
         }
 
-        static System.Threading.Thread Read(StreamReader reader, StringBuilder text)
+        /// <summary>Reads the lines of a process's stream into text as they come, on a thread of its own.</summary>
+        public static System.Threading.Thread Read(StreamReader reader, StringBuilder text)
         {
             var thread = new System.Threading.Thread(() =>
             {
