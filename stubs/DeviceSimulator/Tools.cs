@@ -7,7 +7,6 @@
 // - TCP port 10001 on the device's address: the scan request of Net/Scanner.cs TcpScan, which
 //   remote connection mode (ExternalScan) sends to a design address whose UDP scan got no answer
 //   in time; served as the command port is;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
