@@ -19,12 +19,7 @@ namespace CSDesigner.Tests
     public class DanteTests
     {
         const string WaitHelper = @"
-using System.Linq;
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
+using System.Linq;" + Designer.WaitFor + @"
 Func<IDEForm.CommandType, string> menu = type => form.FindMenuItem(type).Text;
 ";
 

@@ -17,13 +17,7 @@ namespace CSDesigner.Tests
     public class DanteTests2
     {
         internal const string WaitHelper = @"
-using System.Linq;
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-";
+using System.Linq;" + Designer.WaitFor;
 
         /// <summary>
         /// The main window with Dante control turned off and on again (the link to the helper

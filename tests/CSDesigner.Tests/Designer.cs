@@ -62,6 +62,15 @@ namespace CSDesigner.Tests
             return thread;
         }
 
+        /// <summary>The script lines that wait, pumping the window's messages, until a condition holds or the seconds have passed.</summary>
+        public const string WaitFor = @"
+Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
+    var end = DateTime.Now.AddSeconds(seconds);
+    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+    return condition();
+};
+";
+
         /// <summary>The start of a script: the main window with a new project, logging to home.</summary>
         public static string Prelude(string home)
         {

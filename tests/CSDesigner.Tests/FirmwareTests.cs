@@ -35,13 +35,7 @@ Console.WriteLine(""tool log after return: "" + (File.Exists(log) ? File.ReadAll
         /// The script lines that wait (pumping the window's messages) until a condition holds, and a
         /// progress display for the updates (the hardware manager gives each row one).
         /// </summary>
-        const string Helpers = @"
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-" + ProgressClass;
+        const string Helpers = Designer.WaitFor + ProgressClass;
 
         /// <summary>A progress display for the updates (the hardware manager gives each row one).</summary>
         internal const string ProgressClass = @"

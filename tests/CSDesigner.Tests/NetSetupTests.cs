@@ -21,12 +21,7 @@ namespace CSDesigner.Tests
         /// </summary>
         internal const string Helpers = @"
 using System.Linq;
-using System.Windows.Forms;
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
+using System.Windows.Forms;" + Designer.WaitFor + @"
 var boxes = new System.Windows.Forms.Timer { Interval = 300 };
 boxes.Tick += (s, e) => {
     foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))

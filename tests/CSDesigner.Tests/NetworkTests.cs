@@ -17,20 +17,9 @@ namespace CSDesigner.Tests
     /// </summary>
     public class NetworkTests
     {
-        /// <summary>
-        /// The script lines that wait (pumping the window's messages) until a condition holds.
-        /// </summary>
-        const string WaitHelper = @"
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-";
-
         static string Script(string home, string network, string steps)
         {
-            return Designer.Prelude(home) + WaitHelper + @"
+            return Designer.Prelude(home) + Designer.WaitFor + @"
 form.ProjectNetworkAddress = """ + network + @".0"";
 " + steps;
         }

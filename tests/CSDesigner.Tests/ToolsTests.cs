@@ -48,13 +48,7 @@ class Driver {
     }
   }
 }
-Driver.Start();
-Func<Func<bool>, int, bool> waitFor = (condition, seconds) => {
-    var end = DateTime.Now.AddSeconds(seconds);
-    while (!condition() && DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-    return condition();
-};
-";
+Driver.Start();" + Designer.WaitFor;
 
         /// <summary>
         /// A scan from the main window on the given network, waited for until its changes are on
