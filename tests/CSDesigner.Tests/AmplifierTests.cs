@@ -14,7 +14,7 @@ namespace CSDesigner.Tests
     /// </summary>
     public class AmplifierTests
     {
-        static string Script(string home, string network, string steps)
+        internal static string Script(string home, string network, string steps)
         {
             return Designer.Prelude(home) + NetSetupTests.Helpers + @"
 form.ProjectNetworkAddress = """ + network + @".0"";

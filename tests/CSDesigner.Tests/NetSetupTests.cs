@@ -34,7 +34,7 @@ boxes.Tick += (s, e) => {
 boxes.Start();
 ";
 
-        static string Script(string home, string network, string steps)
+        internal static string Script(string home, string network, string steps)
         {
             return Designer.Prelude(home) + Helpers + @"
 form.ProjectNetworkAddress = """ + network + @".0"";

@@ -38,16 +38,13 @@ namespace CSDesigner.Tests
                     Value("/Meters/Slows/OutputProcess/Channel-0/DipSwitch", "INT", "0") +
                     Value("/Meters/Slows/OutputProcess/Channel-1/DipSwitch", "INT", "1") +
                     Value("/Device/Audio/Presets/Live/OutputProcess/Channels/Channel-2/Bridge/Value", "BOOL", "true"));
-                string output = Designer.Run(Designer.Prelude(home) + NetSetupTests.Helpers + @"
-form.ProjectNetworkAddress = ""127.0.35.0"";
-form.OnToolsScan(null, EventArgs.Empty);
-waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.PresentationName == ""Scan Network""), 60);
+                string output = Designer.Run(AmplifierTests.Script(home, "127.0.35", @"
 var amp = form.GetAbstractNodes<Gonzo>().Single();
 Func<string> configs = () => string.Join("", "", Enumerable.Range(1, 4).Select(i => amp.GetProperty(Gonzo.PROP_OUTPUT_CONFIG + i).GetValueString()));
 waitFor(() => configs().Contains(""Bridged""), 10);
 Console.WriteLine(""amplifier: "" + amp.IsPowerShareX + "" "" + amp.LabelString);
 Console.WriteLine(""outputs: "" + configs());
-", home);
+"), home);
 
                 Assert.Contains("amplifier: True Stage Left", output);
                 Assert.Contains("outputs: Independent 70V, Independent 100V, Bridged, Bridged", output);
@@ -71,8 +68,7 @@ Console.WriteLine(""outputs: "" + configs());
                     Value("/Device/Config/Name", "STRING", "\"Stage Right\"") +
                     Value("/Network/Gateway", "STRING", "\"127.0.35.1\"") +
                     Value("/Network/Netmask", "STRING", "\"255.255.255.0\""));
-                string output = Designer.Run(Designer.Prelude(home) + NetSetupTests.Helpers + @"
-form.ProjectNetworkAddress = ""127.0.35.0"";
+                string output = Designer.Run(NetSetupTests.Script(home, "127.0.35", @"
 form.OnSystemNetworkSetup(null, EventArgs.Empty);
 var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
@@ -86,7 +82,7 @@ Console.WriteLine(""identify: "" + identify.Enabled);
 identify.PerformClick();
 waitFor(() => File.ReadAllText(""" + Path.Combine(home, "devices", "127.0.35.4", "psx.txt") + @""").Contains(""Blink={\""type\"":\""INT\"",\""intValue\"":1}""), 10);
 manager.Close();
-", home);
+"), home);
 
                 Assert.Contains("row: Stage Right | 127.0.35.4 | PSX1204D | 00-0C-8A-23-00-04 | 255.255.255.0 |  | 127.0.35.1 | Static", output);
                 Assert.Contains("identify: True", output);
@@ -112,8 +108,7 @@ manager.Close();
             File.WriteAllBytes(file, image);
             using (var devices = new Devices(home, "127.255.255.255", "type=PSX1204D,ip=127.0.35.5,mac=00-0C-8A-23-00-05,fw=2.000,name=Amp"))
             {
-                string output = Designer.Run(Designer.Prelude(home) + NetSetupTests.Helpers + @"
-form.ProjectNetworkAddress = ""127.0.35.0"";
+                string output = Designer.Run(NetSetupTests.Script(home, "127.0.35", @"
 form.OnSystemNetworkSetup(null, EventArgs.Empty);
 var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
@@ -127,7 +122,7 @@ Func<string> status = () => string.Join("" | "", grid.Rows[row].Cells.Cast<DataG
 waitFor(() => status().Contains(""(Flashing)""), 30);
 Console.WriteLine(""row: "" + status());
 Environment.Exit(0);
-", home);
+"), home);
 
                 Assert.Contains("% completed (Flashing)", output);
                 Assert.Equal(image, devices.Bytes("127.0.35.5", "psx-firmware.bin"));
