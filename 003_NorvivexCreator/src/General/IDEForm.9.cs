@@ -454,6 +454,14 @@ namespace Norvivex.Creator.General
                     if (node != null && !view.Document.Contains(node))
                         view.Document.Add(node);
                 }
+
+                // A new PowerShare-X gets its alarm / fault panel block, which one read from a
+                // file brings (or gets when the file is older than the block).
+                if (gonzo.IsPowerShareX)
+                {
+                    gonzo.AddPSXAlarmSetupDetail();
+                    gonzo.ConstructSpKernel();
+                }
             }
         }
 

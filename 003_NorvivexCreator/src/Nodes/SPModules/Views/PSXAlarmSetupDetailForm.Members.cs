@@ -1,5 +1,7 @@
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Norvivex.Creator.Properties;
 
 namespace Norvivex.Creator.Nodes.SPModules.Views
 {
@@ -49,6 +51,58 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 
             InitializeGUIComponents();
             UpdateTabControl();
+
+            // The form shows the amplifier, the alarms as not yet reported, each generator's state
+            // and the folded panels; the layout below the panels follows the shown output.
+            UpdateDeviceInfo();
+            InitializeAlarmIndicators();
+            for (int index = 1; index <= pilotToneGenerators.Length; index++)
+            {
+                UpdateGeneratorButton(index);
+            }
+            UpdateExpandStatus();
+            InitializeGPOStatusControls(GetOutputIndexFromTabPage(tabControl.SelectedIndex));
+            tabControl.SelectedIndexChanged += (sender, args) => InitializeGPOStatusControls(GetOutputIndexFromTabPage(tabControl.SelectedIndex));
+        }
+
+        /// <summary>
+        /// A generator switched on or off shows its state, a panel folded or unfolded moves the
+        /// controls below it, and a GPO status shows in its indicator.
+        /// </summary>
+        protected override void OnPropertyChanged(object sender, CreatorPropertyEventArgs args)
+        {
+            base.OnPropertyChanged(sender, args);
+            if (args == null || args.OwnerObject != OwnerNode || args.Property == null)
+            {
+                return;
+            }
+
+            Match match = Regex.Match(args.Property.Name, "^(pilotToneEnableGenerator|isExpandPTVol|isExpandPTLoad|isExpandNomImp|gpoStatus)([1-4])$");
+            if (!match.Success)
+            {
+                return;
+            }
+
+            int index = int.Parse(match.Groups[2].Value);
+            bool value = (bool)args.Property.GetValue();
+            switch (match.Groups[1].Value)
+            {
+                case "pilotToneEnableGenerator":
+                    UpdateGeneratorButton(index);
+                    break;
+                case "isExpandPTVol":
+                    UpdatePTVolPanel(index, value);
+                    break;
+                case "isExpandPTLoad":
+                    UpdatePTLoadPanel(index, value);
+                    break;
+                case "isExpandNomImp":
+                    UpdateNomImpPanel(index, value);
+                    break;
+                default:
+                    UpdateGPOStatus(index);
+                    break;
+            }
         }
 
         /// <summary>The alarm setup module the form edits.</summary>
