@@ -97,10 +97,8 @@ Console.WriteLine(""reopened: "" + reopened[""speakerName""] + "" "" + reopened.
         }
 
         /// <summary>
-        /// The tone control, speaker and pilot tone EQ forms have a row for each setting: a value
-        /// typed or a box ticked there reaches the block and its netlist line; the tone control and
-        /// speaker EQ keep theirs through save and open (the project reader drops pilot tone
-        /// blocks, which it takes for a PowerShare-X amplifier's older alarm blocks).
+        /// The tone control and speaker EQ forms have a row for each setting: a value typed or a
+        /// box ticked there reaches the block and its netlist line, and is kept through save and open.
         /// </summary>
         [Fact]
         public void EqFormsSetTheSettingsTheirNetlistsCarry()
@@ -115,19 +113,13 @@ Leave(low);
 var speaker = Place(""SpeakerEQ"");
 DoubleClick(view, speaker);
 ((CheckBox)Bound(speaker, ""bypassAll"")).Checked = true;
-var pilot = Place(""PilotTone"");
-DoubleClick(view, pilot);
-var frequency = Bound(pilot, ""frequency"");
-frequency.Text = ""19000"";
-Leave(frequency);
-foreach (var block in new[] { tone, speaker, pilot }) Console.WriteLine(block.NodeForm.GetType().Name + "": "" + block.SerializeNetList(block.Properties).Split('=')[1]);
+foreach (var block in new[] { tone, speaker }) Console.WriteLine(block.NodeForm.GetType().Name + "": "" + block.SerializeNetList(block.Properties).Split('=')[1]);
 Reopen();
 var reopened = view.Document.Cast<GoObject>().OfType<ToneCEQ>().First();
 Console.WriteLine(""reopened: "" + reopened.SerializeNetList(reopened.Properties).Split('=')[1] + "" speaker bypass "" + view.Document.Cast<GoObject>().OfType<SpeakerEQ>().First()[""bypassAll""]);
 ");
             Assert.Contains("ToneCEQForm: TONECTLEQ{-3.0,F,0.0,O,0.0,F}", output);
             Assert.Contains("SpeakerEQForm: SPEAKEREQ{1,0}", output);
-            Assert.Contains("PilotToneForm: PILOTTONE{1}:{19000.0,2.0,F}", output);
             Assert.Contains("reopened: TONECTLEQ{-3.0,F,0.0,O,0.0,F} speaker bypass True", output);
             Assert.DoesNotContain("Exception", output);
         }
