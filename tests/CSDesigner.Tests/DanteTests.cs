@@ -101,8 +101,15 @@ stage.GetProperty(""subscription2"").SetValue(""02@Lobby"");
 var streamMenu = stage.CreateContextMenu(false).MenuItems.Cast<System.Windows.Forms.MenuItem>();
 streamMenu.First(item => item.Text == ""Update Power-On Subscriptions"").PerformClick();
 streamMenu.First(item => item.Text == ""Display Subscriptions"").PerformClick();
-var shown = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.DebugWindow>().First();
-Console.WriteLine(""shown: "" + shown.DebugString.Split('\n').First(line => line.Contains(""Channel 2"")).Trim());
+Func<string, string> shown = text => string.Join(""|"", System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.DebugWindow>().Last().DebugString.Split('\n').Where(line => line.Contains(""Power-On"") || line.Contains(text)).Select(line => line.Trim()));
+Console.WriteLine(""shown: "" + shown(""Channel 2""));
+// The processor's menu stores the subscriptions of all its Dante streams and shows them.
+stage.GetProperty(""subscription3"").SetValue(""03@Lobby"");
+form.ProjectView.Selection.Select(stage.OwnerDSP);
+var processorMenu = stage.OwnerDSP.CreateContextMenu(true).MenuItems.Cast<System.Windows.Forms.MenuItem>();
+processorMenu.First(item => item.Text == ""Update Power-On Subscriptions"").PerformClick();
+processorMenu.First(item => item.Text == ""Display Subscriptions"").PerformClick();
+Console.WriteLine(""processor shows: "" + shown(""Channel 3""));
 form.OnToolsConnect(null, EventArgs.Empty);
 Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
 form.OnToolsConnect(null, EventArgs.Empty);
@@ -111,11 +118,13 @@ form.OnToolsConnect(null, EventArgs.Empty);
                 Assert.Contains("scanned: True 2", output);
                 Assert.Contains("store enabled: True", output);
                 Assert.Contains("power-on: 01@Lobby", output);
-                Assert.Matches(@"shown: Channel 2\s+02@Lobby\s+02@Lobby", output);
+                Assert.Matches(@"shown: Power-On\s+Live Subscription\|Channel 2\s+02@Lobby\s+02@Lobby\n", output);
+                Assert.Matches(@"processor shows: Stream \[1\]\s+Power-On\s+Live Subscription\|Channel 3\s+03@Lobby\s+03@Lobby\|Stream \[2\]", output);
                 Assert.Contains("online: True", output);
                 string netlist = devices.Text("127.0.18.2", "netlist.txt");
                 Assert.Contains("01@Lobby", netlist);
                 Assert.Contains("02@Lobby", netlist);
+                Assert.Contains("03@Lobby", netlist);
                 Assert.DoesNotContain("Exception", output);
             }
         }

@@ -250,7 +250,10 @@ namespace Norvivex.Creator.Nodes
         {
             DebugWindow dw = new DebugWindow();
             dw.Text += " [\"Dante Subscriptions\"]";
-            dw.DebugString = LabelString + "\r\n" + DisplayDanteSubscriptions();
+            // The columns under their heads, as the processor's window shows them: a channel
+            // shows its power-on subscription and then its live one.
+            string heads = IDEForm.Instance.rightPadString("", 30) + IDEForm.Instance.rightPadString("Power-On", 30) + IDEForm.Instance.rightPadString("Live Subscription", 30);
+            dw.DebugString = LabelString + "\r\n" + heads + "\r\n" + DisplayDanteSubscriptions();
             dw.Show();
         }
 

@@ -514,6 +514,24 @@ namespace Norvivex.Creator.Nodes
             return outputNodeList.ToArray();
         }
 
+        /// <summary>The block's menu with the Dante items of a processor with a Dante card.</summary>
+        public override ContextMenu CreateContextMenu(bool fromGraphView)
+        {
+            ContextMenu contextMenu = base.CreateContextMenu(fromGraphView);
+            CreateDanteContextMenuOptions(contextMenu, fromGraphView);
+            return contextMenu;
+        }
+
+        protected override void OnTransferDanteSubscriptions(object sender, EventArgs args)
+        {
+            TransferDanteCardSubscriptions();
+        }
+
+        protected override void OnDisplayDanteSubscriptions(object sender, EventArgs args)
+        {
+            DisplayDanteCardSubscriptions();
+        }
+
         public override void TransferDanteCardSubscriptions()
         {
             if (expansionCardManager != null)
