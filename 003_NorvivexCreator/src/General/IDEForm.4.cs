@@ -369,6 +369,12 @@ namespace Norvivex.Creator.General
 			DoWindowContent(_danteDomainOverviewContent);
 		}
 
+		/// <summary>Shows the Dante domain overview panel, or brings it to the front when it is shown.</summary>
+		public void ShowDanteDomainOverview()
+		{
+			_dockingManager.ShowContent(_danteDomainOverviewContent);
+		}
+
 		public void OnWindowDeviceStatus(object sender, EventArgs args)
 		{
 			DoWindowContent(_deviceStatusContent);

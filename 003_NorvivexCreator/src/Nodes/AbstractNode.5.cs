@@ -156,6 +156,10 @@ namespace Norvivex.Creator.Nodes
         /// <summary>The Dante domain overview item of a Dante device's menu.</summary>
         protected void AddDanteDomainOverviewMenu(ContextMenu contextMenu)
         {
+            IDE.Menus.MenuItemEx ddoMenuItem = new IDE.Menus.MenuItemEx("Dante Domain Overview", (sender, args) => General.IDEForm.Instance.ShowDanteDomainOverview());
+            ddoMenuItem.Icon = General.Global.GetDanteIcon().ToBitmap();
+            AddSeparatorMenuItem(contextMenu);
+            contextMenu.MenuItems.Add(ddoMenuItem);
         }
 
         /// <summary>Number of Dante channels that the device should show.</summary>
