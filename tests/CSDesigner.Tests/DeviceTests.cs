@@ -36,6 +36,68 @@ class Driver {
 Driver.Start();
 ";
 
+        /// <summary>The script lines of drop(text): the Device List's entry of that text dropped on the project view.</summary>
+        const string Drop = @"
+var entries = new Dictionary<string, TreeNode>();
+var pending = new Queue<TreeNode>();
+foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
+while (pending.Count > 0) { var n = pending.Dequeue(); entries[n.Text] = n; foreach (TreeNode k in n.Nodes) pending.Enqueue(k); }
+Action<string> drop = text => typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(entries[text]), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
+";
+
+        /// <summary>
+        /// Cameras, an AV transceiver and an AV decoder dropped from the Device List, in any order,
+        /// are associated as they are placed: the transceiver lists both cameras in its netlist
+        /// (by their control addresses) and the decoder takes the transceiver as a video input.
+        /// </summary>
+        [Fact]
+        public void PlacedCamerasAndVideoEndpointsAreAssociated()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + Drop + @"
+drop(""Camera"");
+drop(""AV Transceiver"");
+drop(""AV Decoder"");
+drop(""Camera"");
+var cameras = form.GetAbstractNodes<Camera>();
+cameras[0][""controlIPAddress""] = ""127.0.48.11"";
+cameras[1][""controlIPAddress""] = ""127.0.48.12"";
+var transceiver = form.GetAbstractNodes<AVTransceiver>().Single();
+Console.WriteLine(""transceiver: "" + transceiver.SerializeNetList(transceiver.Properties).Split('\n').First(line => line.Contains(""[CAMERA"")).Trim());
+var decoder = form.GetAbstractNodes<AVDecoder>().Single();
+Console.WriteLine(""decoder inputs: "" + string.Join("","", decoder.GetProperty(AVDecoder.PROP_VIDEO_INPUTS).GetRemoteOwnerObjects().Select(o => ((AbstractNode)o).LabelString)));
+", home);
+
+            Assert.Contains("transceiver: [CAMERA=https://nocamera.com,https://127.0.48.11,https://127.0.48.12];", output);
+            Assert.Contains("decoder inputs: AVTransceiver 1", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A Dante device's menu offers the Dante Domain Overview: closed from the Window menu, the
+        /// panel is shown again by the item of a Dante microphone dropped from the Device List.
+        /// </summary>
+        [Fact]
+        public void DanteDeviceMenuShowsTheDanteDomainOverview()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + Drop + @"
+form.Show();
+drop(""Dante Microphone"");
+var mic = form.GetAbstractNodes<SmartNode>().Single();
+form.ProjectView.Selection.Select(mic);
+Func<bool> shown = () => form.FindMenuItem(IDEForm.CommandType.WINDOW_DANTE_DOMAIN_OVERVIEW).Checked;
+form.OnWindowDanteDomainOveview(null, EventArgs.Empty);
+Console.WriteLine(""closed: "" + !shown());
+mic.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(item => item.Text == ""Dante Domain Overview"").PerformClick();
+Console.WriteLine(""shown: "" + shown() + "" "" + form.DdoPanel.Visible);
+", home);
+
+            Assert.Contains("closed: True", output);
+            Assert.Contains("shown: True True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         /// <summary>
         /// Every entry of the Device List dropped on the project view (and the Redline and Inferno
         /// processors that a scan makes through IDEForm.CreateESP) is saved and opened again.

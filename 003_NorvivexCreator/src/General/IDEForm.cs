@@ -111,6 +111,7 @@ namespace Norvivex.Creator.General
             // at X = 10 moves the next location to X = 120.
             ScanInfoController.EndpointNextLocation.X += endpointDevice.Width + 30f;
             ProjectView.Document.Add(endpointDevice);
+            endpointDevice.CreateAutomaticAssociation();
             VerifyEndpointVisibleStatus(endpointDevice);
          }
          

@@ -138,6 +138,7 @@ namespace Norvivex.Creator.Net
                 device.Location = NextLocation.Value;
                 NextLocation.Value = new PointF( NextLocation.Value.X + device.Width + 10, NextLocation.Value.Y );
                 IDEForm.Instance.ProjectView.GraphDoc.Add( device );
+                device.CreateAutomaticAssociation();
             }
         }
         public bool AddNetworkDevice( VersionedNetworkDevice device, bool fromGoOnline, bool notNew )

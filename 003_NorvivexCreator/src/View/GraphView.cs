@@ -2686,6 +2686,7 @@ namespace Norvivex.Creator.Views
 					FinishTransaction("Insert from TreeView");
 					// A new amplifier is brought up as a scan brings up a new one (ScanInfoController).
 					(node as Gonzo)?.DoPostReadInitialization(true);
+					node.CreateAutomaticAssociation();
 					added.Add(node);
 				}
 				return added;
