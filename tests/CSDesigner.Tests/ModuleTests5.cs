@@ -9,6 +9,17 @@ namespace CSDesigner.Tests
     /// </summary>
     public class ModuleTests5
     {
+        /// <summary>The script lines that drop the Amplifier of the Device List on the project view (gonzo).</summary>
+        const string DropAmplifier = @"
+using System.Windows.Forms;
+TreeNode amp = null;
+var pending = new Queue<TreeNode>();
+foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
+while (pending.Count > 0) { var n = pending.Dequeue(); if (n.Text == ""Amplifier"") amp = n; foreach (TreeNode k in n.Nodes) pending.Enqueue(k); }
+typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(amp), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
+var gonzo = form.GetAbstractNodes<Gonzo>()[0];
+";
+
         /// <summary>
         /// The Amplifier of the Device List dropped on the project view is brought up with its
         /// input and output blocks; Open shows its form, whose output mute reaches the output block.
@@ -17,14 +28,7 @@ namespace CSDesigner.Tests
         public void AmplifierFormMutesAnOutputBlock()
         {
             string home = Designer.NewHome();
-            string output = Designer.Run(Designer.Prelude(home) + @"
-using System.Windows.Forms;
-TreeNode amp = null;
-var pending = new Queue<TreeNode>();
-foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
-while (pending.Count > 0) { var n = pending.Dequeue(); if (n.Text == ""Amplifier"") amp = n; foreach (TreeNode k in n.Nodes) pending.Enqueue(k); }
-typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(amp), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
-var gonzo = form.GetAbstractNodes<Gonzo>()[0];
+            string output = Designer.Run(Designer.Prelude(home) + DropAmplifier + @"
 Console.WriteLine(""amplifier blocks: "" + gonzo.CompositeView.GetAbstractNodes<Input>().Count + "" in, "" + gonzo.CompositeView.GetAbstractNodes<Output>().Count + "" out"");
 gonzo.Open();
 Console.WriteLine(""form: "" + gonzo.NodeForm.GetType().Name);
@@ -35,6 +39,31 @@ Console.WriteLine(""output 3 muted: "" + gonzo[""out3Mute""] + "", its block: ""
             Assert.Contains("amplifier blocks: 8 in, 8 out", output);
             Assert.Contains("form: GonzoForm", output);
             Assert.Contains("output 3 muted: True, its block: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A signal generator in an amplifier's graph (put there as the project file's reader puts
+        /// the amplifier's blocks) follows the amplifier's output configuration: outputs 1 and 2
+        /// bridged in the amplifier's properties make output 2 dependent, and the generator's
+        /// select-out of output 2 read-only; made independent again, it is free again.
+        /// </summary>
+        [Fact]
+        public void AmplifierGeneratorFollowsTheOutputConfiguration()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + DropAmplifier + @"
+var generator = AbstractNode.CreateInstance(""Norvivex.Creator.Nodes.SGenerator"", 5, gonzo);
+gonzo.CompositeView.GraphDoc.Add(generator);
+Func<string> readOnly = () => string.Join("" "", Enumerable.Range(1, 4).Select(i => generator.GetProperty(""selectOut"" + i).ReadOnly));
+gonzo[""outputConfig1""] = NetworkNode.OutputConfigType.Bridged;
+Console.WriteLine(""bridged: "" + readOnly());
+gonzo[""outputConfig1""] = NetworkNode.OutputConfigType.Independent;
+Console.WriteLine(""independent: "" + readOnly());
+", home);
+
+            Assert.Contains("bridged: False True False False", output);
+            Assert.Contains("independent: False False False False", output);
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -90,6 +90,20 @@ namespace Norvivex.Creator.Nodes
                 base.AddEditMenuItems(menu);
         }
 
+        /// <summary>A module that enters a drawing registers with its device, one that leaves it unregisters.</summary>
+        protected override void OnLayerChanged(Northwoods.Go.GoLayer layer)
+        {
+            base.OnLayerChanged(layer);
+            if (layer != null)
+            {
+                RegisterOwner();
+            }
+            else
+            {
+                UnregisterOwner();
+            }
+        }
+
         /// <summary>Registers the module with its owning device (for example as a routed source).</summary>
         protected virtual void RegisterOwner()
         {
