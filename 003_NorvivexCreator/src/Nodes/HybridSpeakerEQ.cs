@@ -39,9 +39,15 @@ namespace Norvivex.Creator.Nodes
             Locked = lockValue;
         }
 
-        /// <summary>Fits the speaker EQ to the channel's output configuration (amplifiers with PowerShare-X): a new preset is unmodified.</summary>
+        /// <summary>Fits the speaker EQ to the channel's output configuration (amplifiers with PowerShare-X): the rail follows the configuration, and a new preset is unmodified.</summary>
         public void InitializePSXSpeakerPeq(NetworkNode.OutputConfigType outputType)
         {
+            double rail = GetRailLimitFromMode(outputType);
+            Properties.CreatorProperty railProp = GetProperty(PROP_RAIL_VOLTAGE);
+            if (railProp != null && System.Convert.ToDouble(railProp.GetValue()) != rail)
+            {
+                railProp.SetValue(rail);
+            }
             DataIsModified = false;
         }
 
@@ -118,10 +124,6 @@ namespace Norvivex.Creator.Nodes
         public void OutputModeChanged(NetworkNode.OutputConfigType mode)
         {
             InitializePSXSpeakerPeq(mode);
-            double rail = GetRailLimitFromMode(mode);
-            Properties.CreatorProperty railProp = GetProperty(PROP_RAIL_VOLTAGE);
-            if (railProp != null && System.Convert.ToDouble(railProp.GetValue()) != rail)
-                railProp.SetValue(rail);
         }
 
         /// <summary>The bandpass follows the one of the channel's crossover (filter settings of the same names).</summary>
