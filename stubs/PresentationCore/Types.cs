@@ -32,11 +32,20 @@ namespace System.Windows.Media
     // The status colours of the endpoint view models (a beam microphone's node reads them when its values change).
     public struct Color
     {
-        public byte A, R, G, B;
+        public byte A { get; set; }
+        public byte R { get; set; }
+        public byte G { get; set; }
+        public byte B { get; set; }
 
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
             return new Color { A = a, R = r, G = g, B = b };
+        }
+
+        // The beam microphone's status colours are told apart by value (BMW.HealthColor).
+        public bool Equals(Color color)
+        {
+            return A == color.A && R == color.R && G == color.G && B == color.B;
         }
     }
 
@@ -62,6 +71,30 @@ namespace System.Windows.Media
         public static Color Lime { get { return Color.FromArgb(255, 0, 255, 0); } }
         public static Color DarkGray { get { return Color.FromArgb(255, 169, 169, 169); } }
         public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
+        public static Color Black { get { return Color.FromArgb(255, 0, 0, 0); } }
+        public static Color Blue { get { return Color.FromArgb(255, 0, 0, 255); } }
+    }
+
+    // The text colours that the block windows set.
+    public static class Brushes
+    {
+        public static SolidColorBrush Black { get { return new SolidColorBrush(Colors.Black); } }
+        public static SolidColorBrush Blue { get { return new SolidColorBrush(Colors.Blue); } }
+        public static SolidColorBrush Red { get { return new SolidColorBrush(Colors.Red); } }
+    }
+
+    // The dash pattern of the beam array window's lines.
+    public sealed class DoubleCollection : Collections.Generic.List<double>
+    {
+        public DoubleCollection(Collections.Generic.IEnumerable<double> collection)
+            : base(collection)
+        {
+        }
+    }
+
+    // The window icons.
+    public abstract class ImageSource
+    {
     }
 
     // The outline types of the room windows' fields.
@@ -88,8 +121,50 @@ namespace System.Windows
         Collapsed
     }
 
-    public class UIElement : System.Windows.Media.Visual
+    public class UIElement : System.Windows.Media.Visual, IInputElement
     {
         public Visibility Visibility { get; set; }
+
+        // The block windows hook these up; nothing raises them, as no element is shown here.
+        public event RoutedEventHandler GotFocus;
+        public event RoutedEventHandler LostFocus;
+        public event System.Windows.Input.KeyEventHandler KeyDown;
+        public event System.Windows.Input.KeyEventHandler KeyUp;
+        public event System.Windows.Input.MouseButtonEventHandler MouseDown;
+        public event System.Windows.Input.MouseButtonEventHandler MouseUp;
+        public event System.Windows.Input.MouseButtonEventHandler MouseLeftButtonDown;
+        public event System.Windows.Input.MouseEventHandler MouseMove;
+        public event System.Windows.Input.MouseWheelEventHandler MouseWheel;
+        public event System.Windows.Input.MouseWheelEventHandler PreviewMouseWheel;
+        public event DependencyPropertyChangedEventHandler IsVisibleChanged;
+
+        /// <summary>No element is on screen here.</summary>
+        public bool IsVisible
+        {
+            get { return false; }
+        }
+
+        public bool IsEnabled { get; set; } = true;
+
+        public bool IsKeyboardFocusWithin
+        {
+            get { return false; }
+        }
+
+        protected virtual void OnMouseUp(System.Windows.Input.MouseButtonEventArgs e)
+        {
+        }
+
+        protected virtual void OnLostFocus(RoutedEventArgs e)
+        {
+        }
+
+        protected virtual void OnMouseWheel(System.Windows.Input.MouseWheelEventArgs e)
+        {
+        }
+
+        protected virtual void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
+        {
+        }
     }
 }

@@ -5,22 +5,23 @@
 
 namespace System.Windows.Controls
 {
-    public class CheckBox : ContentControl
+    public class CheckBox : System.Windows.Controls.Primitives.ToggleButton
     {
     }
 
-    public class RadioButton : ContentControl
+    public class RadioButton : System.Windows.Controls.Primitives.ToggleButton
     {
     }
 
     public class ColumnDefinition : DependencyObject
     {
+        public GridLength Width { get; set; }
     }
 }
 
 namespace System.Windows.Shapes
 {
-    public sealed class Polygon : FrameworkElement
+    public sealed class Polygon : Shape
     {
     }
 }

@@ -10,6 +10,43 @@ namespace System.Windows
     {
         /// <summary>The object a window's bindings read (a wizard's view model).</summary>
         public object DataContext { get; set; }
+
+        public string Name { get; set; }
+        public object Tag { get; set; }
+        public double Width { get; set; } = double.NaN;
+        public double Height { get; set; } = double.NaN;
+        public double MinWidth { get; set; }
+        public double MaxHeight { get; set; } = double.PositiveInfinity;
+        public Thickness Margin { get; set; }
+        public HorizontalAlignment HorizontalAlignment { get; set; }
+        public VerticalAlignment VerticalAlignment { get; set; }
+
+        /// <summary>An element that is not laid out has no size.</summary>
+        public double ActualWidth
+        {
+            get { return 0; }
+        }
+
+        public double ActualHeight
+        {
+            get { return 0; }
+        }
+
+        public event SizeChangedEventHandler SizeChanged;
+        public event RoutedEventHandler Loaded;
+
+        /// <summary>The named element of the window's markup: its field of that name (see Application.LoadComponent).</summary>
+        public object FindName(string name)
+        {
+            Reflection.FieldInfo field = GetType().GetField(name, Reflection.BindingFlags.Instance | Reflection.BindingFlags.Public | Reflection.BindingFlags.NonPublic);
+            return field != null ? field.GetValue(this) : null;
+        }
+
+        /// <summary>Bindings are kept but not evaluated: nothing reads the element here.</summary>
+        public System.Windows.Data.BindingExpressionBase SetBinding(DependencyProperty dp, System.Windows.Data.BindingBase binding)
+        {
+            return System.Windows.Data.BindingOperations.SetBinding(this, dp, binding);
+        }
     }
 
     /// <summary>The application object: one per process, on the thread that first asks for it (the
@@ -34,6 +71,34 @@ namespace System.Windows
             get { return current ?? (current = new Application()); }
         }
 
+        public event System.Windows.Threading.DispatcherUnhandledExceptionEventHandler DispatcherUnhandledException;
+
+        /// <summary>
+        /// Loads a window's markup. The markup is not read here (there is no WPF to show it); the
+        /// window's named elements, the fields of element types that its markup declares (WPF
+        /// elements and the Windows Forms controls it hosts), are made as plain empty elements, so
+        /// that the window's own code finds them. A named root element is the window itself.
+        /// </summary>
+        public static void LoadComponent(object component, Uri resourceLocator)
+        {
+            foreach (Reflection.FieldInfo field in component.GetType().GetFields(Reflection.BindingFlags.Instance | Reflection.BindingFlags.NonPublic | Reflection.BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsAssembly || field.GetValue(component) != null
+                    || !typeof(DependencyObject).IsAssignableFrom(field.FieldType) && !typeof(System.Windows.Forms.Control).IsAssignableFrom(field.FieldType))
+                {
+                    continue;
+                }
+                if (field.FieldType == component.GetType())
+                {
+                    field.SetValue(component, component);
+                }
+                else if (!field.FieldType.IsAbstract && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    field.SetValue(component, Activator.CreateInstance(field.FieldType));
+                }
+            }
+        }
+
         /// <summary>The program's open WPF windows: none, since WPF windows do not open here.</summary>
         public WindowCollection Windows
         {
@@ -51,8 +116,44 @@ namespace System.Windows
 
     public class Window : System.Windows.Controls.ContentControl
     {
+        public string Title { get; set; }
+        public bool ShowInTaskbar { get; set; } = true;
+        public WindowStartupLocation WindowStartupLocation { get; set; }
+        public WindowState WindowState { get; set; }
+        public WindowStyle WindowStyle { get; set; } = WindowStyle.SingleBorderWindow;
+        public SizeToContent SizeToContent { get; set; }
+        public double Left { get; set; } = double.NaN;
+        public double Top { get; set; } = double.NaN;
+        public System.Windows.Media.ImageSource Icon { get; set; }
+        public Window Owner { get; set; }
+
+        /// <summary>The bounds of a window that was never shown.</summary>
+        public Rect RestoreBounds
+        {
+            get { return Rect.Empty; }
+        }
+
+        public event System.ComponentModel.CancelEventHandler Closing;
+
         /// <summary>A window that never opens has nothing to close.</summary>
         public void Close()
+        {
+        }
+
+        public void Hide()
+        {
+        }
+
+        /// <summary>A window that is not shown is not dragged.</summary>
+        public void DragMove()
+        {
+        }
+
+        protected virtual void OnActivated(EventArgs e)
+        {
+        }
+
+        protected virtual void OnClosed(EventArgs e)
         {
         }
 
@@ -84,6 +185,7 @@ namespace System.Windows.Controls
 
     public class ContentControl : Control
     {
+        public object Content { get; set; }
     }
 
     public class UserControl : ContentControl
@@ -91,25 +193,55 @@ namespace System.Windows.Controls
     }
 
     // The room layouts a CRR's saved room state is read back into (the project file reader names it).
-    public class Canvas : FrameworkElement
+    public class Canvas : Panel
     {
+        public static readonly DependencyProperty LeftProperty = DependencyProperty.RegisterAttached("Left", typeof(double), typeof(Canvas));
+        public static readonly DependencyProperty TopProperty = DependencyProperty.RegisterAttached("Top", typeof(double), typeof(Canvas));
+
+        public static void SetLeft(UIElement element, double length)
+        {
+            element.SetValue(LeftProperty, length);
+        }
+
+        public static void SetTop(UIElement element, double length)
+        {
+            element.SetValue(TopProperty, length);
+        }
     }
 
     // The named elements of GPRC's room windows (their fields): the block touches those windows
     // when its properties change, so their types load.
     public class Panel : FrameworkElement
     {
+        public UIElementCollection Children { get; } = new UIElementCollection();
+        public System.Windows.Media.Brush Background { get; set; }
     }
 
     public class Grid : Panel
     {
+        public static readonly DependencyProperty ColumnProperty = DependencyProperty.RegisterAttached("Column", typeof(int), typeof(Grid));
+        public static readonly DependencyProperty RowProperty = DependencyProperty.RegisterAttached("Row", typeof(int), typeof(Grid));
+
+        public ColumnDefinitionCollection ColumnDefinitions { get; } = new ColumnDefinitionCollection();
+        public RowDefinitionCollection RowDefinitions { get; } = new RowDefinitionCollection();
+
+        public static void SetColumn(UIElement element, int value)
+        {
+            element.SetValue(ColumnProperty, value);
+        }
+
+        public static void SetRow(UIElement element, int value)
+        {
+            element.SetValue(RowProperty, value);
+        }
     }
 
     public class StackPanel : Panel
     {
+        public Orientation Orientation { get; set; }
     }
 
-    public class Border : FrameworkElement
+    public class Border : Decorator
     {
     }
 
@@ -119,14 +251,18 @@ namespace System.Windows.Controls
 
     public class TextBlock : FrameworkElement
     {
+        public string Text { get; set; }
+        public System.Windows.Media.Brush Foreground { get; set; }
     }
 
-    public class TextBox : Control
+    public class TextBox : System.Windows.Controls.Primitives.TextBoxBase
     {
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBox));
+
         public string Text { get; set; }
     }
 
-    public class Button : ContentControl
+    public class Button : System.Windows.Controls.Primitives.ButtonBase
     {
     }
 
@@ -134,16 +270,17 @@ namespace System.Windows.Controls
     {
     }
 
-    public class ComboBox : Control
+    public class ComboBox : System.Windows.Controls.Primitives.Selector
     {
     }
 
-    public class Slider : Control
+    public class Slider : System.Windows.Controls.Primitives.RangeBase
     {
     }
 
     public sealed class RowDefinition : FrameworkContentElement
     {
+        public GridLength Height { get; set; }
     }
 }
 
@@ -151,13 +288,14 @@ namespace System.Windows
 {
     public class FrameworkContentElement : DependencyObject
     {
+        public event RoutedEventHandler Loaded;
     }
 }
 
 namespace System.Windows.Shapes
 {
     // The type of node fields (CRR's room outlines): nodes load, and files that hold them are read and written.
-    public sealed class Path : FrameworkElement
+    public sealed class Path : Shape
     {
     }
 }

@@ -34,11 +34,9 @@ Action<GraphView, string, PointF, int> Mouse = (view, what, doc, clicks) => {
   typeof(Control).GetMethod(""OnMouse"" + what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { e }); };
 Action<GraphView, PointF, PointF> Drag = (view, a, b) => { Mouse(view, ""Down"", a, 1); Mouse(view, ""Move"", new PointF((a.X + b.X) / 2, (a.Y + b.Y) / 2), 0); Mouse(view, ""Move"", b, 0); Mouse(view, ""Up"", b, 0); };
 form.Show();
-form.ProjectView.Size = new Size(900, 600);
 Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""ESP""));
 var esp = form.GetAbstractNodes<ESP>().First();
 var dsp = esp.CompositeView;
-dsp.Size = new Size(900, 600);
 Func<string, float, float, AbstractNode> AddBlock = (cls, x, y) => {
   var block = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + cls, 0), esp);
   block.Position = new PointF(x, y);

@@ -461,6 +461,7 @@ namespace Norvivex.Creator.General
             page.Icon = view.GetIcon();
             page.Title = view.Text;
             page.Tag = view;
+            view.Dock = DockStyle.Fill;
             page.Controls.Add(view);
             tabControlMain.TabPages.Add(page);
         }

@@ -2760,8 +2760,9 @@ namespace Norvivex.Creator.Views
 
 		protected override void OnClick(EventArgs e)
 		{
+			// The main window shows the view in a tab page, which has no window to activate.
 			GraphViewWindow GW = (this.Parent as GraphViewWindow);
-			GW.Activate();
+			GW?.Activate();
 		}
 
 		/// <summary>
