@@ -57,6 +57,13 @@ Func<string, float, float, AbstractNode> AddBlock = (cls, x, y) => {
             return end < 0 ? output : output.Substring(0, end);
         }
 
+        /// <summary>What the designer logged to CSD.log in the test's folder (nothing when it logged nothing).</summary>
+        static string Logged(string home)
+        {
+            string log = Path.Combine(home, "CSD.log");
+            return File.Exists(log) ? File.ReadAllText(log) : "";
+        }
+
         [Fact]
         public void DroppedDspOpensItsGraphInATab()
         {
@@ -75,6 +82,123 @@ Console.WriteLine(""current: "" + form.CurrentView.Text);
             Assert.Contains("list: Signal Processing", output);
             Assert.Contains("current: Project View", output);
             Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A saved project named on the command line, opened as AppMain.Run shows the main window
+        /// (75% of the screen, then maximized): the project view and the DSP's graph have their tab
+        /// page's size and draw the blocks' frames there (looked up in a capture of the view); a
+        /// double-click, sent as the view's window messages, opens the DSP's graph and then a block's
+        /// form.
+        /// </summary>
+        [Fact]
+        public void ProjectOpenedAtStartFillsTheViewsWhoseBlocksOpenOnDoubleClick()
+        {
+            string file = Path.Combine(Designer.NewHome(), "venue.cdp");
+            Run(Designer.NewHome(), @"
+esp.Position = new PointF(100, 100);
+var agc = AddBlock(""AGC"", 100, 100);
+var comp = AddBlock(""Compressor"", 300, 100);
+Drag(dsp, agc.GetRightPort(0).Center, comp.GetLeftPort(0).Center);
+form.DoFileSave(""" + file + @""", false);
+");
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Designer.WaitFor + @"
+LoadAssembly(""System.Drawing"");
+using System.Drawing;
+using System.Windows.Forms;
+using Norvivex.Creator.Views;
+form.ProjectFileFullName = """ + file + @""";
+var screen = Screen.FromControl(form).Bounds;
+form.Size = new Size(screen.Width * 75 / 100, screen.Height * 75 / 100);
+form.WindowState = FormWindowState.Maximized;
+form.Show();
+waitFor(() => form.GetAbstractNodes<ESP>().Count == 1, 30);
+var esp = form.GetAbstractNodes<ESP>().Single();
+Func<GraphView, PointF, Point> ToView = (view, p) => new Point(view.Origin.X + (int)(p.X * view.DocScale), view.Origin.Y + (int)(p.Y * view.DocScale));
+Func<GraphView, AbstractNode, string> Shown = (view, node) => {
+  Application.DoEvents();
+  var capture = new Bitmap(Math.Max(1, view.Width), Math.Max(1, view.Height));
+  view.DrawToBitmap(capture, new Rectangle(0, 0, capture.Width, capture.Height));
+  var top = ToView(view, node.Body.Position);
+  int height = (int)(node.Body.Height * view.DocScale), rows = 0;
+  for (int y = top.Y + 2; y < top.Y + height - 2; y++)
+    if (Enumerable.Range(top.X - 1, 3).Any(x => x >= 0 && x < capture.Width && y >= 0 && y < capture.Height && capture.GetPixel(x, y).GetBrightness() < 0.8f)) rows++;
+  return ""fills its page "" + (view.Size == view.Parent.ClientSize && view.Width > 300) + "", frame drawn "" + (height > 4 && rows == height - 4); };
+Action<GraphView, PointF> DoubleClick = (view, doc) => {
+  var p = ToView(view, doc);
+  foreach (int message in new[] { 0x201, 0x202, 0x203, 0x202 })
+    typeof(Control).GetMethod(""WndProc"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(view, new object[] { Message.Create(view.Handle, message, (IntPtr)(message == 0x202 ? 0 : 1), (IntPtr)((p.Y << 16) | p.X)) });
+  Application.DoEvents(); };
+Console.WriteLine(""project view: "" + Shown(form.ProjectView, esp));
+DoubleClick(form.ProjectView, esp.Center);
+var dsp = esp.CompositeView;
+var comp = dsp.GetAbstractNodes<AbstractNode>().Single(n => n.TitleString == ""Compressor"");
+Console.WriteLine(""graph: "" + (form.CurrentView == dsp) + "", "" + Shown(dsp, comp));
+DoubleClick(dsp, comp.Center);
+Console.WriteLine(""form: "" + comp.NodeForm?.GetType().Name + "" "" + comp.NodeForm?.Visible);
+", home);
+
+            Assert.Contains("project view: fills its page True, frame drawn True", output);
+            Assert.Contains("graph: True, fills its page True, frame drawn True", output);
+            Assert.Contains("form: CompressorForm True", output);
+            Assert.DoesNotContain("Exception", output + Logged(home));
+        }
+
+        /// <summary>
+        /// Every device that the Device List offers, and the blocks whose windows are WPF, are drawn
+        /// and opened by a double-click: the WPF windows are made (they are not shown here), the
+        /// others show their forms; nothing throws or is logged as an exception.
+        /// </summary>
+        [Fact]
+        public void EveryDeviceAndEveryBlockWithAWpfWindowIsDrawnAndOpens()
+        {
+            string home = Designer.NewHome();
+            string output = Run(home, @"
+var view = form.ProjectView;
+esp.Position = new PointF(900, 40);
+var leaves = new List<TreeNode>();
+Action<TreeNodeCollection> Walk = null;
+Walk = nodes => { foreach (TreeNode n in nodes) { if (n.Nodes.Count == 0) leaves.Add(n); Walk(n.Nodes); } };
+Walk(form.NodeListPanel.TreeViewDeviceList.Nodes);
+for (int i = 0; i < leaves.Count; i++) {
+  var before = view.Document.Cast<GoObject>().ToList();
+  var p = view.PointToScreen(new Point(40 + i % 6 * 100, 40 + i / 6 * 110));
+  Drop(view, leaves[i]);
+  foreach (var n in view.Document.Cast<GoObject>().Except(before).OfType<AbstractNode>()) n.Position = view.ConvertViewToDoc(view.PointToClient(p)); }
+var blocks = new[] { ""Meter"", ""AECProxy"", ""UsbRx"", ""UsbTx"", ""VoipRx"", ""VoipTx"", ""PstnRx"", ""PstnTx"", ""Logic.PsetRecallNode"", ""CRR"", ""AGCEnhanced"" };
+for (int i = 0; i < blocks.Length; i++) AddBlock(blocks[i], 40 + i % 6 * 110, 40 + i / 6 * 110);
+var windows = new List<string>();
+Action<GraphView, IEnumerable<AbstractNode>> PaintAndOpen = (v, nodes) => {
+  Application.DoEvents();
+  v.DrawToBitmap(new Bitmap(v.Width, v.Height), new Rectangle(0, 0, v.Width, v.Height));
+  foreach (var n in nodes.ToList()) {
+    Mouse(v, ""Down"", n.Center, 2);
+    Mouse(v, ""Up"", n.Center, 0);
+    if (n.NodeGui != null) windows.Add(n.GetType().Name); } };
+PaintAndOpen(view, view.Document.Cast<GoObject>().OfType<AbstractNode>());
+form.ChangeCurrentView(dsp);
+PaintAndOpen(dsp, dsp.Document.Cast<GoObject>().OfType<AbstractNode>());
+var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)AddBlock(""Logic.LogicNode"", 400, 300);
+var timer = new Timer { Interval = 300 };
+timer.Tick += (s, e) => {
+  var wiring = Application.OpenForms.OfType<Norvivex.Creator.Nodes.Logic.Views.WiringViewContainer>().FirstOrDefault(f => f.Visible);
+  if (wiring == null) return;
+  timer.Stop();
+  var gates = new[] { ""DebounceGate"", ""PulseGate"" }.Select((gate, i) => {
+    var g = logic.WiringView.CreateGate(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic.Gates."" + gate, 0));
+    g.Position = new PointF(200 + 150 * i, 200);
+    logic.WiringView.AddGoObject(g);
+    return g; }).ToList();
+  PaintAndOpen(logic.WiringView, gates);
+  wiring.Close(); };
+timer.Start();
+logic.Open();
+Console.WriteLine(""windows: "" + string.Join("","", windows.OrderBy(w => w)));
+");
+
+            Assert.Contains("windows: AECProxy,AGCEnhanced,BMW,CRR,DanteMic,DebounceGate,Meter,PsetRecallNode,PstnRx,PstnTx,PulseGate,SennTCC2,ShureMic,UsbRx,UsbTx,VoipRx,VoipTx\n", output);
+            Assert.DoesNotContain("Exception", output + Logged(home));
         }
 
         [Fact]
