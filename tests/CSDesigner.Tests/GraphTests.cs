@@ -162,10 +162,8 @@ Action<TreeNodeCollection> Walk = null;
 Walk = nodes => { foreach (TreeNode n in nodes) { if (n.Nodes.Count == 0) leaves.Add(n); Walk(n.Nodes); } };
 Walk(form.NodeListPanel.TreeViewDeviceList.Nodes);
 for (int i = 0; i < leaves.Count; i++) {
-  var before = view.Document.Cast<GoObject>().ToList();
   var p = view.PointToScreen(new Point(40 + i % 6 * 100, 40 + i / 6 * 110));
-  Drop(view, leaves[i]);
-  foreach (var n in view.Document.Cast<GoObject>().Except(before).OfType<AbstractNode>()) n.Position = view.ConvertViewToDoc(view.PointToClient(p)); }
+  typeof(Control).GetMethod(""OnDragDrop"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new DragEventArgs(new DataObject(leaves[i]), 0, p.X, p.Y, DragDropEffects.Copy, DragDropEffects.Copy) }); }
 var blocks = new[] { ""Meter"", ""AECProxy"", ""UsbRx"", ""UsbTx"", ""VoipRx"", ""VoipTx"", ""PstnRx"", ""PstnTx"", ""Logic.PsetRecallNode"", ""CRR"", ""AGCEnhanced"" };
 for (int i = 0; i < blocks.Length; i++) AddBlock(blocks[i], 40 + i % 6 * 110, 40 + i / 6 * 110);
 var windows = new List<string>();
