@@ -73,27 +73,27 @@ Console.WriteLine(""placed: "" + Place(""AMM"")?.LabelString);
         }
 
         /// <summary>
-        /// The dynamic EQ's window is WPF, which does not run here: a double click builds what the
-        /// window shows (its speakers, the block's speaker chosen) before the WPF stand-in stops at
-        /// the window itself. A calibration gain set on the block is in its netlist and kept
-        /// through save and open.
+        /// The dynamic EQ's window is WPF, which is not shown here: a double click builds the window
+        /// on what it shows (its speakers, the block's speaker chosen). A calibration gain set on the
+        /// block is in its netlist and kept through save and open.
         /// </summary>
         [Fact]
         public void DynamicEqOpensOnItsSpeakerAndKeepsItsSettings()
         {
             string output = Run(@"
 var eq = (DynamicEQ)Place(""DynamicEQ"");
-try { DoubleClick(view, eq); } catch (TargetInvocationException e) { Console.WriteLine(""window: "" + e.InnerException.GetType().Name + "" "" + e.InnerException.Message); }
+DoubleClick(view, eq);
+Console.WriteLine(""window: "" + eq.NodeGui.GetType().Name);
 Console.WriteLine(""speakers: "" + string.Join("","", eq.NodeViewModel.SpeakerList.Select(s => s.Name)) + "" chosen: "" + eq[""speakerName""]);
 eq[""calibrationGain""] = -6.0;
 Reopen();
 var reopened = view.Document.Cast<GoObject>().OfType<DynamicEQ>().First();
 Console.WriteLine(""reopened: "" + reopened[""speakerName""] + "" "" + reopened.SerializeNetList(reopened.Properties).Split('=')[1]);
 ");
-            Assert.Contains("window: MissingMethodException Method not found: void System.Windows.Window.set_Title(string)", output);
+            Assert.Contains("window: DynamicEQNodeWindow", output);
             Assert.Contains("speakers: Generic Subwoofer chosen: Generic Subwoofer", output);
             Assert.Contains("reopened: Generic Subwoofer DYNAMICEQ{F,-20.0,F,0.0,-6.0,0.0,F}", output);
-            Assert.DoesNotContain("NullReferenceException", output);
+            Assert.DoesNotContain("Exception", output);
         }
 
         /// <summary>

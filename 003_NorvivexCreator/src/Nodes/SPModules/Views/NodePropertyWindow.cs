@@ -48,7 +48,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
                 grid.Children.Add(name);
                 TextBox box = new TextBox { Tag = value, IsReadOnly = value.Property.IsReadOnly, Margin = new Thickness(0, 2, 0, 2) };
                 ShowValue(box);
-                value.PropertyChanged += (sender, args) => box.Dispatcher.BeginInvoke(new Action(() => ShowValue(box)));
+                value.PropertyChanged += (sender, args) => box.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => ShowValue(box)));
                 box.LostFocus += (sender, args) => SetValue(box);
                 box.KeyDown += (sender, args) => { if (args.Key == Key.Enter) SetValue(box); };
                 Grid.SetRow(box, row);
