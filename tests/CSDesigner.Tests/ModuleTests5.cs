@@ -43,6 +43,42 @@ Console.WriteLine(""output 3 muted: "" + gonzo[""out3Mute""] + "", its block: ""
         }
 
         /// <summary>
+        /// The dropped Amplifier and a PowerShare-X (made as a scan makes it) saved and opened
+        /// again: each has its input and output blocks, the file's own on their ports (a renamed
+        /// output keeps its name); bridging outputs 1 and 2 makes output 2 dependent; the
+        /// PowerShare-X's Alarm / Fault Panel opens its form.
+        /// </summary>
+        [Fact]
+        public void AmplifiersKeepTheirBlocksThroughSaveAndOpen()
+        {
+            string home = Designer.NewHome();
+            string file = System.IO.Path.Combine(home, "amplifiers.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + DropAmplifier + @"
+var psx = form.CreateGonzo(7);
+form.ProjectView.AddGoObject(psx);
+gonzo.gonzoOutput[2].LabelString = ""Lobby"";
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+foreach (var g in form.GetAbstractNodes<Gonzo>())
+  Console.WriteLine(""reopened type "" + g.TypeNumber + "": "" + g.CompositeView.GetAbstractNodes<Input>().Count + "" in, "" + g.CompositeView.GetAbstractNodes<Output>().Count + "" out, output 3 "" + g.GetOutputNodes()[2].LabelString);
+gonzo = form.GetAbstractNodes<Gonzo>().First(g => !g.IsPowerShareX);
+gonzo[""outputConfig1""] = NetworkNode.OutputConfigType.Bridged;
+Console.WriteLine(""bridged: output 2 dependent "" + gonzo.gonzoOutput[1].Dependent + "", mute read-only "" + gonzo.GetProperty(""out2Mute"").ReadOnly);
+psx = form.GetAbstractNodes<Gonzo>().First(g => g.IsPowerShareX);
+form.ProjectView.Selection.Select(psx);
+psx.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Alarm / Fault Panel"").PerformClick();
+Console.WriteLine(""alarm panel: "" + psx.PSXAlarmSetupDetailForm?.GetType().Name + "" "" + psx.PSXAlarmSetupDetailForm?.Visible);
+", home);
+
+            Assert.Contains("reopened type 0: 8 in, 8 out, output 3 Lobby", output);
+            Assert.Contains("reopened type 7: 4 in, 4 out", output);
+            Assert.Contains("bridged: output 2 dependent True, mute read-only True", output);
+            Assert.Contains("alarm panel: PSXAlarmSetupDetailForm True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// A signal generator in an amplifier's graph (put there as the project file's reader puts
         /// the amplifier's blocks) follows the amplifier's output configuration: outputs 1 and 2
         /// bridged in the amplifier's properties make output 2 dependent, and the generator's

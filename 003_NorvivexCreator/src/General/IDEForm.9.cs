@@ -444,24 +444,24 @@ namespace Norvivex.Creator.General
         {
             AddGonzoView(gonzo);
 
-            // A new amplifier's input and output blocks (made for its slot cards) go into its
-            // view, as a new processor's do in AddESPNode; one read from a file brings its own.
-            if (!ProjectFileDeserializer.IsDeserializing)
+            // The amplifier's input and output blocks (on its ports: those made for its slot
+            // cards, or those that the project file put there) go into its view, as a
+            // processor's do in AddESPNode.
+            GraphView view = FindCompositeView(gonzo);
+            foreach (IONode node in gonzo.GetInputNodes().Concat(gonzo.GetOutputNodes()))
             {
-                GraphView view = FindCompositeView(gonzo);
-                foreach (IONode node in gonzo.GetInputNodes().Concat(gonzo.GetOutputNodes()))
+                if (node != null && !view.Document.Contains(node))
                 {
-                    if (node != null && !view.Document.Contains(node))
-                        view.Document.Add(node);
+                    view.Document.Add(node);
                 }
+            }
 
-                // A new PowerShare-X gets its alarm / fault panel block, which one read from a
-                // file brings (or gets when the file is older than the block).
-                if (gonzo.IsPowerShareX)
-                {
-                    gonzo.AddPSXAlarmSetupDetail();
-                    gonzo.ConstructSpKernel();
-                }
+            // A new PowerShare-X gets its alarm / fault panel block, which one read from a
+            // file brings (or gets when the file is older than the block).
+            if (!ProjectFileDeserializer.IsDeserializing && gonzo.IsPowerShareX)
+            {
+                gonzo.AddPSXAlarmSetupDetail();
+                gonzo.ConstructSpKernel();
             }
         }
 

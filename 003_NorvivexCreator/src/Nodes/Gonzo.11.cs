@@ -405,6 +405,8 @@ namespace Norvivex.Creator.Nodes
                 if (np.IONode != null)
                 {
                     IONode io = np.IONode;
+                    // The block takes its port's row, which the project file keeps as its portIndex.
+                    io.PortIndex = np.Index;
          
                     // Check for empty location just one time...
                     if (io.Location.IsEmpty)

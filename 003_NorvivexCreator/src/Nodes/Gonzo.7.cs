@@ -51,7 +51,8 @@ namespace Norvivex.Creator.Nodes
 
       public void RegisterForMetaChanges(bool assignLabels)
       {
-         // The ConstructSpKernel() method will be called from SPModuleNode.Cache().
+         // The signal chain (SP kernel) is built here; a project file's reader gets here through
+         // DoPostReadInitialization once the amplifier's blocks and links are read.
          ConstructSpKernel();
 
          // A device with a block that cannot be recovered is deleted from the design and this

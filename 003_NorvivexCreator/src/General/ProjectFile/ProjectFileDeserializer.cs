@@ -272,6 +272,12 @@ namespace Norvivex.Creator.General.ProjectFile {
                 if (xmlNode["PortLinks"] != null)
                     DeserializePortLinksFrom(xmlNode["PortLinks"]);
 
+                // With its blocks and links read, each amplifier is set up as read (its signal
+                // chain, the SP kernel, is built); an older PowerShare-X was set up in the first pass.
+                foreach (Gonzo gonzo in fileNodeSearchList.OfType<Gonzo>().Where(g => !g.IsOldVersionPsx)) {
+                    gonzo.DoPostReadInitialization(false);
+                }
+
                 if (Project.ProgressBarWindow != null) {
                     Project.ProgressBarWindow.SetValue(100);
                 }
