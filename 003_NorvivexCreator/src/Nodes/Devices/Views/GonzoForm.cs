@@ -101,13 +101,13 @@ namespace Norvivex.Creator.Nodes.Devices.Views
             SyncFromNodeProperty(FindControl("gain" + input));
         }
 
-        /// <summary>Marks the form of a model with fewer controls (SummitD, PowerShareX).</summary>
+        /// <summary>
+        /// The form of a model with fewer controls (SummitD, PowerShareX): its rows are the model's
+        /// own shown properties (Gonzo hides or locks what such a model lacks), so none is left to drop.
+        /// </summary>
         public void SetLimitedUI()
         {
-            LimitedUI = true;
         }
-
-        public bool LimitedUI { get; private set; }
 
         /// <summary>Shows the source priorities of the backup strategy, highest first.</summary>
         public void SetPriorityType(BackupStrategy.PriorityType[] priorities)
