@@ -43,6 +43,38 @@ Console.WriteLine(""endpoint: "" + box().LabelString + "" "" + box().DanteIpAddr
             }
         }
 
+        /// <summary>
+        /// An endpoint with GPIs and GPOs (EP40G-D: one input a channel, two outputs a channel)
+        /// added from the Dante network is asked for their states (RLI, RLO) once it is tied to
+        /// its Dante device; its node holds them as trigger (input) and action (output) states.
+        /// </summary>
+        [Fact]
+        public void AnEndpointAddedFromTheDanteNetworkReportsItsGpiAndGpoStates()
+        {
+            string home = Designer.NewHome();
+            using (new DanteHelper())
+            using (var devices = new Devices(home, null, "type=EP40G-D,ip=127.0.52.5,fw=1.2.3"))
+            using (var network = new DanteDevices("name=Door-Box,product=EP40G-D,ip=127.0.52.5,mac=00-0C-8A-34-00-05,model=EP40G-D,version=1.2.3"))
+            {
+                devices.Write("127.0.52.5", "gpi.txt", "0101");
+                devices.Write("127.0.52.5", "gpo.txt", "10000001");
+                string output = Designer.Run(Script(home, network, @"
+form.OnAddEndpoints(null, EventArgs.Empty);
+Func<Norvivex.Creator.Net.NorvivexEndpoint> box = () => form.GetAbstractNodes<Norvivex.Creator.Net.NorvivexEndpoint>().FirstOrDefault(node => node.DanteIpAddress == ""127.0.52.5"");
+Func<string, int, string> states = (name, count) => string.Concat(Enumerable.Range(1, count).Select(i => { Norvivex.Creator.Properties.CreatorProperty p; return box().TryGetProperty(name + i, out p) ? ((bool)p.Value ? ""1"" : ""0"") : ""-""; }));
+Console.WriteLine(""asked: "" + waitFor(() => box() != null && states(""actionState"", 8) == ""10000001"", 30));
+Console.WriteLine(""gpi: "" + states(""triggerState"", 4) + "" gpo: "" + states(""actionState"", 8) + "" "" + box().DanteConnected);
+"), home);
+
+                Assert.Contains("dante on: True True", output);
+                Assert.Contains("asked: True", output);
+                Assert.Contains("gpi: 0101 gpo: 10000001 True", output);
+                Assert.Contains("endpoint RLI 0", devices.Log("127.0.52.5"));
+                Assert.Contains("endpoint RLO 0", devices.Log("127.0.52.5"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
         [Fact]
         public void AnEndpointGetsItsFirmwareOverTftpAndReportsTheNewVersion()
         {

@@ -5,6 +5,7 @@ using Norvivex.Creator.Net.Firmware;
 using Norvivex.Creator.Nodes.Devices;
 using Norvivex.Creator.Net.Dante;
 using Norvivex.Creator.Nodes;
+using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Properties;
 
 namespace Norvivex.Creator.Net
@@ -126,24 +127,25 @@ namespace Norvivex.Creator.Net
         }
 
         /// <summary>
-        /// "RLI n v": GPI n is v (0 or 1).
+        /// "RLI n v": GPI n is v (0 or 1), the node's trigger state n.
         /// </summary>
         public void ParseRliMessage(string message)
         {
-            ParseGpioMessage(message, "RLI", "gpi");
+            ParseGpioMessage(message, "RLI", RoutableLogicNode.PropTriggerState);
         }
 
         /// <summary>
-        /// "RLO n v": GPO n is v (0 or 1).
+        /// "RLO n v": GPO n is v (0 or 1), the node's action state n.
         /// </summary>
         public void ParseRloMessage(string message)
         {
-            ParseGpioMessage(message, "RLO", "gpo");
+            ParseGpioMessage(message, "RLO", LogicModuleNode.PropActionState);
         }
 
         /// <summary>
-        /// The state goes to the node's property of that input or output (e.g. "gpi1"), when the
-        /// node defines it.
+        /// The state goes to the node's property of that input or output (e.g. "triggerState1"),
+        /// when the node defines it; the endpoint's node in a processor's graph (DeviceEndpoint)
+        /// takes it from there.
         /// </summary>
         private void ParseGpioMessage(string message, string command, string propertyPrefix)
         {
@@ -161,6 +163,16 @@ namespace Norvivex.Creator.Net
                     property.SetValue(value != 0);
                 }
             }
+        }
+
+        /// <summary>
+        /// Tied to its Dante device, the endpoint is asked again: the GPI/GPO states are asked
+        /// only of a connected endpoint, and the query that placed it may have run before.
+        /// </summary>
+        public override void Associate(string ipAddress)
+        {
+            base.Associate(ipAddress);
+            IDEForm.Instance.SendQueryToEp(IPAddress, this);
         }
 
         #region IDanteEndpoint
