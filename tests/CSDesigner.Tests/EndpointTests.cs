@@ -111,5 +111,69 @@ Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
                 Assert.DoesNotContain("Exception", output);
             }
         }
+        /// <summary>
+        /// A beam array (MSA12X) found on the Dante network is updated as a user does it: System >
+        /// Network Setup (the hardware manager), its Firmware Update tab, the array's row ticked
+        /// and Update, with the image beside the program. The image goes after FWUPDATE in TFTP
+        /// blocks to the array, which keeps and flashes it. The project network is the loopback
+        /// adapter's (127.0.0.0/16), which holds the array's address: an array is tied to its Dante
+        /// device only where a network adapter is in the project network. The designer next waits
+        /// for the array's reboot and asks it for its modules, which breaks under Mono (its
+        /// WindowsBase lacks Dispatcher.Invoke&lt;T&gt;), so the script stops once the image is
+        /// flashed. The hardware manager lists the devices of other tests that answer its scan of
+        /// the loopback network; only the array's row is ticked.
+        /// </summary>
+        [Fact]
+        public void TheHardwareManagerUpdatesABeamArraysFirmwareOverTftp()
+        {
+            string home = Designer.NewHome();
+            string image = Path.Combine(Designer.Here, "MSA12X_v1.300.bin");
+            var bytes = new byte[1000];
+            new Random(52).NextBytes(bytes);
+            File.WriteAllBytes(image, bytes);
+            try
+            {
+                using (new DanteHelper())
+                using (var devices = new Devices(home, null, "type=MSA12X,ip=127.0.52.10,fw=1.200"))
+                using (var network = new DanteDevices("name=Hall-Array,product=MSA12X,ip=127.0.52.10,mac=00-0C-8A-34-00-10,model=MSA12X,version=1.200"))
+                {
+                    string output = Designer.Run(Script(home, network, NetSetupTests.Helpers + @"
+form.ProjectGatewayMask = 16;
+form.OnAddEndpoints(null, EventArgs.Empty);
+Console.WriteLine(""array: "" + waitFor(() => form.GetAbstractNodes<BMW>().Any(n => n.DanteIpAddress == ""127.0.52.10"" && n.DanteConnected), 60));
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 2;
+Func<DataGridViewRow> row = () => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells[2].Value == ""127.0.52.10"");
+waitFor(() => row() != null && (string)row().Cells[6].Value == ""v1.300"", 20);
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+foreach (DataGridViewRow r in grid.Rows)
+    if ((r == row()) != Equals(r.Cells[0].Value, ((DataGridViewCheckBoxCell)r.Cells[0]).TrueValue)) click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, r.Index) });
+Func<string> status = () => string.Join("" | "", row().Cells.Cast<DataGridViewCell>().Select(c => c.Value).Take(7));
+Console.WriteLine(""row: "" + status());
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+string log = """ + Path.Combine(home, "devices", "127.0.52.10", "log.txt") + @""";
+Console.WriteLine(""flashed: "" + waitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(""flashed""), 60) + "" "" + row().Cells[9].Value);
+Environment.Exit(0);
+"), home);
+
+                    Assert.Contains("array: True", output);
+                    Assert.Contains("row: true | Hall-Array | 127.0.52.10 | MSA12X | Unknown | v1.300 | v1.300", output);
+                    Assert.Contains("flashed: True", output);
+                    Assert.Contains("endpoint FWUPDATE 1", devices.Log("127.0.52.10"));
+                    // The image came whole in 256-byte blocks, the last one short, and was flashed.
+                    Assert.Contains("image block 4 (232 bytes)", devices.Log("127.0.52.10"));
+                    Assert.Equal(bytes, devices.Bytes("127.0.52.10", "firmware/MSA12X_v1.300.bin"));
+                    Assert.Contains("firmwareUpdates=1", devices.Text("127.0.52.10", "endpoint.txt"));
+                    Assert.DoesNotContain("Exception", output);
+                }
+            }
+            finally
+            {
+                File.Delete(image);
+            }
+        }
+
     }
 }

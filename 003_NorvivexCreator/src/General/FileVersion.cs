@@ -150,9 +150,13 @@ namespace Norvivex.Creator.General
             return !(a == b);
         }
 
+        /// <summary>
+        /// The version as the firmware files name it, after their "_v": "v1.300", a version of
+        /// major and minor with the minor in three digits (0.0 gives "v0.000"); "v1.2.3".
+        /// </summary>
         public override string ToString()
         {
-            string text = parts[0] < 0 ? "*" : parts[0].ToString(CultureInfo.InvariantCulture);
+            string text = "v" + (parts[0] < 0 ? "*" : parts[0].ToString(CultureInfo.InvariantCulture));
             for (int i = 1; i < parts.Length; i++)
             {
                 if (parts[i] < 0)
@@ -161,7 +165,8 @@ namespace Norvivex.Creator.General
                         text += ".*";
                     continue;
                 }
-                text += "." + parts[i].ToString(CultureInfo.InvariantCulture);
+                bool twoParts = i == 1 && parts[2] < 0 && parts[3] < 0;
+                text += "." + parts[i].ToString(twoParts ? "000" : "0", CultureInfo.InvariantCulture);
             }
             return text;
         }

@@ -75,7 +75,7 @@ namespace Norvivex.Creator.Net.Define
 		EP40D,
 		WP22BD,
 		WP22BUD,
-		MSA12X,
+		[FirmwareFilePrefix("MSA12X"), FirmwareFileExtension(".bin")] MSA12X,
 		SenTCC2,
 	}
 }

@@ -342,9 +342,9 @@ namespace Norvivex.Creator.Net.Firmware
             // clear out the stats
             var gotAckPacket = false;
 
-            // if there's any reply, its there, this thing has a built-in retry in it
-			// and will automatically update which port it is using
-            var replyString = udpComm.SendMessage(this.IPAddress, requestBuffer, false, MaxBlockSendRetries, string.Empty, true, 4000, 49494);
+            // the reply is an ACK, the 4-byte header alone: the receive ends with it (a wait for a
+            // fifth byte ends only at the socket's timeout, and in the running designer it did not)
+            var replyString = udpComm.SendMessage(this.IPAddress, requestBuffer, false, HeaderSize, string.Empty, true, 4000, 49494);
 
             // Simulate a failure to receive a response when requested.
             if(FirmwareUpdateForcedError.IsErrorActive( FirmwareUpdateForcedError.Error.NoUploadResponse))
@@ -407,14 +407,14 @@ namespace Norvivex.Creator.Net.Firmware
                 // Determine if the next block will be skipped due to a forced test failure.
                 var doSkipBlock = FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.WriteBlockFailed);
 
-                // Up to six sends per block, each with its own communicator retries.
+                // Up to six sends per block, each waiting for its 4-byte ACK.
                 while (badResponse && retry <= MaxBlockSendRetries)
                 {
                     // skip this block when doing the forced test error
                     string replyString = null;
                     if (!doSkipBlock)
                     {
-                        replyString = udpComm.SendMessage(this.IPAddress, this.fileBlockBuffer, false, MaxBlockSendRetries, string.Empty, true, 4000, 49494);
+                        replyString = udpComm.SendMessage(this.IPAddress, this.fileBlockBuffer, false, HeaderSize, string.Empty, true, 4000, 49494);
                     }
 
                     if (replyString != null)
