@@ -25,21 +25,22 @@ namespace Norvivex.Creator.General
         {
             // The cancellation prompt applies only when leaving ignore mode is not the case, i.e.
             // when turning the network off; re-enabling never asks.
-            if (!isNetworkIgnoreMode && CheckForCancellation(null))
+            if (!isNetworkIgnoreMode && !IsShuttingDown && CheckForCancellation(null))
 			{
                 return;
 			}
 
             var domainInfo = DanteNetworkController.Instance.DanteDomainInfo;
             // While a domain user is logged in, the toggle does not flip the mode; it flags
-            // shutdown and asks for logout, so the mode change waits for the logout path.
-            if (domainInfo != null && domainInfo.IsUserActive && !IsNetworkIgnoreMode)
+            // shutdown and asks for logout, and the logout's answer toggles again (the flag set).
+            if (domainInfo != null && domainInfo.IsUserActive && !IsNetworkIgnoreMode && !IsShuttingDown)
             {
             
                 IsShuttingDown = true;
                 DanteListenerThread.RequestDDMLogout();
                 return;
             }
+            IsShuttingDown = false;
 			
             // Order matters below: the flag flips first so StartDante and the command-state
             // refresh read the new mode.
@@ -205,9 +206,10 @@ namespace Norvivex.Creator.General
             // Parents the WPF window to this form so it stays on top of it and is modal against
             // it.
             windowHandleLogViewer.Owner = Instance.Handle;
-            // The dialog opens only when no controller connection exists; otherwise only the
-            // enable-state delay above takes effect.
-            if (!DanteNetworkController.Instance.IsConnected)
+            // The dialog opens only while the controller is connected (Dante on, as the menu
+            // item's enabled state says), since its login goes through that link; otherwise only
+            // the enable-state delay above takes effect.
+            if (DanteNetworkController.Instance.IsConnected)
             {
                 DanteNetworkController.Instance.HasLoginError = false;
                 DanteDomainConfigurationWindow.ShowDialog();

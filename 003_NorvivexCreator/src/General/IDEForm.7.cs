@@ -86,6 +86,23 @@ namespace Norvivex.Creator.General
 			return textComboBox;
 		}
 
+		/// <summary>
+		/// The tool bar's domain list shows the domain manager's domains that the Dante controller
+		/// holds (the monitor mode's tool bar has no such box).
+		/// </summary>
+		public void UpdateDanteDomainSelectionList()
+		{
+			if (this.ComboBoxDanteDomainSelectionList == null)
+			{
+				return;
+			}
+			this.ComboBoxDanteDomainSelectionList.Items.Clear();
+			foreach (SingleDomainInfo domain in DanteNetworkController.Instance.DanteDomainSelectionDic.Values)
+			{
+				this.ComboBoxDanteDomainSelectionList.Items.Add(domain);
+			}
+		}
+
 		public void ChangeVisibilityDanteDomainSelectionList(bool isVisible)
 		{
 			// The label and the box are always shown or hidden together.

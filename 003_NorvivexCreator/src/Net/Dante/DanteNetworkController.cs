@@ -222,9 +222,12 @@ namespace Norvivex.Creator.Net.Dante
             {
                 _networkDevices.Clear();
             }
-            if (Model != null)
+            // The model goes with the link (Clear closes its status form): the next start makes a
+            // new one, which opens the status form again in network monitor mode.
+            if (model != null)
             {
-                Model.Clear();
+                model.Clear();
+                model = null;
             }
         }
 
@@ -821,6 +824,12 @@ namespace Norvivex.Creator.Net.Dante
                         break;
                     case DanteListenerThread.CMD_CODE.DDM_DDMLogout:
                         DanteDomainSelectionDic.Clear();
+                        IDEForm.Instance.UpdateDanteDomainSelectionList();
+                        // Dante control turned off while a domain user was active waited for this.
+                        if (IDEForm.Instance.IsShuttingDown)
+                        {
+                            IDEForm.Instance.OnSystemToggleDanteEnable(this, EventArgs.Empty);
+                        }
                         break;
                     case DanteListenerThread.CMD_CODE.DDM_GetState:
                         DdmState = ResultOf(data) == (int)DDM_States.IsRunning ? DDM_States.IsRunning : DDM_States.NotRunning;
@@ -838,6 +847,7 @@ namespace Norvivex.Creator.Net.Dante
                         if (domain.Length >= 2 && domain[0].Length > 0)
                         {
                             DanteDomainSelectionDic[domain[0]] = new SingleDomainInfo(domain[0], domain[1]);
+                            IDEForm.Instance.UpdateDanteDomainSelectionList();
                         }
                         break;
                 }

@@ -308,7 +308,8 @@ namespace Norvivex.Creator.Net.Dante.Viewmodels
 
         /// <summary>
         /// Builds the server info from the current mode and stores it, together with the
-        /// credentials, in the controller's domain info.
+        /// credentials, in the controller's domain info (the window's OK); an active user is then
+        /// logged in.
         /// </summary>
         public void SetDanteDomainInfo()
         {
@@ -353,6 +354,10 @@ namespace Norvivex.Creator.Net.Dante.Viewmodels
             }
           
             SetDanteDomainInfo(ddmInfo);
+            if (IsUserActive)
+            {
+                DanteListenerThread.RequestDDMLogin();
+            }
         }
       
     }
