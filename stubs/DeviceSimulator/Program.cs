@@ -22,7 +22,8 @@
 // - TCP port (monitor=) on the device's address: the level monitor. A start request
 //   (length, 0, count, interval, module ids) makes the device send level packets for those
 //   modules every interval until an end request (length, 1) or the link closes.
-// - Firmware updates (TFTP and the flash request): see Firmware.cs; the speaker EQ file: EQ.cs.
+// - Firmware updates (TFTP and the flash request): see Firmware.cs; the speaker EQ file: EQ.cs;
+//   the Shure devices' text link: Shure.cs.
 // The program runs until it is killed or its standard input closes.
 using System;
 using System.Collections.Generic;
@@ -190,6 +191,7 @@ namespace DeviceSimulator
 			StartTcpScan(address);
 			StartPsxApi(address);
 			StartEndpoint(address);
+			StartShure(address);
 		}
 
 		#region Scan

@@ -129,6 +129,20 @@ namespace Norvivex.Creator.Net
                         frame.SetLength(0);
                     }
                     frame.WriteByte((byte)b);
+                    // Text outside a frame (a Shure device's "< REP ... >") is a reply of its own,
+                    // queued as a string.
+                    if (frame.GetBuffer()[0] != (byte)Define.Mag.MAG_STX)
+                    {
+                        if (b == '>')
+                        {
+                            lock (ResponseQueue)
+                            {
+                                ResponseQueue.Enqueue(CreatorNetClient.Encode.GetString(frame.ToArray()));
+                            }
+                            frame.SetLength(0);
+                        }
+                        continue;
+                    }
                     if (b != (int)Define.Mag.MAG_ETX)
                     {
                         continue;

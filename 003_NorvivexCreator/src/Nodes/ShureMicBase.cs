@@ -45,6 +45,19 @@ namespace Norvivex.Creator.Nodes
                 }
             }
         }
+        /// <summary>
+        /// The device is controlled on its own Dante interface: its control address (the link's
+        /// address) follows its Dante address; another one may be entered afterwards.
+        /// </summary>
+        public override string DanteIpAddress
+        {
+            get { return base.DanteIpAddress; }
+            set
+            {
+                base.DanteIpAddress = value;
+                IPAddress = DanteIpAddress;
+            }
+        }
         public bool Identify
         {
             get
