@@ -30,10 +30,12 @@ namespace NorvivexDanteLib
 		const string UnmanagedUuid = "00000000-0000-0000-0000-000000000000";
 
 		// Devices found on the network in the ad-hoc domain (from the device lists), their fields by
-		// name, and the ConMon reports not yet handed over.
+		// name, and the ConMon reports not yet handed over, by client (each designer gets the reports
+		// it asked for), with the client of the request being answered.
 		readonly List<string> discovered = new List<string>();
 		readonly Dictionary<string, Dictionary<string, string>> listed = new Dictionary<string, Dictionary<string, string>>();
-		readonly StringBuilder conMon = new StringBuilder();
+		readonly Dictionary<string, StringBuilder> conMon = new Dictionary<string, StringBuilder>();
+		string client = "";
 		// Domain manager servers found ("name<US>ip<US>port") and the domains of the logged-in user
 		// ("uuid<RS>name"): none, since no domain manager runs here.
 		readonly List<string> ddmServers = new List<string>();
@@ -104,8 +106,10 @@ namespace NorvivexDanteLib
 			}
 		}
 
-		public int Handle(int number, string[] a, StringBuilder text)
+		public int Handle(int number, string[] a, StringBuilder text, string from)
 		{
+			client = from;
+			if (!conMon.ContainsKey(client)) conMon[client] = new StringBuilder();
 			try
 			{
 				return Dispatch(number, a, text);
@@ -136,8 +140,8 @@ namespace NorvivexDanteLib
 
 				case 2:     // GetConMonInfo: buffer size; the pending reports, each starting with GS
 					if (Int(a, 0) <= 0) return Failed;
-					text.Append(conMon);
-					conMon.Clear();
+					text.Append(conMon[client]);
+					conMon[client].Clear();
 					return Ok;
 				case 4:     // GetMonitorInfo: buffer size
 					// Monitor events come from devices on the network; there are none, so nothing is
@@ -530,8 +534,8 @@ namespace NorvivexDanteLib
 		// One ConMon report: GS, "type=...", then "name=..." and the fields, each after RS.
 		void Report(string type, string name, params string[] fields)
 		{
-			conMon.Append('\u001D').Append("type=").Append(type).Append(RS).Append("name=").Append(name);
-			foreach (var field in fields) conMon.Append(RS).Append(field);
+			conMon[client].Append('\u001D').Append("type=").Append(type).Append(RS).Append("name=").Append(name);
+			foreach (var field in fields) conMon[client].Append(RS).Append(field);
 		}
 
 		// The devices of one domain: the discovered ones in the ad-hoc domain (current or named),

@@ -53,7 +53,7 @@ namespace NorvivexDanteLib
 					continue;
 				}
 				var request = Encoding.ASCII.GetString(data);
-				var reply = Answer(model, request);
+				var reply = Answer(model, request, from.ToString());
 				if (verbose) Console.WriteLine(Show(request) + "  ->  " + Show(reply ?? "(no reply)"));
 				if (reply == null) continue;
 				var bytes = Encoding.ASCII.GetBytes(reply);
@@ -68,7 +68,7 @@ namespace NorvivexDanteLib
 		}
 
 		// The reply to one request datagram, or null when it is not a request.
-		static string Answer(DanteModel model, string request)
+		static string Answer(DanteModel model, string request, string client)
 		{
 			var lines = request.Split('\n');
 			int count = lines.Length;
@@ -80,7 +80,7 @@ namespace NorvivexDanteLib
 			Array.Copy(lines, 2, args, 0, args.Length);
 
 			var text = new StringBuilder();
-			int result = model.Handle(number, args, text);
+			int result = model.Handle(number, args, text, client);
 			// The text is one line of the reply; the client's names never hold a line break.
 			return "REP\n" + (number + 1000) + "\n" + result + "\n" + text.ToString().Replace("\n", " ") + "\n\r";
 		}
