@@ -163,7 +163,7 @@ Console.WriteLine(""association: "" + menu(IDEForm.CommandType.SYSTEM_TOGGLE_END
         /// already holds the port (the start test's designer starts its own), this copy ends at
         /// once, that one answers, and this one's log stays empty.
         /// </summary>
-        sealed class DanteHelper : IDisposable
+        internal sealed class DanteHelper : IDisposable
         {
             readonly Process process;
             readonly System.Text.StringBuilder log = new System.Text.StringBuilder();
