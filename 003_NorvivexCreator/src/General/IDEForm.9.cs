@@ -431,6 +431,9 @@ namespace Norvivex.Creator.General
 
             if (node is NetworkNode || node is SmartNode)
             {
+                // The node is out of its document now, so the device status panel drops its row
+                // (OnNodeAdded gave it one).
+                DeviceStatusPanel?.UpdateRow(node as NetworkDevice);
                 NetworkedNodeRemoved?.Invoke(this, new GraphDocEventArgs(node));
             }
 
