@@ -58,7 +58,7 @@ Func<string, float, float, AbstractNode> AddBlock = (cls, x, y) => {
         }
 
         /// <summary>What the designer logged to CSD.log in the test's folder (nothing when it logged nothing).</summary>
-        static string Logged(string home)
+        internal static string Logged(string home)
         {
             string log = Path.Combine(home, "CSD.log");
             return File.Exists(log) ? File.ReadAllText(log) : "";

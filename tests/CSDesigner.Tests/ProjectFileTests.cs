@@ -272,6 +272,105 @@ Console.WriteLine(""menu: "" + upload.Text);
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// The Device Status panel lists the devices of the open project only: File > New empties
+        /// it and File > Open shows the opened project's devices, each once.
+        /// </summary>
+        [Fact]
+        public void DeviceStatusPanelShowsTheCurrentProjectsDevices()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "devices.cdp");
+            string output = GraphTests.Run(home, Driver + @"
+var rows = form.DeviceStatusPanel.Controls.OfType<ListView>().Single();
+Func<string> Rows = () => { Application.DoEvents(); return string.Join("","", rows.Items.Cast<ListViewItem>().Select(row => row.Text).OrderBy(name => name)); };
+Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""Amplifier""));
+Console.WriteLine(""rows: "" + Rows());
+form.DoFileSave(""" + file + @""", false);
+form.FindMenuItem(IDEForm.CommandType.FILE_NEW).PerformClick();
+Console.WriteLine(""after new: "" + Rows());
+Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""EX-1280""));
+Console.WriteLine(""new project: "" + Rows());
+Driver.FileName = """ + file + @""";
+form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
+Console.WriteLine(""after open: "" + Rows());
+form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
+Console.WriteLine(""after second open: "" + Rows());
+");
+
+            Assert.Contains("rows: ESP 1,Gonzo 1\n", output);
+            Assert.Contains("after new: \n", output);
+            Assert.Contains("new project: Ex1280 1\n", output);
+            Assert.Contains("after open: ESP 1,Gonzo 1\n", output);
+            Assert.Contains("after second open: ESP 1,Gonzo 1\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A project holding every device of the Device List and the modules of the Signal
+        /// Processing tree on an EX-1280 (all but the source selector and SmartBass, which ask or
+        /// refuse in a dialog), their values changed, saved with File > Save As and opened with
+        /// File > Open: every block keeps its values, no property is read back as text in place of
+        /// its type (an amplifier's output fault states), the amplifier's output form opens on a
+        /// double click, and nothing is logged as an exception.
+        /// </summary>
+        [Fact]
+        public void ProjectWithEveryDeviceAndTheModulesReopensWithItsValues()
+        {
+            string home = Designer.NewHome();
+            string output = GraphTests.Run(home, Driver + @"
+var leaves = new List<TreeNode>();
+Action<TreeNodeCollection> Walk = null;
+Walk = nodes => { foreach (TreeNode n in nodes) { if (n.Nodes.Count == 0) leaves.Add(n); Walk(n.Nodes); } };
+Action<GraphView, int> DropAt = (view, i) => {
+  var p = view.PointToScreen(new Point(40 + i % 6 * 110, 40 + i / 6 * 100));
+  typeof(Control).GetMethod(""OnDragDrop"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new DragEventArgs(new DataObject(leaves[i]), 0, p.X, p.Y, DragDropEffects.Copy, DragDropEffects.Copy) }); };
+esp.Position = new PointF(1000, 40);
+Walk(form.NodeListPanel.TreeViewDeviceList.Nodes);
+for (int i = 0; i < leaves.Count; i++) DropAt(form.ProjectView, i);
+var graph = form.GetAbstractNodes<Norvivex.Creator.Nodes.Devices.Ex1280>().Single().CompositeView;
+form.ChangeCurrentView(graph);
+leaves.Clear();
+Walk(form.NodeListPanel.TreeViewSpList.Nodes);
+leaves.RemoveAll(n => n.Text == ""SSelector"" || n.Text == ""SmartBass"");
+for (int i = 0; i < leaves.Count; i++) DropAt(graph, i);
+Func<IEnumerable<AbstractNode>> Blocks = () => form.GetAbstractNodes<Norvivex.Creator.Nodes.Devices.Ex1280>().Single().CompositeView.Document.Cast<GoObject>().OfType<AbstractNode>();
+// Levels to their limits, switches turned, choices to their last value (counts, which change a
+// block's ports, are set in the blocks' forms).
+int set = 0;
+foreach (var p in Blocks().SelectMany(n => n.Properties).ToList()) {
+  var type = p.Info.ValueType;
+  object value = null;
+  if (p.ReadOnly || type == null || p.Name.ToLower().Contains(""count"")) continue;
+  if (p.LimitProperty?.Min != null && (type == typeof(double) || type == typeof(int))) value = set % 2 == 0 ? p.LimitProperty.Min : p.LimitProperty.Max;
+  else if (type == typeof(bool)) value = !(bool)p.GetValue();
+  else if (type.IsEnum) { var all = Enum.GetValues(type); value = all.GetValue(all.Length - 1); }
+  if (value != null) { p.SetValue(value); set++; } }
+Func<Dictionary<string, string>> Values = () => Blocks().SelectMany(n => n.Properties.Select(p => new { Key = n.LabelString + ""."" + p.Name, Value = p.GetValueString() + "" "" + p.GetValue()?.GetType().Name })).ToDictionary(x => x.Key, x => x.Value);
+var before = Values();
+Driver.FileName = """ + Path.Combine(home, "everything.cdp") + @""";
+form.FindMenuItem(IDEForm.CommandType.FILE_SAVE_AS).PerformClick();
+form.FindMenuItem(IDEForm.CommandType.FILE_NEW).PerformClick();
+form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
+var after = Values();
+Console.WriteLine(""devices: "" + form.ProjectView.GetAbstractNodes<AbstractNode>().Count + "", blocks: "" + Blocks().Count() + "", values set: "" + set);
+foreach (var key in before.Keys) if (!after.ContainsKey(key) || after[key] != before[key]) Console.WriteLine(""changed: "" + key + "" "" + before[key] + "" -> "" + (after.ContainsKey(key) ? after[key] : ""none""));
+foreach (var n in form.GetAbstractNodes()) foreach (var p in n.Properties)
+  if (p.GetValue() is string && p.Info.ValueType != null && p.Info.ValueType != typeof(string)) Console.WriteLine(""read as text: "" + n.LabelString + ""."" + p.Name);
+var amp = form.GetAbstractNodes<Gonzo>().Single();
+form.ChangeCurrentView(amp.CompositeView);
+Mouse(amp.CompositeView, ""Down"", amp.CompositeView.GetAbstractNodes<Output>()[0].Center, 2);
+Console.WriteLine(""output form: "" + (amp.OutputCompositeForm?.Visible == true));
+");
+
+            Assert.Contains("message box: Caution", output);
+            Assert.Matches("devices: 20, blocks: 3\\d, values set: [1-9]\\d\\d", output);
+            Assert.DoesNotContain("changed: ", output);
+            Assert.DoesNotContain("read as text: ", output);
+            Assert.Contains("output form: True", output);
+            Assert.DoesNotContain("Exception", output + GraphTests.Logged(home));
+        }
+
         /// <summary>File > Exit closes the shown main window, which keeps its layout for the next start.</summary>
         [Fact]
         public void ExitClosesTheMainWindow()

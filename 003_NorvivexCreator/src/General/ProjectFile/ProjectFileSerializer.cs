@@ -1142,12 +1142,12 @@ namespace Norvivex.Creator.General.ProjectFile
                 }
             }
 
-            // Any property whose name contains FaultState or faultState is saved empty, whatever
-            // the steps above produced.
+            // Any property whose name contains FaultState or faultState is saved as NoAlarm, whatever
+            // the steps above produced (the reader takes no empty value for the fault state type).
             if (property.Name.Contains("FaultState") || property.Name.Contains("faultState"))
             {
                 // Reset FaultState properties (prevent the "save project as" unable to start with false alarm of fault)
-                valueStr = "";
+                valueStr = NetworkNode.FaultStateType.NoAlarm.ToString();
             }
 
             // No onTheNetwork
