@@ -359,18 +359,32 @@ namespace DeviceSimulator
 				}
 
 				Log(string.Format("{0:00}{1:00} {2}", main, sub, parameters.Length > 60 ? parameters.Substring(0, 60) + "..." : parameters));
+				Action<string> send = text =>
+				{
+					byte[] frame = Wire.GetBytes(STX + receiver + sender + main.ToString("00") + (sub + 1).ToString("00") + text + ETX);
+					lock (stream)
+					{
+						stream.Write(frame, 0, frame.Length);
+					}
+				};
+				if (main * 100 + sub == 5702)   // AutoVolumeExecReq: the step runs beside the link and replies as it goes (AutoVolume.cs)
+				{
+					RunAutoVolumeStep(parameters, send);
+					continue;
+				}
 				byte[] fileReply;
 				string reply = Handle(main, sub, parameters, extension, out fileReply);
 				if (reply == null)
 				{
 					continue;
 				}
-				string message = STX + receiver + sender + main.ToString("00") + (sub + 1).ToString("00") + reply + ETX;
-				byte[] bytes = Wire.GetBytes(message);
-				stream.Write(bytes, 0, bytes.Length);
-				if (fileReply != null)
+				lock (stream)
 				{
-					stream.Write(fileReply, 0, fileReply.Length);
+					send(reply);
+					if (fileReply != null)
+					{
+						stream.Write(fileReply, 0, fileReply.Length);
+					}
 				}
 			}
 		}
@@ -477,6 +491,10 @@ namespace DeviceSimulator
 						return ScanText();
 					case 5600:   // PSXProxiesStatus (Tools.cs)
 						return PSXProxiesStatus();
+					case 5700:   // AutoVolumeInfoReq, AutoVolumeGetCalibrationReq, AutoVolumeSuspendReq (AutoVolume.cs)
+					case 5704:
+					case 5706:
+						return AutoVolumeRequest(main * 100 + sub, parameters);
 					case 2800:   // ClearAlarmReq, ClearAlarmLogReq, AlarmLogReceiveReq (Alarms.cs)
 					case 2802:
 					case 2803:

@@ -73,10 +73,18 @@ namespace Norvivex.Creator.Forms
 			//
 			InitializeComponent();
 			InitializeGUI();
+			// The controls lie on the form itself, below the header: in front of the body panel.
+			foreach (Control control in new Control[] { groupBox1, label1, label2, limitBar, volSlider, groupBox2, groupBox3, groupBox4 })
+			{
+				control.BringToFront();
+			}
 
-			// Setting the index before the handler below is attached means the noise list is not
-			// filled on startup.
-			pgType.SelectedIndex = 1;
+			// The block's tracking is shown: "0" equal to the noise, "-n" n dB less, "n" n dB more.
+			// Each selection writes the tracking back (OnUnitChange), so it is read first.
+			string tracking = node["Tracking"] as string ?? "0";
+			pgType.SelectedIndex = tracking == "0" ? (int)pgKind.EQUAL_TO : tracking.StartsWith("-") ? (int)pgKind.LESS_THAN : (int)pgKind.MORE_THAN;
+			pgType_SelectedIndexChanged(pgType, EventArgs.Empty);
+			NoiseValue.SelectedItem = tracking.TrimStart('-');
 
 			this.pgType.SelectionChangeCommitted
 					+= new System.EventHandler(this.pgType_SelectedIndexChanged);

@@ -26,7 +26,7 @@ namespace Norvivex.Creator.Net
         /// </summary>
         public CreatorNetClient CreateNetClient(DeviceCommunicator communicator, int index)
         {
-            return new CreatorTcpClient();
+            return new CreatorTcpClient { Communicator = communicator };
         }
 
         public CreatorNetClient CreateNetClient(TcpTelemetryCommunicator communicator)

@@ -722,6 +722,16 @@ namespace Norvivex.Creator.Net
         public static Command PSXProxiesStatus                  { get { return new Command(0x38, 0x00, null, "PSXProxiesStatus",         true);  } }
 
         /// <summary>
+        /// The auto volume block's calibration (Nodes/AutoVolume.cs): whether a module is calibrated,
+        /// a calibration step run (the device answers busy with its progress until the step ends),
+        /// the result of a step, and stopping a running step.
+        /// </summary>
+        public static Command AutoVolumeInfoReq                 { get { return new Command(0x39, 0x00, null, "AutoVolumeInfoReq"); } }
+        public static Command AutoVolumeExecReq                 { get { return new Command(0x39, 0x02, null, "AutoVolumeExecReq"); } }
+        public static Command AutoVolumeGetCalibrationReq       { get { return new Command(0x39, 0x04, null, "AutoVolumeGetCalibrationReq"); } }
+        public static Command AutoVolumeSuspendReq              { get { return new Command(0x39, 0x06, null, "AutoVolumeSuspendReq"); } }
+
+        /// <summary>
         /// Timeouts default to 3000 each. The named factories above shorten ReceiveTimeout for some
         /// commands.
         /// </summary>

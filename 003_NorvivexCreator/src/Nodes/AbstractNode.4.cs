@@ -164,7 +164,7 @@ namespace Norvivex.Creator.Nodes
 
         public virtual ContextMenu CreateContextMenu(bool fromGraphView)
         {
-            return CreateDefaultContextMenu();
+            return CreateDefaultContextMenu(View);
         }
 
         public ContextMenu CreateContextMenu(object item)

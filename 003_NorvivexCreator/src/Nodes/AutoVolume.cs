@@ -16,7 +16,7 @@ namespace Norvivex.Creator.Nodes
     /// <summary>
     /// This class materialize the Autovolume class
     /// </summary>
-    public class AutoVolume : AbstractNode
+    public class AutoVolume : SPModuleNode
     {
         int maxLimit;
         int minLimit;
@@ -33,6 +33,11 @@ namespace Norvivex.Creator.Nodes
         protected override void InitProperties()
         {
             base.InitProperties();
+        }
+
+        protected override AbstractForm CreateNodeForm()
+        {
+            return new AutoVolumeForm(this);
         }
 
         public void SetLimitValue(string minLimit, string maxLimit)

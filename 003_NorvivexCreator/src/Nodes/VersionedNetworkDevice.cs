@@ -171,6 +171,9 @@ namespace Norvivex.Creator.Nodes
 
 		public int HardwareID => 0;
 
+		/// <summary>The device's address in the messages sent to it.</summary>
+		public Address DeviceAddress => new Address(GetMyTargetType(), HardwareID);
+
 		public override string IPAddress
 		{
 			get

@@ -39,8 +39,16 @@ namespace Norvivex.Creator.Views
 			get { return m_MyView; }
 		}
 
-		/// <summary>The connection to the device whose inner graph the document is (set while online).</summary>
-		public CreatorTcpClient SOCKET { get; set; }
+		/// <summary>The connection to the device whose inner graph the document is (null while it has no link).</summary>
+		public CreatorTcpClient SOCKET
+		{
+			get
+			{
+				CompositeView view = m_MyView as CompositeView;
+				DeviceCommunicator link = view != null && view.CompositeNode != null ? view.CompositeNode.Communicator : null;
+				return link != null ? link.CreatorNetClient as CreatorTcpClient : null;
+			}
+		}
 
 		/// <summary>Whether the device whose inner graph the document is, is connected.</summary>
 		public bool IsConnectedToDevice
