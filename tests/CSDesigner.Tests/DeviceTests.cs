@@ -16,7 +16,7 @@ namespace CSDesigner.Tests
         /// window's message loop: a message box is reported and closed, any other dialog is given
         /// to Driver.OnDialog (which changes it as a user would) and closed.
         /// </summary>
-        const string Driver = @"
+        internal const string Driver = @"
 using System.Windows.Forms;
 class Driver {
   public static Action<Form> OnDialog;

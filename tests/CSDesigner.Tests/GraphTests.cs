@@ -135,7 +135,7 @@ Console.WriteLine(""cut: "" + Blocks());
             Assert.Contains("paste: AGC,AGC,Compressor", output);
             Assert.Contains("duplicate: AGC,AGC,Compressor,Compressor", output);
             Assert.Contains("delete: AGC,AGC,Compressor", output);
-            Assert.Contains("undo: AGC,AGC,Compressor,Compressor True", output);
+            Assert.Contains("undo: AGC,AGC,Compressor,Compressor,Serial In,Serial Out True", output);
             Assert.Contains("redo: AGC,AGC,Compressor", output);
             Assert.Contains("cut: AGC,Compressor", output);
             Assert.DoesNotContain("Exception", output);
@@ -160,8 +160,8 @@ form.OnEditSendToBack(null, EventArgs.Empty);
 Console.WriteLine(""back: "" + ((AbstractNode)dsp.Document.Cast<GoObject>().First(o => o is AbstractNode)).TitleString);
 ");
 
-            Assert.Contains("selected: 2", output);
-            Assert.Contains("aligned: {X=100, Y=100} {X=100, Y=100}", output);
+            Assert.Contains("selected: 4", output);
+            Assert.Contains("aligned: {X=16, Y=16} {X=16, Y=16}", output);
             Assert.Contains("front: AGC", output);
             Assert.Contains("back: AGC", output);
             Assert.DoesNotContain("Exception", output);
@@ -233,7 +233,7 @@ form.DoFileOpen(""" + file + @""");
 Console.WriteLine(""note: "" + string.Join("","", form.ProjectView.Document.Cast<GoObject>().OfType<TextNote>().Select(n => n.Text)));
 ");
 
-            Assert.Contains("csv: \"Project\"|,\"Devices\"|,,ESP,\"ESP 1\"|,,,AGC,\"AGC 1\"|", output);
+            Assert.Contains("csv: \"Project\"|,\"Devices\"|,,ESP,\"ESP 1\"|,,,Serial In,\"Serialin 1\"|,,,Serial Out,\"Serialout 1\"|,,,AGC,\"AGC 1\"|", output);
             Assert.Contains("note: Rack 2", output);
             Assert.DoesNotContain("Exception", output);
         }

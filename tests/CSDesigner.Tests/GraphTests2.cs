@@ -25,7 +25,7 @@ Drop(dsp, FindTree(form.NodeListPanel.TreeViewSpList.Nodes, ""Compressor""));
 Console.WriteLine(""blocks: "" + string.Join("","", dsp.Document.Cast<GoObject>().OfType<AbstractNode>().Select(n => n.LabelString)));
 ");
 
-            Assert.Contains("blocks: Compressor 1", output);
+            Assert.Contains("blocks: Serialin 1,Serialout 1,Compressor 1", output);
             Assert.DoesNotContain("Exception", output);
         }
         [Fact]

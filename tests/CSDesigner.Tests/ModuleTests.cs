@@ -40,7 +40,7 @@ FindAll = c => c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => n
         /// the window's message loop: the dialog gets Driver.FileName and its Save/Open button; a
         /// message box is reported and closed.
         /// </summary>
-        const string Driver = @"
+        internal const string Driver = @"
 class Driver {
   public static string FileName;
   static System.Windows.Forms.Timer timer;

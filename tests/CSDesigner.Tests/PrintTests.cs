@@ -172,7 +172,7 @@ form.OnFileExport(null, EventArgs.Empty);
 ");
             Assert.Contains("dialog: Save As", output);
             Assert.DoesNotContain("Exception", output);
-            Assert.StartsWith("\"Project\"\r\n,\"Devices\"\r\n,,ESP,\"ESP 1\"\r\n,,,AGC,\"AGC 1\"\r\n", File.ReadAllText(file));
+            Assert.StartsWith("\"Project\"\r\n,\"Devices\"\r\n,,ESP,\"ESP 1\"\r\n,,,Serial In,\"Serialin 1\"\r\n,,,Serial Out,\"Serialout 1\"\r\n,,,AGC,\"AGC 1\"\r\n", File.ReadAllText(file));
         }
 
         /// <summary>

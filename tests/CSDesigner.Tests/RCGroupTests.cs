@@ -120,7 +120,7 @@ Console.WriteLine(""netlist: "" + a.GetType().GetMethods().First(m => m.Name == 
             Assert.Contains("program: True port 5", output);
             Assert.Contains("far end: Far End 1 telSrc1 False", output);
             Assert.Contains("rooms: 1,1 1,2", output);
-            Assert.Contains("netlist: 000002=CRR(1){4,{M},M,{1,\"RC Group\",1,", output);
+            Assert.Contains("netlist: 000004=CRR(1){4,{M},M,{1,\"RC Group\",1,", output);
             Assert.Contains("}:{-6.0,O,0.0,F,", output);
             Assert.DoesNotContain("Exception", output);
         }

@@ -13,7 +13,7 @@ namespace CSDesigner.Tests
     {
         /// <summary>
         /// The project has an ESP with an input card in slot 1 and an output card in slot 2 (one
-        /// netlist module line each) whose view is open; PEQs(n) puts n parametric EQs in it. The
+        /// netlist module line each, as its serial input and output blocks) whose view is open; PEQs(n) puts n parametric EQs in it. The
         /// dialogs that the steps open (they block in ShowDialog) are reported from a timer of the
         /// window's message loop with their controls' texts (red ones marked) and closed.
         /// </summary>
@@ -53,8 +53,8 @@ PEQs(2);
 form.OnToolsDSPResources(null, EventArgs.Empty);
 form.OnToolsCPUResources(null, EventArgs.Empty);
 ");
-            // Two cards and two EQs: 4 module lines of 32.
-            Assert.Contains("dialog: [ESP 1] DSP Resources: DSP type: x1 | DSP: 12.5 % | Delay: 0 % | OK", output);
+            // Two cards, the two serial blocks and two EQs: 6 module lines of 32.
+            Assert.Contains("dialog: [ESP 1] DSP Resources: DSP type: x1 | DSP: 18.8 % | Delay: 0 % | OK", output);
             Assert.Contains("dialog: [ESP 1] CPU Resources: The design fits the processor's resources. | Details... | OK", output);
             Assert.DoesNotContain("Exception", output);
         }
@@ -67,7 +67,7 @@ form.OnToolsCPUResources(null, EventArgs.Empty);
         public void ADesignOverTheDspIsShownRedWithoutAnErrorAndCpuResourcesSaysSo()
         {
             string output = Run(@"
-PEQs(31);
+PEQs(29);
 form.OnToolsDSPResources(null, EventArgs.Empty);
 form.OnToolsCPUResources(null, EventArgs.Empty);
 ");

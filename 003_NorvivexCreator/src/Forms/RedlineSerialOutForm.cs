@@ -2259,6 +2259,23 @@ namespace Norvivex.Creator.Forms
 			comboBoxSnapshots.Text="";
 		}
 
+		/// <summary>The value of a property is not valid: asks for it again and puts the cursor in its box.</summary>
+		public void PromptForReEntering(string propertyName)
+		{
+			CreatorProperty prop = Node.GetProperty(propertyName);
+			string name = prop != null && !string.IsNullOrEmpty(prop.DisplayName) ? prop.DisplayName : propertyName;
+			MessageBox.Show(this, "The value of " + name + " is not valid. Please enter it again.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			Control control = FindControl(propertyName);
+			if (control != null)
+			{
+				control.Focus();
+				if (control is TextBox)
+				{
+					((TextBox)control).SelectAll();
+				}
+			}
+		}
+
 		#endregion
 
 

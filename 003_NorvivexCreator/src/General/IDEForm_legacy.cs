@@ -689,6 +689,11 @@ namespace Norvivex.Creator.General
                 var deviceType = esp.DeviceType;
                 esp.SetUpDeviceTypeInfo();
             }
+            if (!isComposite)
+            {
+                // A new ESP's serial ports get their blocks, which join its view below.
+                esp.CreateSerialNodes();
+            }
 
             ESPView view = new ESPView(esp);
             view.Text = esp.LabelString;

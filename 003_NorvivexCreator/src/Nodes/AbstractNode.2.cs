@@ -585,7 +585,19 @@ namespace Norvivex.Creator.Nodes
         private void SetFrameColor(Color color)
         {
             if (Body != null && color != Color.Empty)
+            {
+                // The selection's frame is no change of the drawing: undo does not record it.
+                bool skips = Document != null && Document.SkipsUndoManager;
+                if (Document != null)
+                {
+                    Document.SkipsUndoManager = true;
+                }
                 Body.Pen = new Pen(color);
+                if (Document != null)
+                {
+                    Document.SkipsUndoManager = skips;
+                }
+            }
         }
 
         /// <summary>Draws the warning sign at the top right corner of the body (for example a missing calibration).</summary>

@@ -70,10 +70,10 @@ namespace Norvivex.Creator.Nodes
             return null;
         }
 
-        /// <summary>Whether the block has a form or window to open.</summary>
+        /// <summary>Whether the block has a form or window to open (a block without one clears AllowOpen).</summary>
         public virtual bool CanOpen()
         {
-            return true;
+            return AllowOpen;
         }
 
         /// <summary>Opens (or brings to front) the block's window or form.</summary>

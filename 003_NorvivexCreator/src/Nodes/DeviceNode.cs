@@ -56,8 +56,10 @@ namespace Norvivex.Creator.Nodes
             F_Aux_Out,
         }
 
+        /// <summary>A device of the drawing has no form: its label is edited in place.</summary>
         public DeviceNode() : base()
         {
+            AllowOpen = false;
         }
 
         /// <summary>Whether port is one of the device's AmpLink inputs (by its device definition).</summary>

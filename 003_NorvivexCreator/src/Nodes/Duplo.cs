@@ -336,6 +336,23 @@ namespace Norvivex.Creator.Nodes
             SetProperties();
         }
 
+        /// <summary>The panel has no form of its own: Open shows its property dialog.</summary>
+        public override void Open()
+        {
+            if (CanSetProperties())
+            {
+                SetProperties();
+            }
+        }
+
+        public override System.Windows.Forms.ContextMenu CreateContextMenu(bool fromGraphView)
+        {
+            System.Windows.Forms.ContextMenu menu = base.CreateContextMenu(fromGraphView);
+            menu.MenuItems.Add("-");
+            AddMenuItem(menu, "Properties...", OnPropertyDialog, CanSetProperties());
+            return menu;
+        }
+
         #endregion
 
         #region Communication

@@ -370,6 +370,34 @@ namespace Norvivex.Creator.Nodes
             return null;
         }
 
+        /// <summary>
+        /// The serial input and output blocks of a new device, one of each for each of its serial
+        /// ports (SERIAL_PORT_COUNT); a port that has its blocks keeps them.
+        /// </summary>
+        public void CreateSerialNodes()
+        {
+            for (int i = 0; i < SERIAL_PORT_COUNT; i++)
+            {
+                Serialin serialin = GetSerialinNodes()[i] ?? CreateSerialinNode();
+                Serialout serialout = GetSerialoutNodes()[i] ?? CreateSerialoutNode();
+                if (serialin != null)
+                {
+                    serialin.PortIndex = i;
+                    SetSerialin(serialin, i);
+                }
+                if (serialout != null)
+                {
+                    serialout.PortIndex = i;
+                    SetSerialout(serialout, i);
+                }
+            }
+            if (expansionCardManager != null && SERIAL_PORT_COUNT > 0)
+            {
+                expansionCardManager.SetGPSerialKernel();
+                expansionCardManager.ResetGPSerialToDefault();
+            }
+        }
+
         private void OnTopPortBeforeAddLink(object sender, NodePortEventArgs args)
         {
             if (args == null)
@@ -1063,6 +1091,11 @@ namespace Norvivex.Creator.Nodes
             {
                 expansionCardManager.SetGPKernel();
                 expansionCardManager.SetGPAttributes();
+                // The blocks go to their places beside the serial blocks (a device without serial ports has none).
+                if (SERIAL_PORT_COUNT > 0)
+                {
+                    expansionCardManager.ResetGPSerialToDefault();
+                }
             }
         }
 

@@ -5,7 +5,6 @@ using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Attributes;
 using Norvivex.Creator.Nodes.Devices.Views;
 using Norvivex.Creator.Nodes.Logic;
-using Norvivex.Creator.Nodes.Serial;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.Nodes.SPModules.Views;
 using Norvivex.Creator.Properties;

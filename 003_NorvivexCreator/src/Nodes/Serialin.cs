@@ -13,7 +13,6 @@ using Norvivex.Creator.PanelObjects.Groups;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Logic;
 using Norvivex.Creator.Forms;
-using Norvivex.Creator.Nodes.Serial.Views;
 using Norvivex.Creator.Nodes.Routes;
 using System.Collections;
 using System.Linq;
@@ -104,7 +103,7 @@ namespace Norvivex.Creator.Nodes
 
         protected override AbstractForm CreateNodeForm()
         {
-            return new SerialInForm(this);
+            return new RedlineSerialInForm(this);
         }
 
         protected override string GetPropOnName()

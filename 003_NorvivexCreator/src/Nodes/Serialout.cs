@@ -1,7 +1,6 @@
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Nodes.Logic;
-using Norvivex.Creator.Nodes.Serial.Views;
 using Norvivex.Creator.Nodes.Shared;
 using Norvivex.Creator.PanelObjects.ParameterSets.Views;
 using Norvivex.Creator.Properties;
@@ -149,7 +148,7 @@ namespace Norvivex.Creator.Nodes
                     {
                         // The form is null when it is not open, and a message box is shown
                         // instead.
-                        SerialOutForm form = (SerialOutForm)this.NodeForm;
+                        RedlineSerialOutForm form = (RedlineSerialOutForm)this.NodeForm;
                         // Check ip address
                         IPAddress ip;
                         string address = this[PropIp + index].ToString();
@@ -240,7 +239,7 @@ namespace Norvivex.Creator.Nodes
 
         protected override AbstractForm CreateNodeForm()
         {
-            return new SerialOutForm(this);
+            return new RedlineSerialOutForm(this);
         }
 
         protected override string GetPropOnName()
