@@ -57,7 +57,8 @@ Console.WriteLine(""reopened: "" + opened.GetSerialoutNodes()[0][""output1""] + 
 
         /// <summary>
         /// The CC-64 of the Device List opens its property dialog on a double click (and from its
-        /// menu's Properties...), and a change there reaches it; the two-channel amplifier and the
+        /// menu's Properties...); a control programmed with a processor's gain (dropped on its entry
+        /// of the property tree) is enabled there and a change reaches it; the two-channel amplifier and the
         /// loudspeaker have no form (Open is not offered) and keep their labels. All is kept through
         /// save and reopen.
         /// </summary>
@@ -67,7 +68,7 @@ Console.WriteLine(""reopened: "" + opened.GetSerialoutNodes()[0][""output1""] + 
             string home = Designer.NewHome();
             string file = Path.Combine(home, "devices.cdp");
             string output = Designer.Run(Designer.Prelude(home) + DeviceTests.Driver + @"
-Driver.OnDialog = f => ((CheckBox)Driver.Find(f, ""Bank1useOff1"")).Checked = true;
+Driver.OnDialog = f => { var off = (CheckBox)Driver.Find(f, ""Bank1useOff1""); Console.WriteLine(""off at minimum enabled: "" + off.Enabled); off.Checked = true; };
 var entries = new Dictionary<string, TreeNode>();
 var pending = new Queue<TreeNode>();
 foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
@@ -76,6 +77,11 @@ Console.WriteLine(""real time clock offered: "" + entries.ContainsKey(""Real Tim
 foreach (var text in new[] { ""CC-64"", ""Two-Channel Amplifier"", ""Loudspeaker"" })
   typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(entries[text]), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
 var cc64 = form.GetAbstractNodes<Duplo>().Single();
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+var gain = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Gain"", 0), esp);
+esp.CompositeView.AddGoObject(gain);
+Norvivex.Creator.Tree.CreatorPropertyTreeNode.CreateInstance(cc64.GetProperty(""Bank1control1"")).DropObject(new Norvivex.Creator.General.ICreatorObject[] { gain.GetProperty(""level"") });
 cc64.OnDoubleClick(null, form.ProjectView);
 Console.WriteLine(""CC-64 off at minimum: "" + cc64[""Bank1useOff1""] + "", Properties... offered: "" + cc64.CreateContextMenu(false).MenuItems.Cast<MenuItem>().Single(m => m.Text == ""Properties..."").Enabled);
 foreach (var device in form.GetAbstractNodes<DeviceNode>())
@@ -87,15 +93,16 @@ foreach (var device in form.GetAbstractNodes<DeviceNode>())
 form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
-Console.WriteLine(""reopened: "" + form.GetAbstractNodes<Duplo>().Single()[""Bank1useOff1""] + "", "" + string.Join("","", form.GetAbstractNodes<DeviceNode>().Select(d => d.LabelString).OrderBy(l => l)));
+var reopened = form.GetAbstractNodes<Duplo>().Single();
+Console.WriteLine(""reopened: "" + reopened[""Bank1useOff1""] + "" "" + string.Join("","", reopened.GetProperty(""Bank1control1"").GetRemoteProperties().Select(r => r.Name)) + "", "" + string.Join("","", form.GetAbstractNodes<DeviceNode>().Select(d => d.LabelString).OrderBy(l => l)));
 ", home);
 
             Assert.Contains("real time clock offered: False", output);
-            Assert.Contains("dialog: DuploPropertyDialog", output);
+            Assert.Contains("dialog: DuploPropertyDialog\noff at minimum enabled: True", output);
             Assert.Contains("CC-64 off at minimum: True, Properties... offered: True", output);
             Assert.Contains("Two-Channel Amplifier open offered: False, form False", output);
             Assert.Contains("Loudspeaker open offered: False, form False", output);
-            Assert.Contains("reopened: True, Loudspeaker on stage,Two-Channel Amplifier on stage", output);
+            Assert.Contains("reopened: True level, Loudspeaker on stage,Two-Channel Amplifier on stage", output);
             Assert.DoesNotContain("Exception", output);
         }
 

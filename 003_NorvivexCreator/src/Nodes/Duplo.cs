@@ -315,6 +315,16 @@ namespace Norvivex.Creator.Nodes
 
         #endregion
 
+        /// <summary>A bank control's property is linked to the module properties and panel objects that the control sets.</summary>
+        protected override NodeProperty MakeProperty(Config.CreatorPropertyInfo info)
+        {
+            if (info != null && IsMachBankControlPropName(info.Name, PROP_CONTROL))
+            {
+                return new DuploControlProperty(new Attribute[] { new System.ComponentModel.ReadOnlyAttribute(info.ReadOnly), new System.ComponentModel.BrowsableAttribute(info.Browsable) }, this, info);
+            }
+            return base.MakeProperty(info);
+        }
+
         #region Status and forms
 
         public override void UpdateBottomStatus()
