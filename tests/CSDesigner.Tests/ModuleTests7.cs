@@ -68,7 +68,6 @@ Console.WriteLine(""reopened: "" + opened.GetSerialoutNodes()[0][""output1""] + 
             string home = Designer.NewHome();
             string file = Path.Combine(home, "devices.cdp");
             string output = Designer.Run(Designer.Prelude(home) + DeviceTests.Driver + @"
-Driver.OnDialog = f => { var off = (CheckBox)Driver.Find(f, ""Bank1useOff1""); Console.WriteLine(""off at minimum enabled: "" + off.Enabled); off.Checked = true; };
 var entries = new Dictionary<string, TreeNode>();
 var pending = new Queue<TreeNode>();
 foreach (TreeNode n in form.NodeListPanel.TreeViewDeviceList.Nodes) pending.Enqueue(n);
@@ -83,6 +82,11 @@ var gain = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNo
 esp.CompositeView.AddGoObject(gain);
 Norvivex.Creator.Tree.CreatorPropertyTreeNode.CreateInstance(cc64.GetProperty(""Bank1control1"")).DropObject(new Norvivex.Creator.General.ICreatorObject[] { gain.GetProperty(""level"") });
 cc64.OnDoubleClick(null, form.ProjectView);
+var dialog = Application.OpenForms.OfType<Norvivex.Creator.Views.DuploPropertyDialog>().Single();
+var off = (CheckBox)Driver.Find(dialog, ""Bank1useOff1"");
+Console.WriteLine(""dialog: "" + dialog.GetType().Name + "", off at minimum enabled: "" + off.Enabled);
+off.Checked = true;
+dialog.Close();
 Console.WriteLine(""CC-64 off at minimum: "" + cc64[""Bank1useOff1""] + "", Properties... offered: "" + cc64.CreateContextMenu(false).MenuItems.Cast<MenuItem>().Single(m => m.Text == ""Properties..."").Enabled);
 foreach (var device in form.GetAbstractNodes<DeviceNode>())
 {
@@ -98,7 +102,7 @@ Console.WriteLine(""reopened: "" + reopened[""Bank1useOff1""] + "" "" + string.J
 ", home);
 
             Assert.Contains("real time clock offered: False", output);
-            Assert.Contains("dialog: DuploPropertyDialog\noff at minimum enabled: True", output);
+            Assert.Contains("dialog: DuploPropertyDialog, off at minimum enabled: True", output);
             Assert.Contains("CC-64 off at minimum: True, Properties... offered: True", output);
             Assert.Contains("Two-Channel Amplifier open offered: False, form False", output);
             Assert.Contains("Loudspeaker open offered: False, form False", output);

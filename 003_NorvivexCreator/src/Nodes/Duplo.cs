@@ -346,13 +346,24 @@ namespace Norvivex.Creator.Nodes
             SetProperties();
         }
 
-        /// <summary>The panel has no form of its own: Open shows its property dialog.</summary>
+        private DuploPropertyDialog openDialog;
+
+        /// <summary>
+        /// The panel has no form of its own: Open shows its property dialog beside the main window,
+        /// as a block's form is shown (Properties... shows it as a dialog).
+        /// </summary>
         public override void Open()
         {
-            if (CanSetProperties())
+            if (!CanSetProperties())
             {
-                SetProperties();
+                return;
             }
+            if (openDialog == null || openDialog.IsDisposed)
+            {
+                openDialog = new DuploPropertyDialog(this);
+                openDialog.Show(IDEForm.Instance);
+            }
+            openDialog.Activate();
         }
 
         public override System.Windows.Forms.ContextMenu CreateContextMenu(bool fromGraphView)
