@@ -315,6 +315,16 @@ namespace Norvivex.Creator.Nodes
 
         #endregion
 
+        /// <summary>A bank control's property is linked to the module properties and panel objects that the control sets.</summary>
+        protected override NodeProperty MakeProperty(Config.CreatorPropertyInfo info)
+        {
+            if (info != null && IsMachBankControlPropName(info.Name, PROP_CONTROL))
+            {
+                return new DuploControlProperty(new Attribute[] { new System.ComponentModel.ReadOnlyAttribute(info.ReadOnly), new System.ComponentModel.BrowsableAttribute(info.Browsable) }, this, info);
+            }
+            return base.MakeProperty(info);
+        }
+
         #region Status and forms
 
         public override void UpdateBottomStatus()
@@ -334,6 +344,34 @@ namespace Norvivex.Creator.Nodes
         public void OnPropertyDialog(object sender, EventArgs e)
         {
             SetProperties();
+        }
+
+        private DuploPropertyDialog openDialog;
+
+        /// <summary>
+        /// The panel has no form of its own: Open shows its property dialog beside the main window,
+        /// as a block's form is shown (Properties... shows it as a dialog).
+        /// </summary>
+        public override void Open()
+        {
+            if (!CanSetProperties())
+            {
+                return;
+            }
+            if (openDialog == null || openDialog.IsDisposed)
+            {
+                openDialog = new DuploPropertyDialog(this);
+                openDialog.Show(IDEForm.Instance);
+            }
+            openDialog.Activate();
+        }
+
+        public override System.Windows.Forms.ContextMenu CreateContextMenu(bool fromGraphView)
+        {
+            System.Windows.Forms.ContextMenu menu = base.CreateContextMenu(fromGraphView);
+            menu.MenuItems.Add("-");
+            AddMenuItem(menu, "Properties...", OnPropertyDialog, CanSetProperties());
+            return menu;
         }
 
         #endregion
