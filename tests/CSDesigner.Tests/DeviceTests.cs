@@ -55,6 +55,7 @@ form.Show();
 foreach (var item in items)
   typeof(Control).GetMethod(""OnDragDrop"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.ProjectView, new object[] { new DragEventArgs(new DataObject(item), 0, 300, 200, DragDropEffects.Copy, DragDropEffects.Copy) });
 foreach (var device in form.GetAbstractNodes<AbstractNode>()) device.LabelString = device.GetType().Name + "" in the lobby"";
+form.GetAbstractNodes<Gonzo>()[0][""gain2""] = Input.PadType._24dBu;
 var devices = new List<AbstractNode>();
 devices.Add(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP88F, 1));
 devices.Add(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.INF128, 3));
@@ -65,6 +66,7 @@ form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
 foreach (var node in form.GetAbstractNodes<AbstractNode>()) Console.WriteLine(""opened: "" + node.LabelString + (node is ESP ? "" redline "" + ((ESP)node).IsRedline() + "" inferno "" + ((ESP)node).IsInferno() : """"));
+Console.WriteLine(""amplifier pads: "" + form.GetAbstractNodes<Gonzo>()[0][""gain1""] + "" "" + form.GetAbstractNodes<Gonzo>()[0][""gain2""]);
 ", home);
 
             Assert.Contains("tabs: Project View,ESP 1,Ex1280 1,Ex12AEC 1,Ex440c 1,Gonzo 1", output);
@@ -75,6 +77,10 @@ foreach (var node in form.GetAbstractNodes<AbstractNode>()) Console.WriteLine(""
             Assert.Contains("opened: ESP in the lobby redline True inferno False", output);
             Assert.Contains("opened: InfernoEsp in the lobby redline False inferno True", output);
             Assert.Contains("opened: Gonzo in the lobby\n", output);
+            // The amplifier's input pads are read back as written, with no format error logged.
+            Assert.Contains("amplifier pads: _12dBu _24dBu", output);
+            string log = Path.Combine(home, "CSD.log");
+            Assert.DoesNotContain("FormatException", File.Exists(log) ? File.ReadAllText(log) : "");
             // Every device's address is in the project's network (an endpoint's Dante address is not given yet).
             Assert.DoesNotContain("Network Mismatch", output);
             Assert.DoesNotContain("Exception", output);

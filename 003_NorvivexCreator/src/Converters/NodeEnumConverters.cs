@@ -20,7 +20,17 @@ namespace Norvivex.Creator.Converters
 
 	public class BackupTypeConverter : LabeledEnumConverter { public BackupTypeConverter(Type type) : base(type) { } }
 
-	public class PadTypeConverter : LabeledEnumConverter { public PadTypeConverter(Type type) : base(type) { } }
+	/// <summary>An input's pad, shown and written as the project file reader takes it: "+24dBu", "+12dBu", "+4dBu", "0dBu".</summary>
+	public class PadTypeConverter : LabeledEnumConverter
+	{
+		public PadTypeConverter(Type type) : base(type) { }
+
+		protected override string GetLabel(object value)
+		{
+			string label = base.GetLabel(value);
+			return label.StartsWith("0") ? label : "+" + label;
+		}
+	}
 
 	public class MutePolarityTypeConverter : LabeledEnumConverter { public MutePolarityTypeConverter(Type type) : base(type) { } }
 
