@@ -173,12 +173,19 @@ Console.WriteLine(""window closed"");
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// The FIR manager lists the processor's FIR blocks; Lock locks the selected one only, not
+        /// the other FIR whose node ID has the same channel digit (FIR.ChannelNo).
+        /// </summary>
         [Fact]
         public void FirManagerListsTheFirBlocksAndLocksTheSelectedOne()
         {
             string output = Run(@"
 var fir = Make(""FIR"");
 fir.LabelString = ""Sub FIR"";
+var other = (FIR)Make(""FIR"");
+other.LabelString = ""Top FIR"";
+Console.WriteLine(""same channel: "" + (((FIR)fir).ChannelNo == other.ChannelNo));
 form.OnMenuFIRManager(null, EventArgs.Empty);
 var manager = System.Windows.Forms.Application.OpenForms.OfType<Norvivex.Creator.Views.FIRManagerForm>().First();
 var list = FindAll(manager).OfType<System.Windows.Forms.ListView>().First();
@@ -186,12 +193,14 @@ Action show = () => { foreach (System.Windows.Forms.ListViewItem row in list.Ite
 show();
 list.Items[0].Selected = true;
 FindAll(manager).OfType<System.Windows.Forms.Button>().First(b => b.Text == ""Lock"").PerformClick();
-Console.WriteLine(""lock: "" + fir[""lock""]);
+Console.WriteLine(""lock: "" + fir[""lock""] + "" "" + other[""lock""]);
 show();
 ");
+            Assert.Contains("same channel: True", output);
             Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | False", output);
-            Assert.Contains("lock: True", output);
+            Assert.Contains("lock: True False", output);
             Assert.Contains("row: ESP 1 | Sub FIR |  | 2048 | True", output);
+            Assert.Contains("row: ESP 1 | Top FIR |  | 2048 | False", output);
             Assert.DoesNotContain("Exception", output);
         }
 

@@ -636,10 +636,17 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// Locks or unlocks the FIR blocks of the device's channel.
+        /// Locks or unlocks the FIR block of the device's channel. Only an amplifier numbers its
+        /// FIR blocks by channel (the chain digit of their node IDs, Gonzo.RemapNodeIDsForPSX); a
+        /// processor's FIR blocks take the project's next IDs, whose digit names no channel, so
+        /// each keeps its own lock.
         /// </summary>
         public void SetFIRLocks(NetworkNode dsp, int channel, bool isLocked)
         {
+            if (!(dsp is Gonzo))
+            {
+                return;
+            }
             foreach (FIR fir in dsp.GetAllModuleNodes().OfType<FIR>().Where(fir => fir.ChannelNo == channel))
             {
                 if (!Equals(fir.GetPropertyValue(FIR.PROP_LOCK), isLocked))
