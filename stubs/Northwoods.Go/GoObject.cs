@@ -464,7 +464,7 @@ namespace Northwoods.Go
 
         // ---- user input ----
 
-        internal virtual bool OnSingleClick(GoInputEventArgs evt, GoView view) { return false; }
+        public virtual bool OnSingleClick(GoInputEventArgs evt, GoView view) { return false; }
         public virtual bool OnDoubleClick(GoInputEventArgs evt, GoView view) { return false; }
         public virtual bool OnContextClick(GoInputEventArgs evt, GoView view) { return false; }
 

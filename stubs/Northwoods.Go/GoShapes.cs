@@ -369,7 +369,7 @@ namespace Northwoods.Go
             return true;
         }
 
-        internal override bool OnSingleClick(GoInputEventArgs evt, GoView view)
+        public override bool OnSingleClick(GoInputEventArgs evt, GoView view)
         {
             if (!EditableWhenSelected || !CanEdit() || view == null || !view.CanEditObjects()) return false;
             for (GoObject o = this; o != null; o = o.Parent)

@@ -77,6 +77,41 @@ Console.WriteLine(""labels: "" + string.Join("","", new[] { first, second, third
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// A click on a block's output port selects the block; Add Port Gap of the block's menu in
+        /// the property panel then puts a gap of one port before that port, which the saved
+        /// project keeps.
+        /// </summary>
+        [Fact]
+        public void AddPortGapSpacesTheClickedPortAndIsSaved()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "gap.cdp");
+            string output = Run(home, @"
+var comp = AddBlock(""Compressor"", 300, 100);
+form.ChangeCurrentView(dsp);
+Func<AbstractNode, string> Place = n => ""port at "" + (n.GetRightPort(0).Top - n.Top) + "" spacing "" + string.Join("","", n.RightPortSpacingArray ?? new int[0]);
+Console.WriteLine(""before: "" + Place(comp));
+Mouse(dsp, ""Down"", comp.GetRightPort(0).Center, 1);
+Mouse(dsp, ""Up"", comp.GetRightPort(0).Center, 0);
+Console.WriteLine(""selected: "" + ((AbstractNode)dsp.Selection.Primary).LabelString + "", links "" + dsp.Document.Cast<GoObject>().OfType<IGoLink>().Count());
+var menu = comp.CreateContextMenu(true);
+comp.CreatePortSpacingMenuOptions(menu);
+menu.MenuItems.Cast<MenuItem>().First(m => m.Text == ""Add Port Gap"").PerformClick();
+Console.WriteLine(""gap: "" + Place(comp));
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+Console.WriteLine(""opened: "" + Place(form.GetAbstractNodes<Compressor>()[0]));
+");
+
+            Assert.Contains("before: port at 22.5 spacing \n", output);
+            Assert.Contains("selected: Compressor 1, links 0", output);
+            Assert.Contains("gap: port at 38.5 spacing 1\n", output);
+            Assert.Contains("opened: port at 38.5 spacing 1\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void UndoTakesBackAnInPlaceRename()
         {

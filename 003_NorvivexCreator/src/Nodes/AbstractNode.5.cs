@@ -103,8 +103,32 @@ namespace Norvivex.Creator.Nodes
             SetProperties();
         }
 
+        // The port that the user clicked last on the block; the block's menu in the property
+        // panel, shown away from the block, adds its port gap there.
+        private NodePort clickedPort;
+
+        public override bool OnSingleClick(GoInputEventArgs evt, GoView view)
+        {
+            NodePort port = Ports.FirstOrDefault(p => p.Visible && p.Bounds.Contains(evt.DocPoint));
+            if (port != null)
+            {
+                clickedPort = port;
+            }
+            return base.OnSingleClick(evt, view);
+        }
+
+        /// <summary>Adds one port pitch of space before the port clicked last.</summary>
         protected virtual void OnMenuSetPortGap(object sender, EventArgs args)
         {
+            if (clickedPort == null)
+            {
+                return;
+            }
+            int index = GetPorts(clickedPort.PortAlign).IndexOf(clickedPort);
+            if (index >= 0)
+            {
+                ModifyPortSpacing(clickedPort.PortAlign, index, 1, false);
+            }
         }
 
         protected virtual void OnMenuClearPortGap(object sender, EventArgs args)
