@@ -78,6 +78,73 @@ Console.WriteLine(""labels: "" + string.Join("","", new[] { first, second, third
         }
 
         /// <summary>
+        /// On an Inferno processor of a new project the logic I/O is shown: a drag from a virtual
+        /// GPI's output to a virtual GPO's input links them, and in a logic block's wiring window
+        /// (answered from a timer) drags wire its input through an AND and an OR gate to its
+        /// output, which its Lua script follows. Both are kept through save and open.
+        /// </summary>
+        [Fact]
+        public void LogicPortsDraggedOnAnInfernoProcessorAreLinkedAndKept()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "logic.cdp");
+            string output = Run(home, @"
+Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""EX-1280""));
+var ex = form.GetAbstractNodes<ESP>().Last();
+var exView = ex.CompositeView;
+exView.Size = new Size(900, 600);
+Func<string, float, AbstractNode> Logic = (cls, y) => {
+  var block = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic."" + cls, 0), ex);
+  block.Position = new PointF(400, y);
+  exView.Document.Add(block);
+  return block; };
+var gpi = Logic(""VirtualGPI"", 100);
+var gpo = Logic(""VirtualGPO"", 250);
+Drag(exView, gpi.GetBottomPorts()[0].Center, gpo.GetTopPorts()[0].Center);
+var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)Logic(""LogicNode"", 400);
+Action wire = () => {
+  var gates = logic.WiringView;
+  var view = (GraphView)(object)gates;
+  view.Size = new Size(800, 500);
+  var and = gates.CreateGate(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic.Gates.AndGate"", 0));
+  and.Position = new PointF(150, 150);
+  gates.AddGoObject(and);
+  var or = gates.CreateGate(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic.Gates.OrGate"", 0));
+  or.Position = new PointF(150, 300);
+  gates.AddGoObject(or);
+  Drag(view, gates.GetInputGates()[0].GetBottomPorts()[0].Center, and.GetTopPorts()[0].Center);
+  Drag(view, and.GetBottomPorts()[0].Center, or.GetTopPorts()[0].Center);
+  Drag(view, or.GetBottomPorts()[0].Center, gates.GetOutputGates()[0].GetTopPorts()[0].Center);
+};
+var timer = new Timer { Interval = 300 };
+timer.Tick += (s, e) => {
+  foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) {
+    if (!(f is Norvivex.Creator.Nodes.Logic.Views.WiringViewContainer) || !f.Visible) continue;
+    timer.Stop();
+    wire();
+    f.Close();
+  }
+};
+timer.Start();
+logic.Open();
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+foreach (GoObject o in form.GetAbstractNodes<ESP>().Last().CompositeView.Document)
+  if (o is IGoLink) Console.WriteLine(""opened link: "" + ((AbstractNode)((IGoLink)o).FromPort.GoObject.Parent).LabelString + "" -> "" + ((AbstractNode)((IGoLink)o).ToPort.GoObject.Parent).LabelString + "" shown "" + o.Visible);
+logic = form.GetAbstractNodes<Norvivex.Creator.Nodes.Logic.LogicNode>().First();
+logic.GenerateLuaScript();
+Console.WriteLine(logic.MainScript);
+");
+
+            Assert.Contains("opened link: Virtual GPI 1 -> Virtual GPO 1 shown True", output);
+            Assert.Contains("and1:AddInput(1,input.Output[1])\n", output);
+            Assert.Contains("or1:AddInput(1,and1.Output[1])\n", output);
+            Assert.Contains("output:AddInput(1,or1.Output[1])\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// A click on a block's output port selects the block; Add Port Gap of the block's menu in
         /// the property panel then puts a gap of one port before that port, which the saved
         /// project keeps.

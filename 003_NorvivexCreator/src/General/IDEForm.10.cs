@@ -75,6 +75,10 @@ namespace Norvivex.Creator.General
                 ProjectPanelLists.Clear();
 
                 IncludesESP = false;
+                // A new project shows the blocks' logic I/O; a file read next sets it from its own
+                // settings.
+                LogicVisibleGlobal = true;
+                LogicVisibleSp = true;
                 ProjectFileFullName = null;
                 ProjectInformation = new ProjectInformation();
                 nodeIDService.ClearThePool();

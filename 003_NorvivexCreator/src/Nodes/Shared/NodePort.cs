@@ -200,17 +200,27 @@ namespace Norvivex.Creator.Nodes.Shared
             }
         }
 
+        // The linking tool's temporary link (a plain GoLink) is no wire of the design: it drops no
+        // other link and the blocks do not hear of it.
         public override void AddDestinationLink(IGoLink link)
         {
-            DropOtherLinks(link);
             base.AddDestinationLink(link);
+            if (!(link is GraphLink))
+            {
+                return;
+            }
+            DropOtherLinks(link);
             OnLinkConnected?.Invoke(this, new NodePortEventArgs(this, link as GraphLink));
         }
 
         public override void AddSourceLink(IGoLink link)
         {
-            DropOtherLinks(link);
             base.AddSourceLink(link);
+            if (!(link is GraphLink))
+            {
+                return;
+            }
+            DropOtherLinks(link);
             NodePortEventArgs args = new NodePortEventArgs(this, link as GraphLink);
             SourceLinkAdded?.Invoke(this, args);
             OnLinkConnected?.Invoke(this, args);
@@ -221,6 +231,10 @@ namespace Norvivex.Creator.Nodes.Shared
             bool wasSource = SourceLinks.Contains(link);
             bool wasLinked = wasSource || DestinationLinks.Contains(link);
             base.RemoveLink(link);
+            if (!(link is GraphLink))
+            {
+                return;
+            }
             NodePortEventArgs args = new NodePortEventArgs(this, link as GraphLink);
             if (wasSource)
                 SourceLinkRemoved?.Invoke(this, args);
