@@ -12,7 +12,8 @@ namespace CSDesigner.Tests
     {
         /// <summary>
         /// Answers the dialogs that the commands open (they block in ShowDialog) as a user would,
-        /// from a timer of the window's message loop: a message box is reported and closed, a file
+        /// from a timer of the window's message loop: a message box is answered with its button
+        /// Driver.Button (and its question reported), or else reported and closed, a file
         /// dialog gets Driver.FileName and its Save/Open button, the password dialogs get the
         /// passwords queued in Driver.Answers (null cancels), the project information form gets
         /// Driver.Engineer.
@@ -21,14 +22,19 @@ namespace CSDesigner.Tests
 using System.Windows.Forms;
 class Driver {
   public static System.Collections.Generic.Queue<string> Answers = new System.Collections.Generic.Queue<string>();
-  public static string FileName, Engineer;
+  public static string FileName, Engineer, Button;
   static Timer timer;
   public static void Start() { timer = new Timer { Interval = 300 }; timer.Tick += Tick; timer.Start(); }
   static void Click(Button b) { b.BeginInvoke(new MethodInvoker(b.PerformClick)); }
   static void Tick(object s, EventArgs e) {
     var forms = Application.OpenForms.Cast<Form>().ToList();
     foreach (Form f in forms) {
-      if (f.GetType().Name.Contains(""MessageBox"")) { Console.WriteLine(""message box: "" + f.Text); f.Close(); return; }
+      if (!f.GetType().Name.Contains(""MessageBox"")) continue;
+      var answer = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == Button);
+      if (answer == null) { Console.WriteLine(""message box: "" + f.Text); f.Close(); return; }
+      Console.WriteLine(""asked: "" + f.GetType().GetField(""msgbox_text"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f) + "" "" + Button);
+      Click(answer);
+      return;
     }
     foreach (Form f in forms) {
       if (!f.Visible) continue;
@@ -269,6 +275,54 @@ Console.WriteLine(""menu: "" + upload.Text);
 ", home);
 
             Assert.Contains("menu: Disable &ProjectFile Upload\nmenu: Enable &ProjectFile Upload\nmenu: Disable &ProjectFile Upload\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// File > New, File > Open and File > Exit ask before unsaved changes are dropped: Cancel
+        /// keeps the project (and the window), No drops the changes (New also turns real-time EQ
+        /// off again), Yes saves them under the name given in the Save dialog before the file to
+        /// open is asked for.
+        /// </summary>
+        [Fact]
+        public void UnsavedChangesAreAskedForBeforeNewOpenAndExit()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "asked.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Driver + @"
+form.Show();
+Action<string> Add = label => {
+  var block = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0), null);
+  block.LabelString = label;
+  form.ProjectView.AddGoObject(block); };
+Func<string> Blocks = () => string.Join("","", form.GetAbstractNodes<LineInput>().Select(n => n.LabelString)) + "" | "" + form.Text;
+Action<string, IDEForm.CommandType> Menu = (button, command) => {
+  Driver.Button = button;
+  form.FindMenuItem(command).PerformClick();
+  for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); } };
+var realtimeEq = form.FindMenuItem(IDEForm.CommandType.TOOLS_TOGGLE_REALTIME_EQ);
+Add(""Lobby mic"");
+form.OnToggleRealtimeEQ(realtimeEq, EventArgs.Empty);
+Menu(""Cancel"", IDEForm.CommandType.FILE_NEW);
+Console.WriteLine(""new cancelled: "" + Blocks());
+Menu(""No"", IDEForm.CommandType.FILE_NEW);
+Console.WriteLine(""new: "" + Blocks() + "" | real-time EQ "" + form.AvailableRealtimeEQ + "" "" + realtimeEq.Checked);
+Add(""Stage mic"");
+Driver.FileName = """ + file + @""";
+Menu(""Yes"", IDEForm.CommandType.FILE_OPEN);
+Console.WriteLine(""saved and opened: "" + Blocks());
+Add(""Bar mic"");
+Menu(""Cancel"", IDEForm.CommandType.FILE_EXIT);
+Console.WriteLine(""exit cancelled: "" + form.IsDisposed + "" "" + Blocks());
+Menu(""No"", IDEForm.CommandType.FILE_EXIT);
+Console.WriteLine(""exit: "" + form.IsDisposed);
+", home);
+
+            Assert.Contains("asked: Save changes to document? Cancel\nnew cancelled: Lobby mic | ControlSpace Designer *", output);
+            Assert.Contains("asked: Save changes to document? No\nnew:  | ControlSpace Designer | real-time EQ False False", output);
+            Assert.Contains("asked: Save changes to document? Yes\nCSDesigner dialog offers: ''\nCSDesigner dialog offers: ''\nsaved and opened: Stage mic | asked.cdp - ControlSpace Designer\n", output);
+            Assert.Contains("asked: Save changes to document? Cancel\nexit cancelled: False Stage mic,Bar mic | asked.cdp - ControlSpace Designer *", output);
+            Assert.Contains("asked: Save changes to document? No\nexit: True", output);
             Assert.DoesNotContain("Exception", output);
         }
 

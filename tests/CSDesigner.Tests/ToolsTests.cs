@@ -144,7 +144,6 @@ form.OnToggleRealtimeEQ(realtimeEq, EventArgs.Empty);
 Console.WriteLine(""set: "" + form.IsDynamicRoutingMode + "" "" + form.AvailableRealtimeEQ + "" checked "" + realtimeEq.Checked + "" changed "" + form.DirtyFlag);
 form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
-form.OnToggleRealtimeEQ(realtimeEq, EventArgs.Empty);
 Console.WriteLine(""new: "" + form.IsDynamicRoutingMode + "" "" + form.AvailableRealtimeEQ + "" checked "" + realtimeEq.Checked);
 form.DoFileOpen(""" + file + @""");
 Console.WriteLine(""opened: "" + form.IsDynamicRoutingMode + "" "" + form.AvailableRealtimeEQ);

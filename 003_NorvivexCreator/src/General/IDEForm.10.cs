@@ -75,10 +75,11 @@ namespace Norvivex.Creator.General
                 ProjectPanelLists.Clear();
 
                 IncludesESP = false;
-                // A new project shows the blocks' logic I/O; a file read next sets it from its own
-                // settings.
+                // A new project shows the blocks' logic I/O and has real-time EQ off; a file read
+                // next sets both from its own settings.
                 LogicVisibleGlobal = true;
                 LogicVisibleSp = true;
+                AvailableRealtimeEQ = false;
                 ProjectFileFullName = null;
                 ProjectInformation = new ProjectInformation();
                 nodeIDService.ClearThePool();
@@ -93,11 +94,16 @@ namespace Norvivex.Creator.General
 
         /// <summary>
         /// Opens a project file (asking for one when none is given): the project is emptied, then
-        /// the file's Project element is read into it. False when no file was read (the dialog or
-        /// the password was cancelled) and the open project stays.
+        /// the file's Project element is read into it. False when no file was read (the question
+        /// about unsaved changes, the dialog or the password was cancelled) and the open project
+        /// stays.
         /// </summary>
         public bool DoFileOpen(string fileName)
         {
+            if (ShowSaveCheckDialog() == DialogResult.Cancel)
+            {
+                return false;
+            }
             if (fileName == null)
             {
                 using (var dialog = new OpenFileDialog { Filter = OpenFileFilter, Title = "CSDesigner", RestoreDirectory = true })
@@ -232,6 +238,30 @@ namespace Norvivex.Creator.General
             Registry.AddRecentFile(fileName);
             dirtyFlag = false;
             UpdateTitle();
+        }
+
+        /// <summary>
+        /// Asks whether the open project's unsaved changes are saved before it is closed, as the
+        /// older main window asked. Yes saves it (under a name asked for when it has none), No
+        /// drops the changes; Cancel, or a save given no name, answers Cancel and the project
+        /// stays. Without unsaved changes nothing is asked (Yes).
+        /// </summary>
+        public DialogResult ShowSaveCheckDialog()
+        {
+            if (!DirtyFlag)
+            {
+                return DialogResult.Yes;
+            }
+            DialogResult result = MessageBox.Show(this, "Save changes to document?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+            if (result == DialogResult.Yes)
+            {
+                DoFileSave(ProjectFileFullName, false);
+                if (DirtyFlag)
+                {
+                    result = DialogResult.Cancel;
+                }
+            }
+            return result;
         }
 
         /// <summary>

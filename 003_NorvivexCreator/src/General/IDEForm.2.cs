@@ -608,6 +608,10 @@ namespace Norvivex.Creator.General
 
         public void OnFileNew(System.Object sender, System.EventArgs args)
         {
+            if (ShowSaveCheckDialog() == DialogResult.Cancel)
+            {
+                return;
+            }
 	    // Clear the map contents before deserializing
 	    // current design (if any).
             if (MacToDeviceTable != null)

@@ -132,6 +132,10 @@ namespace Norvivex.Creator.General
 
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
+            if (!e.Cancel && ShowSaveCheckDialog() == DialogResult.Cancel)
+            {
+                e.Cancel = true;
+            }
             base.OnClosing(e);
             if (!e.Cancel)
             {
