@@ -92,7 +92,6 @@ Console.WriteLine(""labels: "" + string.Join("","", new[] { first, second, third
 Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""EX-1280""));
 var ex = form.GetAbstractNodes<ESP>().Last();
 var exView = ex.CompositeView;
-exView.Size = new Size(900, 600);
 Func<string, float, AbstractNode> Logic = (cls, y) => {
   var block = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic."" + cls, 0), ex);
   block.Position = new PointF(400, y);
@@ -105,7 +104,6 @@ var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)Logic(""LogicNode"", 400);
 Action wire = () => {
   var gates = logic.WiringView;
   var view = (GraphView)(object)gates;
-  view.Size = new Size(800, 500);
   var and = gates.CreateGate(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.Logic.Gates.AndGate"", 0));
   and.Position = new PointF(150, 150);
   gates.AddGoObject(and);

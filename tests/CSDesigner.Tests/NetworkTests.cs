@@ -146,6 +146,8 @@ form.ProjectView.AddGoObject(block);
 form.OnToolsConnect(null, EventArgs.Empty);
 Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
 form.OnToolsConnect(null, EventArgs.Empty);
+" + ProjectFileTests.Driver + @"
+Driver.Button = ""No"";
 form.OnFileNew(null, EventArgs.Empty);
 form.ProjectNetworkAddress = ""127.0.3.0"";
 Console.WriteLine(""after new: "" + form.GetAbstractNodes<LineInput>().Count);

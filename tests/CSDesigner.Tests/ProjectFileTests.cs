@@ -18,7 +18,7 @@ namespace CSDesigner.Tests
         /// passwords queued in Driver.Answers (null cancels), the project information form gets
         /// Driver.Engineer.
         /// </summary>
-        const string Driver = @"
+        internal const string Driver = @"
 using System.Windows.Forms;
 class Driver {
   public static System.Collections.Generic.Queue<string> Answers = new System.Collections.Generic.Queue<string>();

@@ -14,7 +14,7 @@ namespace CSDesigner.Tests
     {
         /// <summary>Script lines (the script host reads a statement a line): menu items found by the
         /// texts the user reads, and a timer that reports and closes any dialog the steps open
-        /// (message boxes, About).</summary>
+        /// (message boxes, About), answering No where it asks.</summary>
         const string Helpers = @"
 using System.Windows.Forms;
 Func<string, string, MenuItem> item = (menu, text) => form.Menu.MenuItems.Cast<MenuItem>().First(m => m.Text.Replace(""&"", """") == menu).MenuItems.Cast<MenuItem>().First(m => m.Text.Replace(""&"", """") == text);
@@ -22,7 +22,7 @@ Func<string, string, string> state = (menu, text) => text + (item(menu, text).En
 Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
 all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
 var closer = new Timer { Interval = 500 };
-closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Visible) { Console.WriteLine(""dialog: "" + f.Text + "" / "" + string.Join("" | "", all(f).Select(c => c.Text))); f.Close(); } };
+closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f != form && f.Visible) { Console.WriteLine(""dialog: "" + f.Text + "" / "" + string.Join("" | "", all(f).Select(c => c.Text))); var no = all(f).OfType<Button>().FirstOrDefault(b => b.Text == ""No""); if (no != null) no.PerformClick(); else f.Close(); } };
 closer.Start();
 ";
 

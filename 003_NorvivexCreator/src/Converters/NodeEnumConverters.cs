@@ -20,7 +20,7 @@ namespace Norvivex.Creator.Converters
 
 	public class BackupTypeConverter : LabeledEnumConverter { public BackupTypeConverter(Type type) : base(type) { } }
 
-	/// <summary>An input's pad, shown and written as the project file reader takes it: "+24dBu", "+12dBu", "+4dBu", "0dBu".</summary>
+	/// <summary>The input pads, labelled as the project file stores them (+24dBu, +12dBu, +4dBu, 0dBu).</summary>
 	public class PadTypeConverter : LabeledEnumConverter
 	{
 		public PadTypeConverter(Type type) : base(type) { }
