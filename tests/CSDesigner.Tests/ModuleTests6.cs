@@ -227,5 +227,67 @@ Console.WriteLine(""reopened: "" + alarms[""ptVolHighThreshold1""] + "" "" + ala
             Assert.Contains("reopened: 40 True, signal present time 2.5", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// The Device List's amplifier, its property dialog opened from its menu (Properties...):
+        /// its lock digits are editable only once Panel Lock is ticked; the lock and a digit set
+        /// there are kept through save and open.
+        /// </summary>
+        [Fact]
+        public void AmplifierPanelLockIsSetInItsPropertyDialogAndKept()
+        {
+            string output = Run(@"
+form.ChangeCurrentView(form.ProjectView);
+Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""Amplifier""));
+var amp = form.GetAbstractNodes<Gonzo>().First();
+Func<Control, string, Control> Tagged = (parent, tag) => FindAll(parent).First(c => tag.Equals(c.Tag));
+var timer = new Timer { Interval = 300 };
+timer.Tick += (s, e) => {
+  var dialog = Application.OpenForms.OfType<Norvivex.Creator.Views.GonzoPropertyDialog>().FirstOrDefault(f => f.Visible);
+  if (dialog == null) return;
+  timer.Stop();
+  Console.WriteLine(""digits editable: "" + Tagged(dialog, ""lockDigit1"").Enabled);
+  ((CheckBox)Tagged(dialog, ""panelLockEnabled"")).Checked = true;
+  Console.WriteLine(""locked, digits editable: "" + Tagged(dialog, ""lockDigit1"").Enabled);
+  ((NumericUpDown)Tagged(dialog, ""lockDigit1"")).Value = 7;
+  dialog.Close(); };
+timer.Start();
+form.ProjectView.Selection.Select(amp);
+amp.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Properties..."").PerformClick();
+Reopen();
+amp = form.GetAbstractNodes<Gonzo>().First();
+Console.WriteLine(""reopened: lock "" + amp[""panelLockEnabled""] + "", digit 1 "" + amp[""lockDigit1""] + "" read-only "" + amp.GetProperty(""lockDigit1"").ReadOnly);
+");
+            Assert.Contains("digits editable: False\nlocked, digits editable: True", output);
+            Assert.Contains("reopened: lock True, digit 1 7 read-only False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A logic block dropped on the EX-1280 has one input and one output port; its Control
+        /// Count set to 3 in the property panel gives it three outputs, kept through save and open.
+        /// </summary>
+        [Fact]
+        public void LogicBlockTakesItsControlCountFromThePropertyPanel()
+        {
+            string output = Run(@"
+var logic = Place(""LogicNode"");
+view.Selection.Select(logic);
+Func<GridItem, IEnumerable<GridItem>> Rows = null;
+Rows = r => r.GridItems.Cast<GridItem>().SelectMany(x => new[] { x }.Concat(Rows(x)));
+GridItem root = form.PropertyPanel.Grid.SelectedGridItem;
+while (root.Parent != null) root = root.Parent;
+var row = Rows(root).First(r => r.Label == ""Control Count"");
+string error = null;
+row.GetType().GetMethod(""SetValue"", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(row, new object[] { ""3"", error });
+Func<AbstractNode, string> Ports = n => n[""controlCount""] + "" controls, ports "" + n.GetTopPorts().Length + ""/"" + n.GetBottomPorts().Length;
+Console.WriteLine(""logic: "" + Ports(logic));
+Reopen();
+Console.WriteLine(""reopened: "" + Ports(view.Document.Cast<GoObject>().OfType<Norvivex.Creator.Nodes.Logic.LogicNode>().First()));
+");
+            Assert.Contains("logic: 3 controls, ports 1/3", output);
+            Assert.Contains("reopened: 3 controls, ports 1/3", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

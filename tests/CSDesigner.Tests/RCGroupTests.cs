@@ -90,9 +90,9 @@ Console.WriteLine(""after delete: "" + form.RCProjectGroups.Count + "" first "" 
 
         /// <summary>
         /// The CRR block made in an ESP's view, as its control panel (a WPF window, which does
-        /// not run here) reads it: the program input's port, a telecon's far end label, the
-        /// rooms of its RC group by "group,room"; its netlist carries its group and the master
-        /// volume and mute set on it.
+        /// not run here) reads it: the program input's port, a telecon's far end label (its
+        /// port's label), the rooms of its RC group by "group,room"; its netlist carries its group
+        /// and the master volume and mute set on it.
         /// </summary>
         [Fact]
         public void CrrBlockGivesItsControlPanelTheRoomsAndWritesItsGroupAndLevelsToTheNetlist()
@@ -118,10 +118,40 @@ Console.WriteLine(""netlist: "" + a.GetType().GetMethods().First(m => m.Name == 
 ", home);
 
             Assert.Contains("program: True port 5", output);
-            Assert.Contains("far end: Far End 1 telSrc1 False", output);
+            Assert.Contains("far end: Telecon 1 telSrc1 False", output);
             Assert.Contains("rooms: 1,1 1,2", output);
             Assert.Contains("netlist: 000002=CRR(1){4,{M},M,{1,\"RC Group\",1,", output);
             Assert.Contains("}:{-6.0,O,0.0,F,", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A new CRR's ports carry the labels of its label lists; a port renamed on it is in its
+        /// list, and the lists, the port labels and its telecon level and mute are kept through
+        /// save and open.
+        /// </summary>
+        [Fact]
+        public void CrrKeepsItsPortLabelsAndTeleconThroughSaveAndOpen()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "crr.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + Esp + @"
+var a = crr(""Hall A"");
+a[""leftPortLabel2""] = ""Lectern"";
+a[""teleconLevel1""] = -4.0;
+a[""teleconMute1""] = true;
+Action<string> show = what => Console.WriteLine(what + "": "" + a[""leftLabelList""] + "" / "" + a[""rightLabelList""] + "", ports "" + string.Join("","", a.GetLeftPorts().Concat(a.GetRightPorts()).Select(p => p.Label.Text)) + "", telecon 1 "" + a[""teleconLevel1""] + "" "" + a[""teleconMute1""]);
+show(""made"");
+form.DoFileSave(""" + file + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+form.DoFileOpen(""" + file + @""");
+a = form.GetAbstractNodes<AbstractNode>().First(n => n.LabelString == ""Hall A"");
+show(""reopened"");
+", home);
+
+            const string Kept = ": Mics Mix,Lectern,Mic 2,Mic 3,Mic 4,Program,Telecon 1,Aux 1 / Voice Lift 1,Telecon 1,AEC Ref,Record, ports Mics Mix,Lectern,Mic 2,Mic 3,Mic 4,Program,Telecon 1,Aux 1,Voice Lift 1,Telecon 1,AEC Ref,Record, telecon 1 -4 True";
+            Assert.Contains("made" + Kept, output);
+            Assert.Contains("reopened" + Kept, output);
             Assert.DoesNotContain("Exception", output);
         }
     }
