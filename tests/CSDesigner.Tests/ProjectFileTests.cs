@@ -298,6 +298,7 @@ Console.WriteLine(""after new: "" + Rows());
 Drop(form.ProjectView, FindTree(form.NodeListPanel.TreeViewDeviceList.Nodes, ""EX-1280""));
 Console.WriteLine(""new project: "" + Rows());
 Driver.FileName = """ + file + @""";
+Driver.Button = ""No"";
 form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
 Console.WriteLine(""after open: "" + Rows());
 form.FindMenuItem(IDEForm.CommandType.FILE_OPEN).PerformClick();
