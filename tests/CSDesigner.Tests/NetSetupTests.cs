@@ -11,7 +11,8 @@ namespace CSDesigner.Tests
     /// (OnSystemNetworkSetup: the hardware manager's scan and address update), run in the
     /// designer's process (see Designer.Run) against the device stand-in (stubs/DeviceSimulator)
     /// on loopback addresses, and the project network rules that they rest on: the addresses of new
-    /// devices and a changed project network. Each test has a network of its own (127.0.5-8.0/24).
+    /// devices and a changed project network. Each test has a network of its own (127.0.5-8.0/24,
+    /// 127.0.54-57.0/24).
     /// </summary>
     public class NetSetupTests
     {
@@ -108,6 +109,43 @@ manager.Close();
                 // The processor took the address and now keeps its state under it.
                 Assert.Contains("indirect n7F000609", devices.Log("127.0.6.2"));
                 Assert.Contains("ip=127.0.6.9", devices.Text("127.0.6.9", "state.txt"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// Network Setup's DHCP for a Redline processor's row: the network type goes over the
+        /// device's command link, the processor reboots, keeps it, and a rescan shows it.
+        /// </summary>
+        [Fact]
+        public void NetworkSetupTurnsAProcessorToDhcp()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.255.255.255", "type=ESP88F,ip=127.0.54.2,mac=00-0C-8A-36-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.54", @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+Func<string> row = () => grid.Rows.Cast<DataGridViewRow>().Where(r => (string)r.Cells[2].Value == ""127.0.54.2"").Select(r => string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).FirstOrDefault();
+Console.WriteLine(""found: "" + row());
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.54.2"").Index) });
+((RadioButton)manager.Controls.Find(""DHCPButton"", true)[0]).Checked = true;
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+waitFor(() => false, 3);
+((Button)manager.Controls.Find(""ButtonScan"", true)[0]).PerformClick();
+Console.WriteLine(""later: "" + row());
+manager.Close();
+"), home);
+
+                Assert.Contains("| Static |", output.Split('\n').First(line => line.StartsWith("found: ")));
+                Assert.Contains("| DHCP |", output.Split('\n').First(line => line.StartsWith("later: ")));
+                Assert.Contains("2500 DHCP", devices.Log("127.0.54.2"));
+                Assert.Contains("networkType=DHCP", devices.Text("127.0.54.2", "state.txt"));
+                Assert.Contains("reboots=1", devices.Text("127.0.54.2", "state.txt"));
+                // No failed exchange was reported, only the reboot question.
+                Assert.DoesNotContain("message box: ControlSpace Designer", output);
                 Assert.DoesNotContain("Exception", output);
             }
         }

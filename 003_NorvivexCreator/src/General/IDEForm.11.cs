@@ -16,17 +16,24 @@ namespace Norvivex.Creator.General
     public partial class IDEForm : Form
     {
         /// <summary>
-        /// Runs send with the device connected; a connection opened here is closed again.
-        /// Failures are reported, not thrown.
+        /// Runs send with the device connected (over its indirect link, or its command link when
+        /// direct); a connection opened here is closed again. Failures are reported, not thrown.
         /// </summary>
-        private void SendConnected(NetworkDevice device, Action send, bool silent = false)
+        private void SendConnected(NetworkDevice device, Action send, bool silent = false, bool direct = false)
         {
             bool openedHere = false;
             try
             {
                 if (!device.IsConnected)
                 {
-                    device.ConnectIndirect();
+                    if (direct)
+                    {
+                        device.Connect();
+                    }
+                    else
+                    {
+                        device.ConnectIndirect();
+                    }
                     openedHere = true;
                 }
                 send();
@@ -150,9 +157,13 @@ namespace Norvivex.Creator.General
             SendConnected(device, () => device.SendIPAddressNoReboot(IsAdvancedNetworkingMode, newIPAddress, newMacAddress), true);
         }
 
+        /// <summary>
+        /// The network type is a framed device command (SendNetworkTypeReq), sent on the command
+        /// link; the node rebuilds the link as indirect only for its reboot.
+        /// </summary>
         public void SendNetworkType(FlexibleNetworkTypeNode device, bool reboot)
         {
-            SendConnected(device, () => device.SendNetworkType(reboot));
+            SendConnected(device, () => device.SendNetworkType(reboot), direct: true);
         }
 
         public void SendNetworkParameters(Ccxd device, string newIPAddress, string newMacAddress, string gatewayMask, string gatewayAddress, bool silentMode)
