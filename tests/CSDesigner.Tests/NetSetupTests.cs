@@ -150,6 +150,69 @@ manager.Close();
             }
         }
 
+        /// <summary>
+        /// Batch Set IPs from the device grid's menu for two ticked processors, Static from .40:
+        /// the dialog's task pings the new addresses and, as every loopback address answers, the
+        /// dialog closes with the addresses in use and no device is changed.
+        /// </summary>
+        [Fact]
+        public void BatchSetIpsTellsWhichAddressesAreInUse()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.255.255.255",
+                "type=ESP88F,ip=127.0.55.2,mac=00-0C-8A-37-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=ESP88F,ip=127.0.55.3,mac=00-0C-8A-37-00-03,fw=2.000,name=Stage,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.55", @"
+// The message boxes are answered as Helpers does, their text printed too (Mono's message box keeps it in msgbox_text).
+boxes.Stop();
+var text = typeof(MessageBox).Assembly.GetType(""System.Windows.Forms.MessageBox+MessageBoxForm"").GetField(""msgbox_text"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+var read = new System.Windows.Forms.Timer { Interval = 300 };
+read.Tick += (s, e) => {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
+    {
+        Console.WriteLine(""message box: "" + f.Text + "": "" + ((string)text.GetValue(f)).Replace(Environment.NewLine, "" ""));
+        f.Controls.OfType<Button>().First(b => b.Text == ""OK"" || b.Text == ""Yes"").PerformClick();
+    }
+};
+read.Start();
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+foreach (var ip in new[] { ""127.0.55.2"", ""127.0.55.3"" })
+    click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ip).Index) });
+// The user answers the dialog: Static, from .40, OK.
+var answer = new System.Windows.Forms.Timer { Interval = 300 };
+answer.Tick += (s, e) => {
+    var dialog = Application.OpenForms.OfType<Norvivex.Creator.Views.SetIPDialog>().FirstOrDefault();
+    if (dialog == null) return;
+    answer.Stop();
+    ((RadioButton)dialog.Controls.Find(""StaticIPButton"", true)[0]).Checked = true;
+    dialog.Controls.Find(""octet4"", true)[0].Text = ""40"";
+    ((Button)dialog.Controls.Find(""buttonOK"", true)[0]).PerformClick();
+};
+answer.Start();
+// The grid's menu, opened over it, offers the batch for two or more ticked rows.
+grid.ContextMenuStrip.Show(grid, 20, 40);
+var batch = grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == ""Batch Set IPs..."");
+Console.WriteLine(""offered: "" + batch.Visible);
+grid.ContextMenuStrip.Close();
+batch.PerformClick();
+Console.WriteLine(""dialog closed"");
+manager.Close();
+"), home);
+
+                Assert.Contains("offered: True", output);
+                Assert.Contains("message box: Reboot Required", output);
+                Assert.Contains("message box: : Unable to batch edit IPs:  These IPs currently in use:  127.0.55.40 127.0.55.41", output);
+                Assert.Contains("dialog closed", output);
+                Assert.Contains("ip=127.0.55.2", devices.Text("127.0.55.2", "state.txt"));
+                Assert.DoesNotContain("indirect n", devices.Log("127.0.55.2") + devices.Log("127.0.55.3"));
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
         [Fact]
         public void ProcessorsAddedToTheProjectGetAddressesOfTheirOwn()
         {

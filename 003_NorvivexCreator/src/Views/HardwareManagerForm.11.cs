@@ -559,9 +559,10 @@ namespace Norvivex.Creator.Views
 								inUse.Add(address);
 							}
 						}
-						catch (PingException)
+						catch (Exception)
 						{
-							// No answer counts as free.
+							// No answer counts as free, also a ping that cannot be sent (Mono
+							// gives its socket or process error where .NET gives a PingException).
 						}
 					}
 					updateCallback?.Invoke();

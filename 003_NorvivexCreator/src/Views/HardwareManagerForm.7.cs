@@ -816,7 +816,7 @@ namespace Norvivex.Creator.Views {
 			// Batches start at index 2 of the project subnet. Events are suppressed while the
 			// boxes are filled so that validation does not run.
 			int addressIndex = 2; // emp firmware has a fixed subnet ip address starting at 2
-			string startAddress = GatewayManager.Instance.GetIPAddressFromAddressIndex(projectMask, projectGateway, addressIndex);
+			string startAddress = GatewayManager.Instance.GetIPAddressFromAddressIndex(projectMask, projectPrefix, addressIndex);
 			seedAddress = startAddress;
 
 			ignoreEvents = true;
