@@ -14,10 +14,11 @@
 //   The firmware image of Nodes/NetworkNode.3.cs (SendFWChunk, SendFWChecksum, SendFWProcess,
 //   SendProcessDoneMsg), as ESP.LegacyUpdate.cs and Gonzo.13.cs send it: "W<address:8 hex><data
 //   hex><sum:2 hex>" lines (no answer), "C<byte sum:8 hex>" answered "COK" or "CNG", "P<start:8>
-//   <block size:8><length:8><sum:2>" answered "POK" when the lines since the last P hold exactly
-//   that block (it is written as DIR/<ip>/firmware/<start>.bin) or "FAIL", and "D" when all is
-//   sent (no answer; firmware.txt then names the blocks written). The sums are those of the
-//   designer's lines: each character after the first added, the carry folded back into 8 bits.
+//   <flash address:8><length:8><sum:2>" answered "POK" when the lines since the last P hold exactly
+//   that block from start (it is written as DIR/<ip>/firmware/<flash address>.bin) or "FAIL", and
+//   "D" when all is sent (no answer; firmware.txt then names the blocks written). The sums are
+//   those of the designer's lines: each character after the first added, the carry folded back
+//   into 8 bits (an amplifier's P line adds the first too).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -214,9 +215,12 @@ namespace DeviceSimulator
 					Log("image checksum " + (same ? "matches" : "differs"));
 					return same ? "COK" : "CNG";
 				}
-				if (line.StartsWith("P") && line.Length == 27 && LineSumMatches(line))
+				// P: the lines' first address, the flash address, the length; an amplifier's sum
+				// (Nodes/Gonzo.13.cs) takes in the letter too, as if it followed STX.
+				if (line.StartsWith("P") && line.Length == 27 && (LineSumMatches(line) || LineSumMatches(STX + line)))
 				{
 					long start = Convert.ToInt64(line.Substring(1, 8), 16);
+					long target = Convert.ToInt64(line.Substring(9, 8), 16);
 					int length = Convert.ToInt32(line.Substring(17, 8), 16);
 					var block = new MemoryStream();
 					foreach (KeyValuePair<long, byte[]> data in imageLines)
@@ -235,9 +239,9 @@ namespace DeviceSimulator
 					}
 					string folder = Path.Combine(StateDir, "firmware");
 					Directory.CreateDirectory(folder);
-					File.WriteAllBytes(Path.Combine(folder, start.ToString("X8") + ".bin"), block.ToArray());
-					blocksWritten.Add(start.ToString("X8") + ":" + length);
-					Log("image block written at " + start.ToString("X8") + " (" + length + " bytes)");
+					File.WriteAllBytes(Path.Combine(folder, target.ToString("X8") + ".bin"), block.ToArray());
+					blocksWritten.Add(target.ToString("X8") + ":" + length);
+					Log("image block written at " + target.ToString("X8") + " (" + length + " bytes)");
 					return "POK";
 				}
 				if (line == "D")

@@ -35,6 +35,26 @@ boxes.Tick += (s, e) => {
 boxes.Start();
 ";
 
+        /// <summary>
+        /// Script lines that answer the message boxes as Helpers does, printing their text too
+        /// ("message box: title: text", also kept in said; Mono's message box keeps it in msgbox_text).
+        /// </summary>
+        const string MessageTexts = @"
+boxes.Stop();
+var said = new System.Collections.Generic.List<string>();
+var text = typeof(MessageBox).Assembly.GetType(""System.Windows.Forms.MessageBox+MessageBoxForm"").GetField(""msgbox_text"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+var read = new System.Windows.Forms.Timer { Interval = 300 };
+read.Tick += (s, e) => {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
+    {
+        said.Add(f.Text + "": "" + ((string)text.GetValue(f)).Replace(Environment.NewLine, "" ""));
+        Console.WriteLine(""message box: "" + said.Last());
+        f.Controls.OfType<Button>().First(b => b.Text == ""OK"" || b.Text == ""Yes"").PerformClick();
+    }
+};
+read.Start();
+";
+
         internal static string Script(string home, string network, string steps)
         {
             return Designer.Prelude(home) + Helpers + @"
@@ -164,18 +184,7 @@ manager.Close();
                 "type=ESP88F,ip=127.0.55.3,mac=00-0C-8A-37-00-03,fw=2.000,name=Stage,cards=IN4/OUT4"))
             {
                 string output = Designer.Run(Script(home, "127.0.55", @"
-// The message boxes are answered as Helpers does, their text printed too (Mono's message box keeps it in msgbox_text).
-boxes.Stop();
-var text = typeof(MessageBox).Assembly.GetType(""System.Windows.Forms.MessageBox+MessageBoxForm"").GetField(""msgbox_text"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-var read = new System.Windows.Forms.Timer { Interval = 300 };
-read.Tick += (s, e) => {
-    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
-    {
-        Console.WriteLine(""message box: "" + f.Text + "": "" + ((string)text.GetValue(f)).Replace(Environment.NewLine, "" ""));
-        f.Controls.OfType<Button>().First(b => b.Text == ""OK"" || b.Text == ""Yes"").PerformClick();
-    }
-};
-read.Start();
+" + MessageTexts + @"
 form.OnSystemNetworkSetup(null, EventArgs.Empty);
 var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
@@ -211,6 +220,126 @@ manager.Close();
                 Assert.DoesNotContain("indirect n", devices.Log("127.0.55.2") + devices.Log("127.0.55.3"));
                 Assert.DoesNotContain("Exception", output);
             }
+        }
+
+        /// <summary>
+        /// Script lines: Network Setup's firmware tab, its rows of the network given listed, the
+        /// rows of other networks unticked (the scan finds every loopback device), Update pressed
+        /// and its summary awaited.
+        /// </summary>
+        static string FirmwareTabUpdate(string network, string beforeUpdate) => MessageTexts + @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 2;
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+foreach (DataGridViewRow r in grid.Rows)
+{
+    var tick = (DataGridViewCheckBoxCell)r.Cells[0];
+    if (((string)r.Cells[2].Value).StartsWith(""" + network + @"."")) Console.WriteLine(""listed: "" + tick.Value + "" "" + string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Skip(1).Take(9).Select(c => c.Value)));
+    else if (tick.Value == tick.TrueValue) click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, r.Index) });
+}
+" + beforeUpdate + @"
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+waitFor(() => said.Any(t => t.StartsWith(""Firmware Update: "")), 120);
+manager.Close();
+";
+
+        /// <summary>
+        /// Network Setup's firmware tab lists a processor, an amplifier and a decoder as out of
+        /// date by the files beside the program, and Update sends each its file: the processor's
+        /// and the amplifier's images block by block over the indirect link, the decoder's over
+        /// TFTP, flashed.
+        /// </summary>
+        [Fact]
+        public void TheFirmwareTabUpdatesAProcessorAnAmplifierAndADecoder()
+        {
+            string home = Designer.NewHome();
+            var rack = Image(56, 3000);
+            var amp = Image(57, 2000);
+            var display = new byte[2000];
+            new Random(58).NextBytes(display);
+            var files = new[] { Path.Combine(Designer.Here, "esp_v2.100.frm"), Path.Combine(Designer.Here, "pm8250_v1.200.frm"), Path.Combine(Designer.Here, "exuhdrx_v1.200.bin") };
+            File.WriteAllBytes(files[0], ImageFile(0x10000, rack));
+            File.WriteAllBytes(files[1], ImageFile(0x20000, amp));
+            File.WriteAllBytes(files[2], display);
+            try
+            {
+                using (var devices = new Devices(home, "127.255.255.255",
+                    "type=ESP,ip=127.0.56.2,mac=00-0C-8A-38-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                    "type=PM8250N,ip=127.0.56.3,mac=00-0C-8A-38-00-03,fw=1.000,name=Amp",
+                    "type=EX-UHDRX,ip=127.0.56.4,mac=00-0C-8A-38-00-04,fw=1.000,name=Display,port=10001"))
+                {
+                    string output = Designer.Run(Script(home, "127.0.56", FirmwareTabUpdate("127.0.56", "")), home);
+
+                    Assert.Contains("listed: true Rack | 127.0.56.2 | ESP | v2.000 | v2.100 | v2.100 |", output);
+                    Assert.Contains("listed: true Amp | 127.0.56.3 | PM8250N | v1.000 | v1.200 | v1.200 |", output);
+                    Assert.Contains(" | 127.0.56.4 | EXUHDRX | v1.000 | v1.200 | v1.200 |", output);
+                    Assert.Contains("message box: Firmware Update: 3 of 3 device(s) updated.", output);
+                    Assert.DoesNotContain("not found", output);
+                    Assert.Equal(rack, devices.Bytes("127.0.56.2", "firmware/00010000.bin"));
+                    Assert.Equal(amp, devices.Bytes("127.0.56.3", "firmware/00020000.bin"));
+                    Assert.Contains("blocks=00020000:2000", devices.Text("127.0.56.3", "firmware.txt"));
+                    Assert.Equal(display, devices.Bytes("127.0.56.4", "firmware/exuhdrx_v1.200.bin"));
+                    Assert.Contains("flashed=exuhdrx_v1.200.bin", devices.Text("127.0.56.4", "firmware.txt"));
+                    Assert.DoesNotContain("Exception", output);
+                }
+            }
+            finally
+            {
+                foreach (string file in files)
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A firmware file that is gone when Update runs is reported, and the summary does not
+        /// count its device as updated.
+        /// </summary>
+        [Fact]
+        public void TheFirmwareTabDoesNotCountADeviceWhoseFileIsGone()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(Designer.Here, "esp_v2.200.frm");
+            File.WriteAllBytes(file, ImageFile(0x10000, Image(59, 100)));
+            try
+            {
+                using (var devices = new Devices(home, "127.255.255.255", "type=ESP,ip=127.0.57.2,mac=00-0C-8A-39-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+                {
+                    string output = Designer.Run(Script(home, "127.0.57", FirmwareTabUpdate("127.0.57", "File.Delete(\"" + file + "\");")), home);
+
+                    Assert.Contains("listed: true Rack | 127.0.57.2 | ESP | v2.000 | v2.200 |", output);
+                    Assert.Contains("message box: Firmware Upload: Firmware file was not found: <" + Designer.Here.TrimEnd('/') + "\\esp_v2.200.frm>", output);
+                    Assert.Contains("message box: Firmware Update: 0 of 1 device(s) updated.", output);
+                    Assert.DoesNotContain("indirect W", devices.Log("127.0.57.2"));
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>Random bytes for a firmware image's block.</summary>
+        static byte[] Image(int seed, int length)
+        {
+            var data = new byte[length];
+            new Random(seed).NextBytes(data);
+            return data;
+        }
+
+        /// <summary>A firmware image of one block: its length, address and data, ended by length 0.</summary>
+        static byte[] ImageFile(int address, byte[] data)
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream))
+            {
+                writer.Write(data.Length); writer.Write(address); writer.Write(data);
+                writer.Write(0); writer.Write(0);
+            }
+            return stream.ToArray();
         }
 
         [Fact]

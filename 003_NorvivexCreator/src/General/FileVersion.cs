@@ -16,9 +16,13 @@ namespace Norvivex.Creator.General
         /// <summary>The components; -1 stands for a wildcard or a missing component.</summary>
         private readonly int[] parts;
 
-        private FileVersion(int[] parts)
+        /// <summary>The version as it was read ("2.100", "2.100_build"); null when made from numbers.</summary>
+        private readonly string text;
+
+        private FileVersion(int[] parts, string text = null)
         {
             this.parts = parts;
+            this.text = text;
         }
 
         public FileVersion(Version version)
@@ -61,7 +65,8 @@ namespace Norvivex.Creator.General
             if (string.IsNullOrEmpty(text))
                 return null;
             int v = text.LastIndexOf("_v", StringComparison.OrdinalIgnoreCase);
-            Match match = VersionPattern.Match(v >= 0 ? text.Substring(v + 2) : text);
+            string version = v >= 0 ? text.Substring(v + 2) : text;
+            Match match = VersionPattern.Match(version);
             if (!match.Success)
                 return null;
             int[] parts = new int[4];
@@ -70,7 +75,9 @@ namespace Norvivex.Creator.General
                 Group group = match.Groups[i + 1];
                 parts[i] = group.Success && group.Value != "*" ? int.Parse(group.Value, CultureInfo.InvariantCulture) : -1;
             }
-            return new FileVersion(parts);
+            // What follows the version in a file name up to its extension stays with it:
+            // "psx1204d_v2.100_build.frm" reads "2.100_build", "esp_v2.100.frm" "2.100".
+            return new FileVersion(parts, match.Value + Regex.Match(version.Substring(match.Index + match.Length), @"^_[^.]*").Value);
         }
 
         /// <summary>The version with missing components as 0.</summary>
@@ -150,9 +157,16 @@ namespace Norvivex.Creator.General
             return !(a == b);
         }
 
+        /// <summary>
+        /// The version as the hardware manager shows it and names its files: "v2.100" ("v" and
+        /// the version as read, so a firmware file's name is "&lt;prefix&gt;_" + this + its
+        /// extension).
+        /// </summary>
         public override string ToString()
         {
-            string text = parts[0] < 0 ? "*" : parts[0].ToString(CultureInfo.InvariantCulture);
+            if (this.text != null)
+                return "v" + this.text;
+            string text = "v" + (parts[0] < 0 ? "*" : parts[0].ToString(CultureInfo.InvariantCulture));
             for (int i = 1; i < parts.Length; i++)
             {
                 if (parts[i] < 0)

@@ -845,6 +845,10 @@ namespace Norvivex.Creator.Views
                                 MessageBox.Show(this, msg, "Firmware Upload", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 dataGridView1.Rows[networkDeviceRow].Cells[9].Style.BackColor = failedColor;
                                 dataGridView1.Rows[networkDeviceRow].Cells[9].Value = FailedStatus;
+                                lock (fwFailureList)
+                                {
+                                    fwFailureList.Add(networkDevice);
+                                }
                             }
                             else
                             {
