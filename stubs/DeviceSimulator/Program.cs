@@ -477,6 +477,8 @@ namespace DeviceSimulator
 						return ScanText();
 					case 5600:   // PSXProxiesStatus (Tools.cs)
 						return PSXProxiesStatus();
+					case 5200:   // UpdateAecReq (main 0x34): the AEC file is fetched from the computer (Aec.cs)
+						return UpdateAec(parameters);
 					case 2800:   // ClearAlarmReq, ClearAlarmLogReq, AlarmLogReceiveReq (Alarms.cs)
 					case 2802:
 					case 2803:

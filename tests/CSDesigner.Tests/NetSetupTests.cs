@@ -322,6 +322,51 @@ manager.Close();
             }
         }
 
+        /// <summary>
+        /// Network Setup's AEC tab lists a processor with AEC and the AEC file beside the program;
+        /// Update starts this computer's TFTP server, which the device fetches the file from, on
+        /// the project network (the loopback adapter serves 127.0.57.0/24). The update's progress
+        /// window, and the AEC update entries that it shows, go through WPF's dispatcher, which Mono
+        /// lacks (NotImplementedException), so the request to the device is not sent here.
+        /// </summary>
+        [Fact]
+        public void TheAecTabUpdateStartsTheTftpServerOnTheProjectNetwork()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(Designer.Here, "aec_v1.3.0.bin");
+            File.WriteAllBytes(file, Image(60, 1500));
+            try
+            {
+                using (var devices = new Devices(home, "127.255.255.255", "type=INF128,ip=127.0.57.3,mac=00-0C-8A-39-00-03,fw=2.000,name=Conf,main=yes"))
+                {
+                    string output = Designer.Run(Script(home, "127.0.57", @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 3;
+var row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.57.3"");
+Console.WriteLine(""listed: "" + string.Join("" | "", row.Cells.Cast<DataGridViewCell>().Skip(1).Take(6).Select(c => c.Value)));
+var tftp = Norvivex.Creator.Net.Firmware.TftpManager.Instance;
+Console.WriteLine(""server before: "" + tftp.IsRunning());
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row.Index) });
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+Console.WriteLine(""server: "" + tftp.IsRunning() + "" "" + tftp.LocalAddress);
+manager.Close();
+"), home);
+
+                    Assert.Contains("listed: Conf | 127.0.57.3 | INF128 |  |  | v1.3.0", output);
+                    Assert.Contains("server before: False", output);
+                    Assert.Contains("server: True 127.0.0.1", output);
+                    Assert.DoesNotContain("message box", output);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         /// <summary>Random bytes for a firmware image's block.</summary>
         static byte[] Image(int seed, int length)
         {

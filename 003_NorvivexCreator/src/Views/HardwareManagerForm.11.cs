@@ -311,12 +311,19 @@ namespace Norvivex.Creator.Views
 				return;
 			}
 
-			IPAddress tftpAddress;
-			if (!IPAddress.TryParse(Scanner.Instance.GetNicIPAddress(), out tftpAddress))
+			// The devices fetch the file from this computer's TFTP server on the project network,
+			// whose downloads the update manager follows.
+			try
 			{
-				MessageBox.Show(this, "The network interface of this computer has no usable address.", "AEC Firmware Updates", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				TftpManager.Instance.Start(new NetworkAddress { GatewayMask = projectMask, NetworkAddressPrefix = projectPrefix });
+			}
+			catch (global::LegoLib.Streams.Obfuscation.AdapterNotFoundException ex)
+			{
+				MessageBox.Show(this, ex.Message, "AEC Firmware Updates", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
+			AecUpdateManager.Instance.Start();
+			IPAddress tftpAddress = TftpManager.Instance.LocalAddress;
 
 			ToggleUIForFirmwareUpdate(false);
 			try
