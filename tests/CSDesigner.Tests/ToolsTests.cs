@@ -186,8 +186,12 @@ form.DoFileSave(""" + file + @""", false);
             using (var devices = new Devices(home, null, spec))
             {
                 string output = Designer.Run(Designer.Prelude(home) + Driver + @"
-form.OnSystemToggleRemoteMode(null, EventArgs.Empty);
-Console.WriteLine(""remote: "" + form.IsRemoteConnectionMode + "" "" + form.GetAbstractNodes<ESP>().Count);
+Func<Menu, IEnumerable<MenuItem>> items = null;
+items = m => m.MenuItems.Cast<MenuItem>().SelectMany(i => new[] { i }.Concat(items(i)));
+var toggle = items(form.Menu).Single(i => i.Text == ""Toggle &Remote Mode"");
+Console.WriteLine(""local: "" + form.IsRemoteConnectionMode + "" "" + toggle.Checked);
+toggle.PerformClick();
+Console.WriteLine(""remote: "" + form.IsRemoteConnectionMode + "" "" + form.GetAbstractNodes<ESP>().Count + "" "" + toggle.Checked);
 form.OnSystemRemoteNetworkConnection(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
 Driver.OnDialog = f => Driver.Press(f, ""No"");
@@ -199,7 +203,9 @@ Console.WriteLine(""remote online: "" + waitFor(() => form.IsOnline && !form.IsG
 form.OnToolsConnect(null, EventArgs.Empty);
 ", home);
 
-                Assert.Contains("remote: True 0", output);
+                // System > Toggle Remote Mode empties the project and is checked while the mode is on.
+                Assert.Contains("local: False False", output);
+                Assert.Contains("remote: True 0 True", output);
                 Assert.Contains("dialog: Remote Network Connection: The design holds no networked devices.", output);
                 Assert.Contains("dialog: Remote Network Connection: The designer reaches the devices of the design at their addresses through a remote network.", output);
                 Assert.Contains("still remote: True", output);

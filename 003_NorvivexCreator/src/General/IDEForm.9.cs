@@ -178,10 +178,15 @@ namespace Norvivex.Creator.General
             set { isDynamicRoutingMode = value; }
         }
 
+        /// <summary>Remote connection mode; System > Toggle Remote Mode shows a check mark while it is on.</summary>
         public bool IsRemoteConnectionMode
         {
             get { return isRemoteConnectionMode; }
-            set { isRemoteConnectionMode = value; }
+            set
+            {
+                isRemoteConnectionMode = value;
+                ChangeCommandCheckedState(CommandType.SYSTEM_TOGGLE_REMOTE_MODE, value);
+            }
         }
 
         public bool IsSystemMute { get; set; }
