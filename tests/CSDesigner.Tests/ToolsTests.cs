@@ -216,6 +216,29 @@ form.OnToolsConnect(null, EventArgs.Empty);
         }
 
         /// <summary>
+        /// Going online with a processor whose firmware needs a newer designer is refused, and
+        /// the message gives the designer's version that the device checked.
+        /// </summary>
+        [Fact]
+        public void GoOnlineTellsWhichVersionAProcessorRefused()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.54.255", "type=ESP,ip=127.0.54.7,mac=00-0C-8A-36-00-07,fw=2.000,name=Oldie,main=yes,cards=IN4/OUT4,mincreator=9.5"))
+            {
+                string output = Designer.Run(Designer.Prelude(home) + Driver + Scan("127.0.54") + @"
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""ended: "" + waitFor(() => !form.IsGoingOnline, 60) + "", online: "" + form.IsOnline);
+", home);
+
+                Assert.Contains("scanned: True 1", output);
+                Assert.Contains("dialog: Go Online: The firmware of these devices does not match this version of the program:  " +
+                    "Oldie (127.0.54.7): firmware 2.000 does not accept this designer's version 5.900", output);
+                Assert.Contains("ended: True, online: False", output);
+                Assert.Equal("", devices.Text("127.0.54.7", "netlist.txt"));
+            }
+        }
+
+        /// <summary>
         /// The PowerShare-X amplifier's proxy runs on the main processor (a Redline processor
         /// can host it) until the proxy is set to run on the PC; the project file keeps the mode
         /// and the proxy host follows it when the project is read. Online, a processor lists the

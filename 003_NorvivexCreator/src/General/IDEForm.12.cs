@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -245,6 +246,21 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
+        /// What a device's compatibility check compared: a device that refused (UNMATCHED) checked
+        /// this designer's version; otherwise its firmware was below the version the device
+        /// needs.
+        /// </summary>
+        private static string IncompatibilityText(ESPCompatibilityInfo info)
+        {
+            string device = info.OwnerDSP.LabelString + " (" + info.OwnerDSP.IPAddress + "): ";
+            if (info.Result != ESPCompatibilityInfo.ResultValues.MATCHED)
+            {
+                return device + "firmware " + info.ESPVersion.ToString("0.000", CultureInfo.InvariantCulture) + " does not accept this designer's version " + info.CreatorVersion.ToString("0.000", CultureInfo.InvariantCulture);
+            }
+            return device + "firmware " + info.ESPVersion.ToString("0.000", CultureInfo.InvariantCulture) + ", needs " + info.MinRequiredESPVersion.ToString("0.000", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Devices whose firmware the scan found incompatible keep the project offline. Otherwise
         /// each matched device gets its netlist, the main device the project file, the
         /// PowerShare-X devices proxied here their netlists and the project file through
@@ -264,7 +280,7 @@ namespace Norvivex.Creator.General
                 {
                     CloseProgressBarWindow();
                     MessageBox.Show(this, "The firmware of these devices does not match this version of the program:\n\n" +
-                        string.Join("\n", incompatible.Select(info => info.OwnerDSP.LabelString + " (" + info.OwnerDSP.IPAddress + "): firmware " + info.ESPVersion + ", needs " + info.MinRequiredESPVersion)),
+                        string.Join("\n", incompatible.Select(IncompatibilityText)),
                         "Go Online", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
