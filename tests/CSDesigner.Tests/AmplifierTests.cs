@@ -25,7 +25,8 @@ waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.Pr
 
         /// <summary>
         /// A networked PowerMatch amplifier found by a scan comes into the project with its
-        /// outputs; going online meters it through its level monitor, and its form opens.
+        /// outputs, each output block labelled by its channel; going online meters it through its
+        /// level monitor, and its form opens.
         /// </summary>
         [Fact]
         public void AScannedAmplifierHasItsOutputsIsMeteredOnlineAndItsFormOpens()
@@ -36,6 +37,7 @@ waitFor(() => form.ProjectView.GraphDoc.UndoManager.AllEdits.Any(edit => edit.Pr
                 string output = Designer.Run(Script(home, "127.0.25", @"
 var amp = form.GetAbstractNodes<Gonzo>().Single();
 Console.WriteLine(""amplifier: "" + amp.DeviceType + "" "" + amp.IPAddress + "", "" + amp.GetLeftPorts().Length + "" in, "" + amp.GetRightPorts().Length + "" out, blocks "" + amp.CompositeView.GetAbstractNodes<Output>().Count);
+Console.WriteLine(""output blocks: "" + string.Join("", "", amp.gonzoOutput.Select(o => o.LabelString)));
 form.OnToolsConnect(null, EventArgs.Empty);
 Console.WriteLine(""online: "" + waitFor(() => form.IsOnline && !form.IsGoingOnline, 60));
 Console.WriteLine(""metered: "" + waitFor(() => amp.MostRecentMeterCommunication > 0, 10));
@@ -45,6 +47,7 @@ form.OnToolsConnect(null, EventArgs.Empty);
 "), home);
 
                 Assert.Contains("amplifier: PM8250N 127.0.25.3, 8 in, 8 out, blocks 8", output);
+                Assert.Contains("output blocks: Out 1, Out 2, Out 3, Out 4, Out 5, Out 6, Out 7, Out 8", output);
                 Assert.Contains("online: True", output);
                 Assert.Contains("metered: True", output);
                 Assert.Contains("form: GonzoForm", output);
