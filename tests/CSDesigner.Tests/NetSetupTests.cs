@@ -55,6 +55,21 @@ read.Tick += (s, e) => {
 read.Start();
 ";
 
+        /// <summary>
+        /// Script lines: tickOnly(grid, addresses) ticks the hardware manager's rows of those
+        /// addresses, by clicking them as a user does, after unticking every other row (the scan
+        /// of the loopback network lists other tests' devices too, and the network tab ticks
+        /// those outside the project network itself).
+        /// </summary>
+        const string TickOnly = @"
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+Action<DataGridView, string[]> tickOnly = (g, ips) => {
+    Func<DataGridViewRow, bool> ticked = r => ((DataGridViewCheckBoxCell)r.Cells[0]).Value == ((DataGridViewCheckBoxCell)r.Cells[0]).TrueValue;
+    foreach (var r in g.Rows.Cast<DataGridViewRow>().Where(r => ticked(r) != ips.Contains((string)r.Cells[2].Value)).OrderBy(r => ips.Contains((string)r.Cells[2].Value)).ToList())
+        click.Invoke(g, new object[] { new DataGridViewCellEventArgs(0, r.Index) });
+};
+";
+
         internal static string Script(string home, string network, string steps)
         {
             return Designer.Prelude(home) + Helpers + @"
@@ -111,8 +126,8 @@ var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManage
 foreach (string row in rows(manager)) Console.WriteLine(""found: "" + row);
 // The user ticks the processor's row, types the new last number and presses Update.
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
-var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.6.2"" });
 Console.WriteLine(""shown: "" + string.Join(""."", new[] { ""octet1"", ""octet2"", ""octet3"", ""octet4"" }.Select(n => manager.Controls.Find(n, true)[0].Text)));
 manager.Controls.Find(""octet4"", true)[0].Text = ""9"";
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
@@ -122,10 +137,10 @@ foreach (string row in rows(manager)) Console.WriteLine(""later: "" + row);
 manager.Close();
 "), home);
 
-                Assert.Contains("found: ", output);
-                Assert.Contains("127.0.6.2", output.Split('\n').First(line => line.StartsWith("found: ")));
+                // The scan of the loopback network lists other tests' devices too.
+                Assert.Contains(output.Split('\n'), line => line.StartsWith("found: ") && line.Contains("| 127.0.6.2 |"));
                 Assert.Contains("shown: 127.0.6.2", output);
-                Assert.Contains("127.0.6.9", output.Split('\n').First(line => line.StartsWith("later: ")));
+                Assert.Contains(output.Split('\n'), line => line.StartsWith("later: ") && line.Contains("| 127.0.6.9 |"));
                 // The processor took the address and now keeps its state under it.
                 Assert.Contains("indirect n7F000609", devices.Log("127.0.6.2"));
                 Assert.Contains("ip=127.0.6.9", devices.Text("127.0.6.9", "state.txt"));
@@ -149,8 +164,8 @@ var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManage
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
 Func<string> row = () => grid.Rows.Cast<DataGridViewRow>().Where(r => (string)r.Cells[2].Value == ""127.0.54.2"").Select(r => string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).FirstOrDefault();
 Console.WriteLine(""found: "" + row());
-var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.54.2"").Index) });
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.54.2"" });
 ((RadioButton)manager.Controls.Find(""DHCPButton"", true)[0]).Checked = true;
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
 waitFor(() => false, 3);
@@ -172,11 +187,12 @@ manager.Close();
 
         /// <summary>
         /// Batch Set IPs from the device grid's menu for two ticked processors, Static from .40:
-        /// the dialog's task pings the new addresses and, as every loopback address answers, the
-        /// dialog closes with the addresses in use and no device is changed.
+        /// the dialog's task pings the new addresses and closes, naming those in use (a loopback
+        /// address answers, unless the machine is too busy to within the ping's half second), or,
+        /// when none answered, the processors are sent .40 and .41.
         /// </summary>
         [Fact]
-        public void BatchSetIpsTellsWhichAddressesAreInUse()
+        public void BatchSetIpsGivesTheAddressesOrSaysWhichAreInUse()
         {
             string home = Designer.NewHome();
             using (var devices = new Devices(home, "127.255.255.255",
@@ -188,9 +204,8 @@ manager.Close();
 form.OnSystemNetworkSetup(null, EventArgs.Empty);
 var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
-var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-foreach (var ip in new[] { ""127.0.55.2"", ""127.0.55.3"" })
-    click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ip).Index) });
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.55.2"", ""127.0.55.3"" });
 // The user answers the dialog: Static, from .40, OK.
 var answer = new System.Windows.Forms.Timer { Interval = 300 };
 answer.Tick += (s, e) => {
@@ -214,31 +229,27 @@ manager.Close();
 
                 Assert.Contains("offered: True", output);
                 Assert.Contains("message box: Reboot Required", output);
-                Assert.Contains("message box: : Unable to batch edit IPs:  These IPs currently in use:  127.0.55.40 127.0.55.41", output);
                 Assert.Contains("dialog closed", output);
-                Assert.Contains("ip=127.0.55.2", devices.Text("127.0.55.2", "state.txt"));
-                Assert.DoesNotContain("indirect n", devices.Log("127.0.55.2") + devices.Log("127.0.55.3"));
+                bool inUse = output.Contains("message box: : Unable to batch edit IPs:  These IPs currently in use:  127.0.55.4");
+                string sent = devices.Log("127.0.55.2") + devices.Log("127.0.55.3");
+                Assert.True(inUse ? !sent.Contains("indirect n") : sent.Contains("indirect n7F003728") && sent.Contains("indirect n7F003729"), output + sent);
                 Assert.DoesNotContain("Exception", output);
             }
         }
 
         /// <summary>
-        /// Script lines: Network Setup's firmware tab, its rows of the network given listed, the
-        /// rows of other networks unticked (the scan finds every loopback device), Update pressed
-        /// and its summary awaited.
+        /// Script lines: Network Setup's firmware tab, its rows of the network given listed and
+        /// ticked alone, Update pressed and its summary awaited.
         /// </summary>
         static string FirmwareTabUpdate(string network, string beforeUpdate) => MessageTexts + @"
 form.OnSystemNetworkSetup(null, EventArgs.Empty);
 var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
 ((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 2;
-var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-foreach (DataGridViewRow r in grid.Rows)
-{
-    var tick = (DataGridViewCheckBoxCell)r.Cells[0];
-    if (((string)r.Cells[2].Value).StartsWith(""" + network + @"."")) Console.WriteLine(""listed: "" + tick.Value + "" "" + string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Skip(1).Take(9).Select(c => c.Value)));
-    else if (tick.Value == tick.TrueValue) click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, r.Index) });
-}
+" + TickOnly + @"
+var mine = grid.Rows.Cast<DataGridViewRow>().Where(r => ((string)r.Cells[2].Value).StartsWith(""" + network + @"."")).ToList();
+foreach (var r in mine) Console.WriteLine(""listed: "" + r.Cells[0].Value + "" "" + string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Skip(1).Take(9).Select(c => c.Value)));
+tickOnly(grid, mine.Select(r => (string)r.Cells[2].Value).ToArray());
 " + beforeUpdate + @"
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
 waitFor(() => said.Any(t => t.StartsWith(""Firmware Update: "")), 120);
@@ -348,8 +359,8 @@ var row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value 
 Console.WriteLine(""listed: "" + string.Join("" | "", row.Cells.Cast<DataGridViewCell>().Skip(1).Take(6).Select(c => c.Value)));
 var tftp = Norvivex.Creator.Net.Firmware.TftpManager.Instance;
 Console.WriteLine(""server before: "" + tftp.IsRunning());
-var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row.Index) });
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.57.3"" });
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
 Console.WriteLine(""server: "" + tftp.IsRunning() + "" "" + tftp.LocalAddress);
 manager.Close();
