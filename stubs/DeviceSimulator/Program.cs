@@ -497,6 +497,8 @@ namespace DeviceSimulator
 					case 5704:
 					case 5706:
 						return AutoVolumeRequest(main * 100 + sub, parameters);
+					case 5200:   // UpdateAecReq (main 0x34): the AEC file is fetched from the computer (Aec.cs)
+						return UpdateAec(parameters);
 					case 2800:   // ClearAlarmReq, ClearAlarmLogReq, AlarmLogReceiveReq (Alarms.cs)
 					case 2802:
 					case 2803:

@@ -11,7 +11,8 @@ namespace CSDesigner.Tests
     /// (OnSystemNetworkSetup: the hardware manager's scan and address update), run in the
     /// designer's process (see Designer.Run) against the device stand-in (stubs/DeviceSimulator)
     /// on loopback addresses, and the project network rules that they rest on: the addresses of new
-    /// devices and a changed project network. Each test has a network of its own (127.0.5-8.0/24).
+    /// devices and a changed project network. Each test has a network of its own (127.0.5-8.0/24,
+    /// 127.0.54-57.0/24).
     /// </summary>
     public class NetSetupTests
     {
@@ -32,6 +33,41 @@ boxes.Tick += (s, e) => {
     }
 };
 boxes.Start();
+";
+
+        /// <summary>
+        /// Script lines that answer the message boxes as Helpers does, printing their text too
+        /// ("message box: title: text", also kept in said; Mono's message box keeps it in msgbox_text).
+        /// </summary>
+        const string MessageTexts = @"
+boxes.Stop();
+var said = new System.Collections.Generic.List<string>();
+var text = typeof(MessageBox).Assembly.GetType(""System.Windows.Forms.MessageBox+MessageBoxForm"").GetField(""msgbox_text"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+var read = new System.Windows.Forms.Timer { Interval = 300 };
+read.Tick += (s, e) => {
+    foreach (Form f in Application.OpenForms.Cast<Form>().ToList().Where(f => f.GetType().Name.Contains(""MessageBox"")))
+    {
+        said.Add(f.Text + "": "" + ((string)text.GetValue(f)).Replace(Environment.NewLine, "" ""));
+        Console.WriteLine(""message box: "" + said.Last());
+        f.Controls.OfType<Button>().First(b => b.Text == ""OK"" || b.Text == ""Yes"").PerformClick();
+    }
+};
+read.Start();
+";
+
+        /// <summary>
+        /// Script lines: tickOnly(grid, addresses) ticks the hardware manager's rows of those
+        /// addresses, by clicking them as a user does, after unticking every other row (the scan
+        /// of the loopback network lists other tests' devices too, and the network tab ticks
+        /// those outside the project network itself).
+        /// </summary>
+        const string TickOnly = @"
+var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+Action<DataGridView, string[]> tickOnly = (g, ips) => {
+    Func<DataGridViewRow, bool> ticked = r => ((DataGridViewCheckBoxCell)r.Cells[0]).Value == ((DataGridViewCheckBoxCell)r.Cells[0]).TrueValue;
+    foreach (var r in g.Rows.Cast<DataGridViewRow>().Where(r => ticked(r) != ips.Contains((string)r.Cells[2].Value)).OrderBy(r => ips.Contains((string)r.Cells[2].Value)).ToList())
+        click.Invoke(g, new object[] { new DataGridViewCellEventArgs(0, r.Index) });
+};
 ";
 
         internal static string Script(string home, string network, string steps)
@@ -90,8 +126,8 @@ var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManage
 foreach (string row in rows(manager)) Console.WriteLine(""found: "" + row);
 // The user ticks the processor's row, types the new last number and presses Update.
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
-var click = typeof(DataGridView).GetMethod(""OnCellContentClick"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-click.Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.6.2"" });
 Console.WriteLine(""shown: "" + string.Join(""."", new[] { ""octet1"", ""octet2"", ""octet3"", ""octet4"" }.Select(n => manager.Controls.Find(n, true)[0].Text)));
 manager.Controls.Find(""octet4"", true)[0].Text = ""9"";
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
@@ -101,15 +137,265 @@ foreach (string row in rows(manager)) Console.WriteLine(""later: "" + row);
 manager.Close();
 "), home);
 
-                Assert.Contains("found: ", output);
-                Assert.Contains("127.0.6.2", output.Split('\n').First(line => line.StartsWith("found: ")));
+                // The scan of the loopback network lists other tests' devices too.
+                Assert.Contains(output.Split('\n'), line => line.StartsWith("found: ") && line.Contains("| 127.0.6.2 |"));
                 Assert.Contains("shown: 127.0.6.2", output);
-                Assert.Contains("127.0.6.9", output.Split('\n').First(line => line.StartsWith("later: ")));
+                Assert.Contains(output.Split('\n'), line => line.StartsWith("later: ") && line.Contains("| 127.0.6.9 |"));
                 // The processor took the address and now keeps its state under it.
                 Assert.Contains("indirect n7F000609", devices.Log("127.0.6.2"));
                 Assert.Contains("ip=127.0.6.9", devices.Text("127.0.6.9", "state.txt"));
                 Assert.DoesNotContain("Exception", output);
             }
+        }
+
+        /// <summary>
+        /// Network Setup's DHCP for a Redline processor's row: the network type goes over the
+        /// device's command link, the processor reboots, keeps it, and a rescan shows it.
+        /// </summary>
+        [Fact]
+        public void NetworkSetupTurnsAProcessorToDhcp()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.255.255.255", "type=ESP88F,ip=127.0.54.2,mac=00-0C-8A-36-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.54", @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+Func<string> row = () => grid.Rows.Cast<DataGridViewRow>().Where(r => (string)r.Cells[2].Value == ""127.0.54.2"").Select(r => string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).FirstOrDefault();
+Console.WriteLine(""found: "" + row());
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.54.2"" });
+((RadioButton)manager.Controls.Find(""DHCPButton"", true)[0]).Checked = true;
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+waitFor(() => false, 3);
+((Button)manager.Controls.Find(""ButtonScan"", true)[0]).PerformClick();
+Console.WriteLine(""later: "" + row());
+manager.Close();
+"), home);
+
+                Assert.Contains("| Static |", output.Split('\n').First(line => line.StartsWith("found: ")));
+                Assert.Contains("| DHCP |", output.Split('\n').First(line => line.StartsWith("later: ")));
+                Assert.Contains("2500 DHCP", devices.Log("127.0.54.2"));
+                Assert.Contains("networkType=DHCP", devices.Text("127.0.54.2", "state.txt"));
+                Assert.Contains("reboots=1", devices.Text("127.0.54.2", "state.txt"));
+                // No failed exchange was reported, only the reboot question.
+                Assert.DoesNotContain("message box: ControlSpace Designer", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// Batch Set IPs from the device grid's menu for two ticked processors, Static from .40:
+        /// the dialog's task pings the new addresses and closes, naming those in use (a loopback
+        /// address answers, unless the machine is too busy to within the ping's half second), or,
+        /// when none answered, the processors are sent .40 and .41.
+        /// </summary>
+        [Fact]
+        public void BatchSetIpsGivesTheAddressesOrSaysWhichAreInUse()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.255.255.255",
+                "type=ESP88F,ip=127.0.55.2,mac=00-0C-8A-37-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=ESP88F,ip=127.0.55.3,mac=00-0C-8A-37-00-03,fw=2.000,name=Stage,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.55", @"
+" + MessageTexts + @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.55.2"", ""127.0.55.3"" });
+// The user answers the dialog: Static, from .40, OK.
+var answer = new System.Windows.Forms.Timer { Interval = 300 };
+answer.Tick += (s, e) => {
+    var dialog = Application.OpenForms.OfType<Norvivex.Creator.Views.SetIPDialog>().FirstOrDefault();
+    if (dialog == null) return;
+    answer.Stop();
+    ((RadioButton)dialog.Controls.Find(""StaticIPButton"", true)[0]).Checked = true;
+    dialog.Controls.Find(""octet4"", true)[0].Text = ""40"";
+    ((Button)dialog.Controls.Find(""buttonOK"", true)[0]).PerformClick();
+};
+answer.Start();
+// The grid's menu, opened over it, offers the batch for two or more ticked rows.
+grid.ContextMenuStrip.Show(grid, 20, 40);
+var batch = grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == ""Batch Set IPs..."");
+Console.WriteLine(""offered: "" + batch.Visible);
+grid.ContextMenuStrip.Close();
+batch.PerformClick();
+Console.WriteLine(""dialog closed"");
+manager.Close();
+"), home);
+
+                Assert.Contains("offered: True", output);
+                Assert.Contains("message box: Reboot Required", output);
+                Assert.Contains("dialog closed", output);
+                bool inUse = output.Contains("message box: : Unable to batch edit IPs:  These IPs currently in use:  127.0.55.4");
+                string sent = devices.Log("127.0.55.2") + devices.Log("127.0.55.3");
+                Assert.True(inUse ? !sent.Contains("indirect n") : sent.Contains("indirect n7F003728") && sent.Contains("indirect n7F003729"), output + sent);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// Script lines: Network Setup's firmware tab, its rows of the network given listed and
+        /// ticked alone, Update pressed and its summary awaited.
+        /// </summary>
+        static string FirmwareTabUpdate(string network, string beforeUpdate) => MessageTexts + @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 2;
+" + TickOnly + @"
+var mine = grid.Rows.Cast<DataGridViewRow>().Where(r => ((string)r.Cells[2].Value).StartsWith(""" + network + @"."")).ToList();
+foreach (var r in mine) Console.WriteLine(""listed: "" + r.Cells[0].Value + "" "" + string.Join("" | "", r.Cells.Cast<DataGridViewCell>().Skip(1).Take(9).Select(c => c.Value)));
+tickOnly(grid, mine.Select(r => (string)r.Cells[2].Value).ToArray());
+" + beforeUpdate + @"
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+waitFor(() => said.Any(t => t.StartsWith(""Firmware Update: "")), 120);
+manager.Close();
+";
+
+        /// <summary>
+        /// Network Setup's firmware tab lists a processor, an amplifier and a decoder as out of
+        /// date by the files beside the program, and Update sends each its file: the processor's
+        /// and the amplifier's images block by block over the indirect link, the decoder's over
+        /// TFTP, flashed.
+        /// </summary>
+        [Fact]
+        public void TheFirmwareTabUpdatesAProcessorAnAmplifierAndADecoder()
+        {
+            string home = Designer.NewHome();
+            var rack = Image(56, 3000);
+            var amp = Image(57, 2000);
+            var display = new byte[2000];
+            new Random(58).NextBytes(display);
+            var files = new[] { Path.Combine(Designer.Here, "esp_v2.100.frm"), Path.Combine(Designer.Here, "pm8250_v1.200.frm"), Path.Combine(Designer.Here, "exuhdrx_v1.200.bin") };
+            File.WriteAllBytes(files[0], ImageFile(0x10000, rack));
+            File.WriteAllBytes(files[1], ImageFile(0x20000, amp));
+            File.WriteAllBytes(files[2], display);
+            try
+            {
+                using (var devices = new Devices(home, "127.255.255.255",
+                    "type=ESP,ip=127.0.56.2,mac=00-0C-8A-38-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                    "type=PM8250N,ip=127.0.56.3,mac=00-0C-8A-38-00-03,fw=1.000,name=Amp",
+                    "type=EX-UHDRX,ip=127.0.56.4,mac=00-0C-8A-38-00-04,fw=1.000,name=Display,port=10001"))
+                {
+                    string output = Designer.Run(Script(home, "127.0.56", FirmwareTabUpdate("127.0.56", "")), home);
+
+                    Assert.Contains("listed: true Rack | 127.0.56.2 | ESP | v2.000 | v2.100 | v2.100 |", output);
+                    Assert.Contains("listed: true Amp | 127.0.56.3 | PM8250N | v1.000 | v1.200 | v1.200 |", output);
+                    Assert.Contains(" | 127.0.56.4 | EXUHDRX | v1.000 | v1.200 | v1.200 |", output);
+                    Assert.Contains("message box: Firmware Update: 3 of 3 device(s) updated.", output);
+                    Assert.DoesNotContain("not found", output);
+                    Assert.Equal(rack, devices.Bytes("127.0.56.2", "firmware/00010000.bin"));
+                    Assert.Equal(amp, devices.Bytes("127.0.56.3", "firmware/00020000.bin"));
+                    Assert.Contains("blocks=00020000:2000", devices.Text("127.0.56.3", "firmware.txt"));
+                    Assert.Equal(display, devices.Bytes("127.0.56.4", "firmware/exuhdrx_v1.200.bin"));
+                    Assert.Contains("flashed=exuhdrx_v1.200.bin", devices.Text("127.0.56.4", "firmware.txt"));
+                    Assert.DoesNotContain("Exception", output);
+                }
+            }
+            finally
+            {
+                foreach (string file in files)
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A firmware file that is gone when Update runs is reported, and the summary does not
+        /// count its device as updated.
+        /// </summary>
+        [Fact]
+        public void TheFirmwareTabDoesNotCountADeviceWhoseFileIsGone()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(Designer.Here, "esp_v2.200.frm");
+            File.WriteAllBytes(file, ImageFile(0x10000, Image(59, 100)));
+            try
+            {
+                using (var devices = new Devices(home, "127.255.255.255", "type=ESP,ip=127.0.57.2,mac=00-0C-8A-39-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4"))
+                {
+                    string output = Designer.Run(Script(home, "127.0.57", FirmwareTabUpdate("127.0.57", "File.Delete(\"" + file + "\");")), home);
+
+                    Assert.Contains("listed: true Rack | 127.0.57.2 | ESP | v2.000 | v2.200 |", output);
+                    Assert.Contains("message box: Firmware Upload: Firmware file was not found: <" + Designer.Here.TrimEnd('/') + "\\esp_v2.200.frm>", output);
+                    Assert.Contains("message box: Firmware Update: 0 of 1 device(s) updated.", output);
+                    Assert.DoesNotContain("indirect W", devices.Log("127.0.57.2"));
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Network Setup's AEC tab lists a processor with AEC and the AEC file beside the program;
+        /// Update starts this computer's TFTP server, which the device fetches the file from, on
+        /// the project network (the loopback adapter serves 127.0.57.0/24). The update's progress
+        /// window, and the AEC update entries that it shows, go through WPF's dispatcher, which Mono
+        /// lacks (NotImplementedException), so the request to the device is not sent here.
+        /// </summary>
+        [Fact]
+        public void TheAecTabUpdateStartsTheTftpServerOnTheProjectNetwork()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(Designer.Here, "aec_v1.3.0.bin");
+            File.WriteAllBytes(file, Image(60, 1500));
+            try
+            {
+                using (var devices = new Devices(home, "127.255.255.255", "type=INF128,ip=127.0.57.3,mac=00-0C-8A-39-00-03,fw=2.000,name=Conf,main=yes"))
+                {
+                    string output = Designer.Run(Script(home, "127.0.57", @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 3;
+var row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.57.3"");
+Console.WriteLine(""listed: "" + string.Join("" | "", row.Cells.Cast<DataGridViewCell>().Skip(1).Take(6).Select(c => c.Value)));
+var tftp = Norvivex.Creator.Net.Firmware.TftpManager.Instance;
+Console.WriteLine(""server before: "" + tftp.IsRunning());
+" + TickOnly + @"
+tickOnly(grid, new[] { ""127.0.57.3"" });
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+Console.WriteLine(""server: "" + tftp.IsRunning() + "" "" + tftp.LocalAddress);
+manager.Close();
+"), home);
+
+                    Assert.Contains("listed: Conf | 127.0.57.3 | INF128 |  |  | v1.3.0", output);
+                    Assert.Contains("server before: False", output);
+                    Assert.Contains("server: True 127.0.0.1", output);
+                    Assert.DoesNotContain("message box", output);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>Random bytes for a firmware image's block.</summary>
+        static byte[] Image(int seed, int length)
+        {
+            var data = new byte[length];
+            new Random(seed).NextBytes(data);
+            return data;
+        }
+
+        /// <summary>A firmware image of one block: its length, address and data, ended by length 0.</summary>
+        static byte[] ImageFile(int address, byte[] data)
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream))
+            {
+                writer.Write(data.Length); writer.Write(address); writer.Write(data);
+                writer.Write(0); writer.Write(0);
+            }
+            return stream.ToArray();
         }
 
         [Fact]

@@ -185,8 +185,12 @@ form.DoFileSave(""" + file + @""", false);
             using (var devices = new Devices(home, null, spec))
             {
                 string output = Designer.Run(Designer.Prelude(home) + Driver + @"
-form.OnSystemToggleRemoteMode(null, EventArgs.Empty);
-Console.WriteLine(""remote: "" + form.IsRemoteConnectionMode + "" "" + form.GetAbstractNodes<ESP>().Count);
+Func<Menu, IEnumerable<MenuItem>> items = null;
+items = m => m.MenuItems.Cast<MenuItem>().SelectMany(i => new[] { i }.Concat(items(i)));
+var toggle = items(form.Menu).Single(i => i.Text == ""Toggle &Remote Mode"");
+Console.WriteLine(""local: "" + form.IsRemoteConnectionMode + "" "" + toggle.Checked);
+toggle.PerformClick();
+Console.WriteLine(""remote: "" + form.IsRemoteConnectionMode + "" "" + form.GetAbstractNodes<ESP>().Count + "" "" + toggle.Checked);
 form.OnSystemRemoteNetworkConnection(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
 Driver.OnDialog = f => Driver.Press(f, ""No"");
@@ -198,13 +202,38 @@ Console.WriteLine(""remote online: "" + waitFor(() => form.IsOnline && !form.IsG
 form.OnToolsConnect(null, EventArgs.Empty);
 ", home);
 
-                Assert.Contains("remote: True 0", output);
+                // System > Toggle Remote Mode empties the project and is checked while the mode is on.
+                Assert.Contains("local: False False", output);
+                Assert.Contains("remote: True 0 True", output);
                 Assert.Contains("dialog: Remote Network Connection: The design holds no networked devices.", output);
                 Assert.Contains("dialog: Remote Network Connection: The designer reaches the devices of the design at their addresses through a remote network.", output);
                 Assert.Contains("still remote: True", output);
                 Assert.Contains("remote online: True True", output);
                 Assert.NotEqual("", devices.Text("127.0.14.2", "netlist.txt"));
                 Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
+        /// Going online with a processor whose firmware needs a newer designer is refused, and
+        /// the message gives the designer's version that the device checked.
+        /// </summary>
+        [Fact]
+        public void GoOnlineTellsWhichVersionAProcessorRefused()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.0.54.255", "type=ESP,ip=127.0.54.7,mac=00-0C-8A-36-00-07,fw=2.000,name=Oldie,main=yes,cards=IN4/OUT4,mincreator=9.5"))
+            {
+                string output = Designer.Run(Designer.Prelude(home) + Driver + Scan("127.0.54") + @"
+form.OnToolsConnect(null, EventArgs.Empty);
+Console.WriteLine(""ended: "" + waitFor(() => !form.IsGoingOnline, 60) + "", online: "" + form.IsOnline);
+", home);
+
+                Assert.Contains("scanned: True 1", output);
+                Assert.Contains("dialog: Go Online: The firmware of these devices does not match this version of the program:  " +
+                    "Oldie (127.0.54.7): firmware 2.000 does not accept this designer's version 5.900", output);
+                Assert.Contains("ended: True, online: False", output);
+                Assert.Equal("", devices.Text("127.0.54.7", "netlist.txt"));
             }
         }
 

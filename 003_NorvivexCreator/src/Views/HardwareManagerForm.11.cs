@@ -311,12 +311,19 @@ namespace Norvivex.Creator.Views
 				return;
 			}
 
-			IPAddress tftpAddress;
-			if (!IPAddress.TryParse(Scanner.Instance.GetNicIPAddress(), out tftpAddress))
+			// The devices fetch the file from this computer's TFTP server on the project network,
+			// whose downloads the update manager follows.
+			try
 			{
-				MessageBox.Show(this, "The network interface of this computer has no usable address.", "AEC Firmware Updates", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				TftpManager.Instance.Start(new NetworkAddress { GatewayMask = projectMask, NetworkAddressPrefix = projectPrefix });
+			}
+			catch (global::LegoLib.Streams.Obfuscation.AdapterNotFoundException ex)
+			{
+				MessageBox.Show(this, ex.Message, "AEC Firmware Updates", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
+			AecUpdateManager.Instance.Start();
+			IPAddress tftpAddress = TftpManager.Instance.LocalAddress;
 
 			ToggleUIForFirmwareUpdate(false);
 			try
@@ -559,9 +566,10 @@ namespace Norvivex.Creator.Views
 								inUse.Add(address);
 							}
 						}
-						catch (PingException)
+						catch (Exception)
 						{
-							// No answer counts as free.
+							// No answer counts as free, also a ping that cannot be sent (Mono
+							// gives its socket or process error where .NET gives a PingException).
 						}
 					}
 					updateCallback?.Invoke();
