@@ -608,7 +608,7 @@ namespace Norvivex.Creator.General
 
         public void OnFileNew(System.Object sender, System.EventArgs args)
         {
-            if (ShowSaveCheckDialog() == DialogResult.Cancel)
+            if (!inRemoteTransition && ShowSaveCheckDialog() == DialogResult.Cancel)
             {
                 return;
             }

@@ -585,7 +585,12 @@ namespace Norvivex.Creator.General
         public void OnSystemToggleRemoteMode(object sender, EventArgs args)
         {
             // The flag is true only while OnFileNew runs. The project is reset before the mode
-            // flips, and the command states are refreshed after.
+            // flips, and the command states are refreshed after; unsaved changes are asked for
+            // here, so a cancel leaves both the project and the mode.
+            if (ShowSaveCheckDialog() == DialogResult.Cancel)
+            {
+                return;
+            }
             this.inRemoteTransition = true;
             this.OnFileNew(null, null);
             this.inRemoteTransition = false;
