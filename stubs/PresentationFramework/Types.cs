@@ -49,26 +49,32 @@ namespace System.Windows
         }
     }
 
-    /// <summary>The application object: one per process, on the thread that first asks for it (the
-    /// designer's UI thread), whose dispatcher the property panel posts its refreshes to.</summary>
+    /// <summary>The application object: one per process, on the designer's UI thread, whose dispatcher
+    /// the property panel posts its refreshes to and the beam array its module count.</summary>
     public class Application : System.Windows.Threading.DispatcherObject
     {
         static Application current;
 
         Application()
         {
-            // Mono's DispatcherObject leaves its thread unset (its Dispatcher is then null); the
-            // object belongs to the thread that makes it, as in WPF.
-            System.Windows.Threading.Dispatcher dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            System.Reflection.FieldInfo thread = typeof(System.Windows.Threading.DispatcherObject).GetField("base_thread",
-                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (thread != null && Dispatcher == null)
-                thread.SetValue(this, System.Threading.Thread.CurrentThread);
+            // Queued work that fails on the application's dispatcher is the application's unhandled exception.
+            Dispatcher.UnhandledException += (sender, e) => DispatcherUnhandledException?.Invoke(this, e);
         }
 
+        /// <summary>Made on the thread that first asks for it; when a thread without WinForms windows
+        /// asks while such windows are open, on their thread (the UI thread).</summary>
         public static Application Current
         {
-            get { return current ?? (current = new Application()); }
+            get
+            {
+                System.Windows.Forms.FormCollection windows = System.Windows.Forms.Application.OpenForms;
+                if (current == null && !(System.Threading.SynchronizationContext.Current is System.Windows.Forms.WindowsFormsSynchronizationContext)
+                    && windows.Count > 0 && windows[0].InvokeRequired)
+                {
+                    windows[0].Invoke(new Action(() => current = current ?? new Application()));
+                }
+                return current ?? (current = new Application());
+            }
         }
 
         public event System.Windows.Threading.DispatcherUnhandledExceptionEventHandler DispatcherUnhandledException;

@@ -117,11 +117,10 @@ Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
         /// and Update, with the image beside the program. The image goes after FWUPDATE in TFTP
         /// blocks to the array, which keeps and flashes it. The project network is the loopback
         /// adapter's (127.0.0.0/16), which holds the array's address: an array is tied to its Dante
-        /// device only where a network adapter is in the project network. The designer next waits
-        /// for the array's reboot and asks it for its modules, which breaks under Mono (its
-        /// WindowsBase lacks Dispatcher.Invoke&lt;T&gt;), so the script stops once the image is
-        /// flashed. The hardware manager lists the devices of other tests that answer its scan of
-        /// the loopback network; only the array's row is ticked.
+        /// device only where a network adapter is in the project network. After the array's reboot
+        /// its module count (ARRAY 1) is set through the UI thread's dispatcher (Dispatcher.Invoke),
+        /// the main window being shown as AppMain shows it. The hardware manager lists the devices
+        /// of other tests that answer its scan of the loopback network; only the array's row is ticked.
         /// </summary>
         [Fact]
         public void TheHardwareManagerUpdatesABeamArraysFirmwareOverTftp()
@@ -138,6 +137,7 @@ Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
                 using (var network = new DanteDevices("name=Hall-Array,product=MSA12X,ip=127.0.52.10,mac=00-0C-8A-34-00-10,model=MSA12X,version=1.200"))
                 {
                     string output = Designer.Run(Script(home, network, NetSetupTests.Helpers + @"
+form.Show();
 form.ProjectGatewayMask = 16;
 form.OnAddEndpoints(null, EventArgs.Empty);
 Console.WriteLine(""array: "" + waitFor(() => form.GetAbstractNodes<BMW>().Any(n => n.DanteIpAddress == ""127.0.52.10"" && n.DanteConnected), 60));
@@ -155,12 +155,13 @@ Console.WriteLine(""row: "" + status());
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
 string log = """ + Path.Combine(home, "devices", "127.0.52.10", "log.txt") + @""";
 Console.WriteLine(""flashed: "" + waitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(""flashed""), 60) + "" "" + row().Cells[9].Value);
-Environment.Exit(0);
+Console.WriteLine(""modules: "" + waitFor(() => form.GetAbstractNodes<BMW>().Single().ModuleCount == 1, 30));
 "), home);
 
                     Assert.Contains("array: True", output);
                     Assert.Contains("row: true | Hall-Array | 127.0.52.10 | MSA12X | Unknown | v1.300 | v1.300", output);
                     Assert.Contains("flashed: True", output);
+                    Assert.Contains("modules: True", output);
                     Assert.Contains("endpoint FWUPDATE 1", devices.Log("127.0.52.10"));
                     // The image came whole in 256-byte blocks, the last one short, and was flashed.
                     Assert.Contains("image block 4 (232 bytes)", devices.Log("127.0.52.10"));
