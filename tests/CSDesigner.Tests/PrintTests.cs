@@ -76,10 +76,11 @@ form.OnFilePrint(null, EventArgs.Empty);
             }
             Assert.NotNull(pdf);
             Assert.Matches(@"Pages:\s+2\n", Tool("pdfinfo", pdf));
-            // Each block's label "AGC 1" under its body, where the preview draws it: 1.25 inches
-            // in on page 1, 4 inches in on page 2.
-            Assert.True(Ink(pdf, 1, 125, 158, 50, 24) > 10, "page 1 shows the first block's label");
-            Assert.True(Ink(pdf, 2, 400, 158, 50, 24) > 10, "page 2 shows the second block's label");
+            // Each block's label "AGC 1" under its body, where the preview draws it, 2.5 inches
+            // down (the processor's serial blocks stand above and left of the first block): 2.15
+            // inches in on page 1, 4.9 inches in on page 2.
+            Assert.True(Ink(pdf, 1, 214, 250, 44, 12) > 10, "page 1 shows the first block's label");
+            Assert.True(Ink(pdf, 2, 488, 250, 44, 12) > 10, "page 2 shows the second block's label");
         }
 
         /// <summary>
