@@ -215,9 +215,18 @@ namespace DeviceSimulator
 				{
 					return;   // the device moved to another address
 				}
+				string aec = AecState(Wire.GetString(data));
 				if (Wire.GetString(data) == "Scan")
 				{
 					AnswerScan(from);
+				}
+				else if (aec != null)
+				{
+					byte[] reply = Wire.GetBytes(STX + aec + ETX);
+					lock (scanSocket)
+					{
+						scanSocket.Send(reply, reply.Length, from);
+					}
 				}
 			}
 		}
@@ -652,6 +661,7 @@ namespace DeviceSimulator
 				"networkType=" + networkType,
 				"pendingAddress=" + (pendingAddress ?? ""),
 				"reboots=" + reboots,
+				"aec=" + aecVersion,
 				"endpointControl=" + endpointControl,
 				"clock=" + (clock ?? ""),
 				"netlistLength=" + (netlist ?? "").Length,

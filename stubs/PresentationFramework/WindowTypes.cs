@@ -1,8 +1,8 @@
 // Runtime stand-in for WPF's PresentationFramework (Mono has no WPF): the window settings, layout, control,
 // binding and text types that the block windows (meter, echo canceller, USB, VoIP, PSTN, logic gates,
-// parameter set recall, CRR, enhanced AGC, beam array, microphones) load, so that a double click on such a
-// block makes its window as WPF would, without showing it. Nothing here draws or lays out: WPF windows do
-// not run on this machine.
+// parameter set recall, CRR, enhanced AGC, beam array, microphones) and the AEC update window load, so
+// that a double click on such a block makes its window as WPF would, without showing it. Nothing here
+// draws or lays out: WPF windows do not run on this machine.
 
 namespace System.Windows
 {
@@ -297,6 +297,10 @@ namespace System.Windows.Controls
     }
 
     public class TabControl : System.Windows.Controls.Primitives.Selector
+    {
+    }
+
+    public class DataGrid : System.Windows.Controls.Primitives.Selector
     {
     }
 

@@ -334,18 +334,20 @@ manager.Close();
         }
 
         /// <summary>
-        /// Network Setup's AEC tab lists a processor with AEC and the AEC file beside the program;
-        /// Update starts this computer's TFTP server, which the device fetches the file from, on
-        /// the project network (the loopback adapter serves 127.0.57.0/24). The update's progress
-        /// window, and the AEC update entries that it shows, go through WPF's dispatcher, which Mono
-        /// lacks (NotImplementedException), so the request to the device is not sent here.
+        /// Network Setup's AEC tab lists a processor with AEC 1.0.0 as out of date by
+        /// FirmwareCompatibility.xml and offers the AEC file beside the program; Update asks the
+        /// processor to fetch it from this computer's TFTP server on the project network (the
+        /// loopback adapter serves 127.0.57.0/24), the processor reads it, and the update manager
+        /// follows the download and the card's state to the end: the row and the progress
+        /// window's entry say so, and the processor reports the new version.
         /// </summary>
         [Fact]
-        public void TheAecTabUpdateStartsTheTftpServerOnTheProjectNetwork()
+        public void TheAecTabUpdateSendsTheProcessorTheAecFile()
         {
             string home = Designer.NewHome();
             string file = Path.Combine(Designer.Here, "aec_v1.3.0.bin");
-            File.WriteAllBytes(file, Image(60, 1500));
+            var aec = Image(60, 1500);
+            File.WriteAllBytes(file, aec);
             try
             {
                 using (var devices = new Devices(home, "127.255.255.255", "type=INF128,ip=127.0.57.3,mac=00-0C-8A-39-00-03,fw=2.000,name=Conf,main=yes"))
@@ -356,20 +358,28 @@ var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManage
 var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
 ((TabControl)manager.Controls.Find(""tabControl1"", true)[0]).SelectedIndex = 3;
 var row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.57.3"");
-Console.WriteLine(""listed: "" + string.Join("" | "", row.Cells.Cast<DataGridViewCell>().Skip(1).Take(6).Select(c => c.Value)));
-var tftp = Norvivex.Creator.Net.Firmware.TftpManager.Instance;
-Console.WriteLine(""server before: "" + tftp.IsRunning());
+Func<string> shown = () => string.Join("" | "", row.Cells.Cast<DataGridViewCell>().Skip(1).Take(6).Concat(new[] { row.Cells[9] }).Select(c => c.Value));
+Console.WriteLine(""listed: "" + shown());
 " + TickOnly + @"
 tickOnly(grid, new[] { ""127.0.57.3"" });
 ((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
-Console.WriteLine(""server: "" + tftp.IsRunning() + "" "" + tftp.LocalAddress);
+var updates = Norvivex.Creator.Net.Firmware.Aec.AecUpdateManager.Instance;
+waitFor(() => updates.GetAecUpdate(""127.0.57.3"")?.Status == Norvivex.Creator.Net.Firmware.Aec.AecUpdateStatus.Completed, 60);
+waitFor(() => false, 1);
+Console.WriteLine(""updated: "" + shown());
+var window = typeof(Norvivex.Creator.Net.Firmware.Aec.AecUpdateManager).GetField(""_progressWindow"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+var model = (Norvivex.Creator.Views.AecUpdateWindowViewModel)window.GetType().GetProperty(""DataContext"").GetValue(window);
+foreach (var u in model.Updates) Console.WriteLine(""window: "" + u.DeviceName + "" "" + u.Description);
 manager.Close();
 "), home);
 
-                    Assert.Contains("listed: Conf | 127.0.57.3 | INF128 |  |  | v1.3.0", output);
-                    Assert.Contains("server before: False", output);
-                    Assert.Contains("server: True 127.0.0.1", output);
+                    Assert.Contains("listed: Conf | 127.0.57.3 | EX-1280C | v1.0.0 | v1.0.0 | v1.3.0 | Out of date", output);
+                    Assert.Contains("5200 ;127.0.0.1;aec_v1.3.0.bin", devices.Log("127.0.57.3"));
+                    Assert.Equal(aec, devices.Bytes("127.0.57.3", "firmware/AEC.bin"));
+                    Assert.Contains("updated: Conf | 127.0.57.3 | EX-1280C | v1.3.0 | v1.3.0 | v1.3.0 | Up to date", output);
+                    Assert.Contains("window: Conf Update succeeded", output);
                     Assert.DoesNotContain("message box", output);
+                    Assert.DoesNotContain("Exception", output);
                 }
             }
             finally

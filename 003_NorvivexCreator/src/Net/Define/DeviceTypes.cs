@@ -3,8 +3,9 @@ using System;
 namespace Norvivex.Creator.Net.Define
 {
 	//The device types of the design. The attributes mark the families that the code asks about
-	//(ESP and Inferno processors) and the firmware file of a type: <prefix>_<version><extension>
-	//in the program folder, the names that the hardware manager looks for.
+	//(ESP and Inferno processors), the firmware file of a type: <prefix>_<version><extension>
+	//in the program folder, the names that the hardware manager looks for, and the model name
+	//that GetDeviceTypeString gives (Description), where the code compares it with one.
 	public enum DeviceTypes
 	{
 		UNKNOWN = 0,
@@ -27,10 +28,10 @@ namespace Norvivex.Creator.Net.Define
 		[IsEsp, FirmwareFilePrefix("betacon")] CSP428,
 
 		// Inferno processors
-		[IsInferno, FirmwareFilePrefix("espi")] INF128,
-		[IsInferno, FirmwareFilePrefix("espi")] IN1280,
-		[IsInferno, FirmwareFilePrefix("espi")] IN12AE,
-		[IsInferno, FirmwareFilePrefix("espi")] IN440C,
+		[IsInferno, FirmwareFilePrefix("espi"), System.ComponentModel.Description("EX-1280C")] INF128,
+		[IsInferno, FirmwareFilePrefix("espi"), System.ComponentModel.Description("EX-1280")] IN1280,
+		[IsInferno, FirmwareFilePrefix("espi"), System.ComponentModel.Description("EX-12AEC")] IN12AE,
+		[IsInferno, FirmwareFilePrefix("espi"), System.ComponentModel.Description("EX-440C")] IN440C,
 
 		// amplifiers
 		[FirmwareFilePrefix("pm8500")] GONZO8x8,

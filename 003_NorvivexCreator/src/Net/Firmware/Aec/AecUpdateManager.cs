@@ -28,7 +28,8 @@ namespace Norvivex.Creator.Net.Firmware.Aec
         };
 
         private const string AecFwFile = "AEC.bin";
-        private const string AecVersionedFwFile = "AEC_{0}.bin";
+        // The name of the files that the hardware manager lists (aec_v*.bin): file names are case-sensitive under Mono.
+        private const string AecVersionedFwFile = "aec_{0}.bin";
 
         /// <summary>
         /// Guards creation and teardown of _instance; _objectLock separately guards the _updates
