@@ -16,13 +16,13 @@ namespace Norvivex.Creator.General
         /// <summary>The components; -1 stands for a wildcard or a missing component.</summary>
         private readonly int[] parts;
 
-        /// <summary>The version as it was read ("2.100", "2.100_build"); null when made from numbers.</summary>
-        private readonly string text;
+        /// <summary>What followed the version in a file name ("_build"); null when made from numbers.</summary>
+        private readonly string suffix;
 
-        private FileVersion(int[] parts, string text = null)
+        private FileVersion(int[] parts, string suffix = null)
         {
             this.parts = parts;
-            this.text = text;
+            this.suffix = suffix;
         }
 
         public FileVersion(Version version)
@@ -76,8 +76,8 @@ namespace Norvivex.Creator.General
                 parts[i] = group.Success && group.Value != "*" ? int.Parse(group.Value, CultureInfo.InvariantCulture) : -1;
             }
             // What follows the version in a file name up to its extension stays with it:
-            // "psx1204d_v2.100_build.frm" reads "2.100_build", "esp_v2.100.frm" "2.100".
-            return new FileVersion(parts, match.Value + Regex.Match(version.Substring(match.Index + match.Length), @"^_[^.]*").Value);
+            // "psx1204d_v2.100_build.frm" reads "2.100" and "_build".
+            return new FileVersion(parts, Regex.Match(version.Substring(match.Index + match.Length), @"^_[^.]*").Value);
         }
 
         /// <summary>The version with missing components as 0.</summary>
@@ -158,15 +158,12 @@ namespace Norvivex.Creator.General
         }
 
         /// <summary>
-        /// The version as the hardware manager shows it and names its files: "v2.100" ("v" and
-        /// the version as read, so a firmware file's name is "&lt;prefix&gt;_" + this + its
-        /// extension). A version not read from text has its minor in three digits when it has
-        /// only major and minor (0.0 gives "v0.000"), else "v1.2.3".
+        /// The version as the hardware manager shows it and names its files ("&lt;prefix&gt;_" +
+        /// this + extension): the minor in three digits when it has only major and minor
+        /// ("v2.100", 0.0 gives "v0.000"), else "v1.2.3", with a file name's suffix ("_build").
         /// </summary>
         public override string ToString()
         {
-            if (this.text != null)
-                return "v" + this.text;
             string text = "v" + (parts[0] < 0 ? "*" : parts[0].ToString(CultureInfo.InvariantCulture));
             for (int i = 1; i < parts.Length; i++)
             {
@@ -179,7 +176,7 @@ namespace Norvivex.Creator.General
                 bool twoParts = i == 1 && parts[2] < 0 && parts[3] < 0;
                 text += "." + parts[i].ToString(twoParts ? "000" : "0", CultureInfo.InvariantCulture);
             }
-            return text;
+            return text + suffix;
         }
     }
 }
