@@ -44,8 +44,8 @@ Console.WriteLine(""output 3 muted: "" + gonzo[""out3Mute""] + "", its block: ""
 
         /// <summary>
         /// The dropped Amplifier and a PowerShare-X (made as a scan makes it) saved and opened
-        /// again: each has its input and output blocks, the file's own on their ports (a renamed
-        /// output keeps its name); bridging outputs 1 and 2 makes output 2 dependent; the
+        /// again: each has its input and output blocks, the file's own on their ports (labelled
+        /// by channel, a renamed output keeps its name); bridging outputs 1 and 2 makes output 2 dependent; the
         /// PowerShare-X's Alarm / Fault Panel opens its form.
         /// </summary>
         [Fact]
@@ -61,7 +61,7 @@ form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
 foreach (var g in form.GetAbstractNodes<Gonzo>())
-  Console.WriteLine(""reopened type "" + g.TypeNumber + "": "" + g.CompositeView.GetAbstractNodes<Input>().Count + "" in, "" + g.CompositeView.GetAbstractNodes<Output>().Count + "" out, output 3 "" + g.GetOutputNodes()[2].LabelString);
+  Console.WriteLine(""reopened type "" + g.TypeNumber + "": "" + g.CompositeView.GetAbstractNodes<Input>().Count + "" in, "" + g.CompositeView.GetAbstractNodes<Output>().Count + "" out, outputs 2 and 3 "" + g.GetOutputNodes()[1].LabelString + "" "" + g.GetOutputNodes()[2].LabelString);
 gonzo = form.GetAbstractNodes<Gonzo>().First(g => !g.IsPowerShareX);
 gonzo[""outputConfig1""] = NetworkNode.OutputConfigType.Bridged;
 Console.WriteLine(""bridged: output 2 dependent "" + gonzo.gonzoOutput[1].Dependent + "", mute read-only "" + gonzo.GetProperty(""out2Mute"").ReadOnly);
@@ -71,7 +71,7 @@ psx.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == ""Al
 Console.WriteLine(""alarm panel: "" + psx.PSXAlarmSetupDetailForm?.GetType().Name + "" "" + psx.PSXAlarmSetupDetailForm?.Visible);
 ", home);
 
-            Assert.Contains("reopened type 0: 8 in, 8 out, output 3 Lobby", output);
+            Assert.Contains("reopened type 0: 8 in, 8 out, outputs 2 and 3 Out 2 Lobby", output);
             Assert.Contains("reopened type 7: 4 in, 4 out", output);
             Assert.Contains("bridged: output 2 dependent True, mute read-only True", output);
             Assert.Contains("alarm panel: PSXAlarmSetupDetailForm True", output);

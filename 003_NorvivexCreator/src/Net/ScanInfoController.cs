@@ -751,20 +751,6 @@ namespace Norvivex.Creator.Net
                             bool isNewNode = scanInfo.IsNewGonzo(gnz);
 
                             gnz.DoPostReadInitialization(isNewNode);
-
-                            if (isNewNode)
-                            {
-                                // The output blocks are known (gonzoOutput) once
-                                // DoPostReadInitialization has built the amplifier's kernel. From
-                                // index 1 on they are labelled "Out 2", "Out 3" and so on, and the
-                                // first keeps its label.
-                                for (int i = 1; i < gnz.gonzoOutput.Length; i++)
-                                {
-                                    string label = $"Out {i + 1}";
-
-                                    gnz.gonzoOutput[i].LabelString = label;
-                                }
-                            }
                         }
                         else
                         {

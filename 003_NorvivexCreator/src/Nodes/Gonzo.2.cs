@@ -340,6 +340,17 @@ namespace Norvivex.Creator.Nodes
 
             RegisterForMetaChanges(assignLabels);
 
+            if (assignLabels)
+            {
+                // A new amplifier (scanned or dropped): its output blocks, known (gonzoOutput) once
+                // RegisterForMetaChanges has built the kernel, are labelled "Out 2", "Out 3" and
+                // so on from index 1, and the first keeps its label.
+                for (int i = 1; i < gonzoOutput.Length; i++)
+                {
+                    gonzoOutput[i].LabelString = $"Out {i + 1}";
+                }
+            }
+
             Moved();
 
             DrawSPGraphics();
