@@ -136,6 +136,9 @@ Console.WriteLine(""firmware now: "" + form.GetFirmwareString(box().IPAddress));
                 using (var devices = new Devices(home, null, "type=MSA12X,ip=127.0.52.10,fw=1.200"))
                 using (var network = new DanteDevices("name=Hall-Array,product=MSA12X,ip=127.0.52.10,mac=00-0C-8A-34-00-10,model=MSA12X,version=1.200"))
                 {
+                    // The script ends the designer itself (as PsxApiTests does): the array's replies go
+                    // on setting its module count through the UI thread's dispatcher, which no longer
+                    // runs once the steps are done; in one CI run the script host then did not end.
                     string output = Designer.Run(Script(home, network, NetSetupTests.Helpers + @"
 form.Show();
 form.ProjectGatewayMask = 16;
@@ -156,6 +159,7 @@ Console.WriteLine(""row: "" + status());
 string log = """ + Path.Combine(home, "devices", "127.0.52.10", "log.txt") + @""";
 Console.WriteLine(""flashed: "" + waitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(""flashed""), 60) + "" "" + row().Cells[9].Value);
 Console.WriteLine(""modules: "" + waitFor(() => form.GetAbstractNodes<BMW>().Single().ModuleCount == 1, 30));
+Environment.Exit(0);
 "), home);
 
                     Assert.Contains("array: True", output);
