@@ -20,7 +20,6 @@ namespace Norvivex.Creator.Nodes {
     public const string PropTxAvailable = "txAvailable";
     public const string PropTxStatus = "txStatus";
     public const string PropLedStatus = "ledStatus";
-    public const string PropTriggerState = "triggerState";
 
     #endregion
 

@@ -16,7 +16,6 @@ namespace Norvivex.Creator.Nodes {
     #region Public Constants
 
     public const string PropTxStatus = "txStatus";
-    public const string PropTriggerState = "triggerState";
 
     #endregion
 

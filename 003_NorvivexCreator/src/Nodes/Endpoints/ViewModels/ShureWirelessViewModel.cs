@@ -38,7 +38,7 @@ namespace Norvivex.Creator.Nodes.Endpoints.ViewModels
             {
                 _states.Add(new ShureMutableMicStateDataAdapter(node, checkAvailable, "txStatus" + channel.Index, remapTable));
                 _leds.Add(new LedChangeDataAdapter(node, "ledStatus" + channel.Index, true, false));
-                _buttons.Add(new ButtonPressDataAdapter(node, "triggerState" + channel.Index, true, false));
+                _buttons.Add(new ButtonPressDataAdapter(node, Logic.RoutableLogicNode.PropTriggerState + channel.Index, true, false));
                 CreatorProperty property;
                 if (node.TryGetProperty("txStatus" + channel.Index, out property))
                 {
@@ -96,7 +96,7 @@ namespace Norvivex.Creator.Nodes.Endpoints.ViewModels
         public void SetTrigger(ShureChannelViewModel channel, bool pressed)
         {
             CreatorProperty property;
-            if (_node.TryGetProperty("triggerState" + channel.Index, out property))
+            if (_node.TryGetProperty(Logic.RoutableLogicNode.PropTriggerState + channel.Index, out property))
             {
                 property.SetValue(pressed);
             }
