@@ -79,9 +79,10 @@ Console.WriteLine(""labels: "" + string.Join("","", new[] { first, second, third
 
         /// <summary>
         /// On an Inferno processor of a new project the logic I/O is shown: a drag from a virtual
-        /// GPI's output to a virtual GPO's input links them, and in a logic block's wiring window
-        /// (answered from a timer) drags wire its input through an AND and an OR gate to its
-        /// output, which its Lua script follows. Both are kept through save and open.
+        /// GPI's output to a virtual GPO's input links them (one from a compressor's audio output
+        /// to it does not), and in a logic block's wiring window (answered from a timer) drags wire
+        /// its input through an AND and an OR gate to its output, which its Lua script follows.
+        /// Both are kept through save and open.
         /// </summary>
         [Fact]
         public void LogicPortsDraggedOnAnInfernoProcessorAreLinkedAndKept()
@@ -100,6 +101,9 @@ Func<string, float, AbstractNode> Logic = (cls, y) => {
 var gpi = Logic(""VirtualGPI"", 100);
 var gpo = Logic(""VirtualGPO"", 250);
 Drag(exView, gpi.GetBottomPorts()[0].Center, gpo.GetTopPorts()[0].Center);
+Drop(exView, FindTree(form.NodeListPanel.TreeViewSpList.Nodes, ""Compressor""));
+var comp = exView.Document.Cast<GoObject>().OfType<Compressor>().Single();
+Drag(exView, comp.GetRightPort(0).Center, gpo.GetTopPorts()[0].Center);
 var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)Logic(""LogicNode"", 400);
 Action wire = () => {
   var gates = logic.WiringView;
@@ -136,6 +140,7 @@ Console.WriteLine(logic.MainScript);
 ");
 
             Assert.Contains("opened link: Virtual GPI 1 -> Virtual GPO 1 shown True", output);
+            Assert.DoesNotContain("opened link: Compressor 1", output);
             Assert.Contains("and1:AddInput(1,input.Output[1])\n", output);
             Assert.Contains("or1:AddInput(1,and1.Output[1])\n", output);
             Assert.Contains("output:AddInput(1,or1.Output[1])\n", output);

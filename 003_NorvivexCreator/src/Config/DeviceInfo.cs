@@ -33,10 +33,12 @@ namespace Norvivex.Creator.Config
 			LeftPortInfo = new PortInfo()
 			{
 				Align = PortAlign.LEFT,
+				Kind = PortKind.SOUND,
 			};
 			RightPortInfo = new PortInfo()
 			{
 				Align = PortAlign.RIGHT,
+				Kind = PortKind.SOUND,
 			};
 
 			titlePropInfo = new CreatorPropertyInfo()

@@ -140,7 +140,7 @@ namespace Norvivex.Creator.Views
         /// <param name="fromPort">Port the link starts from.</param>
         /// <param name="toPort">Port the link ends at.</param>
         /// <returns>Indicator whether link is valid or not.</returns>
-        private static bool CheckForValidLink(NodePort fromPort, NodePort toPort)
+        internal static bool CheckForValidLink(NodePort fromPort, NodePort toPort)
         {
             // Nodes must be distinct
             if (fromPort.ParentNode == toPort.ParentNode)

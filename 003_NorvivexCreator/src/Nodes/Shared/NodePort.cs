@@ -172,13 +172,13 @@ namespace Norvivex.Creator.Nodes.Shared
         /// <summary>Asks the port's block before a new link is drawn to or from the port; it may cancel.</summary>
         public event NodePortEventHandler BeforeAddLink;
 
-        /// <summary>A link is valid when both ports allow it and neither block cancels it.</summary>
+        /// <summary>A link is valid when both ports allow it, the wire rule (TempLink.CheckForValidLink) takes it and neither block cancels it.</summary>
         public override bool IsValidLink(IGoPort toPort)
         {
             if (!base.IsValidLink(toPort) || !AllowsNewLink())
                 return false;
             NodePort to = toPort as NodePort;
-            return to == null || to.AllowsNewLink();
+            return to == null || TempLink.CheckForValidLink(this, to) && to.AllowsNewLink();
         }
 
         private bool AllowsNewLink()
