@@ -127,9 +127,9 @@ Console.WriteLine(""reopened: "" + reopened.SerializeNetList(reopened.Properties
         /// <summary>
         /// The controls of the forms that changed nothing reach their blocks: a source selector
         /// dropped with four channels (the count asked as it is dropped) chooses, renames and
-        /// reorders its channels; the logic input and output blocks name their ports; the wall
-        /// control (dropped on the project view) takes its ID and lock. The serial blocks have
-        /// their 32 controls. All of it is kept through save and open.
+        /// reorders its channels; the logic input and output blocks name their ports in the label
+        /// boxes their forms show; the wall control (dropped on the project view) takes its ID and
+        /// lock. The serial blocks have their 32 controls. All of it is kept through save and open.
         /// </summary>
         [Fact]
         public void SelectorLogicAndWallControlFormsChangeTheirBlocks()
@@ -152,6 +152,7 @@ DoubleClick(view, gpi);
 var trigger = FindAll(gpi.NodeForm).First(c => c.Name == ""triggerLabel1"");
 trigger.Text = ""Fire"";
 Leave(trigger);
+Console.WriteLine(""gpi label shown: "" + trigger.Visible);
 var gpo = Place(""VirtualGPO"");
 DoubleClick(view, gpo);
 var action = Bound(gpo, ""actionLabel1"");
@@ -176,6 +177,7 @@ Console.WriteLine(""reopened: selected "" + selector[""selector""] + "" of "" + 
   + "", wall control "" + wall[""technicID""] + "" locked "" + wall[""lock""]);
 ");
             Assert.Contains("selector: 4 inputs, selected 3, names Lectern/\n", output);
+            Assert.Contains("gpi label shown: True", output);
             Assert.Contains("serial controls: 32 in, 32 out", output);
             Assert.Contains("reopened: selected 3 of 4, names Lectern/, gpi Fire, gpo Horn, wall control 5 locked True", output);
             Assert.DoesNotContain("Exception", output);

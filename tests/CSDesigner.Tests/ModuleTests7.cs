@@ -14,9 +14,9 @@ namespace CSDesigner.Tests
     {
         /// <summary>
         /// A processor dropped from the Device List has its serial input and output blocks; a
-        /// double click opens their forms. A string typed in Serial Out's form reaches the block,
-        /// Save writes it to a preset file, and Serial In's Load takes it from that file. The
-        /// strings are kept through save and reopen.
+        /// double click opens their forms, whose label boxes show. A string typed in Serial Out's
+        /// form reaches the block, Save writes it to a preset file, and Serial In's Load takes it
+        /// from that file. The strings are kept through save and reopen.
         /// </summary>
         [Fact]
         public void SerialFormsSaveAndLoadPresetFiles()
@@ -34,7 +34,7 @@ Mouse(dsp, ""Up"", serialout.Center, 0);
 var box = serialout.NodeForm.Controls.Find(""textBoxOutput1"", true)[0];
 box.Text = ""PWR ON"";
 typeof(Control).GetMethod(""OnLostFocus"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
-Console.WriteLine(serialout.NodeForm.GetType().Name + "": "" + serialout[""output1""]);
+Console.WriteLine(serialout.NodeForm.GetType().Name + "": "" + serialout[""output1""] + "", label shown "" + serialout.NodeForm.Controls.Find(""labelLabel1"", true)[0].Visible);
 ((Button)serialout.NodeForm.Controls.Find(""SaveSerialPreset"", true)[0]).PerformClick();
 Mouse(dsp, ""Down"", serialin.Center, 2);
 Mouse(dsp, ""Up"", serialin.Center, 0);
@@ -47,7 +47,7 @@ var opened = form.GetAbstractNodes<ESP>().Single();
 Console.WriteLine(""reopened: "" + opened.GetSerialoutNodes()[0][""output1""] + "", "" + opened.GetSerialinNodes()[0][""input1""]);
 ");
 
-            Assert.Contains("RedlineSerialOutForm: PWR ON", output);
+            Assert.Contains("RedlineSerialOutForm: PWR ON, label shown True", output);
             Assert.Contains("RedlineSerialInForm: PWR ON shown PWR ON", output);
             Assert.Contains("<Property name=\"output1\" value=\"PWR ON\" />", File.ReadAllText(preset));
             Assert.Contains("reopened: PWR ON, PWR ON", output);
