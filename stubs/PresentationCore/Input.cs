@@ -1,6 +1,7 @@
-// Runtime stand-in for WPF's PresentationCore (Mono has no WPF): the routed events, input event types and
-// icon helpers that the block windows (meter, PSTN, USB, VoIP, logic gates, CRR, beam array, microphones)
-// load. Nothing raises the events: no WPF element is shown on this machine.
+// Runtime stand-in for WPF's PresentationCore (Mono has no WPF): the routed events, input event types,
+// focus, text and icon helpers that the block windows (meter, PSTN, USB, VoIP, logic gates, CRR, beam
+// array, microphones), the logic count prompt and the issue report window load. Nothing raises the
+// events: no WPF element is shown on this machine.
 
 namespace System.Windows
 {
@@ -23,6 +24,13 @@ namespace System.Windows
         Width,
         Height,
         WidthAndHeight
+    }
+
+    public enum TextWrapping
+    {
+        WrapWithOverflow,
+        NoWrap,
+        Wrap
     }
 
     public sealed class TextDecorationCollection
@@ -74,6 +82,17 @@ namespace System.Windows.Input
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);
     public delegate void MouseWheelEventHandler(object sender, MouseWheelEventArgs e);
+
+    // The element that takes the keyboard first when a window opens (the logic count prompt's box).
+    public static class FocusManager
+    {
+        public static readonly DependencyProperty FocusedElementProperty = DependencyProperty.RegisterAttached("FocusedElement", typeof(IInputElement), typeof(FocusManager));
+
+        public static void SetFocusedElement(DependencyObject element, IInputElement value)
+        {
+            element.SetValue(FocusedElementProperty, value);
+        }
+    }
 
     public static class Mouse
     {

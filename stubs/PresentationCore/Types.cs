@@ -123,7 +123,10 @@ namespace System.Windows
 
     public class UIElement : System.Windows.Media.Visual, IInputElement
     {
+        public static readonly DependencyProperty VisibilityProperty = DependencyProperty.Register("Visibility", typeof(Visibility), typeof(UIElement));
+
         public Visibility Visibility { get; set; }
+        public bool SnapsToDevicePixels { get; set; }
 
         // The block windows hook these up; nothing raises them, as no element is shown here.
         public event RoutedEventHandler GotFocus;
@@ -131,6 +134,7 @@ namespace System.Windows
         public event System.Windows.Input.KeyEventHandler KeyDown;
         public event System.Windows.Input.KeyEventHandler KeyUp;
         public event System.Windows.Input.MouseButtonEventHandler MouseDown;
+        public event System.Windows.Input.MouseButtonEventHandler PreviewMouseDown;
         public event System.Windows.Input.MouseButtonEventHandler MouseUp;
         public event System.Windows.Input.MouseButtonEventHandler MouseLeftButtonDown;
         public event System.Windows.Input.MouseEventHandler MouseMove;
@@ -143,6 +147,8 @@ namespace System.Windows
         {
             get { return false; }
         }
+
+        public static readonly DependencyProperty IsEnabledProperty = DependencyProperty.Register("IsEnabled", typeof(bool), typeof(UIElement));
 
         public bool IsEnabled { get; set; } = true;
 

@@ -80,10 +80,11 @@ namespace System.Windows
         public event System.Windows.Threading.DispatcherUnhandledExceptionEventHandler DispatcherUnhandledException;
 
         /// <summary>
-        /// Loads a window's markup. The markup is not read here (there is no WPF to show it); the
+        /// Loads a window's markup. The markup is not laid out here (there is no WPF to show it); the
         /// window's named elements, the fields of element types that its markup declares (WPF
         /// elements and the Windows Forms controls it hosts), are made as plain empty elements, so
-        /// that the window's own code finds them. A named root element is the window itself.
+        /// that the window's own code finds them. A named root element is the window itself. The
+        /// object that the markup makes the root's DataContext (a wizard's view model) is made too.
         /// </summary>
         public static void LoadComponent(object component, Uri resourceLocator)
         {
@@ -103,6 +104,84 @@ namespace System.Windows
                     field.SetValue(component, Activator.CreateInstance(field.FieldType));
                 }
             }
+            object dataContext = MarkupDataContext(component.GetType().Assembly, resourceLocator);
+            if (dataContext != null)
+            {
+                ((FrameworkElement)component).DataContext = dataContext;
+            }
+        }
+
+        /// <summary>
+        /// The object of the program's own type that the compiled markup (the .baml resource of the
+        /// assembly's .g.resources) puts in the root's DataContext property element, or null. The
+        /// records are stepped over by their lengths: most give theirs (7-bit encoded, counting
+        /// itself) after their type byte; the record types listed here have fixed lengths.
+        /// </summary>
+        private static object MarkupDataContext(Reflection.Assembly assembly, Uri resourceLocator)
+        {
+            string path = resourceLocator.OriginalString;
+            IO.Stream resources = assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources");
+            IO.Stream baml = resources == null ? null
+                : new System.Resources.ResourceSet(resources).GetObject(IO.Path.ChangeExtension(path.Substring(path.IndexOf(";component/", StringComparison.Ordinal) + 11), ".baml")) as IO.Stream;
+            if (baml == null)
+            {
+                return null;
+            }
+            var fixedLengths = new Collections.Generic.Dictionary<byte, int> { { 1, 6 }, { 2, 0 }, { 3, 3 }, { 4, 0 }, { 7, 2 }, { 8, 0 }, { 11, 2 }, { 12, 0 }, { 13, 2 }, { 14, 0 }, { 34, 4 }, { 35, 6 }, { 37, 4 }, { 42, 0 }, { 43, 0 }, { 45, 4 }, { 46, 2 }, { 53, 8 }, { 54, 4 } };
+            var assemblies = new Collections.Generic.Dictionary<short, string>();
+            var types = new Collections.Generic.Dictionary<short, string>();
+            var properties = new Collections.Generic.Dictionary<short, string>();
+            IO.BinaryReader reader = new IO.BinaryReader(baml);
+            baml.Position = 4 + reader.ReadInt32() + 12; // the signature's length and text, then three versions
+            int depth = 0;
+            bool inDataContext = false;
+            while (baml.Position < baml.Length)
+            {
+                byte record = reader.ReadByte();
+                long end = baml.Position;
+                int length;
+                if (!fixedLengths.TryGetValue(record, out length))
+                {
+                    for (int shift = 0, b = 0x80; b >= 0x80; shift += 7)
+                    {
+                        b = reader.ReadByte();
+                        length |= (b & 0x7F) << shift;
+                    }
+                }
+                switch (record)
+                {
+                    case 28: // an assembly: id, name
+                        assemblies[reader.ReadInt16()] = reader.ReadString();
+                        break;
+                    case 29: // a type: id, assembly id, name
+                        short type = reader.ReadInt16();
+                        short typeAssembly = (short)(reader.ReadInt16() & 0xFFF);
+                        types[type] = reader.ReadString() + (assemblies.ContainsKey(typeAssembly) ? ", " + assemblies[typeAssembly] : "");
+                        break;
+                    case 31: // a property: id, owner type, usage, name
+                        short property = reader.ReadInt16();
+                        reader.ReadBytes(3);
+                        properties[property] = reader.ReadString();
+                        break;
+                    case 7: // a property element starts
+                        string name;
+                        inDataContext = depth == 1 && properties.TryGetValue(reader.ReadInt16(), out name) && name == "DataContext";
+                        break;
+                    case 3: // an element starts
+                        short elementType = reader.ReadInt16();
+                        if (inDataContext && depth == 1)
+                        {
+                            return Activator.CreateInstance(Type.GetType(types[elementType], true));
+                        }
+                        depth++;
+                        break;
+                    case 4: // an element ends
+                        depth--;
+                        break;
+                }
+                baml.Position = end + length;
+            }
+            return null;
         }
 
         /// <summary>The program's open WPF windows: none, since WPF windows do not open here.</summary>
@@ -132,6 +211,13 @@ namespace System.Windows
         public double Top { get; set; } = double.NaN;
         public System.Windows.Media.ImageSource Icon { get; set; }
         public Window Owner { get; set; }
+        public ResizeMode ResizeMode { get; set; } = ResizeMode.CanResize;
+
+        /// <summary>A window that is not shown is not the active one.</summary>
+        public bool IsActive
+        {
+            get { return false; }
+        }
 
         /// <summary>The bounds of a window that was never shown.</summary>
         public Rect RestoreBounds
@@ -187,6 +273,9 @@ namespace System.Windows.Controls
 {
     public class Control : FrameworkElement
     {
+        public static readonly DependencyProperty BackgroundProperty = DependencyProperty.Register("Background", typeof(System.Windows.Media.Brush), typeof(Control));
+
+        public Thickness Padding { get; set; }
     }
 
     public class ContentControl : Control
@@ -257,6 +346,8 @@ namespace System.Windows.Controls
 
     public class TextBlock : FrameworkElement
     {
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBlock));
+
         public string Text { get; set; }
         public System.Windows.Media.Brush Foreground { get; set; }
     }
@@ -266,10 +357,13 @@ namespace System.Windows.Controls
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBox));
 
         public string Text { get; set; }
+        public TextWrapping TextWrapping { get; set; }
     }
 
     public class Button : System.Windows.Controls.Primitives.ButtonBase
     {
+        public bool IsDefault { get; set; }
+        public bool IsCancel { get; set; }
     }
 
     public class Label : ContentControl

@@ -1,8 +1,10 @@
 // Runtime stand-in for WPF's PresentationFramework (Mono has no WPF): the window settings, layout, control,
 // binding and text types that the block windows (meter, echo canceller, USB, VoIP, PSTN, logic gates,
-// parameter set recall, CRR, enhanced AGC, beam array, microphones) and the AEC update window load, so
-// that a double click on such a block makes its window as WPF would, without showing it. Nothing here
-// draws or lays out: WPF windows do not run on this machine.
+// parameter set recall, CRR, room combiner, enhanced AGC, beam array, microphones), the windows of their
+// menus (wizards, dialers, Dante transmit flows, logic count prompt) and the AEC update, wire colour, issue
+// report and Dante domain login windows load, so that a double click on such a block, or the menu, makes
+// its window as WPF would, without showing it. Nothing here draws or lays out: WPF windows do not run on
+// this machine.
 
 namespace System.Windows
 {
@@ -18,6 +20,14 @@ namespace System.Windows
         Normal,
         Minimized,
         Maximized
+    }
+
+    public enum ResizeMode
+    {
+        NoResize,
+        CanMinimize,
+        CanResize,
+        CanResizeWithGrip
     }
 
     public enum WindowStyle
@@ -149,6 +159,38 @@ namespace System.Windows
         }
     }
 
+    // The row style of the Dante transmit routing window: its setters are kept, not applied.
+    public abstract class SetterBase
+    {
+    }
+
+    public sealed class Setter : SetterBase
+    {
+        public Setter(DependencyProperty property, object value)
+        {
+            Property = property;
+            Value = value;
+        }
+
+        public DependencyProperty Property { get; set; }
+        public object Value { get; set; }
+    }
+
+    public sealed class SetterBaseCollection : Collections.ObjectModel.Collection<SetterBase>
+    {
+    }
+
+    public class Style
+    {
+        public Style(Type targetType)
+        {
+            TargetType = targetType;
+        }
+
+        public Type TargetType { get; set; }
+        public SetterBaseCollection Setters { get; } = new SetterBaseCollection();
+    }
+
     public sealed class PropertyPath
     {
         public PropertyPath(object parameter)
@@ -182,6 +224,14 @@ namespace System.Windows.Controls
         Vertical
     }
 
+    public enum Dock
+    {
+        Left,
+        Top,
+        Right,
+        Bottom
+    }
+
     public enum ScrollBarVisibility
     {
         Disabled,
@@ -198,6 +248,11 @@ namespace System.Windows.Controls
         {
             items.Add(element);
             return items.Count - 1;
+        }
+
+        public void RemoveAt(int index)
+        {
+            items.RemoveAt(index);
         }
 
         public UIElement this[int index]
@@ -240,6 +295,12 @@ namespace System.Windows.Controls
 
     public class DockPanel : Panel
     {
+        public static readonly DependencyProperty DockProperty = DependencyProperty.RegisterAttached("Dock", typeof(Dock), typeof(DockPanel));
+
+        public static void SetDock(UIElement element, Dock dock)
+        {
+            element.SetValue(DockProperty, dock);
+        }
     }
 
     public class ScrollViewer : ContentControl
@@ -253,7 +314,12 @@ namespace System.Windows.Controls
         }
     }
 
-    public class GroupBox : ContentControl
+    public class HeaderedContentControl : ContentControl
+    {
+        public object Header { get; set; }
+    }
+
+    public class GroupBox : HeaderedContentControl
     {
     }
 
@@ -284,8 +350,11 @@ namespace System.Windows.Controls
 
     public class ItemsControl : Control
     {
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(Collections.IEnumerable), typeof(ItemsControl));
+
         public ItemCollection Items { get; } = new ItemCollection();
         public Collections.IEnumerable ItemsSource { get; set; }
+        public string DisplayMemberPath { get; set; }
 
         protected virtual void OnItemsChanged(Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
@@ -302,6 +371,47 @@ namespace System.Windows.Controls
 
     public class DataGrid : System.Windows.Controls.Primitives.Selector
     {
+        public bool AutoGenerateColumns { get; set; } = true;
+        public bool IsReadOnly { get; set; }
+        public bool CanUserAddRows { get; set; } = true;
+        public Style RowStyle { get; set; }
+        public Collections.ObjectModel.ObservableCollection<DataGridColumn> Columns { get; } = new Collections.ObjectModel.ObservableCollection<DataGridColumn>();
+    }
+
+    public abstract class DataGridColumn : DependencyObject
+    {
+        public object Header { get; set; }
+    }
+
+    public abstract class DataGridBoundColumn : DataGridColumn
+    {
+        public System.Windows.Data.BindingBase Binding { get; set; }
+    }
+
+    public class DataGridTextColumn : DataGridBoundColumn
+    {
+    }
+
+    public class DataGridRow : Control
+    {
+    }
+
+    // The domain manager login's password: kept as set; PasswordChanged is heard when it is set.
+    public sealed class PasswordBox : Control
+    {
+        private string password = string.Empty;
+
+        public string Password
+        {
+            get { return password; }
+            set
+            {
+                password = value;
+                PasswordChanged?.Invoke(this, new RoutedEventArgs { Source = this, OriginalSource = this });
+            }
+        }
+
+        public event RoutedEventHandler PasswordChanged;
     }
 
     public class TabItem : ContentControl
@@ -341,12 +451,16 @@ namespace System.Windows.Controls.Primitives
 
     public class Selector : ItemsControl
     {
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(Selector));
+
         public int SelectedIndex { get; set; } = -1;
     }
 
     public class TextBoxBase : Control
     {
         public bool IsReadOnly { get; set; }
+        public bool AcceptsReturn { get; set; }
+        public System.Windows.Controls.ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
     }
 
     public enum TickPlacement
@@ -381,9 +495,23 @@ namespace System.Windows.Data
         object ConvertBack(object value, Type targetType, object parameter, Globalization.CultureInfo culture);
     }
 
+    public interface IMultiValueConverter
+    {
+        object Convert(object[] values, Type targetType, object parameter, Globalization.CultureInfo culture);
+        object[] ConvertBack(object value, Type[] targetTypes, object parameter, Globalization.CultureInfo culture);
+    }
+
     public abstract class BindingBase
     {
         public string StringFormat { get; set; }
+    }
+
+    public enum UpdateSourceTrigger
+    {
+        Default,
+        PropertyChanged,
+        LostFocus,
+        Explicit
     }
 
     public class Binding : BindingBase
@@ -401,6 +529,15 @@ namespace System.Windows.Data
         public object Source { get; set; }
         public BindingMode Mode { get; set; } = BindingMode.Default;
         public IValueConverter Converter { get; set; }
+        public UpdateSourceTrigger UpdateSourceTrigger { get; set; }
+    }
+
+    // The CRR wizard's row visibility, from the row's number and the count.
+    public class MultiBinding : BindingBase
+    {
+        public Collections.ObjectModel.Collection<BindingBase> Bindings { get; } = new Collections.ObjectModel.Collection<BindingBase>();
+        public IMultiValueConverter Converter { get; set; }
+        public bool NotifyOnSourceUpdated { get; set; }
     }
 
     public class BindingExpressionBase
@@ -529,6 +666,8 @@ namespace System.Windows.Shapes
 {
     public abstract class Shape : FrameworkElement
     {
+        public System.Windows.Media.Brush Stroke { get; set; }
+        public System.Windows.Media.Brush Fill { get; set; }
     }
 
     public sealed class Rectangle : Shape

@@ -106,8 +106,10 @@ AppMain.Run(new[] { ""-n"", ""-devproxyonly"" });
 var login = form.FindMenuItem(IDEForm.CommandType.SYSTEM_DANTE_DOMAIN_CONFIGURATION);
 // The menu item is enabled a few seconds after Dante is on; the window opens while connected.
 Console.WriteLine(""menu: "" + waitFor(() => login.Enabled, 15) + "" "" + login.Text + "" window opens: "" + dante.IsConnected);
-// The login window's view model, as System > Dante Domain Manager Login builds it (the WPF
-// window does not run here): a server entered by address, a user who logs in, then OK.
+// The menu's handler makes the login window (a WPF dialog, not accepted here); its view model,
+// as the handler builds it: a server entered by address, a user who logs in, then OK.
+form.OnSystemDanteDomainConfiguration(null, EventArgs.Empty);
+Console.WriteLine(""login window: "" + form.DanteDomainConfigurationWindow.Title);
 var settings = new Norvivex.Creator.Net.Dante.Viewmodels.DanteDomainViewmodel();
 settings.IsAutoDiscovery = false;
 settings.ManualServerName = ""127.0.50.31"";
@@ -123,6 +125,7 @@ Console.WriteLine(""dante off: "" + waitFor(() => !dante.IsConnected, 30) + "" "
 
                 Assert.Contains("dante on: True True", output);
                 Assert.Contains("menu: True Dante Domain Manager &Login window opens: True", output);
+                Assert.Contains("login window: Dante Domain Manager", output);
                 Assert.Contains("login error: True logged in: False Dante Domain Manager &Login", output);
                 Assert.Contains("dante off: True Enable Dante &Control", output);
                 if (helper.Serving)

@@ -148,7 +148,9 @@ Console.WriteLine(""form: "" + comp.NodeForm?.GetType().Name + "" "" + comp.Node
         /// <summary>
         /// Every device that the Device List offers, and the blocks whose windows are WPF, are drawn
         /// and opened by a double-click: the WPF windows are made (they are not shown here), the
-        /// others show their forms; nothing throws or is logged as an exception.
+        /// others show their forms; so are the WPF windows of the blocks' menus (room combiner
+        /// wizards, dialers, Dante transmit flows, the logic count prompt) and of the View and Help
+        /// menus; nothing throws or is logged as an exception.
         /// </summary>
         [Fact]
         public void EveryDeviceAndEveryBlockWithAWpfWindowIsDrawnAndOpens()
@@ -164,7 +166,7 @@ Walk(form.NodeListPanel.TreeViewDeviceList.Nodes);
 for (int i = 0; i < leaves.Count; i++) {
   var p = view.PointToScreen(new Point(40 + i % 6 * 100, 40 + i / 6 * 110));
   typeof(Control).GetMethod(""OnDragDrop"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new DragEventArgs(new DataObject(leaves[i]), 0, p.X, p.Y, DragDropEffects.Copy, DragDropEffects.Copy) }); }
-var blocks = new[] { ""Meter"", ""AECProxy"", ""UsbRx"", ""UsbTx"", ""VoipRx"", ""VoipTx"", ""PstnRx"", ""PstnTx"", ""Logic.PsetRecallNode"", ""CRR"", ""AGCEnhanced"" };
+var blocks = new[] { ""Meter"", ""AECProxy"", ""UsbRx"", ""UsbTx"", ""VoipRx"", ""VoipTx"", ""PstnRx"", ""PstnTx"", ""Logic.PsetRecallNode"", ""CRR"", ""AGCEnhanced"", ""GPRC"" };
 for (int i = 0; i < blocks.Length; i++) AddBlock(blocks[i], 40 + i % 6 * 110, 40 + i / 6 * 110);
 var windows = new List<string>();
 Action<GraphView, IEnumerable<AbstractNode>> PaintAndOpen = (v, nodes) => {
@@ -177,6 +179,19 @@ Action<GraphView, IEnumerable<AbstractNode>> PaintAndOpen = (v, nodes) => {
 PaintAndOpen(view, view.Document.Cast<GoObject>().OfType<AbstractNode>());
 form.ChangeCurrentView(dsp);
 PaintAndOpen(dsp, dsp.Document.Cast<GoObject>().OfType<AbstractNode>());
+Action<AbstractNode, string> Menu = (n, text) => { n.View.Selection.Select(n); n.CreateContextMenu(true).MenuItems.Cast<MenuItem>().First(m => m.Text == text).PerformClick(); };
+var ex = form.GetAbstractNodes<Norvivex.Creator.Nodes.Devices.Ex1280>().First();
+var voip = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.VoipRx"", 0), ex);
+ex.CompositeView.Document.Add(voip);
+Menu(voip, ""Open VoIP Dialer"");
+esp[""slot3""] = NetworkNode.IOCardType.DANTE8_8;
+Menu(dsp.GetAbstractNodes<DanteTx>()[0], ""Dante Tx Flows"");
+Menu(dsp.GetAbstractNodes<PstnRx>()[0], ""Open PSTN Dialer"");
+Menu(dsp.GetAbstractNodes<GPRC>()[0], ""Wizard"");
+Menu(dsp.GetAbstractNodes<CRR>()[0], ""Wizard"");
+Menu(AddBlock(""Logic.VirtualGPI"", 400, 400), ""Change output count"");
+form.OnViewWireColors(null, EventArgs.Empty);
+form.OnReportIssue(null, EventArgs.Empty);
 var logic = (Norvivex.Creator.Nodes.Logic.LogicNode)AddBlock(""Logic.LogicNode"", 400, 300);
 var timer = new Timer { Interval = 300 };
 timer.Tick += (s, e) => {
@@ -195,7 +210,7 @@ logic.Open();
 Console.WriteLine(""windows: "" + string.Join("","", windows.OrderBy(w => w)));
 ");
 
-            Assert.Contains("windows: AECProxy,AGCEnhanced,BMW,CRR,DanteMic,DebounceGate,Meter,PsetRecallNode,PstnRx,PstnTx,PulseGate,SennTCC2,ShureMic,UsbRx,UsbTx,VoipRx,VoipTx\n", output);
+            Assert.Contains("windows: AECProxy,AGCEnhanced,BMW,CRR,DanteMic,DebounceGate,GPRC,Meter,PsetRecallNode,PstnRx,PstnTx,PulseGate,SennTCC2,ShureMic,UsbRx,UsbTx,VoipRx,VoipTx\n", output);
             Assert.DoesNotContain("Exception", output + Logged(home));
         }
 
