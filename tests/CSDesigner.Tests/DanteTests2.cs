@@ -20,9 +20,9 @@ namespace CSDesigner.Tests
 using System.Linq;" + Designer.WaitFor;
 
         /// <summary>
-        /// The main window with Dante control turned off and on again (the link to the helper
-        /// made), once its first discovery has answered; then the given Dante devices are put on
-        /// the network and the steps run.
+        /// The main window with its link to the helper made as the designer's start makes it
+        /// (AppMain.Run, once the window is up), once its first discovery has answered; then the
+        /// given Dante devices are put on the network and the steps run.
         /// </summary>
         internal static string Script(string home, DanteDevices network, string steps)
         {
@@ -32,8 +32,7 @@ var handle = form.Handle;
 var dante = Norvivex.Creator.Net.Dante.DanteNetworkController.Instance;
 int discoveries = 0;
 dante.DanteDeviceDiscovered += (sender, args) => discoveries++;
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-form.OnSystemToggleDanteEnable(null, EventArgs.Empty);
+form.ReviveDanteSubsystem(false);
 Console.WriteLine(""dante on: "" + dante.IsConnected + "" "" + waitFor(() => discoveries > 0, 30));
 File.WriteAllText(""" + network.File + @""", """ + network.Lines + @""");
 " + steps + @"

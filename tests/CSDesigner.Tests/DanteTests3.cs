@@ -64,8 +64,8 @@ Console.WriteLine(""reopened: "" + shown());
             using (new DanteHelper())
             using (var network = new DanteDevices("name=Monitor-Mic,product=MXA310,ip=127.0.50.20,mac=00-0E-DD-50-00-20,model=MXA310,version=4.1.0"))
             {
-                // The window that AppMain.Run builds for -n (without PSXService), with Dante
-                // control turned off and on again from the System menu once it runs.
+                // The designer started with -n (without PSXService): the Dante link starts once its
+                // window is up.
                 string output = Designer.Run(@"
 using System.IO;
 using System.Linq;
@@ -79,11 +79,10 @@ Func<bool> listed = () => row() != null;
 var t = new Timer { Interval = 2000 };
 t.Tick += (s, e) => {
   t.Stop();
-  IDEForm.Instance.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-  IDEForm.Instance.OnSystemToggleDanteEnable(null, EventArgs.Empty);
-  Console.WriteLine(""status form: "" + (status() != null && status().Visible));
+  Console.WriteLine(""status form: "" + waitFor(() => status() != null && status().Visible, 30));
   Console.WriteLine(""row: "" + waitFor(listed, 30) + "" "" + row());
-  IDEForm.Instance.Close();
+  // The microphone is placed in the project as it is found, so closing would ask to save it.
+  Environment.Exit(0);
 };
 t.Start();
 AppMain.Run(new[] { ""-n"", ""-devproxyonly"" });

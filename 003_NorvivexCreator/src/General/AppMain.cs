@@ -477,6 +477,10 @@ namespace Norvivex.Creator.General
                     IDEForm.Instance.Size = new Size(rect.Width * 75 / 100, rect.Height * 75 / 100);
                     IDEForm.Instance.WindowState = FormWindowState.Maximized;
 
+                    // The Dante link starts once the window is up (the listener's answers are invoked
+                    // onto it) and has opened the command-line project, which may turn Dante control off.
+                    IDEForm.Instance.Shown += (sender, e) => { if (!IDEForm.Instance.IsNetworkIgnoreMode) IDEForm.Instance.ReviveDanteSubsystem(false); };
+
                     // Blocks until the main form closes.
                     Application.Run(IDEForm.Instance);
                 }
