@@ -57,7 +57,8 @@ AddBlock(""AGC"", 1000, 100);
         {
             string home = PrinterHome();
             if (home == null) return;
-            DateTime start = DateTime.Now.AddSeconds(-1);
+            // The PDFs of earlier tests' jobs (the last may be written just before this test starts) are not this one's.
+            string[] before = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf");
 
             string output = GraphTests.Run(home, Graph + @"
 var pressOk = new Timer { Interval = 1500 };
@@ -72,7 +73,7 @@ form.OnFilePrint(null, EventArgs.Empty);
             for (int i = 0; i < 60 && pdf == null; i++)
             {
                 Thread.Sleep(1000);
-                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start && Tool("pdfinfo", f).Contains("Pages:"));
+                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => !before.Contains(f) && Tool("pdfinfo", f).Contains("Pages:"));
             }
             Assert.NotNull(pdf);
             Assert.Matches(@"Pages:\s+2\n", Tool("pdfinfo", pdf));
@@ -92,7 +93,8 @@ form.OnFilePrint(null, EventArgs.Empty);
         {
             string home = PrinterHome();
             if (home == null) return;
-            DateTime start = DateTime.Now.AddSeconds(-1);
+            // The PDFs of earlier tests' jobs (the last may be written just before this test starts) are not this one's.
+            string[] before = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf");
 
             string output = GraphTests.Run(home, Graph + @"
 Func<Control, IEnumerable<Control>> All = null;
@@ -115,7 +117,7 @@ press.Stop();
             for (int i = 0; i < 60 && pdf == null; i++)
             {
                 Thread.Sleep(1000);
-                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start && Tool("pdfinfo", f).Contains("Pages:"));
+                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => !before.Contains(f) && Tool("pdfinfo", f).Contains("Pages:"));
             }
             Assert.NotNull(pdf);
             var size = System.Text.RegularExpressions.Regex.Match(Tool("pdfinfo", pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
