@@ -69,12 +69,7 @@ form.OnFilePrint(null, EventArgs.Empty);
             Assert.Contains("dialog: Print", output);
             Assert.DoesNotContain("Exception", output);
 
-            string pdf = null;
-            for (int i = 0; i < 60 && pdf == null; i++)
-            {
-                Thread.Sleep(1000);
-                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => !before.Contains(f) && Tool("pdfinfo", f).Contains("Pages:"));
-            }
+            string pdf = NewPdf(before);
             Assert.NotNull(pdf);
             Assert.Matches(@"Pages:\s+2\n", Tool("pdfinfo", pdf));
             // Each block's label "AGC 1" under its body, where the preview draws it, 2.5 inches
@@ -113,12 +108,7 @@ press.Stop();
             Assert.Contains(", landscape", output);
             Assert.DoesNotContain("Exception", output);
 
-            string pdf = null;
-            for (int i = 0; i < 60 && pdf == null; i++)
-            {
-                Thread.Sleep(1000);
-                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => !before.Contains(f) && Tool("pdfinfo", f).Contains("Pages:"));
-            }
+            string pdf = NewPdf(before);
             Assert.NotNull(pdf);
             var size = System.Text.RegularExpressions.Regex.Match(Tool("pdfinfo", pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
             Assert.True(double.Parse(size.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) > double.Parse(size.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), size.Value);
@@ -205,6 +195,18 @@ Console.WriteLine(""opened: "" + form.AudioWireColor.Name + "","" + form.Network
             Assert.Contains("wire: Audio Orange", output);
             Assert.Contains("opened: Orange,Red,Purple", output);
             Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>The first whole PDF that the printer writes and that was not among before, waited for up to a minute; null if none comes.</summary>
+        static string NewPdf(string[] before)
+        {
+            string pdf = null;
+            for (int i = 0; i < 60 && pdf == null; i++)
+            {
+                Thread.Sleep(1000);
+                pdf = Directory.GetFiles(Path.Combine(Cups, "out"), "*.pdf").FirstOrDefault(f => !before.Contains(f) && Tool("pdfinfo", f).Contains("Pages:"));
+            }
+            return pdf;
         }
 
         static string Tool(string name, string arguments)
