@@ -103,6 +103,8 @@ namespace WpfControlLibrary.Controls
 
         private int total = 0;
 
+        private PropertyChangeNotifier segmentsItemsSourcePropertyChange;
+
         /// <summary>
         /// The notifier must be subscribed before InitializeStepItems runs. Otherwise the default
         /// segments are assigned without the grid being built.
@@ -110,7 +112,7 @@ namespace WpfControlLibrary.Controls
         public SegmentedMeter()
         {
             InitializeComponent();
-            PropertyChangeNotifier segmentsItemsSourcePropertyChange = new PropertyChangeNotifier(this, SegmentItemsProperty);
+            segmentsItemsSourcePropertyChange = new PropertyChangeNotifier(this, SegmentItemsProperty);
             segmentsItemsSourcePropertyChange.ValueChanged += (o, e) => {
                 // Each new SegmentItems replaces the rows and bands, so repeated assignments do
                 // not stack.
