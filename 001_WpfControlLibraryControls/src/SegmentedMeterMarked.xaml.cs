@@ -123,6 +123,9 @@ namespace WpfControlLibrary.Controls
         private Color segmentColor2 = Color.FromArgb(255, 255, 128, 0);
         private Color segmentColor3 = Colors.Red;
 
+        // Held for the control's lifetime so the SegmentItems handler stays subscribed.
+        private PropertyChangeNotifier segmentItemsNotifier;
+
 
         public SegmentedMeterMarked()
         {
@@ -132,7 +135,7 @@ namespace WpfControlLibrary.Controls
 
             // Subscribed before InitializeStepItems so the default bands are built by this
             // handler.
-            PropertyChangeNotifier notifier = new PropertyChangeNotifier(this, SegmentItemsProperty);
+            PropertyChangeNotifier notifier = this.segmentItemsNotifier = new PropertyChangeNotifier(this, SegmentItemsProperty);
             notifier.ValueChanged += (o, e) => {
 
                 this.stepsGrid.Children.Clear();
