@@ -473,6 +473,8 @@ namespace Norvivex.Creator.Config
 			info.NetListIndex1 = NetListIndex1;
 			info.NetListIndex2 = NetListIndex2;
 			info.NetListIndex3 = NetListIndex3;
+			info.PropertyAttributes = PropertyAttributes;
+			info.SoipIndices = SoipIndices;
 
 			// Link entries are shared with the source, not copied; nulls are dropped.
 			foreach (var linkInfo in LinkableControlInfoList.Where(linkInfo => linkInfo != null))
@@ -517,6 +519,8 @@ namespace Norvivex.Creator.Config
 				NetListIndex1 = NetListIndex1,
 				NetListIndex2 = NetListIndex2,
 				NetListIndex3 = NetListIndex3,
+				PropertyAttributes = PropertyAttributes,
+				SoipIndices = SoipIndices,
 			};
 
 			foreach (var linkInfo in this.LinkableControlInfoList.Where(linkInfo => linkInfo != null))
