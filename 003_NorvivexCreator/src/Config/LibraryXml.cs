@@ -158,10 +158,10 @@ namespace Norvivex.Creator.Config
         private static void ParseDouble(XmlAttribute attr, System.Action<double> setter)
         {
             double val;
-            // Parsing follows the current culture, so on a system that uses a comma as decimal
-            // separator "1.5" may fail or read differently. A failed parse calls no setter and
-            // keeps the default.
-            if (double.TryParse(attr.Value, out val))
+            // Parsing uses the invariant culture, so "1.5" reads the same on every system. A
+            // failed parse calls no setter and keeps the default.
+            if (double.TryParse(attr.Value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
+                System.Globalization.CultureInfo.InvariantCulture, out val))
             {
                 setter(val);
             }
