@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.Xml;
 using Norvivex.LegoLib.Util;
 
@@ -72,9 +73,9 @@ namespace Norvivex.Creator.Config
                         toolInfo.Editable = bool.Parse(attribute.Value);
                         break;
                     case "fontsize":
-                        // float.Parse uses the current culture, so "10.5" fails where the decimal
-                        // separator is a comma.
-                        toolInfo.FontSize = float.Parse(attribute.Value);
+                        // float.Parse uses the invariant culture, so "10.5" reads the same whatever
+                        // the system's decimal separator is.
+                        toolInfo.FontSize = float.Parse(attribute.Value, CultureInfo.InvariantCulture);
                         break;
                     case "visible":
                         toolInfo.Visible = bool.Parse(attribute.Value);
