@@ -126,9 +126,9 @@ namespace Norvivex.Creator.Config
                             result.Image = attribute.Value;
                             break;
                         case "allowversion":
-                            // double.Parse uses the current culture, so "1.5" may fail or read
-                            // differently where the decimal separator is a comma.
-                            var allowableDouble = double.Parse(attribute.Value);
+                            // double.Parse uses the invariant culture, so "1.5" reads the same
+                            // wherever the decimal separator is a comma.
+                            var allowableDouble = double.Parse(attribute.Value, System.Globalization.CultureInfo.InvariantCulture);
                             result.AllowDispVersion = allowableDouble;
                             break;
                         case "incount":
