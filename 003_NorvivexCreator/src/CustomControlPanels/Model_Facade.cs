@@ -154,11 +154,17 @@ namespace Norvivex.Creator.CustomControlPanels
 					panel = CP_Controller.Instance.ReadCPFile(controlPanelPath, formLocation);
 				}
 				
-				// When the node is already known, only the forward table is updated. The reverse
-				// table keeps the panel that was registered first.
+				// When the node is already known, the old panel's reverse entry is replaced by
+				// the new panel.
 				if(AppObjectToPanelTable.ContainsKey(node))
 				{
+					object oldPanel = AppObjectToPanelTable[node];
+					if(oldPanel != null)
+					{
+						PanelToAppObjectTable.Remove(oldPanel);
+					}
 					AppObjectToPanelTable[node] = (object) panel;
+					PanelToAppObjectTable[(object) panel] = (object) node;
 				}
 				else
 				{
@@ -1661,6 +1667,7 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Model_Property pset1 = new Model_Property();
 			pset1.PropertyIdentifier = "ParameterSet+Reset";
+			PropertyToIDTable.Add(pset1, pset1.PropertyIdentifier);
 			
 			// At this point property, property1 and property2 refer to the "Gonzo1+OutGain2" Gain,
 			// Mute and Polarity entries, so the sets act on that channel only.
@@ -1674,6 +1681,7 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Model_Property pset2 = new Model_Property();
 			pset2.PropertyIdentifier = "ParameterSet+Medium";
+			PropertyToIDTable.Add(pset2, pset2.PropertyIdentifier);
 			
 			Hashtable setting2 = new Hashtable();
 			setting2.Add(property2, 0);
@@ -1687,6 +1695,7 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Model_Property pset3 = new Model_Property();
 			pset3.PropertyIdentifier = "ParameterSet+Low";
+			PropertyToIDTable.Add(pset3, pset3.PropertyIdentifier);
 			
 			Hashtable setting3 = new Hashtable();
 			setting3.Add(property2, 0);
@@ -1698,6 +1707,7 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Model_Property pset4 = new Model_Property();
 			pset4.PropertyIdentifier = "ParameterSet+Off";
+			PropertyToIDTable.Add(pset4, pset4.PropertyIdentifier);
 			
 			Hashtable setting4 = new Hashtable();
 			setting4.Add(property2, 0);
