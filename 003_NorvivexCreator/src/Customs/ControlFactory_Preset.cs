@@ -135,8 +135,9 @@ namespace Norvivex.Creator.Customs
 					CustomProperties properties = CustomProperties.GetInstance();
 					cbox.Name = "Ctrl " + properties.CtrlCount;
 					properties.CtrlCount++;
-					// This throws when every preset is unchecked, since the list is empty.
-					cbox.SelectedIndex = 0;
+					// The list is empty when every preset is unchecked.
+					if (cbox.Items.Count > 0)
+						cbox.SelectedIndex = 0;
 				}
 			}
 			else if (gc.ControlType == typeof(System.Windows.Forms.GroupBox)) {
