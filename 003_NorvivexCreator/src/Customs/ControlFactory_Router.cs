@@ -172,8 +172,9 @@ namespace Norvivex.Creator.Customs
 					CustomProperties properties = CustomProperties.GetInstance();
 					cbox.Name = "Ctrl " + properties.CtrlCount;
 					properties.CtrlCount++;
-					// This throws if no input was checked, because the item list is then empty.
-					cbox.SelectedIndex = 0;
+					// Nothing is selected if no input was checked, because the item list is then empty.
+					if (cbox.Items.Count > 0)
+						cbox.SelectedIndex = 0;
 				}
 			}
 			else if (gc.ControlType == typeof(DomainUpDown)) {
@@ -191,7 +192,8 @@ namespace Norvivex.Creator.Customs
 					CustomProperties properties = CustomProperties.GetInstance();
 					dupdown.Name = "Ctrl " + properties.CtrlCount;
 					properties.CtrlCount++;
-					dupdown.SelectedIndex = 0;
+					if (dupdown.Items.Count > 0)
+						dupdown.SelectedIndex = 0;
 				}
 			}
 			else if (gc.ControlType == typeof(System.Windows.Forms.GroupBox)) {
