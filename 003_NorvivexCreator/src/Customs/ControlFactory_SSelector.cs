@@ -183,9 +183,9 @@ namespace Norvivex.Creator.Customs
 					CustomProperties cp = CustomProperties.GetInstance();
 					cb.Name = "Ctrl " + cp.CtrlCount;
 					cp.CtrlCount++;
-					// SelectedIndex = 0 throws when no channel is checked, because the list is
-					// empty.
-					cb.SelectedIndex = 0;
+					// The first item is selected only when at least one channel is checked,
+					// because otherwise the list is empty.
+					if(cb.Items.Count > 0) { cb.SelectedIndex = 0; }
 				}
 			}
 			else if(go.ControlType == typeof(DomainUpDown))
@@ -209,7 +209,7 @@ namespace Norvivex.Creator.Customs
 					CustomProperties cp = CustomProperties.GetInstance();
 					dUpDown.Name = "Ctrl " + cp.CtrlCount;
 					cp.CtrlCount++;
-					dUpDown.SelectedIndex = 0;
+					if(dUpDown.Items.Count > 0) { dUpDown.SelectedIndex = 0; }
 				}
 			}
 			else if(go.ControlType == typeof(GroupBox))
