@@ -87,13 +87,14 @@ namespace Norvivex.Creator.Customs
 			{
 				XmlTextWriter writer = (XmlTextWriter)serializer.Writer;
 				// What is saved is the control currently selected in the shared CustomProperties,
-				// not anything held by this object; with no active control, ctrl is null and
-				// writing fails.
+				// and only when it lies on this panel's view; otherwise no ctrl element is written.
 				CustomProperties cp = CustomProperties.GetInstance();
 				writer.WriteStartElement("custom");
 				{
 					//ふさわしくないかも。
 					Control ctrl = cp.ActiveCtrl;
+					if(ctrl != null && form != null && form.Contains(ctrl))
+					{
 					writer.WriteStartElement("ctrl");
 					// The outer control always gets index 0; channel indices start at 0 too but
 					// sit on nested elements.
@@ -127,6 +128,7 @@ namespace Norvivex.Creator.Customs
 						writer.WriteEndElement();
 					}
 					writer.WriteEndElement();
+					}
 				}
 				writer.WriteEndElement();
 			}
