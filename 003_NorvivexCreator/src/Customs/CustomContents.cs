@@ -62,10 +62,12 @@ namespace Norvivex.Creator.Customs
 				{
 					if(_ctrls_rect.Y > _temp_rect.Y)
 					{
+						_ctrls_rect.Height += _ctrls_rect.Y - _temp_rect.Y;
 						_ctrls_rect.Y = _temp_rect.Y;
 					}
 					if(_ctrls_rect.X > _temp_rect.X)
 					{
+						_ctrls_rect.Width += _ctrls_rect.X - _temp_rect.X;
 						_ctrls_rect.X = _temp_rect.X;
 					}
 					if(_ctrls_rect.Bottom < _temp_rect.Bottom)
