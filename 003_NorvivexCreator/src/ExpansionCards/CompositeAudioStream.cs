@@ -158,7 +158,7 @@ namespace Norvivex.Creator.ExpansionCards {
 
         public void PopReorder() {
             System.Console.WriteLine("Pop Reorder");
-            if (reorderStack.Count <= 0) {
+            if (reorderStack.Count <= 0 || stackCounter < 0) {
                 return;
             }
             // The entry at the current position is applied, and then the counter steps back one.
@@ -455,6 +455,7 @@ namespace Norvivex.Creator.ExpansionCards {
                 tmp[i] = channels[i];
             }
             channels = tmp;
+            num_channels = newSize;
 
             PopulatePinIndices();
         }
@@ -1980,7 +1981,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("mute");
@@ -1991,7 +1992,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("phantomPwr");
@@ -2002,7 +2003,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("gain");
@@ -2014,7 +2015,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("type");
@@ -2025,7 +2026,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("level");
@@ -2038,7 +2039,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("mute");
@@ -2051,7 +2052,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("polarity");
@@ -2064,7 +2065,7 @@ namespace Norvivex.Creator.ExpansionCards {
                     if (pinIndices != null) {
                         index = ArrayIndexFromDisplayIndex(displayID);
                     }
-                    if (index >= channels.Length) {
+                    if (index < 0 || index >= channels.Length) {
                         return null;
                     }
                     return channels[index].GetProperty("level");
