@@ -824,7 +824,7 @@ namespace Norvivex.Creator.ExpansionCards
                     if (cardStream != null)
                     {
                         // need to use 1 based streamChannelIndex
-                        cardStream.SetSubscription(talkerChannelIndex, subscription, true);
+                        cardStream.SetSubscription(streamChannelIndex, subscription, true);
                     }
                 }
             }
