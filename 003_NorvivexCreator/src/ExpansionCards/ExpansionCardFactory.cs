@@ -587,7 +587,7 @@ namespace Norvivex.Creator.ExpansionCards
                     else if ( cardType.ToString().StartsWith( "DANTE" ) && dsp is ESP )
                         info = IDEForm.Instance.ProjectConfiguration.NodesInfo.GetNodeInfo( "Norvivex.Creator.Nodes.DanteTx", 0 );
                     else if ( cardType.ToString().StartsWith( "AEC" ) && dsp is ESP )
-                        info = IDEForm.Instance.ProjectConfiguration.NodesInfo.GetNodeInfo( "Norvivex.Creator.Nodes.Input", 2 );
+                        info = IDEForm.Instance.ProjectConfiguration.NodesInfo.GetNodeInfo( "Norvivex.Creator.Nodes.Output", 2 );
                     else if ( cardType.ToString().StartsWith( "VOIP" ) && dsp is ESP )
                         info = IDEForm.Instance.ProjectConfiguration.NodesInfo.GetNodeInfo( "Norvivex.Creator.Nodes.VoipTx", 0 );
                     else if ( cardType.ToString().StartsWith( "USB" ) && dsp is ESP )
