@@ -353,8 +353,7 @@ namespace Norvivex.Creator.ExpansionCards
                     else
                     {
                         // On the other types, an Output target in slots 0 to 4 is remapped by
-                        // device type. For a type not listed below, nothing is added to the
-                        // to-list, but an entry is still added to the from-list.
+                        // device type. For a type not listed below, the target keeps its port.
                         if (output != null && output.SlotIndex < 5)
                         {
                             int slot = output.SlotIndex;
@@ -395,6 +394,7 @@ namespace Norvivex.Creator.ExpansionCards
                                     linksToAddTo.Add(((slot - 1) * 4) + pin);
                                     break;
                                 default:
+                                    linksToAddTo.Add(pw.ToNodePort);
                                     break;
                             }
                         }
@@ -717,6 +717,9 @@ namespace Norvivex.Creator.ExpansionCards
             CompositeAudioCard audioCard = (CompositeAudioCard)this.GetDanteCard();
             int danteCardIndex = this.GetDanteSlotIndex();
             int[] chans = audioCard.GetNextAvailableChannels(align, channels);
+
+            if (chans == null)
+                return;
 
             ownerDSP.SetProjectViewUpdateBypassState(true);
             CardStream cs = BuildCardStream(danteCardIndex, chans, align);
