@@ -275,28 +275,28 @@ namespace Norvivex.Creator.ExpansionCards
                 defaultStr = "VoIP Input ";
                 RelabelSlotChannelsForInputs(ref newInChannelIndex, ref port, inputPorts, isESPLink, inSlotLabel, defaultStr);
                 defaultStr = "VoIP Output ";
-                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isAES, isESPLink, outSlotLabel, defaultStr);
+                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isESPLink, isAES, outSlotLabel, defaultStr);
             }
             else if (this.expansionCards[slotIndex].card_type == NetworkNode.IOCardType.USB)
             {
                 defaultStr = "USB Input ";
                 RelabelSlotChannelsForInputs(ref newInChannelIndex, ref port, inputPorts, isESPLink, inSlotLabel, defaultStr);
                 defaultStr = "USB Output ";
-                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isAES, isESPLink, outSlotLabel, defaultStr);
+                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isESPLink, isAES, outSlotLabel, defaultStr);
             }
             else if (this.expansionCards[slotIndex].card_type == NetworkNode.IOCardType.PSTN)
             {
                 defaultStr = "PSTN Input ";
                 RelabelSlotChannelsForInputs(ref newInChannelIndex, ref port, inputPorts, isESPLink, inSlotLabel, defaultStr);
                 defaultStr = "PSTN Output ";
-                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isAES, isESPLink, outSlotLabel, defaultStr);
+                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isESPLink, isAES, outSlotLabel, defaultStr);
             }
             else
             {
                 defaultStr = "Input ";
                 RelabelSlotChannelsForInputs(ref newInChannelIndex, ref port, inputPorts, isESPLink, inSlotLabel, defaultStr);
                 defaultStr = "Output ";
-                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isAES, isESPLink, outSlotLabel, defaultStr);
+                RelabelSlotChannelsForOutputs(ref newOutChannelIndex, ref port, outputPorts, isESPLink, isAES, outSlotLabel, defaultStr);
             }
         }
 
