@@ -495,8 +495,8 @@ public partial class ExpansionCardManager
 	}
 
 	/// <summary>
-	/// num counts streams per channel card. The index matches only the last stream of a card, yet
-	/// the first stream of that card is returned; an index in the middle of a card gives null.
+	/// num counts streams per channel card. The stream at the given index within its card is
+	/// returned; an index past the last stream gives null.
 	/// </summary>
 	public CardStream GetCompositeFormStreamFromIndex(PortAlign portAlign, int index)
 	{
@@ -507,10 +507,11 @@ public partial class ExpansionCardManager
 			{
 				continue;
 			}
-			num += ((ChannelAudioCard)expansionCards[i]).NumCardStreams(portAlign);
-			if (index == num)
+			int count = ((ChannelAudioCard)expansionCards[i]).NumCardStreams(portAlign);
+			num += count;
+			if (index > num - count && index <= num)
 			{
-				return expansionCards[i].GetStream(portAlign, 0);
+				return expansionCards[i].GetStream(portAlign, index - (num - count + 1));
 			}
 		}
 		return null;
