@@ -836,7 +836,13 @@ namespace Norvivex.Creator.ExpansionCards
 		{
 			CompositeAudioStream wrapper = GetStreamWrapper( dStream );
 
-			// wrapper is used without a null check here, unlike in RedoChangeStreamChannelCount.
+			// wrapper is checked for null here, as in RedoChangeStreamChannelCount.
+			if ( wrapper == null )
+			{
+				Console.WriteLine( "In ExpansionCardManager.UndoChangeStreamChannelCount - no stream that wraps node" );
+				return;
+			}
+
 			List<int> curPins = wrapper.GetPushPinIndices();
 
 			var pop = dStream.GetChannelsOnUndo();
