@@ -95,7 +95,7 @@ namespace Norvivex.Creator.ExpansionCards
             InChannels = parms[5];
             InStreams  = parms[6];
             OutChannels= parms[7];
-            OutStreams = parms[6];
+            OutStreams = parms.Length > 8 ? parms[8] : parms[6];
         }
     }
 }
