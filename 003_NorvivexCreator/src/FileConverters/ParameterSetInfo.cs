@@ -85,7 +85,11 @@ namespace Norvivex.Creator.FileConverters
                 }
                 int targetID = int.Parse(nodeNode.Attributes["pid"].Value);
 
-                // A node element without "banks" makes this loop throw NullReferenceException.
+                // A node element without "banks" carries no assignments and is skipped.
+                if (nodeNode["banks"] == null)
+                {
+                    continue;
+                }
                 foreach (System.Xml.XmlNode bankNode in nodeNode["banks"])
                 {
                     if (bankNode.Name != "bank")
