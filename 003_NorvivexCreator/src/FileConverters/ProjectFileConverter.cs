@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 using Norvivex.Creator.Nodes;
@@ -45,9 +46,9 @@ namespace Norvivex.Creator.FileConverters
 			// Converting a file onto itself is rejected because the output file is deleted before
 			// it is written.
 			if (oldFileName == newFileName || project == null || project.Attributes["version"] == null) throw new Exception("Error: ProjectFileConvert");
-			// double.Parse uses the current culture, so a version like "1.5" may fail to parse
-			// under cultures that use a comma decimal separator.
-			_oldVersion = double.Parse(project.Attributes["version"].Value);
+			// The version is parsed with the invariant culture, so a version like "1.5" reads
+			// the same under cultures that use a comma decimal separator.
+			_oldVersion = double.Parse(project.Attributes["version"].Value, CultureInfo.InvariantCulture);
 			// File is already in the current format
 			if (_oldVersion > Global.OLD_LAST_VERSION)
 			{
