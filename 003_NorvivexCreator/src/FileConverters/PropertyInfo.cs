@@ -316,7 +316,7 @@ namespace Norvivex.Creator.FileConverters
 
             string className = xmlNode.Attributes["class"].Value;
             // Type.GetType returns null for a class name it cannot resolve. The equality checks
-            // simply fail on null, but the IsSubclassOf calls would then throw.
+            // simply fail on null, and the IsSubclassOf calls are skipped for null.
             Type type = Type.GetType(className);
             if (type == typeof(Norvivex.Creator.Nodes.ESP))
             {
@@ -334,15 +334,15 @@ namespace Norvivex.Creator.FileConverters
             {
                 node = new TechnicNodeInfo();
             }
-            else if (type.IsSubclassOf(typeof(Norvivex.Creator.Nodes.IONode)))
+            else if (type != null && type.IsSubclassOf(typeof(Norvivex.Creator.Nodes.IONode)))
             {
                 node = new IONodeInfo();
             }
-            else if (type.IsSubclassOf(typeof(Norvivex.Creator.Nodes.GPIONode)))
+            else if (type != null && type.IsSubclassOf(typeof(Norvivex.Creator.Nodes.GPIONode)))
             {
                 node = new GPIONodeInfo();
             }
-            else if (type.IsSubclassOf(typeof(Norvivex.Creator.Nodes.SerialNode)))
+            else if (type != null && type.IsSubclassOf(typeof(Norvivex.Creator.Nodes.SerialNode)))
             {
                 node = new SerialNodeInfo();
             }
@@ -427,6 +427,7 @@ namespace Norvivex.Creator.FileConverters
         protected virtual void DeserializeProperties(XmlNode xmlNode)
         {
             // A node with no "banks" element throws here, because the foreach receives null.
+            bool beforeDeserialized = false;
             foreach (XmlNode bankNode in xmlNode["banks"])
             {
                 if (bankNode.Name == "bank")
@@ -435,10 +436,13 @@ namespace Norvivex.Creator.FileConverters
 
                     if (bankNode["properties"] != null)
                     {
-                        // This runs once for each bank that has properties. AddPropertyInfoList
-                        // skips an entry only if it is the same instance, so several banks can
-                        // each add their own node id entry.
-                        this.BeforeDeserializeProperties();
+                        // This runs only for the first bank that has properties. AddPropertyInfoList
+                        // skips an entry only if it is the same instance, so it must not run again.
+                        if (!beforeDeserialized)
+                        {
+                            this.BeforeDeserializeProperties();
+                            beforeDeserialized = true;
+                        }
                         foreach (XmlNode propertyNode in bankNode["properties"])
                         {
                             if (propertyNode.Name != "property")
