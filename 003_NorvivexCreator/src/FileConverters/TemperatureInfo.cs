@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 namespace Norvivex.Creator.FileConverters
@@ -21,9 +22,9 @@ namespace Norvivex.Creator.FileConverters
 		{
 			if (xmlNode == null) return null;
 			TemperatureInfo info = new TemperatureInfo();
-			// double.Parse here is culture dependent. A missing DataValue attribute keeps the
+			// double.Parse here uses the invariant culture. A missing DataValue attribute keeps the
 			// default value.
-			if (xmlNode.Attributes["DataValue"] != null) info.Value = double.Parse(xmlNode.Attributes["DataValue"].Value);
+			if (xmlNode.Attributes["DataValue"] != null) info.Value = double.Parse(xmlNode.Attributes["DataValue"].Value, CultureInfo.InvariantCulture);
 			return info;
 		}
 		#endregion
