@@ -119,11 +119,11 @@ namespace Norvivex.Creator.Forms
         protected virtual void ui_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             // Ctrlが押されているかどうかを調べる
-            if (0 != GetAsyncKeyState((int)System.Windows.Forms.Keys.ControlKey))
+            if (0 != (GetAsyncKeyState((int)System.Windows.Forms.Keys.ControlKey) & 32768))
             {
                 // Scanned in order, and the first letter found down decides the command, so only
                 // one shortcut fires per key press.
-                string strKey = "absdefghijklmnopqrstuvwxyz";
+                string strKey = "abcdefghijklmnopqrstuvwxyz";
                 bool bFinded = false;
                 foreach (char key in strKey)
                 {
