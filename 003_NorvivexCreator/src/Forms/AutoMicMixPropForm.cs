@@ -1125,15 +1125,18 @@ namespace Norvivex.Creator.Forms
 			else
 			{
 				// go to shared settings
-				backupProps[AutoMicMix.PROP_THRESHOLD +currentChannel] = (this.Node)[AutoMicMix.PROP_THRESHOLD +currentChannel];
-				backupProps[AutoMicMix.PROP_HIGH_FREQ +currentChannel] = (this.Node)[AutoMicMix.PROP_HIGH_FREQ +currentChannel];
-				backupProps[AutoMicMix.PROP_LOW_FREQ +currentChannel] = (this.Node)[AutoMicMix.PROP_LOW_FREQ +currentChannel];
-				backupProps[AutoMicMix.PROP_RMS_AVG +currentChannel] = (this.Node)[AutoMicMix.PROP_RMS_AVG +currentChannel];
-				backupProps[AutoMicMix.PROP_DUCKER_DEPTH +currentChannel] = (this.Node)[AutoMicMix.PROP_DUCKER_DEPTH +currentChannel];
-				backupProps[AutoMicMix.PROP_GATE_DEPTH +currentChannel] = (this.Node)[AutoMicMix.PROP_GATE_DEPTH +currentChannel];
-				backupProps[AutoMicMix.PROP_ATTACK +currentChannel] = (this.Node)[AutoMicMix.PROP_ATTACK +currentChannel];
-				backupProps[AutoMicMix.PROP_HOLD +currentChannel] = (this.Node)[AutoMicMix.PROP_HOLD +currentChannel];
-				backupProps[AutoMicMix.PROP_DECAY +currentChannel] = (this.Node)[AutoMicMix.PROP_DECAY +currentChannel];
+				if (backupProps.Count == 0)
+				{
+					backupProps[AutoMicMix.PROP_THRESHOLD +currentChannel] = (this.Node)[AutoMicMix.PROP_THRESHOLD +currentChannel];
+					backupProps[AutoMicMix.PROP_HIGH_FREQ +currentChannel] = (this.Node)[AutoMicMix.PROP_HIGH_FREQ +currentChannel];
+					backupProps[AutoMicMix.PROP_LOW_FREQ +currentChannel] = (this.Node)[AutoMicMix.PROP_LOW_FREQ +currentChannel];
+					backupProps[AutoMicMix.PROP_RMS_AVG +currentChannel] = (this.Node)[AutoMicMix.PROP_RMS_AVG +currentChannel];
+					backupProps[AutoMicMix.PROP_DUCKER_DEPTH +currentChannel] = (this.Node)[AutoMicMix.PROP_DUCKER_DEPTH +currentChannel];
+					backupProps[AutoMicMix.PROP_GATE_DEPTH +currentChannel] = (this.Node)[AutoMicMix.PROP_GATE_DEPTH +currentChannel];
+					backupProps[AutoMicMix.PROP_ATTACK +currentChannel] = (this.Node)[AutoMicMix.PROP_ATTACK +currentChannel];
+					backupProps[AutoMicMix.PROP_HOLD +currentChannel] = (this.Node)[AutoMicMix.PROP_HOLD +currentChannel];
+					backupProps[AutoMicMix.PROP_DECAY +currentChannel] = (this.Node)[AutoMicMix.PROP_DECAY +currentChannel];
+				}
 
 				(this.Node)[AutoMicMix.PROP_THRESHOLD +currentChannel] = (this.Node)[AutoMicMix.PROP_THRESHOLD +selectedChannel];
 				(this.Node)[AutoMicMix.PROP_HIGH_FREQ +currentChannel] = (this.Node)[AutoMicMix.PROP_HIGH_FREQ +selectedChannel];

@@ -547,18 +547,20 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
       else
       {
         // Before copying another channel's values, this channel's own nine values are saved so
-        // that choosing this channel again can restore them. The backup is overwritten on every
-        // copy, so switching from channel 2 to channel 3 saves channel 2's values, not the
-        // original ones.
-        backupProps["threshold" + selfsIndex] = Node["threshold" + selfsIndex];
-        backupProps["hiFreq" + selfsIndex] = Node["hiFreq" + selfsIndex];
-        backupProps["lowFreq" + selfsIndex] = Node["lowFreq" + selfsIndex];
-        backupProps["rmsAvg" + selfsIndex] = Node["rmsAvg" + selfsIndex];
-        backupProps["duckerDepth" + selfsIndex] = Node["duckerDepth" + selfsIndex];
-        backupProps["gateDepth" + selfsIndex] = Node["gateDepth" + selfsIndex];
-        backupProps["attack" + selfsIndex] = Node["attack" + selfsIndex];
-        backupProps["hold" + selfsIndex] = Node["hold" + selfsIndex];
-        backupProps["decay" + selfsIndex] = Node["decay" + selfsIndex];
+        // that choosing this channel again can restore them. Only the first copy saves them, so
+        // switching from channel 2 to channel 3 keeps the original ones.
+        if (backupProps.Count == 0)
+        {
+          backupProps["threshold" + selfsIndex] = Node["threshold" + selfsIndex];
+          backupProps["hiFreq" + selfsIndex] = Node["hiFreq" + selfsIndex];
+          backupProps["lowFreq" + selfsIndex] = Node["lowFreq" + selfsIndex];
+          backupProps["rmsAvg" + selfsIndex] = Node["rmsAvg" + selfsIndex];
+          backupProps["duckerDepth" + selfsIndex] = Node["duckerDepth" + selfsIndex];
+          backupProps["gateDepth" + selfsIndex] = Node["gateDepth" + selfsIndex];
+          backupProps["attack" + selfsIndex] = Node["attack" + selfsIndex];
+          backupProps["hold" + selfsIndex] = Node["hold" + selfsIndex];
+          backupProps["decay" + selfsIndex] = Node["decay" + selfsIndex];
+        }
       
         Node["threshold" + selfsIndex] = Node["threshold" + selectedIndex];
         Node["hiFreq" + selfsIndex] = Node["hiFreq" + selectedIndex];
