@@ -995,7 +995,7 @@ namespace Norvivex.Creator.Forms
             if (args.Property.Name.Equals(DigitalStream.PROP_BIT_DEPTH)) {
                 base.OnPropertyChanged(sender, args);
                 if (IDEForm.Instance.IsOnline) {
-                    this.lblBitDepth.Text = args.Property.GetValue().ToString();
+                    this.lblBitDepth.Text = BitDepthText(args.Property.GetValue());
                     return;
                 }
             }
@@ -1111,8 +1111,22 @@ namespace Norvivex.Creator.Forms
 
         public void ChangeOnLineState(bool online) {
             if (online) {
-                lblBitDepth.Text = Node[DigitalStream.PROP_BIT_DEPTH] as string;
+                lblBitDepth.Text = BitDepthText(Node[DigitalStream.PROP_BIT_DEPTH]);
             }
+        }
+
+        private string BitDepthText(object value) {
+            string text = Convert.ToString(value);
+            if (text.Equals(DigitalStream.BitDepth.Bit16.ToString())) {
+                return "16bit";
+            }
+            if (text.Equals(DigitalStream.BitDepth.Bit20.ToString())) {
+                return "20bit";
+            }
+            if (text.Equals(DigitalStream.BitDepth.Bit24.ToString())) {
+                return "24bit";
+            }
+            return text;
         }
 
         public ListenerStream Node {
