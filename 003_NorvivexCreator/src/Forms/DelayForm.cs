@@ -27,8 +27,14 @@ namespace Norvivex.Creator.Forms
 			InitializeComponent();
 
 			InitializeGUIComponents();
-			InitTypeControls();
-			UpdateDelayTimeState();
+			bool old_freeze = DelayForm.freeze_samples;
+			DelayForm.freeze_samples = true;
+			try {
+				InitTypeControls();
+				UpdateDelayTimeState();
+			} finally {
+				DelayForm.freeze_samples = old_freeze;
+			}
 		}
 
 		private void InitTypeControls() {

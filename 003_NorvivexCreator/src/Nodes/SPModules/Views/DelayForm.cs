@@ -775,8 +775,12 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 
             // Hides the unused rows and shrinks the form first. After that, UpdateDelayTimeState
             // sets ranges and values only for rows that are still shown.
+            // Frozen meanwhile, so that the values put into the controls are not written back.
+            bool prevFreeze = _freezeSamples;
+            _freezeSamples = true;
             InitTypeControls();
             UpdateDelayTimeState();
+            _freezeSamples = prevFreeze;
 		}
 
         #region Properties
