@@ -361,10 +361,12 @@ namespace Norvivex.Creator.Forms
 
             Net.ScanInfo si = ScanIc.InternalAppScan(false, false);
 
-            // When the scan returns nothing, the grid stays empty and the Upload button keeps its
-            // previous state.
+            // When the scan returns nothing, the grid stays empty, the device list is dropped and
+            // the Upload button is disabled.
             if (si == null)
             {
+                dspList = null;
+                ButtonUpload.Enabled = false;
                 return;
             }
 
