@@ -150,6 +150,12 @@ namespace Norvivex.Creator.Forms
 			{
 				if (control is TrackBar) //CONTROL-SPECIFIC
 				{
+					PropertyConfig config = node.GetPropertyConfig(node.ActiveBankName, control.Tag.ToString());
+					if ((config != null) && (config.ValueCurve != "LOGARITHMIC"))
+					{
+						double scale = Math.Pow(10, NumberHelper.GetDecimalCount(double.Parse(config.ValueStep)));
+						return ConvertDoubletoValidString(((TrackBar)control).Value / scale);
+					}
 					return GetTrackBarValue_Ex((TrackBar)control, 0.5);
 				}
 				if (control is NumericUpDown)
@@ -175,6 +181,15 @@ namespace Norvivex.Creator.Forms
 					// The node gets a chance to normalise the value before it is turned into a
 					// slider position.
 					val = node.EvaluateValue(propName, val);
+					PropertyConfig config = node.GetPropertyConfig(node.ActiveBankName, propName);
+					if ((config != null) && (config.ValueCurve != "LOGARITHMIC"))
+					{
+						TrackBar bar = (TrackBar)control;
+						double scale = Math.Pow(10, NumberHelper.GetDecimalCount(double.Parse(config.ValueStep)));
+						int pos = (int)Math.Round(ConvertStringtoValidDouble(val.ToString()) * scale);
+						bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, pos));
+						return true;
+					}
 					//Is assuming that the propMax is never change (double)node.GetPropertyMax(node.ActiveBankName, propName)
 					SetTrackBarValue_Ex((TrackBar)control, String.Format(strDefaultCurrentFormat, val.ToString()), 12.0);
 					return true;
