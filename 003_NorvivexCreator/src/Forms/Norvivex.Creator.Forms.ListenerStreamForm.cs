@@ -536,7 +536,7 @@ namespace Norvivex.Creator.Forms
                 base.OnPropertyChanged(sender, args);
                 if (IDEForm.Instance.IsOnline)
                 {
-                    lblBitDepth.Text = args.Property.GetValue().ToString();
+                    SyncFromNodeProperty(lblBitDepth);
                 }
             }
             else if (args.Property.Name.Contains(DigitalStream.PROP_MUTE))
@@ -651,7 +651,7 @@ namespace Norvivex.Creator.Forms
         {
             if (online)
             {
-                lblBitDepth.Text = Node[DigitalStream.PROP_BIT_DEPTH] as string;
+                SyncFromNodeProperty(lblBitDepth);
             }
         }
 
