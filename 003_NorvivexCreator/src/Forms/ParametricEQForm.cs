@@ -2481,7 +2481,11 @@ namespace Norvivex.Creator.Forms
             // advances each time this happens.
             if (comboBoxSnapshots.Items.Contains(itemName) || itemName.Length < 1)
             {
-                itemName = "Snapshot " + _snapshotNameMaxIndexForDefault++;
+                do
+                {
+                    itemName = "Snapshot " + _snapshotNameMaxIndexForDefault++;
+                }
+                while (comboBoxSnapshots.Items.Contains(itemName));
             }
 
             // The snapshot is stored on the node before it is added to the list, so the list only

@@ -138,8 +138,8 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		}
 
 		/// <summary>
-		/// An empty or already-used name is replaced with "Snapshot N", and N increases on each
-		/// use. The new entry is then selected.
+		/// An empty or already-used name is replaced with "Snapshot N", and N increases until the
+		/// name is not in the list. The new entry is then selected.
 		/// </summary>
 		private void SnapshotStoreClick(object sender, EventArgs args)
 		{
@@ -147,7 +147,11 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			comboBoxSnapshots.BeginUpdate();
 			if (comboBoxSnapshots.Items.Contains(text) || text.Length < 1)
 			{
-				text = "Snapshot " + _snapshotNameMaxIndexForDefault++;
+				do
+				{
+					text = "Snapshot " + _snapshotNameMaxIndexForDefault++;
+				}
+				while (comboBoxSnapshots.Items.Contains(text));
 			}
 			Node.StoreSnapshot(text);
 			comboBoxSnapshots.Items.Add(text);
