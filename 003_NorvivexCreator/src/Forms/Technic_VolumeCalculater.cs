@@ -82,6 +82,7 @@ namespace Norvivex.Creator.Forms
                     m_dMin = Round05(m_dMax - ((dGap - 1) * m_dStep));
 
                 dGap = m_dVolumeMax - m_dVolumeMin;
+                iCount = (int)((m_dMax - m_dMin) / m_dStep);
                 m_dVolumeStep = dGap / iCount;
             }
 
