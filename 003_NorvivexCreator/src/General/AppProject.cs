@@ -501,11 +501,11 @@ namespace Norvivex.Creator.General
 			}
 			public double Inc()
 			{
-				return SetTemperature((m_dTemperature + m_dStep));
+				return SetTemperature((GetTemperature() + m_dStep));
 			}
 			public double Dec()
 			{
-				return SetTemperature((m_dTemperature - m_dStep));
+				return SetTemperature((GetTemperature() - m_dStep));
 			}
 
 
@@ -1413,7 +1413,7 @@ if(bSearched == false){
 				/// Compares element by element at the same positions. Strings compare by text. A
 				/// double is also accepted against a value whose text parses to the same double.
 				/// Ints compare by value, and nested bottles compare through IsEqual. Anything else
-				/// compares by reference.
+				/// compares with object.Equals.
 				/// </summary>
 				public bool CompArrayToArray(ref ArrayList ArrayA, ref ArrayList ArrayB)
 				{
@@ -1449,7 +1449,7 @@ if(bSearched == false){
 								return false;
 							}
 						}else{
-							if(ArrayA[iCount] != ArrayB[iCount]){
+							if(object.Equals(ArrayA[iCount], ArrayB[iCount]) == false){
 								return false;
 							}
 						}
@@ -1789,11 +1789,11 @@ if(bSearched == false){
 
 		#region swap preset
 		/// <summary>
-		/// iPresetIndex is checked at that position but used 1-based below.
+		/// iPresetIndex is 1-based.
 		/// </summary>
 		public void SwapPresetNode(AbstractNode ANodeSos, AbstractNode ANodeDis, int iPresetIndex)
 		{
-			if(presets[iPresetIndex] != null){
+			if(presets[iPresetIndex-1] != null){
 				((Preset)presets[iPresetIndex-1]).SingleDelete(ANodeSos);
 				((Preset)presets[iPresetIndex-1]).SingleAdd(ANodeDis, true);
 			}
@@ -2170,8 +2170,8 @@ if(bSearched == false){
 			}
 
             /// <summary>
-            /// First slot whose group has no nodes, or -1 when there is none. Every slot up to
-            /// Count must hold a group.
+            /// First slot whose group has no nodes, or -1 when there is none. Empty slots are
+            /// skipped.
             /// </summary>
             public int NextIndex
             {
@@ -2180,7 +2180,7 @@ if(bSearched == false){
                   int n = contents.Count;
                   for(int i = 0; i < n; i++)
                   {
-					if(this[i].Nodes.Length == 0){
+					if(this[i] != null && this[i].Nodes.Length == 0){
 						return i;
 					}
                   }
@@ -2965,15 +2965,14 @@ if(bSearched == false){
 
 
 		/// <summary>
-		/// pIndex is a slot position, and ArrayList.Remove compares against elements rather than
-		/// positions.
+		/// pIndex is a slot position. The slot is emptied and stays in the list.
 		/// </summary>
 		public void RemovePreset(int pIndex)
 		{
 			if (this.PresetCleared != null)
 				this.PresetCleared((Preset)presets[pIndex], new PresetEventArgs(PresetEventType.CLEAR_PRESET));
 
-			presets.Remove(pIndex);
+			presets[pIndex] = null;
 		}
 
 		public void RemovePset(int pIndex)
