@@ -147,13 +147,13 @@ namespace Norvivex.Creator.General
 
                     try
                     {
-                        // A failed open is only logged; dumping then runs on whatever project is
-                        // loaded.
+                        // A failed open is logged and the file is skipped without dumping.
                         IDEForm.Instance.DoFileOpen(fileName);
                     }
                     catch (Exception e)
                     {
                         ApplicationLog.Error(e);
+                        continue;
                     }
 
                     // dirName still ends in ".csp"; dumpNetLists strips it to form the output
