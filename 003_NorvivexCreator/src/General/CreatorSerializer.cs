@@ -237,7 +237,17 @@ namespace Norvivex.Creator.General
 			if(type == null)
 				return null;
 			reader.Read();
-			return TypeDescriptor.GetConverter(Type.GetType(type)).ConvertFromString(reader.Value);
+			Type t = Type.GetType(type);
+			if(t == null)
+			{
+				foreach(Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					t = asm.GetType(type);
+					if(t != null)
+						break;
+				}
+			}
+			return TypeDescriptor.GetConverter(t).ConvertFromString(reader.Value);
 		}
 
 		public void WriteReference(XmlTextWriter writer, string ename, object reference)
