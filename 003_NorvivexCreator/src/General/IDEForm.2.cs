@@ -137,7 +137,48 @@ namespace Norvivex.Creator.General
                 return;
             }
 
+            if (MacToDeviceTable != null)
+            {
+                MacToDeviceTable.Clear();
+            }
+
+            this.prevDeserializeNode = null;
+            bypassArrayInit = true;
             DoFileOpen(menuPath);
+
+            if (ProjectParamSets.Count == 0)
+            {
+                ProjectParamSets.Initialize(ProjectConfiguration.ParameterSetInfo);
+            }
+
+            if (ProjectGroups.Count == 0)
+            {
+                ProjectGroups.Initialize(ProjectConfiguration.GroupInfo);
+            }
+
+            if (RCProjectGroups.Count == 0)
+            {
+                RCProjectGroups.Initialize(ProjectConfiguration.RCGroupInfo);
+            }
+
+            if (ProjectTimers.Count == 0)
+            {
+                ProjectTimers.Initialize(ProjectConfiguration.TimerInfo);
+            }
+
+            if (0 >= ProjectPanelLists.Count)
+            {
+                ProjectPanelLists.Initialize(ProjectConfiguration.PanelListInfo);
+            }
+
+            bypassArrayInit = false;
+
+            this.tabControlMain.BackColor = SystemColors.ControlDarkDark;
+            this.tabControlMain.Invalidate();
+
+            DanteNetworkMngr.RefillDanteQueue();
+
+            UpdateDomainFilter();
         }
 
         private void ViewMenuPopup(System.Object sender, System.EventArgs args)
@@ -274,13 +315,13 @@ namespace Norvivex.Creator.General
                 else
                 {
                     // Any other entry's Tag is a domain UUID, which is compared with the device's
-                    // current domain. A node whose CurrentDanteDomainUuid is null would throw on
-                    // this Equals call.
+                    // current domain. A node whose CurrentDanteDomainUuid is null does not match
+                    // any domain entry.
                     GetAbstractNodes<NetworkDevice>().Where(nd => nd is NetworkNode || nd is SmartNode).ToList().ForEach(targetNode => {
                         var netNode = targetNode as NetworkNode;
                         var smartNode = targetNode as SmartNode;
-                        if ((netNode != null && netNode.CurrentDanteDomainUuid.Equals(((MenuItemEx)checkedInfo).Tag))
-                            || (smartNode != null && smartNode.CurrentDanteDomainUuid.Equals(((MenuItemEx)checkedInfo).Tag)))
+                        if ((netNode != null && netNode.CurrentDanteDomainUuid != null && netNode.CurrentDanteDomainUuid.Equals(((MenuItemEx)checkedInfo).Tag))
+                            || (smartNode != null && smartNode.CurrentDanteDomainUuid != null && smartNode.CurrentDanteDomainUuid.Equals(((MenuItemEx)checkedInfo).Tag)))
                         {
                             SetVisible(targetNode, ((MenuItemEx)checkedInfo).Checked);
                         }
