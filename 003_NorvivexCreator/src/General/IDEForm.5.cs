@@ -628,7 +628,7 @@ namespace Norvivex.Creator.General
             // the end for the first item smaller than the new value and inserts just after it. For
             // example, with 50%, 75%, 100%, 150% and a value of 120%, the scan stops at 100%
             // (index 2) and inserts at 3. If every item is larger, the loop ends at -1 and the
-            // final decrement leaves num5 at -1, which is then passed to Insert.
+            // value is inserted at index 0.
             if (!((IList)this._zoomValList).Contains(currentZoom))
 			{
                 int num5 = _comboBoxZoom.Items.Count - 1;
@@ -643,7 +643,7 @@ namespace Norvivex.Creator.General
 						break;
 					}
 				}
-                _comboBoxZoom.Items.Insert(num5, currentZoom);
+                _comboBoxZoom.Items.Insert(Math.Max(num5, 0), currentZoom);
                 if (!string.Equals(this._comboBoxZoom.Text, currentZoom))
 				{
 					// Setting Text can raise change events, so zoomInProgress is held around the
