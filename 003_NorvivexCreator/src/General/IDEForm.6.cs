@@ -49,8 +49,7 @@ namespace Norvivex.Creator.General
         /// </summary>
         private bool IncludesNonRectangle(XmlNode xmlNode)
         {
-            // The flag is reset at the end only when the scan finds nothing; the early true return
-            // leaves it set, so callers that rely on it must account for that path.
+            // The flag is reset before every return, whether or not the scan finds a node.
             ProjectFileDeserializer.IsDeserializing = true;
 
             if (xmlNode["Nodes"] != null)
@@ -74,9 +73,14 @@ namespace Norvivex.Creator.General
                         ProjectFileDeserializer.GetTypeAndPortCount(subNode,
                             out crrType, out crrLeftPortCount, out crrRightPortCount);
 
-                        // Fetches the registered node info, which is changed in place below and
-                        // only then cloned, so the property values set here reach the clone.
+                        // Fetches the registered node info and clones it first, so the property
+                        // values set below change only the clone.
                         clonedInfo = ProjectConfiguration.NodesInfo.GetNodeInfo(qualifiedName, 0);
+                        clonedInfo = clonedInfo.Clone(clonedInfo.LeftPortInfo != null ? clonedInfo.LeftPortInfo.Count : 0
+                            , clonedInfo.RightPortInfo != null ? clonedInfo.RightPortInfo.Count : 0
+                            , clonedInfo.TopPortInfo != null ? clonedInfo.TopPortInfo.Count : 0
+                            , clonedInfo.BottomPortInfo != null ? clonedInfo.BottomPortInfo.Count : 0);
+                        clonedInfo.NodePropertyInfoList = clonedInfo.NodePropertyInfoList.Select(item => item.Clone()).ToList();
 
                         if (subNode["Properties"] != null)
                         {
@@ -249,6 +253,7 @@ namespace Norvivex.Creator.General
                                 }
                                 if (!crrNode.CanRestoreLayout(reboundList))
                                 {
+                                    ProjectFileDeserializer.IsDeserializing = false;
                                     return true;
                                 }
                             }
