@@ -69,12 +69,17 @@ namespace Norvivex.Creator.General
             continue;
           }
 
-          esp.Connect();
-          var creatorInfo = esp.ReceiveCreatorInfo();
-          // The label is replaced only when the device returns a name. Otherwise it keeps its
-          // existing label.
-          if ( creatorInfo != null && creatorInfo.ESPName != null ) {
-            esp.LabelString = creatorInfo.ESPName;
+          try {
+            esp.Connect();
+            var creatorInfo = esp.ReceiveCreatorInfo();
+            // The label is replaced only when the device returns a name. Otherwise it keeps its
+            // existing label.
+            if ( creatorInfo != null && creatorInfo.ESPName != null ) {
+              esp.LabelString = creatorInfo.ESPName;
+            }
+          }
+          catch ( Exception e ) {
+            ApplicationLog.Error( e );
           }
           esp.Disconnect();
         }
@@ -88,10 +93,15 @@ namespace Norvivex.Creator.General
           }
 
           if ( device.IsPowerShareX == false ) {
-            device.Connect();
-            ESPCreatorInfo creatorInfo = device.ReceiveCreatorInfo();
-            if ( creatorInfo != null && creatorInfo.ESPName != null ) {
-              device.LabelString = creatorInfo.ESPName;
+            try {
+              device.Connect();
+              ESPCreatorInfo creatorInfo = device.ReceiveCreatorInfo();
+              if ( creatorInfo != null && creatorInfo.ESPName != null ) {
+                device.LabelString = creatorInfo.ESPName;
+              }
+            }
+            catch ( Exception e ) {
+              ApplicationLog.Error( e );
             }
             device.Disconnect();
           }
