@@ -291,6 +291,7 @@ namespace Norvivex.Creator.General {
             clone.supportsAfterNodeSelect = this.supportsAfterNodeSelect;
             clone.supportsContextMenu = this.supportsContextMenu;
             clone.supportsDelete = this.supportsDelete;
+            clone.supportsDoubleClick = this.supportsDoubleClick;
             clone.supportsDrag = this.supportsDrag;
             clone.supportsDrop = this.supportsDrop;
             clone.supportsOpen = this.supportsOpen;
