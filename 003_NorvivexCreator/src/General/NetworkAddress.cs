@@ -216,9 +216,12 @@ namespace Norvivex.Creator.General
                     this.SubnetIndex = subnetIndex;
                 }
 
-                // Through the GatewayAddress setter, so the prefix value passes the format and
+                // Through the GatewayAddress setter, so the computed gateway passes the format and
                 // subnet-range checks before it is stored.
-                this.GatewayAddress = p;
+                this.GatewayAddress = GatewayManager.Instance.GetGatewayAddress(
+                    this.gatewayMask,
+                    this.networkAddressPrefix,
+                    this.subnetIndex);
             }
         }
 
