@@ -185,9 +185,17 @@ namespace Norvivex.Creator.General
                 // use old file as template
                 var doc = new XmlDocument();
                 // The old file is loaded only to reuse its encoding. If it cannot be loaded,
-                // nothing is written.
-                doc.Load(Global.PROG_DATA_DEVICE_NETWORK_SETTINGS_LOG_FILE);
-                var locale = Utility.GetEncoding(doc);
+                // UTF-8 is used.
+                System.Text.Encoding locale = System.Text.Encoding.UTF8;
+                try
+                {
+                    doc.Load(Global.PROG_DATA_DEVICE_NETWORK_SETTINGS_LOG_FILE);
+                    locale = Utility.GetEncoding(doc);
+                }
+                catch (Exception loadEx)
+                {
+                    ApplicationLog.Error(loadEx);
+                }
 
                 // Emptied, so the doc.WriteTo call below adds nothing to the output.
                 doc.RemoveAll();
