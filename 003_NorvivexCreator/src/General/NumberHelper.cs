@@ -24,11 +24,11 @@ namespace Norvivex.Creator.General
 			
 			// 去掉小数点后的所有"0"。
 			while(s.EndsWith("0"))
-				s.Remove(s.Length - 1 , 1);
+				s = s.Remove(s.Length - 1 , 1);
 
 			// 去掉小数点。
 			if(s.EndsWith("."))
-				s.Remove(s.Length - 1 , 1);
+				s = s.Remove(s.Length - 1 , 1);
 
 			// 全部被处理掉了，则表示输入值为整数，返回0。
 			if(s.Trim().Length == 0)
@@ -49,7 +49,7 @@ namespace Norvivex.Creator.General
 			double tmp = input;
 			while(true)
 			{
-				double df = ((int)tmp) - tmp;
+				double df = Math.Truncate(tmp) - tmp;
 				if(df == 0)
 					return cnt;
 				cnt++;
