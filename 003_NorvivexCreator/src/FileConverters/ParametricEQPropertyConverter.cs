@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Norvivex.Creator.FileConverters
@@ -67,11 +68,11 @@ namespace Norvivex.Creator.FileConverters
 				int index = int.Parse ( info.OrgName.Replace ( "Band ", "" ).Replace ( " BW", "" ) );
 				if ( CheckTypeNumber ( info.TypeNumber, index ) == false ) {return null;}
 				info.Name = Nodes.ParametricEQ.PROP_BW + index.ToString();
-				// double.Parse uses the current culture. A malformed value throws instead of
+				// double.Parse uses the invariant culture. A malformed value throws instead of
 				// returning null.
-				double val = double.Parse ( info.OrgValue );
+				double val = double.Parse ( info.OrgValue, CultureInfo.InvariantCulture );
 				// Keeps three decimals, so 1.23456 becomes "1.235".
-				info.Value = Math.Round ( val, 3 ).ToString();
+				info.Value = Math.Round ( val, 3 ).ToString ( CultureInfo.InvariantCulture );
 				return info;
 			}
 			if ( Regex.IsMatch ( info.OrgName, "^Band [0-9]+ Q/Width$" ) ) 
@@ -79,8 +80,8 @@ namespace Norvivex.Creator.FileConverters
 				int index = int.Parse ( info.OrgName.Replace ( "Band ", "" ).Replace ( " Q/Width", "" ) );
 				if ( CheckTypeNumber ( info.TypeNumber, index ) == false ) {return null;}
 				info.Name = Nodes.ParametricEQ.PROP_QW + index.ToString();
-				double val = double.Parse ( info.OrgValue );
-				info.Value = Math.Round ( val, 3 ).ToString();
+				double val = double.Parse ( info.OrgValue, CultureInfo.InvariantCulture );
+				info.Value = Math.Round ( val, 3 ).ToString ( CultureInfo.InvariantCulture );
 				return info;
 			}
 			if ( Regex.IsMatch ( info.OrgName, "^Band [0-9]+ Gain$" ) ) 

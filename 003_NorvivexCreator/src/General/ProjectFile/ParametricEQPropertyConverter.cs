@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
 
@@ -59,10 +60,10 @@ namespace Norvivex.Creator.General.ProjectFile {
                     return null;
                 }
                 info.Name = "BW" + propIndex;
-                // Parse uses the current culture, so the decimal separator must match that
-                // culture. A value such as "0.70711" is rounded to "0.707".
-                double dValue = Double.Parse(info.OrgValue);
-                info.Value = Math.Round(dValue, 3).ToString();
+                // Parse uses the invariant culture, so the decimal separator is a point. A value
+                // such as "0.70711" is rounded to "0.707".
+                double dValue = Double.Parse(info.OrgValue, CultureInfo.InvariantCulture);
+                info.Value = Math.Round(dValue, 3).ToString(CultureInfo.InvariantCulture);
             }
             else if (Regex.IsMatch(info.OrgName, @"^Band [0-9]+ Q/Width$")) {
                 var propIndex = Int32.Parse(info.OrgName.Replace("Band ", "").Replace(" Q/Width", ""));
@@ -70,8 +71,8 @@ namespace Norvivex.Creator.General.ProjectFile {
                     return null;
                 }
                 info.Name = "QBW" + propIndex;
-                double dValue = Double.Parse(info.OrgValue);
-                info.Value = Math.Round(dValue, 3).ToString();
+                double dValue = Double.Parse(info.OrgValue, CultureInfo.InvariantCulture);
+                info.Value = Math.Round(dValue, 3).ToString(CultureInfo.InvariantCulture);
             }
             else if (Regex.IsMatch(info.OrgName, @"^Band [0-9]+ Gain$")) {
                 var propIndex = Int32.Parse(info.OrgName.Replace("Band ", "").Replace(" Gain", ""));
