@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -66,7 +67,7 @@ namespace Norvivex.Creator.General.ProjectFile
 
             // The version attribute is parsed as a double, so "1.002" compares numerically against
             // the threshold below.
-            LoadingOldVersion = double.Parse(xmlMainNode.Attributes["version"].Value);
+            LoadingOldVersion = double.Parse(xmlMainNode.Attributes["version"].Value, CultureInfo.InvariantCulture);
             // Files newer than 1.002 are already in the current layout and are copied byte for
             // byte. LoadingOldVersion still records their version for callers.
             if (LoadingOldVersion > 1.002)
