@@ -31,7 +31,10 @@ internal static partial class ProjectFileDeserializer
 		string gatewayAddress = "192.168.0.1";
 		if (gatewayMaskNode != null)
 		{
-			int.TryParse(gatewayMaskNode.InnerText, out gatewayMask);
+			if (int.TryParse(gatewayMaskNode.InnerText, out int parsedGatewayMask))
+			{
+				gatewayMask = parsedGatewayMask;
+			}
 		}
 		if (networkAddressPrefixNode != null)
 		{
