@@ -152,9 +152,23 @@ namespace Norvivex.Creator.General.ProjectFile
                     continue;
                 }
 
-                // Only the first element of a run picks the owner. Later elements are counted
-                // against that ESP even if their espNodeID differs, until a Node without espNodeID
-                // is met.
+                // An element whose espNodeID differs from the current owner ends the run, and the
+                // collected ports are flushed to that owner before a new owner is picked.
+                if (espNetNode != null && espNetNode.NodeID != n.Attributes["espNodeID"].Value)
+                {
+                    if (dns.Count > 0 || dnp.Count > 0)
+                    {
+                        Console.WriteLine($"On Deserialize - Inferno: {espNetNode.LabelString}");
+                        Console.WriteLine($"\tFound ({dns.Count}) Dante Rx and ({dnp.Count}) Dante Tx blocks");
+                        espNetNode.AugmentPorts(dns, dnp);
+                    }
+
+                    dns.Clear();
+                    dnp.Clear();
+                    espNetNode = null;
+                }
+
+                // The first element of a run picks the owner.
                 if (espNetNode == null)
                 {
                     string espNodeId = n.Attributes["espNodeID"].Value;
