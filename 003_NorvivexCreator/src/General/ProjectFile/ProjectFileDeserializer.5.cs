@@ -99,9 +99,14 @@ namespace Norvivex.Creator.General.ProjectFile
                     // the directOuts property.
                     if (type == 1) //AMM 500_NoLeft_35input
                     {
-                        // This edits the NodeInfo returned by the configuration before it is
-                        // cloned below, so the template must contain a directOuts entry, or Find
-                        // returns null and this throws.
+                        // This edits a copy of the NodeInfo returned by the configuration, so the
+                        // template must contain a directOuts entry, or Find returns null and this
+                        // throws.
+                        nodeInfo = nodeInfo.Clone(nodeInfo.LeftPortInfo != null ? nodeInfo.LeftPortInfo.Count : 0,
+                            nodeInfo.RightPortInfo != null ? nodeInfo.RightPortInfo.Count : 0,
+                            nodeInfo.TopPortInfo != null ? nodeInfo.TopPortInfo.Count : 0,
+                            nodeInfo.BottomPortInfo != null ? nodeInfo.BottomPortInfo.Count : 0);
+                        nodeInfo.NodePropertyInfoList = nodeInfo.NodePropertyInfoList.Select(item => item.Clone()).ToList();
                         nodeInfo.NodePropertyInfoList.Find((item) => item.Name.Equals("directOuts")).Value = true;
                     }
                 }
@@ -111,9 +116,14 @@ namespace Norvivex.Creator.General.ProjectFile
                     nodeInfo = Project.ProjectConfiguration.NodesInfo.GetNodeInfo(className, 0);
                     if (xmlNode["Properties"] != null)
                     {
-                        // The saved CRR values are copied into the template before the node is
-                        // created, so the node is built from them. Each listed name must exist in
-                        // NodePropertyInfoList, or the assignment throws.
+                        // The saved CRR values are copied into a copy of the template before the
+                        // node is created, so the node is built from them. Each listed name must
+                        // exist in NodePropertyInfoList, or the assignment throws.
+                        nodeInfo = nodeInfo.Clone(nodeInfo.LeftPortInfo != null ? nodeInfo.LeftPortInfo.Count : 0,
+                            nodeInfo.RightPortInfo != null ? nodeInfo.RightPortInfo.Count : 0,
+                            nodeInfo.TopPortInfo != null ? nodeInfo.TopPortInfo.Count : 0,
+                            nodeInfo.BottomPortInfo != null ? nodeInfo.BottomPortInfo.Count : 0);
+                        nodeInfo.NodePropertyInfoList = nodeInfo.NodePropertyInfoList.Select(item => item.Clone()).ToList();
                         foreach (XmlNode nodeChild in xmlNode["Properties"].Cast<XmlNode>().Where(subNode => subNode.Name == "Property"))
                         {
                             var key = nodeChild.Attributes["name"].Value;
