@@ -495,7 +495,10 @@ namespace Norvivex.Creator.General.ProjectFile
                                         if (rProp != null && remoteProp != null)
                                         {
                                             //set value
-                                            remoteProp.SetValue(rProp.Converter.ConvertFromString(targetValue));
+                                            if (rProp.Converter != null)
+                                            {
+                                                remoteProp.SetValue(rProp.Converter.ConvertFromString(targetValue));
+                                            }
 
                                             //create snapshot remote
                                             SnapshotRemoteProperty snapshotRemoteProp = SnapshotRemoteProperty.CreateInstance(remoteProp);
@@ -601,12 +604,14 @@ namespace Norvivex.Creator.General.ProjectFile
                                     CreatorProperty rProp = objTarget.GetProperty(targetProp);
 
                                     RemoteProperty remoteProp = RemoteProperty.CreateInstance(target, rProp as NodeProperty, sLinkType);
+                                    if (rProp != null && remoteProp != null)
+                                    {
+                                        remoteProp.SetValue(rProp.Converter.ConvertFromString(targetValue));
 
-                                    remoteProp.SetValue(rProp.Converter.ConvertFromString(targetValue));
-
-                                    //create db snapshot remote
-                                    SnapshotRemoteProperty dbSnapshotRemoteProp = SnapshotRemoteProperty.CreateInstance(remoteProp);
-                                    (srcPanelObj as ParameterSet).AddSnapshotRemoteGroup(target, dbSnapshotRemoteProp);
+                                        //create db snapshot remote
+                                        SnapshotRemoteProperty dbSnapshotRemoteProp = SnapshotRemoteProperty.CreateInstance(remoteProp);
+                                        (srcPanelObj as ParameterSet).AddSnapshotRemoteGroup(target, dbSnapshotRemoteProp);
+                                    }
                                 }
                             }
                         }
