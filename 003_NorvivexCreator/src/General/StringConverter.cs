@@ -167,6 +167,8 @@ namespace Norvivex.Creator.General
 				{
 					case '\\': 
 						value += asciiStr[i]; 
+						if (i + 2 >= asciiStr.Length)
+							break;
 						value += 'x'; 
 						value += asciiStr[++i]; 
 						value += asciiStr[++i]; 
