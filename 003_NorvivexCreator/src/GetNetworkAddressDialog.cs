@@ -197,7 +197,7 @@ namespace Norvivex.Creator
             // GetNetworkAddressDialog
             // 
             AutoScaleBaseSize = new Size(6, 14);
-            CancelButton = buttonOK;
+            CancelButton = buttonCancel;
             CausesValidation = false;
             ClientSize = new Size(294, 123);
             ControlBox = false;
