@@ -649,7 +649,7 @@ namespace Norvivex.Creator.Groups
 			// A group with no members cannot be dragged.
 			if (result == null || GetLinkOwners().Length < 1)
 			{
-				result.SupportsDrag = false;
+				if (result != null) result.SupportsDrag = false;
 				return result;
 			}
 			if (GroupBaseNode != null && IsLevelNode(GroupBaseNode))
@@ -751,7 +751,7 @@ namespace Norvivex.Creator.Groups
 			}
 			if (IsLevelNode(anode))
 			{
-				PropertyModel[] links = GetLinksOf((ManagedObject)remoteHandler);
+				PropertyModel[] links = GetLinksOf(anode);
 
 				foreach (PropertyModel link in links)
 				{
@@ -1454,7 +1454,7 @@ namespace Norvivex.Creator.Groups
 				}
 				foreach(int nHashValue in htespnode.Values)
 				{
-					str += SerializeForNetListIOSlot(aIoNodelist[nHashValue]);
+					str += (str.Length > 0 ? "," : "") + SerializeForNetListIOSlot(aIoNodelist[nHashValue]);
 					if(str.Length == 0 )
 						return null;
 					if ( str.EndsWith(","))
@@ -1687,13 +1687,13 @@ namespace Norvivex.Creator.Groups
 		}
 
 		/// <summary>
-		/// Reads max, min and grouping type from the last {...} in the line; each must parse as an
+		/// Reads max, min and grouping type from the {...} before the last one in the line; each must parse as an
 		/// integer.
 		/// </summary>
 		protected void DeserializeProp(string line)
 		{
-			int propindex = line.LastIndexOf("{") + 1;
-			int length = line.LastIndexOf("}");
+			int propindex = line.LastIndexOf("{", line.LastIndexOf("{") - 1) + 1;
+			int length = line.IndexOf("}", propindex);
 			if( propindex > length) return;
 			char[] splitter = {','};
 			string str = line.Substring(propindex , length-propindex);
