@@ -1,6 +1,7 @@
 #region Using directives
 
 using System.Drawing;
+using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Norvivex.Creator.General;
@@ -203,7 +204,20 @@ namespace Norvivex.Creator.Groups
 		private void RemoveNodeToTreeView (AbstractNode anode)
 		{
 		    if (anode.ParentESP == null)
+		    {
+				if (anode is ESP)
+				{
+					ArrayList entries = new ArrayList();
+					foreach (ManagedTreeNode entry in TreeView.Nodes)
+					{
+						if (entry.OwnerObject is AbstractNode && (object)((AbstractNode)entry.OwnerObject).ParentESP == (object)anode)
+							entries.Add(entry);
+					}
+					foreach (ManagedTreeNode entry in entries)
+						TreeView.Nodes.Remove(entry);
+				}
 				return;
+		    }
 				
 			// Throws when the node has no entry; OnNodeRemoved catches this and closes the dialog.
 			ManagedTreeNode node = TreeView.FindSubNode(anode);
