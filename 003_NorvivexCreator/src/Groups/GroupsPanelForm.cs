@@ -42,8 +42,17 @@ namespace Norvivex.Creator.Groups {
             base.Dispose( disposing );
         }
 
+        protected override void OnFormClosing(FormClosingEventArgs e) {
+            base.OnFormClosing(e);
+            if (!e.Cancel && e.CloseReason == CloseReason.UserClosing) {
+                e.Cancel = true;
+                this.Hide();
+            }
+        }
+
         protected override void OnClosed(EventArgs e) {
             this.Hide();
+            base.OnClosed(e);
         }
 
         #region " Windows Form Designer generated code "
@@ -517,10 +526,11 @@ namespace Norvivex.Creator.Groups {
             }
             int prevSelectedIndex = group.Index -1;
             tabControl1.SelectedIndex = prevSelectedIndex;
-            // The name dialog is created once, bound to the first group renamed, and then reused.
-            if (setNameForm == null) {
-                setNameForm = new View.SetNameForm(group);
+            // The name dialog is created anew for each rename, bound to the group being renamed.
+            if (setNameForm != null) {
+                setNameForm.Dispose();
             }
+            setNameForm = new View.SetNameForm(group);
             setNameForm.ShowDialog(General.IDEForm.App);
         }
 
