@@ -749,6 +749,8 @@ namespace Norvivex.Creator.Net.Dante
                     // taken here is discarded, since GetCmd has already dequeued it.
                     if (Global.DanteDllInit && !cmd.ToString().Equals(string.Empty))
                     {
+                        try
+                        {
                         string cmdData = cmd.Data;
 
                         #region Switch
@@ -989,6 +991,11 @@ namespace Norvivex.Creator.Net.Dante
                                 break;
                         }
                         #endregion
+                        }
+                        catch (Exception ex)
+                        {
+                            ApplicationLog.Error(ex);
+                        }
                     }
                     #region Monitor Data
                     // touch the data packet in the DLL 
@@ -2997,7 +3004,10 @@ namespace Norvivex.Creator.Net.Dante
 
                 // Commands are only queued here. The listener thread executes them later, so
                 // callers get no result back from these methods.
-                MessageQueue.Enqueue(dc);
+                lock (MessageQueue)
+                {
+                    MessageQueue.Enqueue(dc);
+                }
             }
             catch (Exception ex)
             {
@@ -3199,7 +3209,10 @@ namespace Norvivex.Creator.Net.Dante
 
             // New commands from QueueCmd are sorted only after any re-dispatch. That way they are
             // judged against the current UI selection.
-            DispatchCmdsToPriorityQueues(MessageQueue);
+            lock (MessageQueue)
+            {
+                DispatchCmdsToPriorityQueues(MessageQueue);
+            }
             FilterRepeatedCmds(ref highPriorityMessageQueue, ref removeRepeatedCmdsInHighPriorityQueue);
             FilterRepeatedCmds(ref lowPriorityMessageQueue, ref removeRepeatedCmdsInLowPriorityQueue);
 
@@ -3505,8 +3518,11 @@ namespace Norvivex.Creator.Net.Dante
                 // The current name is read first so that the old label can be deleted before the
                 // new one is set. chNum is 1-based, so chNames[chNum - 1] is that channel's entry.
                 string[] chNames = channelList.ToString().Split(RecordSeparator);
-                string fullChName = chNames[chNum - 1];
-                NORVIVEX_DANTE_DeleteTxChannelLabel(deviceName, chNum - 1, new StringBuilder(fullChName));
+                if (chNum >= 1 && chNum <= chNames.Length)
+                {
+                    string fullChName = chNames[chNum - 1];
+                    NORVIVEX_DANTE_DeleteTxChannelLabel(deviceName, chNum - 1, new StringBuilder(fullChName));
+                }
                 NORVIVEX_DANTE_SetTxChannelLabel(deviceName, chNum - 1, newChLabel);
             }
         }
