@@ -162,8 +162,7 @@ namespace Norvivex.Creator.Net.Dante.Viewmodels
             //Populate all default values
             for (int i = 0; i < SubscriptionInfo.Length; i++)
             {
-                // With no UsedDanteChannels the slots stay null, and SetAssignedChannels would
-                // then throw on them.
+                // With no UsedDanteChannels every slot is filled as an unused channel.
                 if (dspNode.UsedDanteChannels != null)
                 {
                     ESP.DanteSubInfo subInfo = (dspNode.UsedDanteChannels[i]);
@@ -172,6 +171,10 @@ namespace Norvivex.Creator.Net.Dante.Viewmodels
                     string labelString = "Channel " + (i + 1);
 
                     SubscriptionInfo[i] = new DanteSubscriptionInfo(subName, (i + 1), labelString);
+                }
+                else
+                {
+                    SubscriptionInfo[i] = new DanteSubscriptionInfo(UnusedChannelLabel, (i + 1), "Channel " + (i + 1));
                 }
             }
         }
