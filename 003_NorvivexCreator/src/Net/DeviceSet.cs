@@ -100,7 +100,7 @@ namespace Norvivex.Creator.Net
                 // A blank version becomes 0.0, so it is always below the compatible version and
                 // the device is marked out of date. A version double.Parse cannot read is logged
                 // and the device is not marked.
-                double curfirmVersion = string.IsNullOrWhiteSpace( firmVersion ) ? 0.0 : double.Parse( firmVersion );
+                double curfirmVersion = string.IsNullOrWhiteSpace( firmVersion ) ? 0.0 : double.Parse( firmVersion.Replace( "v", "" ) );
 
                 if ( curfirmVersion < IDEForm.Instance.ProjectConfiguration.ApplicationInfo.Compatible<T>() )
                 {
@@ -179,7 +179,7 @@ namespace Norvivex.Creator.Net
             {
                 // On reconnect the existing project node with the scanned MAC is reused instead of
                 // creating one, and it is neither repositioned nor given a new IP.
-                device = IDEForm.Instance.GetAbstractNodes<NetworkNode>().FirstOrDefault( node => node.MacAddress.Equals( newHardware.MacAddress ) ) as T;
+                device = IDEForm.Instance.GetAbstractNodes<NetworkNode>().FirstOrDefault( node => node.MacAddress != null && node.MacAddress.Equals( newHardware.MacAddress ) ) as T;
                 shouldContinue = false;
             }
             else
@@ -315,9 +315,19 @@ namespace Norvivex.Creator.Net
                     {
                         OutOfDate.Add( device );
                     }
-                    else if ( double.Parse( result.BuildVersion.Replace( "v", "" ) ) < IDEForm.Instance.ProjectConfiguration.ApplicationInfo.Compatible<T>() )
+                    else
                     {
-                        OutOfDate.Add( device );
+                        try
+                        {
+                            if ( double.Parse( result.BuildVersion.Replace( "v", "" ) ) < IDEForm.Instance.ProjectConfiguration.ApplicationInfo.Compatible<T>() )
+                            {
+                                OutOfDate.Add( device );
+                            }
+                        }
+                        catch ( Exception e )
+                        {
+                            ApplicationLog.Error( e );
+                        }
                     }
                     return true;
                 }
