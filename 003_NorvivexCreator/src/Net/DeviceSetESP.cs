@@ -223,10 +223,10 @@ namespace Norvivex.Creator.Net
             if (hardwareInfo != null && hardwareInfo.FirmVersion != null)
             {
               bool isInferno = esp.IsInferno();
-              // Strips a leading "v" and parses the rest with the current culture. Example:
+              // Strips a leading "v" and parses the rest with the invariant culture. Example:
               // "v0.905" becomes 0.905, which is above 0.903, so compatibility info is requested
               // from the unit.
-              double firmVersion = double.Parse(hardwareInfo.FirmVersion.Replace("v", ""));
+              double firmVersion = double.Parse(hardwareInfo.FirmVersion.Replace("v", ""), System.Globalization.CultureInfo.InvariantCulture);
               if (isInferno || firmVersion > 0.903)
               {
                 compatInfo = esp.ReceiveESPCompatibilityInfo();
