@@ -103,7 +103,7 @@ namespace Norvivex.Creator.Net
 
                     if (resultString.IndexOf(Define.STX) < 0 || resultString.LastIndexOf(Define.ETX) < 0)
                     {
-                        return;
+                        continue;
                     }
 
                     string stx = "", etx = "";
