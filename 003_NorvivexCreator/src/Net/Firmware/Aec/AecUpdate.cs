@@ -72,7 +72,7 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             _dowloadCompleted = false;
             _copyStarted = false;
             _flashStarted = false;
-            _transferLength = 1;
+            _transferLength = FlashTimeout;
         }
 
         // Constructor: ESP running but process not started.
@@ -101,7 +101,7 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             _dowloadCompleted = false;
             _copyStarted = false;
             _flashStarted = false;
-            _transferLength = 1;
+            _transferLength = FlashTimeout;
         }
 
         // Constructor: ESP running and process started. Maybe install started or completed.
@@ -332,9 +332,8 @@ namespace Norvivex.Creator.Net.Firmware.Aec
 
             // Each call stands for one ScreenUpdateRate tick, so the step is one second over the
             // estimated copy length in seconds. With _transferLength 10000 (a 940000-byte file)
-            // each tick adds 10 %, reaching 100 % after ten ticks. When _transferLength is 1 the
-            // step is 100000 %, so the first tick jumps to 100 % and the next passes the overrun
-            // limit.
+            // each tick adds 10 %, reaching 100 % after ten ticks. When the size is unknown or
+            // under one second of transfer, _transferLength falls back to FlashTimeout.
             float flashProgressDelta = (1 / (_transferLength / 1000.0f)) * 100;
 
             if (_progPct >= 100f)
@@ -452,8 +451,18 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             int waited = 0;
             bool checkNow = true;
             // This read happens once before the loop so the first ticks have a status to reapply.
-            // It sits outside the try below, so an exception here does not reach UpdateFailed.
-            AecFirmwareStatusInfo statusInfo = Device.GetAecFirmwareStatus();
+            // An exception here is logged and reported through UpdateFailed.
+            AecFirmwareStatusInfo statusInfo;
+            try
+            {
+                statusInfo = Device.GetAecFirmwareStatus();
+            }
+            catch (Exception ex)
+            {
+                ApplicationLog.Error(ex);
+                UpdateFailed("Unknown error");
+                return;
+            }
 
             // While copying or installing, the loop ticks every ScreenUpdateRate and polls the
             // device only on every fifth tick (5000 / 1000). In other states it sleeps and polls
@@ -588,9 +597,9 @@ namespace Norvivex.Creator.Net.Firmware.Aec
         {
             // Integer division truncates to whole seconds before scaling to milliseconds. 940000
             // bytes gives 10 * 1000 = 10000, while any file under 94000 bytes gives 0 and falls
-            // back to 1.
+            // back to FlashTimeout.
             _transferLength = (FileSize / TransferBPS) * ScreenUpdateRate;
-            if (_transferLength <= 0) _transferLength = 1;
+            if (_transferLength <= 0) _transferLength = FlashTimeout;
         }
     }
 }
