@@ -158,7 +158,7 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             {
                 if (_instance != null)
                 {
-                    result = _instance._updates.Any(u => u.Status == AecUpdateStatus.Downloading);
+                    result = _instance.Updates.Any(u => u.Status == AecUpdateStatus.Downloading);
                 }
             }
 
@@ -177,7 +177,7 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             {
                 if (_instance != null)
                 {
-                    result = _instance._updates.Any(u => !u.IsDownloadCompleted());
+                    result = _instance.Updates.Any(u => !u.IsDownloadCompleted());
                 }
             }
 
@@ -192,7 +192,7 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             {
                 if (_instance != null)
                 {
-                    result = _instance._updates.Any(u => AecUpdate.InProgressStatuses.Contains(u.Status));
+                    result = _instance.Updates.Any(u => AecUpdate.InProgressStatuses.Contains(u.Status));
                 }
             }
 
@@ -719,7 +719,7 @@ namespace Norvivex.Creator.Net.Firmware.Aec
             }
 
             // Show progress window if not already visible.
-            if (!_updates.Any(u => u != update && (update.Status == AecUpdateStatus.Completed || AecUpdate.InProgressStatuses.Contains(update.Status))))
+            if (!Updates.Any(u => u != update && (update.Status == AecUpdateStatus.Completed || AecUpdate.InProgressStatuses.Contains(update.Status))))
             {
                 // Shown without activation so a background download does not take focus.
                 ShowWindow(false);
