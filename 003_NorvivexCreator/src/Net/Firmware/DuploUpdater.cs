@@ -288,14 +288,15 @@ namespace Norvivex.Creator.Net.Firmware
 							Console.WriteLine("Convert expanded address from " + chunkLine5.Address + " by " + num15 + " to " + num13);
 						}
 
-						char[] array2 = new char[num14];
-						for (long num18 = 0L; num18 < num14; num18 += 1L)
+						long num20 = (num15 + num14 - num16 + 127L) & -128L;
+						char[] array2 = new char[num20];
+						for (long num18 = 0L; num18 < num20; num18 += 1L)
 						{
 							// refill
 							array2[num18] = 'Í';
 						}
 
-						for (long num19 = 0L; num19 < chunkLine5.Length; num19 += 1L)
+						for (long num19 = 0L; num19 < num14 - num16; num19 += 1L)
 						{
 							// shift
 							array2[num19 + num15] = chunkLine5.HexStr[num19];
@@ -316,6 +317,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 						chunkLine5.HexStr = array2;
 						chunkLine5.Address = num13;
+						chunkLine5.Length = num20;
 					}
 
 					if (verbose)
@@ -466,7 +468,10 @@ namespace Norvivex.Creator.Net.Firmware
 				{
 					foreach (ChunkLine chunkLine in osFile.OverflowChunk.Lines)
 					{
-						WriteDuploMemory(cc64, chunkLine.Address, chunkLine.Length, chunkLine.HexStr);
+						if (!WriteDuploMemory(cc64, chunkLine.Address, chunkLine.Length, chunkLine.HexStr))
+						{
+							return false;
+						}
 
 						// PC-125 Update progress bar.
 						progressBarValue += progressBarStep;
@@ -629,7 +634,10 @@ namespace Norvivex.Creator.Net.Firmware
 
 						if (num == 32768L || count == j)
 						{
-							WriteDuploMemory(cc64, 2162688L, num, array);
+							if (!WriteDuploMemory(cc64, 2162688L, num, array))
+							{
+								return false;
+							}
 
 							// PC-125 Update progress bar.
 							progressBarValue += progressBarStep;
