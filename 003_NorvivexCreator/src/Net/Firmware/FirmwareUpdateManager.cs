@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -304,9 +305,14 @@ namespace Norvivex.Creator.Net.Firmware
                 // only after the last concurrent update revives it.
                 ShutdownDante();
 
-                success = updater.UpdateFirmware(currentVersion, firmwarePath, skipStartFirmwareUpdate, networkDevice, isWaitAfterRequired, progress, ref message);
-
-                ReviveDante();
+                try
+                {
+                    success = updater.UpdateFirmware(currentVersion, firmwarePath, skipStartFirmwareUpdate, networkDevice, isWaitAfterRequired, progress, ref message);
+                }
+                finally
+                {
+                    ReviveDante();
+                }
                 progress.SetValue(100);
             }
             catch (Exception ex)
@@ -363,7 +369,7 @@ namespace Norvivex.Creator.Net.Firmware
                 // The path must be the startup folder, the device prefix, "_v", a number, an
                 // optional "_build" and ".frm", or double.Parse fails. For example,
                 // <prefix>_v1.30.frm gives 1.30.
-                double filenameVersion = double.Parse(fwPath.Replace(rootFileName + devFileName + "_v", String.Empty).Replace(".frm", String.Empty).Replace("_build", String.Empty));
+                double filenameVersion = double.Parse(fwPath.Replace(rootFileName + devFileName + "_v", String.Empty).Replace(".frm", String.Empty).Replace("_build", String.Empty), CultureInfo.InvariantCulture);
                 // Files above 1.23 carry a 4-byte firmware type after the first record's header.
                 bool skipFirstValue = (filenameVersion > 1.23);
 
@@ -677,7 +683,11 @@ namespace Norvivex.Creator.Net.Firmware
             }
             catch (Exception exception)
             {
+                ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "UpdateFailure", "CSUpdate",
+                                                         MessageBoxButtons.OK, MessageBoxIcon.Error, false, null, false);
+                IDEForm.Instance.finishGoOnlineUSB(dsp);
                 ApplicationLog.Error(exception);
+                return false;
             }
 
             // The done message goes over a fresh indirect connection, which is closed again, so
