@@ -1,5 +1,6 @@
 // Stand-in for the Tftp.Net library: the transfer interface, its event delegates and the transfer
 // modes, as the designer's Net/Firmware code (TftpHost, NorvivexEndpointUpdater) uses them.
+using System;
 using System.IO;
 
 namespace Tftp.Net
@@ -21,7 +22,7 @@ namespace Tftp.Net
     /// One file transfer. Nothing goes over the network before Start, except the error packet
     /// that Cancel sends. Events are raised on the transfer's own thread.
     /// </summary>
-    public interface ITftpTransfer
+    public interface ITftpTransfer : IDisposable
     {
         /// <summary>Raised after each DATA block that was acknowledged (sending) or received.</summary>
         event TftpProgressHandler OnProgress;

@@ -92,6 +92,15 @@ namespace Tftp.Net
             this.OnError?.Invoke(this, reason);
         }
 
+        /// <summary>Stops the transfer and closes its socket and stream; no event is raised.</summary>
+        public void Dispose()
+        {
+            if (Interlocked.Exchange(ref this.ended, 1) == 0)
+            {
+                this.Close();
+            }
+        }
+
         private void Run()
         {
             try

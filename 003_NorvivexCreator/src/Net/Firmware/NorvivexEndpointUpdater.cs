@@ -171,6 +171,7 @@ namespace Norvivex.Creator.Net.Firmware
             // Reset on each attempt so a cancel from an earlier attempt does not stop this one
             // from being cancelled.
             this.transferCancelled = false;
+            bool signalled;
             using (var source = System.IO.File.OpenRead(firmwarePath))
             {
                 this.firmwareSize = source.Length;
@@ -183,13 +184,24 @@ namespace Norvivex.Creator.Net.Firmware
 
                 // Waits inside the using block so the file stays open while the transfer reads
                 // from it.
-                this.transferEventHandle.WaitOne(this.Timeout);
+                signalled = this.transferEventHandle.WaitOne(this.Timeout);
+                if (!signalled)
+                {
+                    this.transfer.OnError -= new Tftp.Net.TftpErrorHandler(this.TftpTransfer_OnError);
+                    this.transfer.OnProgress -= new Tftp.Net.TftpProgressHandler(this.TftpTransfer_OnProgress);
+                    this.transfer.OnFinished -= new Tftp.Net.TftpEventHandler(this.TftpTransfer_OnFinished);
+                    this.transfer.Dispose();
+                }
             }
 
             lock (this.transferLock)
             {
                 // Clears a Set that arrived after the timeout so it cannot release the next
                 // attempt's wait early.
+                if (!signalled)
+                {
+                    this.transfer = null;
+                }
                 this.transferEventHandle.Reset();
                 return this.transferSuccessful;
             }
@@ -208,6 +220,10 @@ namespace Norvivex.Creator.Net.Firmware
 
             lock (this.transferLock)
             {
+                if (transfer != this.transfer)
+                {
+                    return;
+                }
                 if ((this.retryAttempt <= transfer.RetryCount) && (!cancelTransfer))
                 {
                     this.retryAttempt++;
@@ -238,6 +254,10 @@ namespace Norvivex.Creator.Net.Firmware
         {
             lock (this.transferLock)
             {
+                if (transfer != this.transfer)
+                {
+                    return;
+                }
                 this.transferSuccessful = true;
                 this.transferEventHandle.Set();
             }
