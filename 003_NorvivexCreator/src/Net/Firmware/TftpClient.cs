@@ -101,10 +101,14 @@ namespace Norvivex.Creator.Net.Firmware
                         retry++;
                     }
                 }
+
+                if (!success)
+                {
+                    return false;
+                }
             }
 
-            // A block that runs out of retries does not end the loop, but success then stays false
-            // for the rest of the run only if the last block fails.
+            // A block that runs out of retries ends the run, and the method then returns false.
             return ((dataBlock == totalBlocks + 1) && (success == true));
         }
         
