@@ -258,10 +258,12 @@ namespace Norvivex.Creator.Net.Firmware
             // time to reboot.
             this.updateTimerElapsedSecondsCountdown = 5;
             this.firmwareUpdateRetryCounter = 0;
+            this.firmwareUpdateFailedEvent.Reset();
+            this.firmwareUpdateSucceededEvent.Reset();
             this.firmwareUpdateTimer.Interval = OneSecond;
             this.firmwareUpdateTimer.AutoReset = false;
-            // The handler is added on every call, so running another update on the same instance
-            // makes the timer fire the handler more than once per tick.
+            // The handler is removed before it is added, so each tick runs it once per instance.
+            this.firmwareUpdateTimer.Elapsed -= this.OnFirmwareUpdateTimerElapsed;
             this.firmwareUpdateTimer.Elapsed += this.OnFirmwareUpdateTimerElapsed;
             this.firmwareUpdateTimer.Start();
 
@@ -284,6 +286,7 @@ namespace Norvivex.Creator.Net.Firmware
                     break;
 
                 case WaitHandle.WaitTimeout: // firmware update timed out
+                    this.firmwareUpdateTimer.Stop();
                     success = false;
                     terminationMessage = string.Format("Device '{0}' {1}firmware update timed out.", DeviceName, updateType);
                     break;
