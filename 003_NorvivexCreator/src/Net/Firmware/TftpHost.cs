@@ -14,6 +14,7 @@ namespace Norvivex.Creator.Net.Firmware
 	{
 		private readonly Tftp.Net.TftpServer server;
 		private readonly ManualResetEvent stopEvent;
+		private volatile bool startFailed;
 
 		#region TFTP event handling
 
@@ -48,8 +49,10 @@ namespace Norvivex.Creator.Net.Firmware
 				server.Start();
 				stopEvent.WaitOne();
 			}
-			catch (SocketException)
+			catch (SocketException ex)
 			{
+				ApplicationLog.Error(ex);
+				startFailed = true;
 			}
 		}
 
@@ -61,7 +64,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 		public bool IsRunning()
 		{
-			return (server != null);
+			return (server != null && !startFailed);
 		}
 
 		private void server_OnWriteRequest(Tftp.Net.ITftpTransfer transfer, EndPoint client)
