@@ -94,6 +94,7 @@ namespace Norvivex.Creator.Net
             ClearTables();
             FreeTables();
             UnregisterNodeEvents();
+            IDEForm.Instance.ProjectFileNew -= OnProjectFileNew;
         }
 
         protected void InitializeTables()
@@ -159,7 +160,7 @@ namespace Norvivex.Creator.Net
         /// </summary>
         public string SerializeNetList(AbstractNode node)
         {
-            if (!DeviceToGatewayDictionary.ContainsKey(node))
+            if (!DeviceToGatewayDictionary.ContainsKey(node) || DeviceToGatewayDictionary[node] == null)
             {
                 return string.Empty;
             }
