@@ -60,6 +60,10 @@ namespace Norvivex.Creator.Net.ICMP
 								, SocketOptionName.SendTimeout
 								, 100);							 // セッド・タイムアウトの設定
 
+			sock.SetSocketOption(SocketOptionLevel.Socket
+								, SocketOptionName.Broadcast
+								, true);
+
 			// IPEndPointについてはコッチで設定
 			IPEndPoint ipepEdit = new IPEndPoint(GroupAddress, GroupPort);
 			EndPoint endPoint = ipepEdit;
@@ -78,6 +82,7 @@ namespace Norvivex.Creator.Net.ICMP
 				while(true)
 				{
 					// endPoint is replaced by each reply's sender.
+					Array.Clear(recvBuff, 0, recvBuff.Length);
 					sock.ReceiveFrom(recvBuff, SocketFlags.None, ref endPoint);	// 受信はコレ１発
 			
 					// The whole 1024-byte buffer is decoded, not just the bytes received, so the
