@@ -51,6 +51,20 @@ namespace Norvivex.Creator.Net
             _listennerThread = null;
         }
 
+        private static void ReadFully(NetworkStream stream, byte[] buffer)
+        {
+            int offset = 0;
+            while (offset < buffer.Length)
+            {
+                int read = stream.Read(buffer, offset, buffer.Length - offset);
+                if (read <= 0)
+                {
+                    throw new System.IO.EndOfStreamException();
+                }
+                offset += read;
+            }
+        }
+
         private void ListennerThreadMethod()
         {
             if (_levelMonitor.CreatorTcpClient == null)
@@ -74,14 +88,14 @@ namespace Norvivex.Creator.Net
                         continue;
                     }
                     byte[] dataLength = new byte[4];
-                    stream.Read(dataLength, 0, dataLength.Length);
+                    ReadFully(stream, dataLength);
                     int length = int.Parse(BitConverter.ToInt32(dataLength, 0).ToString());
                     if (length < 4)
                     {
                         continue;
                     }
                     dataLength = new byte[length-4];
-                    stream.Read(dataLength, 0, dataLength.Length);
+                    ReadFully(stream, dataLength);
                     LevelMonitorResponse levelMonitorResponse = LevelMonitorResponse.Deserialize(dataLength);
                     if (levelMonitorResponse != null)
                     {
