@@ -268,7 +268,7 @@ namespace Norvivex.Creator.Net
                                     {
                                         gnz =
                                             IDEForm.Instance.GetAbstractNodes<NetworkNode>(-1)
-                                                .FirstOrDefault(device => device.MacAddress.Equals(result.MacAddress)) as
+                                                .FirstOrDefault(device => device.MacAddress?.Equals(result.MacAddress) == true) as
                                                 Gonzo;
                                         if (gnz != null)
                                         {
@@ -520,6 +520,7 @@ namespace Norvivex.Creator.Net
                 IDEForm.Instance.ProgressBarWindow.SetValue(30);
             }
 
+            long ticks = 0;
             try
             {
                 var newHardwareList2 =
@@ -737,8 +738,8 @@ namespace Norvivex.Creator.Net
                 IDEForm.Instance.UpdateProgressBar(increment, nextIncrement, "Scan ESP Device", fromGoOnline);
 
                 // The dirty flag stays locked, under this tick key, through the post-read setup
-                // below. An exception skips the unlock.
-                long ticks = System.DateTime.Now.Ticks;
+                // below. After an exception the catch block unlocks it.
+                ticks = System.DateTime.Now.Ticks;
                 IDEForm.Instance.LockDirtyFlag(ticks);
 
                 foreach (Gonzo gnz in IDEForm.Instance.GetAbstractNodes<Gonzo>())
@@ -843,6 +844,10 @@ namespace Norvivex.Creator.Net
             catch (Exception ex)
             {
                 ApplicationLog.Error(ex);
+                if (ticks != 0)
+                {
+                    IDEForm.Instance.UnlockDirtyFlag(ticks);
+                }
                 IDEForm.Instance.CloseProgressBarWindow();
             }
             finally
@@ -1702,8 +1707,8 @@ namespace Norvivex.Creator.Net
                             {
                                 scanInfo.AddOutOfDateDuploFW(duplo);
                             }
-                            else if (double.Parse(result.BuildVersion.Replace("v", "")) <
-                                     IDEForm.Instance.ProjectConfiguration.ApplicationInfo.DuploCompatible)
+                            else if (double.TryParse(result.BuildVersion.Replace("v", ""), out double duploVersion) &&
+                                     duploVersion < IDEForm.Instance.ProjectConfiguration.ApplicationInfo.DuploCompatible)
                             {
                                 scanInfo.AddOutOfDateDuploFW(duplo);
                             }
