@@ -1081,6 +1081,10 @@ namespace Norvivex.Creator.Net
                             retList.Add(false);
                         }
                     }
+                    if (retList.Count() == i)
+                    {
+                        retList.Add(val);
+                    }
                     if (i % 2 == 0)
                     {
                         previousBridge = val;
@@ -1151,7 +1155,7 @@ namespace Norvivex.Creator.Net
                                 ApplicationLog.Debug("PSX:Slow Meters (dip_switch)", "[RCV] message = [" + receivedString + "]");
                                 try
                                 {
-                                    JArray jArray = (JArray)JsonConvert.DeserializeObject(receivedString.Replace("42", ""));
+                                    JArray jArray = (JArray)JsonConvert.DeserializeObject(receivedString.Substring(2));
                                     JToken readings = jArray[0].Next[@"payload"][@"readings"][@"slows"];
                                     // An event without slows readings is skipped, and the loop
                                     // waits for the next one.
