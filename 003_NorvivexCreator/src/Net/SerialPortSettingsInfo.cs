@@ -159,12 +159,12 @@ namespace Norvivex.Creator.Net
 
             uint bitLen;
             // A non-numeric or negative field leaves BitLength at 0.
-            if (uint.TryParse(args[1], out bitLen))
+            if (args.Length > 1 && uint.TryParse(args[1], out bitLen))
             {
                 retObj.BitLength = (int)bitLen;
             }
 
-            string parity = args[2];
+            string parity = args.Length > 2 ? args[2] : "N";
             // Only the first character matters, so "E" and "Even" both give even parity.
             retObj.ParityChar = parity[0];
 
