@@ -152,6 +152,7 @@ namespace Norvivex.Creator.Net.TCP
 			outData = null;
 
 			modulesCount = -1;
+			modulesLevelType = null;
 			modulesIDs = null;
 			modulesLevels = null;
 		}
