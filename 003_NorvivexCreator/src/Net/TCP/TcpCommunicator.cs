@@ -737,9 +737,9 @@ namespace Norvivex.Creator.Net.TCP
                 {
                     try
                     {
-                        // The listener is polled every 500 ms. Exceptions here are only tagged and
-                        // the loop carries on, so the wait ends only when a non-empty reply
-                        // arrives.
+                        // The listener is polled every 500 ms. A poll that times out is waited
+                        // out; once the link is disconnected the error is rethrown, so the wait
+                        // ends when a non-empty reply arrives or the listener is gone.
                         response = ListenerThread.ReceiveIndirectResponseData( 500 );
                         if( response != "" )
                         {
@@ -748,7 +748,14 @@ namespace Norvivex.Creator.Net.TCP
                     }
                     catch( Exception ex )
                     {
+                        if( IsConnected )
+                        {
+                            continue;
+                        }
+
                         ex.Data.Add( "Exception type re-thrown", "Exception" );
+
+                        throw new Exception( ex.Message + ": SendMessage", ex.InnerException ?? ex );
                     }
                 }
             }
