@@ -87,9 +87,9 @@ namespace Norvivex.Creator.Net.TCP
                             string inString = Receiver.Encoding.GetString(bytes, 0, numBytesRead);
                             Console.WriteLine(inString);
                             sb.Append(inString);
-                            // The end check looks only at the latest chunk, not the whole
-                            // accumulated text, so a terminator split across two reads is missed.
-                            if (Receiver.CheckForStringBlockEnd(inString))
+                            // The end check looks at the whole accumulated text, so a terminator
+                            // split across two reads is still found.
+                            if (Receiver.CheckForStringBlockEnd(sb.ToString()))
                             {
                                 Receiver.ReceiveStringBlock(sb.ToString());
                                 break;
@@ -100,7 +100,7 @@ namespace Norvivex.Creator.Net.TCP
                     }
                     catch (SocketException ex)
                     {
-                        MessageBox.Show("Socket exception: " + ex.Message + " at\n" + ex.StackTrace);
+                        ApplicationLog.Error(ex);
                     }
                     finally
                     {
