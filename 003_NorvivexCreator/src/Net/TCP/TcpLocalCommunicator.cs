@@ -147,7 +147,7 @@ namespace Norvivex.Creator.Net.TCP
 
 			if (!IsConnected)
 			{
-				Connect(port);
+				if (!Connect(port)) throw new Exception(sendMess.Command.Name + " : Send Message Error");
 			}
 
             string localAddress = CreatorNetClient.LocalAddress;
@@ -159,7 +159,7 @@ namespace Norvivex.Creator.Net.TCP
             if ( localAddress == null || localPort == 0 || remoteAddress == null || remotePort == 0)
 			{
                 Disconnect();
-                Connect(port);
+                if (!Connect(port)) throw new Exception(sendMess.Command.Name + " : Send Message Error");
                 localAddress  = CreatorNetClient.LocalAddress;
                 localPort  = CreatorNetClient.LocalPort;
                 remoteAddress  = CreatorNetClient.RemoteAddress;
@@ -285,7 +285,7 @@ namespace Norvivex.Creator.Net.TCP
             if (localAddress == null || localPort == 0 || remoteAddress == null || remotePort == 0)
             {
                 this.Disconnect();
-                this.Connect();
+                if (!this.Connect()) throw new Exception("Send Message Error");
                 localAddress = this.CreatorNetClient.LocalAddress;
                 localPort = this.CreatorNetClient.LocalPort;
                 remoteAddress = this.CreatorNetClient.RemoteAddress;

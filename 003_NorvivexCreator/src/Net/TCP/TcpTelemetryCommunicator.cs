@@ -130,11 +130,9 @@ namespace Norvivex.Creator.Net.TCP
         {
             if (!IsConnected)
             {
-                Connect();
+                if (!Connect()) throw new Exception("Send Message Error");
             }
 
-            // Throws NullReferenceException if Connect failed, because CreatorNetClient is then
-            // null.
             string localAddress = CreatorNetClient.LocalAddress;
             int localPort = CreatorNetClient.LocalPort;
             string remoteAddress = CreatorNetClient.RemoteAddress;
@@ -143,7 +141,7 @@ namespace Norvivex.Creator.Net.TCP
             if (localAddress == null || localPort == 0 || remoteAddress == null || remotePort == 0)
             {
                 Disconnect();
-                Connect();
+                if (!Connect()) throw new Exception("Send Message Error");
                 localAddress = CreatorNetClient.LocalAddress;
                 localPort = CreatorNetClient.LocalPort;
                 remoteAddress = CreatorNetClient.RemoteAddress;
