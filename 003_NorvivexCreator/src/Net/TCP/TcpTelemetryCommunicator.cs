@@ -169,14 +169,15 @@ namespace Norvivex.Creator.Net.TCP
             byte[] data = CreatorNetClient.Encode.GetBytes(asciiMessage);
             try
             {
-                stream.Write(data, 0, data.Length);
                 // IsSending tells the listener to queue incoming data as a reply instead of
                 // handing it to telemetry processing. It must be set before the reply arrives and
                 // cleared on every exit.
                 IsSending = true;
+                stream.Write(data, 0, data.Length);
             }
             catch (Exception)
             {
+                IsSending = false;
                 ApplicationLog.Debug($"An error occurred in the send message to telemetry App.");
                 return null;
             }
