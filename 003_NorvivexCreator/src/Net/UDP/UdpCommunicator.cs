@@ -147,7 +147,7 @@ namespace Norvivex.Creator.Net.UDP
                             ms.Write(recData, 0, recData.Length);
 
                             var msgPart = isText ? CreatorUdpClient.Encode.GetString(recData) : BitConverter.ToString(recData);
-                            bool ed = isText && msgPart.EndsWith(terminationString);
+                            bool ed = isText && (!string.IsNullOrEmpty(terminationString) || expectedReplyLength <= 0) && msgPart.EndsWith(terminationString);
                             if (ed)
                             {
                                 break;
