@@ -148,11 +148,14 @@ namespace Norvivex.Creator.Net.USB
                 // Each chunk waits, with no limit here, for its reply before the next one is sent.
                 this.resetEvent.WaitOne();
 
-                // A failed delivery is only logged. The loop continues and the chunk still counts
-                // toward the returned total.
-                if (this.writeErrorCode < 0)
+                // A failed delivery is logged and its error code returned. No further chunks are
+                // sent.
+                int replyCode = this.writeErrorCode;
+                if (replyCode < 0)
                 {
-                    ApplicationLog.Debug("USBCommunicate::Write: packet delivery failed with " + this.writeErrorCode);
+                    ApplicationLog.Debug("USBCommunicate::Write: packet delivery failed with " + replyCode);
+                    this.inWrite = false;
+                    return replyCode;
                 }
 
                 offset += writelen;

@@ -82,11 +82,11 @@ namespace Norvivex.Creator.Net.USB
         private void Write(string text, byte[] extension)
         {
             byte[] data = Encoding.ASCII.GetBytes(text);
-            if (NetClient.Write(data, (uint)data.Length) != 0)
+            if (NetClient.Write(data, (uint)data.Length) < 0)
             {
                 throw new Exception("USB write failed");
             }
-            if (extension != null && NetClient.Write(extension, (uint)extension.Length) != 0)
+            if (extension != null && NetClient.Write(extension, (uint)extension.Length) < 0)
             {
                 throw new Exception("USB write failed");
             }
