@@ -101,12 +101,26 @@ namespace Norvivex.Creator.Net.USB
 						}
 						for(int i = 0; i < iMultipleArraySize; i++)
 						{
-							ProcessMessage(arrPacket[i]);
+							try
+							{
+								ProcessMessage(arrPacket[i]);
+							}
+							catch(Exception ex)
+							{
+								ApplicationLog.Error(ex);
+							}
 						}
 					}
 					else
 					{
-						ProcessMessage(results);
+						try
+						{
+							ProcessMessage(results);
+						}
+						catch(Exception ex)
+						{
+							ApplicationLog.Error(ex);
+						}
 					}
 				}
 			}
