@@ -341,8 +341,12 @@ namespace Norvivex.Creator.Nodes
 
         public void Push(List<int> channelList)
         {
-            ++stackCounter;
+            if (stackCounter + 1 < channelListStack.Count)
+            {
+                channelListStack.RemoveRange(stackCounter + 1, channelListStack.Count - stackCounter - 1);
+            }
             channelListStack.Add(channelList);
+            stackCounter = channelListStack.Count - 1;
         }
 
         /// <summary>
@@ -359,10 +363,9 @@ namespace Norvivex.Creator.Nodes
         public List<int> GetChannelsOnUndo()
         {
             Console.WriteLine("Undo AECProxy Channel Count");
-            --stackCounter;
-            // Moving below zero leaves the index at -1, which List indexing rejects with an
-            // exception instead of giving null.
-            return channelListStack.Count <= stackCounter ? null : channelListStack[stackCounter];
+            stackCounter = Math.Max(-1, stackCounter - 1);
+            // Moving below zero leaves the index at -1, which gives null.
+            return stackCounter < 0 || channelListStack.Count <= stackCounter ? null : channelListStack[stackCounter];
         }
 
 
