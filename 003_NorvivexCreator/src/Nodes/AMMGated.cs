@@ -263,7 +263,7 @@ namespace Norvivex.Creator.Nodes
                 if (prop2 == null)
                     return true;
 
-                object netListVal2 = DeserializePropertyValueFromNetList(prop2, "3");
+                object netListVal2 = DeserializePropertyValueFromNetList(prop2, netListVal);
                 if (netListVal2 != null)
                     prop2.SetValue(netListVal2, false, false, false, true);
 
@@ -1281,7 +1281,7 @@ namespace Norvivex.Creator.Nodes
                 GetProperty(PROP_LINK_ID).SetValue("0");
 
                 // restore value before connection
-                GetProperty(PROP_VIRGIN_NOM_LIMIT).SetValue(GetPropertyValue(PROP_OUTPUT_NOM_LIMIT));
+                GetProperty(PROP_OUTPUT_NOM_LIMIT).SetValue(GetPropertyValue(PROP_VIRGIN_NOM_LIMIT));
 
                 if (NodeForm is AMMGatedForm form)
                 {
