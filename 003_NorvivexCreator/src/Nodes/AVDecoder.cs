@@ -296,7 +296,9 @@ namespace Norvivex.Creator.Nodes
 			if (!fromGoOnline)
 			{
 				Connect();
-				this["label"] = ReceiveDeviceName();
+				string deviceName = ReceiveDeviceName();
+				if (deviceName != null)
+					this["label"] = deviceName;
 				Disconnect();
 			}
 			return ValidateCompatibility(scanInfo);
@@ -747,10 +749,10 @@ namespace Norvivex.Creator.Nodes
 		{
 			bool bKickReset = false;
 			bool bIpNeedsUpdate = !parms.newDeviceIp.Equals(IPAddress);
-			bool bMaskOrGateway = bIpNeedsUpdate || parms.maskModified || parms.gatewayModified;
 			// A DHCP-to-fixed change forces both mask and gateway to be resent, even if neither
 			// was edited, because the device had no static values to keep.
 			bool going_static_ip = NetworkType == NetworkTypeType.DHCP && parms.newNetworkType == NetworkTypeType.Fixed_IP;
+			bool bMaskOrGateway = bIpNeedsUpdate || parms.maskModified || parms.gatewayModified || going_static_ip;
 
 			if (!parms.batchProcessing)
 			{
@@ -815,9 +817,9 @@ namespace Norvivex.Creator.Nodes
 				}
 
 
-				// The address is resent only if the mask or gateway was accepted, or the IP itself
-				// changed, and the caller has not aborted.
-				if (!abort && (maskAccepted || gatewayAccepted || bIpNeedsUpdate))
+				// The address is resent only if the mask or gateway was accepted, the IP itself
+				// changed, or the device is going to a fixed IP, and the caller has not aborted.
+				if (!abort && (maskAccepted || gatewayAccepted || bIpNeedsUpdate || going_static_ip))
 				{
 					if (parms.silentRebootMode)
 					{
