@@ -73,6 +73,8 @@ namespace Norvivex.Creator.Nodes
 
         public override void Dispose()
         {
+            IDEForm.Instance.NodeAdded -= new GraphDocEventHandler(this.OnNodeAdded);
+            IDEForm.Instance.NodeRemoved -= new GraphDocEventHandler(this.OnNodeRemoved);
             base.Dispose();
         }
 
@@ -137,15 +139,16 @@ namespace Norvivex.Creator.Nodes
             string str = workString[pos];
             pos++;
 
-            // Only text whose first token equals the node name is read; anything else is ignored.
-            if (str == GetNetListNodeName())
+            // Only text whose first token equals the node name and ID, and that names a linked
+            // decoder, is read; anything else, such as an empty "{}" body, is ignored.
+            if (str == GetNetListNodeName() + NodeID.ToString() && workString.Length > pos + 2)
             {
                 str = workString[pos];
                 pos++;
 
                 // The fields are comma separated: address, encoder index, then "O" or "F" flags; a
                 // short or non-numeric field throws here.
-                string[] workInfo = workString[pos].Split(new char[] { ',' });
+                string[] workInfo = workString[pos + 1].Split(new char[] { ',' });
                 str = workInfo[0];
                 ActiveEncoderIndex = Int32.Parse(workInfo[1]);
                 // The parsed index is copied to the linked decoder so both stay in step.
@@ -154,7 +157,9 @@ namespace Norvivex.Creator.Nodes
                     projectViewDecoder.ActiveEncoderIndex = ActiveEncoderIndex;
                 }
                 bool bOn = (workInfo[2] == "O");
+                IsSignalActive = bOn;
                 bOn = (workInfo[3] == "O");
+                AutoSwitchingEnable = bOn;
             }
         }
 
