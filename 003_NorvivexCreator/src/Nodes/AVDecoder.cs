@@ -228,10 +228,20 @@ namespace Norvivex.Creator.Nodes
 		{
 			if (Utility.IsValidIpAddressFormat(IPAddress) && Connect())
 			{
-				ESPHardwareInfo hardwareInfo = ReceiveHardwareInfo();
-				if (hardwareInfo != null && hardwareInfo.FirmVersion != null)
-					FirmVersion = hardwareInfo.FirmVersion;
-				Disconnect();
+				try
+				{
+					ESPHardwareInfo hardwareInfo = ReceiveHardwareInfo();
+					if (hardwareInfo != null && hardwareInfo.FirmVersion != null)
+						FirmVersion = hardwareInfo.FirmVersion;
+				}
+				catch (Exception)
+				{
+					// The stored version is kept when the reply is missing or an error.
+				}
+				finally
+				{
+					Disconnect();
+				}
 			}
 
 			AVDecoderPropertyDialog dlg = new AVDecoderPropertyDialog(this);

@@ -887,13 +887,22 @@ namespace Norvivex.Creator.Nodes
             {
                 if (Connect())
                 {
-                    ESPHardwareInfo hwInfo = ReceiveHardwareInfo();
-                    if (hwInfo != null && hwInfo.FirmVersion != null)
+                    try
                     {
-                        FirmVersion = hwInfo.FirmVersion;
+                        ESPHardwareInfo hwInfo = ReceiveHardwareInfo();
+                        if (hwInfo != null && hwInfo.FirmVersion != null)
+                        {
+                            FirmVersion = hwInfo.FirmVersion;
+                        }
                     }
-
-                    Disconnect();
+                    catch (Exception)
+                    {
+                        // The stored version is kept when the reply is missing or an error.
+                    }
+                    finally
+                    {
+                        Disconnect();
+                    }
                 }
             }
 
