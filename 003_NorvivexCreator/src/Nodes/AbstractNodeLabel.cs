@@ -20,7 +20,7 @@ namespace Norvivex.Creator.Nodes
 		public override string ComputeEdit(string oldtext,string newtext)
 		{
 			// Renaming an ESP writes only its Name property; other nodes without Text get a unique
-			// name derived from the old text instead.
+			// name derived from the new text instead.
 			AbstractNode gm = this.Parent as AbstractNode;
 
 			if (gm != null && gm.Document != null)
@@ -36,8 +36,8 @@ namespace Norvivex.Creator.Nodes
 
 					if (node.Text == null)
 					{
-						// In this case the edited text is discarded.
-						return node.MakeUniqueName(oldtext);
+						// In this case the edited text is made unique.
+						return node.MakeUniqueName(newtext);
 					}
 					else
 					{
