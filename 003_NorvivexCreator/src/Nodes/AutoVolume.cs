@@ -22,6 +22,7 @@ namespace Norvivex.Creator.Nodes
         int minLimit;
         Norvivex.Creator.Forms.Calibration m_CalibrationForm = null;
         bool CalibrationCancelFlg = false;
+        Thread m_CalibrationThread = null;
         int samples;
 
         public AutoVolume()
@@ -127,7 +128,7 @@ namespace Norvivex.Creator.Nodes
             ActionMessage actionMessage = tcpConnection.Send(command);
 
             // Any reply with parameters counts as calibrated; their content is only logged.
-            if (actionMessage.Command.Parameters == null)
+            if (actionMessage == null || actionMessage.Command.Parameters == null)
             {
                 return ret;
             }
@@ -147,6 +148,7 @@ namespace Norvivex.Creator.Nodes
             Thread newThread = new Thread(new ThreadStart(CalibrationPlayAnalyzeThread));
             newThread.Name = "CalibrationPlayAnalyzeThread";
             newThread.Start();
+            m_CalibrationThread = newThread;
             return true;
         }
 
@@ -172,11 +174,15 @@ namespace Norvivex.Creator.Nodes
             ActionMessage actionMessage = tcpConnection.Send(command, new SendEventHandler(CallBack_CalibrationPlayAnalyze));
             if (actionMessage == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
             
             if (actionMessage.Command.Parameters == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
 
@@ -200,10 +206,14 @@ namespace Norvivex.Creator.Nodes
             actionMessage = tcpConnection.Send(command);
             if (actionMessage == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
             if (actionMessage.Command.Parameters == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
 
@@ -246,6 +256,7 @@ namespace Norvivex.Creator.Nodes
             Thread newThread = new Thread(new ThreadStart(CalibrationProofreadingThread));
             newThread.Name = "CalibrationProofreadingThread";
             newThread.Start();
+            m_CalibrationThread = newThread;
 
             return true;
         }
@@ -271,11 +282,15 @@ namespace Norvivex.Creator.Nodes
             ActionMessage actionMessage = tcpConnection.Send(command, new SendEventHandler(CallBack_CalibrationPlayAnalyze));
             if (actionMessage == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
             
             if (actionMessage.Command.Parameters == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
 
@@ -297,10 +312,14 @@ namespace Norvivex.Creator.Nodes
             actionMessage = tcpConnection.Send(command);
             if (actionMessage == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
             if (actionMessage.Command.Parameters == null)
             {
+                tcpConnection.ResumeMonitoring();
+                CalibrationCancelFlg = true;
                 return;
             }
 
@@ -329,9 +348,9 @@ namespace Norvivex.Creator.Nodes
 
             tcpConnection.OnSendEventCancel();
 
-            // This waits with no timeout; if no calibration thread is running, or it returns
-            // before setting the flag, the loop never ends.
-            while (CalibrationCancelFlg == false)
+            // This waits with no timeout until the flag is set or the calibration thread has
+            // ended.
+            while (CalibrationCancelFlg == false && m_CalibrationThread != null && m_CalibrationThread.IsAlive)
             {
                 Thread.Sleep(10);
             }
