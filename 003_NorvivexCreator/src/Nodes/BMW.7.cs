@@ -516,15 +516,14 @@ namespace Norvivex.Creator.Nodes
             // The earlier result is cleared first, so a timeout returns null rather than a stale
             // description.
             this.ReceivedDescriptionString = null;
-            // The command is sent before the events are created. A reply parsed during that gap
-            // would find the previous events, or none at all, and its signal would be lost,
-            // leaving the wait to time out.
-            this.Send_GetDescriptionStringCommand(moduleIndex, presetIndex);
-
-            // Wait up to 5 seconds for a response.
+            // The events are created before the command is sent, so a reply parsed at once
+            // signals the events that the wait below uses.
             this.receivedDescriptionStringEvent = new AutoResetEvent(false);
             this.getDescriptionStringFailedEvent = new AutoResetEvent(false);
             this.descriptionStringEmptyEvent = new AutoResetEvent(false);
+            this.Send_GetDescriptionStringCommand(moduleIndex, presetIndex);
+
+            // Wait up to 5 seconds for a response.
             const int timeout = 5000;
             // The order of the handles in this array sets the meaning of the case numbers below: 0
             // is received, 1 is failed, 2 is empty.
@@ -638,14 +637,14 @@ namespace Norvivex.Creator.Nodes
         public string GetDataString(int moduleIndex, int presetIndex)
         {
             // The same ordering applies as in RequestDescriptionString. The old result is cleared,
-            // and the events are created only after the command is sent.
+            // and the events are created before the command is sent.
             this.receivedGetDataString = null;
-            this.Send_GetDataStringCommand(moduleIndex, presetIndex);
-
-            // Wait up to 5 seconds for a response.
             this.receivedDataStringEvent = new AutoResetEvent(false);
             this.getDataStringFailedEvent = new AutoResetEvent(false);
             this.dataStringEmptyEvent = new AutoResetEvent(false);
+            this.Send_GetDataStringCommand(moduleIndex, presetIndex);
+
+            // Wait up to 5 seconds for a response.
             const int timeout = 5000;
             int eventIndex = WaitHandle.WaitAny(new WaitHandle[] { this.receivedDataStringEvent, this.getDataStringFailedEvent, this.dataStringEmptyEvent }, timeout);
             string data;
@@ -1316,8 +1315,10 @@ namespace Norvivex.Creator.Nodes
                         this.ActiveConfiguration.ActiveInputSelection = InputType.Analog;
                     }
                 }
-                // vm is not null-checked here, unlike in the other parsers.
-                vm.UpdatePriortyLabelActive();
+                if(this.vm != null)
+                {
+                    vm.UpdatePriortyLabelActive();
+                }
             }
             return retval;
         }
