@@ -57,7 +57,7 @@ namespace Norvivex.Creator.Nodes
 
                 // At spread <= 1 no curvature is added, and the spreading delays keep the array's
                 // default of 0.
-                if (spread > 1.0)
+                if (spread > 1.0 && !double.IsInfinity(R))
                 {
                     // This is the arc angle of a driver at height z on a circle of radius R.
                     // Math.Asin returns NaN when |z| > R, so every centered driver position has to
