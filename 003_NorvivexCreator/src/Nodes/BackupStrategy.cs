@@ -9,6 +9,7 @@ namespace Norvivex.Creator.Nodes
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Globalization;
     using System.Linq;
     using System.Text;
     using System.Text.RegularExpressions;
@@ -475,21 +476,21 @@ namespace Norvivex.Creator.Nodes
         public string ConvertToDBu(string valString)
         {
             double newVal = 0;
-            if(double.TryParse(valString, out double oldVal))
+            if(double.TryParse(valString, NumberStyles.Float, CultureInfo.InvariantCulture, out double oldVal))
             {
                 newVal = oldVal + OFFSET_THRESHOLD;
             }
-            return newVal.ToString("0.0");
+            return newVal.ToString("0.0", CultureInfo.InvariantCulture);
         }
 
         public string ConvertToDBFS(string valString)
         {
             double newVal = 0;
-            if (double.TryParse(valString, out double oldVal))
+            if (double.TryParse(valString, NumberStyles.Float, CultureInfo.InvariantCulture, out double oldVal))
             {
                 newVal = oldVal - OFFSET_THRESHOLD;
             }
-            return newVal.ToString("0.0");
+            return newVal.ToString("0.0", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -802,7 +803,7 @@ namespace Norvivex.Creator.Nodes
         private double DeserializeThresholdFromNetListString(string netListVal)
         {
             double val = 0;
-            if (double.TryParse(netListVal, out val))
+            if (double.TryParse(netListVal, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
             {
                 if (OwnerDSP is Gonzo gonzo)
                 {
