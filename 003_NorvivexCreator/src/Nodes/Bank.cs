@@ -59,7 +59,7 @@ namespace Norvivex.Creator.Nodes {
 				if(propNames == null) {
 					propNames = this.Properties.PropertiesNames;
 				}
-				// Each name must have a value: a null value throws on GetType or ToString.
+				// Each name must have a value: a null value throws on GetType or the converter.
 				foreach(string propName in propNames) {
 					object propValue = this.Properties[propName];
 
@@ -69,7 +69,7 @@ namespace Norvivex.Creator.Nodes {
 					// that rebuilds the value.
 					writer.WriteAttributeString("propType", this.Properties[propName].GetType().ToString());
 
-					writer.WriteAttributeString("propValue", propValue.ToString());
+					writer.WriteAttributeString("propValue", TypeDescriptor.GetConverter(propValue).ConvertToString(propValue));
 					writer.WriteEndElement();
 				}
 				writer.WriteEndElement();  // </properties>
@@ -147,9 +147,9 @@ namespace Norvivex.Creator.Nodes {
 								if (propName.StartsWith("TECHNIC")) break;
 								string typeStr   = (string)serializer.ReadValue(reader, "propType",  typeof(string), null);
 								string propValue = (string)serializer.ReadValue(reader, "propValue", typeof(string), null);
-								// The stored type name must resolve through Type.GetType, and its
-								// converter must parse the value written by ToString when saving.
-								object propObj   = TypeDescriptor.GetConverter(Type.GetType(typeStr)).ConvertFromString(propValue);
+								// The stored type name is looked up in the loaded assemblies, and its
+								// converter must parse the value written when saving.
+								object propObj   = TypeDescriptor.GetConverter(ResolveType(typeStr)).ConvertFromString(propValue);
 								// This must use the node's indexer to ensure user properties are set
 								OwnerNode[Name, propName] = propObj;
 							}
@@ -505,6 +505,18 @@ namespace Norvivex.Creator.Nodes {
             return (PropertyModel[])filteredArr.ToArray(typeof(PropertyModel));
         }
     
+        internal static Type ResolveType(string typeStr) {
+			Type t = Type.GetType(typeStr);
+			if (t != null)
+				return t;
+			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies()) {
+				t = asm.GetType(typeStr);
+				if (t != null)
+					return t;
+			}
+			return null;
+		}
+
         private int IndexOfRemoteEventHandler(ArrayList list, PropertyModel remote) {
 			if (list == null || remote == null)
 				return -1;

@@ -815,7 +815,7 @@ namespace Norvivex.Creator.ParameterSets
 					string srcValue = prop.Substring(indexStart, indexEnd-indexStart);
 
 					Type paramType = Type.GetType(proptype);
-					object presetValue = TypeDescriptor.GetConverter(Type.GetType(proptype)).ConvertFromString(srcValue);
+					object presetValue = TypeDescriptor.GetConverter(Bank.ResolveType(proptype)).ConvertFromString(srcValue);
 					PropertyModel srcModel = new PropertyModel((AbstractNode)mobj, bankName, name);
 					srcModel.PresetValue = presetValue;
 					list.Add(srcModel);
