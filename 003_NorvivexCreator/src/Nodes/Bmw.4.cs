@@ -105,10 +105,10 @@ namespace Norvivex.Creator.Nodes
             int idx = message.IndexOf("array", StringComparison.InvariantCultureIgnoreCase);
             if (idx > 0)
             {
-                // Takes only the single character right after the word "array" as the module
+                // Takes only the first non-space character after the word "array" as the module
                 // number, so "Array 2 rebooting" gives 2, which is then mapped to a loop index; a
                 // message with nothing after "array" throws here.
-                result = Int32.Parse(" " + message.Substring(idx + 5, 1));
+                result = Int32.Parse(message.Substring(idx + 5).TrimStart().Substring(0, 1));
                 result = GetLoopIndexFromModuleIndex(result);
             }
 
