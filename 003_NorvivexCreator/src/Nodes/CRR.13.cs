@@ -30,10 +30,10 @@ namespace Norvivex.Creator.Nodes
             {
                 if (property.NetListIndex1 != null) netListTxt += $">{property.NetListIndex1}";
                 if (property.NetListIndex2 != null) netListTxt += $">{property.NetListIndex2}";
-                // An empty room-combine value is sent as "N". val is dereferenced here, so a null
-                // value throws instead of being skipped as in the other branches.
-                if (val.ToString().Equals(string.Empty)) val = "N";
-                netListTxt += $"={val}";
+                // An empty room-combine value is sent as "N". A null value is skipped as in the
+                // other branches.
+                if (val != null && val.ToString().Equals(string.Empty)) val = "N";
+                if (val != null) netListTxt += $"={val}";
             }
             else if (Regex.IsMatch(property.Name, $"^{PropCrossPointActive}[0-9]+_[0-9]+$") || Regex.IsMatch(property.Name, $"^{PropCrossPointLevel}[0-9]+_[0-9]+$"))
             {
@@ -81,9 +81,8 @@ namespace Norvivex.Creator.Nodes
             else
             {
                 // Properties in section 0 with a second index of 6 or below produce no per-input
-                // lines. Both indexes are parsed here without a null check, so a property that has
-                // only one of them set throws.
-                if (int.Parse(property.NetListIndex1).Equals(0) && int.Parse(property.NetListIndex2) <= 6)
+                // lines. Both indexes are parsed only when both are set.
+                if (property.NetListIndex1 != null && property.NetListIndex2 != null && int.Parse(property.NetListIndex1).Equals(0) && int.Parse(property.NetListIndex2) <= 6)
                     return string.Empty;
 
                 string refCountOfMicDesc = string.Empty;
@@ -94,11 +93,10 @@ namespace Norvivex.Creator.Nodes
                 {
                     if (property.NetListIndex1 != null) refCountOfMicDesc += $"{SerializeNetList()}>{i}";
                     if (property.NetListIndex2 != null) refCountOfMicDesc += $">{property.NetListIndex2}";
-                    if (val != null) refCountOfMicDesc += $"={SerializePropertyValueToNetList(property, val)};";
+                    if (val != null) refCountOfMicDesc += $"={SerializePropertyValueToNetList(property, val)}";
+                    refCountOfMicDesc += ";";
                 }
-                // Drops the trailing ';'. When val is null no ';' is added, so this removes the
-                // last character of the last index instead, and the entries also run together with
-                // nothing between them.
+                // Drops the trailing ';'.
                 if (refCountOfMicDesc.Length > 0) netListTxt = refCountOfMicDesc.Remove(refCountOfMicDesc.Length - 1, 1);
             }
 
