@@ -532,8 +532,6 @@ namespace Norvivex.Creator.Nodes
                 propertyInfoList.Add(cloneVoicelistProp);
             }
 
-            propertyInfoList.AddRange(propertyInfoList);
-
 
 
             return base.MakeProperties(propertyInfoList.ToArray());
