@@ -400,15 +400,13 @@ namespace Norvivex.Creator.Nodes
             List<CreatorProperty> properties = this.Properties.Where(property => property.Name.StartsWith(PROP_CRR_MATRIX_CROSS_POINT)).ToList();
             properties.Sort(delegate (CreatorProperty a, CreatorProperty b)
             {
-                // Only the single character right after the prefix is compared, so indices are
-                // ordered by their first digit alone. For example "…12_3" and "…1_5" both sort as
-                // 1, and "…10_1" sorts below "…9_1".
-                return int.Parse(a.Name.Substring(PROP_CRR_MATRIX_CROSS_POINT.Length, 1)) - int.Parse(b.Name.Substring(PROP_CRR_MATRIX_CROSS_POINT.Length, 1));
+                // The whole input index before the underscore is compared, so "…10_1" sorts
+                // above "…9_1".
+                return int.Parse(a.Name.Substring(PROP_CRR_MATRIX_CROSS_POINT.Length).Split('_')[0]) - int.Parse(b.Name.Substring(PROP_CRR_MATRIX_CROSS_POINT.Length).Split('_')[0]);
             });
 
-            // Throws on an empty list when no property carries the prefix, because Count - 1 is
-            // -1. The value returned is one digit, 0 to 9, whatever the real index width.
-            return int.Parse(properties[properties.Count - 1].Name.Substring(PROP_CRR_MATRIX_CROSS_POINT.Length, 1));
+            // Returns 0 when no property carries the prefix.
+            return properties.Count == 0 ? 0 : int.Parse(properties[properties.Count - 1].Name.Substring(PROP_CRR_MATRIX_CROSS_POINT.Length).Split('_')[0]);
         }
 
         /// <summary>
