@@ -190,7 +190,7 @@ namespace Norvivex.Creator.Nodes
                          NodeInfo.GetBankPropertyInfoList(iii + row + 2));
                 }
 
-                addPropList.Clear();
+                addPropList = new CreatorPropertyCollection();
                 foreach (var property in props)
                 {
                     if (this.Properties.Contains(property.Name) == false)
