@@ -102,7 +102,7 @@ namespace Norvivex.Creator.Nodes
                         // spacings above it, sits one row below the right side's last non-room
                         // port; any spacing already added to this entry since the old layout is
                         // kept.
-                        newLeftSpacingOfRcAMMChainPort = oldLeftSpacingOfRcAMMChainPort - oldRightSpacingOfDownRcAMMSumPort - 1 + (newSpacingForLeft[rcAMMChainPort.Index] - oldPortSpacing[PortAlign.LEFT][rcAMMChainPort.Index]);
+                        newLeftSpacingOfRcAMMChainPort = oldLeftSpacingOfRcAMMChainPort - oldRightSpacingOfDownRcAMMSumPort - 1 + (newSpacingForLeft[rcAMMChainPort.Index] - (rcAMMChainPort.Index < oldPortSpacing[PortAlign.LEFT].Length ? oldPortSpacing[PortAlign.LEFT][rcAMMChainPort.Index] : 0));
                         newSpacingForLeft[rcAMMChainPort.Index] = newLeftSpacingOfRcAMMChainPort;
                     }
 
@@ -142,11 +142,11 @@ namespace Norvivex.Creator.Nodes
                     }
                     if (oldLeftSpacingOfDownRcAMMChainPort > oldRightSpacingOfDownRcAMMSumPort)
                     {
-                        estimatedNewRightSpacingOfRcAMMSumPort = oldRightSpacingOfRcAMMSumPort - oldLeftSpacingOfDownRcAMMChainPort - 1 + (newSpacingForLeft[rcAMMSumPort.Index] - oldPortSpacing[PortAlign.RIGHT][rcAMMSumPort.Index]);
+                        estimatedNewRightSpacingOfRcAMMSumPort = oldRightSpacingOfRcAMMSumPort - oldLeftSpacingOfDownRcAMMChainPort - 1 + (newSpacingForLeft[rcAMMSumPort.Index] - (rcAMMSumPort.Index < oldPortSpacing[PortAlign.RIGHT].Length ? oldPortSpacing[PortAlign.RIGHT][rcAMMSumPort.Index] : 0));
                     }
                     else
                     {
-                        estimatedNewRightSpacingOfRcAMMSumPort = oldRightSpacingOfRcAMMSumPort - oldRightSpacingOfDownRcAMMSumPort - 1 + (newSpacingForLeft[rcAMMSumPort.Index] - oldPortSpacing[PortAlign.RIGHT][rcAMMSumPort.Index]);
+                        estimatedNewRightSpacingOfRcAMMSumPort = oldRightSpacingOfRcAMMSumPort - oldRightSpacingOfDownRcAMMSumPort - 1 + (newSpacingForLeft[rcAMMSumPort.Index] - (rcAMMSumPort.Index < oldPortSpacing[PortAlign.RIGHT].Length ? oldPortSpacing[PortAlign.RIGHT][rcAMMSumPort.Index] : 0));
                     }
                     // Adds the gap between the freshly set left side and the right side, so the
                     // right room group starts on the same row as the left one.
@@ -169,16 +169,19 @@ namespace Norvivex.Creator.Nodes
                 {
                     int[] newSpacingForRight = new int[RightPorts.Count];
                     int[] currentPortSpacingForRight = GetPortSpacingArray(PortAlign.RIGHT);
-                    for (int l = 0; l < currentPortSpacingForRight.Length; l++)
+                    if (currentPortSpacingForRight != null)
                     {
-                        if (l < newSpacingForRight.Length)
+                        for (int l = 0; l < currentPortSpacingForRight.Length; l++)
                         {
-                            newSpacingForRight[l] = currentPortSpacingForRight[l];
+                            if (l < newSpacingForRight.Length)
+                            {
+                                newSpacingForRight[l] = currentPortSpacingForRight[l];
+                            }
                         }
                     }
                     if (oldLeftSpacingOfDownRcAMMChainPort > oldRightSpacingOfDownRcAMMSumPort)
                     {
-                        estimatedNewRightSpacingOfRcAMMSumPort = oldRightSpacingOfRcAMMSumPort - oldLeftSpacingOfDownRcAMMChainPort - 1 + (newSpacingForRight[rcAMMSumPort.Index] - oldPortSpacing[PortAlign.RIGHT][rcAMMSumPort.Index]);
+                        estimatedNewRightSpacingOfRcAMMSumPort = oldRightSpacingOfRcAMMSumPort - oldLeftSpacingOfDownRcAMMChainPort - 1 + (newSpacingForRight[rcAMMSumPort.Index] - (rcAMMSumPort.Index < oldPortSpacing[PortAlign.RIGHT].Length ? oldPortSpacing[PortAlign.RIGHT][rcAMMSumPort.Index] : 0));
                         newSpacingForRight[rcAMMSumPort.Index] = estimatedNewRightSpacingOfRcAMMSumPort;
                     }
 
@@ -212,11 +215,11 @@ namespace Norvivex.Creator.Nodes
                     }
                     if (oldLeftSpacingOfDownRcAMMChainPort > oldRightSpacingOfDownRcAMMSumPort)
                     {
-                        newLeftSpacingOfRcAMMChainPort = oldLeftSpacingOfRcAMMChainPort - oldLeftSpacingOfDownRcAMMChainPort - 1 + (newSpacingForRight[rcAMMChainPort.Index] - oldPortSpacing[PortAlign.LEFT][rcAMMChainPort.Index]);
+                        newLeftSpacingOfRcAMMChainPort = oldLeftSpacingOfRcAMMChainPort - oldLeftSpacingOfDownRcAMMChainPort - 1 + (newSpacingForRight[rcAMMChainPort.Index] - (rcAMMChainPort.Index < oldPortSpacing[PortAlign.LEFT].Length ? oldPortSpacing[PortAlign.LEFT][rcAMMChainPort.Index] : 0));
                     }
                     else
                     {
-                        newLeftSpacingOfRcAMMChainPort = oldLeftSpacingOfRcAMMChainPort - oldRightSpacingOfDownRcAMMSumPort - 1 + (newSpacingForRight[rcAMMChainPort.Index] - oldPortSpacing[PortAlign.LEFT][rcAMMChainPort.Index]);
+                        newLeftSpacingOfRcAMMChainPort = oldLeftSpacingOfRcAMMChainPort - oldRightSpacingOfDownRcAMMSumPort - 1 + (newSpacingForRight[rcAMMChainPort.Index] - (rcAMMChainPort.Index < oldPortSpacing[PortAlign.LEFT].Length ? oldPortSpacing[PortAlign.LEFT][rcAMMChainPort.Index] : 0));
                     }
                     // Mirror of the left-lowest branch: shifts the chain port by the difference
                     // between the right side as it now stands and the new left spacings, so both
