@@ -4145,7 +4145,10 @@ namespace Norvivex.Creator.Nodes
             // Update () から抜けるには _result をセットしていることが必須。
             if (this._result.HasValue)
             {
-                this.Dispose();
+                lock (_lookup)
+                {
+                    _lookup.Remove(dev);
+                }
             }
 
             return 0;
@@ -4173,6 +4176,7 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         private bool DoUpdate()
         {
+            this._result = null;
             int ret = CCxD_UpdateFirmware(this.DeviceID, Ccxd.progress_keeper);
             if (ret != 0)
             {
@@ -4195,7 +4199,10 @@ namespace Norvivex.Creator.Nodes
             StringBuilder ver_info = new StringBuilder(256);
             CCxD_SetFirmwareFile(path, ver_info, ver_info.Capacity);
 
-            _lookup[this.DeviceID] = this;
+            lock (_lookup)
+            {
+                _lookup[this.DeviceID] = this;
+            }
 
             this._progress = progress;
             progress.SetTitle("Firmware Update for " + this.LabelString);
@@ -4351,7 +4358,7 @@ namespace Norvivex.Creator.Nodes
             public GroupOrDevice(Group group)
             {
                 this._isGroup = true;
-                var groupBase = group.GetGroupBaseObject();
+                var groupBase = group == null ? null : group.GetGroupBaseObject();
                 if( groupBase != null )
                 {
                     this._device = GroupOrDevice.GetType(groupBase.OwnerDSP);
