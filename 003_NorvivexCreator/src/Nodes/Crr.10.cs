@@ -421,10 +421,8 @@ namespace Norvivex.Creator.Nodes
 
         private void RestoreParameterSets()
         {
-            // When no plain (non-matrix) remote property was backed up, nothing is restored. This
-            // applies even if matrix values were captured, and the node is then not re-added to
-            // any set.
-            if (pSetsMapList.Count < 1) return;
+            // When the node was in no parameter set at backup time, nothing is restored.
+            if (pSetsIndexMap.Count < 1) return;
             foreach (int index in pSetsIndexMap)
             {
                 // Index is 1-based, so set number N is found at list position N - 1.
