@@ -622,6 +622,7 @@ namespace Norvivex.Creator.Nodes
             // 500 ms, one-shot: AutoReset false means it fires once per Start.
             gainPropertyTimer = new System.Timers.Timer(500.0);
             gainPropertyTimer.AutoReset = false;
+            gainPropertyTimer.SynchronizingObject = IDEForm.Instance;
             gainPropertyTimer.Elapsed += new System.Timers.ElapsedEventHandler(GainPropertyTimer_Elapsed);
         }
 
@@ -676,8 +677,7 @@ namespace Norvivex.Creator.Nodes
         /// <param name="e"></param>
         private void GainPropertyTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            // This runs on a thread-pool thread, since System.Timers.Timer raises Elapsed there,
-            // not on the UI thread.
+            // SynchronizingObject marshals Elapsed onto the UI thread of the IDE main form.
             if (gainPropertyTimer != null)
             {
                 gainPropertyTimer.Stop();
@@ -1274,14 +1274,14 @@ namespace Norvivex.Creator.Nodes
                 CreatorProperty prop;
                 if (TryGetProperty(PropDeviceMute, out prop))
                 {
-                    // The values read here come from fixed comma positions: mute at 1, preset at
-                    // 2, LEDs at 3-7, ledState at 7 and trigger at 8. The serializer writes ip,
-                    // preset, mute, ..., so mute and preset change places on a round trip.
-                    prop.SetValue(DeserializePropertyValueFromNetList(prop, currVals[1]));
+                    // The values read here come from fixed comma positions: preset at 1, mute at
+                    // 2, LEDs at 3-6, ledState at 7 and trigger at 8. This matches the serializer's
+                    // ip, preset, mute, ... order.
+                    prop.SetValue(DeserializePropertyValueFromNetList(prop, currVals[2]));
                 }
                 if (TryGetProperty(PropShurePreset, out prop))
                 {
-                    prop.SetValue(DeserializePropertyValueFromNetList(prop, currVals[2]));
+                    prop.SetValue(DeserializePropertyValueFromNetList(prop, currVals[1]));
                 }
                 if (TryGetProperty(PropLedMuteColor, out prop))
                 {
