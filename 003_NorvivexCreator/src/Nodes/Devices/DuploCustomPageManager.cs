@@ -437,15 +437,17 @@ namespace Norvivex.Creator.Nodes.Devices
                 return;
             }
 
-            // Only the first page owned by the node is retitled here, because GetPageInfo(node)
-            // returns the first match. For example, a four-page crossover gets a new title on its
-            // first page, while the other three keep their old title.
+            // Every page owned by the node is retitled here. For example, a four-page crossover
+            // gets the new title on all four of its pages.
             DuploCustomPageInfo pageInfo = GetPageInfo(args.Property.OwnerObject as AbstractNode);
             if (pageInfo == null)
             {
                 return;
             }
-            pageInfo.UpdatePageTitle();
+            foreach (var page in pageInfoList.Where(p => p.OwnerNode == pageInfo.OwnerNode))
+            {
+                page.UpdatePageTitle();
+            }
 
             if (PageInfoChanged != null)
             {
