@@ -20,7 +20,8 @@ public class ESPModulesInfoResolver
     public ESPModulesInfoResolver(NetworkNode inOwner, ESPModulesInfo inInfo)
     {
         info = inInfo;
-        infoIterator = new NetInfoIterator(info.NetList);
+        if (info != null && info.NetList != null)
+            infoIterator = new NetInfoIterator(info.NetList);
         Owner = inOwner;
     }
 
