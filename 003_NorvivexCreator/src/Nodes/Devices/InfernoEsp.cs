@@ -20,7 +20,7 @@ namespace Norvivex.Creator.Nodes.Devices
         /// Matches a full reply framed by \x02 and \x03. Group 1 holds the dotted version text, for
         /// example "\x02version=1.2.3\x03" gives "1.2.3".
         /// </summary>
-        protected const string aecvCommandResponsePattern = @"^\x02version=(\d+\.\d+.\d)\x03$";
+        protected const string aecvCommandResponsePattern = @"^\x02version=(\d+\.\d+.\d+)\x03$";
 
         protected const string aecsCommand = "AECS";
         /// <summary>
