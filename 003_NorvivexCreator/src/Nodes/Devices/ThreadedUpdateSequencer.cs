@@ -124,9 +124,10 @@ public class ThreadedUpdateSequencer
                 _singleQueue.Remove(single);
                 SingleIsRunning = false;
                 QueueNextSingle();
-                // QueueNextSingle already tried to start an entry, so the general retry below is
-                // skipped.
-                return;
+                // When another single job was queued, QueueNextSingle already tried to start an
+                // entry, so the general retry below is skipped.
+                if (_singleQueue.Count > 0)
+                    return;
             }
         }
 
