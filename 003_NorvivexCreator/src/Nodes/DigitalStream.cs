@@ -1019,10 +1019,16 @@ namespace Norvivex.Creator.Nodes
 
         public void Push(List<int> channelList)
         {
-            // Push adds to the end of the list, even after an undo, so redo entries that come
-            // after the counter are not discarded.
-            stackCounter++;
+            // Push discards any redo entries that come after the counter, then adds the new list
+            // at the end and moves the counter to it.
+            int keep = Math.Max(stackCounter + 1, 0);
+            if (keep < channelListStack.Count)
+            {
+                channelListStack.RemoveRange(keep, channelListStack.Count - keep);
+            }
+
             channelListStack.Add(channelList);
+            stackCounter = channelListStack.Count - 1;
 
             System.Console.WriteLine("DigitalStream.Push: Counter = " + stackCounter
                         + "; Num Channels = " + channelList.Count);
