@@ -118,14 +118,14 @@ namespace Norvivex.Creator.Nodes
             // The value order is detector type, threshold, range, attack, hold, decay, bypass,
             // logic override. DeserializeNetList reads them back by position.
             netList += ("=" + name + ":{");
-            netList += SerializePropertyValueToNetList(FindProperty(Properties, PROP_DETECTOR_TYPE)) + ",";
+            netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_DETECTOR_TYPE)) + ",";
             netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_THRESHOLD)) + ",";
             netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_RANGE)) + ",";
             netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_ATTACK)) + ",";
             netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_HOLD)) + ",";
             netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_DECAY)) + ",";
             netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_BYPASS)) + ",";
-            netList += SerializePropertyValueToNetList(FindProperty(Properties, PROP_LOGIC_OVERRIDE));
+            netList += SerializePropertyValueToNetList(FindProperty(properties, PROP_LOGIC_OVERRIDE));
             netList += ( "}");
 
             return netList;
@@ -169,7 +169,7 @@ namespace Norvivex.Creator.Nodes
             int k = 0;
             // Fields are read by position, in the same order SerializeNetList writes them; the two
             // methods must change together.
-            string[] strArray = arr[1].Split(',');
+            string[] strArray = arr[arr.Length - 1].Split(',');
             CreatorProperty prop = FindProperty(properties, PROP_DETECTOR_TYPE);
             prop.SetValue(DeserializePropertyValueFromNetList(prop, strArray[k]));
             ++k;
