@@ -176,9 +176,9 @@ namespace Norvivex.Creator.Nodes
         {
             base.OnPropertyValueChanged(sender, args);
 
-            // This reads NodeViewModel without a null check, so clearing calibrationEnable before
-            // the window has been created throws.
-            if (args.Property.Name.Equals(PROP_CALIBRATION_ENABLE) && !(bool)args.Property.Value)
+            // Clearing calibrationEnable before the window has been created leaves no view model
+            // to flag.
+            if (args.Property.Name.Equals(PROP_CALIBRATION_ENABLE) && !(bool)args.Property.Value && NodeViewModel != null)
                 NodeViewModel.CalibrationChanged = true;
             else if (args.Property.Name.Equals(PROP_CALIBRATION_DONE))
                 InvalidateViews();
