@@ -302,10 +302,12 @@ namespace Norvivex.Creator.Nodes
                                 port.Height = port.Visible ? 10 : 0;
                             }
                         }
-                        // These two assignments run for every port after the family branches
-                        // above.
-                        port.Visible = true;
-                        port.Height = 10;
+                        else
+                        {
+                            // Ports of any other card family are always shown at full height.
+                            port.Visible = true;
+                            port.Height = 10;
+                        }
                     }
                     // slotPorts is built in slot order and then pin order. This order becomes the
                     // final order of targetPorts and the PortIndex of each node.
