@@ -469,7 +469,7 @@ namespace Norvivex.Creator.Nodes
                         {
                             int numPins = ExpansionCardFactory.Instance.GetPinCount(PortAlign.LEFT, ntype);
                             IONode[] inputBlocks = expansionCardManager.GetInputNodesByCardType(ntype);
-                            if (inputBlocks != null)
+                            if (inputBlocks != null && numPins > 0)
                             {
                                 bool[] pinConnection = new bool[numPins];
                                 foreach (IONode inputBlock in inputBlocks)
