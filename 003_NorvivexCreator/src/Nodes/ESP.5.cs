@@ -631,6 +631,11 @@ namespace Norvivex.Creator.Nodes
                 Disconnect();
             }
 
+            if (response == null)
+            {
+                return !command.NeedsResponse;
+            }
+
             if (callback != null)
             {
                 callback(response.Command.IsError, response.Command.Parameters);
