@@ -62,7 +62,8 @@ namespace Norvivex.Creator.Nodes
             WithinTransaction = true;
             this[PROP_IOSLOT + "1"] = IOCardType.IN2;
             this[PROP_IOSLOT + "2"] = IOCardType.IN2_STD;
-            // Slot 3 is not assigned here and keeps whatever value it already had.
+            // Slot 3 is left empty on this model.
+            this[PROP_IOSLOT + "3"] = IOCardType.NOCARD;
             this[PROP_IOSLOT + "4"] = IOCardType.OUT2;
             this[PROP_IOSLOT + "5"] = IOCardType.OUT8_ADAT;
             RoutingSlotsUsed = CalculateRoutingSlotsUsed();
@@ -480,7 +481,7 @@ namespace Norvivex.Creator.Nodes
                 // The leading "v" is stripped before parsing, and the scanned version is adopted
                 // only for Inferno units or above 0.903; otherwise FirmVersion keeps its earlier
                 // value.
-                double hardwareFirmVersion = double.Parse(hardwareInfo.FirmVersion.Replace("v", ""));
+                double hardwareFirmVersion = General.Utility.GetFwVersionFromString(hardwareInfo.FirmVersion.Replace("v", ""));
                 if (IsInferno() || hardwareFirmVersion > 0.903)
                     FirmVersion = hardwareInfo.FirmVersion;
             }
