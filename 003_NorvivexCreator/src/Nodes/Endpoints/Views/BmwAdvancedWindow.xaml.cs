@@ -26,7 +26,13 @@ namespace Norvivex.Creator.Nodes.Endpoints.Views
          // Keeps the hardware message in step when endpoint control is turned on or off.
          vm.EndpointCtrlChanged += OnEndpointCtrlChanged;
          vm.Node.NodeRemoved += Node_NodeRemoved;
-         Closed += delegate (object o, EventArgs i) { vm.OnAdvancedWindowClosed(); };
+         Closed += delegate (object o, EventArgs i)
+         {
+            vm.OnAdvancedWindowClosed();
+            vm.EndpointCtrlChanged -= OnEndpointCtrlChanged;
+            vm.Node.NodeRemoved -= Node_NodeRemoved;
+            Application.Current.DispatcherUnhandledException -= OnDispatcherUnhandledException;
+         };
          // While this window is open, unhandled UI exceptions anywhere in the application are
          // logged and marked handled, so they do not end the process.
          Application.Current.DispatcherUnhandledException += OnDispatcherUnhandledException;
@@ -42,7 +48,7 @@ namespace Norvivex.Creator.Nodes.Endpoints.Views
 
       /// <summary>
       /// When the node is deleted, the handler is unhooked before the window closes. The
-      /// subscriptions to the view model and node stay in place.
+      /// subscriptions to the view model and node are released when the window closes.
       /// </summary>
       private void Node_NodeRemoved(object sender, GraphDocEventArgs args)
       {
