@@ -18,13 +18,14 @@ namespace Norvivex.Creator.Nodes.Endpoints.Views
       #region Constructors
 
       /// <summary>
-      /// Unlike the other dialogs, this one never unhooks its application-wide exception handler.
+      /// Hooks an application-wide exception handler that is unhooked when the dialog closes.
       /// </summary>
       public BmwStorePresetWindow()
       {
          InitializeComponent();
          PresetCombo.SelectionChanged += new SelectionChangedEventHandler(PresetCombo_SelectionChanged);
          Application.Current.DispatcherUnhandledException += OnDispatcherUnhandledException;
+         Closed += (s, e) => Application.Current.DispatcherUnhandledException -= OnDispatcherUnhandledException;
       }
 
       private void PresetCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
