@@ -17,6 +17,11 @@ namespace Norvivex.Creator.Nodes.Endpoints.Views
             DataContext = vm;
             vm.Node.NodeRemoved += Node_NodeRemoved;
             Application.Current.DispatcherUnhandledException += OnDispatcherUnhandledException;
+            Closed += ( s, e ) =>
+            {
+                Application.Current.DispatcherUnhandledException -= OnDispatcherUnhandledException;
+                vm.Node.NodeRemoved -= Node_NodeRemoved;
+            };
         }
 
         private void Node_NodeRemoved( object sender, GraphDocEventArgs args )
