@@ -288,11 +288,6 @@ namespace Norvivex.Creator.Nodes
                             return false;
                         }
                     }
-
-                    // Even after the AEC check, any difference between the design and the reported
-                    // card still fails validation here.
-                    if (myType != reportedType)
-                        return false;
                 }
             }
 
@@ -964,7 +959,8 @@ namespace Norvivex.Creator.Nodes
             ReindexAllPorts();
             ResetStreamNodeLocationsToDefault();
             DoPostDragDrop();
-            expansionCardManager.DoDesignViewInitializations();
+            if (expansionCardManager != null)
+                expansionCardManager.DoDesignViewInitializations();
             RebindAllPropertyEvents();
         }
 
