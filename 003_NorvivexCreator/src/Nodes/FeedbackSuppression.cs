@@ -8,6 +8,7 @@ using Norvivex.Creator.Util;
 using Northwoods.Go;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows;
 using style.net.lib;
 
@@ -191,7 +192,7 @@ namespace Norvivex.Creator.Nodes
         /// <summary>
         /// Loads presets from VELRINIXPresets.xml in the working directory on every construction; a
         /// missing file or a missing name, rec, low or high attribute throws, and values parse with
-        /// the current culture.
+        /// the invariant culture.
         /// </summary>
         public void ParseXmlPresets()
         {
@@ -216,9 +217,9 @@ namespace Norvivex.Creator.Nodes
                         if (presetProperty.Attributes != null)
                         {
                             property.Name = presetProperty.Attributes["name"].Value;
-                            property.ValueRec = double.Parse(presetProperty.Attributes["rec"].Value);
-                            property.ValueLow = double.Parse(presetProperty.Attributes["low"].Value);
-                            property.ValueHigh = double.Parse(presetProperty.Attributes["high"].Value);
+                            property.ValueRec = double.Parse(presetProperty.Attributes["rec"].Value, CultureInfo.InvariantCulture);
+                            property.ValueLow = double.Parse(presetProperty.Attributes["low"].Value, CultureInfo.InvariantCulture);
+                            property.ValueHigh = double.Parse(presetProperty.Attributes["high"].Value, CultureInfo.InvariantCulture);
                         }
 
                         // Children without attributes are still added, as properties with a null
@@ -499,7 +500,7 @@ namespace Norvivex.Creator.Nodes
             var systemGainDbl = (double)FindProperty(properties, PropSystemGain).GetValue();
             // System gain is written with one decimal, while other doubles use four decimals
             // through SerializePropertyValueToNetList.
-            var systemGainStr = systemGainDbl.ToString("0.0");
+            var systemGainStr = systemGainDbl.ToString("0.0", CultureInfo.InvariantCulture);
 
             systemGainList += systemGainStr; //writing VELRINIX properties with relevant ordering
             systemGainList += "}";
@@ -535,7 +536,7 @@ namespace Norvivex.Creator.Nodes
             if (val is double)
             {
                 // Doubles are written with four decimals, e.g. 1000 becomes "1000.0000".
-                string dblString = ((double)val).ToString("0.0000");
+                string dblString = ((double)val).ToString("0.0000", CultureInfo.InvariantCulture);
                 return dblString;
             }
 
