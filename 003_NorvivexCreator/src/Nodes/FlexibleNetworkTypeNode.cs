@@ -91,9 +91,8 @@ namespace Norvivex.Creator.Nodes
                 {
                     if (FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.ZeroLengthFile))
                     {
-                        // The simulated empty-file error zeroes length, so the check after the
-                        // loop lets the method carry on to the unpack stage with nothing
-                        // transferred.
+                        // The simulated empty-file error zeroes length and leaves the loop with
+                        // nothing transferred, so the check after the loop fails the update.
                         length = 0;
                         break;
                     }
@@ -140,11 +139,9 @@ namespace Norvivex.Creator.Nodes
                     }
                 }
 
-                // length is still positive only if the loop was left by a break other than the
-                // normal end, and the final-chunk branch also breaks with length positive. That
-                // branch returns success here only because it is reached through the break, so
-                // this check depends on the forced-error path setting length to 0 first.
-                if (length > 0)
+                // The transfer counts as complete only when every byte of the file was sent and
+                // acknowledged; any other exit from the loop fails the update.
+                if (fileSizeSent != fileLength)
                     return false;
 
                 #endregion
@@ -372,7 +369,7 @@ namespace Norvivex.Creator.Nodes
                     }
                 }
 
-                if (length > 0)
+                if (fileSizeSent != fileLength)
                     return false;
 
                 #endregion
