@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -186,6 +187,10 @@ namespace Norvivex.Creator.Nodes
                     if (cur == InputMode.DigitalUp && controlIndex < controlCount)
                     {
                         SetInputMode(controlIndex + 1, InputMode.Digital);
+                    }
+                    if (cur == InputMode.DigitalDown && controlIndex > 1)
+                    {
+                        SetInputMode(controlIndex - 1, InputMode.Digital);
                     }
                     break;
                 case InputMode.AnalogNegative:
@@ -698,7 +703,7 @@ namespace Norvivex.Creator.Nodes
                     var limitStep      = (double)property.LimitProperty.Step;
                     // Appends the range as ":{max,min,step}" with one decimal each, so limits 10,
                     // -80 and step 1 give ":{10.0,-80.0,1.0}".
-                    triggerVal        += ":{" + limitMax.ToString("0.0") + "," + limitMin.ToString("0.0") + "," + limitStep.ToString("0.0") + "}";
+                    triggerVal        += ":{" + limitMax.ToString("0.0", CultureInfo.InvariantCulture) + "," + limitMin.ToString("0.0", CultureInfo.InvariantCulture) + "," + limitStep.ToString("0.0", CultureInfo.InvariantCulture) + "}";
 
                 }
                 else if (Regex.IsMatch(property.Name, "^analogNegative[0-9]+$"))
@@ -709,7 +714,7 @@ namespace Norvivex.Creator.Nodes
                     var limitMax       = (double)property.LimitProperty.Max;
                     var limitMin       = (double)property.LimitProperty.Min;
                     var limitStep      = (double)property.LimitProperty.Step;
-                    triggerVal        += ":{" + limitMax.ToString("0.0") + "," + limitMin.ToString("0.0") + "," + limitStep.ToString("0.0") + "}";
+                    triggerVal        += ":{" + limitMax.ToString("0.0", CultureInfo.InvariantCulture) + "," + limitMin.ToString("0.0", CultureInfo.InvariantCulture) + "," + limitStep.ToString("0.0", CultureInfo.InvariantCulture) + "}";
                 }
                 else if (Regex.IsMatch(property.Name, "^analog[0-9]+$"))
                 {
@@ -719,7 +724,7 @@ namespace Norvivex.Creator.Nodes
                     var limitMax       = (double)property.LimitProperty.Max;
                     var limitMin       = (double)property.LimitProperty.Min;
                     var limitStep      = (double)property.LimitProperty.Step;
-                    triggerVal        += ":{" + limitMax.ToString("0.0") + "," + limitMin.ToString("0.0") + "," + limitStep.ToString("0.0") + "}";
+                    triggerVal        += ":{" + limitMax.ToString("0.0", CultureInfo.InvariantCulture) + "," + limitMin.ToString("0.0", CultureInfo.InvariantCulture) + "," + limitStep.ToString("0.0", CultureInfo.InvariantCulture) + "}";
                 }
                 else
                 {
@@ -794,11 +799,11 @@ namespace Norvivex.Creator.Nodes
                                             opNetList        += remoteProperty.SrcProperty.OwnerNode.SerializeNetList(remoteProperty, null);
                                             if (!supportToggle)
                                             {
-                                                opNetList    += "=" + ((Double)property.LimitProperty.Step).ToString("0.0");
+                                                opNetList    += "=" + ((Double)property.LimitProperty.Step).ToString("0.0", CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
-                                                opNetList    += "=" + ((Double) property.LimitProperty.Step * -1).ToString("0.0");
+                                                opNetList    += "=" + ((Double) property.LimitProperty.Step * -1).ToString("0.0", CultureInfo.InvariantCulture);
                                             }
                                             opNetList        += "(D)";
                                         }
@@ -934,11 +939,11 @@ namespace Norvivex.Creator.Nodes
                                             {
                                                 if (!supportToggle)
                                                 {
-                                                    actionVal    += "=" + ((Double) property.LimitProperty.Step).ToString("0.0");
+                                                    actionVal    += "=" + ((Double) property.LimitProperty.Step).ToString("0.0", CultureInfo.InvariantCulture);
                                                 }
                                                 else
                                                 {
-                                                    actionVal    += "=" + ((Double) property.LimitProperty.Step * -1).ToString("0.0");
+                                                    actionVal    += "=" + ((Double) property.LimitProperty.Step * -1).ToString("0.0", CultureInfo.InvariantCulture);
                                                 }
                                                 actionVal    += "(D)";
                                             }
