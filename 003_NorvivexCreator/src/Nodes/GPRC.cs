@@ -449,8 +449,8 @@ namespace Norvivex.Creator.Nodes
 
     public void AddNewRightPort(int index, string portLabel)
     {
-      string labelName = RightPorts[index].Label.Text;
-      if (!portLabel.Equals(labelName))
+      string labelName = index < RightPorts.Count ? RightPorts[index].Label.Text : null;
+      if (portLabel.Equals(labelName))
         return;
 
       var newPort = CreatePort(NodeInfo.RightPortInfo, index);
@@ -1034,7 +1034,7 @@ namespace Norvivex.Creator.Nodes
                             .Where(link => link.FromAbstractNode is AudioRouteTx)
                             .ToList();
 
-              var txRx = allLinks.FirstOrDefault(link => link.FromAbstractNode is AudioRouteTx).FromAbstractNode as AudioRouteTx;
+              var txRx = allLinks.FirstOrDefault(link => link.FromAbstractNode is AudioRouteTx)?.FromAbstractNode as AudioRouteTx;
               if (txRx != null)
               {
                 var audioRouteRx = txRx.PeerRx;
