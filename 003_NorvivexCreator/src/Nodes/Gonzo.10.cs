@@ -155,9 +155,9 @@ namespace Norvivex.Creator.Nodes
                     // UTC+1, "12:45:56,12/31/23A" becomes "13:45:56,12/31/23A". A date that fails
                     // to parse, such as month 00, leaves convertedDateString empty, and the line
                     // is dropped.
-                    if (DateTimeOffset.TryParseExact(dstOrUTCDateString, "HH:mm:ss,MM/dd/yy", null, System.Globalization.DateTimeStyles.AssumeLocal, out var utcDateTimeOffset))
+                    if (DateTimeOffset.TryParseExact(dstOrUTCDateString, "HH:mm:ss,MM/dd/yy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeLocal, out var utcDateTimeOffset))
                     {
-                        convertedDateString = (TimeZoneInfo.ConvertTimeFromUtc(utcDateTimeOffset.DateTime, TimeZoneInfo.Local)).ToString("HH:mm:ss,MM/dd/yy") + "A";
+                        convertedDateString = (TimeZoneInfo.ConvertTimeFromUtc(utcDateTimeOffset.DateTime, TimeZoneInfo.Local)).ToString("HH:mm:ss,MM/dd/yy", System.Globalization.CultureInfo.InvariantCulture) + "A";
                     }
                 }
                 catch (SystemException ex)
@@ -240,7 +240,7 @@ namespace Norvivex.Creator.Nodes
 
                     try
                     {
-                        tme = DateTime.Parse(date_string);
+                        tme = DateTime.ParseExact(date_string, "HH:mm:ss,MM/dd/yy", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     catch (System.Exception ex)
                     {
