@@ -397,6 +397,7 @@ namespace Norvivex.Creator.Nodes
             }
 
             int totalSize = 0;
+            bool succeeded = true;
 
 
             // The USB link is dropped before sending, and the device is reached again at the end
@@ -433,7 +434,10 @@ namespace Norvivex.Creator.Nodes
 
                     while (true)
                     {
-                        fs.Read(lenBytes, 0, 4);
+                        if (fs.Read(lenBytes, 0, 4) < 4)
+                        {
+                            break;
+                        }
                         // Each block starts with a 4-byte little-endian length and then a 4-byte
                         // address. A length of 0 ends the block list.
                         int len = (lenBytes[3] << 24) + (lenBytes[2] << 16) + (lenBytes[1] << 8) + lenBytes[0];
@@ -514,7 +518,10 @@ namespace Norvivex.Creator.Nodes
                     first = !IsMinPlus;
                     while (true)
                     {
-                        fs.Read(lenBytes, 0, 4);
+                        if (fs.Read(lenBytes, 0, 4) < 4)
+                        {
+                            break;
+                        }
                         int len = (lenBytes[3] << 24) + (lenBytes[2] << 16) + (lenBytes[1] << 8) + lenBytes[0];
                         // Go over zero size len or null file.
                         if (len == 0)
@@ -752,6 +759,7 @@ namespace Norvivex.Creator.Nodes
             catch (Exception ex1)
             {
                 ApplicationLog.Error(ex1);
+                succeeded = false;
             }
 
             // Runs even after an error caught by the outer catch, so the device always gets the
@@ -761,7 +769,7 @@ namespace Norvivex.Creator.Nodes
             SendProcessDoneMsg();
             Disconnect();
 
-            return true;
+            return succeeded;
         }
 
         public void RebootAfterUsbFirmwareUpdate()

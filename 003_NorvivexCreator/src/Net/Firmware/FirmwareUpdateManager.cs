@@ -383,7 +383,10 @@ namespace Norvivex.Creator.Net.Firmware
                     // data, so one 8192-byte record gives 8200.
                     while (true)
                     {
-                        stream.Read(header, 0, 4);
+                        if (stream.Read(header, 0, 4) < 4)
+                        {
+                            break;
+                        }
 
                         int length = BitConverter.ToInt32(header, 0);
                         if (length == 0)
@@ -455,7 +458,10 @@ namespace Norvivex.Creator.Net.Firmware
                     deviceTypeValid = !skipFirstValue;
                     while (true)
                     {
-                        stream.Read(header, 0, 4);
+                        if (stream.Read(header, 0, 4) < 4)
+                        {
+                            break;
+                        }
 
                         int dataSize = BitConverter.ToInt32(header, 0);
                         if (dataSize == 0)
