@@ -1047,9 +1047,9 @@ namespace Norvivex.Creator.Nodes
             var ipAddress = defaultPingAddress;
             // The Dante card IP is tried only when the given address is not a valid IP and card
             // info exists.
-            if (!Utility.IsValidIpAddressFormat(ipAddress) && DigitalCardInfo != null)
+            if (!Utility.IsValidIpAddressFormat(ipAddress))
             {
-                ipAddress = DigitalCardInfo.IpAddress;
+                ipAddress = DigitalCardInfo?.IpAddress;
                 if (!Utility.IsValidIpAddressFormat(ipAddress))
                 {
                     // Didn't have a valid IP either
