@@ -413,10 +413,13 @@ namespace Norvivex.Creator.Nodes
                     reconfigureBusy = true;
 
                 GonzoView gv = subNode.View as GonzoView;
-                // Returning here leaves reconfigureBusy set, so every later ReconfigureOutput call
-                // would return at once until the flag is cleared elsewhere.
+                // Returning here clears reconfigureBusy first, so later ReconfigureOutput calls
+                // still run.
                 if (gv == null)
+                {
+                    reconfigureBusy = false;
                     return;
+                }
 
                 if (newConfigType == OutputConfigType.Bridged_Parallel || newConfigType == OutputConfigType.Bridged_Parallel_70V || newConfigType == OutputConfigType.Bridged_Parallel_100V)
                 {
@@ -787,11 +790,10 @@ namespace Norvivex.Creator.Nodes
                 // has just become dependent, loses all its existing links.
                 if (!port.CanLinkFrom())
                 {
-                    foreach (var link in port.Links)
+                    foreach (var link in port.Links.ToList())
                     {
-                        // Links are removed from the document while port.Links is being
-                        // enumerated, so this depends on that collection allowing changes during
-                        // the loop.
+                        // Links are removed from the document while a copy of port.Links is
+                        // enumerated, so the port's own collection may change during the loop.
                         View.Document.Remove((GoObject)link);
                     }
                 }
