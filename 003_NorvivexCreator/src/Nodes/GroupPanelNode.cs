@@ -12,13 +12,15 @@ namespace Norvivex.Creator.Nodes
     {
         public GroupPanelNode() : base()
         {
-            // Every instance subscribes to the form-wide NodeRemoved event and never unsubscribes,
-            // so the form keeps each node reachable.
+            // Every instance subscribes to the form-wide NodeRemoved event and unsubscribes when
+            // it is removed itself, so the form no longer keeps the node reachable.
             IDEForm.Instance.NodeRemoved += new GraphDocEventHandler(OnNodeRemoved);
         }
 
         void OnNodeRemoved(object sender, GraphDocEventArgs args)
         {
+            if (args != null && args.Node == this)
+                IDEForm.Instance.NodeRemoved -= new GraphDocEventHandler(OnNodeRemoved);
         }
 
         protected override AbstractForm CreateNodeForm()
