@@ -1234,11 +1234,11 @@ namespace Norvivex.Creator.Nodes.IO.Views
                 {
                     string labelValue = (string)prop.GetValue();
 
-                    // Skip the rest of the loop if no label for this channel...
+                    // Fall back to the numbered default if no label for this channel...
                     if (labelValue.Length == 0)
-                        continue;
-
-                    labelArray[i - 1].Text = OwnerNode.TrimLabel(labelValue, DigitalStream.LABEL_MAX_WIDTH_PIXELS_FORM);
+                        labelArray[i - 1].Text = "Ch " + (ch + (txIndex - 1) * NumChannels);
+                    else
+                        labelArray[i - 1].Text = OwnerNode.TrimLabel(labelValue, DigitalStream.LABEL_MAX_WIDTH_PIXELS_FORM);
                 }
 
                 // Set the tags for the mute and polarity buttons on the form for this channel...
