@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.General;
@@ -445,9 +446,9 @@ namespace Norvivex.Creator.Nodes
 		}
 		private static GainType DeserializeGainTypeFromNetListString(String netListVal)
 		{
-			// double.Parse uses the current culture and throws on empty or non-numeric text;
+			// double.Parse uses the invariant culture and throws on empty or non-numeric text;
 			// "14.0" and "14" both map to the same step.
-			double netListValD = double.Parse(netListVal);
+			double netListValD = double.Parse(netListVal, CultureInfo.InvariantCulture);
 			if (netListValD == 0) { return GainType._0dB; }
 			else if (netListValD == 14) { return GainType._14dB; }
 			else if (netListValD == 24) { return GainType._24dB; }
@@ -477,7 +478,7 @@ namespace Norvivex.Creator.Nodes
 		{
 			// Redline steps differ from the standard table at 32 and 44 dB; any value off the
 			// table throws.
-			double netListValD = double.Parse(netListVal);
+			double netListValD = double.Parse(netListVal, CultureInfo.InvariantCulture);
 			if (netListValD == 0) { return RedlineGainType._0dB; }
 			else if (netListValD == 14) { return RedlineGainType._14dB; }
 			else if (netListValD == 24) { return RedlineGainType._24dB; }
@@ -503,7 +504,7 @@ namespace Norvivex.Creator.Nodes
 		}
 		private PadType DeserializePadTypeFromNetListString(String netListVal)
 		{
-			double netListValD = double.Parse(netListVal);
+			double netListValD = double.Parse(netListVal, CultureInfo.InvariantCulture);
 			if (netListValD == 0) { return PadType._0dBu; }
 			else if (netListValD == 4) { return PadType._4dBu; }
 			else if (netListValD == 12) { return PadType._12dBu; }
