@@ -324,7 +324,13 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
 
         private void EvaluateGate(int index, bool isOn)
         {
-            // index is 1-based; a value above MaxPortCount goes past the end of the timer array.
+            // index is 1-based; a channel above MaxPortCount has no timer and applies the state at once.
+            if (index < 1 || index > debounceTimers.Length)
+            {
+                SetTriggerPropState(index, isOn);
+                return;
+            }
+
             Timer timer = debounceTimers[index - 1];
 
             int delayMs = isOn ? GetOnDelay(index) : GetOffDelay(index);
