@@ -270,9 +270,9 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
 						int delay = GetPulseOffDuration(indexOff);
 
 						// The timer is not kept in a field; it is released in its Tick handler
-						// after firing once. A zero delay would make the Interval setter throw.
+						// after firing once. A zero delay is raised to the smallest interval the timer accepts.
 						var timer = new System.Windows.Forms.Timer() {
-							Interval = delay,
+							Interval = Math.Max(1, delay),
 							Enabled = true,
 							Tag = indexOff
 						};
@@ -290,7 +290,7 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
 
 							var timer = new System.Windows.Forms.Timer()
 							{
-								Interval = delay,
+								Interval = Math.Max(1, delay),
 								Enabled = true,
 								Tag = indexOn
 							};
