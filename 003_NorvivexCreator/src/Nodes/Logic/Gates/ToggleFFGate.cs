@@ -321,16 +321,18 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
 					{
 						// Set.
 						this.SetSetState(netListVal.Equals("O"));
+						result = true;
                     }
 					else if (netListIndex2 == "2")
 					{
 						// Reset.
 						this.SetResetState(netListVal.Equals("O"));
+						result = true;
                     }
                 }
 			}
-			// Returns the inverse of the base result.
-			return !result;
+			// Returns true when the base or the Set/Reset handling took the message.
+			return result;
 		}
 
 		public override void DeserializeGateChannels(CreatorPropertyCollection properties, int chIndex, string chNetlist)
