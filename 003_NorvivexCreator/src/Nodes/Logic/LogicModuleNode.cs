@@ -188,9 +188,8 @@ namespace Norvivex.Creator.Nodes.Logic
 
         public bool TriggersContainActions()
         {
-            // This loop starts at 1, so only triggers with indices 1 to TriggerCount-1 are
-            // checked.
-            for(var i = 1; i < TriggerCount; i++)
+            // Trigger properties are 1-based, so indices 1 to TriggerCount are checked.
+            for(var i = 1; i <= TriggerCount; i++)
             {
                 var digital = this.GetProperty(PropDigital + i).HasRemote();
                 var on = this.GetProperty(PropDigitalOn + i).HasRemote();
