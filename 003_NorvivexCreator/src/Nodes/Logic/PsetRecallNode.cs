@@ -155,10 +155,9 @@ namespace Norvivex.Creator.Nodes.Logic
 
             ForeachIndexedProperty(PropIndex, prop =>
             {
-                if (ToInt(prop.Value) == index)
+                if (output == -1 && ToInt(prop.Value) == index)
                 {
                     output = at;
-                    return;
                 }
                 at++;
             });
@@ -312,7 +311,7 @@ namespace Norvivex.Creator.Nodes.Logic
                 // A change to an action state is mirrored onto the trigger state, and the next
                 // branch does the reverse.
                 var state = Convert.ToBoolean(args.Property.Value);
-                SetTriggerPropState(1, state, args.SendParameter);
+                SetTriggerPropState(portIndex, state, args.SendParameter);
             }
             else if (args.Property.Name.StartsWith(PropTriggerState))
             {
@@ -322,7 +321,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     return;
                 }
                 var state = Convert.ToBoolean(args.Property.Value);
-                SetActionPropState(1, state, args.SendParameter);
+                SetActionPropState(portIndex, state, args.SendParameter);
             }
         }
 
@@ -547,7 +546,10 @@ namespace Norvivex.Creator.Nodes.Logic
             // objects and port state are left as they are.
             if (ProjectFileDeserializer.IsDeserializing)
             {
-                AddDelegate(logicBlock);
+                if (logicBlock != null)
+                {
+                    AddDelegate(logicBlock);
+                }
                 TryBindTriggerStateChanged(logicBlock);
             }
             else if (args.OwnerPort.IsLogicPort)
