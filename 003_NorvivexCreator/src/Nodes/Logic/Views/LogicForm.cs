@@ -147,7 +147,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
         }
 
         /// <summary>
-        /// Detaches the handlers from the "digitalON" and "digitalOFF" properties before the base
+        /// Detaches the handlers from the "digital", "digitalON" and "digitalOFF" properties before the base
         /// form disposes, so those properties no longer call into this form after it closes.
         /// </summary>
         protected override void Dispose(bool disposing)
@@ -155,6 +155,15 @@ namespace Norvivex.Creator.Nodes.Logic.Views
             for (int i = 0, cnt = Node.TriggerCount; i < cnt; i++)
             {
                 int digSrcIdx = i + 1;
+                var classicDigital = Node.GetProperty("digital" + digSrcIdx);
+                if (classicDigital != null)
+                {
+                    classicDigital.RemotePropertyAdded -= OnOffRemotePropertyAdded;
+                    classicDigital.RemotePropertyRemoved -= OnOffRemotePropertyRemoved;
+                    classicDigital.RemotePanelObjectAdded -= OnOffRemotePanelObjectAdded;
+                    classicDigital.RemotePanelObjectRemoved -= OnOffRemotePanelObjectRemoved;
+                }
+
                 var property = Node.GetProperty("digitalON" + digSrcIdx);
                 if (property != null)
                 {
@@ -281,9 +290,9 @@ namespace Norvivex.Creator.Nodes.Logic.Views
             // references and Enabled is set on the shared control.
             var ctrlStr = triggerControls.InputControls[controlIndex - 1];
 
-            bool hasDigital = Node.GetProperty("digital" + controlIndex).HasRemote();
-            bool hasON = Node.GetProperty("digitalON" + controlIndex).HasRemote();
-            bool hasOFF = Node.GetProperty("digitalOFF" + controlIndex).HasRemote();
+            bool hasDigital = Node.GetProperty("digital" + controlIndex)?.HasRemote() == true;
+            bool hasON = Node.GetProperty("digitalON" + controlIndex)?.HasRemote() == true;
+            bool hasOFF = Node.GetProperty("digitalOFF" + controlIndex)?.HasRemote() == true;
 
             if (hasDigital || hasON || hasOFF)
             {
@@ -319,7 +328,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
         {
             if (propName.Contains("label"))
             {
-                propName.Replace("label", "");
+                propName = propName.Replace("label", "");
                 foreach (Control ctl in FindControls(propName))
                 {
                     if (ctl is TextBox)
