@@ -91,7 +91,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
 
         /// <summary>
         /// Unhooks the handlers attached in the constructor, so the node's properties hold no
-        /// references to a disposed form. The "digital" property handlers are not detached here.
+        /// references to a disposed form. The "digital" property handlers are detached here as well.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -99,6 +99,15 @@ namespace Norvivex.Creator.Nodes.Logic.Views
             for (var index = 0; index < numControls; ++index)
             {
                 int controlIndex = index + 1;
+
+                CreatorProperty digitalProperty = Node.GetProperty(string.Format("digital{0}", controlIndex));
+                if (digitalProperty != null)
+                {
+                    digitalProperty.RemotePropertyAdded -= OnOffRemotePropertyAdded;
+                    digitalProperty.RemotePropertyRemoved -= OnOffRemotePropertyRemoved;
+                    digitalProperty.RemotePanelObjectAdded -= OnOffRemotePanelObjectAdded;
+                    digitalProperty.RemotePanelObjectRemoved -= OnOffRemotePanelObjectRemoved;
+                }
 
                 CreatorProperty onProperty = Node.GetProperty(string.Format("digitalON{0}", controlIndex));
                 if (onProperty != null)
