@@ -486,9 +486,9 @@ namespace Norvivex.Creator.Nodes
             copyMenuItem.Enabled = !isOnline;
             duplicateMenuItem.Enabled = !isOnline;
             deleteMenuItem.Enabled = canDelete;
-            // This assignment replaces the online check made earlier, so Duplicate depends only on
-            // whether copying is allowed.
-            duplicateMenuItem.Enabled = canCopy;
+            // Duplicate depends on both the online check made earlier and whether copying is
+            // allowed.
+            duplicateMenuItem.Enabled = !isOnline && canCopy;
 
             return contextMenu;
         }
