@@ -174,9 +174,9 @@ namespace Norvivex.Creator.Nodes
       protected override void SubClassDeserializeNetList(CreatorPropertyCollection properties, string propValuesNetList)
       {
          int index = 0;
-         // Fields are split on commas with no quoting, so a preset name containing a comma shifts
-         // every later field.
-         string[] propNameValuePairs = propValuesNetList.Split(',');
+         // Fields are split on commas that lie outside double quotes, so a quoted preset name may
+         // contain commas.
+         string[] propNameValuePairs = Regex.Split(propValuesNetList, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
 
          CreatorProperty defaultPresetProp = FindProperty(properties, PROP_INITIAL_PRESET_NAME);
          // The first field is the preset name, written with surrounding quotes; they are stripped
@@ -300,8 +300,8 @@ namespace Norvivex.Creator.Nodes
          {
             try
             {
-               // Parsing uses the current culture; a failed parse is logged and null is returned.
-               propertyVal = (int)double.Parse(netListVal);
+               // Parsing uses the invariant culture; a failed parse is logged and null is returned.
+               propertyVal = (int)double.Parse(netListVal, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (Exception e)
             {
