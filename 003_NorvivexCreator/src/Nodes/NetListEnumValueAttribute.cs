@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace Norvivex.Creator.Nodes
@@ -45,9 +46,9 @@ namespace Norvivex.Creator.Nodes
             foreach (var val in Enum.GetValues(enumType))
             {
                 NetListEnumValueAttribute attr = GetNetListAttr(val);
-                // Only attributes whose Value is a string can match. Numeric attribute values
-                // never equal netListValue here.
-                if (attr != null && (attr.Value as string) == netListValue)
+                // The attribute's Value, string or numeric, is compared by its invariant
+                // string form against netListValue.
+                if (attr != null && Convert.ToString(attr.Value, CultureInfo.InvariantCulture) == netListValue)
                     return val;                           
             }
             return def;
