@@ -292,12 +292,18 @@ new Answer(""DialogForm"", f => { f.Controls.OfType<ComboBox>().First(c => c.Tex
 click(""Save"");
 var back = CP_Controller.Instance.ReadCPFile(""" + file + @""", new System.Drawing.Point(0, 0));
 Console.WriteLine(""read back: "" + back.Name + "" "" + back.Widgets.Count + "" "" + back.Widgets[0].GetType().Name);
+cp.Close();
+Model_Facade.Instance.RegisterAppObject(group);
+var cp2 = openForm(""CP_Form"");
+var panelObj2 = (CP_Object)cp2.GetType().GetField(""panelObject"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cp2);
+Console.WriteLine(""opened again: "" + (cp2 != cp) + "", group panel "" + Model_Facade.Instance.IsGroupPanel(panelObj2) + "", old one "" + Model_Facade.Instance.IsGroupPanel(panelObj));
 ", home);
 
             Assert.Contains("panel window: Group Device View", output);
             Assert.Contains("named: Lobby Panel / Lobby Panel", output);
             Assert.Contains("read back: Lobby Panel 1 ButtonWidget", output);
             Assert.Contains("<Location left=\"20\" top=\"40\" />", File.ReadAllText(file));
+            Assert.Contains("opened again: True, group panel True, old one False", output);
             Assert.DoesNotContain("Exception", output);
         }
     }
