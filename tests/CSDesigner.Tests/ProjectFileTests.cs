@@ -89,7 +89,8 @@ Console.WriteLine(""title: "" + form.Text);
 
         /// <summary>
         /// A project of the older format (lower-case elements, version 1.000, the smallest that
-        /// FileConverters.ProjectFileConverter reads) opens through File > Open and the conversion.
+        /// FileConverters.ProjectFileConverter reads) opens through File > Open and the conversion,
+        /// also with a block of a class that this designer no longer has and an empty snapshot.
         /// </summary>
         [Fact]
         public void OlderProjectFileOpensConverted()
@@ -104,8 +105,12 @@ Console.WriteLine(""title: "" + form.Text);
       <position left=""200"" top=""100""/>
       <banks><bank name=""Main""><properties><property name=""Name"" propValue=""Hall compressor""/></properties></bank></banks>
     </node>
+    <node refid=""4"" class=""Norvivex.Creator.Nodes.Retired"" typenumber=""0"" pid=""4"">
+      <position left=""300"" top=""100""/>
+      <banks><bank name=""Main""><properties><property name=""Name"" propValue=""Old box""/></properties></bank></banks>
+    </node>
   </nodes>
-  <parametersets><pset class=""Norvivex.Creator.ParameterSets.ParameterSet"" refid=""2"" index=""2"" name=""Evening""/></parametersets>
+  <parametersets><pset class=""Norvivex.Creator.ParameterSets.ParameterSet"" refid=""2"" index=""2"" name=""Evening""><snap><node SnapData=""&lt;node pid='1'/&gt;""/></snap></pset></parametersets>
   <groups><group class=""Norvivex.Creator.Groups.Group"" refid=""3"" index=""3"" name=""Bar zone"" level=""0"" mute=""false"" groupingType=""0""/></groups>
 </project>");
             string output = Designer.Run(Designer.Prelude(home) + Driver + @"
