@@ -138,5 +138,39 @@ Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 60) + "" "
                 Assert.DoesNotContain("Exception", output);
             }
         }
+
+        /// <summary>
+        /// A CC-64's firmware file (Motorola S-records) whose data starts off a 128-byte boundary:
+        /// the update's setup (DuploUpdater.DoFirmwareSetup) moves the line down to the boundary,
+        /// fills the gap with 0xCD and keeps every data byte at its address.
+        /// </summary>
+        [Fact]
+        public void ADuploFirmwareLineOffA128ByteBoundaryIsMovedToIt()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "cc64.mot");
+            // S3 record: count 0x15 (address, 16 data bytes, checksum) at address 0x1010.
+            var record = new byte[] { 0x15, 0x00, 0x00, 0x10, 0x10 }.Concat(Enumerable.Range(0, 16).Select(i => (byte)i)).ToArray();
+            byte checksum = (byte)~record.Sum(b => b);
+            File.WriteAllText(file, "S3" + BitConverter.ToString(record).Replace("-", "") + checksum.ToString("X2") + "\nS70500000000FA\n");
+            string output = Designer.Run(Designer.Prelude(home) + @"
+using System.Linq;
+var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+var type = typeof(Duplo).Assembly.GetType(""Norvivex.Creator.Net.Firmware.DuploUpdater"");
+var updater = Activator.CreateInstance(type, new object[] { null, null });
+Console.WriteLine(""setup: "" + type.GetMethod(""DoFirmwareSetup"").Invoke(updater, new object[] { """ + file + @""" }));
+var firmware = type.GetField(""firmwareFile"", flags).GetValue(updater);
+var chunk = firmware.GetType().GetField(""OverflowChunk"").GetValue(firmware);
+foreach (var line in (System.Collections.IEnumerable)chunk.GetType().GetField(""Lines"").GetValue(chunk)) {
+    var hex = (char[])line.GetType().GetField(""HexStr"").GetValue(line);
+    Console.WriteLine(""line: "" + line.GetType().GetField(""Address"").GetValue(line) + "" "" + line.GetType().GetField(""Length"").GetValue(line) + "" ""
+        + string.Concat(hex.Take(36).Select(c => ((int)c).ToString(""X2""))));
+}
+", home);
+
+            Assert.Contains("setup: True", output);
+            Assert.Contains("line: 4096 128 " + string.Concat(Enumerable.Repeat("CD", 16)) + "000102030405060708090A0B0C0D0E0F" + "CDCDCDCD", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
