@@ -73,15 +73,19 @@ Console.WriteLine(""placed: "" + Place(""AMM"")?.LabelString);
         }
 
         /// <summary>
-        /// The dynamic EQ's window is WPF, which is not shown here: a double click builds the window
-        /// on what it shows (its speakers, the block's speaker chosen). A calibration gain set on the
-        /// block is in its netlist and kept through save and open.
+        /// The dynamic EQ's window is WPF, which is not shown here: calibration turned on and off
+        /// before the window was ever built is taken, and a double click builds the window on what
+        /// it shows (its speakers, the block's speaker chosen). A calibration gain set on the block
+        /// is in its netlist and kept through save and open.
         /// </summary>
         [Fact]
         public void DynamicEqOpensOnItsSpeakerAndKeepsItsSettings()
         {
             string output = Run(@"
 var eq = (DynamicEQ)Place(""DynamicEQ"");
+eq[""calibrationEnable""] = true;
+eq[""calibrationEnable""] = false;
+Console.WriteLine(""calibration off before the window: "" + eq[""calibrationEnable""]);
 DoubleClick(view, eq);
 Console.WriteLine(""window: "" + eq.NodeGui.GetType().Name);
 Console.WriteLine(""speakers: "" + string.Join("","", eq.NodeViewModel.SpeakerList.Select(s => s.Name)) + "" chosen: "" + eq[""speakerName""]);
@@ -90,6 +94,7 @@ Reopen();
 var reopened = view.Document.Cast<GoObject>().OfType<DynamicEQ>().First();
 Console.WriteLine(""reopened: "" + reopened[""speakerName""] + "" "" + reopened.SerializeNetList(reopened.Properties).Split('=')[1]);
 ");
+            Assert.Contains("calibration off before the window: False", output);
             Assert.Contains("window: DynamicEQNodeWindow", output);
             Assert.Contains("speakers: Generic Subwoofer chosen: Generic Subwoofer", output);
             Assert.Contains("reopened: Generic Subwoofer DYNAMICEQ{F,-20.0,F,0.0,-6.0,0.0,F}", output);
