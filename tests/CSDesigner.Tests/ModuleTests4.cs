@@ -119,6 +119,27 @@ Console.WriteLine(""netlist: "" + tx.SerializeNetList(tx.Properties));
         }
 
         /// <summary>
+        /// A talker stream of 12 channels shows them eight to a page: on the second page, a row
+        /// whose channel has no label still acts on that channel.
+        /// </summary>
+        [Fact]
+        public void VariableTalkerStreamFormActsOnTheChannelsOfItsSecondPage()
+        {
+            string output = Run(@"
+esp[""slot6""] = NetworkNode.IOCardType.DANTE32_32;
+PickChannels(Enumerable.Range(0, 12).ToArray());
+var tx = (DigitalStream)esp.EditCompositeChannels(""Norvivex.Creator.Nodes.DanteTx"");
+tx[""label9""] = """";
+tx.Open();
+((Button)Find(tx.NodeForm, ""pageDownButton"")).PerformClick();
+((Button)Find(tx.NodeForm, ""btnMute1"")).PerformClick();
+Console.WriteLine(""page 2 mute: "" + tx[""mute1""] + "" "" + tx[""mute9""]);
+", "Norvivex.Creator.Net.Define.DeviceTypes.ESP88F, 1");
+            Assert.Contains("page 2 mute: False True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// An Inferno processor's 12x8 analog card brings three input streams of four channels;
         /// the third, cut to two channels by Change Channel Count, gets the free input 11 back
         /// from Add Channels; the first stream's form mutes its second input.
