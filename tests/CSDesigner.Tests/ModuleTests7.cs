@@ -157,6 +157,10 @@ var gain = peq.NodeForm.Controls.Find(""eqGain"", true)[0];
 gain.Text = ""-4.5"";
 typeof(Control).GetMethod(""OnLostFocus"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gain, new object[] { EventArgs.Empty });
 Console.WriteLine(peq.NodeForm.GetType().Name + "": "" + peq[""initialPresetName""] + "" "" + peq[""eqGain""]);
+// A preset name with a comma keeps the fields after it in their places in the netlist.
+peq[""initialPresetName""] = ""Hall, left"";
+peq.SerializeNetList(peq.Properties);
+Console.WriteLine(""comma preset: "" + peq[""initialPresetName""] + "" "" + peq[""eqGain""]);
 form.DoFileSave(""" + file + @""", false);
 form.OnFileNew(null, EventArgs.Empty);
 form.DoFileOpen(""" + file + @""");
@@ -169,6 +173,7 @@ Console.WriteLine(""reopened: "" + reopened.GetInputMode(1) + "" "" + reopened["
             Assert.Contains("GpiForm: Analog Fire alarm", output);
             Assert.Contains("LoudspeakerProcessorForm: ", output);
             Assert.Contains(" -4.5", output);
+            Assert.Contains("comma preset: Hall, left -4.5", output);
             Assert.Contains("cobranet: CobranetRx,CobranetTx", output);
             Assert.Contains("CobranetRxForm: -12", output);
             Assert.Contains("reopened: Analog Fire alarm, -12, -4.5", output);
