@@ -130,11 +130,9 @@ namespace Norvivex.Creator.Net.TCP
         {
             if (!IsConnected)
             {
-                Connect();
+                if (!Connect()) throw new Exception("Send Message Error");
             }
 
-            // Throws NullReferenceException if Connect failed, because CreatorNetClient is then
-            // null.
             string localAddress = CreatorNetClient.LocalAddress;
             int localPort = CreatorNetClient.LocalPort;
             string remoteAddress = CreatorNetClient.RemoteAddress;
@@ -143,7 +141,7 @@ namespace Norvivex.Creator.Net.TCP
             if (localAddress == null || localPort == 0 || remoteAddress == null || remotePort == 0)
             {
                 Disconnect();
-                Connect();
+                if (!Connect()) throw new Exception("Send Message Error");
                 localAddress = CreatorNetClient.LocalAddress;
                 localPort = CreatorNetClient.LocalPort;
                 remoteAddress = CreatorNetClient.RemoteAddress;
@@ -171,14 +169,15 @@ namespace Norvivex.Creator.Net.TCP
             byte[] data = CreatorNetClient.Encode.GetBytes(asciiMessage);
             try
             {
-                stream.Write(data, 0, data.Length);
                 // IsSending tells the listener to queue incoming data as a reply instead of
                 // handing it to telemetry processing. It must be set before the reply arrives and
                 // cleared on every exit.
                 IsSending = true;
+                stream.Write(data, 0, data.Length);
             }
             catch (Exception)
             {
+                IsSending = false;
                 ApplicationLog.Debug($"An error occurred in the send message to telemetry App.");
                 return null;
             }
