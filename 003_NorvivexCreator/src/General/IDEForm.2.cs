@@ -137,48 +137,7 @@ namespace Norvivex.Creator.General
                 return;
             }
 
-            if (MacToDeviceTable != null)
-            {
-                MacToDeviceTable.Clear();
-            }
-
-            this.prevDeserializeNode = null;
-            bypassArrayInit = true;
-            DoFileOpen(menuPath);
-
-            if (ProjectParamSets.Count == 0)
-            {
-                ProjectParamSets.Initialize(ProjectConfiguration.ParameterSetInfo);
-            }
-
-            if (ProjectGroups.Count == 0)
-            {
-                ProjectGroups.Initialize(ProjectConfiguration.GroupInfo);
-            }
-
-            if (RCProjectGroups.Count == 0)
-            {
-                RCProjectGroups.Initialize(ProjectConfiguration.RCGroupInfo);
-            }
-
-            if (ProjectTimers.Count == 0)
-            {
-                ProjectTimers.Initialize(ProjectConfiguration.TimerInfo);
-            }
-
-            if (0 >= ProjectPanelLists.Count)
-            {
-                ProjectPanelLists.Initialize(ProjectConfiguration.PanelListInfo);
-            }
-
-            bypassArrayInit = false;
-
-            this.tabControlMain.BackColor = SystemColors.ControlDarkDark;
-            this.tabControlMain.Invalidate();
-
-            DanteNetworkMngr.RefillDanteQueue();
-
-            UpdateDomainFilter();
+            OpenProjectFile(menuPath);
         }
 
         private void ViewMenuPopup(System.Object sender, System.EventArgs args)
@@ -672,6 +631,14 @@ namespace Norvivex.Creator.General
 
         public void OnFileOpen(System.Object sender, System.EventArgs args)
         {
+            OpenProjectFile(null);
+        }
+
+        /// <summary>
+        /// Opens the project file at path, or the one chosen in the open dialog when path is null.
+        /// </summary>
+        private void OpenProjectFile(string path)
+        {
 	    // Clear the map contents before deserializing
 	    // current design (if any).
             if (MacToDeviceTable != null)
@@ -683,7 +650,7 @@ namespace Norvivex.Creator.General
             // reinitialize all project params/values;
             // host could have arrays in opened file.
             bypassArrayInit = true;
-            DoFileOpen(null);
+            DoFileOpen(path);
 
             // Only initialize project parameters/values if they're empty
             if (ProjectParamSets.Count == 0)
