@@ -123,14 +123,17 @@ namespace Norvivex.Creator.General.ProjectFile
             List<int> dnp = new List<int>();
             ESP espNetNode = null;
 
-            // Groups consecutive Dante elements by their owning ESP. Any Node without an espNodeID
-            // ends the current run, and the collected ports are flushed to that ESP.
+            // Groups consecutive Dante elements by their owning ESP. Any Node without an espNodeID,
+            // or with another ESP's, ends the current run, and the collected ports are flushed to
+            // that ESP.
             foreach (XmlNode n in xmlNode)
             {
 
-                // A Node without espNodeID closes the current group; its collected Rx and Tx port
-                // indexes are handed to the Inferno ESP before the lists are reset.
-                if (n.Name == "Node" && n.Attributes["espNodeID"] == null)
+                // A Node without espNodeID, or with another ESP's, closes the current group; its
+                // collected Rx and Tx port indexes are handed to the Inferno ESP before the lists are
+                // reset.
+                if (n.Name == "Node" && (n.Attributes["espNodeID"] == null
+                    || (espNetNode != null && espNetNode.NodeID != n.Attributes["espNodeID"].Value)))
                 {
                     if (espNetNode != null)
                     {
@@ -150,22 +153,6 @@ namespace Norvivex.Creator.General.ProjectFile
                 if (n.Name != "Node" || n.Attributes["espNodeID"] == null)
                 {
                     continue;
-                }
-
-                // An element whose espNodeID differs from the current owner ends the run, and the
-                // collected ports are flushed to that owner before a new owner is picked.
-                if (espNetNode != null && espNetNode.NodeID != n.Attributes["espNodeID"].Value)
-                {
-                    if (dns.Count > 0 || dnp.Count > 0)
-                    {
-                        Console.WriteLine($"On Deserialize - Inferno: {espNetNode.LabelString}");
-                        Console.WriteLine($"\tFound ({dns.Count}) Dante Rx and ({dnp.Count}) Dante Tx blocks");
-                        espNetNode.AugmentPorts(dns, dnp);
-                    }
-
-                    dns.Clear();
-                    dnp.Clear();
-                    espNetNode = null;
                 }
 
                 // The first element of a run picks the owner.
