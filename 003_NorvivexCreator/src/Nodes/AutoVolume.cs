@@ -162,8 +162,8 @@ namespace Norvivex.Creator.Nodes
                 return;
             }
 
-            // Level monitoring is suspended during calibration and resumed on the cancel and
-            // success paths; early returns after this point leave it suspended.
+            // Level monitoring is suspended during calibration and resumed on every path that
+            // ends it after this point.
             tcpConnection.SuspendMonitoring();
 
             Command command = Command.AutoVolumeExecReq;
@@ -172,14 +172,7 @@ namespace Norvivex.Creator.Nodes
             command.Parameters += "TIME=10;";
 
             ActionMessage actionMessage = tcpConnection.Send(command, new SendEventHandler(CallBack_CalibrationPlayAnalyze));
-            if (actionMessage == null)
-            {
-                tcpConnection.ResumeMonitoring();
-                CalibrationCancelFlg = true;
-                return;
-            }
-            
-            if (actionMessage.Command.Parameters == null)
+            if (actionMessage == null || actionMessage.Command.Parameters == null)
             {
                 tcpConnection.ResumeMonitoring();
                 CalibrationCancelFlg = true;
@@ -204,13 +197,7 @@ namespace Norvivex.Creator.Nodes
             command.Parameters += "STEP=1;";
 
             actionMessage = tcpConnection.Send(command);
-            if (actionMessage == null)
-            {
-                tcpConnection.ResumeMonitoring();
-                CalibrationCancelFlg = true;
-                return;
-            }
-            if (actionMessage.Command.Parameters == null)
+            if (actionMessage == null || actionMessage.Command.Parameters == null)
             {
                 tcpConnection.ResumeMonitoring();
                 CalibrationCancelFlg = true;
@@ -280,14 +267,7 @@ namespace Norvivex.Creator.Nodes
             command.Parameters += "MIN=" + minLimit + ";";
 
             ActionMessage actionMessage = tcpConnection.Send(command, new SendEventHandler(CallBack_CalibrationPlayAnalyze));
-            if (actionMessage == null)
-            {
-                tcpConnection.ResumeMonitoring();
-                CalibrationCancelFlg = true;
-                return;
-            }
-            
-            if (actionMessage.Command.Parameters == null)
+            if (actionMessage == null || actionMessage.Command.Parameters == null)
             {
                 tcpConnection.ResumeMonitoring();
                 CalibrationCancelFlg = true;
@@ -310,13 +290,7 @@ namespace Norvivex.Creator.Nodes
             command.Parameters += "STEP=2;";
 
             actionMessage = tcpConnection.Send(command);
-            if (actionMessage == null)
-            {
-                tcpConnection.ResumeMonitoring();
-                CalibrationCancelFlg = true;
-                return;
-            }
-            if (actionMessage.Command.Parameters == null)
+            if (actionMessage == null || actionMessage.Command.Parameters == null)
             {
                 tcpConnection.ResumeMonitoring();
                 CalibrationCancelFlg = true;
