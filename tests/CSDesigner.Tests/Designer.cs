@@ -42,7 +42,10 @@ namespace CSDesigner.Tests
                 var readers = new[] { Read(p.StandardOutput, output), Read(p.StandardError, error) };
                 if (!p.WaitForExit(300000)) p.Kill();
                 foreach (var reader in readers) reader.Join(5000);
-                lock (output) lock (error) return output.ToString() + error;
+                // Mono's WinForms reports an error of the X server (a window that a closing dialog
+                // left, on a busy display) with the thread's stack, which names System.Exception;
+                // that report is not the designer's and is left out.
+                lock (output) lock (error) return System.Text.RegularExpressions.Regex.Replace(output.ToString() + error, @"X11 Error encountered: [\s\S]*?\n\n", "");
             }
             finally
             {
