@@ -775,8 +775,8 @@ namespace Norvivex.Creator.Nodes
         }
 
         /// <summary>
-        /// Expects lines of the form "{n,address}" and returns n from the first line whose text
-        /// contains the address. If no line matches, it returns the line count instead. For
+        /// Expects lines of the form "{n,address}" and returns n from the first line whose address
+        /// equals the given address. If no line matches, it returns the line count instead. For
         /// example, "{1,a}\n{2,b}" searched for b gives 2.
         /// </summary>
         private static int GetIndexInTable(string addressTable, string ipAddress)
@@ -786,9 +786,9 @@ namespace Norvivex.Creator.Nodes
             foreach (var line in lines)
             {
                 ix++;
-                if (line.Contains(ipAddress))
+                var parts = line.Split(',');
+                if (parts.Length > 1 && parts[1].Trim().TrimEnd('}', ';').Trim() == ipAddress)
                 {
-                    var parts = line.Split(',');
                     return int.Parse(parts[0].Replace("{", ""));
                 }
             }
