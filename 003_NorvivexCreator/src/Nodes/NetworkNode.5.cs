@@ -1181,7 +1181,7 @@ namespace Norvivex.Creator.Nodes
                         // written, so a 30-minute delta comes out as 0. Entries are separated by
                         // ":" plus a newline, and the closing ";" is added once after the last
                         // one.
-                        daylightStr.Append("{" + ds.ToString("{yyyy/MM/dd,HH:mm}") + de.ToString("{yyyy/MM/dd,HH:mm}") + t.Hours + "}");
+                        daylightStr.Append("{" + ds.ToString("{yyyy/MM/dd,HH:mm}", CultureInfo.InvariantCulture) + de.ToString("{yyyy/MM/dd,HH:mm}", CultureInfo.InvariantCulture) + t.Hours + "}");
                     }
                 }
                 if (daylightStr.Length > 0)
