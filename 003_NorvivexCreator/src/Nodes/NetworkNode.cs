@@ -97,8 +97,8 @@ namespace Norvivex.Creator.Nodes
             DanteDevice dev;
             Console.WriteLine($"-- CSUPDATES-6014 HasLegacyDanteHardware TryGetDanteCard(out dev) -> {TryGetDanteCard(out dev)}");
 
-            // The result depends only on the version; the card lookup above is only logged.
-            return IsLegacyDanteVersion(currentVersion);
+            // Legacy hardware needs both a legacy version and a Dante card.
+            return IsLegacyDanteVersion(currentVersion) && TryGetDanteCard(out dev);
         }
 
         private static bool IsLegacyDanteVersion(FileVersion version)
