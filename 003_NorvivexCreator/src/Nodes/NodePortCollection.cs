@@ -51,11 +51,14 @@ namespace Norvivex.Creator.Nodes {
             set {
                 // If value has already been added to the collection...
                 // we remove it and add it again with the new value.
-                if (_list.Contains(value)) {
-                    // Removing first shifts every later item down one, so index then addresses the
-                    // shortened list. With ports [A,B,C], setting [2] = A leaves [B,C] and writes
-                    // A at 2, which is past the end and throws.
-                    _list.Remove(value);
+                int oldIndex = _list.IndexOf(value);
+                if (oldIndex >= 0 && oldIndex != index) {
+                    // Removing first shifts every later item down one, so index is moved down
+                    // with them when the old entry came before it.
+                    _list.RemoveAt(oldIndex);
+                    if (oldIndex < index) {
+                        index--;
+                    }
                 }
 
                 _list[index] = value;
