@@ -58,6 +58,8 @@ namespace Norvivex.Creator.Nodes.PSTN.Views
             {
                 str = str.Substring(0, len - 1);
                 PhoneNumberTextBox.Text = str;
+                var be = PhoneNumberTextBox.GetBindingExpression(TextBox.TextProperty);
+                if (be != null) { be.UpdateSource(); }
             }
             
         }
