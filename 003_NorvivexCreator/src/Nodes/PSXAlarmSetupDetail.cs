@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Norvivex.Creator.Forms;
 using Norvivex.Creator.Nodes.SPModules.Views;
@@ -637,12 +638,12 @@ namespace Norvivex.Creator.Nodes
                 prop.SetValue(DeserializePropertyValueFromNetList(prop, values[idx]));
                 idx++;
                 
-                // The thresholds are parsed with the current culture's Double.Parse. A file whose
-                // decimal separator differs from the current culture will fail or misread here.
-                double highValue = Double.Parse(values[idx]);
+                // The thresholds are parsed with the invariant culture, so the netlist's '.'
+                // decimal separator is read the same way on every machine.
+                double highValue = Double.Parse(values[idx], CultureInfo.InvariantCulture);
                 idx++;
 
-                double lowValue = Double.Parse(values[idx]);
+                double lowValue = Double.Parse(values[idx], CultureInfo.InvariantCulture);
                 idx++;
 
                 // The high-at-least-low rule is enforced here by hand, because IsSkipSetting turns
@@ -655,10 +656,10 @@ namespace Norvivex.Creator.Nodes
 
                 IsSkipSetting = true;
                 prop = AbstractNode.FindProperty(properties, PROP_PTVOL_HIGHTHRESHOLD + propIndex);
-                prop.SetValue(DeserializePropertyValueFromNetList(prop, highValue.ToString()));
+                prop.SetValue(DeserializePropertyValueFromNetList(prop, highValue.ToString(CultureInfo.InvariantCulture)));
 
                 prop = AbstractNode.FindProperty(properties, PROP_PTVOL_LOWTHRESHOLD + propIndex);
-                prop.SetValue(DeserializePropertyValueFromNetList(prop, lowValue.ToString()));
+                prop.SetValue(DeserializePropertyValueFromNetList(prop, lowValue.ToString(CultureInfo.InvariantCulture)));
                 IsSkipSetting = false;
 
                 // The index jumps past the dummy value and "GPO Need" fields to the fixed start of
@@ -672,10 +673,10 @@ namespace Norvivex.Creator.Nodes
                 prop.SetValue(DeserializePropertyValueFromNetList(prop, values[idx]));
                 idx++;
 
-                highValue = Double.Parse(values[idx]);
+                highValue = Double.Parse(values[idx], CultureInfo.InvariantCulture);
                 idx++;
                 
-                lowValue = Double.Parse(values[idx]);
+                lowValue = Double.Parse(values[idx], CultureInfo.InvariantCulture);
                 idx++;
 
                 if (highValue < lowValue)
@@ -685,10 +686,10 @@ namespace Norvivex.Creator.Nodes
 
                 IsSkipSetting = true;
                 prop = AbstractNode.FindProperty(properties, PROP_PTLOAD_HIGHTHRESHOLD + propIndex);
-                prop.SetValue(DeserializePropertyValueFromNetList(prop, highValue.ToString()));
+                prop.SetValue(DeserializePropertyValueFromNetList(prop, highValue.ToString(CultureInfo.InvariantCulture)));
 
                 prop = AbstractNode.FindProperty(properties, PROP_PTLOAD_LOWTHRESHOLD + propIndex);
-                prop.SetValue(DeserializePropertyValueFromNetList(prop, lowValue.ToString()));
+                prop.SetValue(DeserializePropertyValueFromNetList(prop, lowValue.ToString(CultureInfo.InvariantCulture)));
                 IsSkipSetting = false;
                
                 // Skips fields 13-14 to reach the impedance block at index 15.
@@ -697,10 +698,10 @@ namespace Norvivex.Creator.Nodes
                 prop.SetValue(DeserializePropertyValueFromNetList(prop, values[idx]));
                 idx++;
 
-                highValue = Double.Parse(values[idx]);
+                highValue = Double.Parse(values[idx], CultureInfo.InvariantCulture);
                 idx++;
                 
-                lowValue = Double.Parse(values[idx]);
+                lowValue = Double.Parse(values[idx], CultureInfo.InvariantCulture);
                 idx++;
 
                 if (highValue < lowValue)
@@ -710,10 +711,10 @@ namespace Norvivex.Creator.Nodes
 
                 IsSkipSetting = true;
                 prop = AbstractNode.FindProperty(properties, PROP_NOMIMP_HIGHTHRESHOLD + propIndex);
-                prop.SetValue(DeserializePropertyValueFromNetList(prop, highValue.ToString()));
+                prop.SetValue(DeserializePropertyValueFromNetList(prop, highValue.ToString(CultureInfo.InvariantCulture)));
 
                 prop = AbstractNode.FindProperty(properties, PROP_NOMIMP_LOWTHRESHOLD + propIndex);
-                prop.SetValue(DeserializePropertyValueFromNetList(prop, lowValue.ToString()));
+                prop.SetValue(DeserializePropertyValueFromNetList(prop, lowValue.ToString(CultureInfo.InvariantCulture)));
                 IsSkipSetting = false;
 
                 // Skips fields 18-19 to reach the GPO field at index 20.
