@@ -154,7 +154,7 @@ namespace Norvivex.Creator.Nodes {
     {
     if(InRange(args.Index) && InRange(args.MovedTo))
       {
-    var selectedSet = GetSet(SelectedIndex);
+    var selectedSet = _selectionProp == null ? null : GetSet(SelectedIndex);
     var movedSet    = _sets[args.Index];
     _sets.RemoveAt(args.Index);
     _sets.Insert(args.MovedTo, movedSet);
@@ -180,7 +180,15 @@ namespace Norvivex.Creator.Nodes {
         return;
       }
 
+      var selectedSet = _selectionProp == null ? null : GetSet( SelectedIndex );
       _sets.Remove( pset );
+
+      if ( selectedSet == pset ) {
+        _selectionProp.SetValue( 0 );
+        RaiseSelectionChanged();
+      } else {
+        SetSelection( selectedSet );
+      }
 
       RaiseSelectionsChanged();
 
