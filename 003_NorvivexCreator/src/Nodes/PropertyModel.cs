@@ -425,15 +425,15 @@ namespace Norvivex.Creator.Nodes
         }
         public void OnObjectDoubleClick(System.Windows.Forms.Control frame, Norvivex.Creator.General.ManagedObjectContainer item)
         {
-            // Both branches open Target; the second is reached when node is set but an explicit
-            // non-node target overrides it.
+            // The first branch opens Target; the second opens node and is reached when node is set
+            // but an explicit non-node target overrides it.
             if (this.Target is AbstractNode)
             {
                 AbstractNode.OpenAbstractNodeForm((AbstractNode)Target);
             }
             else if (node != null)
             {
-                AbstractNode.OpenAbstractNodeForm((AbstractNode)Target);
+                AbstractNode.OpenAbstractNodeForm(node);
             }
         }
 
