@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 using Norvivex.Creator.PanelObjects;
@@ -25,6 +26,7 @@ namespace Norvivex.Creator.Nodes {
     private PropertySelector   _propSelector;
     private CreatorPropertyCollection _ownerCollection;
     private CreatorProperty    _target;
+    private List<CreatorProperty> _boundProps = new List<CreatorProperty>();
     #endregion Fields
 
     #region Event Handler Methods
@@ -58,6 +60,7 @@ namespace Norvivex.Creator.Nodes {
       }
 
       prop.ValueChanged += OnRemoteValueChanged;
+      _boundProps.Add( prop );
       OnRemoteValueChanged( sender, EventArgs.Empty );
     }
     private void OnPropertyAdded( object sender,  RemoteProperty rprop ) {
@@ -75,6 +78,7 @@ namespace Norvivex.Creator.Nodes {
       CreatorProperty prop = _propSelector( args.RemoteProperty );
       if ( prop != null ) {
         prop.ValueChanged -= OnRemoteValueChanged;
+        _boundProps.Remove( prop );
       }
 
       OnRemoteValueChanged( sender, args );
@@ -117,8 +121,8 @@ namespace Norvivex.Creator.Nodes {
     #region Methods
 
     /// <summary>
-    /// Only the owner collection handler is detached here; the handlers on the target stay
-    /// attached.
+    /// Detaches the owner collection handler, the handlers on the target and those on the
+    /// followed remote properties.
     /// </summary>
     private void Release() {
       if ( _ownerCollection != null ) {
@@ -128,8 +132,17 @@ namespace Norvivex.Creator.Nodes {
 
 
       if ( _target != null ) {
+        _target.RemotePanelObjectAdded   -= OnRemotePanelObjectAdded;
+        _target.RemotePanelObjectRemoved -= OnRemotePanelObjectRemoved;
+        _target.RemotePropertyAdded      -= OnRemotePropertyAdded;
+        _target.RemotePropertyRemoved    -= OnRemotePropertyRemoved;
         _target                           = null;
       }
+
+      foreach ( CreatorProperty prop in _boundProps ) {
+        prop.ValueChanged -= OnRemoteValueChanged;
+      }
+      _boundProps.Clear();
     }
     #endregion Methods
 
