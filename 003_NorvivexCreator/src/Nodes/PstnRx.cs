@@ -217,7 +217,7 @@ namespace Norvivex.Creator.Nodes
         {
             // The default country code here is 181, while new properties take the saved setting
             // instead.
-            return "{\"\",\"\",0.0,0.0,0.0,0,181,F}:{0.0,F}";
+            return "{\"\",\"\",0.0,0.0,0.0,0,181,F,F}:{0.0,F}";
         }
 
         public string AddQuotes(string s)
@@ -264,9 +264,8 @@ namespace Norvivex.Creator.Nodes
                         mute.SetValue(DeserializePropertyValueFromNetList(mute, inValues[1]));
                 }
 
-                // Six values are checked here, but reading every property uses up to nine; a
-                // string with six to eight values and all properties present would index past the
-                // end.
+                // Six values are checked here, but reading every property uses up to nine; the
+                // values past the sixth are read only when present.
                 if (outValues.Length >= 6)
                 {
                     // The index moves only when a property exists, so a missing property shifts
@@ -302,7 +301,8 @@ namespace Norvivex.Creator.Nodes
                     if (TryGetProperty(PropCountryCode, out var countryCode))
                     {
                         index++;
-                        countryCode.SetValue(DeserializePropertyValueFromNetList(countryCode, outValues[index]));
+                        if (index < outValues.Length)
+                            countryCode.SetValue(DeserializePropertyValueFromNetList(countryCode, outValues[index]));
                     }
                     if (TryGetProperty(PropManualHook, out var manualHook))
                     {
@@ -310,7 +310,8 @@ namespace Norvivex.Creator.Nodes
                         // country, trigger, hook; skipping the trigger puts the hook at index 8
                         // when all properties exist.
                         index += 2; // Increment by 2 to skip PropCallTrigger and just use the next value. PropCallTrigger is hidden so it will not be updated or pulled from NetList.
-                        manualHook.SetValue(DeserializePropertyValueFromNetList(manualHook, outValues[index]));
+                        if (index < outValues.Length)
+                            manualHook.SetValue(DeserializePropertyValueFromNetList(manualHook, outValues[index]));
                     }
                 }
             }
