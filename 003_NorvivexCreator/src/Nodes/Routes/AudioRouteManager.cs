@@ -428,7 +428,7 @@ namespace Norvivex.Creator.Nodes.Routes
                         {
                             continue;
                         }
-                        if (this.AudioReachesTargetPort(port, route, fromPortIndex, "   "))
+                        if (this.AudioReachesTargetPort(port, (fromNode as AudioRouteTx).PeerRx, fromPortIndex, "   "))
                         {
                             return true;
                         }
@@ -488,7 +488,7 @@ namespace Norvivex.Creator.Nodes.Routes
                                 }
                             }
 
-                            return false;
+                            continue;
                         }
 
                         // One-to-one blocks keep channel i on output i, so only the matching Tx
