@@ -1199,7 +1199,7 @@ namespace Norvivex.Creator.Nodes.Routes
             List<DanteTx> subordinates = dspToDarHash[node];
             foreach ( DanteTx child in subordinates )
             {
-              if ( child.LabelString == labels[1] )
+              if ( tx is null )
               {
                 tx = child;
                 break;
