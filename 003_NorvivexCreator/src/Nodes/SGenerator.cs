@@ -421,6 +421,9 @@ namespace Norvivex.Creator.Nodes
                     }
                 case 5:
                     {
+                        // Without a PowerShareX owner, type 5 was written with an empty field list.
+                        if (this.OwnerDSP == null || !this.OwnerDSP.IsPowerShareX)
+                            break;
                         CreatorProperty level = FindProperty(properties, PROP_GAIN);
                         level.SetValue(DeserializePropertyValueFromNetList(level, values[cnt]));
                         cnt++;
@@ -428,8 +431,8 @@ namespace Norvivex.Creator.Nodes
                         mute.SetValue(DeserializePropertyValueFromNetList(mute, values[cnt]));
                         cnt++;
 
-                        // This assumes OwnerDSP is set. The count is the owner's current slot
-                        // count, not the count that was in the text.
+                        // The count is the owner's current slot count, not the count that was
+                        // in the text.
                         for (int i = 1; i <= this.OwnerDSP.IO_SLOT_COUNT; i++)
                         {
                             CreatorProperty selectOut = FindProperty(properties, PROP_SELECT_OUT + i);
