@@ -117,7 +117,7 @@ namespace Norvivex.Creator.Nodes.SPModules
             if (dataSet[0] == null)
                 return null;
             if (angle < dataSet[0].Angle)
-                return dataSet[dataCount-1];
+                return dataSet[0];
             if (angle > dataSet[dataCount-1].Angle)
                 return dataSet[dataCount-1];
             int i;
