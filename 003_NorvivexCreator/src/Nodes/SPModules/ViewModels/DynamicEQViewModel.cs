@@ -59,6 +59,8 @@ namespace Norvivex.Creator.Nodes.SPModules.ViewModels
                         return;
                     }
 
+                    NotifyPropertyChanged("CurrentSpeaker");
+
                     // With no SpeakerChanged subscriber, CalibrationChanged stays true and the
                     // next change will prompt again.
                     if (SpeakerChanged != null)
