@@ -616,10 +616,10 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
     {
       if (_ownerForm != null)
       {
-        // _usePreviousChannel is -1 until the drop-down opens, so on load no channel text ends
-        // with it. After the list has been opened, picking the same channel again leaves the other
+        // _usePreviousChannel is -1 until the drop-down opens, so on load no channel text matches
+        // it. After the list has been opened, picking the same channel again leaves the other
         // dialogs unchanged.
-        if (cboUseChannelSetting.Text.EndsWith(_usePreviousChannel.ToString()))
+        if (cboUseChannelSetting.Text.Equals("Channel " + _usePreviousChannel))
           return;
 
         var selectedChannel = (selectedIndex + 1).ToString();
