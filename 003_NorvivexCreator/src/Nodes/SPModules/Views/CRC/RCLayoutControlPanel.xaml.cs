@@ -1748,6 +1748,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
             this.wallHorizontalY = 0;
             if (roomColmnCount < vmRoomCount)
             {
+                this.CountOfRoom = vmRoomCount;
                 for (int i = 0; i < vmRoomCount; i++)
                 {
                     InitializeRowRoom();
@@ -2031,10 +2032,10 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
             var bounds = selectedRoom.Data.Bounds;
             mainCanvas.Children.Remove(selectedRoom);
 
-            // The cell counts come from truncating division by 30: a merged room 65 wide gives 65
-            // / 30 = 2 columns.
-            int roomColumnCount = (int)(bounds.Width / RoomHeight);
-            int roomRowCount = (int)(bounds.Height / RoomHeight);
+            // The cell counts come from truncating division by the 35 step: a merged room 65 wide
+            // gives (65 + 5) / 35 = 2 columns.
+            int roomColumnCount = (int)((bounds.Width + WallMargin) / (RoomWidth + WallMargin));
+            int roomRowCount = (int)((bounds.Height + WallMargin) / (RoomHeight + WallMargin));
             // Here y holds the X coordinate and x holds the Y coordinate; the same swap applies to
             // the boarderStart variables.
             double y = bounds.X;

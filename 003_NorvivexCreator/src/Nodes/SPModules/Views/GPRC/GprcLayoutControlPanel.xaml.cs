@@ -1515,6 +1515,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
 
             if (CanvasW < countOfRoom)
             {
+                CountOfRoom = countOfRoom;
                 for (var rowCount = 0; rowCount < countOfRoom; rowCount++)
                 {
                     this.InitializeRowRoom();
