@@ -322,7 +322,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			this.labelReleaseMin.Name = "labelReleaseMin";
 			this.labelReleaseMin.Size = new System.Drawing.Size(20, 26);
 			this.labelReleaseMin.TabIndex = 0;
-			this.labelReleaseMin.Text = "5.0";
+			this.labelReleaseMin.Text = "0.5";
 			this.labelReleaseMin.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// labelReductionDb
