@@ -83,6 +83,17 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
             {
                 Node.NetworkNode.RemoveLevelMonitorModule(Int32.Parse(Node.NodeID));
             }
+            foreach (string propName in new[] { "digital1", "digitalON1", "digitalOFF1" })
+            {
+                CreatorProperty prop = Node.GetProperty(propName);
+                if (prop != null)
+                {
+                    prop.RemotePropertyAdded -= OnOffRemotePropertyChanged;
+                    prop.RemotePropertyRemoved -= OnOffRemotePropertyChanged;
+                    prop.RemotePanelObjectAdded -= OnOffRemotePanelObjectChanged;
+                    prop.RemotePanelObjectRemoved -= OnOffRemotePanelObjectChanged;
+                }
+            }
         }
 
         protected override void OnPropertyChanged(object sender, CreatorPropertyEventArgs args)
