@@ -2124,8 +2124,11 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
                 Path delRoomPath = mainCanvas.Children.OfType<Path>().FirstOrDefault(room => room.Data.FillContains(ctrlPoint));
                 if(delRoomPath != null)
                 {
+                    List<Path> markedRooms = mainCanvas.Children.OfType<Path>().Where(path => path != delRoomPath && path.Fill != null && path.Fill.ToString() == RCLayoutControlPanel.DelSelectedColor.ToString()).ToList();
+                    markedRooms.ForEach(path => path.Fill = RoomColor);
                     delRoomPath.Fill = RCLayoutControlPanel.DelSelectedColor;
                     this.DeleteRoom(mainCanvas);
+                    markedRooms.ForEach(path => path.Fill = RCLayoutControlPanel.DelSelectedColor);
                     mainCanvas.Children.Remove(notSelectedCtrl);
                 }
             }

@@ -1870,8 +1870,11 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
 
                 if (room != null)
                 {
+                    var markedRooms = this.mainCanvas.Children.OfType<Path>().Where(p => p != room && p.Fill != null && p.Fill.ToString() == DelSelectedColor.ToString()).ToList();
+                    markedRooms.ForEach(p => p.Fill = RoomColor);
                     room.Fill = DelSelectedColor;
                     this.DeleteRoom(this.mainCanvas);
+                    markedRooms.ForEach(p => p.Fill = DelSelectedColor);
 
                     mainCanvas.Children.Remove(ctrl);
                 }
