@@ -216,6 +216,18 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         {
             if (disposing)
             {
+                foreach (var name in new[] { "digital" + 1, "digitalON" + 1, "digitalOFF" + 1 })
+                {
+                    var prop = Node.GetProperty(name);
+                    if (prop != null)
+                    {
+                        prop.RemotePropertyAdded -= OnOffRemotePropertyChanged;
+                        prop.RemotePropertyRemoved -= OnOffRemotePropertyChanged;
+                        prop.RemotePanelObjectAdded -= OnOffRemotePanelObjectChanged;
+                        prop.RemotePanelObjectRemoved -= OnOffRemotePanelObjectChanged;
+                    }
+                }
+
                 if (Components != null)
                 {
                     Components.Dispose();
