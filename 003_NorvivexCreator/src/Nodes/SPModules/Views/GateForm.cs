@@ -110,6 +110,17 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		protected override void OnClosed(EventArgs e)
 		{
 			base.OnClosed(e);
+			foreach (string propName in new string[] { "digital" + 1, "digitalON" + 1, "digitalOFF" + 1 })
+			{
+				CreatorProperty digitalInput = Node.GetProperty(propName);
+				if (digitalInput != null)
+				{
+					digitalInput.RemotePropertyAdded -= OnOffRemotePropertyChanged;
+					digitalInput.RemotePropertyRemoved -= OnOffRemotePropertyChanged;
+					digitalInput.RemotePanelObjectAdded -= OnOffRemotePanelObjectChanged;
+					digitalInput.RemotePanelObjectRemoved -= OnOffRemotePanelObjectChanged;
+				} // if
+			} // foreach
 			if (Node.NetworkNode != null) {
 				Node.NetworkNode.RemoveLevelMonitorModule(int.Parse(Node.NodeID));
 			}
