@@ -418,10 +418,10 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 
             // The tab control repaints only when an output's alarm state changes. This avoids
             // flicker on every poll.
-            for (index = 0; index < this.anyAlarms.Length; index++)
+            for (index = 0; index < this.anyAlarms.Length && index < haveAlarms.Length; index++)
             {
-                // haveAlarms is sized by OutputCount, while anyAlarms always has 4 entries. This
-                // index assumes the device has at least 4 outputs.
+                // haveAlarms is sized by OutputCount, while anyAlarms always has 4 entries. Only
+                // the outputs present in both are compared.
                 if (haveAlarms[index] != this.anyAlarms[index])
                 {
                     this.anyAlarms[index] = haveAlarms[index];
