@@ -840,8 +840,8 @@ namespace Norvivex.Creator.Nodes
             }
             else
             {
-                // In stereo, each channel fills two left ports, L then R, and both share one name
-                // property. Labels are fixed at half the body width and trimmed with an ellipsis.
+                // In stereo, each channel fills two left ports, L then R, each labelled from its own
+                // name property. Labels are fixed at half the body width and trimmed with an ellipsis.
                 float halfBodyWidth = CalculateBodyWidth() / 2;
 
                 for (int i = 0; i < (LeftPorts.Count / 2); ++i)
@@ -853,7 +853,8 @@ namespace Norvivex.Creator.Nodes
                         {
                             int portIndex = i * 2 + offset;
 
-                            LeftPorts[portIndex].Label.Text = Properties[prop].Value + (offset == 0 ? AppxL : AppxR);
+                            string portProp = (offset == 1 && Properties.Contains(PropRchName + (i + 1))) ? PropRchName + (i + 1) : prop;
+                            LeftPorts[portIndex].Label.Text = Properties[portProp].Value + (offset == 0 ? AppxL : AppxR);
                             LeftPorts[portIndex].Label.StringTrimming = StringTrimming.EllipsisCharacter;
                             LeftPorts[portIndex].Label.AutoResizes = false;
                             LeftPorts[portIndex].Label.Width = halfBodyWidth;
@@ -960,11 +961,12 @@ namespace Norvivex.Creator.Nodes
         {
             get
             {
-                // This indexes LeftPorts directly by selection. In stereo it returns the port at
-                // SelectedIndex-1, not the channel's L port at (SelectedIndex-1)*2.
-                if (1 <= SelectedIndex && LeftPorts.Count >= SelectedIndex)
+                // In mono this returns the port at SelectedIndex-1. In stereo it returns the
+                // channel's L port at (SelectedIndex-1)*2.
+                int portIndex = IsMono ? SelectedIndex - 1 : (SelectedIndex - 1) * 2;
+                if (1 <= SelectedIndex && LeftPorts.Count > portIndex)
                 {
-                    return LeftPorts[SelectedIndex - 1].Label.Text;
+                    return LeftPorts[portIndex].Label.Text;
                 }
 
                 return string.Empty;
