@@ -493,12 +493,13 @@ namespace Norvivex.Creator.Nodes
         {
             // Returns at once when polling was cancelled or the socket was released before the
             // task started.
+            var token = _cancelPeakInputQueryToken;
             if (_cancelPeakInputQueryTokenSource == null || _udpListener == null)
                 return;
 
             var errorCount = 0u;
 
-            while (_udpListener != null && !_cancelPeakInputQueryToken.IsCancellationRequested)
+            while (_udpListener != null && !token.IsCancellationRequested)
             {
                 try
                 {
@@ -822,7 +823,7 @@ namespace Norvivex.Creator.Nodes
             {
                 SennCustomColor color;
                 // A value that cannot be parsed deserializes as null, not as a default color.
-                if (!Enum.TryParse<SennCustomColor>(netListVal, out color))
+                if (!Enum.TryParse<SennCustomColor>((netListVal ?? string.Empty).Replace(' ', '_'), out color))
                     return null;
                 return color;
             }
