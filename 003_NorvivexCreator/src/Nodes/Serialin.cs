@@ -431,7 +431,7 @@ namespace Norvivex.Creator.Nodes
                     {
                         property.AddRemoteObject(remoteProperty);
                     }
-                    if (!property.HasRemoteProperty(remoteProperty2.OwnerObject, remoteProperty.Name))
+                    if (!property.HasRemoteProperty(remoteProperty2.OwnerObject, remoteProperty2.Name))
                     {
                         property.AddRemoteObject(remoteProperty2);
                     }
@@ -439,7 +439,7 @@ namespace Norvivex.Creator.Nodes
                     {
                         property2.AddRemoteObject(remoteProperty);
                     }
-                    if (!property2.HasRemoteProperty(remoteProperty2.OwnerObject, remoteProperty.Name))
+                    if (!property2.HasRemoteProperty(remoteProperty2.OwnerObject, remoteProperty2.Name))
                     {
                         property2.AddRemoteObject(remoteProperty2);
                     }
