@@ -84,7 +84,12 @@ namespace Norvivex.Creator.Nodes.Services
         public void Start()
         {
             ApplicationLog.Debug(">>> LoadSweepService: Start Thread");
-            if (this.Thread == null)
+            if (this.Thread != null && this.Thread.IsAlive)
+            {
+                this.End();
+            }
+
+            if (this.Thread == null || !this.Thread.IsAlive)
             {
                 this.Thread = new Thread(this.ListenerThreadMethod);
                 this.Thread.Name = "LoadSweepThread";
@@ -94,8 +99,8 @@ namespace Norvivex.Creator.Nodes.Services
                 this.Thread.IsBackground = true;
             }
 
-            // The existing Thread object is reused, so End must run between two starts of the
-            // sweep.
+            // A running sweep is ended first and a finished Thread object is replaced, so each
+            // start runs on a fresh Thread.
             this.Thread.Start();
         }
 
