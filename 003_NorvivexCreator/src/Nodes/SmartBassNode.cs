@@ -294,10 +294,14 @@ namespace Norvivex.Creator.Nodes
                     prop.SetValue(speaker.BassInfo.Threshold);
 
                     // Set Limiter.
-                    prop = FindProperty(Properties, PROP_PEAK_THRESHOLD);
-                    prop.SetValue(speaker.LimiterInfo.PeakThreshold);
-                    prop = FindProperty(Properties, PROP_RMS_THRESHOLD);
-                    prop.SetValue(speaker.LimiterInfo.RMSThreshold);
+                    string currentImpedance = this[PROP_AMPLIFIER_IMPEDANCE].ToString();
+                    if (currentImpedance != HIGH_Z70 && currentImpedance != HIGH_Z100)
+                    {
+                        prop = FindProperty(Properties, PROP_PEAK_THRESHOLD);
+                        prop.SetValue(speaker.LimiterInfo.PeakThreshold);
+                        prop = FindProperty(Properties, PROP_RMS_THRESHOLD);
+                        prop.SetValue(speaker.LimiterInfo.RMSThreshold);
+                    }
                     prop = FindProperty(Properties, PROP_RMS_ATTACK);
                     prop.SetValue(speaker.LimiterInfo.RMSAttack);
                     prop = FindProperty(Properties, PROP_RMS_RELEASE);
@@ -368,6 +372,10 @@ namespace Norvivex.Creator.Nodes
                 // Rebuilds impedanceGainMap after the impedance property may have changed, so
                 // later gain lookups use this amplifier's values.
                 UpdateImpedances(value);
+                if (!string.IsNullOrEmpty(impedanceProp.Value.ToString()))
+                {
+                    SetImpedance(impedanceProp.Value.ToString());
+                }
                 UpdateAmplifierInputType(value);
                 UpdateNodelViewModelAmplifierNotes();
             }
@@ -599,11 +607,14 @@ namespace Norvivex.Creator.Nodes
         {
             base.OnPropertyValueChanged(sender, args);
 
-            // Turning calibration off marks the view model as changed; this assumes the window has
+            // Turning calibration off marks the view model as changed once the window has
             // been created.
             if (args.Property.Name.Equals(PROP_CALIBRATION_ENABLE) && !(bool)args.Property.Value)
             {
-                NodeViewModel.CalibrationChanged = true;
+                if (NodeViewModel != null)
+                {
+                    NodeViewModel.CalibrationChanged = true;
+                }
             }
             else if (args.Property.Name.Equals(PROP_CALIBRATION_DONE))
             {
