@@ -246,8 +246,8 @@ namespace Norvivex.Creator.Nodes
                         ch.LabelString = (string)args.NewValue;
                 }
 
-                // This lookup runs even when parsing failed, and then uses index -1.
-                var port = RightPorts[labelNumber - 1];
+                // When parsing failed, labelNumber stays 0 and no port is looked up.
+                var port = parseSuccessful ? RightPorts[labelNumber - 1] : null;
                 if (port != null)
                 {
                     // The full label text is kept on the port. The tooltip is only set when

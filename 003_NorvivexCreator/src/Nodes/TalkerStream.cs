@@ -202,8 +202,8 @@ namespace Norvivex.Creator.Nodes {
                         n.LabelString = (string)args.NewValue;
                 }
 
-                // When the suffix did not parse, pinIndex stays 0 and this index is -1.
-                NodePort port = LeftPorts[pinIndex - 1];
+                // When the suffix did not parse, pinIndex stays 0 and no port is looked up.
+                NodePort port = parsed ? LeftPorts[pinIndex - 1] : null;
                 if (port != null) {
                     port.Label.Text = " " + (string)args.NewValue;
                     port.Label.tooltipText = string.Empty;
