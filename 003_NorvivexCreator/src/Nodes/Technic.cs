@@ -590,7 +590,7 @@ namespace Norvivex.Creator.Nodes
 
                     SyncSelectorPropertyToCurrent();
 
-                    selectorProp.SetValue(gprc.SelectedBgm);
+                    selectorProp.SetValue(gprc.SelectedBgm + 1);
 
                     args.RemoteProperty.RemoteValueChanged += OnRemoteGprcBgmChanged;
                 }
@@ -627,9 +627,8 @@ namespace Norvivex.Creator.Nodes
                     }
                 }
             }
-            // The remote's selected index is zero-based here, so it is shifted by one to the
-            // panel's one-based selector value.
-            selectorProp.SetValue(ssel.SelectedIndex + 1);
+            // The remote's selected index is copied without any shift.
+            selectorProp.SetValue(ssel.SelectedIndex);
         }
 
         private void RemoteProperty_GprcBgmCountChanged(object sender, CreatorPropertyEventArgs args)
@@ -663,9 +662,9 @@ namespace Norvivex.Creator.Nodes
                 }
             }
 
-            // A selected source at or beyond the new maximum falls back to 0. With bgmCount
-            // reduced to 2 (max 3), a selected source of 4 gives 0.
-            selectorProp.SetValue((int)selectorProp.LimitProperty.Max <= gprc.SelectedBgm ? 0 : gprc.SelectedBgm);
+            // Source n gives selector n + 1; a selected source at or beyond the new maximum falls
+            // back to 0. With bgmCount reduced to 2 (max 3), a selected source of 4 gives 0.
+            selectorProp.SetValue((int)selectorProp.LimitProperty.Max <= gprc.SelectedBgm ? 0 : gprc.SelectedBgm + 1);
         }
 
         /// <summary>
