@@ -74,8 +74,8 @@ namespace Norvivex.Creator.Nodes
 		}
 
 		/// <summary>
-		/// Labels are joined with commas, e.g. {"A","","C"} gives "A,,C"; a label holding a comma,
-		/// including one made from $comma$, adds an extra field to the text.
+		/// Labels are joined with commas, e.g. {"A","","C"} gives "A,,C"; a comma inside a label,
+		/// including one made from $comma$, is written back as $comma$.
 		/// </summary>
 		public string SerializeSelectorLabels()
 		{
@@ -83,7 +83,7 @@ namespace Norvivex.Creator.Nodes
 			for( int i=0; i<_selectorLabels.Length; i++ )
 			{
 				if( i > 0 ) serialized += ",";
-				serialized += _selectorLabels[i];
+				if( _selectorLabels[i] != null ) serialized += _selectorLabels[i].Replace( ",", "$comma$" );
 			}
 			return serialized;
 		}
