@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -1182,7 +1183,8 @@ namespace Norvivex.Creator.Nodes
             }
             // Element 1 is passed to the subclass hook; this class ignores it, and under a Gonzo
             // owner it is the blank out-destination field written by SubClassSerializeNetList.
-            SubClassDeserializeNetList(properties, subBands[1]);
+            if (subBands.Length > 1)
+                SubClassDeserializeNetList(properties, subBands[1]);
             int bandsToDeselect = BandCount;
             // The band chunks are taken from the end of the split array, so any leading parts (the
             // header and subclass fields) are skipped whatever their count; if the text holds
@@ -1212,7 +1214,7 @@ namespace Norvivex.Creator.Nodes
             else if ((val is double) && (Regex.IsMatch(name, @"^QBW[0-9]+$") || Regex.IsMatch(name, @"^BW[0-9]+$")))
             {
                 // q is sent as a float with three decimals, e.g. 1.000
-                serializedProp = ((double)val).ToString("0.000");
+                serializedProp = ((double)val).ToString("0.000", CultureInfo.InvariantCulture);
             }
             else if (val is int)
             {
@@ -1265,7 +1267,7 @@ namespace Norvivex.Creator.Nodes
                 {
                     // Parses as double and truncates, so "3.0" gives 3 and "3.9" also gives 3; a
                     // parse failure is logged and null is returned.
-                    val = (int)double.Parse(netListVal);
+                    val = (int)double.Parse(netListVal, CultureInfo.InvariantCulture);
                 }
                 catch (Exception e)
                 {
