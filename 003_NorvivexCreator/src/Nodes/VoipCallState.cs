@@ -4,7 +4,7 @@ namespace Norvivex.Creator.Nodes {
   /// <summary>
   /// Enumeration of valid call states
   /// </summary>
-  [TypeConverter(typeof(VoipCallState))]
+  [TypeConverter(typeof(EnumConverter))]
   public enum VoipCallState {
     /// <summary>
     /// Values are fixed explicitly, 0 to 8, so the integers stay stable if members are reordered.
