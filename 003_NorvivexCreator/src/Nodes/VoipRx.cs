@@ -726,7 +726,7 @@ namespace Norvivex.Creator.Nodes
                 }
                 
                 // The status block is read positionally; the call trigger value has no setter
-                // here, so ring count is read at the position right after voice level. A block
+                // here, so its position is skipped before ring count is read. A block
                 // shorter than 4 fields leaves all status properties unchanged.
                 if (localSideValues.Length >= 4)
                 {
@@ -765,6 +765,11 @@ namespace Norvivex.Creator.Nodes
                     {
                         index++;
                         prop.SetValue(DeserializePropertyValueFromNetList(prop, localSideValues[index]));
+                    }
+
+                    if (TryGetProperty(PropCallTrigger, out prop))
+                    {
+                        index++;
                     }
 
                     if (TryGetProperty(PropRingCount, out prop))
