@@ -84,8 +84,12 @@ namespace Norvivex.Creator.PanelObjects
         {
             if (!this.ContainsProperty(property)) return;
 
-            // Settings without limits cannot hold an overshoot, so they are left unchanged.
-            if (property.LimitProperty == null) return;
+            // Settings without limits cannot hold an overshoot, so they are incremented without clamping.
+            if (property.LimitProperty == null)
+            {
+                property.SetValue(null, (double)property.GetValue() + increment, lockedSendParameter, refreshPropertyPanel, refreshPortShape);
+                return;
+            }
 
             double max      = (double)property.LimitProperty.Max;
             double min      = (double)property.LimitProperty.Min;
