@@ -91,7 +91,7 @@ namespace Norvivex.Creator.PanelObjects
 			if( RepeatType == TimerRepeatType.Once)
 			{
 				s+="Y,";
-				s+="{"+DateTime.ToString("yyyy/MM/dd")+"},";
+				s+="{"+DateTime.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture)+"},";
 			}
 			else if( RepeatType == TimerRepeatType.Daily)
 			{
