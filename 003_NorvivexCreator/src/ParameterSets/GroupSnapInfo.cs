@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using Norvivex.Creator.General;
 using Norvivex.Creator.Groups;
@@ -326,9 +327,9 @@ namespace Norvivex.Creator.ParameterSets
 				}
 			}
 			n += "{GROUP" + this.group.Index + "={";
-			// Level keeps one decimal place, e.g. -6.25 becomes "-6.3"; the format follows the
-			// current culture, so the separator may not be a dot.
-			n += this.level.ToString("0.0") + ",";
+			// Level keeps one decimal place, e.g. -6.25 becomes "-6.3"; the format uses the
+			// invariant culture, so the separator is always a dot.
+			n += this.level.ToString("0.0", CultureInfo.InvariantCulture) + ",";
 			// Mute is written as "O" when on and "F" when off, e.g. "{GROUP2={-6.0,O}}".
 			n += (this.mute == true ? "O" : "F");
 			n += "}}";
