@@ -151,8 +151,20 @@ namespace Norvivex.Creator.ParameterSets {
                 }
 
                 /// <summary>
-                /// Closing only hides the window and does not call the base method, so the panel
+                /// Closing by the user is cancelled and only hides the window, so the panel
                 /// and its controls stay alive to be shown again.
+                /// </summary>
+                protected override void OnFormClosing(FormClosingEventArgs e)
+                {
+                    if (e.CloseReason == CloseReason.UserClosing) {
+                        e.Cancel = true;
+                        this.Hide();
+                    }
+                    base.OnFormClosing(e);
+                }
+
+                /// <summary>
+                /// Hides the window and does not call the base method.
                 /// </summary>
                 protected override void OnClosed(EventArgs e)
                 {
