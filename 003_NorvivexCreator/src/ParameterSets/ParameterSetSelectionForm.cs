@@ -231,12 +231,14 @@ namespace Norvivex.Creator.ParameterSets
 
 		private void RemoveNodeFromTreeView(AbstractNode anode)
 		{
-			// Returns early for a node with no parent ESP unless it is both Technic and Duplo, so
-			// in practice top-level nodes are left in the tree.
-			if (anode.ParentESP == null && (!(anode is Technic) || !(anode is Duplo)))
+			// Returns early for a node with no parent ESP unless it is Technic or Duplo, so
+			// top-level Technic and Duplo rows are removed from the tree.
+			if (anode.ParentESP == null && !(anode is Technic) && !(anode is Duplo))
 				return;
 			
 			ManagedTreeNode treeListNode = this.TreeView.FindSubNode(anode);			
+			if (treeListNode == null)
+				return;
 			// The check state is synced from the set before removal, so a detached tree node still
 			// reflects whether the set holds the block.
 			if (pset.ContainsNode(anode))
