@@ -109,7 +109,7 @@ namespace Norvivex.Creator.Presets {
         /// </summary>
         public string ToNetList() {
             string s = "{GROUP" + group.Index + "={";
-            s += level.ToString("0.0") + ",";
+            s += level.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + ",";
             s += mute ? "O" : "F";
             s += "}}";
             return s;
