@@ -54,10 +54,11 @@ namespace Norvivex.Creator.Scan
 				}
 				catch
 				{
-					string strMessage = m_ResourceManager.GetString("The_image_file") + " " + Application.StartupPath + @"\Images\" + (string)value + m_ResourceManager.GetString("gif_was_not_found");
+					m_HtImages[value] = null;
+					string strMessage = m_ResourceManager.GetString("The_image_file") + " " + Application.StartupPath + @"\Images\" + System.Convert.ToString(value) + m_ResourceManager.GetString("gif_was_not_found");
 					MessageBox.Show(strMessage, m_ResourceManager.GetString("File_Not_Found"));
-					// A failed load is not cached, so the message appears again each time the cell
-					// repaints, and the cell is left unpainted.
+					// A failed load is cached, so the message appears only once, and the cell
+					// is left without an image.
 					return;
 				}
 			}
@@ -67,7 +68,8 @@ namespace Norvivex.Creator.Scan
 			else
 				g.FillRectangle(backBrush, bounds);
 
-			g.DrawImage(image, new Point(bounds.X, bounds.Y));
+			if (image != null)
+				g.DrawImage(image, new Point(bounds.X, bounds.Y));
 		}
 	}
 }
