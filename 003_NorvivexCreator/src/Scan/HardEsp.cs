@@ -25,13 +25,13 @@ namespace Norvivex.Creator.Scan
 		public HardEsp()
 		{
 			// Slot arrays have one spare entry so the index equals the slot number: audio slots
-			// 1–8 and GP slots 1–2, with index 0 unused. m_Technic takes IDs 0–32, but
-			// m_TecBuildVersion holds only 0–15.
+			// 1–8 and GP slots 1–2, with index 0 unused. m_Technic and m_TecBuildVersion
+			// take IDs 0–32.
 			this.m_Slot = new Norvivex.Creator.Nodes.NetworkNode.IOCardType[9];
 			this.m_GpSlot = new Norvivex.Creator.Nodes.NetworkNode.GPIOCardType[3];
 			this.m_Technic = new bool[33];
 			this.m_strEspLable = "";
-			m_TecBuildVersion = new string[16];
+			m_TecBuildVersion = new string[this.m_Technic.Length];
 			m_mainESP = false;
 		}		
 
