@@ -511,7 +511,7 @@ namespace Norvivex.Creator.Timers
                 writer.WriteAttributeString("active", Active.ToString());
 
                 // The repeat and the link models are written only when this condition holds.
-                if(actions.Count > 0 || timeRepeat != null)
+                if(linksHashtable.Count > 0 || timeRepeat != null)
                 {
                     // time
                     if(timeRepeat != null)
@@ -575,11 +575,10 @@ namespace Norvivex.Creator.Timers
                                     else if(obj is PropertyModel)
                                     {
                                         PropertyModel pm = (PropertyModel)obj;
-                                        // A model whose target is not a ManagedObject ends loading
-                                        // of this timer, and the children after it are not read
-                                        // here.
+                                        // A model whose target is not a ManagedObject is skipped,
+                                        // and loading carries on with the next child.
                                         if(!(pm.Target is ManagedObject))
-                                            return;
+                                            break;
 
                                         AddRemoteObject(pm, false);
                                     }
@@ -841,7 +840,7 @@ namespace Norvivex.Creator.Timers
                     writer.WriteEndElement();
                 }
 
-                writer.WriteEndElement();
+                writer.WriteFullEndElement();
             }
             else if (serializer.Reader != null)
             {
@@ -850,6 +849,9 @@ namespace Norvivex.Creator.Timers
                 serializer.DeserializeObject(this);
 
                 Pattern = (TRP)serializer.ReadValue(reader, "pattern", typeof(TRP), Pattern);
+                // A repeat without dates may be stored as an empty element, which has no end tag.
+                if(reader.IsEmptyElement)
+                    return;
 
                 ///Deserialize the contents
                 while (reader.Read())
@@ -935,8 +937,8 @@ namespace Norvivex.Creator.Timers
                 {
                     if(i>0)
                         szSchedule += ",";
-                    // In a custom format, "/" is replaced by the current culture's date separator.
-                    szSchedule += ((DateTime)this[i]).ToString("yyyy/MM/dd");
+                    // The slashes are quoted so they are not replaced by the current culture's date separator.
+                    szSchedule += ((DateTime)this[i]).ToString("yyyy'/'MM'/'dd");
                 }
                 szSchedule += "},{";
             }
