@@ -484,9 +484,10 @@ namespace Norvivex.Creator.Timers {
 		}
 
 		/// <summary>
-		/// Built on the first rename with that timer and reused for every later call.
+		/// Built on the first rename of a timer and reused while that same timer is renamed.
 		/// </summary>
 		private View.SetNameForm setNameForm = null;
+		private Timer setNameTimer = null;
 
 		private void DoRenameTimer(Timer timer) {
 			if (timer == null) {
@@ -495,8 +496,12 @@ namespace Norvivex.Creator.Timers {
 			int index = timer.Index - 1;
 			this.tabControl1.SelectedIndex = index;
 			
-			if (this.setNameForm == null) {
+			if (this.setNameForm == null || this.setNameTimer != timer) {
+				if (this.setNameForm != null) {
+					this.setNameForm.Dispose();
+				}
 				this.setNameForm = new Norvivex.Creator.View.SetNameForm(timer);
+				this.setNameTimer = timer;
 			}
 			this.setNameForm.ShowDialog(General.IDEForm.App);
 		}
