@@ -184,7 +184,7 @@ namespace Norvivex.Creator.Tree {
 
 		/// <summary>
 		/// Keeps the selection line as the first child: a value above 0 adds or updates it,
-		/// anything else removes child 0.
+		/// anything else removes child 0 if it is the selection line.
 		/// </summary>
 		private void SelectorValueChanged( object sender, CreatorPropertyEventArgs args ) {
 			if( args == null || args.OwnerObject != OwnerPanelObject ) {
@@ -213,7 +213,9 @@ namespace Norvivex.Creator.Tree {
 				}
 			}
 			else {
-				Nodes.RemoveAt( 0 );
+				if( Nodes.Count > 0 && Nodes[0].Text.Contains( "Selection" ) ) {
+					Nodes.RemoveAt( 0 );
+				}
 			}
 		}
 
