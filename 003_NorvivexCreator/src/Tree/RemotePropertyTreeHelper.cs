@@ -400,11 +400,12 @@ namespace Norvivex.Creator.Tree
 
                 CreatorTreeNode treeNode = this.treeNodeMap[srcObj] as CreatorTreeNode;
                 if (treeNode != null) {
-                    // Removing a node whose tree view is already disposed is skipped. In that case
-                    // the map entry is still kept.
+                    // Removing a node whose tree view is already disposed is skipped. In either
+                    // case the map entry is dropped, so a later add rebuilds the node.
                     if (treeNode.TreeView != null && !(treeNode.TreeView.IsDisposed)) {    //to avoid system resource leakage for using a TreeNode which belong to a disposed TreeView.
                         treeNode.Remove();
                     }
+                    this.treeNodeMap.Remove(srcObj);
                 }
             }
         }
