@@ -13,7 +13,10 @@ namespace Norvivex.Creator.Util
         {
             using (var fileStream = new FileStream(image, FileMode.Open, FileAccess.Read))
             {
-                return Image.FromStream(fileStream);
+                var memoryStream = new MemoryStream();
+                fileStream.CopyTo(memoryStream);
+                memoryStream.Position = 0;
+                return Image.FromStream(memoryStream);
             }
         }
 

@@ -536,8 +536,8 @@ namespace style.net.lib
                 using (var fs = new FileStream(@".\Images\Forms\Feedback\padlock.png", FileMode.Open, FileAccess.Read))
                 {
                     padlockIcon = System.Drawing.Image.FromStream(fs);
+                    g.DrawImage(padlockIcon, new Point(xPos + rectWidth - 16, yPos + 3));
                 }
-                g.DrawImage(padlockIcon, new Point(xPos + rectWidth - 16, yPos + 3));
                 padlockIcon.Dispose();
             }
         }
