@@ -123,6 +123,11 @@ namespace Norvivex.Creator.Util
 
             yield return MakeOffset(total, maxSize, minimum, maximum);
 
+            if (1 == labels.Length)
+            {
+                yield break;
+            }
+
             // Only half of the first label counts, because the first tick sits at the label's
             // start, not its centre.
             total += ConverterHelper.ComputeLabelSize(labels.First(), o, c) * 0.5d;
@@ -183,7 +188,7 @@ namespace Norvivex.Creator.Util
         /// </summary>
         private bool IsVertical
         {
-            get { return TickPlacement.BottomRight == TickPlacement; }
+            get { return Orientation.Vertical == Orientation; }
         }
 
         /// <summary>
@@ -379,7 +384,7 @@ namespace Norvivex.Creator.Util
 
             // Labels and slider swap ends, 0 and 2, while the ticks always stay in the middle at
             // 1.
-            int indexOrientationLabels = (IsVertical ? 2 : 0);
+            int indexOrientationLabels = (TickPlacement.BottomRight == TickPlacement ? 2 : 0);
             int indexOrientationTicks = 1;
             int indexOrientationSlider = 2 - indexOrientationLabels;
 
