@@ -88,6 +88,7 @@ namespace Norvivex.Creator.View{
 				Win32.XFORM xFrom = new Win32.XFORM(1, 1, 0, 0);
 				IntPtr ptr = Win32.ExtCreateRegion(ref xFrom, region.Length, region);
 				Region rgn = Region.FromHrgn(ptr);
+				Win32.DeleteObject(ptr);
 				RectangleF bounds = rgn.GetBounds(Graphics.FromHwnd(form.Handle));
 				if ( orgSize.Width == -1 )
 					orgSize = bounds.Size;
@@ -97,7 +98,7 @@ namespace Norvivex.Creator.View{
 				Matrix matrix = new Matrix(cr.Width/orgSize.Width, 0, 0, cr.Height/orgSize.Height, 0, 0);
 				rgn.Transform(matrix);
 				Point ppt = form.Location;
-				Point cpt = client.PointToScreen(client.Location);
+				Point cpt = client.PointToScreen(Point.Empty);
 				// The region is shifted by the offset between the form's location and the client's
 				// screen point, because form.Region uses window coordinates.
 				rgn.Translate(cpt.X-ppt.X, cpt.Y-ppt.Y);
