@@ -197,8 +197,8 @@ namespace Norvivex.Creator.Views {
 					if(go is GraphLink) {
 						// The new link is dropped when an existing link joins the same ends, in
 						// either direction.
-						if((object.ReferenceEquals(newLink.FromPort, ((GraphLink)go).FromNode)) && (object.ReferenceEquals(newLink.ToPort, ((GraphLink)go).ToNode))) return;
-						if((object.ReferenceEquals(newLink.FromPort, ((GraphLink)go).ToNode)) && (object.ReferenceEquals(newLink.ToPort, ((GraphLink)go).FromNode))) return;
+						if((object.ReferenceEquals(newLink.FromPort, ((GraphLink)go).FromPort)) && (object.ReferenceEquals(newLink.ToPort, ((GraphLink)go).ToPort))) return;
+						if((object.ReferenceEquals(newLink.FromPort, ((GraphLink)go).ToPort)) && (object.ReferenceEquals(newLink.ToPort, ((GraphLink)go).FromPort))) return;
 					}
 				}
 				this.LinksLayer.Add(obj);
