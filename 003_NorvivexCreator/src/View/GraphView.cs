@@ -935,7 +935,7 @@ namespace Norvivex.Creator.Views
 		{
 			// The clipboard is shared by all views through AppProject.
 			AppProject.Instance.ClipBoard = null;
-			AppProject.Instance.ClipBoard = new GoSelection(this);
+			OnCopyCommand(this, EventArgs.Empty);
 
 			IDEForm.App.EnableToolBarEditButtons(this);
 		}
@@ -2745,7 +2745,6 @@ namespace Norvivex.Creator.Views
             }
 			base.OnMouseUp (e);
             m_ArrayGoObject.Clear();
-			base.OnMouseUp (e);
 		}
 		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
 		{
