@@ -343,6 +343,9 @@ namespace Norvivex.Creator.View
 						if (newdoc != null)
 						{
 							GraphViewWindow newwin = new GraphViewWindow();
+							newwin.InitializeView();
+							newwin.InitializeComponent();
+							newwin.MdiParent = mdiparent;
 							newwin.View.Document = newdoc;
 							newwin.Show();
 							newwin.Activate();
