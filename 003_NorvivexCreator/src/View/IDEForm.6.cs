@@ -147,8 +147,8 @@ namespace Norvivex.Creator.View
                                     {
                                         strContainer = ",,,";
                                         // ParentESP is used without a null test, so a group member
-                                        // without a parent ESP throws. The empty catch below then
-                                        // ends the export early, keeping the rows already written.
+                                        // without a parent ESP throws. The catch below then shows a
+                                        // message and ends the export early, keeping the rows already written.
                                         strContainer = strContainer + _node.ParentESP.Title;
                                         strContainer = strContainer + ",";
                                         strContainer = strContainer + "\"" + _node.ParentESP["Name"] + "\"\r\n";
@@ -271,8 +271,9 @@ namespace Norvivex.Creator.View
                         }
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    System.Windows.Forms.MessageBox.Show(this, ex.Message, "Error export graph as a file");
                 }
                 // 將檔案關掉
                 fs.Close();
@@ -626,7 +627,7 @@ namespace Norvivex.Creator.View
                                             Northwoods.Go.GoLayerCollectionObjectEnumerator enumer = ((Norvivex.Creator.Nodes.ESP)__Node).Doc.GetEnumerator();
                                             while (enumer.MoveNext())
                                             {
-                                                Norvivex.Creator.Nodes.AbstractNode node = (Norvivex.Creator.Nodes.AbstractNode)enumer.Current;
+                                                Norvivex.Creator.Nodes.AbstractNode node = enumer.Current as Norvivex.Creator.Nodes.AbstractNode;
                                                 if (node is Norvivex.Creator.Nodes.Input || node is
                                                     Norvivex.Creator.Nodes.Output || node is
                                                     Norvivex.Creator.Nodes.GPI || node is
@@ -867,6 +868,7 @@ namespace Norvivex.Creator.View
             // The node type comes from the stored type name and type number. The PartID is set
             // before the copy so the stored data is applied to the same identity.
             __Node = Norvivex.Creator.Nodes.AbstractNode.CreateInstance(Bottle.GetDataType().ToString(),Bottle.GetTypeNumber(),null);
+            if (__Node == null) return null;
             System.Collections.ArrayList aryOwnClassIntR = new System.Collections.ArrayList();
             System.Collections.ArrayList aryOwnClassLongR = new System.Collections.ArrayList();
             __Node.PartID = (Bottle.GetPartsID());
