@@ -952,14 +952,14 @@ namespace Norvivex.Creator.View
 			{
 				AppProject.SetRegistry_WindowInfo();
 			}
-			// Connected ESP devices are disconnected even when the close was cancelled above;
+			// Connected ESP devices are disconnected only when the close goes ahead;
 			// level monitoring stops first, and only while the socket is still connected.
 			AbstractNode[] espNodeList = App.ProjectPanel.GetDevicesList(typeof(ESP));
 
 			foreach (AbstractNode node in espNodeList)
 			{
 				ESP esp = (ESP)node;
-				if (esp.IsConnectedToDevice && esp.SOCKET != null)
+				if (!e.Cancel && esp.IsConnectedToDevice && esp.SOCKET != null)
 				{
 					if (esp.SOCKET.IsConnected)
 					{
