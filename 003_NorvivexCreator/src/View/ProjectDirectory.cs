@@ -41,8 +41,8 @@ namespace Norvivex.Creator.View
 
         /// <summary>
         /// Clears the view and shows the root built for this title. CreateMyTree reuses an existing
-        /// root, so a repeated call shows the same tree again. The NodeLinked subscription is added
-        /// on every call, though.
+        /// root, so a repeated call shows the same tree again. The NodeLinked subscription is
+        /// replaced on every call, so it is held only once.
         /// </summary>
         public void InitializeProjectDirectory(string treeTitle)
         {
@@ -56,6 +56,7 @@ namespace Norvivex.Creator.View
 
             // This handler is attached here and not in CreateMyTree, so it is added even for
             // titles whose handlers find no Devices subtree and return at once.
+            IDEForm.App.ProjectPanel.Doc.NodeLinked -= new Norvivex.Creator.Nodes.NodeEventHandler(OnNodeLinked);
             IDEForm.App.ProjectPanel.Doc.NodeLinked += new Norvivex.Creator.Nodes.NodeEventHandler(OnNodeLinked);
         }
         public void InitializeComponent()
@@ -206,7 +207,7 @@ namespace Norvivex.Creator.View
         }
 
         /// <summary>
-        /// Undoes the subscriptions made by CreateMyTree and OnNodeAdd. Removing with a new
+        /// Undoes the subscriptions made by InitializeProjectDirectory, CreateMyTree and OnNodeAdd. Removing with a new
         /// delegate works because delegates compare equal when they have the same target and
         /// method.
         /// </summary>
@@ -228,6 +229,8 @@ namespace Norvivex.Creator.View
                 }
                 node.PropertyValueChanged -= new Norvivex.Creator.Nodes.NodeEventHandler(OnNodeChanged);
             }
+
+            IDEForm.App.ProjectPanel.Doc.NodeLinked -= new Norvivex.Creator.Nodes.NodeEventHandler(OnNodeLinked);
 
             // This block must keep the same title conditions as CreateMyTree.
             if (myTreeTitle == "Project" || myTreeTitle == "Devices")
