@@ -216,7 +216,7 @@ namespace Norvivex.Creator.Views
             // Skipped at zero width, where the result would be negative.
             if (Size.Width > 0)
                 statusESPInfo.Width
-                    = Size.Width - (statusConnect.Width + statusBarZoom.Width + nOffset);
+                    = Math.Max(statusESPInfo.MinWidth, Size.Width - (statusConnect.Width + statusBarZoom.Width + nOffset));
         }
     }
 }
