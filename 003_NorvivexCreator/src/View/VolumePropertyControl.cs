@@ -705,10 +705,22 @@ namespace Norvivex.Creator.View
         {
             if (sender is System.Windows.Forms.TextBox)
             {
-                // Focus goes to labelMax and back, and any Leave this raises commits the typed
-                // text. The text is then selected for the next entry.
+                // The typed text is committed through the box's own Leave handler. The text is
+                // then selected for the next entry.
                 if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Enter )
                 {
+                    if (sender == textBoxMax)
+                    {
+                        textBoxMax_Leave(sender, EventArgs.Empty);
+                    }
+                    else if (sender == textBoxMin)
+                    {
+                        textBoxMin_Leave(sender, EventArgs.Empty);
+                    }
+                    else if (sender == textBoxStep)
+                    {
+                        textBoxStep_Leave(sender, EventArgs.Empty);
+                    }
                     this.labelMax.Focus();
                     ((TextBox)sender).Focus();
                     ((TextBox)sender).SelectAll();
