@@ -37,7 +37,7 @@ internal static class AsyncUpdateManager
 		{
 			// Each batch runs in parallel, and the next batch starts only after all updates in
 			// this one have finished.
-			results = await Task.WhenAll(
+			results = results.Concat(await Task.WhenAll(
 				batch.Select(x =>
 					Task.Run(() => x.Update()).ContinueWith(task =>
 					{
@@ -47,7 +47,7 @@ internal static class AsyncUpdateManager
 							exceptionalFailure |= AsyncUpdate.Status.Updating == task.Result.Status;
 						return task.Result;
 					})
-				).ToArray());
+				).ToArray())).ToArray();
 		}
 
 		if (exceptionalFailure)
