@@ -112,10 +112,14 @@ namespace Norvivex.Creator.Views
             {
                 var labelText = abstractNode.LabelString;
                 // Each new prompt starts from the name the user last entered. The node's label is
-                // set only once, after that name is unique.
+                // set only once, after that name is unique or the prompt is cancelled.
                 while (CompositeNode.IsNodeLabelUnique(abstractNode, labelText) == false)
                 {
-                    RequestNewLabelFromUser("Name already in use.  Please enter a unique name.", labelText, out labelText);
+                    if (RequestNewLabelFromUser("Name already in use.  Please enter a unique name.", labelText, out labelText) == false)
+                    {
+                        labelText = abstractNode.LabelString;
+                        break;
+                    }
                 }
                 abstractNode.LabelString = labelText;
             }
