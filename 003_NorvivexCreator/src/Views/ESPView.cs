@@ -298,10 +298,11 @@ namespace Norvivex.Creator.Views
                             if (!result.HasValue || result.GetValueOrDefault())
                             {
                                 GprcConfigWizardViewmodel? gprcVM = wizard.DataContext as GprcConfigWizardViewmodel;
-                                // RcGroupNumber is 1-based. int.Parse throws on non-numeric text,
-                                // and a value of 0 or one above the group count is outside the
-                                // list.
-                                AbstractNode? nodeOfPreviousRcGroup = IDEForm.Instance.RCProjectGroups[int.Parse(gprcVM!.RcGroupNumber) - 1].GetGroupBaseObject();
+                                // RcGroupNumber is 1-based. Non-numeric text or a value of 0
+                                // means no group, and a value one above the group count is
+                                // outside the list.
+                                int.TryParse(gprcVM!.RcGroupNumber, out int selectedRcGroupNumber);
+                                AbstractNode? nodeOfPreviousRcGroup = selectedRcGroupNumber > 0 ? IDEForm.Instance.RCProjectGroups[selectedRcGroupNumber - 1].GetGroupBaseObject() : null;
                                 GPRC? previousGprc = nodeOfPreviousRcGroup as GPRC;
                                 if (previousGprc != null)
                                 {
