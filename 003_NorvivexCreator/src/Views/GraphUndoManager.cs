@@ -193,10 +193,9 @@ namespace Norvivex.Creator.Views
                                         var cedit = (GoChangedEventArgs)item;
                                         if (!(cedit.Object is CRR && cedit.OldValue is GoLayer))
                                         {
-                                            // This clears the whole compound edit, not just the
-                                            // sub-edit, as soon as any sub-edit is not a CRR
-                                            // removed from a layer.
-                                            edit.Clear();
+                                            // This clears only this sub-edit when it is not a
+                                            // CRR removed from a layer.
+                                            cedit.Clear();
                                         }
                                     }
                                     break;
