@@ -820,10 +820,9 @@ namespace Norvivex.Creator.Views
 					{
 						if (gnz.IPAddress.Equals(dataGridView1.Rows[i].Cells[2].Value.ToString()))
 						{
-							// The stored row index is the row's position at populate time. It is
-							// used as a row index, which after a sort may point at a different
-							// row.
-							rIdx = (int)dataGridView1.Rows[i].Cells[ColRowIndex].Value;
+							// The matching row's current position is used, so the name goes to
+							// this device's row even after a sort.
+							rIdx = i;
 							break;
 						}
 					}

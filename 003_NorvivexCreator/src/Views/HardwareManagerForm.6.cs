@@ -535,9 +535,9 @@ namespace Norvivex.Creator.Views
             {
                 if (currentIp.Equals(dataGridView1.Rows[r].Cells[2].Value.ToString()))
                 {
-                    // The target is the index stored in the ColRowIndex cell, not necessarily the
-                    // loop index r.
-                    targetIndex = ((int) dataGridView1.Rows[r].Cells[ColRowIndex].Value);
+                    // The matching row's current position is used, so the values go to this
+                    // device's row even after a sort.
+                    targetIndex = r;
                     break;
                 }
             }
