@@ -177,7 +177,7 @@ namespace Norvivex.Creator.Views
                         }
                         else
                         {
-                            currentFw = IDEForm.Instance.GetFirmwareString(smartNode.IPAddress);
+                            currentFw = IDEForm.Instance.GetFirmwareString(smartNode.IPAddress) ?? string.Empty;
                         }
                     }
                     //-------------------------
@@ -310,10 +310,9 @@ namespace Norvivex.Creator.Views
                             if (!SelectFwUpdateTabForSmartNode(smartNode, deviceVersionNumber, availableVersions,
                                     ref attemptIndex, ref failIndex, ref latestVersion, ref isOutOfDate))
                             {
-                                // This returns from the whole method, not just this row. Later
-                                // rows are left cleared, and ResizeForm is skipped, as soon as a
-                                // node is neither an endpoint nor a BMW.
-                                return;
+                                // A node that is neither an endpoint nor a BMW gets no latest
+                                // version or status, and the remaining rows are still processed.
+                                continue;
                             }
                         }
                     }
