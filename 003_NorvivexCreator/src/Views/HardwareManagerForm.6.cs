@@ -65,9 +65,13 @@ namespace Norvivex.Creator.Views
             }
 
             var danteInfo = new VersionInfo();
-            // Version.Parse throws on null or on text that is not a version. Whatever the network
-            // query returns reaches this line unchecked.
-            danteInfo.CurrentVersion = new FileVersion(Version.Parse(currentVersion));
+            // Text that is null or not a version is shown as v0.0.0.0, as for a failed query.
+            Version parsedVersion;
+            if (!Version.TryParse(currentVersion, out parsedVersion))
+            {
+                parsedVersion = new Version(0, 0, 0, 0);
+            }
+            danteInfo.CurrentVersion = new FileVersion(parsedVersion);
             danteInfo.LatestVersion = FirmwareCompatibility.Instance.GetLatestDanteVersion(gonzo.GetDeviceTypeString(), null);
 
             ApplicationLog.Debug(gonzo.LabelString, $"CurrentVersion = [{currentVersion}], LatestVersion = [{danteInfo.LatestVersion.Version.ToString()}]");
@@ -609,9 +613,9 @@ namespace Norvivex.Creator.Views
                     var ipAddress = dataGridView1.Rows[i].Cells[2].Value.ToString();
                     if (!String.IsNullOrEmpty(ipAddress))
                     {
-                        // This compares the device name with the IP cell in column 2, not the name
-                        // column used in ReloadNetworkColumns.
-                        var targetEP = DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.FirstOrDefault(v => v.DeviceName.Equals(dataGridView1.Rows[i].Cells[2].Value));
+                        // This compares the device name with the name column 1, as used in
+                        // ReloadNetworkColumns.
+                        var targetEP = DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.FirstOrDefault(v => v.DeviceName.Equals(dataGridView1.Rows[i].Cells[1].Value));
                         if (targetEP != null)
                         {
                             var deviceType = TypeNumberAttribute.Get(targetEP.DeviceProductType, -1);
