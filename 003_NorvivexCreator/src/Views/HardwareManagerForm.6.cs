@@ -525,13 +525,13 @@ namespace Norvivex.Creator.Views
             }
 
             var psxStatuses = IDEForm.Instance.PsxNetworkStatuses[macAddr];
-            if (psxStatuses == null || psxStatuses.Length < 1)
+            if (psxStatuses == null || psxStatuses.Length < 4)
             {
                 return;
             }
 
-            // The status array is read as IP, gateway, mask and DHCP mode, in that order. Only its
-            // length against 1 is checked, so indexes 1 to 3 need at least 4 entries.
+            // The status array is read as IP, gateway, mask and DHCP mode, in that order, so it
+            // needs at least 4 entries.
             var currentIp = psxStatuses[0].ToString();
             var targetIndex = -1;
 

@@ -397,7 +397,7 @@ namespace Norvivex.Creator.Views {
 					string mac = sourceGonzoItem.MacAddress.Replace("-", ":").ToLower();
 					if(IDEForm.Instance.PsxNetworkStatuses != null && IDEForm.Instance.PsxNetworkStatuses.Count() != 0 && IDEForm.Instance.PsxNetworkStatuses.ContainsKey(mac)) {
 						var networkStatus = IDEForm.Instance.PsxNetworkStatuses[mac];
-						if(networkStatus != null && networkStatus.Length > 0) {
+						if(networkStatus != null && networkStatus.Length > 1) {
 							gatewayStr = networkStatus[1].ToString();
 						}
 					}
@@ -543,7 +543,7 @@ namespace Norvivex.Creator.Views {
 						if(version.Contains("v")) {
 							version = version.Replace("v", "");
 						}
-						bool enable = Double.Parse(version) >= CCXD_PORT_OR_MODE_ENABLE_VERSION;
+						bool enable = Double.Parse(version, System.Globalization.CultureInfo.InvariantCulture) >= CCXD_PORT_OR_MODE_ENABLE_VERSION;
 						this.ChangePortOrModeControlsEnabled(enable);
 					}
 					catch(Exception ex) {
