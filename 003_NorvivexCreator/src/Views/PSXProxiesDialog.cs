@@ -153,7 +153,7 @@ namespace Norvivex.Creator.Views
             IPAddress ipAddr2;
             // If either cell is not a parsable address, or both addresses are equal, Handled stays
             // false and the grid's default comparison decides.
-            if (IPAddress.TryParse(args.CellValue1.ToString(), out ipAddr1) && IPAddress.TryParse(args.CellValue2.ToString(), out ipAddr2))
+            if (IPAddress.TryParse(Convert.ToString(args.CellValue1), out ipAddr1) && IPAddress.TryParse(Convert.ToString(args.CellValue2), out ipAddr2))
             {
                 byte[] bytes1 = ipAddr1.GetAddressBytes();
                 byte[] bytes2 = ipAddr2.GetAddressBytes();
