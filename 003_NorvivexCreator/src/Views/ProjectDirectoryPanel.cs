@@ -479,7 +479,7 @@ namespace Norvivex.Creator.Views
 				else if (args.Node.OwnerDSP is Gonzo)
 				{
 					CreatorTreeNode dspNode = null;
-					if (treeNodeDictionary.ContainsKey(args.Node.NetworkNode))
+					if (treeNodeDictionary.ContainsKey(args.Node.OwnerDSP))
 						dspNode = treeNodeDictionary[args.Node.OwnerDSP];
 					if(dspNode == null)
 					{
@@ -578,7 +578,7 @@ namespace Norvivex.Creator.Views
 			if (args.Node.OwnerDSP is Gonzo)
 			{
 				CreatorTreeNode dspNode = null;
-				if (treeNodeDictionary.ContainsKey(args.Node.NetworkNode))
+				if (treeNodeDictionary.ContainsKey(args.Node.OwnerDSP))
 					dspNode = treeNodeDictionary[args.Node.OwnerDSP];
 				if(dspNode == null)
 				{
@@ -656,7 +656,7 @@ namespace Norvivex.Creator.Views
 			{
 				if (!tabControl.TabPages.Contains(_tabPageTimers))
 					tabControl.TabPages.Add(_tabPageTimers);
-				if (!_nodeAll.Nodes.Contains(_nodeTimers))
+				if (tabControl.SelectedTab == _tabPageAll && !_nodeAll.Nodes.Contains(_nodeTimers))
 				{
 					_nodeAll.Nodes.Add(_nodeTimers);
 				}
@@ -785,7 +785,7 @@ namespace Norvivex.Creator.Views
 
             if (varNode is not null)
             {
-                CreatorTreeNode treeNode = treeNodeDictionary[varNode];
+                treeNodeDictionary.TryGetValue(varNode, out CreatorTreeNode treeNode);
                 if (treeNode is not null)
                 {
                     if (varNode.OwnerDSP is ESP && treeNodeDictionary.ContainsKey(varNode.NetworkNode))
