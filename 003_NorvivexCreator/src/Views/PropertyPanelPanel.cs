@@ -195,7 +195,7 @@ namespace Norvivex.Creator.Views
 
         public void SetPanelLock(AbstractNode node, bool val)
         {
-            if (this.propertyGrid.SelectedObject != node)
+            if (val && this.propertyGrid.SelectedObject != node)
                 return;
 
             if (val)
