@@ -152,11 +152,11 @@ namespace Norvivex.Creator.Views
 
         /// <summary>
         /// Without a wildcard every item gets the same name, so items that need a unique name show
-        /// an error marker in the preview instead.
+        /// an error marker in the preview instead, unless the name is empty and clears the label.
         /// </summary>
         private string UpdateSelectListItemDupeCheck(int i)
         {
-            return nodeList[i].RequiresUniqueName ? "* ERROR *" : newLabel;
+            return nodeList[i].RequiresUniqueName && newLabel != "" ? "* ERROR *" : newLabel;
         }
 
         /// <summary>
