@@ -166,12 +166,17 @@ namespace Norvivex.Creator.Views
                 {
                     // Every row goes in at the same index, so each one lands above the row
                     // inserted before it.
-                    channelGridView.Rows.Insert( (channelGridView.Rows.Count > row) ? row : (channelGridView.Rows.Count - 1), aRow );
+                    channelGridView.Rows.Insert( (channelGridView.Rows.Count > row) ? row : channelGridView.Rows.Count, aRow );
                 }
                 selectedRows.Clear();
                 channelGridView.MultiSelect = true;
                 SetOrderButtonEnables();
                 return;
+            }
+            if (selectedRows.Count > 0)
+            {
+                selectedRows.Clear();
+                channelGridView.MultiSelect = true;
             }
             OnMouseUp( e );
         }
