@@ -396,8 +396,7 @@ namespace Norvivex.Creator.Views
         }
 
         /// <summary>
-        /// The i index only moves past rows it touches. It matches row positions only when no PSX
-        /// rows are skipped and, when clearing, only when the checked rows come first in the list.
+        /// Each row's itemCheck entry is set by the row's own index.
         /// </summary>
         private void DoSelectAllAction(bool doSelectAll)
         {
@@ -418,7 +417,7 @@ namespace Norvivex.Creator.Views
                         {
                             item.Checked = true;
                         }
-                        itemCheck[i++] = true;
+                        itemCheck[item.Index] = true;
                     }
                 }
             }
@@ -444,7 +443,7 @@ namespace Norvivex.Creator.Views
                         else
                         {
                             item.Checked = false;
-                            itemCheck[i++] = false;
+                            itemCheck[item.Index] = false;
                         }
                     }
                 }
