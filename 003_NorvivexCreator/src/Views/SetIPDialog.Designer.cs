@@ -126,10 +126,9 @@ namespace Norvivex.Creator.Views
             {
                 return false;
             }
-            Net.GatewayManager.Instance.InSubnetRange(General.IDEForm.Instance.ProjectGatewayMask,
+            return Net.GatewayManager.Instance.InSubnetRange(General.IDEForm.Instance.ProjectGatewayMask,
                 General.IDEForm.Instance.GetProjectNetworkAddressPrefix(),
                 newAddr);
-            return true;
 
         }
 
