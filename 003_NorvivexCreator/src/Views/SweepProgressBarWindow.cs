@@ -130,7 +130,10 @@ namespace Norvivex.Creator.Views
             this.Close();
 			// A closed modal dialog is only hidden, so it is disposed explicitly. The instance
 			// cannot be shown again afterwards.
-			this.Dispose();
+			if (this.CanClose)
+			{
+				this.Dispose();
+			}
         }
 
         /// <summary>
