@@ -110,10 +110,13 @@ namespace Norvivex.Creator.Views
 			if (this.nearPort == null || this.validLink == false)
 			{
 				// Remove any bad link.
-				this.Link.FromPort = null;
-				// Both ends are detached so the provisional wire no longer connects anything. The
-				// mouse handler is already removed, so it is not redrawn.
-				this.Link.ToPort = null;
+				if (this.Link != null)
+				{
+					this.Link.FromPort = null;
+					// Both ends are detached so the provisional wire no longer connects anything. The
+					// mouse handler is already removed, so it is not redrawn.
+					this.Link.ToPort = null;
+				}
 				return false;
 			}
 
