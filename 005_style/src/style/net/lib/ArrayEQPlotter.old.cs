@@ -146,8 +146,12 @@ namespace style.net.lib
 					}
 				}
 				GraBitmap.DrawLines(HighPen,PtAry);
+				HighPen.Dispose();
 			}
 			this.Flip(e,TargetBitmap);
+			GraBitmap.Dispose();
+			TargetBitmap.Dispose();
+			DrawPen.Dispose();
 		}
 	}
 }
