@@ -178,8 +178,9 @@ namespace style.net.lib
 
 				// The frame is composed off-screen and then drawn in a single call, so the window
 				// never shows a half-drawn meter.
-				Bitmap bmpBackBuf = new Bitmap(Width, Height, gps);
-				Graphics g = System.Drawing.Graphics.FromImage(bmpBackBuf);
+				using (Bitmap bmpBackBuf = new Bitmap(Width, Height, gps))
+				using (Graphics g = System.Drawing.Graphics.FromImage(bmpBackBuf))
+				{
 
 				if (isSlave)
 				{
@@ -211,6 +212,7 @@ namespace style.net.lib
 				}
 
 				gps.DrawImage(bmpBackBuf, 0, 0);
+				}
 			}
 			catch (Exception)
 			{
@@ -259,7 +261,8 @@ namespace style.net.lib
 			// At -60 dB or below the offset equals the full height, so no tick is drawn.
 			if (MeterBmpFullRect.Height <= sy)
 				return;
-			g.DrawRectangle(new Pen(Color.Red), (float)MeterBmpFullRect.X, (float)(MeterBmpFullRect.Y + sy), (float)MeterBmpFullRect.Width, 1.0f);
+			using (Pen peakPen = new Pen(peakColor))
+				g.DrawRectangle(peakPen, (float)MeterBmpFullRect.X, (float)(MeterBmpFullRect.Y + sy), (float)MeterBmpFullRect.Width, 1.0f);
 		}
 
 		private void OnResize(object sender, System.EventArgs e)

@@ -237,7 +237,8 @@ namespace style.net.lib
 			// A peak at or below the meter floor is not marked.
 			if( MeterBmpFullRect.Height <= sy)
 				return;
-			g.DrawRectangle( new Pen(Color.Red)
+			using (Pen peakPen = new Pen(peakColor))
+				g.DrawRectangle( peakPen
 							,MeterBmpFullRect.X
 							,MeterBmpFullRect.Y+sy
 							,MeterBmpFullRect.Width
