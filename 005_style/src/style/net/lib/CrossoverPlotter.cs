@@ -56,6 +56,8 @@ namespace style.net.lib
 			// paint.
 			Bitmap js = new Bitmap( this.Width, this.Height, e.Graphics );
 			Graphics gp = Graphics.FromImage( js );
+			try
+			{
 			PaintEventArgs p2 = new PaintEventArgs( gp, e.ClipRectangle );
 			base.OnPaintBackground( p2 );
 			base.OnPaint( p2 );
@@ -293,6 +295,13 @@ namespace style.net.lib
 
 			Flip( e, js );
 			return;
+			}
+			finally
+			{
+				gp.Dispose();
+				js.Dispose();
+				pen.Dispose();
+			}
 		}
 
 		/// <summary>
