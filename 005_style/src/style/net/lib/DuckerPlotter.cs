@@ -38,6 +38,8 @@ namespace style.net.lib
 				DrawPolyline( gp, new Pen( colorDrawRef, (float)penWidth ), xDataRef, yDataRef );
 
 			Flip( e, js );
+			gp.Dispose();
+			js.Dispose();
 		}
 
 		/// <summary>

@@ -33,6 +33,7 @@ namespace style.net.lib
 		{
 			Graphics gp = Graphics.FromImage( TargetBitmap );
 			m_LocalLabel.DrawAllItem( gp );
+			gp.Dispose();
 			Event.Graphics.DrawImage( TargetBitmap, 0, 0 );
 		}
 
@@ -41,6 +42,8 @@ namespace style.net.lib
 
 			Bitmap js = new Bitmap( this.Width, this.Height, e.Graphics );
 			Graphics gp = Graphics.FromImage( js );
+			try
+			{
 			PaintEventArgs p2 = new PaintEventArgs( gp, e.ClipRectangle );
 			base.OnPaintBackground( p2 );
 			base.OnPaint( p2 );
@@ -226,6 +229,12 @@ namespace style.net.lib
 
 			Flip( e, js );
 			return;
+			}
+			finally
+			{
+				gp.Dispose();
+				js.Dispose();
+			}
 		}
 	}
 }
