@@ -94,6 +94,8 @@ namespace style.net.lib
         }
        
 			Flip(e,bMap);
+			gActive.Dispose();
+			bMap.Dispose();
 		}
 
 		#endregion
