@@ -789,13 +789,13 @@ namespace style.net.lib {
 
             #region メソッド
             /// <summary>
-            /// DrawLines needs at least two points; only an empty list is skipped here.
+            /// DrawLines needs at least two points; a list with fewer points is skipped here.
             /// </summary>
             public override void Draw(Graphics TargetGraphic, int iOffsetX, int iOffsetY) {
                 if (this.m_bDrawIt == false) {
                     return;
                 }
-                if (this.m_ArrayPoints.Count == 0) {
+                if (this.m_ArrayPoints.Count < 2) {
                     return;
                 }
                 Point[] pntDrawPosition = new Point[this.m_ArrayPoints.Count];
@@ -940,12 +940,12 @@ namespace style.net.lib {
             if (this.m_ArrayItem.Count <= 1) {
                 return;
             }
-            // Sorts by priority, gives every other item 1, 2, 3 in that order, and gives this item
-            // 0. Because items are painted in list order, the item with priority 0 ends up painted
-            // first, underneath the others.
+            // Sorts by priority, gives every other item 0, 1, 2 in that order, gives this item the
+            // highest value and sorts again. Because items are painted in list order, this item ends
+            // up painted last, above the others.
             LabelItemCompare CompareClass = new LabelItemCompare();
             this.m_ArrayItem.Sort(CompareClass);
-            int iCount = 1;
+            int iCount = 0;
             bool bSetting;
             foreach (LocalLabelItem Temp in this.m_ArrayItem) {
                 if ((Temp == Item) == false) {
@@ -958,12 +958,13 @@ namespace style.net.lib {
                     iCount++;
                 }
             }
-            // Item is assumed to be in the list; if it is not, it still receives priority 0 but is
-            // never painted.
+            // Item is assumed to be in the list; if it is not, it still receives the highest
+            // priority but is never painted.
             bSetting = Item.GetActiveRefresh();
             Item.SetActiveRefresh(false);
-            Item.SetPriority(0);
+            Item.SetPriority(iCount);
             Item.SetActiveRefresh(bSetting);
+            this.m_ArrayItem.Sort(CompareClass);
             ReDrawAllItem();
         }
         /// <summary>
