@@ -47,7 +47,7 @@ namespace style.net.lib {
                 // The value is stored before measuring because the Text getter returns the field
                 // (null as "", as Control.Text never returns null: creating the window reads it);
                 // escapes such as \n in designer strings become real characters.
-                set {   text = value is null ? value: System.Text.RegularExpressions.Regex.Unescape(value);
+                set {   try { text = value is null ? value: System.Text.RegularExpressions.Regex.Unescape(value); } catch (ArgumentException) { text = value; }
                         using (System.Drawing.Graphics g1 = this.CreateGraphics()) {
                             // 縦横比と位置を調整する。
                             System.Drawing.SizeF Char1 = g1.MeasureString(Text, this.Font);
