@@ -159,8 +159,9 @@ namespace style.net.lib
 		{
 			try
 			{
-				Bitmap drawBmp = new Bitmap( this.Width, this.Height, gps);
-				Graphics g = Graphics.FromImage(drawBmp);
+				using (Bitmap drawBmp = new Bitmap( this.Width, this.Height, gps))
+				using (Graphics g = Graphics.FromImage(drawBmp))
+				{
 
 				//BackColorのかわり
 				//　黒を表示してからのImageの描写を行う
@@ -186,6 +187,7 @@ namespace style.net.lib
 					drawPeak((int)ly,g);
 				}
 				gps.DrawImage(drawBmp,0,0);
+				}
 			}
 			catch(Exception)
 			{
