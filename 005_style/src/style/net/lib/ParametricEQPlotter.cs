@@ -173,6 +173,9 @@ namespace style.net.lib
 			Graphics AgnOffscreenGfx = Graphics.FromImage(AgnOffscreenBmp);
 			// Tell the helper object where to draw into 
 			PaintEventArgs m_Event=new PaintEventArgs(AgnOffscreenGfx,e.ClipRectangle);
+			Pen pen=null,penRef=null;
+			try
+			{
 			
 			try 
 			{
@@ -192,6 +195,7 @@ namespace style.net.lib
 				for (int i=0;i<bandData.Length;i++)
 				{
 					if(i>8) break;
+					if(i==dragingBand) continue;
 					Point pt=CalcBandPoint(bandData[i]);
 					bandData[i].Location=pt;				
 					picBandPoints[i].Location=pt;
@@ -214,8 +218,8 @@ namespace style.net.lib
 			xLength		= ClientRectangle.Width-this.borderLeft-this.borderRight;
 			yHeight		= ClientRectangle.Height-this.borderTop-this.borderBottom;
 			int yBottom	= ClientRectangle.Bottom - this.borderBottom;            
-			AgnOffscreenGfx.Clip  =new Region(new Rectangle(xStart,yStart,xLength,yHeight));
-			Pen pen=new Pen(this.colorDraw,this.penWidth);
+			AgnOffscreenGfx.SetClip(new Rectangle(xStart,yStart,xLength,yHeight));
+			pen=new Pen(this.colorDraw,this.penWidth);
 			Point[] pts=new Point[xData.Length];
 			Point oldPt=new Point(xStart,yBottom);
 			for(int i=0;i<pts.Length;i++)
@@ -325,7 +329,7 @@ namespace style.net.lib
 				}
 	
 			}
-			Pen penRef=new Pen(this.colorDrawRef,this.penWidth);
+			penRef=new Pen(this.colorDrawRef,this.penWidth);
 			// Draw Depenting on Type
 			if(this.drawMode==DrawModeType.LINE)
 			{
@@ -367,6 +371,14 @@ namespace style.net.lib
 			////////////////////// END DRAW REFERENCE CURVE
 			// Time to flip!!!
 			Flip(e,AgnOffscreenBmp	);
+			}
+			finally
+			{
+				if(pen!=null) pen.Dispose();
+				if(penRef!=null) penRef.Dispose();
+				AgnOffscreenGfx.Dispose();
+				AgnOffscreenBmp.Dispose();
+			}
 
 		}
 		private void bandPoint_MouseDown(object sender, MouseEventArgs e)
