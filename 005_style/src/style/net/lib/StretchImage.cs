@@ -185,6 +185,8 @@ namespace style.net.lib
 			this.OnPaintBackground(NewEvent);
 			this.m_LocalLabel.DrawAllItem(GraBitmap);
 			Event.Graphics.DrawImage(TargetBitmap,0,0);
+			GraBitmap.Dispose();
+			TargetBitmap.Dispose();
 		}
 
 		#region Component Designer generated code
