@@ -188,10 +188,11 @@ namespace style.net.lib
             double value = CcxdValue;
             double percent = (value - Minimum) / (Maximum - Minimum);
 
-            for (double angle = start; angle < stop; angle += increment)
+            for (int i = 0; i < LightsNumber; i++)
             {
-                double startAngleCompare = (angle - start) / length;
-                double endAngleCompare = (angle + increment - start) / length;
+                double angle = start + i * increment;
+                double startAngleCompare = (double)i / (LightsNumber - 1);
+                double endAngleCompare = (double)(i + 1) / (LightsNumber - 1);
 
                 // Only the one light whose slot contains percent is lit, not every light up to it.
                 // With Minimum 0, Maximum 100 and Value 55, percent 0.55 falls in slot 7 of 14,
@@ -392,7 +393,7 @@ namespace style.net.lib
                 // Steps are applied to the clamped value, so a Value outside the limits is pulled
                 // inside on the first step.
                 var newValue = CcxdValue;
-                var preValue = newValue + diffValue;
+                var preValue = newValue + (_localValueDiff + diffValue) * StepValue;
 
                 // Inside the limits the movement accumulates; past a limit, Value snaps to that
                 // limit and the leftover is cleared. A preValue exactly equal to a limit matches
