@@ -263,6 +263,30 @@ dump(entry(), ""selected: "");
             Assert.DoesNotContain("Exception", output);
         }
     
+        /// <summary>
+        /// A CC-64 selecting among three parameter sets keeps the selected set when an earlier set
+        /// is taken off its selector.
+        /// </summary>
+        [Fact]
+        public void ControlCenterKeepsItsSelectedParameterSetWhenAnEarlierOneIsRemoved()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + @"
+var cc = (Ccxd)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Ccxd).FullName, 0), null);
+form.ProjectView.AddGoObject(cc);
+Func<int, Norvivex.Creator.PanelObjects.ParameterSets.ParameterSet> pset = i => ((Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[i]).OwnerParameterSet;
+for (int i = 0; i < 3; i++) cc.GetSelectorControlProperty().AddRemoteObject(pset(i));
+Console.WriteLine(""choices: "" + cc.SelectionIndicies.Length);
+cc[""selection""] = 3;
+cc.GetSelectorControlProperty().RemoveRemoteObject(pset(0));
+Console.WriteLine(""after removal: "" + cc[""selection""] + "" "" + cc.GetSelectorLCDValue());
+", home);
+
+            Assert.Contains("choices: 3", output);
+            Assert.Contains("after removal: 2 3: Parameter Set", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    
         [Fact]
         public void ControlPanelIsNamedGetsAWidgetAndIsSavedToItsLayoutFile()
         {
