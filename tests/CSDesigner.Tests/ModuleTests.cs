@@ -114,6 +114,30 @@ Console.WriteLine(""ducker range: "" + ducker[""range""]);
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// A closed gain, gate or ducker form no longer follows the links of its block's logic
+        /// input: its invert button is not enabled when the input is linked afterwards.
+        /// </summary>
+        [Fact]
+        public void ClosedDynamicsFormsNoLongerFollowTheirLogicInputLinks()
+        {
+            string output = Run(@"
+var source = Make(""Gate"");
+foreach (var className in new[] { ""Gain"", ""Gate"", ""Ducker"" }) {
+    var node = Make(className);
+    node.Open();
+    var invert = Find(node.NodeForm, ""buttonInvert"");
+    node.NodeForm.Close();
+    node.GetProperty(""digital1"").AddRemoteNodeProperty((Norvivex.Creator.Properties.NodeProperty)source.GetProperty(""bypass""), Norvivex.Creator.General.LinkType.CONTROL);
+    Console.WriteLine(className + "" linked: "" + node.GetProperty(""digital1"").HasRemote() + "", closed form's invert enabled: "" + invert.Enabled);
+}
+");
+            Assert.Contains("Gain linked: True, closed form's invert enabled: False", output);
+            Assert.Contains("Gate linked: True, closed form's invert enabled: False", output);
+            Assert.Contains("Ducker linked: True, closed form's invert enabled: False", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void GainFormSetsItsLevelAndItsChannelCountChanges()
         {
