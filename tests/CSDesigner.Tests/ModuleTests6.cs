@@ -134,7 +134,7 @@ Console.WriteLine(""reopened: "" + reopened.SerializeNetList(reopened.Properties
         /// dropped with four channels (the count asked as it is dropped) chooses, renames and
         /// reorders its channels; the logic input and output blocks name their ports in the label
         /// boxes their forms show; the wall control (dropped on the project view) takes its ID and
-        /// lock. The serial blocks have their 32 controls. All of it is kept through save and open.
+        /// lock, and its netlist sends a selector label holding a comma as one label. The serial blocks have their 32 controls. All of it is kept through save and open.
         /// </summary>
         [Fact]
         public void SelectorLogicAndWallControlFormsChangeTheirBlocks()
@@ -171,6 +171,9 @@ var id = Bound(wall, ""technicID"");
 id.Text = ""5"";
 Leave(id);
 ((CheckBox)Bound(wall, ""lock"")).Checked = true;
+wall.SetSelectorLabel(1, ""Lobby, East"");
+wall.SetSelectorLabel(2, ""Hall"");
+Console.WriteLine(""wall netlist: "" + wall.SerializeNetList(wall.Properties));
 Func<string, int> Controls = name => ((SerialNode)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes."" + name, 0), ex)).ControlCount;
 Console.WriteLine(""serial controls: "" + Controls(""Serialin"") + "" in, "" + Controls(""Serialout"") + "" out"");
 Reopen();
@@ -183,6 +186,7 @@ Console.WriteLine(""reopened: selected "" + selector[""selector""] + "" of "" + 
 ");
             Assert.Contains("selector: 4 inputs, selected 3, names Lectern/\n", output);
             Assert.Contains("gpi label shown: True", output);
+            Assert.Contains(":{\"Lobby, East\",\"Hall\",\"\",", output);
             Assert.Contains("serial controls: 32 in, 32 out", output);
             Assert.Contains("reopened: selected 3 of 4, names Lectern/, gpi Fire, gpo Horn, wall control 5 locked True", output);
             Assert.DoesNotContain("Exception", output);
