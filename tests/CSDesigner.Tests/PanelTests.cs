@@ -287,6 +287,27 @@ Console.WriteLine(""after removal: "" + cc[""selection""] + "" "" + cc.GetSelect
             Assert.DoesNotContain("Exception", output);
         }
     
+        /// <summary>A property's tree entry shows a parameter set that was unlinked and then linked again.</summary>
+        [Fact]
+        public void PropertyEntryShowsAParameterSetLinkedAgain()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var level = (Norvivex.Creator.Properties.CreatorProperty)gain(""Zone A"", -3).GetProperty(""level"");
+var entry = level.CreateTreeNode();
+new TreeView().Nodes.Add(entry);
+var pset = form.ProjectParamSets[0];
+level.AddRemotePanelObject(pset, LinkType.CONTROL);
+level.RemoveRemoteObject(pset);
+dump(entry, ""unlinked: "");
+level.AddRemotePanelObject(pset, LinkType.CONTROL);
+dump(entry, ""linked again: "");
+", home);
+
+            Assert.Contains("linked again:   Parameter Set 1", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void ControlPanelIsNamedGetsAWidgetAndIsSavedToItsLayoutFile()
         {
