@@ -70,6 +70,27 @@ foreach (TreeNode n in ((Norvivex.Creator.Views.NodeListPanel)field(""_nodeListP
             Assert.DoesNotContain("Exception", output);
         }
     
+        /// <summary>A processor added while the Devices tab shows puts Timers once under All.</summary>
+        [Fact]
+        public void ProcessorAddedOnTheDevicesTabShowsTimersOnceUnderAll()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + @"
+var dir = (Norvivex.Creator.Views.ProjectDirectoryPanel)field(""_projectDirectoryPanel"");
+Func<string, object> member = name => typeof(Norvivex.Creator.Views.ProjectDirectoryPanel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dir);
+Action<string> show = name => {
+    ((TabControl)member(""tabControl"")).SelectedTab = (TabPage)member(name);
+    typeof(Norvivex.Creator.Views.ProjectDirectoryPanel).GetMethod(""OnSelectedTabPageChanged"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dir, new object[] { null, EventArgs.Empty }); };
+show(""_tabPageDevices"");
+form.ProjectView.AddGoObject(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0));
+show(""_tabPageAll"");
+Console.WriteLine(""sections: "" + string.Join("","", dir.GetProjectDirectory().Nodes.Cast<TreeNode>().Select(n => n.Text)));
+", home);
+
+            Assert.Contains("sections: Devices,Parameter Sets,PSet Lists,Groups,Timers", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void GroupGetsMembersTypeLevelAndNameAndKeepsThemInTheFile()
         {
