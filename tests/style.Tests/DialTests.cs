@@ -118,6 +118,12 @@ namespace style.Tests
             var b = Ui.Draw(d);
             Assert.True(Ui.Count(b, System.Drawing.Color.FromArgb(6, 51, 255), new System.Drawing.Rectangle(56, 56, 16, 16), 30) > 10);
             Assert.Equal(0, Ui.Count(b, System.Drawing.Color.FromArgb(6, 51, 255), new System.Drawing.Rectangle(0, 0, 82, 50), 30));
+
+            // with steps of 0.5 the limit is checked on the stepped value: 15 ticks from -10 give -2.5
+            d.StepValue = 0.5;
+            d.Value = -10;
+            Drag(d, Bottom, Left);
+            Assert.Equal(-2.5, d.Value);
         }
     }
 }
