@@ -213,6 +213,10 @@ answer.Tick += (s, e) => {
     if (dialog == null) return;
     answer.Stop();
     ((RadioButton)dialog.Controls.Find(""StaticIPButton"", true)[0]).Checked = true;
+    // The subnet's broadcast address is refused and the dialog stays open.
+    dialog.Controls.Find(""octet4"", true)[0].Text = ""255"";
+    ((Button)dialog.Controls.Find(""buttonOK"", true)[0]).PerformClick();
+    Console.WriteLine(""broadcast refused: "" + dialog.Controls.Find(""buttonOK"", true)[0].Enabled);
     dialog.Controls.Find(""octet4"", true)[0].Text = ""40"";
     ((Button)dialog.Controls.Find(""buttonOK"", true)[0]).PerformClick();
 };
@@ -228,6 +232,7 @@ manager.Close();
 "), home);
 
                 Assert.Contains("offered: True", output);
+                Assert.Contains("broadcast refused: True", output);
                 Assert.Contains("message box: Reboot Required", output);
                 Assert.Contains("dialog closed", output);
                 bool inUse = output.Contains("message box: : Unable to batch edit IPs:  These IPs currently in use:  127.0.55.4");
