@@ -9,7 +9,10 @@ namespace CSDesigner.Tests
     /// the edit, view and file commands on them), run in the designer's process (see Designer.Run).
     /// The steps drop items of the main window's Device List and Signal Processing trees on a view
     /// and press the mouse on it as a user does.
+    /// AppMain.Run starts the designer's Dante link, which finds the devices of every list of the
+    /// Dante helper stand-in, so the class is in DanteTests2's collection.
     /// </summary>
+    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
     public class GraphTests
     {
         /// <summary>
