@@ -70,6 +70,27 @@ foreach (TreeNode n in ((Norvivex.Creator.Views.NodeListPanel)field(""_nodeListP
             Assert.DoesNotContain("Exception", output);
         }
     
+        /// <summary>A processor added while the Devices tab shows puts Timers once under All.</summary>
+        [Fact]
+        public void ProcessorAddedOnTheDevicesTabShowsTimersOnceUnderAll()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + @"
+var dir = (Norvivex.Creator.Views.ProjectDirectoryPanel)field(""_projectDirectoryPanel"");
+Func<string, object> member = name => typeof(Norvivex.Creator.Views.ProjectDirectoryPanel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dir);
+Action<string> show = name => {
+    ((TabControl)member(""tabControl"")).SelectedTab = (TabPage)member(name);
+    typeof(Norvivex.Creator.Views.ProjectDirectoryPanel).GetMethod(""OnSelectedTabPageChanged"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dir, new object[] { null, EventArgs.Empty }); };
+show(""_tabPageDevices"");
+form.ProjectView.AddGoObject(form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0));
+show(""_tabPageAll"");
+Console.WriteLine(""sections: "" + string.Join("","", dir.GetProjectDirectory().Nodes.Cast<TreeNode>().Select(n => n.Text)));
+", home);
+
+            Assert.Contains("sections: Devices,Parameter Sets,PSet Lists,Groups,Timers", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void GroupGetsMembersTypeLevelAndNameAndKeepsThemInTheFile()
         {
@@ -263,6 +284,51 @@ dump(entry(), ""selected: "");
             Assert.DoesNotContain("Exception", output);
         }
     
+        /// <summary>
+        /// A CC-64 selecting among three parameter sets keeps the selected set when an earlier set
+        /// is taken off its selector.
+        /// </summary>
+        [Fact]
+        public void ControlCenterKeepsItsSelectedParameterSetWhenAnEarlierOneIsRemoved()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + @"
+var cc = (Ccxd)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Ccxd).FullName, 0), null);
+form.ProjectView.AddGoObject(cc);
+Func<int, Norvivex.Creator.PanelObjects.ParameterSets.ParameterSet> pset = i => ((Norvivex.Creator.Tree.ParameterSetTreeNode)((TreeView)((Form)field(""_parameterSetPanel"")).Controls[0]).Nodes[i]).OwnerParameterSet;
+for (int i = 0; i < 3; i++) cc.GetSelectorControlProperty().AddRemoteObject(pset(i));
+Console.WriteLine(""choices: "" + cc.SelectionIndicies.Length);
+cc[""selection""] = 3;
+cc.GetSelectorControlProperty().RemoveRemoteObject(pset(0));
+Console.WriteLine(""after removal: "" + cc[""selection""] + "" "" + cc.GetSelectorLCDValue());
+", home);
+
+            Assert.Contains("choices: 3", output);
+            Assert.Contains("after removal: 2 3: Parameter Set", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    
+        /// <summary>A property's tree entry shows a parameter set that was unlinked and then linked again.</summary>
+        [Fact]
+        public void PropertyEntryShowsAParameterSetLinkedAgain()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+var level = (Norvivex.Creator.Properties.CreatorProperty)gain(""Zone A"", -3).GetProperty(""level"");
+var entry = level.CreateTreeNode();
+new TreeView().Nodes.Add(entry);
+var pset = form.ProjectParamSets[0];
+level.AddRemotePanelObject(pset, LinkType.CONTROL);
+level.RemoveRemoteObject(pset);
+dump(entry, ""unlinked: "");
+level.AddRemotePanelObject(pset, LinkType.CONTROL);
+dump(entry, ""linked again: "");
+", home);
+
+            Assert.Contains("linked again:   Parameter Set 1", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void ControlPanelIsNamedGetsAWidgetAndIsSavedToItsLayoutFile()
         {

@@ -65,9 +65,13 @@ namespace Norvivex.Creator.Views
             }
 
             var danteInfo = new VersionInfo();
-            // Version.Parse throws on null or on text that is not a version. Whatever the network
-            // query returns reaches this line unchecked.
-            danteInfo.CurrentVersion = new FileVersion(Version.Parse(currentVersion));
+            // Text that is null or not a version is shown as v0.0.0.0, as for a failed query.
+            Version parsedVersion;
+            if (!Version.TryParse(currentVersion, out parsedVersion))
+            {
+                parsedVersion = new Version(0, 0, 0, 0);
+            }
+            danteInfo.CurrentVersion = new FileVersion(parsedVersion);
             danteInfo.LatestVersion = FirmwareCompatibility.Instance.GetLatestDanteVersion(gonzo.GetDeviceTypeString(), null);
 
             ApplicationLog.Debug(gonzo.LabelString, $"CurrentVersion = [{currentVersion}], LatestVersion = [{danteInfo.LatestVersion.Version.ToString()}]");
@@ -521,13 +525,13 @@ namespace Norvivex.Creator.Views
             }
 
             var psxStatuses = IDEForm.Instance.PsxNetworkStatuses[macAddr];
-            if (psxStatuses == null || psxStatuses.Length < 1)
+            if (psxStatuses == null || psxStatuses.Length < 4)
             {
                 return;
             }
 
-            // The status array is read as IP, gateway, mask and DHCP mode, in that order. Only its
-            // length against 1 is checked, so indexes 1 to 3 need at least 4 entries.
+            // The status array is read as IP, gateway, mask and DHCP mode, in that order, so it
+            // needs at least 4 entries.
             var currentIp = psxStatuses[0].ToString();
             var targetIndex = -1;
 
@@ -535,9 +539,9 @@ namespace Norvivex.Creator.Views
             {
                 if (currentIp.Equals(dataGridView1.Rows[r].Cells[2].Value.ToString()))
                 {
-                    // The target is the index stored in the ColRowIndex cell, not necessarily the
-                    // loop index r.
-                    targetIndex = ((int) dataGridView1.Rows[r].Cells[ColRowIndex].Value);
+                    // The matching row's current position is used, so the values go to this
+                    // device's row even after a sort.
+                    targetIndex = r;
                     break;
                 }
             }
@@ -609,9 +613,9 @@ namespace Norvivex.Creator.Views
                     var ipAddress = dataGridView1.Rows[i].Cells[2].Value.ToString();
                     if (!String.IsNullOrEmpty(ipAddress))
                     {
-                        // This compares the device name with the IP cell in column 2, not the name
-                        // column used in ReloadNetworkColumns.
-                        var targetEP = DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.FirstOrDefault(v => v.DeviceName.Equals(dataGridView1.Rows[i].Cells[2].Value));
+                        // This compares the device name with the name column 1, as used in
+                        // ReloadNetworkColumns.
+                        var targetEP = DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.FirstOrDefault(v => v.DeviceName.Equals(dataGridView1.Rows[i].Cells[1].Value));
                         if (targetEP != null)
                         {
                             var deviceType = TypeNumberAttribute.Get(targetEP.DeviceProductType, -1);

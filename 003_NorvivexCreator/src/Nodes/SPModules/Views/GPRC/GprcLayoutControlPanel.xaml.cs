@@ -1515,6 +1515,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
 
             if (CanvasW < countOfRoom)
             {
+                CountOfRoom = countOfRoom;
                 for (var rowCount = 0; rowCount < countOfRoom; rowCount++)
                 {
                     this.InitializeRowRoom();
@@ -1869,8 +1870,11 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
 
                 if (room != null)
                 {
+                    var markedRooms = this.mainCanvas.Children.OfType<Path>().Where(p => p != room && p.Fill != null && p.Fill.ToString() == DelSelectedColor.ToString()).ToList();
+                    markedRooms.ForEach(p => p.Fill = RoomColor);
                     room.Fill = DelSelectedColor;
                     this.DeleteRoom(this.mainCanvas);
+                    markedRooms.ForEach(p => p.Fill = DelSelectedColor);
 
                     mainCanvas.Children.Remove(ctrl);
                 }
