@@ -7,7 +7,7 @@ namespace CSDesigner.Tests
     /// The amplifier's form, the USB stream's channel count and what the WPF wizards rest on, run
     /// in the designer's process (see Designer.Run).
     /// </summary>
-    public class ModuleTests5
+    public class AmplifierAndWizardTests
     {
         /// <summary>The script lines that drop the Amplifier of the Device List on the project view (gonzo).</summary>
         const string DropAmplifier = @"

@@ -14,7 +14,7 @@ namespace CSDesigner.Tests
     /// the files of its folder in the temporary folder. Each test lists devices of its own network
     /// (127.0.21.0/24 to 127.0.24.0/24).
     /// </summary>
-    public class DanteTests2
+    public class DanteDiscoveredDeviceTests
     {
         internal const string WaitHelper = @"
 using System.Linq;" + Designer.WaitFor;

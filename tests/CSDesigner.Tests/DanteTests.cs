@@ -15,7 +15,7 @@ namespace CSDesigner.Tests
     /// 127.0.20.0/24). The classes that use the Dante helper run one after another (its copies
     /// serve every designer, and this class ends its own copy).
     /// </summary>
-    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
+    [Collection("Test collection for CSDesigner.Tests.DanteDiscoveredDeviceTests")]
     public class DanteTests
     {
         const string WaitHelper = @"

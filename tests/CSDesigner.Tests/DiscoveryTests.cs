@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
-using static CSDesigner.Tests.DanteTests2;
+using static CSDesigner.Tests.DanteDiscoveredDeviceTests;
 
 namespace CSDesigner.Tests
 {
@@ -14,10 +14,10 @@ namespace CSDesigner.Tests
     /// the designer's process (see Designer.Run). The devices are on 127.0.37.0/24. Every designer
     /// that asks the helper finds the devices of all lists, so the test classes that list devices
     /// must not run at the same time: this class joins the collection that xunit makes for
-    /// DanteTests2 (a class without a Collection attribute gets one of this name) and takes its script
+    /// DanteDiscoveredDeviceTests (a class without a Collection attribute gets one of this name) and takes its script
     /// and helpers.
     /// </summary>
-    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
+    [Collection("Test collection for CSDesigner.Tests.DanteDiscoveredDeviceTests")]
     public class DiscoveryTests
     {
         [Fact]

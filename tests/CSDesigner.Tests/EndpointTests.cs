@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
-using static CSDesigner.Tests.DanteTests2;
+using static CSDesigner.Tests.DanteDiscoveredDeviceTests;
 
 namespace CSDesigner.Tests
 {
@@ -12,10 +12,10 @@ namespace CSDesigner.Tests
     /// run in the designer's process (see Designer.Run) against the device stand-in
     /// (stubs/DeviceSimulator, Endpoints.cs) and the Dante helper stand-in (stubs/norvivex_dante_lib),
     /// on loopback addresses 127.0.36.x. Every designer that asks the Dante helper finds the devices
-    /// of all lists, so this class joins DanteTests2's collection (as DiscoveryTests do) and takes its
+    /// of all lists, so this class joins DanteDiscoveredDeviceTests's collection (as DiscoveryTests do) and takes its
     /// script and helpers.
     /// </summary>
-    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
+    [Collection("Test collection for CSDesigner.Tests.DanteDiscoveredDeviceTests")]
     public class EndpointTests
     {
         [Fact]

@@ -9,7 +9,7 @@ namespace CSDesigner.Tests
     /// Signal Processing tree on a DSP's graph, label propagation, undo of a rename, and the
     /// project network's device addresses.
     /// </summary>
-    public class GraphTests2
+    public class GraphBlockDropAndLabelTests
     {
         static string Run(string home, string steps)
         {

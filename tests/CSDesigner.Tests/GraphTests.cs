@@ -10,9 +10,9 @@ namespace CSDesigner.Tests
     /// The steps drop items of the main window's Device List and Signal Processing trees on a view
     /// and press the mouse on it as a user does.
     /// AppMain.Run starts the designer's Dante link, which finds the devices of every list of the
-    /// Dante helper stand-in, so the class is in DanteTests2's collection.
+    /// Dante helper stand-in, so the class is in DanteDiscoveredDeviceTests's collection.
     /// </summary>
-    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
+    [Collection("Test collection for CSDesigner.Tests.DanteDiscoveredDeviceTests")]
     public class GraphTests
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace CSDesigner.Tests
     /// More panel object jobs of the main window (a panel list stored in a parameter set), run in
     /// the designer's process (see Designer.Run).
     /// </summary>
-    public class PanelTests3
+    public class PanelListInParameterSetTests
     {
         /// <summary>
         /// Script lines: tree(panel field) is the tree of a docking panel, and gain(label, level)

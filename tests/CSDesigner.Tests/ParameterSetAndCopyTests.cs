@@ -8,7 +8,7 @@ namespace CSDesigner.Tests
     /// More panel object jobs of the main window (parameter sets holding groups and RC groups,
     /// presets, custom control panels), run in the designer's process (see Designer.Run).
     /// </summary>
-    public class PanelTests2
+    public class ParameterSetAndCopyTests
     {
         /// <summary>
         /// Script lines: entry(panel field) is the first entry of a docking panel's tree, and

@@ -10,7 +10,7 @@ namespace CSDesigner.Tests
     /// graph and opened with a double click; a change made in the block's form is read back from
     /// the block, and again after the project is saved and opened.
     /// </summary>
-    public class ModuleTests6
+    public class PlacedBlockTests
     {
         /// <summary>
         /// The steps after GraphTests' helpers: ex is the EX-1280 and view its graph; Place(text)

@@ -11,7 +11,7 @@ namespace CSDesigner.Tests
     /// alarms and monitoring), run in the designer's process (see Designer.Run) against the device
     /// stand-in (stubs/DeviceSimulator) on 127.0.29.x to 127.0.32.x.
     /// </summary>
-    public class ToolsTests2
+    public class RebootAndAmplifierAlarmTests
     {
         /// <summary>
         /// Answers the dialogs that the steps open from a timer of the window's message loop (see

@@ -10,7 +10,7 @@ namespace CSDesigner.Tests
     /// wizard's loudspeaker processor, the auto volume block (online against the device stand-in,
     /// 127.0.44.x), run in the designer's process (see Designer.Run).
     /// </summary>
-    public class ModuleTests7
+    public class SerialGpioAndDeviceListTests
     {
         /// <summary>
         /// A processor dropped from the Device List has its serial input and output blocks; a

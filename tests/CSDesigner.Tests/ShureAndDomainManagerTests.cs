@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Xunit;
-using static CSDesigner.Tests.DanteTests2;
+using static CSDesigner.Tests.DanteDiscoveredDeviceTests;
 
 namespace CSDesigner.Tests
 {
@@ -11,11 +11,11 @@ namespace CSDesigner.Tests
     /// monitor mode and the Dante domain manager (login, the tool bar's domain box), run in the
     /// designer's process (see Designer.Run) against the Dante helper stand-in
     /// (stubs/norvivex_dante_lib) and the device stand-in (stubs/DeviceSimulator, Shure.cs), on
-    /// 127.0.50.x and 127.0.51.x. In DanteTests2's collection, as every designer sees every
+    /// 127.0.50.x and 127.0.51.x. In DanteDiscoveredDeviceTests's collection, as every designer sees every
     /// device list of the Dante helper stand-in; takes its script and helpers.
     /// </summary>
-    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
-    public class DanteTests3
+    [Collection("Test collection for CSDesigner.Tests.DanteDiscoveredDeviceTests")]
+    public class ShureAndDomainManagerTests
     {
         [Fact]
         public void AddDanteEndpointsPlacesShureWirelessReceiversThatAreKeptThroughSaveAndReopen()

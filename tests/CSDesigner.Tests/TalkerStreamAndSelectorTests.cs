@@ -4,12 +4,12 @@ using Xunit;
 namespace CSDesigner.Tests
 {
     /// <summary>
-    /// More blocks of a processor's graph, run in the designer's process as ModuleTests3 runs
+    /// More blocks of a processor's graph, run in the designer's process as StreamAndLogicBlockTests runs
     /// them: the project has a processor whose view is open; a block is made from its definition
     /// as the view makes a dropped one, or comes with a card put in a slot. Dialogs the commands
     /// open are answered from a timer.
     /// </summary>
-    public class ModuleTests4
+    public class TalkerStreamAndSelectorTests
     {
         static string Run(string steps, string processor = "Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0")
         {

@@ -10,9 +10,9 @@ namespace CSDesigner.Tests
     /// menu, the command-line modes (IDEForm.2/4/5/6.cs, AppMain.Run) and the debug mode's windows,
     /// run in the designer's process (see Designer.Run).
     /// AppMain.Run starts the designer's Dante link, which finds the devices of every list of the
-    /// Dante helper stand-in, so the class is in DanteTests2's collection.
+    /// Dante helper stand-in, so the class is in DanteDiscoveredDeviceTests's collection.
     /// </summary>
-    [Collection("Test collection for CSDesigner.Tests.DanteTests2")]
+    [Collection("Test collection for CSDesigner.Tests.DanteDiscoveredDeviceTests")]
     public class WindowTests
     {
         /// <summary>Script lines (the script host reads a statement a line): menu items found by the
