@@ -1,8 +1,8 @@
 // Stands in for CSupdate.exe, the external firmware update tool that the designer starts from
-// System > Update Firmware (General/IDEForm.4.cs ExecuteFirmUpdater, also the digital card setup
-// button of Views/GonzoPropertyDialog.cs). The designer starts it by its bare name from its working
-// directory, with no arguments, and blocks until it exits; it reads nothing back. This stand-in
-// notes each run (time, working directory, arguments) as one line in
+// System > Update Firmware (General/IDEForm.DanteWindowAndHelpCommands.cs ExecuteFirmUpdater, also
+// the digital card setup button of Views/GonzoPropertyDialog.cs). The designer starts it by its bare
+// name from its working directory, with no arguments, and blocks until it exits; it reads nothing
+// back. This stand-in notes each run (time, working directory, arguments) as one line in
 // <LocalApplicationData>/CSupdate/CSupdate.log and exits with 0.
 using System;
 using System.IO;

@@ -3,7 +3,7 @@
 // (monitor port, proxy id, netlist file or IP address table, optional "v"), connects to the
 // service's monitor port on this machine, sends "<proxy id>~<IP address table>" and stays
 // connected until the service closes the socket, then exits. Meanwhile it is the device's proxy
-// for the designer (General/IDEForm.12.cs ConnectThroughProxy): it listens on this machine at the
+// for the designer (General/IDEForm.GoOnline.cs ConnectThroughProxy): it listens on this machine at the
 // port of the table entry's MA= key and passes each link on, both ways, to the same port at the
 // entry's address (the device, or the device stand-in, which speaks the designer's own protocol).
 using System;

@@ -7,8 +7,9 @@ namespace CSDesigner.Tests
     /// <summary>
     /// The main window itself: its menus and tool bar built from AppConfig.xml and their state,
     /// the docking panels of the Window menu and the saved layout, the tool bar's boxes, the Help
-    /// menu, the command-line modes (IDEForm.2/4/5/6.cs, AppMain.Run) and the debug mode's windows,
-    /// run in the designer's process (see Designer.Run).
+    /// menu, the command-line modes (IDEForm.MenusAndToolBar.cs, IDEForm.DanteWindowAndHelpCommands.cs,
+    /// IDEForm.CommandStatesAndZoom.cs, IDEForm.LabelPropagation.cs, AppMain.Run) and the debug mode's
+    /// windows, run in the designer's process (see Designer.Run).
     /// AppMain.Run starts the designer's Dante link, which finds the devices of every list of the
     /// Dante helper stand-in, so the class is in DanteTests2's collection.
     /// </summary>
