@@ -29,10 +29,10 @@ namespace Norvivex.Creator.General
 		{
 			bool isSystemMute = this.IsSystemMute;
 			bool isOnline = this.IsOnline;
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = false;
-			bool flag4 = false;
+			bool dspResourcesEnabled = false;
+			bool cpuResourcesEnabled = false;
+			bool isGonzoSelected = false;
+			bool standbyBlocked = false;
 			bool isAnyPowerShareXPresent = false;
 			if (this.CurrentView != null)
 			{
@@ -40,9 +40,9 @@ namespace Norvivex.Creator.General
 				// selected, the DSP and standby commands stay disabled.
 				if (this.CurrentView.Selection.Count == 1)
 				{
-					ESP eSP = this.CurrentView.Selection.Primary as ESP;
+					ESP selectedEsp = this.CurrentView.Selection.Primary as ESP;
 					Gonzo gonzo = this.CurrentView.Selection.Primary as Gonzo;
-					if (eSP != null || this.CurrentView is ESPView)
+					if (selectedEsp != null || this.CurrentView is ESPView)
 					{
 						// Inside an ESPView the selected item is a node, and its owning DSP is the
 						// ESP. The cast falls through to null when the node is not an AbstractNode
@@ -50,17 +50,17 @@ namespace Norvivex.Creator.General
 						if (this.CurrentView is ESPView)
 						{
 							AbstractNode abstractNode = this.CurrentView.Selection.Primary as AbstractNode;
-							eSP = ((abstractNode != null) ? (abstractNode.OwnerDSP as ESP) : null);
+							selectedEsp = ((abstractNode != null) ? (abstractNode.OwnerDSP as ESP) : null);
 						}
-						flag = true;
-						flag2 = (eSP != null && eSP.IsMainESP && eSP.TypeNumber != 0);
+						dspResourcesEnabled = true;
+						cpuResourcesEnabled = (selectedEsp != null && selectedEsp.IsMainESP && selectedEsp.TypeNumber != 0);
 					}
 					else if (gonzo != null || this.CurrentView is GonzoView)
 					{
-						flag3 = true;
+						isGonzoSelected = true;
 						// The standby toggle is blocked while online for a selected Gonzo that is
 						// not connected.
-						flag4 = (isOnline && gonzo != null && !gonzo.IsConnected);
+						standbyBlocked = (isOnline && gonzo != null && !gonzo.IsConnected);
 					}
 				}
 				isAnyPowerShareXPresent = (GetAbstractNodes<ESP>(-1).Any<ESP>() || GetAbstractNodes<Gonzo>(-1).Where<Gonzo>((Gonzo gnz) => gnz.IsNetworked).Any<Gonzo>());
@@ -69,9 +69,9 @@ namespace Norvivex.Creator.General
 			this.ChangeCommandEnableState(IDEForm.CommandType.VIEW_AUTOTILE_MONITOR_PANEL_TOGGLE, true);
 			this.ChangeCommandEnableState(IDEForm.CommandType.VIEW_COLLAPSED_MONITOR_PANEL_TOGGLE, true);
 			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_SET_MAIN_ESP, !isOnline & isAnyPowerShareXPresent);
-			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_DSP_RESOURCES, flag);
-			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_CPU_RESOURCES, flag2);
-			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_TOGGLE_STANDBY, flag3 && !flag4);
+			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_DSP_RESOURCES, dspResourcesEnabled);
+			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_CPU_RESOURCES, cpuResourcesEnabled);
+			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_TOGGLE_STANDBY, isGonzoSelected && !standbyBlocked);
 			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_SET_NETWORK_ADDRESS, !isOnline);
 			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_SCAN, !isOnline && this.CurrentView is ProjectView && !this.isRemoteConnectionMode);
 			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_MUTE_ON, isOnline && !isSystemMute);
@@ -81,109 +81,109 @@ namespace Norvivex.Creator.General
 			bool isPowerShareX = this.GetAbstractNodes<Gonzo>(-1).Any<Gonzo>((Gonzo gnz) => gnz.IsPowerShareX);
 			// The proxy toggle can be changed only offline, with a main ESP present, and when the
 			// proxy was not fixed on the command line.
-			bool flag5 = isMainEspPresent && !IsPsxProxySetByCommandLine && !isOnline;
-			bool flag6 = !isMainEspPresent || this.PsxProxy == IDEForm.PSXProxyType.PCProxyOnly;
+			bool runPsxProxyEnabled = isMainEspPresent && !IsPsxProxySetByCommandLine && !isOnline;
+			bool runPsxProxyChecked = !isMainEspPresent || this.PsxProxy == IDEForm.PSXProxyType.PCProxyOnly;
 			// Auto-run mode is cleared, never set, whenever its conditions fail, so it cannot stay
 			// on after the PowerShareX device or the PC-only proxy setting is gone.
-			this.IsPSXProxyAutoRunMode = (isPowerShareX && flag6 && this.IsPSXProxyAutoRunMode);
-			bool flag7 = isPowerShareX && flag6 && !isOnline;
-			this.ChangeCommandCheckedState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_PSXPROXY, flag6);
-			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_PSXPROXY, flag5);
+			this.IsPSXProxyAutoRunMode = (isPowerShareX && runPsxProxyChecked && this.IsPSXProxyAutoRunMode);
+			bool runWithoutPsxProxyEnabled = isPowerShareX && runPsxProxyChecked && !isOnline;
+			this.ChangeCommandCheckedState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_PSXPROXY, runPsxProxyChecked);
+			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_PSXPROXY, runPsxProxyEnabled);
 			this.ChangeCommandCheckedState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_WITHOUT_PSXPROXY, this.IsPSXProxyAutoRunMode);
-			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_WITHOUT_PSXPROXY, flag7);
-            IDE.Menus.MenuItemEx item = this.FindMenuItem(IDEForm.CommandType.TOOLS_GO_ONLINE);
-            IDE.Menus.MenuItemEx item2 = this.FindMenuItem(IDEForm.CommandType.TOOLS_GO_OFFLINE);
-			ToolBarItem commandBarButton = this.FindToolBarItem(IDEForm.CommandType.TOOLS_GO_ONLINE);
-			ToolBarItem commandBarButton2 = this.FindToolBarItem(IDEForm.CommandType.TOOLS_GO_OFFLINE);
+			this.ChangeCommandEnableState(IDEForm.CommandType.TOOLS_TOGGLE_RUN_WITHOUT_PSXPROXY, runWithoutPsxProxyEnabled);
+            IDE.Menus.MenuItemEx goOnlineItem = this.FindMenuItem(IDEForm.CommandType.TOOLS_GO_ONLINE);
+            IDE.Menus.MenuItemEx goOfflineItem = this.FindMenuItem(IDEForm.CommandType.TOOLS_GO_OFFLINE);
+			ToolBarItem goOnlineButton = this.FindToolBarItem(IDEForm.CommandType.TOOLS_GO_ONLINE);
+			ToolBarItem goOfflineButton = this.FindToolBarItem(IDEForm.CommandType.TOOLS_GO_OFFLINE);
 			// In monitor mode the online and offline buttons are left as they are. Otherwise
 			// exactly one of the pair is visible, matching the current online state.
 			if (!IDEForm.Instance.IsMonitorMode)
 			{
 				if (isOnline)
 				{
-					if (item2 != null)
+					if (goOfflineItem != null)
 					{
-						item2.Visible = true;
+						goOfflineItem.Visible = true;
 					}
-					if (item != null)
+					if (goOnlineItem != null)
 					{
-						item.Enabled = true;
-						item.Visible = false;
+						goOnlineItem.Enabled = true;
+						goOnlineItem.Visible = false;
 					}
-					if (commandBarButton2 != null)
+					if (goOfflineButton != null)
 					{
-						commandBarButton2.Visible = true;
+						goOfflineButton.Visible = true;
 					}
-					if (commandBarButton != null)
+					if (goOnlineButton != null)
 					{
-						commandBarButton.Enabled = true;
-						commandBarButton.Visible = false;
+						goOnlineButton.Enabled = true;
+						goOnlineButton.Visible = false;
 					}
 				}
 				else
 				{
-					if (item2 != null)
+					if (goOfflineItem != null)
 					{
-						item2.Visible = false;
+						goOfflineItem.Visible = false;
 					}
-					if (item != null)
+					if (goOnlineItem != null)
 					{
-						item.Enabled = true;
-						item.Visible = true;
+						goOnlineItem.Enabled = true;
+						goOnlineItem.Visible = true;
 					}
-					if (commandBarButton2 != null)
+					if (goOfflineButton != null)
 					{
-						commandBarButton2.Visible = false;
+						goOfflineButton.Visible = false;
 					}
-					if (commandBarButton != null)
+					if (goOnlineButton != null)
 					{
-						commandBarButton.Enabled = true;
-						commandBarButton.Visible = true;
+						goOnlineButton.Enabled = true;
+						goOnlineButton.Visible = true;
 					}
 				}
 			}
-            IDE.Menus.MenuItemEx item3 = this.FindMenuItem(IDEForm.CommandType.TOOLS_MUTE_ON);
-            IDE.Menus.MenuItemEx item4 = this.FindMenuItem(IDEForm.CommandType.TOOLS_MUTE_OFF);
-			ToolBarItem commandBarButton3 = this.FindToolBarItem(IDEForm.CommandType.TOOLS_MUTE_ON);
-			ToolBarItem commandBarButton4 = this.FindToolBarItem(IDEForm.CommandType.TOOLS_MUTE_OFF);
+            IDE.Menus.MenuItemEx muteOnItem = this.FindMenuItem(IDEForm.CommandType.TOOLS_MUTE_ON);
+            IDE.Menus.MenuItemEx muteOffItem = this.FindMenuItem(IDEForm.CommandType.TOOLS_MUTE_OFF);
+			ToolBarItem muteOnButton = this.FindToolBarItem(IDEForm.CommandType.TOOLS_MUTE_ON);
+			ToolBarItem muteOffButton = this.FindToolBarItem(IDEForm.CommandType.TOOLS_MUTE_OFF);
 			// Mute on and mute off share one slot: only the command that changes the current state
 			// is shown.
 			if (isSystemMute)
 			{
-				if (item3 != null)
+				if (muteOnItem != null)
 				{
-					item3.Visible = false;
+					muteOnItem.Visible = false;
 				}
-				if (item4 != null)
+				if (muteOffItem != null)
 				{
-					item4.Visible = true;
+					muteOffItem.Visible = true;
 				}
-				if (commandBarButton3 != null)
+				if (muteOnButton != null)
 				{
-					commandBarButton3.Visible = false;
+					muteOnButton.Visible = false;
 				}
-				if (commandBarButton4 != null)
+				if (muteOffButton != null)
 				{
-					commandBarButton4.Visible = true;
+					muteOffButton.Visible = true;
 				}
 			}
 			else
 			{
-				if (item3 != null)
+				if (muteOnItem != null)
 				{
-					item3.Visible = true;
+					muteOnItem.Visible = true;
 				}
-				if (item4 != null)
+				if (muteOffItem != null)
 				{
-					item4.Visible = false;
+					muteOffItem.Visible = false;
 				}
-				if (commandBarButton3 != null)
+				if (muteOnButton != null)
 				{
-					commandBarButton3.Visible = true;
+					muteOnButton.Visible = true;
 				}
-				if (commandBarButton4 != null)
+				if (muteOffButton != null)
 				{
-					commandBarButton4.Visible = false;
+					muteOffButton.Visible = false;
 				}
 			}
 		}
@@ -191,10 +191,10 @@ namespace Norvivex.Creator.General
 		public void UpdateSystemCommandState()
 		{
 			bool isOnline = this.IsOnline;
-            IDE.Menus.MenuItemEx item = this.FindMenuItem(IDEForm.CommandType.SYSTEM_UPDATE_FIRMWARE);
-			if (item != null)
+            IDE.Menus.MenuItemEx updateFirmwareItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_UPDATE_FIRMWARE);
+			if (updateFirmwareItem != null)
 			{
-				item.Visible = AppMain.DebugMode;
+				updateFirmwareItem.Visible = AppMain.DebugMode;
 			}
 			// These system commands stay usable while online only in USB mode.
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_UPDATE_FIRMWARE, !isOnline || this.m_bUSBMode);
@@ -205,26 +205,26 @@ namespace Norvivex.Creator.General
 			bool isEnabled = !isOnline && this.isRemoteConnectionMode;
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_TOGGLE_REMOTE_MODE, !isOnline);
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_REMOTE_NETWORK_CONNECTION, isEnabled);
-            IDE.Menus.MenuItemEx item2 = this.FindMenuItem(IDEForm.CommandType.SYSTEM_REMOTE_NETWORK_CONNECTION);
-			ToolBarItem commandBarButton = this.FindToolBarItem(IDEForm.CommandType.SYSTEM_REMOTE_NETWORK_CONNECTION);
-			if (item2 != null)
+            IDE.Menus.MenuItemEx remoteConnectionItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_REMOTE_NETWORK_CONNECTION);
+			ToolBarItem remoteConnectionButton = this.FindToolBarItem(IDEForm.CommandType.SYSTEM_REMOTE_NETWORK_CONNECTION);
+			if (remoteConnectionItem != null)
 			{
-				item2.Visible = this.isRemoteConnectionMode;
+				remoteConnectionItem.Visible = this.isRemoteConnectionMode;
 			}
-			if (commandBarButton != null)
+			if (remoteConnectionButton != null)
 			{
-				commandBarButton.Visible = this.isRemoteConnectionMode;
+				remoteConnectionButton.Visible = this.isRemoteConnectionMode;
 			}
-            IDE.Menus.MenuItemEx item3 = this.FindMenuItem(IDEForm.CommandType.SYSTEM_ADVANCED_NETWORKING_MODE);
-			if (item3 != null)
+            IDE.Menus.MenuItemEx advancedNetworkingItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_ADVANCED_NETWORKING_MODE);
+			if (advancedNetworkingItem != null)
 			{
 				if (this.IsAdvancedNetworkingMode)
 				{
-					item3.Text = "Disable Advanced Networking";
+					advancedNetworkingItem.Text = "Disable Advanced Networking";
 				}
 				else
 				{
-					item3.Text = "Enable Advanced Networking";
+					advancedNetworkingItem.Text = "Enable Advanced Networking";
 				}
 			}
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_ADVANCED_NETWORKING_MODE, !isOnline || this.m_bUSBMode);
@@ -246,29 +246,29 @@ namespace Norvivex.Creator.General
 				this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_TOGGLE_DYNAMIC_ROUTING_ENABLE, !this.isNetworkIgnoreMode && !this.isRemoteConnectionMode);
 				this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_STORE_DANTE_SUBSCRIPTIONS, this.isDynamicRoutingMode && !this.isNetworkIgnoreMode && !this.isRemoteConnectionMode);
 			}
-            IDE.Menus.MenuItemEx item4 = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_DANTE_ENABLE);
-			if (item4 != null)
+            IDE.Menus.MenuItemEx danteEnableItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_DANTE_ENABLE);
+			if (danteEnableItem != null)
 			{
 				// The label names the action a click performs, so it shows the opposite of the
 				// current mode.
-				item4.Text = (this.isNetworkIgnoreMode ? "Enable Dante &Control" : "Disable Dante &Control");
+				danteEnableItem.Text = (this.isNetworkIgnoreMode ? "Enable Dante &Control" : "Disable Dante &Control");
 			}
-            IDE.Menus.MenuItemEx item5 = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_ENDPOINT_ASSOCIATION);
-			if (item5 != null)
+            IDE.Menus.MenuItemEx endpointAssociationItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_ENDPOINT_ASSOCIATION);
+			if (endpointAssociationItem != null)
 			{
-				item5.Text = (this.IsEndpointAssociationEnabled ? "Disable Endpoint &Association" : "Enable Endpoint &Association");
+				endpointAssociationItem.Text = (this.IsEndpointAssociationEnabled ? "Disable Endpoint &Association" : "Enable Endpoint &Association");
 			}
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_RETRIEVE_SAVED_DESIGN, !isOnline && !this.m_bUSBConnectionPresent && !this.isRemoteConnectionMode);
-            IDE.Menus.MenuItemEx item6 = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_DYNAMIC_ROUTING_ENABLE);
-			if (item6 != null)
+            IDE.Menus.MenuItemEx dynamicRoutingItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_DYNAMIC_ROUTING_ENABLE);
+			if (dynamicRoutingItem != null)
 			{
-				item6.Text = (this.isDynamicRoutingMode ? "Disable Dynamic &Routing" : "Enable Dynamic &Routing");
+				dynamicRoutingItem.Text = (this.isDynamicRoutingMode ? "Disable Dynamic &Routing" : "Enable Dynamic &Routing");
 			}
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_SAVE_RETRIEVED_DESIGN_TO_FILE, !isOnline && !this.m_bUSBConnectionPresent && !this.isRemoteConnectionMode);
-            IDE.Menus.MenuItemEx item7 = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL);
-			if (item7 != null)
+            IDE.Menus.MenuItemEx endpointControlItem = this.FindMenuItem(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL);
+			if (endpointControlItem != null)
 			{
-				item7.Text = (this.isEnableEndpointControl ? "Disable E&ndpoint Control" : "Enable E&ndpoint Control");
+				endpointControlItem.Text = (this.isEnableEndpointControl ? "Disable E&ndpoint Control" : "Enable E&ndpoint Control");
 			}
 			this.ChangeCommandEnableState(IDEForm.CommandType.SYSTEM_TOGGLE_ENABLE_ENDPOINT_CONTROL, !isOnline);
 		}
@@ -577,23 +577,23 @@ namespace Norvivex.Creator.General
             // Bounds come from the first and last list entries, so the list must stay sorted
             // ascending and every entry must parse as a whole number once "%" is removed. An entry
             // such as "12.5%" would make int.Parse throw here, outside the try block.
-            int num = int.Parse(_comboBoxZoom.Items[0].ToString().Replace("%", ""));
-            int num2 = int.Parse(_comboBoxZoom.Items[_comboBoxZoom.Items.Count - 1].ToString().Replace("%", ""));
+            int minimumZoom = int.Parse(_comboBoxZoom.Items[0].ToString().Replace("%", ""));
+            int maximumZoom = int.Parse(_comboBoxZoom.Items[_comboBoxZoom.Items.Count - 1].ToString().Replace("%", ""));
 			try
 			{
 				// Typed text is clamped to the list bounds. With a list running from 10% to 400%,
 				// "5" becomes "10%" and "900%" becomes "400%". Non-numeric input such as "abc"
 				// throws, and the catch restores the view's current zoom text.
-				int num3 = int.Parse(this._comboBoxZoom.Text.Replace("%", ""));
-				if (num3 < num)
+				int typedZoom = int.Parse(this._comboBoxZoom.Text.Replace("%", ""));
+				if (typedZoom < minimumZoom)
 				{
-					num3 = num;
+					typedZoom = minimumZoom;
 				}
-				if (num3 > num2)
+				if (typedZoom > maximumZoom)
 				{
-					num3 = num2;
+					typedZoom = maximumZoom;
 				}
-                _comboBoxZoom.Text = num3.ToString() + "%";
+                _comboBoxZoom.Text = typedZoom.ToString() + "%";
 			}
 			catch (Exception ex)
 			{
@@ -604,7 +604,7 @@ namespace Norvivex.Creator.General
             // parsed, so the list below reflects whatever value the view actually holds.
             this.CurrentView.CurrentZoom = this._comboBoxZoom.Text;
             string currentZoom = this.CurrentView.CurrentZoom;
-            int num4 = int.Parse(currentZoom.Replace("%", ""));
+            int currentZoomValue = int.Parse(currentZoom.Replace("%", ""));
             _comboBoxZoom.BeginUpdate();
             // Extra entries exist only when a custom value was inserted on an earlier call. Every
             // item not in _zoomValList is removed, iterating backwards so RemoveAt does not shift
@@ -631,19 +631,19 @@ namespace Norvivex.Creator.General
             // value is inserted at index 0.
             if (!((IList)this._zoomValList).Contains(currentZoom))
 			{
-                int num5 = _comboBoxZoom.Items.Count - 1;
-				for (; num5 >= 0; num5--)
+                int insertIndex = _comboBoxZoom.Items.Count - 1;
+				for (; insertIndex >= 0; insertIndex--)
 				{
                     // The direct string cast assumes every item is a string. The entries from
                     // _zoomValList and currentZoom both are.
-                    int num6 = int.Parse(((string)this._comboBoxZoom.Items[num5]).Replace("%", ""));
-					if (num4 > num6)
+                    int itemZoom = int.Parse(((string)this._comboBoxZoom.Items[insertIndex]).Replace("%", ""));
+					if (currentZoomValue > itemZoom)
 					{
-                        num5++;
+                        insertIndex++;
 						break;
 					}
 				}
-                _comboBoxZoom.Items.Insert(Math.Max(num5, 0), currentZoom);
+                _comboBoxZoom.Items.Insert(Math.Max(insertIndex, 0), currentZoom);
                 if (!string.Equals(this._comboBoxZoom.Text, currentZoom))
 				{
 					// Setting Text can raise change events, so zoomInProgress is held around the
@@ -665,25 +665,25 @@ namespace Norvivex.Creator.General
             // Zoom in is available only while a larger entry follows the selection, and zoom out
             // only while a smaller one precedes it. If no item matched, SelectedIndex is -1. Zoom
             // out is then disabled, and zoom in stays enabled whenever the list is not empty.
-            bool flag = selectedIndex + 1 < _comboBoxZoom.Items.Count;
+            bool canZoom = selectedIndex + 1 < _comboBoxZoom.Items.Count;
 			if (menuItem != null)
 			{
-				menuItem.Enabled = flag;
+				menuItem.Enabled = canZoom;
 			}
 			if (commandBarButton != null)
 			{
-				commandBarButton.Enabled = flag;
+				commandBarButton.Enabled = canZoom;
 			}
             menuItem = this.FindMenuItem(IDEForm.CommandType.VIEW_ZOOM_OUT);
             commandBarButton = this.FindToolBarItem(IDEForm.CommandType.VIEW_ZOOM_OUT);
-            flag = selectedIndex - 1 > -1;
+            canZoom = selectedIndex - 1 > -1;
 			if (menuItem != null)
 			{
-				menuItem.Enabled = flag;
+				menuItem.Enabled = canZoom;
 			}
 			if (commandBarButton != null)
 			{
-				commandBarButton.Enabled = flag;
+				commandBarButton.Enabled = canZoom;
 			}
 			this.UpdateStatusBarOfZoom();
 		}
