@@ -46,9 +46,9 @@ namespace Norvivex.Creator.General
 		public void NotifyDuplicateNetworkInterfaces()
 		{
 			string projectAddressRange;
-			string text;
-			string text2;
-			Scanner.Instance.GetProjectNicInfo(out projectAddressRange, out text, out text2);
+			string projectNicAddress;
+			string projectSubnetMask;
+			Scanner.Instance.GetProjectNicInfo(out projectAddressRange, out projectNicAddress, out projectSubnetMask);
 			// Duplicate interfaces are checked only when no explicit range is set, meaning the
 			// range is empty or "Automatic Selection".
 			if (!projectAddressRange.Equals(string.Empty) && !projectAddressRange.Equals("Automatic Selection"))
