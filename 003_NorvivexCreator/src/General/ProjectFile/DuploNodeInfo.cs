@@ -15,7 +15,7 @@ namespace Norvivex.Creator.General.ProjectFile
         protected override void AfterDeserializeProperties()
         {
             base.AfterDeserializeProperties();
-            ArrayList list = new ArrayList();
+            ArrayList bankLevels = new ArrayList();
             foreach (PropertyInfo info in base.GetPropertyInfoList())
             {
                 if (info.OrgName != null)
@@ -28,49 +28,49 @@ namespace Norvivex.Creator.General.ProjectFile
             }
             // Four banks of four level slots, indexed bank-1 and fader-1; a bank or control index
             // above 4 goes out of range.
-            list.Add(new PropertyInfo[4]);
-            list.Add(new PropertyInfo[4]);
-            list.Add(new PropertyInfo[4]);
-            list.Add(new PropertyInfo[4]);
+            bankLevels.Add(new PropertyInfo[4]);
+            bankLevels.Add(new PropertyInfo[4]);
+            bankLevels.Add(new PropertyInfo[4]);
+            bankLevels.Add(new PropertyInfo[4]);
             // Level properties are gathered first so the Max, Min and Step entries below have a
             // target to write into.
-            foreach (PropertyInfo info2 in base.GetPropertyInfoList())
+            foreach (PropertyInfo levelInfo in base.GetPropertyInfoList())
             {
-                if (info2.Name != null && Duplo.IsMachBankControlPropName(info2.Name, "level"))
+                if (levelInfo.Name != null && Duplo.IsMachBankControlPropName(levelInfo.Name, "level"))
                 {
-                    int num1 = Duplo.ParseBankIndex(info2.Name, "level");
-                    int num2 = Duplo.ParseControlIndex(info2.Name, "level");
-                    ((PropertyInfo[])list[num1 - 1])[num2 - 1] = info2;
+                    int bankIndex = Duplo.ParseBankIndex(levelInfo.Name, "level");
+                    int controlIndex = Duplo.ParseControlIndex(levelInfo.Name, "level");
+                    ((PropertyInfo[])bankLevels[bankIndex - 1])[controlIndex - 1] = levelInfo;
                 }
             }
             // Bank comes from OrgBankName, e.g. "Bank 2", and fader from OrgName, e.g. "Fader 3
             // Max", giving slot [1][2]. A slot with no level property is null when it is used
             // here.
-            foreach (PropertyInfo info3 in base.GetPropertyInfoList())
+            foreach (PropertyInfo limitInfo in base.GetPropertyInfoList())
             {
-                if (info3.OrgName != null)
+                if (limitInfo.OrgName != null)
                 {
-                    if (Regex.IsMatch(info3.OrgName, @"^Fader [0-9]+ Max$"))
+                    if (Regex.IsMatch(limitInfo.OrgName, @"^Fader [0-9]+ Max$"))
                     {
-                        int num3 = int.Parse(info3.OrgBankName.Replace("Bank ", ""));
-                        int num4 = int.Parse(info3.OrgName.Replace("Fader ", "").Replace(" Max", ""));
-                        ((PropertyInfo[])list[num3 - 1])[num4 - 1].Max = info3.OrgValue;
+                        int bank = int.Parse(limitInfo.OrgBankName.Replace("Bank ", ""));
+                        int fader = int.Parse(limitInfo.OrgName.Replace("Fader ", "").Replace(" Max", ""));
+                        ((PropertyInfo[])bankLevels[bank - 1])[fader - 1].Max = limitInfo.OrgValue;
                         // Old limit entries are dropped once copied onto the level property.
-                        base.RemovePropertyInfoList(info3);
+                        base.RemovePropertyInfoList(limitInfo);
                     }
-                    else if (Regex.IsMatch(info3.OrgName, @"^Fader [0-9]+ Min$"))
+                    else if (Regex.IsMatch(limitInfo.OrgName, @"^Fader [0-9]+ Min$"))
                     {
-                        int num5 = int.Parse(info3.OrgBankName.Replace("Bank ", ""));
-                        int num6 = int.Parse(info3.OrgName.Replace("Fader ", "").Replace(" Min", ""));
-                        ((PropertyInfo[])list[num5 - 1])[num6 - 1].Min = info3.OrgValue;
-                        base.RemovePropertyInfoList(info3);
+                        int bank = int.Parse(limitInfo.OrgBankName.Replace("Bank ", ""));
+                        int fader = int.Parse(limitInfo.OrgName.Replace("Fader ", "").Replace(" Min", ""));
+                        ((PropertyInfo[])bankLevels[bank - 1])[fader - 1].Min = limitInfo.OrgValue;
+                        base.RemovePropertyInfoList(limitInfo);
                     }
-                    else if (Regex.IsMatch(info3.OrgName, @"^Fader [0-9]+ Step$"))
+                    else if (Regex.IsMatch(limitInfo.OrgName, @"^Fader [0-9]+ Step$"))
                     {
-                        int num7 = int.Parse(info3.OrgBankName.Replace("Bank ", ""));
-                        int num8 = int.Parse(info3.OrgName.Replace("Fader ", "").Replace(" Step", ""));
-                        ((PropertyInfo[])list[num7 - 1])[num8 - 1].Step = info3.OrgValue;
-                        base.RemovePropertyInfoList(info3);
+                        int bank = int.Parse(limitInfo.OrgBankName.Replace("Bank ", ""));
+                        int fader = int.Parse(limitInfo.OrgName.Replace("Fader ", "").Replace(" Step", ""));
+                        ((PropertyInfo[])bankLevels[bank - 1])[fader - 1].Step = limitInfo.OrgValue;
+                        base.RemovePropertyInfoList(limitInfo);
                     }
                 }
             }
