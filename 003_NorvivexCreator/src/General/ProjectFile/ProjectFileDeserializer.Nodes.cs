@@ -859,8 +859,8 @@ namespace Norvivex.Creator.General.ProjectFile
                                 {
                                     string above = nLoc.Attributes["top"].Value;
 
-                                    int num = -1;
-                                    bool parsed = int.TryParse(nodeId, out num);
+                                    int nodeIdNumber = -1;
+                                    bool parsed = int.TryParse(nodeId, out nodeIdNumber);
                                     string firNId = string.Empty;
                                     string firNLabel = string.Empty;
 
@@ -869,8 +869,8 @@ namespace Norvivex.Creator.General.ProjectFile
                                         // The FIR id is the EQ id plus one, padded to six digits;
                                         // for example "010004" gives "010005". This overlaps the
                                         // next block's id unless that block is renumbered by 5.
-                                        num += 1;
-                                        firNId = num.ToString("D6");
+                                        nodeIdNumber += 1;
+                                        firNId = nodeIdNumber.ToString("D6");
 
                                         // Get the node number from the Paragraphic node label, for example, PARAGRAPHIC EQ 8, the
                                         // number is extracted and used as a part of the FIR label.
