@@ -392,9 +392,9 @@ namespace Norvivex.Creator.General.ProjectFile
                         int ioCountCopy = 0;
                         // Only the first ioCount inputs and then the first ioCount outputs are
                         // written. With ioCount 4 and six inputs, inputs 5 and 6 are not saved.
-                        foreach (var iONode in networkNode.GetInputNodes())
+                        foreach (var ioNode in networkNode.GetInputNodes())
                         {
-                            SerializeNodeTo(writer, iONode);
+                            SerializeNodeTo(writer, ioNode);
                             ioCountCopy++;
 
                             if (ioCountCopy >= ioCount)
@@ -402,9 +402,9 @@ namespace Norvivex.Creator.General.ProjectFile
                         }
 
                         int ioCountCopy2 = 0;
-                        foreach (var iONode in networkNode.GetOutputNodes())
+                        foreach (var ioNode in networkNode.GetOutputNodes())
                         {
-                            SerializeNodeTo(writer, iONode);
+                            SerializeNodeTo(writer, ioNode);
                             ioCountCopy2++;
                             if (ioCountCopy2 >= ioCount)
                                 break;
@@ -412,13 +412,13 @@ namespace Norvivex.Creator.General.ProjectFile
                     }
                     else
                     {
-                        foreach (var iONode in networkNode.GetIONodes())
+                        foreach (var ioNode in networkNode.GetIONodes())
                         {
-                            if (iONode is InputStream)
+                            if (ioNode is InputStream)
                             {
                                 // The hidden channels of each stream are written just before the
                                 // stream itself. A null result means the stream has none.
-                                var hiddenInputs = iONode.OwnerDSP.expansionCardManager.GetHiddenChannels(iONode);                                
+                                var hiddenInputs = ioNode.OwnerDSP.expansionCardManager.GetHiddenChannels(ioNode);                                
                                 if (hiddenInputs != null)
                                 {
                                     foreach (var hiddenInput in hiddenInputs)
@@ -427,9 +427,9 @@ namespace Norvivex.Creator.General.ProjectFile
                                     }
                                 }                                
                             }
-                            else if (iONode is OutputStream)
+                            else if (ioNode is OutputStream)
                             {
-                                var hiddenInputs = iONode.OwnerDSP.expansionCardManager.GetHiddenChannels(iONode);
+                                var hiddenInputs = ioNode.OwnerDSP.expansionCardManager.GetHiddenChannels(ioNode);
                                 if (hiddenInputs != null)
                                 {
                                     foreach (var hiddenInput in hiddenInputs)
@@ -438,7 +438,7 @@ namespace Norvivex.Creator.General.ProjectFile
                                     }
                                 }
                             }
-                            SerializeNodeTo(writer, iONode);
+                            SerializeNodeTo(writer, ioNode);
                         }
                     }
 
