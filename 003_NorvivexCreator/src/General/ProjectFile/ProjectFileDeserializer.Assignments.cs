@@ -29,7 +29,7 @@ namespace Norvivex.Creator.General.ProjectFile
     {
         /// <summary>
         /// IP address of the project on which the operation is being done.
-        /// This is set prior to each operation, props to APEX-21981
+        /// This is set prior to each operation.
         /// </summary>
         static string fileNetworkAddress = "";
         /// <summary>
@@ -143,7 +143,7 @@ namespace Norvivex.Creator.General.ProjectFile
                     // One list is shared by source blocks and target blocks, so each missing ID
                     // prompts the user at most once per load. Choosing Cancel throws, which ends
                     // the whole programming load. Choosing OK drops only this wire.
-                    if (missingLinkNodeIds.Count() == 0 || !missingLinkNodeIds.Contains(id)) // Show Node ID Error Msg once per missing NodeId - APEX-23639, APEX-24094
+                    if (missingLinkNodeIds.Count() == 0 || !missingLinkNodeIds.Contains(id)) // Show Node ID Error Msg once per missing NodeId
                     {
                         if (System.Windows.Forms.MessageBox.Show(String.Format("Error : The wire linked to nodeID={0} has been found, but the block of this node does not exist.\n\nYou can continue the process of opening the file with ignoring this wire.\nIf you would like to continue, click \"OK\", otherwise click \"Cancel\".", id), "Node ID Error", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Cancel)
                         {
@@ -153,7 +153,7 @@ namespace Norvivex.Creator.General.ProjectFile
 
                     // The ID is recorded whatever the user chose, so later wires to the same block
                     // are skipped without another prompt.
-                    if (!missingLinkNodeIds.Contains(id)) // Show Node ID Error Msg once per missing NodeId - APEX-23639, APEX-24094
+                    if (!missingLinkNodeIds.Contains(id)) // Show Node ID Error Msg once per missing NodeId
                         missingLinkNodeIds.Add(id);
 
                     // The block is gone, so none of its assignments can be attached. The rest of
@@ -190,14 +190,14 @@ namespace Norvivex.Creator.General.ProjectFile
                                             // Same rule as for a missing source block: prompt once
                                             // per ID, Cancel aborts the load, OK drops this link
                                             // alone.
-                                            if (missingLinkNodeIds.Count() == 0 || !missingLinkNodeIds.Contains(targetId)) // Show Node ID Error Msg once per missing NodeId - APEX-23639, APEX-24094
+                                            if (missingLinkNodeIds.Count() == 0 || !missingLinkNodeIds.Contains(targetId)) // Show Node ID Error Msg once per missing NodeId
                                             {
                                                 if (System.Windows.Forms.MessageBox.Show(String.Format("Error : The wire linked to nodeID={0} has been found, but the block of this node does not exist.\n\nYou can continue the process of opening the file with ignoring this wire.\nIf you would like to continue, click \"OK\", otherwise click \"Cancel\".", targetId), "Node ID Error", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Cancel)
                                                 {
                                                     throw new Exception("Node ID Error");
                                                 }
                                             }
-                                            if (!missingLinkNodeIds.Contains(targetId)) // Show Node ID Error Msg once per missing NodeId - APEX-23639, APEX-24094
+                                            if (!missingLinkNodeIds.Contains(targetId)) // Show Node ID Error Msg once per missing NodeId
                                                 missingLinkNodeIds.Add(targetId);
                                         }
                                         else
@@ -704,7 +704,7 @@ namespace Norvivex.Creator.General.ProjectFile
                     return true;
                 }
             }
-            //APEX-22737, to avoid missing recall timer
+            // to avoid missing recall timer
             for (int i = 0; i < Project.ProjectTimers.Count; ++i)
             {
                 if (Project.ProjectTimers[i].CanRecall())
@@ -743,7 +743,7 @@ namespace Norvivex.Creator.General.ProjectFile
                     availableRCGroups.Add(i + 1);
                 }
             }
-            //APEX-22737, to avoid missing recall timer
+            // to avoid missing recall timer
             for (int i = 0; i < Project.ProjectTimers.Count; ++i)
             {
                 if (!Project.ProjectTimers[i].CanRecall())

@@ -422,7 +422,7 @@ namespace Norvivex.Creator.General.ProjectFile
 				}
 
 
-				// Bug 22541 - Users not aware of hard-coded 16MB address limit (Porting from creator 4.5)
+				// Users not aware of hard-coded 16MB address limit (Porting from creator 4.5)
 				if (name.Equals("address") && prop.LimitProperty is not null)
 				{
 					// Maximum value = 16MB
@@ -435,7 +435,7 @@ namespace Norvivex.Creator.General.ProjectFile
 				}
 
 
-				// Bug 27171: Gain Block has min = 10 in Creator 4.5.7 although it was 0x08 in PSX. 
+				// Gain Block has min = 10 in Creator 4.5.7 although it was 0x08 in PSX. 
 				// Root cause: The range of "gatewayMask" value from xml file is different                                                           
 				if (name.Equals("gatewayMask"))
 				{
@@ -467,7 +467,6 @@ namespace Norvivex.Creator.General.ProjectFile
 				}
 
 				// Support deserializing an outputNOM onto an outputNOMActive property (EventList, InputActionished, etc)
-				// Added for IDEBUG-15085.
 				if (name.Equals("outputNOM"))
 				{
 					if (value.Equals(bool.TrueString) || value.Equals(bool.FalseString))
@@ -507,7 +506,6 @@ namespace Norvivex.Creator.General.ProjectFile
 					value = bool.FalseString;
 				}
 
-				// Bug 14196
 				// When parsing 4.5 project there are 2 digital cards - CobraNet and ESPLink - which are intead of Dante_Module
 				// (Dante_Module did not exist at that time). For 5.0 we submitted 2 nodes that map to the espLink project file entry and cobraNet project file entry.
 				// (Those are PMObjectLinkRx and PMObjectLinkTx for ESPLink and CobraNetRx and CobraNetTx for cobraNet) When trying to adjust the digital card
@@ -1055,7 +1053,7 @@ namespace Norvivex.Creator.General.ProjectFile
 			int typeNumber  = int.Parse(xmlNode.Attributes["id"].Value);
 			PanelObject obj = null;
 
-			// Bug 27274 - Creator 4.5 will write out Preset names as both Lists and Presets.
+			// Creator 4.5 will write out Preset names as both Lists and Presets.
 			// We will discontinue writing out Presets anymore.  So if we see one, just skip it.
 			if (xmlNode.Name == "Preset")
 			{
