@@ -158,14 +158,14 @@ namespace Norvivex.Creator.View
 			if(addr1 == addr2) return 0;
 			byte[] octets1 = System.Net.IPAddress.Parse(addr1).GetAddressBytes();
 			byte[] octets2 = System.Net.IPAddress.Parse(addr2).GetAddressBytes();
-			uint num1 = 0, num2 = 0, i;
+			uint address1 = 0, address2 = 0, i;
 			for(i = 0; i < octets1.Length; i++) {
-				num1 += (uint)octets1[i] << (octets1.Length - 1 - (int)i) * 8;
+				address1 += (uint)octets1[i] << (octets1.Length - 1 - (int)i) * 8;
 			}
 			for(i = 0; i < octets2.Length; i++) {
-				num2 += (uint)octets2[i] << (octets2.Length - 1 - (int)i) * 8;
+				address2 += (uint)octets2[i] << (octets2.Length - 1 - (int)i) * 8;
 			}
-			return (num1 > num2) ? 1 : -1;
+			return (address1 > address2) ? 1 : -1;
 		}
 
 		private enum SORT_TYPE {
