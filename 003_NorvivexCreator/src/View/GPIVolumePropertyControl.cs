@@ -39,12 +39,12 @@ namespace Norvivex.Creator.View {
 				string digPrefix = "Digital Up/Down ";
 				string anaPrefix = "Analog Control Input ";
 				if ( controlPropName.StartsWith(digPrefix) ) {
-					int num = int.Parse(controlPropName.Substring(digPrefix.Length));
-					pp = "Digital " + num + " Up/Down ";
+					int inputNumber = int.Parse(controlPropName.Substring(digPrefix.Length));
+					pp = "Digital " + inputNumber + " Up/Down ";
 				}
 				else if ( controlPropName.StartsWith(anaPrefix) ) {
-					int num = int.Parse(controlPropName.Substring(anaPrefix.Length));
-					pp = "Analog " + num + " ";
+					int inputNumber = int.Parse(controlPropName.Substring(anaPrefix.Length));
+					pp = "Analog " + inputNumber + " ";
 				}
 			}
 			catch (  Exception ) {
