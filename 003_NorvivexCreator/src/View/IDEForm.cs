@@ -688,18 +688,18 @@ namespace Norvivex.Creator.View
 				m_ArrayContentList.Add(m_Content_Scan);
 			}
 
-			System.IO.Stream iOStream;
+			System.IO.Stream layoutStream;
 			// The default layout file must exist in the startup folder; File.OpenRead throws if it
 			// is missing.
-			iOStream =	File.OpenRead(Application.StartupPath + "/DefaultWindowSetting.xml");
-			byte[] b	= new byte[iOStream.Length];
+			layoutStream =	File.OpenRead(Application.StartupPath + "/DefaultWindowSetting.xml");
+			byte[] b	= new byte[layoutStream.Length];
 			int	i;
 			int	n=0;
 			// Reads byte by byte until end of stream; the buffer was sized from the stream length,
 			// so n never passes it for a regular file.
 			while(true)
 			{
-				i = iOStream.ReadByte();
+				i = layoutStream.ReadByte();
 				if(i < 0)
 				{
 					break;
@@ -729,7 +729,7 @@ namespace Norvivex.Creator.View
             {
             }
 
-            iOStream.Close();
+            layoutStream.Close();
 		}
 		public void ToDefaultSetting_SubWindowState()
 		{
