@@ -23,15 +23,15 @@ namespace Norvivex.Creator.General
 			string rightPropNamePrefix = node.GetRightPropNamePrefix();
 			// Only channel "1" on each side takes the node label. A side with no such property is
 			// skipped, so a node with only one side still gets updated.
-			CreatorProperty property = node.GetProperty(leftPropNamePrefix + "1");
-			CreatorProperty property2 = node.GetProperty(rightPropNamePrefix + "1");
-			if (property != null)
+			CreatorProperty leftProperty = node.GetProperty(leftPropNamePrefix + "1");
+			CreatorProperty rightProperty = node.GetProperty(rightPropNamePrefix + "1");
+			if (leftProperty != null)
 			{
-				property.SetValue(node.LabelString);
+				leftProperty.SetValue(node.LabelString);
 			}
-			if (property2 != null)
+			if (rightProperty != null)
 			{
-				property2.SetValue(node.LabelString);
+				rightProperty.SetValue(node.LabelString);
 			}
 		}
 
