@@ -1,20 +1,14 @@
+using System;
+
 namespace Norvivex.Creator.View {
-    public delegate void ConnectChangedEventHandler(object sender, ConnectChangedEventArgs args);
-
     /// <summary>
-    /// Values start at 1, so a default (zero) ConnectEventType matches neither state.
+    /// The designer went online or offline; the panels enable their buttons after it.
     /// </summary>
-    public enum ConnectEventType {
-        ONLINE = 1,
-        OFFLINE = 2
-    }
+    public class ConnectChangedEventArgs : EventArgs {
+        public ConnectChangedEventArgs( ConnectEventType type ) {
+            Type = type;
+        }
 
-    /// <summary>
-    /// Explicit values starting at 0 make SoundCable the default kind.
-    /// </summary>
-    public enum LinkKind {
-        SoundCable = 0,
-        NetworkCable = 1,
-        Other = 2
+        public ConnectEventType Type { get; private set; }
     }
 }
