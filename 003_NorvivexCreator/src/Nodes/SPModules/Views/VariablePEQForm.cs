@@ -44,8 +44,8 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 				return;
 			}
 			// Captures the band count before deletion so the removed band's panel can be found at
-			// index num - 1.
-			int num = Node.BandCount;
+			// index oldBandCount - 1.
+			int oldBandCount = Node.BandCount;
 			Node.DeleteFilter();
 			InitFilterButtons();
 			InitTypeControls();
@@ -54,10 +54,9 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			// so the list no longer refers to it.
 			if (sorted)
 			{
-				ArrayList obj = sortedList;
-				if (obj != null)
+				if (sortedList != null)
 				{
-					obj.Remove(panels[num - 1]);
+					sortedList.Remove(panels[oldBandCount - 1]);
 					RefreshPeqGroups();
 				}
 			}
@@ -72,8 +71,8 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		{
 			if (IDEForm.Instance.IsNodeInParameterSet(Node) || IDEForm.Instance.IsNodeInTimer(Node))
 			{
-				DialogResult num = MessageBox.Show("Adding or deleting a band will remove this block from parameter sets and timers. Would you like to continue?", "Confirm Change", MessageBoxButtons.OKCancel);
-				if (num == DialogResult.Cancel)
+				DialogResult answer = MessageBox.Show("Adding or deleting a band will remove this block from parameter sets and timers. Would you like to continue?", "Confirm Change", MessageBoxButtons.OKCancel);
+				if (answer == DialogResult.Cancel)
 				{
 					return false;
 				}
@@ -92,9 +91,9 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			CreatorProperty property = Node.GetProperty(bypassButton.Tag as string);
 			if (property != null)
 			{
-				bool flag = (bool)property.GetValue();
-				bypassButton.BackColor = (flag ? bypassActiveColor : Color.Transparent);
-				bypassButton.ForeColor = (flag ? Color.White : Color.Black);
+				bool bypassed = (bool)property.GetValue();
+				bypassButton.BackColor = (bypassed ? bypassActiveColor : Color.Transparent);
+				bypassButton.ForeColor = (bypassed ? Color.White : Color.Black);
 			}
 		}
 
@@ -203,7 +202,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			string fileName = openFileDialog.FileName;
 			// Ends up as the largest N from any "typeN" property in the file, so it acts as the
 			// file's band count. It stays 0 if the file cannot be read.
-			int num = 0;
+			int fileBandCount = 0;
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
@@ -211,7 +210,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 				xmlDocument.XmlResolver = null;
 				xmlDocument.Load(fileName);
 				// Only Property elements directly under the first child node are scanned. Later
-				// matches overwrite num, so the last one wins.
+				// matches overwrite fileBandCount, so the last one wins.
 				foreach (XmlNode childNode in xmlDocument.FirstChild)
 				{
 					if (childNode.Name != "Property" || childNode.Attributes == null)
@@ -224,7 +223,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 						int result = 0;
 						// A name that does not parse, such as "typeX", gives 0.
 						int.TryParse(value.Replace("type", ""), out result);
-						num = result;
+						fileBandCount = result;
 					}
 				}
 			}
@@ -234,7 +233,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 			}
 			// When online, only a file with the same band count is accepted. A file that failed to
 			// parse above gives 0 and is rejected here.
-			if (IDEForm.Instance.IsOnline && Node.BandCount != num)
+			if (IDEForm.Instance.IsOnline && Node.BandCount != fileBandCount)
 			{
 				MessageBox.Show("While online, you cannot load PEQ files with a different number of bands than this VPEQ block.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				lockedGraphUpdate = false;
@@ -268,9 +267,9 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		{
 			if (!lockedGraphUpdate)
 			{
-				double[] array = new double[PlotNumber];
-				ParametricEQ.GenerateFreqs(20.0, 20000.0, logScale: true, PlotNumber, array);
-				UpdateGraph(array, null, generateDataOnly: false);
+				double[] freqs = new double[PlotNumber];
+				ParametricEQ.GenerateFreqs(20.0, 20000.0, logScale: true, PlotNumber, freqs);
+				UpdateGraph(freqs, null, generateDataOnly: false);
 			}
 		}
 
@@ -281,17 +280,17 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		/// </summary>
 		public void UpdateGraph(double[] freqs, double[] levels, bool generateDataOnly)
 		{
-			int num = freqs.Length;
-			double[] array = new double[num];
-			double[] array2 = new double[num];
-			ParametricEQPlotter.ParamEQData[] array3;
-			for (int i = 0; i < num; i++)
+			int pointCount = freqs.Length;
+			double[] levelSum = new double[pointCount];
+			double[] pointIndices = new double[pointCount];
+			ParametricEQPlotter.ParamEQData[] bandsData;
+			for (int i = 0; i < pointCount; i++)
 			{
-				array2[i] = i;
-				array[i] = 0.0;
+				pointIndices[i] = i;
+				levelSum[i] = 0.0;
 			}
 			// Entries for bypassed bands keep their default values.
-			array3 = new ParametricEQPlotter.ParamEQData[Node.BandCount];
+			bandsData = new ParametricEQPlotter.ParamEQData[Node.BandCount];
 			for (int j = 1; j <= Node.BandCount; j++)
 			{
 				if ((bool)Node["bypass" + j]) continue;
@@ -302,29 +301,29 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 				double qW = double.Parse(Node["QBW" + j].ToString());
 				double gain = double.Parse(Node["gain" + j].ToString());
 				ParametricEQ.CutType cut = (ParametricEQ.CutType)Node["cut" + j];
-				double[] array4 = CalculateGraph(type, freq, qW, gain, cut, freqs);
-				for (int k = 0; k < num; k++)
+				double[] bandResponse = CalculateGraph(type, freq, qW, gain, cut, freqs);
+				for (int k = 0; k < pointCount; k++)
 				{
-					array[k] += array4[k];
+					levelSum[k] += bandResponse[k];
 				}
 				if (!generateDataOnly)
 				{
-					array3[j - 1].freq = freq;
-					array3[j - 1].gain = gain;
-					array3[j - 1].bandtype = (int)type;
+					bandsData[j - 1].freq = freq;
+					bandsData[j - 1].gain = gain;
+					bandsData[j - 1].bandtype = (int)type;
 				}
 			}
 			if (generateDataOnly)
 			{
-				for (int l = 0; l < num; l++)
+				for (int l = 0; l < pointCount; l++)
 				{
-					levels[l] = array[l];
+					levels[l] = levelSum[l];
 				}
 				return;
 			}
-			dataPlotter.XData = array2;
-			dataPlotter.YData = array;
-			dataPlotter.SetBandsData(array3);
+			dataPlotter.XData = pointIndices;
+			dataPlotter.YData = levelSum;
+			dataPlotter.SetBandsData(bandsData);
 			dataPlotter.Refresh();
 		}
 
@@ -334,14 +333,14 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		/// </summary>
 		private static double[] CalculateGraph(ParametricEQ.BandType bandType, double bandFreq, double bandQ, double bandGain, ParametricEQ.CutType bandCut, double[] freqs)
 		{
-			int num = freqs.Length;
-			double[] array = new double[num];
-			double num2 = 0.0;
-			double num3 = 0.0;
-			double num4 = 0.0;
-			double num5 = 0.0;
-			double num6 = 0.0;
-			double num7 = 0.0;
+			int pointCount = freqs.Length;
+			double[] response = new double[pointCount];
+			double amplitude = 0.0;
+			double omega = 0.0;
+			double sinOmega = 0.0;
+			double cosOmega = 0.0;
+			double alpha = 0.0;
+			double shelfSlope = 0.0;
 			switch (bandType)
 			{
 				case ParametricEQ.BandType.PEQ:
@@ -349,89 +348,89 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 				case ParametricEQ.BandType.LowShelf:
 				case ParametricEQ.BandType.Notch:
 				{
-					double num17 = Math.Tan(Math.PI * bandFreq / 48000.0);
-					// Derives an effective bandwidth term from Q, so num20 acts as the Q used by
+					double tanCenter = Math.Tan(Math.PI * bandFreq / 48000.0);
+					// Derives an effective bandwidth term from Q, so effectiveQ acts as the Q used by
 					// the PEQ and Notch formulas.
-					double num18 = Math.Tan(Math.PI / 2.0 * bandFreq / 48000.0 * (Math.Sqrt(1.0 / bandQ / bandQ + 4.0) - 1.0 / bandQ));
-					double num19 = num17 * num17 / num18;
-					double num20 = num17 / (num19 - num18);
+					double tanLowerEdge = Math.Tan(Math.PI / 2.0 * bandFreq / 48000.0 * (Math.Sqrt(1.0 / bandQ / bandQ + 4.0) - 1.0 / bandQ));
+					double tanUpperEdge = tanCenter * tanCenter / tanLowerEdge;
+					double effectiveQ = tanCenter / (tanUpperEdge - tanLowerEdge);
 					// Amplitude is 10^(gain/40). For example, a 6 dB gain gives ≈ 1.413, whose
 					// square is the linear gain of ≈ 2.
-					num2 = Math.Pow(10.0, 0.025 * bandGain);
-					num3 = 2.0 * Math.PI * bandFreq / 48000.0;
-					num4 = Math.Sin(num3);
-					num5 = Math.Cos(num3);
-					num6 = num4 / (2.0 * num20);
+					amplitude = Math.Pow(10.0, 0.025 * bandGain);
+					omega = 2.0 * Math.PI * bandFreq / 48000.0;
+					sinOmega = Math.Sin(omega);
+					cosOmega = Math.Cos(omega);
+					alpha = sinOmega / (2.0 * effectiveQ);
 					// This equals sqrt(2A), the shelf slope term for a slope of 1.
-					num7 = Math.Sqrt(num2 * num2 + 1.0 - (num2 - 1.0) * (num2 - 1.0));
+					shelfSlope = Math.Sqrt(amplitude * amplitude + 1.0 - (amplitude - 1.0) * (amplitude - 1.0));
 					break;
 				}
 				case ParametricEQ.BandType.LowPass:
 				case ParametricEQ.BandType.HighPass:
 					// Pre-warped cutoff tan(π·f/48000) for the bilinear-transform low-pass and
 					// high-pass filters.
-					num3 = Math.Tan(Math.PI * bandFreq / 48000.0);
+					omega = Math.Tan(Math.PI * bandFreq / 48000.0);
 					break;
 			}
-			double num8 = 0.0;
-			double num9 = 0.0;
-			double num10 = 0.0;
-			double num11 = 0.0;
-			double num12 = 0.0;
-			double num13 = 0.0;
+			double a0 = 0.0;
+			double a1 = 0.0;
+			double a2 = 0.0;
+			double b0 = 0.0;
+			double b1 = 0.0;
+			double b2 = 0.0;
 			switch (bandType)
 			{
 				case ParametricEQ.BandType.PEQ:
-					num8 = 1.0 + num6 / num2;
-					num9 = -2.0 * num5;
-					num10 = 1.0 - num6 / num2;
-					num11 = 1.0 + num6 * num2;
-					num12 = -2.0 * num5;
-					num13 = 1.0 - num6 * num2;
+					a0 = 1.0 + alpha / amplitude;
+					a1 = -2.0 * cosOmega;
+					a2 = 1.0 - alpha / amplitude;
+					b0 = 1.0 + alpha * amplitude;
+					b1 = -2.0 * cosOmega;
+					b2 = 1.0 - alpha * amplitude;
 					break;
 				case ParametricEQ.BandType.HighShelf:
-					num8 = num2 + 1.0 - (num2 - 1.0) * num5 + num7 * num4;
-					num9 = 2.0 * (num2 - 1.0 - (num2 + 1.0) * num5);
-					num10 = num2 + 1.0 - (num2 - 1.0) * num5 - num7 * num4;
-					num11 = num2 * (num2 + 1.0 + (num2 - 1.0) * num5 + num7 * num4);
-					num12 = -2.0 * num2 * (num2 - 1.0 + (num2 + 1.0) * num5);
-					num13 = num2 * (num2 + 1.0 + (num2 - 1.0) * num5 - num7 * num4);
+					a0 = amplitude + 1.0 - (amplitude - 1.0) * cosOmega + shelfSlope * sinOmega;
+					a1 = 2.0 * (amplitude - 1.0 - (amplitude + 1.0) * cosOmega);
+					a2 = amplitude + 1.0 - (amplitude - 1.0) * cosOmega - shelfSlope * sinOmega;
+					b0 = amplitude * (amplitude + 1.0 + (amplitude - 1.0) * cosOmega + shelfSlope * sinOmega);
+					b1 = -2.0 * amplitude * (amplitude - 1.0 + (amplitude + 1.0) * cosOmega);
+					b2 = amplitude * (amplitude + 1.0 + (amplitude - 1.0) * cosOmega - shelfSlope * sinOmega);
 					break;
 				case ParametricEQ.BandType.LowShelf:
-					num8 = num2 + 1.0 + (num2 - 1.0) * num5 + num7 * num4;
-					num9 = -2.0 * (num2 - 1.0 + (num2 + 1.0) * num5);
-					num10 = num2 + 1.0 + (num2 - 1.0) * num5 - num7 * num4;
-					num11 = num2 * (num2 + 1.0 - (num2 - 1.0) * num5 + num7 * num4);
-					num12 = 2.0 * num2 * (num2 - 1.0 - (num2 + 1.0) * num5);
-					num13 = num2 * (num2 + 1.0 - (num2 - 1.0) * num5 - num7 * num4);
+					a0 = amplitude + 1.0 + (amplitude - 1.0) * cosOmega + shelfSlope * sinOmega;
+					a1 = -2.0 * (amplitude - 1.0 + (amplitude + 1.0) * cosOmega);
+					a2 = amplitude + 1.0 + (amplitude - 1.0) * cosOmega - shelfSlope * sinOmega;
+					b0 = amplitude * (amplitude + 1.0 - (amplitude - 1.0) * cosOmega + shelfSlope * sinOmega);
+					b1 = 2.0 * amplitude * (amplitude - 1.0 - (amplitude + 1.0) * cosOmega);
+					b2 = amplitude * (amplitude + 1.0 - (amplitude - 1.0) * cosOmega - shelfSlope * sinOmega);
 					break;
 				case ParametricEQ.BandType.Notch:
-					num8 = 1.0 + num6;
-					num9 = -2.0 * num5;
-					num10 = 1.0 - num6;
-					num11 = 1.0;
-					num12 = -2.0 * num5;
-					num13 = 1.0;
+					a0 = 1.0 + alpha;
+					a1 = -2.0 * cosOmega;
+					a2 = 1.0 - alpha;
+					b0 = 1.0;
+					b1 = -2.0 * cosOmega;
+					b2 = 1.0;
 					break;
 				case ParametricEQ.BandType.LowPass:
 					// Only 6 and 12 dB/oct cuts set coefficients. Any other cut value leaves all
 					// of them 0, which makes the ratio NaN.
 					switch (bandCut)
 					{
-						// The first-order filter uses only two taps, so num10 and num13 stay 0.
+						// The first-order filter uses only two taps, so a2 and b2 stay 0.
 						case ParametricEQ.CutType._6dBOct:
-							num8 = 1.0 + num3;
-							num9 = num3 - 1.0;
-							num11 = num3;
-							num12 = num3;
+							a0 = 1.0 + omega;
+							a1 = omega - 1.0;
+							b0 = omega;
+							b1 = omega;
 							break;
 						case ParametricEQ.CutType._12dBOct:
-							num8 = 1.0 + Math.Sqrt(2.0) * num3 + num3 * num3;
-							num9 = 2.0 * num3 * num3 - 2.0;
-							num10 = 1.0 - Math.Sqrt(2.0) * num3 + num3 * num3;
-							num11 = num3 * num3;
-							num12 = 2.0 * num11;
-							num13 = num11;
+							a0 = 1.0 + Math.Sqrt(2.0) * omega + omega * omega;
+							a1 = 2.0 * omega * omega - 2.0;
+							a2 = 1.0 - Math.Sqrt(2.0) * omega + omega * omega;
+							b0 = omega * omega;
+							b1 = 2.0 * b0;
+							b2 = b0;
 							break;
 					}
 					break;
@@ -439,54 +438,54 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 					switch (bandCut)
 					{
 						case ParametricEQ.CutType._6dBOct:
-							num8 = 1.0 + num3;
-							num9 = num3 - 1.0;
-							num11 = 1.0;
-							num12 = -1.0;
+							a0 = 1.0 + omega;
+							a1 = omega - 1.0;
+							b0 = 1.0;
+							b1 = -1.0;
 							break;
 						case ParametricEQ.CutType._12dBOct:
-							num8 = 1.0 + Math.Sqrt(2.0) * num3 + num3 * num3;
-							num9 = 2.0 * num3 * num3 - 2.0;
-							num10 = 1.0 - Math.Sqrt(2.0) * num3 + num3 * num3;
-							num11 = 1.0;
-							num12 = -2.0;
-							num13 = 1.0;
+							a0 = 1.0 + Math.Sqrt(2.0) * omega + omega * omega;
+							a1 = 2.0 * omega * omega - 2.0;
+							a2 = 1.0 - Math.Sqrt(2.0) * omega + omega * omega;
+							b0 = 1.0;
+							b1 = -2.0;
+							b2 = 1.0;
 							break;
 					}
 					break;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < pointCount; i++)
 			{
-				double num21 = 2.0 * Math.PI * freqs[i] / 48000.0;
-				double num22 = Math.Cos(num21);
-				double num23 = Math.Cos(2.0 * num21);
-				double num24 = Math.Sin(num21);
-				double num25 = Math.Sin(2.0 * num21);
-				double x;
-				double y;
-				double x2;
-				double y2;
+				double w = 2.0 * Math.PI * freqs[i] / 48000.0;
+				double cosW = Math.Cos(w);
+				double cos2W = Math.Cos(2.0 * w);
+				double sinW = Math.Sin(w);
+				double sin2W = Math.Sin(2.0 * w);
+				double aReal;
+				double aImag;
+				double bReal;
+				double bImag;
 				// First-order filters evaluate only the z^-1 terms.
 				if ((bandType == ParametricEQ.BandType.LowPass && bandCut == ParametricEQ.CutType._6dBOct) || (bandType == ParametricEQ.BandType.HighPass && bandCut == ParametricEQ.CutType._6dBOct))
 				{
-					x = num8 + num9 * num22;
-					y = num9 * num24;
-					x2 = num11 + num12 * num22;
-					y2 = num12 * num24;
+					aReal = a0 + a1 * cosW;
+					aImag = a1 * sinW;
+					bReal = b0 + b1 * cosW;
+					bImag = b1 * sinW;
 				}
 				else
 				{
-					x = num8 + num9 * num22 + num10 * num23;
-					y = num9 * num24 + num10 * num25;
-					x2 = num11 + num12 * num22 + num13 * num23;
-					y2 = num12 * num24 + num13 * num25;
+					aReal = a0 + a1 * cosW + a2 * cos2W;
+					aImag = a1 * sinW + a2 * sin2W;
+					bReal = b0 + b1 * cosW + b2 * cos2W;
+					bImag = b1 * sinW + b2 * sin2W;
 				}
-				double d = Math.Sqrt(x * x + y * y);
-				double d2 = Math.Sqrt(x2 * x2 + y2 * y2);
+				double aMagnitude = Math.Sqrt(aReal * aReal + aImag * aImag);
+				double bMagnitude = Math.Sqrt(bReal * bReal + bImag * bImag);
 				// Positive values mean boost.
-				array[i] = 20.0 * Math.Log10(d2 / d);
+				response[i] = 20.0 * Math.Log10(bMagnitude / aMagnitude);
 			}
-			return array;
+			return response;
 		}
 
 		/// <summary>
