@@ -512,19 +512,19 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
         /// </summary>
         private void SetMouseDown()
         {
-            foreach (object obj in this.combineCanvas.Children)
+            foreach (object child in this.combineCanvas.Children)
             {
-                if (!(obj is System.Windows.Shapes.Path))
+                if (!(child is System.Windows.Shapes.Path))
                 {
-                    if (obj is System.Windows.Controls.ContentControl)
+                    if (child is System.Windows.Controls.ContentControl)
                     {
-                        (obj as System.Windows.Controls.ContentControl).MouseDown -= this.room_MouseDown;
-                        (obj as System.Windows.Controls.ContentControl).MouseDown += this.room_MouseDown;
+                        (child as System.Windows.Controls.ContentControl).MouseDown -= this.room_MouseDown;
+                        (child as System.Windows.Controls.ContentControl).MouseDown += this.room_MouseDown;
                     }
                 }
                 else
                 {
-                    System.Windows.Shapes.Path path = obj as System.Windows.Shapes.Path;
+                    System.Windows.Shapes.Path path = child as System.Windows.Shapes.Path;
                     // Padding shapes get no handler, so clicking them does nothing.
                     if (path.Tag == null || !path.Tag.Equals("pad"))
                     {
@@ -935,32 +935,32 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
                                         {
                                             List<System.Windows.Media.Geometry> list = new List<System.Windows.Media.Geometry>();
                                             list.Add(remainder2);
-                                            bool flag2;
+                                            bool grew;
                                             do
                                             {
-                                                flag2 = false;
+                                                grew = false;
                                                 foreach (System.Windows.Media.Geometry remainder2inner in remainder1)
                                                 {
                                                     if (remainder2.Bounds != remainder2inner.Bounds && !list.Any(geo => geo.Bounds == remainder2inner.Bounds) && list.Any(geo => remainder2inner.FillContainsWithDetail(geo) != System.Windows.Media.IntersectionDetail.Empty))
                                                     {
-                                                        flag2 = true;
+                                                        grew = true;
                                                         list.Add(remainder2inner);
                                                         break;
                                                     }
                                                 }
                                             }
-                                            while (flag2);
+                                            while (grew);
 
-                                            bool flag = false;
+                                            bool overlapsCollected = false;
                                             foreach (List<System.Windows.Media.Geometry> combInner in combine)
                                             {
                                                 if (combInner.Any(org1 => list.Any(org2 => org1.Bounds == org2.Bounds)))
                                                 {
-                                                    flag = true;
+                                                    overlapsCollected = true;
                                                     break;
                                                 }
                                             }
-                                            if (!flag && !combine.Any(all => all.SequenceEqual(list)))
+                                            if (!overlapsCollected && !combine.Any(all => all.SequenceEqual(list)))
                                             {
                                                 combine.Add(list);
                                             }
@@ -977,16 +977,16 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
                                         {
                                             this.combineCanvas.Children.Remove(path);
                                         }
-                                        foreach (List<System.Windows.Media.Geometry> list2 in combine)
+                                        foreach (List<System.Windows.Media.Geometry> connectedPart in combine)
                                         {
                                             // Pieces with no matching room, such as wall strips,
                                             // give 0 and are dropped. Only real rooms get the new
                                             // outline saved.
-                                            List<int> removeElements3 = (from combineRect in list2
+                                            List<int> removeElements3 = (from combineRect in connectedPart
                                                                             select this.GetRoomNumber(this.GetRoomSizeForOriginalRect(combineRect)) into number
                                                                             where number != 0
                                                                             select number).ToList<int>();
-                                            System.Windows.Media.Geometry newCombinedGeometry = this.CreateCombinedGermetry(list2);
+                                            System.Windows.Media.Geometry newCombinedGeometry = this.CreateCombinedGermetry(connectedPart);
 
                                             Path newCombinedPath = new Path();
                                             this.AddCombineLine(newCombinedPath, selectedRoom.Stroke, RCLayoutControlPanel.HighlightCombineColor, newCombinedGeometry);
@@ -1646,11 +1646,11 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
                             else
                             {
                                 int selectRoomNumber = Math.Max(roomNumber1, roomNumber2);
-                                List<int> list2 = this.splitList1.Select((System.Windows.Media.Geometry geo) => this.GetRoomNumber(this.GetRoomSizeForOriginalRect(geo))).Where((int roomNumber) => roomNumber != 0).ToList<int>();
-                                List<int> list3 = this.splitList2.Select((System.Windows.Media.Geometry geo) => this.GetRoomNumber(this.GetRoomSizeForOriginalRect(geo))).Where((int roomNumber) => roomNumber != 0).ToList<int>();
-                                List<System.Windows.Media.Geometry> largeArea = list2.Contains(selectRoomNumber) ? this.splitList1 : this.splitList2;
-                                List<System.Windows.Media.Geometry> smallArea = list2.Contains(selectRoomNumber) ? this.splitList2 : this.splitList1;
-                                if (list2.Contains(selectRoomNumber))
+                                List<int> roomNumbers1 = this.splitList1.Select((System.Windows.Media.Geometry geo) => this.GetRoomNumber(this.GetRoomSizeForOriginalRect(geo))).Where((int roomNumber) => roomNumber != 0).ToList<int>();
+                                List<int> roomNumbers2 = this.splitList2.Select((System.Windows.Media.Geometry geo) => this.GetRoomNumber(this.GetRoomSizeForOriginalRect(geo))).Where((int roomNumber) => roomNumber != 0).ToList<int>();
+                                List<System.Windows.Media.Geometry> largeArea = roomNumbers1.Contains(selectRoomNumber) ? this.splitList1 : this.splitList2;
+                                List<System.Windows.Media.Geometry> smallArea = roomNumbers1.Contains(selectRoomNumber) ? this.splitList2 : this.splitList1;
+                                if (roomNumbers1.Contains(selectRoomNumber))
                                 {
                                     if (largeArea.Count >= 2)
                                     {
@@ -2283,9 +2283,9 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
             {
                 nowLine2 = this.GetActualPath((System.Windows.Shapes.Path)crr2.DeserializeRoomState(combineLinePathCollection2));
             }
-            bool flag1 = nowLine1 == null;
-            bool flag2 = nowLine2 == null;
-            if (flag1 & flag2)
+            bool noLine1 = nowLine1 == null;
+            bool noLine2 = nowLine2 == null;
+            if (noLine1 & noLine2)
             {
                 System.Windows.Media.RectangleGeometry rect1 = (System.Windows.Media.RectangleGeometry)roomPath1.Data;
                 System.Windows.Media.RectangleGeometry rect2 = (System.Windows.Media.RectangleGeometry)roomPath2.Data;
@@ -2308,7 +2308,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
                 this.AddCombineLine(combineLinePath, anotherColorCandidate, combinedAll);
                 this.AddCombineWall(combineWall, selectedWallGeo, combineWallPath);
             }
-            else if (!flag1 && !flag2)
+            else if (!noLine1 && !noLine2)
             {
                 System.Windows.Media.Geometry RoomGeo1 = nowLine1.Data;
                 System.Windows.Media.Geometry RoomGeo2 = nowLine2.Data;
@@ -2431,7 +2431,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
                 combineCanvas.Children.Remove(combineLinePath);
                 AddCombineLine(combineLinePath, anotherColorCandidate, lastGeo);
             }
-            else if (!flag1)
+            else if (!noLine1)
             {
                 System.Windows.Media.Geometry firstRoomGeo = nowLine1.Data;
                 System.Windows.Media.RectangleGeometry rect2 = (System.Windows.Media.RectangleGeometry)roomPath2.Data;
