@@ -388,13 +388,13 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
                 return false;
 
             // Attempt to deserialize the string into the property's data type.
-            var obj = DeserializePropertyValueFromNetList(prop, netListVal);
-            if (obj == null)
+            var value = DeserializePropertyValueFromNetList(prop, netListVal);
+            if (value == null)
                 return false;
 
 
             // Assign this new value to the property.
-            prop.SetValue(obj, false, false, false, true);
+            prop.SetValue(value, false, false, false, true);
             return true;
         }
 
@@ -416,7 +416,7 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
             // Grab the header values which indicate the size of the gate's property netlist data.
             var global = int.Parse(strings[0]); // index 0 is how many gate specific props were included
             // Header values that are not numbers make int.Parse throw.
-            var num = int.Parse(strings[1]); // index 1 is how many channel specific props there are in this gate
+            var channelPropCount = int.Parse(strings[1]); // index 1 is how many channel specific props there are in this gate
 
             // Write gate props first
             if (global > 0)
@@ -429,44 +429,44 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
                     var idx = i + 2;
                     // Gate-level properties are looked up under channel "0" and property index
                     // i+1.
-                    var str1 = (i + 1).ToString(); //CHAN, in this case it will remain 0 as there is no CHAN action put forward 0,str1,str2,0,0
-                    var str2 = strings[idx]; // Property value pulled from netlist
+                    var propIndex = (i + 1).ToString(); //CHAN, in this case it will remain 0 as there is no CHAN action put forward 0,propIndex,propValue,0,0
+                    var propValue = strings[idx]; // Property value pulled from netlist
 
                     //Find the matching property
-                    var prop = this.FindProperty("0", str1);
+                    var prop = this.FindProperty("0", propIndex);
 
                     if (prop != null)
                     {
                         // Attempt to deserialize the string into the property's data type.
-                        var obj = DeserializePropertyValueFromNetList(prop, str2);
-                        if (obj != null)
+                        var value = DeserializePropertyValueFromNetList(prop, propValue);
+                        if (value != null)
                         {
                             // Assign this new value to the property.
-                            prop.SetValue(obj, false, false, false, true);
+                            prop.SetValue(value, false, false, false, true);
                         }
                     }
                 }
             }
-            if (num > 0)
+            if (channelPropCount > 0)
             {
                 // Total Size of netlist / number of channel values + number of non-channel length
                 // Eg. If there are 8 channels, At a ratio of 4:1 netlist values, that should be 32 string members
-                var channelCount = (strings.Length - 2 - global) / num;
+                var channelCount = (strings.Length - 2 - global) / channelPropCount;
                 for (var i = 0; i < channelCount; i++) //loop 8 times from above example
                 {
                     // Channel i starts after the two header values and the gate props; with 3 gate
                     // props and 4 per channel, channel 2 (i=1) starts at 1*4+2+3 = 9.
-                    var idx = i * num + 2 + global; //Length of PropValueList from 2 + size of Gate-Properties (previously deserialized)
+                    var idx = i * channelPropCount + 2 + global; //Length of PropValueList from 2 + size of Gate-Properties (previously deserialized)
                     var chanIndex = i + 1; // Channel (CH0X)
                     // Each channel's values are rejoined into a comma list so
                     // DeserializeGateChannels can take them one channel at a time.
                     var property = string.Empty; //Construct substring netlist 4 channels at a time
-                    for (var j = 0; j < num; j++)
+                    for (var j = 0; j < channelPropCount; j++)
                     {
                         var item = idx + j;
                         var addItem = strings[item];
                         property += addItem;
-                        if (j < (num - 1))
+                        if (j < (channelPropCount - 1))
                         {
                             property += ",";
                         }
@@ -482,22 +482,22 @@ namespace Norvivex.Creator.Nodes.Logic.Gates
             var strings = chNetlist.Split(',');
 
             // Write actual props
-            var str1 = chIndex.ToString(); // Channel number to look up
+            var channel = chIndex.ToString(); // Channel number to look up
             // Property indexes within a channel are 1-based, matching position in the channel's
             // list.
             for (var i = 0; i < strings.Length; i++)
             {
                 // These make up the remaining property netlist
-                var idx1 = (i + 1).ToString();
-                var str2 = strings[i];
-                var prop = this.FindProperty(str1, idx1);
+                var propIndex = (i + 1).ToString();
+                var propValue = strings[i];
+                var prop = this.FindProperty(channel, propIndex);
 
                 if (prop != null)
                 {
-                    var obj = DeserializePropertyValueFromNetList(prop, str2);
-                    if (obj != null)
+                    var value = DeserializePropertyValueFromNetList(prop, propValue);
+                    if (value != null)
                     {
-                        prop.SetValue(obj, false, false, false, true);
+                        prop.SetValue(value, false, false, false, true);
                     }
                 }
             }
