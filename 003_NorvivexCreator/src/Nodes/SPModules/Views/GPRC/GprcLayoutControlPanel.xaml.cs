@@ -350,15 +350,15 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
             gprcs.Sort((a, b) => (int)a.GetProperty("roomNumber").GetValue() - (int)b.GetProperty("roomNumber").GetValue());
             foreach (var gprc in gprcs)
             {
-                var num = (int)gprc.GetProperty("roomNumber").GetValue();
+                var roomNumber = (int)gprc.GetProperty("roomNumber").GetValue();
                 var sp = new StackPanel {Margin = new Thickness(5.0), Orientation = Orientation.Horizontal};
-                var lb = new Label {Content = num, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center, Width = 30};
+                var lb = new Label {Content = roomNumber, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center, Width = 30};
                 var tb = new TextBox
                 {
                     BorderBrush = Brushes.Black,
                     VerticalContentAlignment = VerticalAlignment.Center,
                     BorderThickness = new Thickness(1.0),
-                    Name = "InputRoomName" + num,
+                    Name = "InputRoomName" + roomNumber,
                     MaxLength = 64,
                     Width = 150,
                     Height = 25
@@ -1038,15 +1038,15 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
                 gprcs.Sort((a, b) => (int)a.GetProperty("roomNumber").GetValue() - (int)b.GetProperty("roomNumber").GetValue());
                 foreach (Nodes.GPRC gprc in gprcs)
                 {
-                    int num = (int)gprc.GetProperty("roomNumber").GetValue();
-                    if (!roomNumberPathDic.ContainsValue(num))
+                    int roomNumber = (int)gprc.GetProperty("roomNumber").GetValue();
+                    if (!roomNumberPathDic.ContainsValue(roomNumber))
                     {
                         // The label is placed at x + 11 for a one-digit number and x + 7 for two
                         // digits, so both look centred in a 30-unit cell. y + 8 centres it
                         // vertically.
-                        ContentControl resultText = CreateText(num.ToString(), 12, Brushes.Black, num < 10 ? targetRoomPath.Data.Bounds.X + 11 : targetRoomPath.Data.Bounds.X + 7, targetRoomPath.Data.Bounds.Y + 8, 15, 15);
-                        roomNumberPathDic[targetRoomPath] = num;
-                        roomNumberCtrlDic[num] = resultText;
+                        ContentControl resultText = CreateText(roomNumber.ToString(), 12, Brushes.Black, roomNumber < 10 ? targetRoomPath.Data.Bounds.X + 11 : targetRoomPath.Data.Bounds.X + 7, targetRoomPath.Data.Bounds.Y + 8, 15, 15);
+                        roomNumberPathDic[targetRoomPath] = roomNumber;
+                        roomNumberCtrlDic[roomNumber] = resultText;
                         this.mainCanvas.Children.Add(resultText);
                         existIn = true;
                         break;
@@ -1392,24 +1392,24 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
                 var y1 = line.StartPoint.Y;
                 var x2 = line.EndPoint.X;
                 var y2 = line.EndPoint.Y;
-                var value1 = 0.0;
-                var value2 = 0.0;
+                var start = 0.0;
+                var end = 0.0;
 
                 // Lines that are neither horizontal nor vertical keep both values at 0, so they
                 // are not treated as walls.
                 if (x1 == x2)
                 {
-                    value1 = y1;
-                    value2 = y2;
+                    start = y1;
+                    end = y2;
                 }
                 else if (y1 == y2)
                 {
-                    value1 = x1;
-                    value2 = x2;
+                    start = x1;
+                    end = x2;
                 }
 
-                var big = Math.Max(value1, value2);
-                var small = Math.Min(value1, value2);
+                var big = Math.Max(start, end);
+                var small = Math.Min(start, end);
                 return big - small > 5;
             }
 
