@@ -1831,16 +1831,16 @@ namespace Norvivex.Creator.Nodes.Logic
 
             // Panel Objects:
             var paramSets = property.GetRemotePanelObjects();
-            foreach (var obj in paramSets)
+            foreach (var remote in paramSets)
             {
-                var group = obj.SrcPanelObject as Group;
+                var group = remote.SrcPanelObject as Group;
 
                 if (group == null)
                 {
                     continue;
                 }
 
-                switch (obj.LinkType)
+                switch (remote.LinkType)
                 {
                     case LinkType.DISCRETE_HI:
                         // Groups only support discretes through their mute flag. Panel objects
@@ -1894,11 +1894,11 @@ namespace Norvivex.Creator.Nodes.Logic
             var remPanObjs = property.GetRemotePanelObjects();
             foreach (var remPanObj in remPanObjs)
             {
-                var obj = remPanObj.SrcPanelObject;
-                if (obj is ParameterSet)
-                    ((ParameterSet)obj).DoRecall();
-                else if (obj is PanelObjects.Timers.Timer)
-                    ((PanelObjects.Timers.Timer)obj).DoRecall();
+                var panelObject = remPanObj.SrcPanelObject;
+                if (panelObject is ParameterSet)
+                    ((ParameterSet)panelObject).DoRecall();
+                else if (panelObject is PanelObjects.Timers.Timer)
+                    ((PanelObjects.Timers.Timer)panelObject).DoRecall();
             }
         }
 

@@ -276,11 +276,11 @@ namespace Norvivex.Creator.Nodes.Logic
 				string linkTableVal = "";
 
 				int linktableCount = 0;
-				foreach (ICreatorObject obj in srcOwnerObjects)
+				foreach (ICreatorObject srcOwner in srcOwnerObjects)
 				{
-					if (obj is AbstractNode)
+					if (srcOwner is AbstractNode)
 					{
-						RemoteProperty[] logicRemotes = property.GetRemoteProperties(obj);
+						RemoteProperty[] logicRemotes = property.GetRemoteProperties(srcOwner);
 						if (logicRemotes.Length > 0)
 						{
 							foreach (RemoteProperty remote in logicRemotes)
@@ -365,16 +365,16 @@ namespace Norvivex.Creator.Nodes.Logic
 							}
 						}
 					}
-					else if (obj is PanelObject)
+					else if (srcOwner is PanelObject)
 					{
 						RemotePanelObject[] logicRemotes;
 						if (parameterSet != null)
 						{
-							logicRemotes = property.GetRemotePanelObjects(obj as PanelObject);
+							logicRemotes = property.GetRemotePanelObjects(srcOwner as PanelObject);
 						}
 						else
 						{
-							logicRemotes = property.GetRemotePanelObjects(obj as PanelObject);
+							logicRemotes = property.GetRemotePanelObjects(srcOwner as PanelObject);
 						}
 
 						if (logicRemotes.Length > 0)

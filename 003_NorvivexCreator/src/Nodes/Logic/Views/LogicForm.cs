@@ -626,10 +626,10 @@ namespace Norvivex.Creator.Nodes.Logic.Views
                 {
                     foreach (var remote in propOff.GetRemotePanelObjects())
                     {
-                        PanelObject obj = remote.SrcPanelObject;
-                        if (!(obj is ParameterSet))
+                        PanelObject panelObject = remote.SrcPanelObject;
+                        if (!(panelObject is ParameterSet))
                             continue;
-                        offLabel.Text = offLabel.Text + ((ParameterSet)obj).LabelString + "\n";
+                        offLabel.Text = offLabel.Text + ((ParameterSet)panelObject).LabelString + "\n";
                     }
                 }
 

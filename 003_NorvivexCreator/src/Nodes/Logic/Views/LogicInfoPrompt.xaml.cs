@@ -78,15 +78,15 @@ namespace Norvivex.Creator.Nodes.Logic.Views
         {
             if (e.Key == Key.Return)
             {
-                var obj = sender as Xceed.Wpf.Toolkit.IntegerUpDown;
-                if (obj == null)
+                var upDown = sender as Xceed.Wpf.Toolkit.IntegerUpDown;
+                if (upDown == null)
                 {
                     return;
                 }
 
                 // This binding is looked up on TextBox.TextProperty. If no binding is found there,
                 // nothing is updated.
-                var bindingExpression = BindingOperations.GetBindingExpression(obj, TextBox.TextProperty);
+                var bindingExpression = BindingOperations.GetBindingExpression(upDown, TextBox.TextProperty);
                 if (bindingExpression != null)
                 {
                     bindingExpression.UpdateSource();
@@ -100,13 +100,13 @@ namespace Norvivex.Creator.Nodes.Logic.Views
         /// </summary>
         private void UIElement_OnLostFocus(object sender, RoutedEventArgs e)
         {
-            var obj = sender as Xceed.Wpf.Toolkit.IntegerUpDown;
-            if (obj == null)
+            var upDown = sender as Xceed.Wpf.Toolkit.IntegerUpDown;
+            if (upDown == null)
             {
                 return;
             }
 
-            var bindingExpression = BindingOperations.GetBindingExpression(obj, Xceed.Wpf.Toolkit.IntegerUpDown.ValueProperty);
+            var bindingExpression = BindingOperations.GetBindingExpression(upDown, Xceed.Wpf.Toolkit.IntegerUpDown.ValueProperty);
             if (bindingExpression != null)
             {
                 bindingExpression.UpdateSource();
