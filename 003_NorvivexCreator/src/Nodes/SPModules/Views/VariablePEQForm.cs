@@ -103,15 +103,15 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		/// </summary>
 		private void SnapshotSelectedItemChanged(object sender, EventArgs args)
 		{
-			string text = comboBoxSnapshots.SelectedItem as string;
-			if (text == null)
+			string snapshotName = comboBoxSnapshots.SelectedItem as string;
+			if (snapshotName == null)
 			{
 				return;
 			}
 			try
 			{
 				lockedGraphUpdate = true;
-				Node.RecallSnapshot(text);
+				Node.RecallSnapshot(snapshotName);
 			}
 			finally
 			{
@@ -142,31 +142,31 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 		/// </summary>
 		private void SnapshotStoreClick(object sender, EventArgs args)
 		{
-			string text = comboBoxSnapshots.Text;
+			string snapshotName = comboBoxSnapshots.Text;
 			comboBoxSnapshots.BeginUpdate();
-			if (comboBoxSnapshots.Items.Contains(text) || text.Length < 1)
+			if (comboBoxSnapshots.Items.Contains(snapshotName) || snapshotName.Length < 1)
 			{
 				do
 				{
-					text = "Snapshot " + _snapshotNameMaxIndexForDefault++;
+					snapshotName = "Snapshot " + _snapshotNameMaxIndexForDefault++;
 				}
-				while (comboBoxSnapshots.Items.Contains(text));
+				while (comboBoxSnapshots.Items.Contains(snapshotName));
 			}
-			Node.StoreSnapshot(text);
-			comboBoxSnapshots.Items.Add(text);
+			Node.StoreSnapshot(snapshotName);
+			comboBoxSnapshots.Items.Add(snapshotName);
 			comboBoxSnapshots.SelectedIndex = comboBoxSnapshots.Items.Count - 1;
 			comboBoxSnapshots.EndUpdate();
 		}
 
 		private void SnapshotDeleteClick(object sender, EventArgs args)
 		{
-			string text = comboBoxSnapshots.SelectedItem as string;
+			string snapshotName = comboBoxSnapshots.SelectedItem as string;
 			// The "Default Setting" snapshot can never be deleted from here.
-			if (text != null && !(text == "Default Setting"))
+			if (snapshotName != null && !(snapshotName == "Default Setting"))
 			{
-				Node.DeleteSnapshot(text);
+				Node.DeleteSnapshot(snapshotName);
 				comboBoxSnapshots.BeginUpdate();
-				comboBoxSnapshots.Items.Remove(text);
+				comboBoxSnapshots.Items.Remove(snapshotName);
 				comboBoxSnapshots.EndUpdate();
 			}
 		}
@@ -217,12 +217,12 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 					{
 						continue;
 					}
-					string value = childNode.Attributes["name"].Value;
-					if (value.StartsWith("type"))
+					string propertyName = childNode.Attributes["name"].Value;
+					if (propertyName.StartsWith("type"))
 					{
 						int result = 0;
 						// A name that does not parse, such as "typeX", gives 0.
-						int.TryParse(value.Replace("type", ""), out result);
+						int.TryParse(propertyName.Replace("type", ""), out result);
 						fileBandCount = result;
 					}
 				}
