@@ -1368,7 +1368,7 @@ namespace Norvivex.Creator.Nodes.Routes
         /// Takes a route block out of the document when it is present. An exception thrown by the
         /// removal is caught and only logged.
         /// </summary>
-        private void RemoveAudioRoute(AbstractNode obj)
+        private void RemoveAudioRoute(AbstractNode routeNode)
         {
             var comp = this.ownerDSP.CompositeView;
             GraphDoc graphDoc = null;
@@ -1376,11 +1376,11 @@ namespace Norvivex.Creator.Nodes.Routes
             {
                 graphDoc = comp.Document as GraphDoc;
             }
-            if (graphDoc != null && graphDoc.Contains(obj))
+            if (graphDoc != null && graphDoc.Contains(routeNode))
             {
                 try
                 {
-                    graphDoc.Remove(obj);
+                    graphDoc.Remove(routeNode);
                 }
                 catch
                 {

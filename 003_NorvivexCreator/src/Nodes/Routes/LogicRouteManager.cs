@@ -390,9 +390,9 @@ namespace Norvivex.Creator.Nodes.Routes
             }
         }
 
-        static void RemoveLogicRoute(AbstractNode obj)
+        static void RemoveLogicRoute(AbstractNode routeNode)
         {
-            NetworkNode dsp = obj.OwnerDSP;
+            NetworkNode dsp = routeNode.OwnerDSP;
             if (dsp == null)
                 return;
             CompositeView cv = dsp.CompositeView;
@@ -402,11 +402,11 @@ namespace Norvivex.Creator.Nodes.Routes
             GraphDoc gd = cv.Document as GraphDoc;
             if (gd == null)
                 return;
-            if (gd.Contains(obj))
+            if (gd.Contains(routeNode))
             {
                 try // until we figure out why remove below throws an exception and why it thinks that collection was modified
                 {
-                    gd.Remove(obj);
+                    gd.Remove(routeNode);
                 }
                 catch
                 {
