@@ -3285,7 +3285,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     return;
 
 
-                CreatorProperty temp;
+                CreatorProperty otherTxTrigger;
                 controlFeedback.AllowMultiObjectLink = true;
                 var modifiedAction = action as NodeProperty;
 
@@ -3294,7 +3294,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     var wasDeserializing = ProjectFileDeserializer.IsDeserializing;
 
                     var currentActionState = Convert.ToBoolean(modifiedAction.Value);
-                    if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out temp) && !temp.HasRemoteProperty(action.OwnerObject, action.Name))
+                    if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out otherTxTrigger) && !otherTxTrigger.HasRemoteProperty(action.OwnerObject, action.Name))
                     {
                         modifiedAction.SetValue(true);
 
@@ -3302,7 +3302,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         controlFeedback.AddRemoteObject(modifiedAction, LinkType.SNAPSHOT_ON);
                     }
 
-                    if (otherTx.TryGetProperty(PropDigitalOff + indexTxOther, out temp) && !temp.HasRemoteProperty(action.OwnerObject, action.Name))
+                    if (otherTx.TryGetProperty(PropDigitalOff + indexTxOther, out otherTxTrigger) && !otherTxTrigger.HasRemoteProperty(action.OwnerObject, action.Name))
                     {
                         modifiedAction.SetValue(false);
 
@@ -3316,7 +3316,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         modifiedAction.SetValue(currentActionState);
 
                 }
-                else if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out temp) && !temp.HasRemoteProperty(action.OwnerObject, action.Name))
+                else if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out otherTxTrigger) && !otherTxTrigger.HasRemoteProperty(action.OwnerObject, action.Name))
                 {
                     controlFeedback.AddRemoteObject(modifiedAction, LinkType.SNAPSHOT_ON);
                 }
