@@ -145,8 +145,8 @@ namespace Norvivex.Creator.Nodes.Endpoints.Views
 
             // The chooser is modal, so nothing below runs until it closes, and a cancelled or
             // closed dialog stores nothing and leaves Comments untouched.
-            var temp = win.ShowDialog();
-            if (temp is true)
+            var dialogResult = win.ShowDialog();
+            if (dialogResult is true)
             {
                 bool okToStore = true;
                 string originalComments = VM.Comments;
