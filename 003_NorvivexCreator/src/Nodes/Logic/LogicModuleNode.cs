@@ -1831,16 +1831,16 @@ namespace Norvivex.Creator.Nodes.Logic
 
             // Panel Objects:
             var paramSets = property.GetRemotePanelObjects();
-            foreach (var obj in paramSets)
+            foreach (var remote in paramSets)
             {
-                var group = obj.SrcPanelObject as Group;
+                var group = remote.SrcPanelObject as Group;
 
                 if (group == null)
                 {
                     continue;
                 }
 
-                switch (obj.LinkType)
+                switch (remote.LinkType)
                 {
                     case LinkType.DISCRETE_HI:
                         // Groups only support discretes through their mute flag. Panel objects
@@ -1894,11 +1894,11 @@ namespace Norvivex.Creator.Nodes.Logic
             var remPanObjs = property.GetRemotePanelObjects();
             foreach (var remPanObj in remPanObjs)
             {
-                var obj = remPanObj.SrcPanelObject;
-                if (obj is ParameterSet)
-                    ((ParameterSet)obj).DoRecall();
-                else if (obj is PanelObjects.Timers.Timer)
-                    ((PanelObjects.Timers.Timer)obj).DoRecall();
+                var panelObject = remPanObj.SrcPanelObject;
+                if (panelObject is ParameterSet)
+                    ((ParameterSet)panelObject).DoRecall();
+                else if (panelObject is PanelObjects.Timers.Timer)
+                    ((PanelObjects.Timers.Timer)panelObject).DoRecall();
             }
         }
 
@@ -3285,7 +3285,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     return;
 
 
-                CreatorProperty temp;
+                CreatorProperty otherTxTrigger;
                 controlFeedback.AllowMultiObjectLink = true;
                 var modifiedAction = action as NodeProperty;
 
@@ -3294,7 +3294,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     var wasDeserializing = ProjectFileDeserializer.IsDeserializing;
 
                     var currentActionState = Convert.ToBoolean(modifiedAction.Value);
-                    if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out temp) && !temp.HasRemoteProperty(action.OwnerObject, action.Name))
+                    if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out otherTxTrigger) && !otherTxTrigger.HasRemoteProperty(action.OwnerObject, action.Name))
                     {
                         modifiedAction.SetValue(true);
 
@@ -3302,7 +3302,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         controlFeedback.AddRemoteObject(modifiedAction, LinkType.SNAPSHOT_ON);
                     }
 
-                    if (otherTx.TryGetProperty(PropDigitalOff + indexTxOther, out temp) && !temp.HasRemoteProperty(action.OwnerObject, action.Name))
+                    if (otherTx.TryGetProperty(PropDigitalOff + indexTxOther, out otherTxTrigger) && !otherTxTrigger.HasRemoteProperty(action.OwnerObject, action.Name))
                     {
                         modifiedAction.SetValue(false);
 
@@ -3316,7 +3316,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         modifiedAction.SetValue(currentActionState);
 
                 }
-                else if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out temp) && !temp.HasRemoteProperty(action.OwnerObject, action.Name))
+                else if (otherTx.TryGetProperty(PropDigitalOn + indexTxOther, out otherTxTrigger) && !otherTxTrigger.HasRemoteProperty(action.OwnerObject, action.Name))
                 {
                     controlFeedback.AddRemoteObject(modifiedAction, LinkType.SNAPSHOT_ON);
                 }
