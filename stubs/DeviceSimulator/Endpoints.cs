@@ -16,8 +16,8 @@
 //   A TFTP write request (RFC 1350, 256-byte blocks, no options) on the same port, after a
 //   FWUPDATE: the file is taken as Firmware.cs takes files (DIR/<ip>/firmware/<name>) and flashed
 //   (the version in its name, ..._v1.234.bin, becomes the firmware; DIR/<ip>/firmware.txt).
-// type=MSA12X: a beam-steering loudspeaker array of one module, written from Nodes/BMW.7.cs
-// (ParseArrayPresence, ParseVersion), Nodes/Bmw.4.cs (UpdateFirmware, the cleanup's status
+// type=MSA12X: a beam-steering loudspeaker array of one module, written from Nodes/BMW.ResponseParsing.cs
+// (ParseArrayPresence, ParseVersion), Nodes/BMW.FirmwareUpdateAndBeamTextConfig.cs (UpdateFirmware, the cleanup's status
 // messages and WaitForModuleCountAndVersionUpdate) and Net/Firmware/TftpFirmwareUpdater.cs, on the
 // same port:
 //   "ARRAY\r" -> "ACK ARRAY 1\r";  "VERSION <module>\r" -> "ACK VERSION <module> <firmware>\r"
