@@ -1,6 +1,6 @@
 // Stands in for what the devices of a design answer to the designer's Tools commands, read from the
 // designer's client code:
-// - the PSXProxiesStatus request of Nodes/ESP.5.cs (SendPSXProxyListReq, command 0x38 0x00 in
+// - the PSXProxiesStatus request of Nodes/ESP.IONodesAndCards.cs (SendPSXProxyListReq, command 0x38 0x00 in
 //   Net/NetworkUtility.cs, framed as "5600"), whose JSON reply Views/PSXProxiesDialog.cs
 //   (ParsePSXProxyList, PSXProxyStatus.Parse) reads as a ProxyList of DeviceName, IPaddress, Type
 //   and Status entries;
