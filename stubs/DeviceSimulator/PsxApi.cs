@@ -13,7 +13,7 @@
 // - the web socket ws://<address>:80/socket.io that GetPsxDipSwitches reads: one Socket.IO event
 //   ("42" and a JSON array of name and data) whose data holds payload.readings.slows with the
 //   output_process dip_switch of each channel and conf_slow dipsw_2ohm / dip_switch_energy_save.
-// - HTTP POST /upload/update, the firmware file of Nodes/Gonzo.13.cs UploadFwFileForPowerShareX
+// - HTTP POST /upload/update, the firmware file of Nodes/Gonzo.PowerShareX.cs UploadFwFileForPowerShareX
 //   (multipart form data): kept as DIR/<ip>/psx-firmware.bin; the device then reports the version
 //   in the file's name ("<fw string>_v<version>[_build].frm").
 // - UDP port 12345 on the device's address: the DISCOVERYREQ of Scanner.DiscoverPSX and
