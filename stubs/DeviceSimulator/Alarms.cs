@@ -1,19 +1,19 @@
 // Stands in for the alarm side of the amplifiers of a design, written from the designer's client
-// code: the requests of Nodes/NetworkNode.2.cs (SendClearAlarms, SendClearAlarmLog) and
-// Nodes/NetworkNode.3.cs (ReceiveAlarmLog), commands 0x1C 0x00, 0x02 and 0x03 of
+// code: the requests of Nodes/NetworkNode.LevelMonitorAndRequests.cs (SendClearAlarms, SendClearAlarmLog) and
+// Nodes/NetworkNode.RepliesAndFirmware.cs (ReceiveAlarmLog), commands 0x1C 0x00, 0x02 and 0x03 of
 // Net/NetworkUtility.cs (framed as "2800", "2802", "2803"), sent from the amplifier's context
-// menu (Nodes/Gonzo.6.cs, Gonzo.10.cs: Clear Alarms, View Alarm Log) and its alarm log form
+// menu (Nodes/Gonzo.MenuAndOutputs.cs, Gonzo.AlarmsAndForms.cs: Clear Alarms, View Alarm Log) and its alarm log form
 // (Nodes/Devices/Views/AlarmLogForm.cs: Refresh, Erase Log).
 //
 // The amplifier keeps its state in DIR/<ip>/: alarms.txt holds the alarms that are active (one
 // "FAULT:..." text a line) and alarmlog.txt its alarm log, one entry a line in the form the
-// designer reads ("HH:mm:ss,MM/dd/yyA:FAULT:text", Gonzo.10.cs).
+// designer reads ("HH:mm:ss,MM/dd/yyA:FAULT:text", Gonzo.AlarmsAndForms.cs).
 // - "2800" clears the active alarms: each gets a "CLEAR:" entry in the log; no reply.
 // - "2802" erases the log; no reply.
 // - "2803" is answered with the log; a PowerShare-X amplifier is asked for a count ("0042") and
 //   sends that many of the newest entries (0: all).
 // The load test of an output, from the amplifier's load monitor (Nodes/Devices/Views/
-// LoadMonitorForm.cs: Sweep) through Nodes/NetworkNode.3.cs (SendStopGroupChanges,
+// LoadMonitorForm.cs: Sweep) through Nodes/NetworkNode.RepliesAndFirmware.cs (SendStopGroupChanges,
 // RequestLoadTest, RetrieveLoadTestData, CancelLoadTest, SendRestartGroupChanges), commands 0x20
 // 0x01 to 0x09 ("3201" to "3209"): DIR/<ip>/loads.txt holds the load on each output (a line an
 // output, from output 1), which the test measures.

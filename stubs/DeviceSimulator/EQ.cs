@@ -1,7 +1,7 @@
 // Stands in for the speaker EQ preset side of the devices of Program.cs, written from the designer's
 // EQ update code: Forms/EQUpdateForm.cs and General/IDEForm.13.cs (UploadEQPresetFile), which send
 // the Speakers element of the designer's Speakers.xml with SendEQPresetFileReq of
-// Nodes/NetworkNode.2.cs (command 0x17 0x00, framed as "2300", the file's length as parameters and
+// Nodes/NetworkNode.LevelMonitorAndRequests.cs (command 0x17 0x00, framed as "2300", the file's length as parameters and
 // the file's bytes after the request), and the EQ_PRESET_VERSION field of the compatibility reply
 // that Net/ESPCompatibilityInfo.cs reads back when the form scans.
 // - The received file is kept as DIR/<ip>/speakers.xml; its root's version attribute is the version

@@ -11,8 +11,8 @@
 //   device then reports the version of the file's name (..._v1.234.bin) as its firmware, or
 //   "FWUPDATE <name> FAILED: ..." when no such file came. DIR/<ip>/firmware.txt holds the firmware
 //   version and the file flashed.
-//   The firmware image of Nodes/NetworkNode.3.cs (SendFWChunk, SendFWChecksum, SendFWProcess,
-//   SendProcessDoneMsg), as ESP.LegacyUpdate.cs and Gonzo.13.cs send it: "W<address:8 hex><data
+//   The firmware image of Nodes/NetworkNode.RepliesAndFirmware.cs (SendFWChunk, SendFWChecksum, SendFWProcess,
+//   SendProcessDoneMsg), as ESP.LegacyUpdate.cs and Gonzo.PowerShareX.cs send it: "W<address:8 hex><data
 //   hex><sum:2 hex>" lines (no answer), "C<byte sum:8 hex>" answered "COK" or "CNG", "P<start:8>
 //   <flash address:8><length:8><sum:2>" answered "POK" when the lines since the last P hold exactly
 //   that block from start (it is written as DIR/<ip>/firmware/<flash address>.bin) or "FAIL", and
@@ -216,7 +216,7 @@ namespace DeviceSimulator
 					return same ? "COK" : "CNG";
 				}
 				// P: the lines' first address, the flash address, the length; an amplifier's sum
-				// (Nodes/Gonzo.13.cs) takes in the letter too, as if it followed STX.
+				// (Nodes/Gonzo.PowerShareX.cs) takes in the letter too, as if it followed STX.
 				if (line.StartsWith("P") && line.Length == 27 && (LineSumMatches(line) || LineSumMatches(STX + line)))
 				{
 					long start = Convert.ToInt64(line.Substring(1, 8), 16);

@@ -3,7 +3,7 @@
 // Net/TCP/TcpCommunicator.cs (ConnectIndirect, SendIndirectMessage: STX parameters ETX on the
 // device's indirect port, replies read as plain text by Net/DeviceCommunicationListenerThread.cs)
 // and the requests of Nodes/FlexibleNetworkTypeNode.cs (SendIPAddressCore, SendGatewayMask,
-// SendGatewayAddress, SendRebootMsg) and Nodes/NetworkNode.3.cs (CorruptedFW).
+// SendGatewayAddress, SendRebootMsg) and Nodes/NetworkNode.RepliesAndFirmware.cs (CorruptedFW).
 //
 // - TCP port 9009 on the device's address: "V" is answered with the firmware version; "n" and
 //   the new address as hex octets ("n7F000509" for 127.0.5.9; "N" MAC hex address in advanced
