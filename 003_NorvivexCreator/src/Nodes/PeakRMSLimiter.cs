@@ -77,36 +77,36 @@ namespace Norvivex.Creator.Nodes
 		/// </summary>
 		public override string SerializeNetList (CreatorPropertyCollection properties)
 		{
-			string str1 = GetNetListKey ();
-			string str2 = GetNetListNodeName();
+			string key = GetNetListKey ();
+			string value = GetNetListNodeName();
 
 			// {channelCount}
 			if (this.TypeNumber == 0) {
 				// TypeNumber 0 writes mono and 1 writes stereo; any other value writes no channel
 				// tag at all.
-				str2 += "{M}";
+				value += "{M}";
 			} else if (this.TypeNumber == 1) {
-				str2 += "{S}";
+				value += "{S}";
 			}
 
-			str2 += ":{";
+			value += ":{";
 
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties, PROP_DETECTOR_TYPE)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_PEAK_THRESHOLD)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties, PROP_RATIO)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_PEAK_ATTACK)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_PEAK_RELEASE)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties, PROP_BYPASS)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_RMS_THRESHOLD)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_RMS_ATTACK)) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_RMS_RELEASE)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties, PROP_DETECTOR_TYPE)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_PEAK_THRESHOLD)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties, PROP_RATIO)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_PEAK_ATTACK)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_PEAK_RELEASE)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties, PROP_BYPASS)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_RMS_THRESHOLD)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_RMS_ATTACK)) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_RMS_RELEASE)) + ",";
 
 			// Soft clipper is last, so it has no trailing comma.
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_SOFT_CLIPPER));
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, PROP_SOFT_CLIPPER));
 
-			str2 += "}";
+			value += "}";
 
-			return str1 + "=" + str2;
+			return key + "=" + value;
 		}
 
 		/// <summary>

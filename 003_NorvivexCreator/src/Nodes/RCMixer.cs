@@ -663,27 +663,27 @@ namespace Norvivex.Creator.Nodes
 		/// </summary>
 		public override string SerializeNetList (CreatorPropertyCollection properties)
 		{
-			string str1 = GetNetListKey ();
-			string str2 = GetNetListNodeName ();
+			string key = GetNetListKey ();
+			string value = GetNetListNodeName ();
 
 
-			str2 += "{" + this.OutputCount + "}";
+			value += "{" + this.OutputCount + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (1, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (1, properties) + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (2, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (2, properties) + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (3, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (3, properties) + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (4, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (4, properties) + "}";
 
-			str2 += ":{";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine1_2")) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine2_3")) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine3_4"));
-			str2 += "}";
+			value += ":{";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine1_2")) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine2_3")) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine3_4"));
+			value += "}";
 
-			return str1 + "=" + str2;
+			return key + "=" + value;
 		}
 
 		/// <summary>
@@ -772,14 +772,14 @@ namespace Norvivex.Creator.Nodes
 			
 		private string SerializeNetListForRoom(int roomNumber, CreatorPropertyCollection properties)
 		{
-			string str1 = "";
+			string roomValues = "";
 
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_INPUT + roomNumber)) + ",";
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_SELECT + roomNumber)) + ",";
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_INPUT + roomNumber)) + ",";
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_SELECT + roomNumber));
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_INPUT + roomNumber)) + ",";
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_SELECT + roomNumber)) + ",";
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_INPUT + roomNumber)) + ",";
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_SELECT + roomNumber));
 
-			return str1;
+			return roomValues;
 		}
 
 		private void DeserializeNetListForRoom(int roomNumber, CreatorPropertyCollection properties, string propValuesNetList)
