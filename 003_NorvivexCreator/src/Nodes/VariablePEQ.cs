@@ -222,8 +222,8 @@ namespace Norvivex.Creator.Nodes
             if (Regex.IsMatch(args.Property.Name, @"^QBW[0-9]+$"))
             {
                 // Strips the "QBW" prefix to get the 1-based band number, e.g. "QBW12" gives 12.
-                int num = int.Parse(args.Property.Name.Replace(PROP_QBW, ""));
-                CreatorProperty peqBwProperty = GetProperty(PROP_BW + num);
+                int band = int.Parse(args.Property.Name.Replace(PROP_QBW, ""));
+                CreatorProperty peqBwProperty = GetProperty(PROP_BW + band);
                 var newVal = ParametricEQ.QToBW((double)args.Property.GetValue());
 
                 try
@@ -243,14 +243,14 @@ namespace Norvivex.Creator.Nodes
             {
                 // Replace removes every "BW", so "BW3" gives 3; the QBW pattern is tested first,
                 // so a "QBW" name never reaches this branch.
-                int num = int.Parse(args.Property.Name.Replace(PROP_BW, ""));
-                CreatorProperty peqBwProperty = GetProperty(PROP_QBW + num);
+                int band = int.Parse(args.Property.Name.Replace(PROP_BW, ""));
+                CreatorProperty peqQbwProperty = GetProperty(PROP_QBW + band);
                 var newVal = ParametricEQ.BWToQ((double)args.Property.GetValue());
                 try
                 {
                     fromBwChange = true;
                     if (!fromQwChange)
-                        peqBwProperty.SetValue(newVal);
+                        peqQbwProperty.SetValue(newVal);
                 }
                 finally
                 {
@@ -721,13 +721,13 @@ namespace Norvivex.Creator.Nodes
             var list = new List<string>(snapshotMap.Keys);
             foreach (var snap in list)
             {
-                int num;
+                int snapshotNumber;
                 // Only names of the form "Snapshot N" count; custom names are ignored, and with no
                 // numbered snapshots the result is 1.
-                if (int.TryParse(snap.Replace("Snapshot ", ""), out num))
+                if (int.TryParse(snap.Replace("Snapshot ", ""), out snapshotNumber))
                 {
-                    if (num > highestNum)
-                        highestNum = num;
+                    if (snapshotNumber > highestNum)
+                        highestNum = snapshotNumber;
                 }
             }
             return highestNum + 1;
