@@ -877,9 +877,9 @@ namespace Norvivex.Creator.Nodes
 
     public Tuple<AudioRouteTx, DanteTx> FindDanteForPeerTxes(AudioRouteRx rx)
     {
-      foreach (var obj in rx.GetPeerTxes())
+      foreach (var peerTx in rx.GetPeerTxes())
       {
-        var links = obj
+        var links = peerTx
                       .GetRightPorts()
                       .SelectMany(port => port
                                           .Links
@@ -898,7 +898,7 @@ namespace Norvivex.Creator.Nodes
 
             if (darTx != null)
             {
-              return new Tuple<AudioRouteTx, DanteTx>(obj, darTx);
+              return new Tuple<AudioRouteTx, DanteTx>(peerTx, darTx);
             }
           }
         }
@@ -3015,16 +3015,16 @@ namespace Norvivex.Creator.Nodes
 
       foreach (var pair in storedRightLinks)
       {
-        int num = 0;
+        int portIndex = 0;
         foreach (var target in this.RightPorts)
         {
-          foreach (GraphLink value in storedRightLinks[num])
+          foreach (GraphLink link in storedRightLinks[portIndex])
           {
-            value.FromNodePort = target;
-            value.FromAbstractNode.View.GraphDoc.LinksLayer.Add(value);
+            link.FromNodePort = target;
+            link.FromAbstractNode.View.GraphDoc.LinksLayer.Add(link);
           }
 
-          num++;
+          portIndex++;
         }
       }
     }
