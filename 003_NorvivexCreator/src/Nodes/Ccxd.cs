@@ -1501,7 +1501,7 @@ namespace Norvivex.Creator.Nodes
             if( remoteProperty != null && remoteProperty.OwnerNode is SSelector )
             {
                 SSelector ssel = remoteProperty.OwnerNode as SSelector;
-                int num = 0;
+                int selectorInputCount = 0;
 
                 if( remoteProperty.Name == PROP_SELECTOR )
                 {
@@ -1516,11 +1516,11 @@ namespace Norvivex.Creator.Nodes
                     if( createSelector != null )
                     {
                         createSelector.ReadOnly = false;
-                        num = this.TypeNumber == 1 ? 2 : 4;
-                        createSelector.LimitProperty.SetMaxValue(num);
+                        selectorInputCount = this.TypeNumber == 1 ? 2 : 4;
+                        createSelector.LimitProperty.SetMaxValue(selectorInputCount);
                     }
                     int j = 0;
-                    for( int i = 0;i < num;i++ )
+                    for( int i = 0;i < selectorInputCount;i++ )
                     {
                         var dummy = ssel["inLchName" + (i + 1)];
                         if( (this.TypeNumber == 2 && ssel.ChannelCount == 2 && i >= ssel.ChannelCount)
