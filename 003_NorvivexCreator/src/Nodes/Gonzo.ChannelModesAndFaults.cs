@@ -478,10 +478,10 @@ namespace Norvivex.Creator.Nodes {
             flags[(int)OutputConfigType.Bridged_100V] = true;
             // "Bridged_Parallel" always available at the left-most channel
             int secondOddEvenTest = (channelIndex - 1) / 4 * 4 + 1;
-            bool flag2 = (secondOddEvenTest == channelIndex);
-            flags[(int)OutputConfigType.Bridged_Parallel] = flag2;
-            flags[(int)OutputConfigType.Bridged_Parallel_70V] = flag2;
-            flags[(int)OutputConfigType.Bridged_Parallel_100V] = flag2;
+            bool isLeftmostChannel = (secondOddEvenTest == channelIndex);
+            flags[(int)OutputConfigType.Bridged_Parallel] = isLeftmostChannel;
+            flags[(int)OutputConfigType.Bridged_Parallel_70V] = isLeftmostChannel;
+            flags[(int)OutputConfigType.Bridged_Parallel_100V] = isLeftmostChannel;
             // we don't want to include the current config mode in our returned flags
             if (!inclusive) {
                 flags[(int)selectedOCType] = false;

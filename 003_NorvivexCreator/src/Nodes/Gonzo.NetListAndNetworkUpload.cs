@@ -505,53 +505,52 @@ namespace Norvivex.Creator.Nodes
                         break;
                     }
 
-                    IOCardType iOCardType = (IOCardType)this[PROP_IOSLOT + i];
-                    if (iOCardType != IOCardType.NOCARD)
+                    IOCardType cardType = (IOCardType)this[PROP_IOSLOT + i];
+                    if (cardType != IOCardType.NOCARD)
                     {
                         // One entry covers the IO nodes of slot indices i-1 and i, each sorted by
                         // pin.
-                        List<IONode> list = new List<IONode>(GetIONodes(i - 1));
-                        list.Sort(Comparators.IONodePinIndex);
-                        List<IONode> list2 = new List<IONode>(GetIONodes(i));
-                        list2.Sort(Comparators.IONodePinIndex);
-                        list.AddRange(list2);
-                        StringBuilder stringBuilder = new StringBuilder();
-                        stringBuilder.Append(SlotKey + i);
+                        List<IONode> ioNodes = new List<IONode>(GetIONodes(i - 1));
+                        ioNodes.Sort(Comparators.IONodePinIndex);
+                        List<IONode> nextSlotNodes = new List<IONode>(GetIONodes(i));
+                        nextSlotNodes.Sort(Comparators.IONodePinIndex);
+                        ioNodes.AddRange(nextSlotNodes);
+                        StringBuilder keyBuilder = new StringBuilder();
+                        keyBuilder.Append(SlotKey + i);
                         // Gives the list of escaped, quoted labels, for example Slot1{"A","B"}.
                         // Line breaks are removed first so each entry stays on one line.
-                        stringBuilder.Append("{");
-                        for (int j = 0; j < list.Count; j++)
+                        keyBuilder.Append("{");
+                        for (int j = 0; j < ioNodes.Count; j++)
                         {
-                            string text = list[j].LabelString;
+                            string text = ioNodes[j].LabelString;
                             text = text.Replace("\r\n", "");
                             text = StringUtil.EscapeDoubleQuote(text, escape: true);
                             if (j > 0)
                             {
-                                stringBuilder.Append(",");
+                                keyBuilder.Append(",");
                             }
-                            stringBuilder.Append("\"" + text + "\"");
+                            keyBuilder.Append("\"" + text + "\"");
                         }
-                        stringBuilder.Append("}");
-                        int num = i;
+                        keyBuilder.Append("}");
                         // The entry id is zero-padded to four digits, for example (0001).
-                        stringBuilder.Append("(" + num.ToString("0000") + ")");
-                        StringBuilder stringBuilder2 = new StringBuilder();
-                        stringBuilder2.Append(ExpansionCardFactory.SerializeIOCardTypeForModule(iOCardType));
+                        keyBuilder.Append("(" + i.ToString("0000") + ")");
+                        StringBuilder valueBuilder = new StringBuilder();
+                        valueBuilder.Append(ExpansionCardFactory.SerializeIOCardTypeForModule(cardType));
 
                         // On PS-X, slot 3 also carries the node count, for example {3,8}. All
                         // other slots carry only the slot number.
                         if (IsPowerShareX && i == 3)
                         {
-                            stringBuilder2.Append("{" + i + "," + list.Count + "}");
+                            valueBuilder.Append("{" + i + "," + ioNodes.Count + "}");
                         }
                         else
                         {
-                            stringBuilder2.Append("{" + i + "}");
+                            valueBuilder.Append("{" + i + "}");
                         }
 
-                        foreach (IONode item in list)
+                        foreach (IONode item in ioNodes)
                         {
-                            stringBuilder2.Append(":{" + item.SerializeNetList(item.Properties) + "}");
+                            valueBuilder.Append(":{" + item.SerializeNetList(item.Properties) + "}");
                         }
                         // A newline goes between entries only, so there is none before the first
                         // or after the last.
@@ -559,7 +558,7 @@ namespace Norvivex.Creator.Nodes
                         {
                             sw.Write(sw.NewLine);
                         }
-                        sw.Write(stringBuilder + "=" + stringBuilder2 + ";");
+                        sw.Write(keyBuilder + "=" + valueBuilder + ";");
                         // Together with the loop's own increment, this moves past the next slot,
                         // whose nodes are already in this entry.
                         i++;

@@ -574,17 +574,17 @@ namespace Norvivex.Creator.Nodes
                                 msg[j++] = (byte)c;
                             }
 
-                            int num = len - index;
-                            if (2037 < num)
+                            int chunkLength = len - index;
+                            if (2037 < chunkLength)
                             {
-                                num = 2037;
+                                chunkLength = 2037;
                             }
 
-                            fs.Read(buf, 0, num);
+                            fs.Read(buf, 0, chunkLength);
 
                             if (addCheckSum)
                             {
-                                for (int i1 = 0; i1 < num; i1++)
+                                for (int i1 = 0; i1 < chunkLength; i1++)
                                 {
                                     checkSum += buf[i1];
                                     // The sum is kept to 32 bits so "{0:X8}" always prints exactly
@@ -593,7 +593,7 @@ namespace Norvivex.Creator.Nodes
                                 }
                             }
 
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < chunkLength; i++)
                             {
                                 string s2 = string.Format("{0:X2}", buf[i]);
                                 msg[j++] = (byte)s2[0];
@@ -625,7 +625,7 @@ namespace Norvivex.Creator.Nodes
                             // Short pause after each chunk to let the device keep up.
                             IDEForm.Instance.WaitMsecs(5); // milliseconds delay to allow the arm9 to catchup
 
-                            index += num;
+                            index += chunkLength;
 
 
                             // Sending covers the first half of the bar and the processing step

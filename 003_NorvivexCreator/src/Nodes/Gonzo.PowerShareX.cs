@@ -350,9 +350,9 @@ namespace Norvivex.Creator.Nodes
 
                             for (int j = 0; j < sizeLeft; j++)
                             {
-                                string str1 = string.Format("{0:X2}", data[j]);
-                                composedData[idx++] = (byte)str1[0];
-                                composedData[idx++] = (byte)str1[1];
+                                string byteHex = string.Format("{0:X2}", data[j]);
+                                composedData[idx++] = (byte)byteHex[0];
+                                composedData[idx++] = (byte)byteHex[1];
                             }
                             int cc = 0;
 
@@ -365,9 +365,9 @@ namespace Norvivex.Creator.Nodes
                                 cc = (cc & 0xff) ^ (cc >> 8);
                             }
 
-                            string str2 = string.Format("{0:X2}", cc);
-                            composedData[idx++] = (byte)str2[0];
-                            composedData[idx++] = (byte)str2[1];
+                            string checksumHex = string.Format("{0:X2}", cc);
+                            composedData[idx++] = (byte)checksumHex[0];
+                            composedData[idx++] = (byte)checksumHex[1];
 
 
                             string str = Encoding.ASCII.GetString(composedData, 0, idx);
