@@ -54,7 +54,7 @@ namespace Norvivex.Creator.Nodes
                 int inCounter = int.Parse(nameTokens[0]);
                 int outCounter = int.Parse(nameTokens[1]);
 
-                bool flag = true;
+                bool writeToNetList = true;
                 // Only RC mics inputs are written for the first output
                 if (outCounter == 0)
                 {
@@ -64,12 +64,12 @@ namespace Norvivex.Creator.Nodes
                     if (inCounter > 0 && property.NetListIndex1 != null && int.Parse(property.NetListIndex1).Equals(5))
                     {
                         var crrInputInfo = GetCrrMatrixInputInfo(inCounter - 1);
-                        if (crrInputInfo != null) flag = crrInputInfo.PortType.Equals(CrrPortType.RCMicsIn) || crrInputInfo.PortType.Equals(CrrPortType.RCPreMicsIn) || crrInputInfo.PortType.Equals(CrrPortType.RCNonMicsIn);
+                        if (crrInputInfo != null) writeToNetList = crrInputInfo.PortType.Equals(CrrPortType.RCMicsIn) || crrInputInfo.PortType.Equals(CrrPortType.RCPreMicsIn) || crrInputInfo.PortType.Equals(CrrPortType.RCNonMicsIn);
                     }
-                    else flag = false;
+                    else writeToNetList = false;
                 }
 
-                if (flag)
+                if (writeToNetList)
                 {
                     netListTxt += ">";
                     netListTxt += $"({inCounter},{outCounter})";

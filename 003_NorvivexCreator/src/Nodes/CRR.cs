@@ -329,15 +329,15 @@ namespace Norvivex.Creator.Nodes
 			foreach (String item in items)
 			{
 				List<Int32> nums = new List<int>();
-				foreach (int item2 in item.Split(',').Select(int.Parse).ToArray())
+				foreach (int roomNumber in item.Split(',').Select(int.Parse).ToArray())
 				{
-					int num;
-					if (renumberPeers.ContainsKey(item2))
-						num = renumberPeers[item2];
+					int newRoomNumber;
+					if (renumberPeers.ContainsKey(roomNumber))
+						newRoomNumber = renumberPeers[roomNumber];
 					else
-						num = item2;
+						newRoomNumber = roomNumber;
 
-					nums.Add(num);
+					nums.Add(newRoomNumber);
 				}
 				nums.Sort();
 
