@@ -83,9 +83,9 @@ namespace Norvivex.Creator.Nodes
             int portIndex = GetPinFromPortIndex(streamNumber - 1) + 1;
 
             // Ports are grouped four to a card pin. For example, port 6 gives pin (6-1)/4 = 1 and
-            // iOIndex 6-4 = 2, while port 4 gives pin 0 and iOIndex 4, so iOIndex runs 1..4.
+            // ioIndex 6-4 = 2, while port 4 gives pin 0 and ioIndex 4, so ioIndex runs 1..4.
             int pin = (portIndex - 1) / 4;
-            int iOIndex = portIndex - (pin * 4);
+            int ioIndex = portIndex - (pin * 4);
 
             string serialized = string.Empty;
             int slotOffset = 0;
@@ -115,9 +115,9 @@ namespace Norvivex.Creator.Nodes
             }
             if (serializeProperty)
             {
-                // Written as SLOT<n>><io>><index2>; for example, slot offset 1, pin 0, iOIndex 2
+                // Written as SLOT<n>><io>><index2>; for example, slot offset 1, pin 0, ioIndex 2
                 // gives "SLOT2>2>" followed by NetListIndex2.
-                serialized = "SLOT" + ((slotOffset + pin + 1) + ">" + iOIndex + ">" + property.NetListIndex2);
+                serialized = "SLOT" + ((slotOffset + pin + 1) + ">" + ioIndex + ">" + property.NetListIndex2);
             }
             if (val != null)
             {
