@@ -3523,9 +3523,9 @@ namespace Norvivex.Creator.Nodes
             // "Ch."-prefixed number.
             string[] words = designatedProp.Split(';');
             string nodeId = GetNodeId(words[0], words[1]);
-            string num = words[2].Replace(CH, "");
+            string channelNumber = words[2].Replace(CH, "");
 
-            return nodeId + "_" + num;
+            return nodeId + "_" + channelNumber;
         }
 
         private string GetNodeId(string devname, string label)
@@ -3815,9 +3815,9 @@ namespace Norvivex.Creator.Nodes
             // longer in the project will throw here.
             string[] words = designatedProp.Split('_');
             var node = IDEForm.Instance.FindNodeFromID(words[0]);
-            var num = words[1];
+            var channelNumber = words[1];
 
-            return node.OwnerDSP.LabelString + ";" + node.LabelString + ";" + CH + num;
+            return node.OwnerDSP.LabelString + ";" + node.LabelString + ";" + CH + channelNumber;
         }
         #endregion
     }

@@ -1805,8 +1805,8 @@ namespace Norvivex.Creator.Nodes
                 // first with alternateBool false (O / HI) and then true (F / LO).
                 if (Regex.IsMatch(property.Name, "^digitalON[0-9]+$"))
                 {
-                    int num = int.Parse(property.Name.Replace(DeviceEndpoint.PropDigitalOn, ""));
-                    if (TryGetProperty(DeviceEndpoint.PropTriggerState + num, out var ui))
+                    int digitalNumber = int.Parse(property.Name.Replace(DeviceEndpoint.PropDigitalOn, ""));
+                    if (TryGetProperty(DeviceEndpoint.PropTriggerState + digitalNumber, out var ui))
                     {
                         string val = "\"" + GetNetListID() + ">" + ui.NetListIndex1 + ">" + ui.NetListIndex2 + ">" +
                             ui.NetListIndex3 + "=O\"";
@@ -1818,8 +1818,8 @@ namespace Norvivex.Creator.Nodes
                 }
                 else if (Regex.IsMatch(property.Name, "^digitalOFF[0-9]+$"))
                 {
-                    int num = int.Parse(property.Name.Replace(DeviceEndpoint.PropDigitalOff, ""));
-                    if (TryGetProperty(DeviceEndpoint.PropTriggerState + num, out var ui))
+                    int digitalNumber = int.Parse(property.Name.Replace(DeviceEndpoint.PropDigitalOff, ""));
+                    if (TryGetProperty(DeviceEndpoint.PropTriggerState + digitalNumber, out var ui))
                     {
                         string val = "\"" + GetNetListID() + ">" + ui.NetListIndex1 + ">" + ui.NetListIndex2 + ">" +
                             ui.NetListIndex3 + "=F\"";
@@ -1860,10 +1860,10 @@ namespace Norvivex.Creator.Nodes
                         return;
                     }
 
-                    int num = int.Parse(property.Name.Replace(DeviceEndpoint.PropDigital, string.Empty));
+                    int digitalNumber = int.Parse(property.Name.Replace(DeviceEndpoint.PropDigital, string.Empty));
                     bool lo = alternateBool;
                     string val = string.Empty;
-                    if (TryGetProperty(DeviceEndpoint.PropTriggerState + num, out var ui))
+                    if (TryGetProperty(DeviceEndpoint.PropTriggerState + digitalNumber, out var ui))
                     {
                         val = "\"" + GetNetListID() + ">" + ui.NetListIndex1 + ">" + ui.NetListIndex2 + ">" +
                             ui.NetListIndex3 + "=" + (lo ? "F" : "O") + "\"";
