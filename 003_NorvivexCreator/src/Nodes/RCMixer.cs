@@ -106,10 +106,10 @@ namespace Norvivex.Creator.Nodes
 				// 当 选择全部4个房间功能 都取消时，阻止用户设置相应的属性
 				int index = int.Parse (args.Property.Name.Replace (PROP_LOCAL_SELECT, ""));
 
-				bool b1 = (bool)this ["selectLocal1"];
-				bool b2 = (bool)this ["selectLocal2"];
-				bool b3 = (bool)this ["selectLocal3"];
-				bool b4 = (bool)this ["selectLocal4"];
+				bool selectLocal1 = (bool)this ["selectLocal1"];
+				bool selectLocal2 = (bool)this ["selectLocal2"];
+				bool selectLocal3 = (bool)this ["selectLocal3"];
+				bool selectLocal4 = (bool)this ["selectLocal4"];
 
 				bool c1 = (bool)this ["combine1_2"];
 				bool c2 = (bool)this ["combine2_3"];
@@ -121,19 +121,19 @@ namespace Norvivex.Creator.Nodes
 				switch (index) {
 				case 1:
 					if (c1 && c2 && c3) {
-						if (! b2 && ! b3 && ! b4) {
+						if (! selectLocal2 && ! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
 					} else if (c1 && c2 && !c3) {
-						if (! b2 && ! b3) {
+						if (! selectLocal2 && ! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else if (c1 && !c2 && !c3) {
-						if (! b2) {
+						if (! selectLocal2) {
 							args.Cancel = true;
 						}
 					} else if (c1 && !c2 && c3) {
-						if (! b2) {
+						if (! selectLocal2) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && !c2 && !c3) {
@@ -151,29 +151,29 @@ namespace Norvivex.Creator.Nodes
 
 				case 2:
 					if (c1 && c2 && c3) {
-						if (! b1 && ! b3 && ! b4) {
+						if (! selectLocal1 && ! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
 					} else if (c1 && c2 && !c3) {
-						if (! b1 && ! b3) {
+						if (! selectLocal1 && ! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else if (c1 && !c2 && !c3) {
-						if (! b1) {
+						if (! selectLocal1) {
 							args.Cancel = true;
 						}
 					} else if (c1 && !c2 && c3) {
-						if (! b1) {
+						if (! selectLocal1) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && !c2 && !c3) {
 						args.Cancel = true;
 					} else if (!c1 && c2 && c3) {
-						if (! b3 && ! b4) {
+						if (! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && c2 && !c3) {
-						if (! b3) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else {
@@ -183,31 +183,31 @@ namespace Norvivex.Creator.Nodes
 
 				case 3:
 					if (c1 && c2 && c3) {
-						if (! b1 && ! b2 && ! b4) {
+						if (! selectLocal1 && ! selectLocal2 && ! selectLocal4) {
 							args.Cancel = true;
 						}
 					} else if (c1 && c2 && !c3) {
-						if (! b1 && ! b2) {
+						if (! selectLocal1 && ! selectLocal2) {
 							args.Cancel = true;
 						}
 					} else if (c1 && !c2 && !c3) {
 						args.Cancel = true;
 					} else if (c1 && !c2 && c3) {
-						if (! b4) {
+						if (! selectLocal4) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && !c2 && !c3) {
 						args.Cancel = true;
 					} else if (!c1 && c2 && c3) {
-						if (! b2 && ! b4) {
+						if (! selectLocal2 && ! selectLocal4) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && c2 && !c3) {
-						if (! b2) {
+						if (! selectLocal2) {
 							args.Cancel = true;
 						}
 					} else {
-						if (! b4) {
+						if (! selectLocal4) {
 							args.Cancel = true;
 						}
 					}
@@ -215,7 +215,7 @@ namespace Norvivex.Creator.Nodes
 
 				case 4:
 					if (c1 && c2 && c3) {
-						if (! b1 && ! b2 && ! b3) {
+						if (! selectLocal1 && ! selectLocal2 && ! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else if (c1 && c2 && !c3) {
@@ -223,19 +223,19 @@ namespace Norvivex.Creator.Nodes
 					} else if (c1 && !c2 && !c3) {
 						args.Cancel = true;
 					} else if (c1 && !c2 && c3) {
-						if (! b3) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && !c2 && !c3) {
 						args.Cancel = true;
 					} else if (!c1 && c2 && c3) {
-						if (! b3) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else if (!c1 && c2 && !c3) {
 						args.Cancel = true;
 					} else {
-						if (! b3) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
 					}
@@ -432,10 +432,10 @@ namespace Norvivex.Creator.Nodes
 
 			int index = int.Parse (propName.Replace (PROP_LOCAL_SELECT, ""));
 
-			bool b1 = (bool)this ["selectLocal1"];
-			bool b2 = (bool)this ["selectLocal2"];
-			bool b3 = (bool)this ["selectLocal3"];
-			bool b4 = (bool)this ["selectLocal4"];
+			bool selectLocal1 = (bool)this ["selectLocal1"];
+			bool selectLocal2 = (bool)this ["selectLocal2"];
+			bool selectLocal3 = (bool)this ["selectLocal3"];
+			bool selectLocal4 = (bool)this ["selectLocal4"];
 
 			bool c1 = (bool)this ["combine1_2"];
 			bool c2 = (bool)this ["combine2_3"];
@@ -444,188 +444,188 @@ namespace Norvivex.Creator.Nodes
 			switch (index) {
 			case 1:
 				if (c1 && c2 && c3) {
-					b1 = true;
-					b2 = false;
-					b3 = false;
-					b4 = false;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = false;
 				} else if (c1 && c2 && !c3) {
-					b1 = true;
-					b2 = false;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = false;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && c3) {
 					// Room 3 or 4 must stay on; when both are off, room 3 is switched on.
-					b1 = true;
-					b2 = false;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
 				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					if (! b2 && ! b3 && ! b4) {
-						b2 = true;
+					selectLocal1 = true;
+					if (! selectLocal2 && ! selectLocal3 && ! selectLocal4) {
+						selectLocal2 = true;
 					}
 				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b4 = true;
-					if (! b2 && ! b3) {
-						b2 = true;
+					selectLocal1 = true;
+					selectLocal4 = true;
+					if (! selectLocal2 && ! selectLocal3) {
+						selectLocal2 = true;
 					}
 				} else {
-					b1 = true;
-					b2 = true;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
 				}
 				break;
 
 			case 2:
 				if (c1 && c2 && c3) {
-					b1 = false;
-					b2 = true;
-					b3 = false;
-					b4 = false;
+					selectLocal1 = false;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = false;
 				} else if (c1 && c2 && !c3) {
-					b1 = false;
-					b2 = true;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = false;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && !c3) {
-					b1 = false;
-					b2 = true;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = false;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && c3) {
-					b1 = false;
-					b2 = true;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = false;
+					selectLocal2 = true;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
 				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					b2 = true;
-					b3 = false;
-					b4 = false;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = false;
 				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else {
-					b1 = true;
-					b2 = true;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
 				}
 				break;
 
 			case 3:
 				if (c1 && c2 && c3) {
-					b1 = false;
-					b2 = false;
-					b3 = true;
-					b4 = false;
+					selectLocal1 = false;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = false;
 				} else if (c1 && c2 && !c3) {
-					b1 = false;
-					b2 = false;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = false;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && !c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = true;
-					b4 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = true;
-					b4 = false;
+					selectLocal3 = true;
+					selectLocal4 = false;
 				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					b2 = false;
-					b3 = true;
-					b4 = false;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = false;
 				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b2 = false;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = false;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = false;
 				}
 				break;
 
 			case 4:
 				if (c1 && c2 && c3) {
-					b1 = false;
-					b2 = false;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = false;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else if (c1 && c2 && !c3) {
-					if (! b1 && ! b2 && ! b3) {
-						b1 = true;
+					if (! selectLocal1 && ! selectLocal2 && ! selectLocal3) {
+						selectLocal1 = true;
 					}
-					b4 = true;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && !c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = true;
-					b4 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (c1 && !c2 && c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = false;
-					b4 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					b2 = false;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b4 = true;
-					if (! b2 && ! b3) {
-						b2 = true;
+					selectLocal1 = true;
+					selectLocal4 = true;
+					if (! selectLocal2 && ! selectLocal3) {
+						selectLocal2 = true;
 					}
 				} else {
-					b1 = true;
-					b2 = true;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				}
 				break;
 
@@ -634,15 +634,15 @@ namespace Norvivex.Creator.Nodes
 			}
 
 			// Update
-			this["selectLocal1"] = b1;
-			this["selectLocal2"] = b2;
-			this["selectLocal3"] = b3;
-			this["selectLocal4"] = b4;
+			this["selectLocal1"] = selectLocal1;
+			this["selectLocal2"] = selectLocal2;
+			this["selectLocal3"] = selectLocal3;
+			this["selectLocal4"] = selectLocal4;
 
-			this.SetPropertyReadOnly ("localInput1", ! b1);
-			this.SetPropertyReadOnly ("localInput2", ! b2);
-			this.SetPropertyReadOnly ("localInput3", ! b3);
-			this.SetPropertyReadOnly ("localInput4", ! b4);
+			this.SetPropertyReadOnly ("localInput1", ! selectLocal1);
+			this.SetPropertyReadOnly ("localInput2", ! selectLocal2);
+			this.SetPropertyReadOnly ("localInput3", ! selectLocal3);
+			this.SetPropertyReadOnly ("localInput4", ! selectLocal4);
 
 		}
 
