@@ -595,9 +595,9 @@ namespace Norvivex.Creator.Nodes
 
                             for (int i = 0; i < chunkLength; i++)
                             {
-                                string s2 = string.Format("{0:X2}", buf[i]);
-                                msg[j++] = (byte)s2[0];
-                                msg[j++] = (byte)s2[1];
+                                string byteHex = string.Format("{0:X2}", buf[i]);
+                                msg[j++] = (byte)byteHex[0];
+                                msg[j++] = (byte)byteHex[1];
                             }
 
                             int chkSum = 0;
@@ -646,13 +646,13 @@ namespace Norvivex.Creator.Nodes
                         if (addCheckSum)
                         {
                             string checkSumString = "C" + string.Format("{0:X8}", checkSum);
-                            string result2 = IDEForm.Instance.SendFWChecksum(this, checkSumString);
-                            if (result2.Contains("CNG") || FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.ChecksumFailed))
+                            string checksumReply = IDEForm.Instance.SendFWChecksum(this, checkSumString);
+                            if (checksumReply.Contains("CNG") || FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.ChecksumFailed))
                             {
                                 HandleUpdateFailed("Firmware Update failed.\nRebooting the hardware before successfully updating FW may disable the unit.\nPlease try again.",
                                     "FW Block Write Failure. Abort Update.");
                             }
-                            else if (result2.Contains("ExceptionThrown") || FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.NoChecksumResponse))
+                            else if (checksumReply.Contains("ExceptionThrown") || FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.NoChecksumResponse))
                             {
                                 HandleUpdateFailed("Firmware Update operation timed out. Try again",
                                     "FW Block Write Failure. Abort Update.");

@@ -607,7 +607,7 @@ namespace Norvivex.Creator.Nodes
                 };
                 discoverTimer.Start();
 
-                ScanResult[] result2 = null;
+                ScanResult[] scanResults = null;
                 ScanResult device = null;
                 // ScanResult MAC addresses are lower case and colon separated, so this node's
                 // dashed form is converted before comparing.
@@ -621,19 +621,19 @@ namespace Norvivex.Creator.Nodes
                         break;
                     }
                     ApplicationLog.Debug("PSX : Fw Update", "Discovery Start");
-                    result2 = await Task.Run(() => DiscoverPSX());
+                    scanResults = await Task.Run(() => DiscoverPSX());
                     ApplicationLog.Debug("PSX : Fw Update", "Discovery End");
                     // An empty round waits 30 s before retrying. A round that finds other devices
                     // but not this one retries at once.
-                    if (result2 == null || result2.Count() <= 0)
+                    if (scanResults == null || scanResults.Count() <= 0)
                     {
                         ApplicationLog.Debug("PSX : Fw Update", "Discovery Device is null continue");
                         await Task.Delay(30000);
                         continue;
                     }
-                    if (result2.Count() > 0)
+                    if (scanResults.Count() > 0)
                     {
-                        device = result2.FirstOrDefault(x => x.MacAddress == macAddress);
+                        device = scanResults.FirstOrDefault(x => x.MacAddress == macAddress);
                         if(device != null)
                         {
                             break;

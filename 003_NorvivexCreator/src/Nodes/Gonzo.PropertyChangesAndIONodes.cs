@@ -760,12 +760,11 @@ namespace Norvivex.Creator.Nodes
             // impedance value. The top bit is the alarm flag read by GetAlarmDetectedValue.
             // Example: bytes 0x81, 0x2C give 0x012C = 300.
             byte mask = 127; //0x7f;
-            int value1 = (inputPinInfo[index] & mask);
-            byte value2 = inputPinInfo[index + 1];
+            int highByte = (inputPinInfo[index] & mask);
+            byte lowByte = inputPinInfo[index + 1];
             // The bytes are written high byte first, then reversed so that BitConverter reads them
             // as little-endian on x86. The caller must make sure index + 1 is within inputPinInfo.
-            int retVal = BitConverter.ToInt16(new byte[] { Utility.IntToByte(value1), value2 }.AsEnumerable().Reverse().ToArray(), 0);
-            return retVal;
+            return BitConverter.ToInt16(new byte[] { Utility.IntToByte(highByte), lowByte }.AsEnumerable().Reverse().ToArray(), 0);
         }
 
         public bool GetAlarmDetectedValue(byte[] inputPinInfo, int index) {
