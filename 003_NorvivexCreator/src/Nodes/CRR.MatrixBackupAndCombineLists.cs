@@ -11,7 +11,7 @@ namespace Norvivex.Creator.Nodes
 {
     public partial class CRR : VariableNode, IDisposable
     {
-        #region CSDC-650
+        #region Matrix synchronization, backup and room combine lists
         /// <summary>
         /// Keeps a router's crosspoint levels in line with one speaker-matrix crosspoint. Only
         /// mappings of up to 2 router inputs by 2 router outputs are handled; anything larger

@@ -676,7 +676,7 @@ namespace Norvivex.Creator.Nodes
 		}
 		#endregion
 
-		#region Point 3 - Labeling
+		#region Labeling
 
 		// Error Checking - Domain info and warning
 
