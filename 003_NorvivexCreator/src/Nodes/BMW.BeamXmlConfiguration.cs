@@ -745,7 +745,7 @@ namespace Norvivex.Creator.Nodes
 							readBmwConfigurationprogressWindow = new ProgressBarWindow();
 							readBmwConfigurationprogressWindow.CanClose = false;
 							readBmwConfigurationprogressWindow.SetTitle(title);
-							readBmwConfigurationprogressWindow.SetWidth((int)500);
+							readBmwConfigurationprogressWindow.SetWidth(500);
 							// The progress window can only be closed when CanClose is true, which
 							// RunWorkerCompleted sets; a read from fileImage shows no window.
 							readBmwConfigurationprogressWindow.ShowDialog(IDEForm.Instance, true);

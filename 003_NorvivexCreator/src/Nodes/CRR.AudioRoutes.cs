@@ -314,7 +314,7 @@ namespace Norvivex.Creator.Nodes
             if (currentSpacing == null)
                 return null!;
 
-            int[] newSpacing = new int[(int)ports.Count];
+            int[] newSpacing = new int[ports.Count];
 
             // repack them one after the other.
             for (int i = 0; i < ports.Count; i++)

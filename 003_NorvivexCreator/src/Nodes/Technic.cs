@@ -700,7 +700,7 @@ namespace Norvivex.Creator.Nodes
                     }
 
                     // Reset NumberLimitProperty to 1 for Selector
-                    selectorProp.LimitProperty.SetMaxValue((int)1);
+                    selectorProp.LimitProperty.SetMaxValue(1);
 
                     // Reset the value to 1
                     selectorProp.SetValue(1);
@@ -1103,10 +1103,10 @@ namespace Norvivex.Creator.Nodes
             else if (ownerProp.OwnerNode is GPRC)
             {
                 // Set NumberLimitProperty max equal to 1 since no remote objects remain
-                selectorProp.LimitProperty.SetMaxValue((int)1);
+                selectorProp.LimitProperty.SetMaxValue(1);
 
                 // Set Selector Property value to 0 as it's an invalid value
-                selectorProp.SetValue((int)0);
+                selectorProp.SetValue(0);
 
                 // Clear all the labels
                 TechnicLabels.ClearSelectorLabels();
@@ -1114,10 +1114,10 @@ namespace Norvivex.Creator.Nodes
             else
             {
                 // Set NumberLimitProperty max equal to 1 since no remote objects remain
-                selectorProp.LimitProperty.SetMaxValue((int)1);
+                selectorProp.LimitProperty.SetMaxValue(1);
 
                 // Reset Selector Property value to 1
-                selectorProp.SetValue((int)1);
+                selectorProp.SetValue(1);
 
                 // Clear all the labels
                 TechnicLabels.ClearSelectorLabels();
