@@ -2900,14 +2900,14 @@ namespace Norvivex.Creator.Nodes
             if (OwnerDSP is Gonzo)
             {
               float y = bodyBounds.Top + 4f + i * 2 * yPadding + i * 48f; // 포트의 시작위치
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToCellSize(y) + 2f + yPadding;
               port.Bounds = new RectangleF(bodyBounds.Left - port.Width - 1f, y, port.Width, port.Height);
             }
             else
             {
               float y = bodyBounds.Top + (i - invisiblePortCount) * (port.Height + 4f);
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToHalfCell(y) + 2f;
               y = y + 16f;
               port.Bounds = new RectangleF(bodyBounds.Left - port.Width, y, port.Width, port.Height);
@@ -2953,14 +2953,14 @@ namespace Norvivex.Creator.Nodes
             if (OwnerDSP is Gonzo)
             {
               float y = bodyBounds.Top + 4f + i * 2 * yPadding + i * 48f; // 포트의 시작위치
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToCellSize(y) + 2f + yPadding;
               port.Bounds = new RectangleF(bodyBounds.Right + 1f, y, port.Width, port.Height);
             }
             else
             {
               float y = bodyBounds.Top + (i - invisiblePortCount) * (port.Height + 4f);
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToHalfCell(y) + 2f;
               y = y + 16f;
               port.Bounds = new RectangleF(bodyBounds.Right, y, port.Width, port.Height);

@@ -759,7 +759,7 @@ namespace Norvivex.Creator.Nodes
                 // spacing unit.
                 if (spacing != null && spacing.Length > i) currentSpacingOffset += spacing[i];
 
-                float myOffset = currentSpacingOffset * 16f;
+                float myOffset = currentSpacingOffset * PORT_PITCH;
                 DrawLED(g, new PointF(x + LED_LOC_X, y + _ledLocations[i] + myOffset), _levelColors[i]);
 
                 // The label shows the 1-based device pin for each channel, not the local index.

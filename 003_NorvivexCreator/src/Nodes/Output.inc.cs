@@ -440,7 +440,7 @@ namespace Norvivex.Creator.Nodes
             int[] spacingArray = GetPortSpacingArray(PortAlign.LEFT);
             if (spacingArray != null && spacingArray.Length != 0)
                 spacing += spacingArray[0];
-            PointF point = new PointF(left, top + spacing * 16f);
+            PointF point = new PointF(left, top + spacing * PORT_PITCH);
             g.FillEllipse(brush, new RectangleF(point, size));
             brush = new SolidBrush(LevelColor);
             size = new SizeF((float)innerRadius, (float)innerRadius);

@@ -202,7 +202,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
 				{
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				// Channel order is L, R, LS, RS, C, LFE, BSL, BSR, matching the levelColors
 				// indices and the 16-pixel row steps of the LED_LOC_Y constants.
@@ -212,7 +212,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_R, y + LED_LOC_Y_R + ySpacing), levelColors[1]);
 
@@ -220,7 +220,7 @@ namespace Norvivex.Creator.Nodes
                 if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_LS, y + LED_LOC_Y_LS + ySpacing), levelColors[2]);
 
@@ -228,7 +228,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_RS, y + LED_LOC_Y_RS + ySpacing), levelColors[3]);
 
@@ -236,7 +236,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_C, y + LED_LOC_Y_C + ySpacing), levelColors[4]);
 
@@ -244,7 +244,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_LFE, y + LED_LOC_Y_LFE + ySpacing), levelColors[5]);
 
@@ -252,7 +252,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_BSL, y + LED_LOC_Y_BSL + ySpacing), levelColors[6]);
 
@@ -260,7 +260,7 @@ namespace Norvivex.Creator.Nodes
 				if (rightPortSpacingArray.Length > spacingCounter)
                 {
 					splitCounter = splitCounter + rightPortSpacingArray[spacingCounter++];
-					ySpacing = splitCounter * 16f;
+					ySpacing = splitCounter * PORT_PITCH;
 				}
 				DrawLed(g, new PointF(x + LED_LOC_X_BSR, y + LED_LOC_Y_BSR + ySpacing), levelColors[7]);
 			}
