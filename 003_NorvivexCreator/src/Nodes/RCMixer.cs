@@ -111,38 +111,37 @@ namespace Norvivex.Creator.Nodes
 				bool selectLocal3 = (bool)this ["selectLocal3"];
 				bool selectLocal4 = (bool)this ["selectLocal4"];
 
-				bool c1 = (bool)this ["combine1_2"];
-				bool c2 = (bool)this ["combine2_3"];
-				bool c3 = (bool)this ["combine3_4"];
+				bool combine1_2 = (bool)this ["combine1_2"];
+				bool combine2_3 = (bool)this ["combine2_3"];
+				bool combine3_4 = (bool)this ["combine3_4"];
 
-				// c1, c2, c3 stand for combine1_2, combine2_3, combine3_4. In each case, clearing
-				// is cancelled when no other room in the same group would stay selected, or when
-				// the room cannot be cleared in that layout at all.
+				// In each case, clearing is cancelled when no other room in the same group would stay
+				// selected, or when the room cannot be cleared in that layout at all.
 				switch (index) {
 				case 1:
-					if (c1 && c2 && c3) {
+					if (combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal2 && ! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
 						if (! selectLocal2 && ! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && !c3) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
 						if (! selectLocal2) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && c3) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
 						if (! selectLocal2) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						// With no rooms combined, each room stands alone, so its flag cannot be
 						// cleared.
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && !c3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
 						args.Cancel = true;
 					} else {
 						args.Cancel = true;
@@ -150,29 +149,29 @@ namespace Norvivex.Creator.Nodes
 					break;
 
 				case 2:
-					if (c1 && c2 && c3) {
+					if (combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal1 && ! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
 						if (! selectLocal1 && ! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && !c3) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
 						if (! selectLocal1) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && c3) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
 						if (! selectLocal1) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && c2 && !c3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
 						if (! selectLocal3) {
 							args.Cancel = true;
 						}
@@ -182,27 +181,27 @@ namespace Norvivex.Creator.Nodes
 					break;
 
 				case 3:
-					if (c1 && c2 && c3) {
+					if (combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal1 && ! selectLocal2 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
 						if (! selectLocal1 && ! selectLocal2) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && !c3) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (c1 && !c2 && c3) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
 						if (! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal2 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && c2 && !c3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
 						if (! selectLocal2) {
 							args.Cancel = true;
 						}
@@ -214,25 +213,25 @@ namespace Norvivex.Creator.Nodes
 					break;
 
 				case 4:
-					if (c1 && c2 && c3) {
+					if (combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal1 && ! selectLocal2 && ! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (c1 && !c2 && !c3) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (c1 && !c2 && c3) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
 						if (! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
 						if (! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && c2 && !c3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
 						args.Cancel = true;
 					} else {
 						if (! selectLocal3) {
@@ -255,13 +254,13 @@ namespace Norvivex.Creator.Nodes
 		{
 			// combine1_2 000 - combine2_3 - combine3_4
 
-			bool c1 = (bool)this ["combine1_2"];
-			bool c2 = (bool)this ["combine2_3"];
-			bool c3 = (bool)this ["combine3_4"];
+			bool combine1_2 = (bool)this ["combine1_2"];
+			bool combine2_3 = (bool)this ["combine2_3"];
+			bool combine3_4 = (bool)this ["combine3_4"];
 
 			// Per pattern, only the first room of each combined group keeps an editable global
 			// input; the other rooms in the group get read-only global fields.
-			if (c1 && c2 && c3) {
+			if (combine1_2 && combine2_3 && combine3_4) {
 				// 111
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -280,7 +279,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("globalInput4", true);
 			}
 
-			else if (c1 && c2) {
+			else if (combine1_2 && combine2_3) {
 				// 110
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -297,7 +296,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", true);
 				this.SetPropertyReadOnly ("selectGlobal4", false);
 				this.SetPropertyReadOnly ("globalInput4", false);
-			} else if (c1 && ! c3) {
+			} else if (combine1_2 && ! combine3_4) {
 				// 100
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -314,7 +313,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", true);
 				this.SetPropertyReadOnly ("selectGlobal4", false);
 				this.SetPropertyReadOnly ("globalInput4", false);
-			} else if (c1) {
+			} else if (combine1_2) {
 				// 101
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -333,7 +332,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("globalInput4", true);
 			}
 
-			else if (! c2 && ! c3) {
+			else if (! combine2_3 && ! combine3_4) {
 				// 000
 				this.SetPropertyReadOnly ("selectLocal1", true);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -350,7 +349,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", true);
 				this.SetPropertyReadOnly ("selectGlobal4", false);
 				this.SetPropertyReadOnly ("globalInput4", false);
-			} else if (c2 && c3) {
+			} else if (combine2_3 && combine3_4) {
 				// 011
 				this.SetPropertyReadOnly ("selectLocal1", true);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -367,7 +366,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", false);
 				this.SetPropertyReadOnly ("selectGlobal4", true);
 				this.SetPropertyReadOnly ("globalInput4", true);
-			} else if (c2) {
+			} else if (combine2_3) {
 				// 010
 				this.SetPropertyReadOnly ("selectLocal1", true);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -437,45 +436,45 @@ namespace Norvivex.Creator.Nodes
 			bool selectLocal3 = (bool)this ["selectLocal3"];
 			bool selectLocal4 = (bool)this ["selectLocal4"];
 
-			bool c1 = (bool)this ["combine1_2"];
-			bool c2 = (bool)this ["combine2_3"];
-			bool c3 = (bool)this ["combine3_4"];
+			bool combine1_2 = (bool)this ["combine1_2"];
+			bool combine2_3 = (bool)this ["combine2_3"];
+			bool combine3_4 = (bool)this ["combine3_4"];
 
 			switch (index) {
 			case 1:
-				if (c1 && c2 && c3) {
+				if (combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = false;
 					selectLocal3 = false;
 					selectLocal4 = false;
-				} else if (c1 && c2 && !c3) {
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = false;
 					selectLocal3 = false;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && !c3) {
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = false;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && c3) {
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
 					// Room 3 or 4 must stay on; when both are off, room 3 is switched on.
 					selectLocal1 = true;
 					selectLocal2 = false;
 					if (! selectLocal3 && ! selectLocal4) {
 						selectLocal3 = true;
 					}
-				} else if (!c1 && !c2 && !c3) {
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = true;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (!c1 && c2 && c3) {
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = true;
 					if (! selectLocal2 && ! selectLocal3 && ! selectLocal4) {
 						selectLocal2 = true;
 					}
-				} else if (!c1 && c2 && !c3) {
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal4 = true;
 					if (! selectLocal2 && ! selectLocal3) {
@@ -491,38 +490,38 @@ namespace Norvivex.Creator.Nodes
 				break;
 
 			case 2:
-				if (c1 && c2 && c3) {
+				if (combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = true;
 					selectLocal3 = false;
 					selectLocal4 = false;
-				} else if (c1 && c2 && !c3) {
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = true;
 					selectLocal3 = false;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && !c3) {
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = true;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && c3) {
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = true;
 					if (! selectLocal3 && ! selectLocal4) {
 						selectLocal3 = true;
 					}
-				} else if (!c1 && !c2 && !c3) {
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = true;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (!c1 && c2 && c3) {
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = true;
 					selectLocal3 = false;
 					selectLocal4 = false;
-				} else if (!c1 && c2 && !c3) {
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = true;
 					selectLocal3 = false;
@@ -537,39 +536,39 @@ namespace Norvivex.Creator.Nodes
 				break;
 
 			case 3:
-				if (c1 && c2 && c3) {
+				if (combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = false;
 					selectLocal3 = true;
 					selectLocal4 = false;
-				} else if (c1 && c2 && !c3) {
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = false;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && !c3) {
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
 					if (! selectLocal1 && ! selectLocal2) {
 						selectLocal1 = true;
 					}
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && c3) {
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
 					if (! selectLocal1 && ! selectLocal2) {
 						selectLocal1 = true;
 					}
 					selectLocal3 = true;
 					selectLocal4 = false;
-				} else if (!c1 && !c2 && !c3) {
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = true;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (!c1 && c2 && c3) {
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = false;
 					selectLocal3 = true;
 					selectLocal4 = false;
-				} else if (!c1 && c2 && !c3) {
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = false;
 					selectLocal3 = true;
@@ -583,39 +582,39 @@ namespace Norvivex.Creator.Nodes
 				break;
 
 			case 4:
-				if (c1 && c2 && c3) {
+				if (combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = false;
 					selectLocal2 = false;
 					selectLocal3 = false;
 					selectLocal4 = true;
-				} else if (c1 && c2 && !c3) {
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
 					if (! selectLocal1 && ! selectLocal2 && ! selectLocal3) {
 						selectLocal1 = true;
 					}
 					selectLocal4 = true;
-				} else if (c1 && !c2 && !c3) {
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
 					if (! selectLocal1 && ! selectLocal2) {
 						selectLocal1 = true;
 					}
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (c1 && !c2 && c3) {
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
 					if (! selectLocal1 && ! selectLocal2) {
 						selectLocal1 = true;
 					}
 					selectLocal3 = false;
 					selectLocal4 = true;
-				} else if (!c1 && !c2 && !c3) {
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = true;
 					selectLocal3 = true;
 					selectLocal4 = true;
-				} else if (!c1 && c2 && c3) {
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
 					selectLocal1 = true;
 					selectLocal2 = false;
 					selectLocal3 = false;
 					selectLocal4 = true;
-				} else if (!c1 && c2 && !c3) {
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
 					selectLocal1 = true;
 					selectLocal4 = true;
 					if (! selectLocal2 && ! selectLocal3) {
