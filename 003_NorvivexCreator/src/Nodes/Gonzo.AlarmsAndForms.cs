@@ -457,64 +457,64 @@ namespace Norvivex.Creator.Nodes
                 return;
             }
 
-            string res = "";
-            string str = "";
-            string st = "";
+            string debug_text = "";
+            string fault_text = "";
+            string fault_state = "";
 
-            str = getFaultString(fault_index);
+            fault_text = getFaultString(fault_index);
 
-            if (str == "")
+            if (fault_text == "")
                 return;
 
             int remapped_fault = remapFaultIndex(fault_index);
 
             if (value)
             {
-                res = "ON  fault index [" + remapped_fault + "], device: " + LabelString;
-                st = "FAULT";
+                debug_text = "ON  fault index [" + remapped_fault + "], device: " + LabelString;
+                fault_state = "FAULT";
             }
             else
             {
-                res = "OFF fault index [" + remapped_fault + "], device: " + LabelString;
-                st = "CLEAR";
+                debug_text = "OFF fault index [" + remapped_fault + "], device: " + LabelString;
+                fault_state = "CLEAR";
             }
 
-            ApplicationLog.Debug(res);
-            ApplicationLog.Debug(str + "\n");
+            ApplicationLog.Debug(debug_text);
+            ApplicationLog.Debug(fault_text + "\n");
 
             DateTime tme = DateTime.Now;
             string dst_corrected_log = getTimeStamp(tme);
             // The line reads "<timestamp>: FAULT:<text>" or "<timestamp>: CLEAR:<text>", which is
             // the form AppendToThermalStressLog relies on when it searches for "amp".
-            string dst_line = dst_corrected_log + ": " + st + ":" + str + "\r\n";
+            string dst_line = dst_corrected_log + ": " + fault_state + ":" + fault_text + "\r\n";
 
             AppendToAlarmLog(dst_line);
         }
 
         public void registerDigitalAudioWarning(int fault_index, bool value)
         {
-            string res = "";
-            string str = "";
+            string debug_text = "";
+            string warning_text = "";
 
             int remapped_fault = remapFaultIndex(fault_index);
 
             if (value)
             {
-                res = "ON  fault index [" + remapped_fault + "], device: " + LabelString;
-                str = "User Warning: Digital Audio Input loss detected";
+                debug_text = "ON  fault index [" + remapped_fault + "], device: " + LabelString;
+                warning_text = "User Warning: Digital Audio Input loss detected";
             }
             else
             {
-                res = "OFF fault index [" + remapped_fault + "], device: " + LabelString;
-                str = "User Warning: Digital Audio Input returned";
+                debug_text = "OFF fault index [" + remapped_fault + "], device: " + LabelString;
+                warning_text = "User Warning: Digital Audio Input returned";
             }
-            ApplicationLog.Debug(res);
-            ApplicationLog.Debug(str + "\n");
+            ApplicationLog.Debug(debug_text);
+            ApplicationLog.Debug(warning_text + "\n");
 
             DateTime tme = DateTime.Now;
             string dst_corrected_log = getTimeStamp(tme);
             // This line has no FAULT/CLEAR tag, only "<timestamp>:<warning text>".
-            string dst_line = dst_corrected_log + ":" + str + "\r\n";
+            string dst_line = dst_corrected_log + ":" + warning_text + "\r\n";
 
             AppendToAlarmLog(dst_line);
         }

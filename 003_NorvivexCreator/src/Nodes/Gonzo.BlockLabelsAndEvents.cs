@@ -144,14 +144,14 @@ namespace Norvivex.Creator.Nodes
          // array index. The two always differ by one.
          for (int i = 1, j = 0; i <= NumCh; ++i, ++j)
          {
-            string tmp = i.ToString();
+            string channelNumber = i.ToString();
 
             // For Space Heater blocks, do not register on things that don't exist.
             if (signalGenerator != null)
             {
                // This lookup sits inside the per-channel loop, so it subscribes once for each
                // channel. Removing the handler before adding it keeps a single subscription.
-               thisProp = signalGenerator.GetProperty("selectOut" + tmp);
+               thisProp = signalGenerator.GetProperty("selectOut" + channelNumber);
                if (thisProp != null)
                {
                   thisProp.ValueChanged -= SGRouteValueChanged;
@@ -173,7 +173,7 @@ namespace Norvivex.Creator.Nodes
             if (summingMixer != null)
             {
                var cardChannel = CardChannelIndex();
-               thisProp = summingMixer.GetProperty($"crossPoint{cardChannel}_{tmp}");
+               thisProp = summingMixer.GetProperty($"crossPoint{cardChannel}_{channelNumber}");
                if (thisProp != null)
                {
                   thisProp.ValueChanged -= MixerRouteValueChanged;

@@ -370,14 +370,14 @@ namespace Norvivex.Creator.Nodes
                             composedData[idx++] = (byte)checksumHex[1];
 
 
-                            string str = Encoding.ASCII.GetString(composedData, 0, idx);
+                            string sendCommand = Encoding.ASCII.GetString(composedData, 0, idx);
 
                             if(FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.WriteBlockFailed))
                             {
                                 throw new SocketException(10060);
                             }
 
-                            IDEForm.Instance.SendFWChunk(this, str);
+                            IDEForm.Instance.SendFWChunk(this, sendCommand);
 
                             loop_curr += sizeLeft;
 
