@@ -484,11 +484,11 @@ namespace Norvivex.Creator.Nodes
         public void SetPortSpacing(PortAlign align, int portIndex, int spacing)
         {
             int count = Math.Max(GetPorts(align).Count, portIndex + 1);
-            int[] array = GetPortSpacingArray(align) ?? new int[count];
-            if (array.Length < count)
-                Array.Resize(ref array, count);
-            array[portIndex] = Math.Max(0, spacing);
-            SetPortSpacingArray(align, array);
+            int[] spacingArray = GetPortSpacingArray(align) ?? new int[count];
+            if (spacingArray.Length < count)
+                Array.Resize(ref spacingArray, count);
+            spacingArray[portIndex] = Math.Max(0, spacing);
+            SetPortSpacingArray(align, spacingArray);
         }
 
         public NodePort GetTopPort(int index)

@@ -151,8 +151,8 @@ namespace Norvivex.Creator.Nodes
                 if (activeStatusValue[src] > 0)
                 {
                     bool isDigital = activeStatusValue[src] > BackupStrategy.SOURCE_COUNT;
-                    int num = isDigital ? activeStatusValue[src] - BackupStrategy.SOURCE_COUNT : activeStatusValue[src];
-                    activePriority = (PriorityType)Enum.Parse(typeof(PriorityType), (isDigital ? BackupStrategy.LABEL_DIGITAL : BackupStrategy.LABEL_ANALOG) + num.ToString());
+                    int sourceNumber = isDigital ? activeStatusValue[src] - BackupStrategy.SOURCE_COUNT : activeStatusValue[src];
+                    activePriority = (PriorityType)Enum.Parse(typeof(PriorityType), (isDigital ? BackupStrategy.LABEL_DIGITAL : BackupStrategy.LABEL_ANALOG) + sourceNumber.ToString());
                 }
                 SetActivePriority(src + 1, activePriority);
             }
