@@ -877,9 +877,9 @@ namespace Norvivex.Creator.Nodes
 
     public Tuple<AudioRouteTx, DanteTx> FindDanteForPeerTxes(AudioRouteRx rx)
     {
-      foreach (var obj in rx.GetPeerTxes())
+      foreach (var peerTx in rx.GetPeerTxes())
       {
-        var links = obj
+        var links = peerTx
                       .GetRightPorts()
                       .SelectMany(port => port
                                           .Links
@@ -898,7 +898,7 @@ namespace Norvivex.Creator.Nodes
 
             if (darTx != null)
             {
-              return new Tuple<AudioRouteTx, DanteTx>(obj, darTx);
+              return new Tuple<AudioRouteTx, DanteTx>(peerTx, darTx);
             }
           }
         }
@@ -2900,14 +2900,14 @@ namespace Norvivex.Creator.Nodes
             if (OwnerDSP is Gonzo)
             {
               float y = bodyBounds.Top + 4f + i * 2 * yPadding + i * 48f; // 포트의 시작위치
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToCellSize(y) + 2f + yPadding;
               port.Bounds = new RectangleF(bodyBounds.Left - port.Width - 1f, y, port.Width, port.Height);
             }
             else
             {
               float y = bodyBounds.Top + (i - invisiblePortCount) * (port.Height + 4f);
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToHalfCell(y) + 2f;
               y = y + 16f;
               port.Bounds = new RectangleF(bodyBounds.Left - port.Width, y, port.Width, port.Height);
@@ -2953,14 +2953,14 @@ namespace Norvivex.Creator.Nodes
             if (OwnerDSP is Gonzo)
             {
               float y = bodyBounds.Top + 4f + i * 2 * yPadding + i * 48f; // 포트의 시작위치
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToCellSize(y) + 2f + yPadding;
               port.Bounds = new RectangleF(bodyBounds.Right + 1f, y, port.Width, port.Height);
             }
             else
             {
               float y = bodyBounds.Top + (i - invisiblePortCount) * (port.Height + 4f);
-              y += spacingAdjustment * 16f;
+              y += spacingAdjustment * PORT_PITCH;
               y = Norvivex.Creator.General.Utility.RoundToHalfCell(y) + 2f;
               y = y + 16f;
               port.Bounds = new RectangleF(bodyBounds.Right, y, port.Width, port.Height);
@@ -3015,16 +3015,16 @@ namespace Norvivex.Creator.Nodes
 
       foreach (var pair in storedRightLinks)
       {
-        int num = 0;
+        int portIndex = 0;
         foreach (var target in this.RightPorts)
         {
-          foreach (GraphLink value in storedRightLinks[num])
+          foreach (GraphLink link in storedRightLinks[portIndex])
           {
-            value.FromNodePort = target;
-            value.FromAbstractNode.View.GraphDoc.LinksLayer.Add(value);
+            link.FromNodePort = target;
+            link.FromAbstractNode.View.GraphDoc.LinksLayer.Add(link);
           }
 
-          num++;
+          portIndex++;
         }
       }
     }

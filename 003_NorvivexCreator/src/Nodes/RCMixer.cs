@@ -106,43 +106,42 @@ namespace Norvivex.Creator.Nodes
 				// 当 选择全部4个房间功能 都取消时，阻止用户设置相应的属性
 				int index = int.Parse (args.Property.Name.Replace (PROP_LOCAL_SELECT, ""));
 
-				bool b1 = (bool)this ["selectLocal1"];
-				bool b2 = (bool)this ["selectLocal2"];
-				bool b3 = (bool)this ["selectLocal3"];
-				bool b4 = (bool)this ["selectLocal4"];
+				bool selectLocal1 = (bool)this ["selectLocal1"];
+				bool selectLocal2 = (bool)this ["selectLocal2"];
+				bool selectLocal3 = (bool)this ["selectLocal3"];
+				bool selectLocal4 = (bool)this ["selectLocal4"];
 
-				bool c1 = (bool)this ["combine1_2"];
-				bool c2 = (bool)this ["combine2_3"];
-				bool c3 = (bool)this ["combine3_4"];
+				bool combine1_2 = (bool)this ["combine1_2"];
+				bool combine2_3 = (bool)this ["combine2_3"];
+				bool combine3_4 = (bool)this ["combine3_4"];
 
-				// c1, c2, c3 stand for combine1_2, combine2_3, combine3_4. In each case, clearing
-				// is cancelled when no other room in the same group would stay selected, or when
-				// the room cannot be cleared in that layout at all.
+				// In each case, clearing is cancelled when no other room in the same group would stay
+				// selected, or when the room cannot be cleared in that layout at all.
 				switch (index) {
 				case 1:
-					if (c1 && c2 && c3) {
-						if (! b2 && ! b3 && ! b4) {
+					if (combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal2 && ! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
-						if (! b2 && ! b3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
+						if (! selectLocal2 && ! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && !c3) {
-						if (! b2) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
+						if (! selectLocal2) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && c3) {
-						if (! b2) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
+						if (! selectLocal2) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						// With no rooms combined, each room stands alone, so its flag cannot be
 						// cleared.
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && !c3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
 						args.Cancel = true;
 					} else {
 						args.Cancel = true;
@@ -150,30 +149,30 @@ namespace Norvivex.Creator.Nodes
 					break;
 
 				case 2:
-					if (c1 && c2 && c3) {
-						if (! b1 && ! b3 && ! b4) {
+					if (combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal1 && ! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
-						if (! b1 && ! b3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
+						if (! selectLocal1 && ! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && !c3) {
-						if (! b1) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
+						if (! selectLocal1) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && c3) {
-						if (! b1) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
+						if (! selectLocal1) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
-						if (! b3 && ! b4) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal3 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && c2 && !c3) {
-						if (! b3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
 					} else {
@@ -182,60 +181,60 @@ namespace Norvivex.Creator.Nodes
 					break;
 
 				case 3:
-					if (c1 && c2 && c3) {
-						if (! b1 && ! b2 && ! b4) {
+					if (combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal1 && ! selectLocal2 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
-						if (! b1 && ! b2) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
+						if (! selectLocal1 && ! selectLocal2) {
 							args.Cancel = true;
 						}
-					} else if (c1 && !c2 && !c3) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (c1 && !c2 && c3) {
-						if (! b4) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
+						if (! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
-						if (! b2 && ! b4) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal2 && ! selectLocal4) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && c2 && !c3) {
-						if (! b2) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
+						if (! selectLocal2) {
 							args.Cancel = true;
 						}
 					} else {
-						if (! b4) {
+						if (! selectLocal4) {
 							args.Cancel = true;
 						}
 					}
 					break;
 
 				case 4:
-					if (c1 && c2 && c3) {
-						if (! b1 && ! b2 && ! b3) {
+					if (combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal1 && ! selectLocal2 && ! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (c1 && c2 && !c3) {
+					} else if (combine1_2 && combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (c1 && !c2 && !c3) {
+					} else if (combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (c1 && !c2 && c3) {
-						if (! b3) {
+					} else if (combine1_2 && !combine2_3 && combine3_4) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && !c2 && !c3) {
+					} else if (!combine1_2 && !combine2_3 && !combine3_4) {
 						args.Cancel = true;
-					} else if (!c1 && c2 && c3) {
-						if (! b3) {
+					} else if (!combine1_2 && combine2_3 && combine3_4) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
-					} else if (!c1 && c2 && !c3) {
+					} else if (!combine1_2 && combine2_3 && !combine3_4) {
 						args.Cancel = true;
 					} else {
-						if (! b3) {
+						if (! selectLocal3) {
 							args.Cancel = true;
 						}
 					}
@@ -255,13 +254,13 @@ namespace Norvivex.Creator.Nodes
 		{
 			// combine1_2 000 - combine2_3 - combine3_4
 
-			bool c1 = (bool)this ["combine1_2"];
-			bool c2 = (bool)this ["combine2_3"];
-			bool c3 = (bool)this ["combine3_4"];
+			bool combine1_2 = (bool)this ["combine1_2"];
+			bool combine2_3 = (bool)this ["combine2_3"];
+			bool combine3_4 = (bool)this ["combine3_4"];
 
 			// Per pattern, only the first room of each combined group keeps an editable global
 			// input; the other rooms in the group get read-only global fields.
-			if (c1 && c2 && c3) {
+			if (combine1_2 && combine2_3 && combine3_4) {
 				// 111
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -280,7 +279,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("globalInput4", true);
 			}
 
-			else if (c1 && c2) {
+			else if (combine1_2 && combine2_3) {
 				// 110
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -297,7 +296,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", true);
 				this.SetPropertyReadOnly ("selectGlobal4", false);
 				this.SetPropertyReadOnly ("globalInput4", false);
-			} else if (c1 && ! c3) {
+			} else if (combine1_2 && ! combine3_4) {
 				// 100
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -314,7 +313,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", true);
 				this.SetPropertyReadOnly ("selectGlobal4", false);
 				this.SetPropertyReadOnly ("globalInput4", false);
-			} else if (c1) {
+			} else if (combine1_2) {
 				// 101
 				this.SetPropertyReadOnly ("selectLocal1", false);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -333,7 +332,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("globalInput4", true);
 			}
 
-			else if (! c2 && ! c3) {
+			else if (! combine2_3 && ! combine3_4) {
 				// 000
 				this.SetPropertyReadOnly ("selectLocal1", true);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -350,7 +349,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", true);
 				this.SetPropertyReadOnly ("selectGlobal4", false);
 				this.SetPropertyReadOnly ("globalInput4", false);
-			} else if (c2 && c3) {
+			} else if (combine2_3 && combine3_4) {
 				// 011
 				this.SetPropertyReadOnly ("selectLocal1", true);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -367,7 +366,7 @@ namespace Norvivex.Creator.Nodes
 				this.SetPropertyReadOnly ("selectLocal4", false);
 				this.SetPropertyReadOnly ("selectGlobal4", true);
 				this.SetPropertyReadOnly ("globalInput4", true);
-			} else if (c2) {
+			} else if (combine2_3) {
 				// 010
 				this.SetPropertyReadOnly ("selectLocal1", true);
 				this.SetPropertyReadOnly ("selectGlobal1", false);
@@ -432,200 +431,200 @@ namespace Norvivex.Creator.Nodes
 
 			int index = int.Parse (propName.Replace (PROP_LOCAL_SELECT, ""));
 
-			bool b1 = (bool)this ["selectLocal1"];
-			bool b2 = (bool)this ["selectLocal2"];
-			bool b3 = (bool)this ["selectLocal3"];
-			bool b4 = (bool)this ["selectLocal4"];
+			bool selectLocal1 = (bool)this ["selectLocal1"];
+			bool selectLocal2 = (bool)this ["selectLocal2"];
+			bool selectLocal3 = (bool)this ["selectLocal3"];
+			bool selectLocal4 = (bool)this ["selectLocal4"];
 
-			bool c1 = (bool)this ["combine1_2"];
-			bool c2 = (bool)this ["combine2_3"];
-			bool c3 = (bool)this ["combine3_4"];
+			bool combine1_2 = (bool)this ["combine1_2"];
+			bool combine2_3 = (bool)this ["combine2_3"];
+			bool combine3_4 = (bool)this ["combine3_4"];
 
 			switch (index) {
 			case 1:
-				if (c1 && c2 && c3) {
-					b1 = true;
-					b2 = false;
-					b3 = false;
-					b4 = false;
-				} else if (c1 && c2 && !c3) {
-					b1 = true;
-					b2 = false;
-					b3 = false;
-					b4 = true;
-				} else if (c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = false;
-					b3 = true;
-					b4 = true;
-				} else if (c1 && !c2 && c3) {
+				if (combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = false;
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
 					// Room 3 or 4 must stay on; when both are off, room 3 is switched on.
-					b1 = true;
-					b2 = false;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = true;
+					selectLocal2 = false;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
-				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
-				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					if (! b2 && ! b3 && ! b4) {
-						b2 = true;
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = true;
+					if (! selectLocal2 && ! selectLocal3 && ! selectLocal4) {
+						selectLocal2 = true;
 					}
-				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b4 = true;
-					if (! b2 && ! b3) {
-						b2 = true;
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal4 = true;
+					if (! selectLocal2 && ! selectLocal3) {
+						selectLocal2 = true;
 					}
 				} else {
-					b1 = true;
-					b2 = true;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
 				}
 				break;
 
 			case 2:
-				if (c1 && c2 && c3) {
-					b1 = false;
-					b2 = true;
-					b3 = false;
-					b4 = false;
-				} else if (c1 && c2 && !c3) {
-					b1 = false;
-					b2 = true;
-					b3 = false;
-					b4 = true;
-				} else if (c1 && !c2 && !c3) {
-					b1 = false;
-					b2 = true;
-					b3 = true;
-					b4 = true;
-				} else if (c1 && !c2 && c3) {
-					b1 = false;
-					b2 = true;
-					if (! b3 && ! b4) {
-						b3 = true;
+				if (combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = false;
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = true;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
-				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
-				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					b2 = true;
-					b3 = false;
-					b4 = false;
-				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = false;
-					b4 = true;
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = false;
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				} else {
-					b1 = true;
-					b2 = true;
-					if (! b3 && ! b4) {
-						b3 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					if (! selectLocal3 && ! selectLocal4) {
+						selectLocal3 = true;
 					}
 				}
 				break;
 
 			case 3:
-				if (c1 && c2 && c3) {
-					b1 = false;
-					b2 = false;
-					b3 = true;
-					b4 = false;
-				} else if (c1 && c2 && !c3) {
-					b1 = false;
-					b2 = false;
-					b3 = true;
-					b4 = true;
-				} else if (c1 && !c2 && !c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+				if (combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = false;
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = true;
-					b4 = true;
-				} else if (c1 && !c2 && c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = true;
-					b4 = false;
-				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
-				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					b2 = false;
-					b3 = true;
-					b4 = false;
-				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b2 = false;
-					b3 = true;
-					b4 = true;
+					selectLocal3 = true;
+					selectLocal4 = false;
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = false;
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = true;
+					selectLocal4 = true;
 				} else {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = false;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = false;
 				}
 				break;
 
 			case 4:
-				if (c1 && c2 && c3) {
-					b1 = false;
-					b2 = false;
-					b3 = false;
-					b4 = true;
-				} else if (c1 && c2 && !c3) {
-					if (! b1 && ! b2 && ! b3) {
-						b1 = true;
+				if (combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = false;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = true;
+				} else if (combine1_2 && combine2_3 && !combine3_4) {
+					if (! selectLocal1 && ! selectLocal2 && ! selectLocal3) {
+						selectLocal1 = true;
 					}
-					b4 = true;
-				} else if (c1 && !c2 && !c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && !combine3_4) {
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = true;
-					b4 = true;
-				} else if (c1 && !c2 && c3) {
-					if (! b1 && ! b2) {
-						b1 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (combine1_2 && !combine2_3 && combine3_4) {
+					if (! selectLocal1 && ! selectLocal2) {
+						selectLocal1 = true;
 					}
-					b3 = false;
-					b4 = true;
-				} else if (!c1 && !c2 && !c3) {
-					b1 = true;
-					b2 = true;
-					b3 = true;
-					b4 = true;
-				} else if (!c1 && c2 && c3) {
-					b1 = true;
-					b2 = false;
-					b3 = false;
-					b4 = true;
-				} else if (!c1 && c2 && !c3) {
-					b1 = true;
-					b4 = true;
-					if (! b2 && ! b3) {
-						b2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
+				} else if (!combine1_2 && !combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = true;
+					selectLocal4 = true;
+				} else if (!combine1_2 && combine2_3 && combine3_4) {
+					selectLocal1 = true;
+					selectLocal2 = false;
+					selectLocal3 = false;
+					selectLocal4 = true;
+				} else if (!combine1_2 && combine2_3 && !combine3_4) {
+					selectLocal1 = true;
+					selectLocal4 = true;
+					if (! selectLocal2 && ! selectLocal3) {
+						selectLocal2 = true;
 					}
 				} else {
-					b1 = true;
-					b2 = true;
-					b3 = false;
-					b4 = true;
+					selectLocal1 = true;
+					selectLocal2 = true;
+					selectLocal3 = false;
+					selectLocal4 = true;
 				}
 				break;
 
@@ -634,15 +633,15 @@ namespace Norvivex.Creator.Nodes
 			}
 
 			// Update
-			this["selectLocal1"] = b1;
-			this["selectLocal2"] = b2;
-			this["selectLocal3"] = b3;
-			this["selectLocal4"] = b4;
+			this["selectLocal1"] = selectLocal1;
+			this["selectLocal2"] = selectLocal2;
+			this["selectLocal3"] = selectLocal3;
+			this["selectLocal4"] = selectLocal4;
 
-			this.SetPropertyReadOnly ("localInput1", ! b1);
-			this.SetPropertyReadOnly ("localInput2", ! b2);
-			this.SetPropertyReadOnly ("localInput3", ! b3);
-			this.SetPropertyReadOnly ("localInput4", ! b4);
+			this.SetPropertyReadOnly ("localInput1", ! selectLocal1);
+			this.SetPropertyReadOnly ("localInput2", ! selectLocal2);
+			this.SetPropertyReadOnly ("localInput3", ! selectLocal3);
+			this.SetPropertyReadOnly ("localInput4", ! selectLocal4);
 
 		}
 
@@ -663,27 +662,27 @@ namespace Norvivex.Creator.Nodes
 		/// </summary>
 		public override string SerializeNetList (CreatorPropertyCollection properties)
 		{
-			string str1 = GetNetListKey ();
-			string str2 = GetNetListNodeName ();
+			string key = GetNetListKey ();
+			string value = GetNetListNodeName ();
 
 
-			str2 += "{" + this.OutputCount + "}";
+			value += "{" + this.OutputCount + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (1, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (1, properties) + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (2, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (2, properties) + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (3, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (3, properties) + "}";
 
-			str2 += ":{" + this.SerializeNetListForRoom (4, properties) + "}";
+			value += ":{" + this.SerializeNetListForRoom (4, properties) + "}";
 
-			str2 += ":{";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine1_2")) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine2_3")) + ",";
-			str2 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine3_4"));
-			str2 += "}";
+			value += ":{";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine1_2")) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine2_3")) + ",";
+			value += this.SerializePropertyValueToNetList (AbstractNode.FindProperty (properties, "combine3_4"));
+			value += "}";
 
-			return str1 + "=" + str2;
+			return key + "=" + value;
 		}
 
 		/// <summary>
@@ -772,14 +771,14 @@ namespace Norvivex.Creator.Nodes
 			
 		private string SerializeNetListForRoom(int roomNumber, CreatorPropertyCollection properties)
 		{
-			string str1 = "";
+			string roomValues = "";
 
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_INPUT + roomNumber)) + ",";
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_SELECT + roomNumber)) + ",";
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_INPUT + roomNumber)) + ",";
-			str1 += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_SELECT + roomNumber));
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_INPUT + roomNumber)) + ",";
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_LOCAL_SELECT + roomNumber)) + ",";
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_INPUT + roomNumber)) + ",";
+			roomValues += this.SerializePropertyValueToNetList (AbstractNode.FindProperty(properties,PROP_GLOBAL_SELECT + roomNumber));
 
-			return str1;
+			return roomValues;
 		}
 
 		private void DeserializeNetListForRoom(int roomNumber, CreatorPropertyCollection properties, string propValuesNetList)

@@ -350,9 +350,9 @@ namespace Norvivex.Creator.Nodes
 
                             for (int j = 0; j < sizeLeft; j++)
                             {
-                                string str1 = string.Format("{0:X2}", data[j]);
-                                composedData[idx++] = (byte)str1[0];
-                                composedData[idx++] = (byte)str1[1];
+                                string byteHex = string.Format("{0:X2}", data[j]);
+                                composedData[idx++] = (byte)byteHex[0];
+                                composedData[idx++] = (byte)byteHex[1];
                             }
                             int cc = 0;
 
@@ -365,19 +365,19 @@ namespace Norvivex.Creator.Nodes
                                 cc = (cc & 0xff) ^ (cc >> 8);
                             }
 
-                            string str2 = string.Format("{0:X2}", cc);
-                            composedData[idx++] = (byte)str2[0];
-                            composedData[idx++] = (byte)str2[1];
+                            string checksumHex = string.Format("{0:X2}", cc);
+                            composedData[idx++] = (byte)checksumHex[0];
+                            composedData[idx++] = (byte)checksumHex[1];
 
 
-                            string str = Encoding.ASCII.GetString(composedData, 0, idx);
+                            string sendCommand = Encoding.ASCII.GetString(composedData, 0, idx);
 
                             if(FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.WriteBlockFailed))
                             {
                                 throw new SocketException(10060);
                             }
 
-                            IDEForm.Instance.SendFWChunk(this, str);
+                            IDEForm.Instance.SendFWChunk(this, sendCommand);
 
                             loop_curr += sizeLeft;
 
@@ -607,7 +607,7 @@ namespace Norvivex.Creator.Nodes
                 };
                 discoverTimer.Start();
 
-                ScanResult[] result2 = null;
+                ScanResult[] scanResults = null;
                 ScanResult device = null;
                 // ScanResult MAC addresses are lower case and colon separated, so this node's
                 // dashed form is converted before comparing.
@@ -621,19 +621,19 @@ namespace Norvivex.Creator.Nodes
                         break;
                     }
                     ApplicationLog.Debug("PSX : Fw Update", "Discovery Start");
-                    result2 = await Task.Run(() => DiscoverPSX());
+                    scanResults = await Task.Run(() => DiscoverPSX());
                     ApplicationLog.Debug("PSX : Fw Update", "Discovery End");
                     // An empty round waits 30 s before retrying. A round that finds other devices
                     // but not this one retries at once.
-                    if (result2 == null || result2.Count() <= 0)
+                    if (scanResults == null || scanResults.Count() <= 0)
                     {
                         ApplicationLog.Debug("PSX : Fw Update", "Discovery Device is null continue");
                         await Task.Delay(30000);
                         continue;
                     }
-                    if (result2.Count() > 0)
+                    if (scanResults.Count() > 0)
                     {
-                        device = result2.FirstOrDefault(x => x.MacAddress == macAddress);
+                        device = scanResults.FirstOrDefault(x => x.MacAddress == macAddress);
                         if(device != null)
                         {
                             break;
