@@ -6,7 +6,7 @@
 //   boolValue), and a WRITE as done when the reply holds the text "result": 10;
 //   SPECIALACTION requests: DEVICE_MANAGEMENT BLINK (BlinkPsxDevice), NETWORK_STATUS
 //   (GetPsxNetworkStatuses: payload.specialAction.networkStatusResponse gateway and ips, the
-//   interface named "eth0:static" or "eth0:dynamic" as HardwareManagerForm.6.cs reads the mode),
+//   interface named "eth0:static" or "eth0:dynamic" as HardwareManagerForm.DanteInfoAndColumns.cs reads the mode),
 //   READ_AUDINATE_INFO (GetDanteFirmwareInfo: readdanteinfoResponse.data key/s_value) and
 //   GET_LIVE_IMPEDANCE (GetPsxLiveImpedance: getLiveImpedanceResponse channel, frequency,
 //   magnitude, variance).
