@@ -37,19 +37,19 @@ namespace Norvivex.Creator.Views
 			{
 				XmlDocument xmlDocument = new XmlDocument();
 				xmlDocument.Load("MACaddresses_Kernel1.2_TI.xml");
-				foreach (object obj in xmlDocument)
+				foreach (object rootItem in xmlDocument)
 				{
-					XmlNode xmlNode = (XmlNode)obj;
+					XmlNode xmlNode = (XmlNode)rootItem;
 					if (StringUtil.EqualsIgnoreCase(xmlNode.Name, "Kernel1.2_TIChipsets"))
 					{
-						foreach (object obj2 in xmlNode)
+						foreach (object childItem in xmlNode)
 						{
-							XmlNode xmlNode2 = (XmlNode)obj2;
-							if (StringUtil.EqualsIgnoreCase(xmlNode2.Name, "Device"))
+							XmlNode deviceNode = (XmlNode)childItem;
+							if (StringUtil.EqualsIgnoreCase(deviceNode.Name, "Device"))
 							{
-								foreach (object obj3 in xmlNode2.Attributes)
+								foreach (object attributeItem in deviceNode.Attributes)
 								{
-									XmlAttribute xmlAttribute = (XmlAttribute)obj3;
+									XmlAttribute xmlAttribute = (XmlAttribute)attributeItem;
 									if (StringUtil.EqualsIgnoreCase(xmlAttribute.Name, "MACAddress"))
 									{
 										list.Add(xmlAttribute.Value);
@@ -139,9 +139,9 @@ namespace Norvivex.Creator.Views
 			// because the group is only visible when isVisible is true. For example, static in
 			// advanced mode gives an update box of 172 + 170 = 342 and a form of
 			// expandedFormHeight + 100.
-			int num = currentSettingsGroup.Visible ? (isVisible ? 170 : 50) : 0;
-			deviceUpdateGroupBox.Size = new Size(696, 172 + num);
-			Size = new Size(baseFormWidth, expandedFormHeight - 70 + num);
+			int extraHeight = currentSettingsGroup.Visible ? (isVisible ? 170 : 50) : 0;
+			deviceUpdateGroupBox.Size = new Size(696, 172 + extraHeight);
+			Size = new Size(baseFormWidth, expandedFormHeight - 70 + extraHeight);
 		}
 
 		private void ButtonScan_Click(object sender, EventArgs e)
@@ -169,22 +169,22 @@ namespace Norvivex.Creator.Views
 			// In USB mode the tabs are Firmware and EQ, so tab indexes differ from network mode.
 			if (usbMode)
 			{
-				int num = (int)deviceIDUpDown.Value;
-				string[] array = IDEForm.Instance.GetProjectNetworkAddressPrefix().Split(new char[] { '.' });
+				int deviceId = (int)deviceIDUpDown.Value;
+				string[] prefixOctets = IDEForm.Instance.GetProjectNetworkAddressPrefix().Split(new char[] { '.' });
 				// This builds the device's present address and the requested one from the first
 				// three octets of the project prefix, e.g. prefix 192.168.1 and index 12 gives
 				// 192.168.1.12.
-				string text = array[0] + "." + array[1] + "." + array[2] + "." + usbGonzo.AddressIndex;
-				string text2 = array[0] + "." + array[1] + "." + array[2] + "." + num;
+				string currentAddress = prefixOctets[0] + "." + prefixOctets[1] + "." + prefixOctets[2] + "." + usbGonzo.AddressIndex;
+				string requestedAddress = prefixOctets[0] + "." + prefixOctets[1] + "." + prefixOctets[2] + "." + deviceId;
 				// If the device ID changed and lies in 1..254, the new address is sent and the
 				// form closes without running the tab's upload. Otherwise the tab's normal update
 				// runs.
-				if (!text2.Equals(text))
+				if (!requestedAddress.Equals(currentAddress))
 				{
-					if (VerifyIp(num.ToString(), 1, 254))
+					if (VerifyIp(deviceId.ToString(), 1, 254))
 					{
-						usbGonzo.AddressIndex = num;
-						IDEForm.Instance.SendIPAddress(usbGonzo, text2, usbGonzo.MacAddress, false);
+						usbGonzo.AddressIndex = deviceId;
+						IDEForm.Instance.SendIPAddress(usbGonzo, requestedAddress, usbGonzo.MacAddress, false);
 						Close();
 						return;
 					}
@@ -411,7 +411,7 @@ namespace Norvivex.Creator.Views
 			}
 			// The new state is worked out before the duplicate check, but while duplicates are
 			// flagged the click changes nothing.
-			bool flag = dataGridViewCheckBoxCell.Value != dataGridViewCheckBoxCell.TrueValue;
+			bool newChecked = dataGridViewCheckBoxCell.Value != dataGridViewCheckBoxCell.TrueValue;
 			if (dupsFound)
 			{
 				return;
@@ -422,7 +422,7 @@ namespace Norvivex.Creator.Views
 				// leaves at most one row checked.
 				UncheckAll();
 			}
-			dataGridViewCheckBoxCell.Value = (flag ? dataGridViewCheckBoxCell.TrueValue : dataGridViewCheckBoxCell.FalseValue);
+			dataGridViewCheckBoxCell.Value = (newChecked ? dataGridViewCheckBoxCell.TrueValue : dataGridViewCheckBoxCell.FalseValue);
 			SetButtonEnables();
 			if (usbMode)
 			{
@@ -446,16 +446,16 @@ namespace Norvivex.Creator.Views
 
 		private void UpdateNetworkLowThirdUI()
 		{
-			NetworkDevice[] array = (from x in GetSelectedDevices()
+			NetworkDevice[] selectedDevices = (from x in GetSelectedDevices()
 				select x.Device).ToArray<NetworkDevice>();
-			int num = array.Length;
-			Ccxd[] array2 = array.OfType<Ccxd>().ToArray<Ccxd>();
-			int num2 = array2.Length;
+			int selectedCount = selectedDevices.Length;
+			Ccxd[] selectedCcxds = selectedDevices.OfType<Ccxd>().ToArray<Ccxd>();
+			int ccxdCount = selectedCcxds.Length;
 			// Batch mode is used only when more than one device is selected and every selected
 			// device is a Ccxd. Any other selection shows the single-device network info.
-			if (1 < num2 && num2 == num)
+			if (1 < ccxdCount && ccxdCount == selectedCount)
 			{
-				LoadBatchMode(array2);
+				LoadBatchMode(selectedCcxds);
 				return;
 			}
 			LoadNetworkInfo();
@@ -471,11 +471,11 @@ namespace Norvivex.Creator.Views
 		private BetaconMode PickAverageMode(IEnumerable<Ccxd> ccxds)
 		{
 			// Each panel votes: ControlSpace +1, Betacon -1, an unknown mode 0.
-			int num = (from x in ccxds
+			int modeSum = (from x in ccxds
 				select x.BetaconMode == BetaconMode.ControlSpace ? 1 : (x.BetaconMode == BetaconMode.Betacon ? -1 : 0)).Sum();
 			// Returns ControlSpace when the sum of the modes is zero or positive, including an
 			// empty set, and Betacon only when the sum is negative.
-			if (0 <= num)
+			if (0 <= modeSum)
 			{
 				return BetaconMode.ControlSpace;
 			}
@@ -541,13 +541,13 @@ namespace Norvivex.Creator.Views
 					// later.
 					if (dataGridView.CurrentRow.Cells[6].Tag == null)
 					{
-						string text = dataGridView.CurrentRow.Cells[9].Value.ToString();
-						string[] array = new string[dataGridViewComboBox.Items.Count];
+						string currentStatus = dataGridView.CurrentRow.Cells[9].Value.ToString();
+						string[] itemStatuses = new string[dataGridViewComboBox.Items.Count];
 						for (int i = 0; i < dataGridViewComboBox.Items.Count; i++)
 						{
-							array[i] = text;
+							itemStatuses[i] = currentStatus;
 						}
-						dataGridView.CurrentRow.Cells[6].Tag = array;
+						dataGridView.CurrentRow.Cells[6].Tag = itemStatuses;
 					}
 					// A handler is added each time the editing control is shown. The control can
 					// be reused, so handlers may build up.
@@ -564,16 +564,16 @@ namespace Norvivex.Creator.Views
 			{
 				return;
 			}
-			string[] array = dataGridViewComboBoxCell.Tag as string[];
-			if (array == null)
+			string[] itemStatuses = dataGridViewComboBoxCell.Tag as string[];
+			if (itemStatuses == null)
 			{
 				return;
 			}
 			// The chosen item's index into the tag array sets the text in column 9. An item that
 			// is not found gives -1, and the array access then throws.
-			int num = dataGridViewComboBoxCell.Items.IndexOf(dataGridViewComboBoxEditingControl.SelectedItem.ToString());
-			string text = array[num];
-			dataGridViewComboBoxEditingControl.EditingControlDataGridView.CurrentRow.Cells[9].Value = text;
+			int itemIndex = dataGridViewComboBoxCell.Items.IndexOf(dataGridViewComboBoxEditingControl.SelectedItem.ToString());
+			string status = itemStatuses[itemIndex];
+			dataGridViewComboBoxEditingControl.EditingControlDataGridView.CurrentRow.Cells[9].Value = status;
 		}
 
 		private void OnFWComboBoxSelectedIndexChanged(object sender, EventArgs e)
@@ -689,14 +689,14 @@ namespace Norvivex.Creator.Views
 			List<NetworkDevice> list = new List<NetworkDevice>();
 			// Dante-connected project endpoints and BMW nodes in the subnet come first, then the
 			// scanned lists. Row i shows nodeList[i].
-			List<NorvivexEndpoint> list2 = (from t in IDEForm.Instance.ProjectView.GetAbstractNodes<NorvivexEndpoint>(-1)
+			List<NorvivexEndpoint> danteEndpoints = (from t in IDEForm.Instance.ProjectView.GetAbstractNodes<NorvivexEndpoint>(-1)
 				where t.DanteConnected && IsIpAddressInTheSubnet(t)
 				select t).ToList<NorvivexEndpoint>();
-			list.AddRange(list2);
-			List<BMW> list3 = (from t in IDEForm.Instance.ProjectView.GetAbstractNodes<BMW>(-1)
+			list.AddRange(danteEndpoints);
+			List<BMW> danteBmws = (from t in IDEForm.Instance.ProjectView.GetAbstractNodes<BMW>(-1)
 				where t.DanteConnected && IsIpAddressInTheSubnet(t)
 				select t).ToList<BMW>();
-			list.AddRange(list3);
+			list.AddRange(danteBmws);
 			list.AddRange(scanInfo.MatchedFrankList);
 			list.AddRange(scanInfo.NewFrankList);
 			list.AddRange(scanInfo.MatchedGonzoList);
@@ -724,10 +724,10 @@ namespace Norvivex.Creator.Views
 				}
 				PopulateRow(i, nodeList[i]);
 			}
-			DanteDevice[] array = DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.ToArray<DanteDevice>();
-			for (int j = 0; j < array.Count<DanteDevice>(); j++)
+			DanteDevice[] outOfNetworkDevices = DanteNetworkController.Instance.GetEndpointsOutOfProjNw().Values.ToArray<DanteDevice>();
+			for (int j = 0; j < outOfNetworkDevices.Count<DanteDevice>(); j++)
 			{
-				DanteDevice danteDevice = array[j];
+				DanteDevice danteDevice = outOfNetworkDevices[j];
 				if (IsNorvivexEndpointAttribute.IsDefined(danteDevice.DeviceProductType))
 				{
 					// Out-of-network Dante endpoints are added only when they are Norvivex product
@@ -746,9 +746,9 @@ namespace Norvivex.Creator.Views
 			{
 				if (showWarnings)
 				{
-					string text = "No ControlSpace Network devices found.";
-					string text2 = "Scan - No Devices Found";
-					System.Windows.Forms.MessageBox.Show(IDEForm.Instance, text, text2, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					string message = "No ControlSpace Network devices found.";
+					string caption = "Scan - No Devices Found";
+					System.Windows.Forms.MessageBox.Show(IDEForm.Instance, message, caption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				ReloadBatchGrid();
 				LoadNetworkInfo();
@@ -778,10 +778,9 @@ namespace Norvivex.Creator.Views
 
 		private async void PopulatePsxDeviceName(Gonzo[] gonzos)
 		{
-			Gonzo[] array = gonzos;
-			for (int j = 0; j < array.Length; j++)
+			for (int j = 0; j < gonzos.Length; j++)
 			{
-				Gonzo gnz = array[j];
+				Gonzo gnz = gonzos[j];
 				if (gnz.IsPowerShareX)
 				{
 					string ipAddr = gnz.IPAddress;
