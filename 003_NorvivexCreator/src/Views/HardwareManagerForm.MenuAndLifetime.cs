@@ -22,14 +22,14 @@ namespace Norvivex.Creator.Views
 			// Sorted by IP so the first device, the lowest address, seeds the dialog and the
 			// address sequence; the same ordering is repeated in IAsyncIPUpdateTask.Do so both see
 			// the devices in one order.
-			DeviceAndIndex[] array = GetSelectedDevices().OrderBy((DeviceAndIndex x) => x.Device.IPAddress).ToArray();
-			DeviceAndIndex deviceAndIndex = array.FirstOrDefault();
+			DeviceAndIndex[] sortedDevices = GetSelectedDevices().OrderBy((DeviceAndIndex x) => x.Device.IPAddress).ToArray();
+			DeviceAndIndex firstDevice = sortedDevices.FirstOrDefault();
 			// Nothing selected: no prompt and no dialog.
-			if (deviceAndIndex == null)
+			if (firstDevice == null)
 			{
 				return;
 			}
-			string message = "This action will reboot all of these devices:" + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, array.Select((DeviceAndIndex x) => x.Device.LabelString)) + Environment.NewLine + Environment.NewLine + "Is that OK?";
+			string message = "This action will reboot all of these devices:" + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, sortedDevices.Select((DeviceAndIndex x) => x.Device.LabelString)) + Environment.NewLine + Environment.NewLine + "Is that OK?";
 			if (DialogResult.Yes != MessageBox.Show(message, "Reboot Required", MessageBoxButtons.YesNo))
 			{
 				return;
@@ -38,9 +38,9 @@ namespace Norvivex.Creator.Views
 			// runs later through IAsyncIPUpdateTask.Do.
 			SetIPDialog setIPDialog = new SetIPDialog
 			{
-				IsDHCP = deviceAndIndex.Device.UsesDHCP
+				IsDHCP = firstDevice.Device.UsesDHCP
 			};
-			setIPDialog.SetIPAddress(deviceAndIndex.Device.IPAddress, projectMask);
+			setIPDialog.SetIPAddress(firstDevice.Device.IPAddress, projectMask);
 			setIPDialog.ShowTaskDialog(this);
 		}
 
@@ -48,18 +48,18 @@ namespace Norvivex.Creator.Views
 		{
 			if (!isdhcp)
 			{
-				string[] array = await MakeAddressSequence(ipaddress, devices, updateCallback);
+				string[] takenAddresses = await MakeAddressSequence(ipaddress, devices, updateCallback);
 				// A null sequence means the subnet cannot hold one address per device; a non-empty
 				// array lists addresses already taken, and either one stops the batch before any
 				// device is touched.
-				if (array == null)
+				if (takenAddresses == null)
 				{
 					MessageBox.Show("Unable to batch edit IPs:  not enough addresses available in IP subnet.");
 					return;
 				}
-				if (array.Length != 0)
+				if (takenAddresses.Length != 0)
 				{
-					MessageBox.Show("Unable to batch edit IPs:  These IPs currently in use:" + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, array));
+					MessageBox.Show("Unable to batch edit IPs:  These IPs currently in use:" + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, takenAddresses));
 					return;
 				}
 			}
@@ -81,17 +81,16 @@ namespace Norvivex.Creator.Views
 			// the upload throws.
 			batchDHCPbox.Checked = isdhcp;
 			batchStaticbox.Checked = !isdhcp;
-			int[] array = devices.Select((DeviceAndIndex x) => x.Index).ToArray();
+			int[] batchedRowIndices = devices.Select((DeviceAndIndex x) => x.Index).ToArray();
 			foreach (DataGridViewRow item in dataGridView1.Rows.Cast<DataGridViewRow>())
 			{
 				DataGridViewCheckBoxCell dataGridViewCheckBoxCell = item.Cells[0] as DataGridViewCheckBoxCell;
 				// Row checks are rebuilt so exactly the batched devices stay selected.
-				dataGridViewCheckBoxCell.Value = (array.Contains(item.Index) ? dataGridViewCheckBoxCell.TrueValue : dataGridViewCheckBoxCell.FalseValue);
+				dataGridViewCheckBoxCell.Value = (batchedRowIndices.Contains(item.Index) ? dataGridViewCheckBoxCell.TrueValue : dataGridViewCheckBoxCell.FalseValue);
 			}
 			if (!isdhcp)
 			{
-				DeviceAndIndex[] array2 = devices;
-				foreach (DeviceAndIndex deviceAndIndex in array2)
+				foreach (DeviceAndIndex deviceAndIndex in devices)
 				{
 					int batchGridIndex = GetBatchGridIndex(deviceAndIndex.Device.LabelString);
 					batchGrid.Rows[batchGridIndex].Cells[3].Value = deviceAndIndex.IPAddress;
@@ -112,28 +111,28 @@ namespace Norvivex.Creator.Views
 		private void OnSelectAll(object sender, EventArgs args)
 		{
 			// IsSelectAll is read once, because the checkbox values written below may change it.
-			bool flag = IsSelectAll;
-			int num = 0;
+			bool selectAll = IsSelectAll;
+			int editableCount = 0;
 			dataGridView1.EndEdit();
 			foreach (DataGridViewRow item in dataGridView1.Rows.Cast<DataGridViewRow>())
 			{
-				string text = item.Cells[3].Value.ToString();
+				string model = item.Cells[3].Value.ToString();
 				// On the first tab these models are never checked or unchecked by select-all.
-				if (currentTabSelection == 0 && (text.Equals("EX-4ML") || text.Equals("EX-8ML") || text.Equals("EX-UH")))
+				if (currentTabSelection == 0 && (model.Equals("EX-4ML") || model.Equals("EX-8ML") || model.Equals("EX-UH")))
 				{
 					continue;
 				}
 				DataGridViewCheckBoxCell dataGridViewCheckBoxCell = item.Cells[0] as DataGridViewCheckBoxCell;
-				dataGridViewCheckBoxCell.Value = ((flag && !dataGridViewCheckBoxCell.ReadOnly) ? dataGridViewCheckBoxCell.TrueValue : dataGridViewCheckBoxCell.FalseValue);
+				dataGridViewCheckBoxCell.Value = ((selectAll && !dataGridViewCheckBoxCell.ReadOnly) ? dataGridViewCheckBoxCell.TrueValue : dataGridViewCheckBoxCell.FalseValue);
 				if (!dataGridViewCheckBoxCell.ReadOnly)
 				{
-					num++;
+					editableCount++;
 				}
 			}
 			dataGridView1.Invalidate();
 			// The batch group is shown only when at least one editable row was found.
-			flag = (flag && num > 0);
-			ShowBatchGroupBox(flag);
+			selectAll = (selectAll && editableCount > 0);
+			ShowBatchGroupBox(selectAll);
 		}
 
 		private void OnShowDeviceListContextMenu(object sender, CancelEventArgs args)

@@ -491,10 +491,10 @@ namespace Norvivex.Creator.Views
 
             // Rows are removed from the last added to the first; removeList is filled in ascending
             // row order, so each removal leaves the rows still to be removed at their indices.
-            var array = removeList.ToArray();
-            for (var counter = 1; counter <= array.Length; counter++)
+            var rowsToRemove = removeList.ToArray();
+            for (var counter = 1; counter <= rowsToRemove.Length; counter++)
             {
-                RemoveItem(array[array.Length - counter]);
+                RemoveItem(rowsToRemove[rowsToRemove.Length - counter]);
             }
 
             LoadNetworkInfo();
