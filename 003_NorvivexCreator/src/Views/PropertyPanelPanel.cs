@@ -268,13 +268,13 @@ namespace Norvivex.Creator.Views
 
             node.Open();
 
-            int iDEFormX = IDEForm.Instance.Location.X;
-            int iDEFromY = IDEForm.Instance.Location.Y;
+            int ideFormX = IDEForm.Instance.Location.X;
+            int ideFormY = IDEForm.Instance.Location.Y;
             int innerX, innerY;
             IDEForm.Instance.GetInnerControlLocation(out innerX, out innerY);
             // The form opens offset from the inner control, e.g. form at (100, 50) and inner
             // control at (10, 20) puts it at (125, 150).
-            node.SetFormLocation(iDEFormX + innerX + 15, iDEFromY + innerY + 80);
+            node.SetFormLocation(ideFormX + innerX + 15, ideFormY + innerY + 80);
         }
 
         private void ProjectTabButton_Click(object sender, EventArgs e)
