@@ -1116,17 +1116,17 @@ namespace Norvivex.Creator.Forms
         }
 
         private string BitDepthText(object value) {
-            string text = Convert.ToString(value);
-            if (text.Equals(DigitalStream.BitDepth.Bit16.ToString())) {
+            string bitDepth = Convert.ToString(value);
+            if (bitDepth.Equals(DigitalStream.BitDepth.Bit16.ToString())) {
                 return "16bit";
             }
-            if (text.Equals(DigitalStream.BitDepth.Bit20.ToString())) {
+            if (bitDepth.Equals(DigitalStream.BitDepth.Bit20.ToString())) {
                 return "20bit";
             }
-            if (text.Equals(DigitalStream.BitDepth.Bit24.ToString())) {
+            if (bitDepth.Equals(DigitalStream.BitDepth.Bit24.ToString())) {
                 return "24bit";
             }
-            return text;
+            return bitDepth;
         }
 
         public ListenerStream Node {
