@@ -29,8 +29,8 @@ namespace Norvivex.Creator.Forms
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.Label label5;
 
-		private int lower = (int)(-60);
-		private int upper = (int)0;
+		private int lower = -60;
+		private int upper = 0;
 		public int LowerLimit
 		{
 			set { lower = value; }
