@@ -329,15 +329,15 @@ namespace Norvivex.Creator.Views
 				ButtonIdentify.Enabled = false;
 				return;
 			}
-			string text = (string)dataGridView1.Rows[selectedRow].Cells[3].Value;
-            ButtonIdentify.Enabled = IsPmType(text) || IsRedline(text) || IsInferno(text) || IsPowerShareX(text);
+			string model = (string)dataGridView1.Rows[selectedRow].Cells[3].Value;
+            ButtonIdentify.Enabled = IsPmType(model) || IsRedline(model) || IsInferno(model) || IsPowerShareX(model);
 
 			// On the serial tab the EX12AEC type turns both buttons off. This overrides the
 			// device-type check above.
 			if (currentTabSelection == 1)
 			{
-				ButtonIdentify.Enabled = !text.Equals(EX12AEC);
-				ButtonUpdate.Enabled = !text.Equals(EX12AEC);
+				ButtonIdentify.Enabled = !model.Equals(EX12AEC);
+				ButtonUpdate.Enabled = !model.Equals(EX12AEC);
 			}
 		}
 
@@ -367,9 +367,9 @@ namespace Norvivex.Creator.Views
 			// project address dialog so that a changed prefix can trigger the duplicate-interface
 			// notice.
 			LoadNetworkInfo();
-			string text = projectPrefix;
+			string previousPrefix = projectPrefix;
 			IDEForm.Instance.OnToolsNetworkAddress(null, null);
-			if (!text.Equals(projectPrefix))
+			if (!previousPrefix.Equals(projectPrefix))
 			{
 				IDEForm.Instance.NotifyDuplicateNetworkInterfaces();
 			}
@@ -493,20 +493,20 @@ namespace Norvivex.Creator.Views
 
 		private void OnDataGridViewSorted(object sender, EventArgs e)
 		{
-			foreach (object obj in dataGridView1.Rows)
+			foreach (object rowObject in dataGridView1.Rows)
 			{
-				DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
-				DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[8];
+				DataGridViewRow dataGridViewRow = (DataGridViewRow)rowObject;
+				DataGridViewCell dhcpCell = dataGridViewRow.Cells[8];
 				// After sorting, only cells still in the default alternating colours are
 				// re-striped by their new row index. Cells with a status colour keep it.
-				if (dataGridViewCell != null && (dataGridViewCell.Style.BackColor == Color.White || dataGridViewCell.Style.BackColor == evenRowDefaultColor))
+				if (dhcpCell != null && (dhcpCell.Style.BackColor == Color.White || dhcpCell.Style.BackColor == evenRowDefaultColor))
 				{
-					dataGridViewCell.Style.BackColor = (Utility.IsEven(dataGridViewRow.Index) ? Color.White : evenRowDefaultColor);
+					dhcpCell.Style.BackColor = (Utility.IsEven(dataGridViewRow.Index) ? Color.White : evenRowDefaultColor);
 				}
-				DataGridViewCell dataGridViewCell2 = dataGridViewRow.Cells[9];
-				if (dataGridViewCell2 != null && (dataGridViewCell2.Style.BackColor == Color.White || dataGridViewCell2.Style.BackColor == evenRowDefaultColor))
+				DataGridViewCell statusCell = dataGridViewRow.Cells[9];
+				if (statusCell != null && (statusCell.Style.BackColor == Color.White || statusCell.Style.BackColor == evenRowDefaultColor))
 				{
-					dataGridViewCell2.Style.BackColor = (Utility.IsEven(dataGridViewRow.Index) ? Color.White : evenRowDefaultColor);
+					statusCell.Style.BackColor = (Utility.IsEven(dataGridViewRow.Index) ? Color.White : evenRowDefaultColor);
 				}
 			}
 			if (prog != null)
@@ -589,13 +589,13 @@ namespace Norvivex.Creator.Views
 				ButtonIdentify.Enabled = false;
 				return;
 			}
-			string text = (string)dataGridView1.Rows[selectedRow].Cells[3].Value;
-            ButtonIdentify.Enabled = IsPmType(text) || IsRedline(text) || IsInferno(text) || IsPowerShareX(text);
+			string model = (string)dataGridView1.Rows[selectedRow].Cells[3].Value;
+            ButtonIdentify.Enabled = IsPmType(model) || IsRedline(model) || IsInferno(model) || IsPowerShareX(model);
 			ButtonUpdate.Enabled = (selectedRow != -1);
 			if (currentTabSelection == 1)
 			{
-				ButtonIdentify.Enabled = !text.Equals(EX12AEC);
-				ButtonUpdate.Enabled = !text.Equals(EX12AEC);
+				ButtonIdentify.Enabled = !model.Equals(EX12AEC);
+				ButtonUpdate.Enabled = !model.Equals(EX12AEC);
 			}
 		}
 
@@ -652,12 +652,12 @@ namespace Norvivex.Creator.Views
 		{
 			// Matching ignores case. Any value other than dhcp or static is shown as UNKNOWN. A
 			// null input throws.
-			string text = dhcp.ToLower();
-			if (text == "dhcp")
+			string mode = dhcp.ToLower();
+			if (mode == "dhcp")
 			{
 				return DHCP;
 			}
-			if (text == "static")
+			if (mode == "static")
 			{
 				return STATIC;
 			}
