@@ -811,9 +811,9 @@ namespace Norvivex.Creator.Views {
             }
 
             // Set scaled level
-            for (int bIdx = 1; bIdx <= 4; bIdx++)
+            for (int bIdx = 1; bIdx <= Duplo.BANK_COUNT; bIdx++)
             {
-                for (int cIdx = 1; cIdx <= 4; cIdx++)
+                for (int cIdx = 1; cIdx <= Duplo.CONTROL_COUNT; cIdx++)
                 {
                     // Builds names such as "Bank1level4" for bank 1, control 4.
                     string propName = "Bank" + bIdx.ToString() + "level" + cIdx.ToString();
