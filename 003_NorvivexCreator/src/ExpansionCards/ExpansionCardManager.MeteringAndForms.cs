@@ -34,268 +34,269 @@ public partial class ExpansionCardManager
 	/// </summary>
 	public void ProcessInfernoMeterBundle(byte[] inputPinInfo, byte[] outputPinInfo)
 	{
-		// num is the running read offset for input levels of non-composite cards, num2 the offset
-		// of a second input level block and num3 the running offset for output levels. num4 and
-		// num5 keep the highest input and output level seen, starting at -80.
-		int num = 0;
-		int num2 = 188;
-		int num3 = 20;
-		int num4 = -80;
-		int num5 = -80;
+		// inOffset is the running read offset for input levels of non-composite cards,
+		// secondInOffset the offset of a second input level block and outOffset the running offset
+		// for output levels. peakIn and peakOut keep the highest input and output level seen,
+		// starting at -80.
+		int inOffset = 0;
+		int secondInOffset = 188;
+		int outOffset = 20;
+		int peakIn = -80;
+		int peakOut = -80;
 		// Shared buffer reused by every non-composite stream in this call; slots 0 to 3 take the
 		// first level per channel and slots 4 to 7 the second, so it holds at most four channels
 		// of each.
-		float[] array = new float[8];
+		float[] sharedLevels = new float[8];
 		for (int i = 0; i < expansionCards.Length; i++)
 		{
-			ExpansionCard obj = expansionCards[i];
-			if (obj == null)
+			ExpansionCard card = expansionCards[i];
+			if (card == null)
 			{
 				continue;
 			}
 			// Sets the starting offsets from the card type. Each later card overwrites them, so
 			// only the last matching type before a block is read takes effect.
-			switch (obj.card_type)
+			switch (card.card_type)
 			{
 			case NetworkNode.IOCardType.DANTE16_16:
 			case NetworkNode.IOCardType.DANTE64_64:
-				num = 36;
-				num3 = 100;
+				inOffset = 36;
+				outOffset = 100;
 				break;
 			case NetworkNode.IOCardType.USB:
-				num = 164;
-				num3 = 172;
+				inOffset = 164;
+				outOffset = 172;
 				break;
 			case NetworkNode.IOCardType.PSTN:
-				num = 170;
-				num3 = 178;
+				inOffset = 170;
+				outOffset = 178;
 				break;
 			case NetworkNode.IOCardType.VOIP:
-				num = 168;
-				num3 = 176;
+				inOffset = 168;
+				outOffset = 176;
 				break;
 			case NetworkNode.IOCardType.VOIP1Channel:
-				num = 168;
-				num3 = 176;
+				inOffset = 168;
+				outOffset = 176;
 				break;
 			case NetworkNode.IOCardType.OUT8_ADAT:
 			case NetworkNode.IOCardType.OUT4_ADAT:
-				num3 = 28;
+				outOffset = 28;
 				break;
 			}
-			int num9;
-			int num7;
+			int secondLevel;
+			int level;
 			// Slot 0 reads its composite input streams straight at their pin index, plus a second
-			// level at num2 + pin index, then moves all offsets past its own block.
+			// level at secondInOffset + pin index, then moves all offsets past its own block.
 			if (i == 0)
 			{
-				int num6 = obj.NumCardStreams(PortAlign.LEFT);
-				for (int j = 0; j < num6; j++)
+				int streamCount = card.NumCardStreams(PortAlign.LEFT);
+				for (int j = 0; j < streamCount; j++)
 				{
-					CardStream stream = obj.GetStream(PortAlign.LEFT, j);
+					CardStream stream = card.GetStream(PortAlign.LEFT, j);
 					if (stream is CompositeAudioStream compositeAudioStream)
 					{
 						IONode cardStreamInNetworkNode = compositeAudioStream.GetCompositeNode();
 						int numChannels = stream.GetNumChannels();
 						// First half holds the first level of each channel, second half the level
-						// read at num2; for 4 channels that is indices 0-3 and 4-7.
-						float[] array2 = new float[numChannels * 2];
+						// read at secondInOffset; for 4 channels that is indices 0-3 and 4-7.
+						float[] levels = new float[numChannels * 2];
 						_ = cardStreamInNetworkNode.PinIndex;
 						for (int k = 0; k < numChannels; k++)
 						{
 							int pinIndex = compositeAudioStream.GetPinIndex(k);
-							num7 = Utility.ByteToInt(inputPinInfo[pinIndex]);
-							int num8 = (num9 = Utility.ByteToInt(inputPinInfo[num2 + pinIndex]));
-							array2[k] = num7;
-							array2[k + numChannels] = num9;
+							level = Utility.ByteToInt(inputPinInfo[pinIndex]);
+							int meteredLevel = (secondLevel = Utility.ByteToInt(inputPinInfo[secondInOffset + pinIndex]));
+							levels[k] = level;
+							levels[k + numChannels] = secondLevel;
 							// Only the second level of each input channel feeds the peak input LED
 							// for slot 0.
-							if (num8 > num4)
+							if (meteredLevel > peakIn)
 							{
-								num4 = num8;
+								peakIn = meteredLevel;
 							}
 						}
-						stream.ProcessMeterBundle(array2);
+						stream.ProcessMeterBundle(levels);
 					}
 				}
 				// Skips 12 bytes for slot 0 so the cards after it read past its block; for example
-				// num2 goes from 188 to 200.
-				num += 12;
-				num2 += 12;
-				num6 = obj.NumCardStreams(PortAlign.RIGHT);
-				for (int l = 0; l < num6; l++)
+				// secondInOffset goes from 188 to 200.
+				inOffset += 12;
+				secondInOffset += 12;
+				streamCount = card.NumCardStreams(PortAlign.RIGHT);
+				for (int l = 0; l < streamCount; l++)
 				{
-					CardStream stream2 = obj.GetStream(PortAlign.RIGHT, l);
-					if (!(stream2 is CompositeAudioStream compositeAudioStream2))
+					CardStream stream = card.GetStream(PortAlign.RIGHT, l);
+					if (!(stream is CompositeAudioStream compositeAudioStream))
 					{
 						continue;
 					}
-					IONode cardStreamInNetworkNode2 = compositeAudioStream2.GetCompositeNode();
+					IONode cardStreamInNetworkNode = compositeAudioStream.GetCompositeNode();
 					// A composite output stream without a node is logged and skipped instead of
 					// metered.
-					if (cardStreamInNetworkNode2 == null)
+					if (cardStreamInNetworkNode == null)
 					{
 						Console.WriteLine("In EXM.ProcessInfernoMeterBundle - outStream [" + l + "] is null");
 						continue;
 					}
-					int numChannels2 = stream2.GetNumChannels();
-					float[] array3 = new float[numChannels2];
-					_ = cardStreamInNetworkNode2.PinIndex;
-					for (int m = 0; m < numChannels2; m++)
+					int numChannels = stream.GetNumChannels();
+					float[] levels = new float[numChannels];
+					_ = cardStreamInNetworkNode.PinIndex;
+					for (int m = 0; m < numChannels; m++)
 					{
-						int pinIndex2 = compositeAudioStream2.GetPinIndex(m);
-						num7 = Utility.ByteToInt(inputPinInfo[num3 + pinIndex2]);
-						if (num7 > num5)
+						int pinIndex = compositeAudioStream.GetPinIndex(m);
+						level = Utility.ByteToInt(inputPinInfo[outOffset + pinIndex]);
+						if (level > peakOut)
 						{
-							num5 = num7;
+							peakOut = level;
 						}
-						array3[m] = num7;
+						levels[m] = level;
 					}
-					stream2.ProcessMeterBundle(array3);
+					stream.ProcessMeterBundle(levels);
 				}
 				// Moves the output offset past slot 0's 8 output bytes, so an OUT8_ADAT card that
-				// set num3 to 28 reads its outputs from 36.
-				num3 += 8;
+				// set outOffset to 28 reads its outputs from 36.
+				outOffset += 8;
 			}
-			else if (obj.card_type == NetworkNode.IOCardType.DANTE64_64 || obj.card_type == NetworkNode.IOCardType.DANTE16_16)
+			else if (card.card_type == NetworkNode.IOCardType.DANTE64_64 || card.card_type == NetworkNode.IOCardType.DANTE16_16)
 			{
-				int num10 = obj.NumCardStreams(PortAlign.LEFT);
-				for (int n = 0; n < num10; n++)
+				int streamCount = card.NumCardStreams(PortAlign.LEFT);
+				for (int n = 0; n < streamCount; n++)
 				{
-					CardStream stream3 = obj.GetStream(PortAlign.LEFT, n);
-					if (stream3 is CompositeAudioStream compositeAudioStream3)
+					CardStream stream = card.GetStream(PortAlign.LEFT, n);
+					if (stream is CompositeAudioStream compositeAudioStream)
 					{
-						IONode cardStreamInNetworkNode3 = compositeAudioStream3.GetCompositeNode();
-						int numChannels3 = stream3.GetNumChannels();
-						float[] array4 = new float[numChannels3 * 2];
-						_ = cardStreamInNetworkNode3.PinIndex;
-						for (int num11 = 0; num11 < numChannels3; num11++)
+						IONode cardStreamInNetworkNode = compositeAudioStream.GetCompositeNode();
+						int numChannels = stream.GetNumChannels();
+						float[] levels = new float[numChannels * 2];
+						_ = cardStreamInNetworkNode.PinIndex;
+						for (int channel = 0; channel < numChannels; channel++)
 						{
-							int pinIndex3 = compositeAudioStream3.GetPinIndex(num11);
-							num7 = Utility.ByteToInt(inputPinInfo[num + pinIndex3]);
-							array4[num11] = num7;
-							if (num7 > num4)
+							int pinIndex = compositeAudioStream.GetPinIndex(channel);
+							level = Utility.ByteToInt(inputPinInfo[inOffset + pinIndex]);
+							levels[channel] = level;
+							if (level > peakIn)
 							{
-								num4 = num7;
+								peakIn = level;
 							}
 						}
-						stream3.ProcessMeterBundle(array4);
+						stream.ProcessMeterBundle(levels);
 					}
 				}
-				num10 = obj.NumCardStreams(PortAlign.RIGHT);
-				for (int num12 = 0; num12 < num10; num12++)
+				streamCount = card.NumCardStreams(PortAlign.RIGHT);
+				for (int streamIndex = 0; streamIndex < streamCount; streamIndex++)
 				{
-					CardStream stream4 = obj.GetStream(PortAlign.RIGHT, num12);
-					if (!(stream4 is CompositeAudioStream compositeAudioStream4))
+					CardStream stream = card.GetStream(PortAlign.RIGHT, streamIndex);
+					if (!(stream is CompositeAudioStream compositeAudioStream))
 					{
 						continue;
 					}
-					IONode cardStreamInNetworkNode4 = compositeAudioStream4.GetCompositeNode();
-					int numChannels4 = stream4.GetNumChannels();
-					float[] array5 = new float[numChannels4];
-					_ = cardStreamInNetworkNode4.PinIndex;
-					for (int num13 = 0; num13 < numChannels4; num13++)
+					IONode cardStreamInNetworkNode = compositeAudioStream.GetCompositeNode();
+					int numChannels = stream.GetNumChannels();
+					float[] levels = new float[numChannels];
+					_ = cardStreamInNetworkNode.PinIndex;
+					for (int channel = 0; channel < numChannels; channel++)
 					{
-						int pinIndex4 = compositeAudioStream4.GetPinIndex(num13);
-						num7 = Utility.ByteToInt(inputPinInfo[num3 + pinIndex4]);
-						if (num7 > num5)
+						int pinIndex = compositeAudioStream.GetPinIndex(channel);
+						level = Utility.ByteToInt(inputPinInfo[outOffset + pinIndex]);
+						if (level > peakOut)
 						{
-							num5 = num7;
+							peakOut = level;
 						}
-						array5[num13] = num7;
+						levels[channel] = level;
 					}
-					stream4.ProcessMeterBundle(array5);
+					stream.ProcessMeterBundle(levels);
 				}
 			}
-			else if (ExpansionCardFactory.Instance.IsVariableAmpLink(obj.card_type, ownerDSP))
+			else if (ExpansionCardFactory.Instance.IsVariableAmpLink(card.card_type, ownerDSP))
 			{
-				int num14 = obj.NumCardStreams(PortAlign.RIGHT);
-				for (int num15 = 0; num15 < num14; num15++)
+				int streamCount = card.NumCardStreams(PortAlign.RIGHT);
+				for (int streamIndex = 0; streamIndex < streamCount; streamIndex++)
 				{
-					CardStream stream5 = obj.GetStream(PortAlign.RIGHT, num15);
-					if (!(stream5 is CompositeAudioStream compositeAudioStream5))
+					CardStream stream = card.GetStream(PortAlign.RIGHT, streamIndex);
+					if (!(stream is CompositeAudioStream compositeAudioStream))
 					{
 						continue;
 					}
-					IONode cardStreamInNetworkNode5 = compositeAudioStream5.GetCompositeNode();
-					int numChannels5 = stream5.GetNumChannels();
-					float[] array6 = new float[numChannels5];
-					_ = cardStreamInNetworkNode5.PinIndex;
-					for (int num16 = 0; num16 < numChannels5; num16++)
+					IONode cardStreamInNetworkNode = compositeAudioStream.GetCompositeNode();
+					int numChannels = stream.GetNumChannels();
+					float[] levels = new float[numChannels];
+					_ = cardStreamInNetworkNode.PinIndex;
+					for (int channel = 0; channel < numChannels; channel++)
 					{
-						int pinIndex5 = compositeAudioStream5.GetPinIndex(num16);
-						num7 = Utility.ByteToInt(inputPinInfo[num3 + pinIndex5]);
-						if (num7 > num5)
+						int pinIndex = compositeAudioStream.GetPinIndex(channel);
+						level = Utility.ByteToInt(inputPinInfo[outOffset + pinIndex]);
+						if (level > peakOut)
 						{
-							num5 = num7;
+							peakOut = level;
 						}
-						array6[num16] = num7;
+						levels[channel] = level;
 					}
-					stream5.ProcessMeterBundle(array6);
+					stream.ProcessMeterBundle(levels);
 				}
 			}
 			else
 			{
-				int num17 = obj.NumCardStreams(PortAlign.LEFT);
-				for (int num18 = 0; num18 < num17; num18++)
+				int streamCount = card.NumCardStreams(PortAlign.LEFT);
+				for (int streamIndex = 0; streamIndex < streamCount; streamIndex++)
 				{
-					CardStream stream6 = obj.GetStream(PortAlign.LEFT, num18);
-					int num19 = stream6.GetNumChannels();
-					if (obj.card_type == NetworkNode.IOCardType.USB)
+					CardStream stream = card.GetStream(PortAlign.LEFT, streamIndex);
+					int channelCount = stream.GetNumChannels();
+					if (card.card_type == NetworkNode.IOCardType.USB)
 					{
 						// USB input streams always read two channels, whatever their own channel
 						// count.
-						num19 = 2;
+						channelCount = 2;
 					}
-					for (int num20 = 0; num20 < num19; num20++)
+					for (int channel = 0; channel < channelCount; channel++)
 					{
-						num7 = Utility.ByteToInt(inputPinInfo[num++]);
+						level = Utility.ByteToInt(inputPinInfo[inOffset++]);
 						// Slots 1 to 4 take the peak from the second level; from slot 5 on only
 						// the first level is read and used.
 						if (i < 5)
 						{
-							int num21 = (num9 = Utility.ByteToInt(inputPinInfo[num2++]));
-							array[num20 + 4] = num21;
-							if (num21 > num4)
+							int meteredLevel = (secondLevel = Utility.ByteToInt(inputPinInfo[secondInOffset++]));
+							sharedLevels[channel + 4] = meteredLevel;
+							if (meteredLevel > peakIn)
 							{
-								num4 = num21;
+								peakIn = meteredLevel;
 							}
 						}
-						else if (num7 > num4)
+						else if (level > peakIn)
 						{
-							num4 = num7;
+							peakIn = level;
 						}
-						array[num20] = num7;
+						sharedLevels[channel] = level;
 					}
 					// The same array goes to every stream; slots that a stream does not fill in
 					// this pass keep values from the previous stream.
-					stream6.ProcessMeterBundle(array);
+					stream.ProcessMeterBundle(sharedLevels);
 				}
-				num17 = obj.NumCardStreams(PortAlign.RIGHT);
-				for (int num22 = 0; num22 < num17; num22++)
+				streamCount = card.NumCardStreams(PortAlign.RIGHT);
+				for (int streamIndex = 0; streamIndex < streamCount; streamIndex++)
 				{
-					CardStream stream7 = obj.GetStream(PortAlign.RIGHT, num22);
-					int num23 = stream7.GetNumChannels();
-					if (obj.card_type == NetworkNode.IOCardType.USB)
+					CardStream stream = card.GetStream(PortAlign.RIGHT, streamIndex);
+					int channelCount = stream.GetNumChannels();
+					if (card.card_type == NetworkNode.IOCardType.USB)
 					{
-						num23 = 2;
+						channelCount = 2;
 						// A USB output with the four-channel option consumes four bytes instead of
 						// two; this moves the offset for every card after it.
-						if (stream7.GetCompositeNode() is UsbTx usbTx && usbTx.Available4OutChannel)
+						if (stream.GetCompositeNode() is UsbTx usbTx && usbTx.Available4OutChannel)
 						{
-							num23 = 4;
+							channelCount = 4;
 						}
 					}
-					for (int num24 = 0; num24 < num23; num24++)
+					for (int channel = 0; channel < channelCount; channel++)
 					{
-						num7 = Utility.ByteToInt(inputPinInfo[num3++]);
-						if (num7 > num5)
+						level = Utility.ByteToInt(inputPinInfo[outOffset++]);
+						if (level > peakOut)
 						{
-							num5 = num7;
+							peakOut = level;
 						}
-						array[num24] = num7;
+						sharedLevels[channel] = level;
 					}
-					stream7.ProcessMeterBundle(array);
+					stream.ProcessMeterBundle(sharedLevels);
 				}
 			}
 		}
@@ -310,7 +311,7 @@ public partial class ExpansionCardManager
 		ProcessGPIByte(gpi_status_byte, 0);
 		ProcessGPOByte(gpo_status_byte, 0);
 		ProcessNetworkByte(network_status_byte);
-		((ESP)ownerDSP).SetProjectViewLEDs(num4, num5);
+		((ESP)ownerDSP).SetProjectViewLEDs(peakIn, peakOut);
 	}
 
 	/// <summary>
@@ -319,72 +320,72 @@ public partial class ExpansionCardManager
 	/// </summary>
 	private void ProcessaAecMetering(byte[] inputPinInfo)
 	{
-		double[] array = new double[12];
-		double[] array2 = new double[12];
-		double[] array3 = new double[12];
-		int num = 208;
-		double[] array4;
+		double[] erlValues = new double[12];
+		double[] erleValues = new double[12];
+		double[] inputValues = new double[12];
+		int offset = 208;
+		double[] refValues;
 		for (int i = 0; i < 12; i++)
 		{
-			int num2;
-			if (inputPinInfo.Length > num)
+			int level;
+			if (inputPinInfo.Length > offset)
 			{
-				num2 = Utility.ByteToInt(inputPinInfo[num]);
-				array[i] = num2;
+				level = Utility.ByteToInt(inputPinInfo[offset]);
+				erlValues[i] = level;
 			}
 			else
 			{
-				array[i] = 0.0;
+				erlValues[i] = 0.0;
 			}
-			num++;
-			if (inputPinInfo.Length > num)
+			offset++;
+			if (inputPinInfo.Length > offset)
 			{
-				num2 = Utility.ByteToInt(inputPinInfo[num]);
-				array2[i] = num2;
+				level = Utility.ByteToInt(inputPinInfo[offset]);
+				erleValues[i] = level;
 			}
 			else
 			{
-				array2[i] = 0.0;
+				erleValues[i] = 0.0;
 			}
-			num++;
-			if (inputPinInfo.Length > num)
+			offset++;
+			if (inputPinInfo.Length > offset)
 			{
-				num2 = Utility.ByteToInt(inputPinInfo[num]);
-				array3[i] = num2;
+				level = Utility.ByteToInt(inputPinInfo[offset]);
+				inputValues[i] = level;
 			}
 			else
 			{
-				array3[i] = 0.0;
+				inputValues[i] = 0.0;
 			}
-			num++;
+			offset++;
 		}
 		// These four bytes at 244 to 247 are read without a length check, so a frame shorter than
 		// 248 bytes throws here.
-		array4 = new double[4];
-		for (int j = 0; j < array4.Length; j++)
+		refValues = new double[4];
+		for (int j = 0; j < refValues.Length; j++)
 		{
-			array4[j] = Utility.ByteToInt(inputPinInfo[244 + j]);
+			refValues[j] = Utility.ByteToInt(inputPinInfo[244 + j]);
 		}
-		aecStreamManager.ProcessMeterBundle(array, array2, array3, array4);
+		aecStreamManager.ProcessMeterBundle(erlValues, erleValues, inputValues, refValues);
 	}
 
 	public void ProcessMeterBundleIOCard(byte[] PinInfo, int Offset, int numChannels, CardStream stream)
 	{
-		// Holds at most eight channels; a numChannels above 8 throws. The peak in num2 is worked
+		// Holds at most eight channels; a numChannels above 8 throws. The peak is worked
 		// out but not passed on.
-		float[] array = new float[8];
-		int num = -80;
-		int num2 = -80;
+		float[] levels = new float[8];
+		int level = -80;
+		int peak = -80;
 		for (int i = 0; i < numChannels; i++)
 		{
-			num = Utility.ByteToInt(PinInfo[Offset++]);
-			if (num > num2)
+			level = Utility.ByteToInt(PinInfo[Offset++]);
+			if (level > peak)
 			{
-				num2 = num;
+				peak = level;
 			}
-			array[i] = num;
+			levels[i] = level;
 		}
-		stream.ProcessMeterBundle(array);
+		stream.ProcessMeterBundle(levels);
 	}
 
 	public bool SetCompositeFormLocation(IONode node, int x, int y)
@@ -495,12 +496,12 @@ public partial class ExpansionCardManager
 	}
 
 	/// <summary>
-	/// num counts streams per channel card. The stream at the given index within its card is
-	/// returned; an index past the last stream gives null.
+	/// lastIndex is the index of the last stream counted so far, over the channel cards. The stream
+	/// at the given index within its card is returned; an index past the last stream gives null.
 	/// </summary>
 	public CardStream GetCompositeFormStreamFromIndex(PortAlign portAlign, int index)
 	{
-		int num = -1;
+		int lastIndex = -1;
 		for (int i = 0; i < expansionCards.Length; i++)
 		{
 			if (!IsChannelCard(i))
@@ -508,10 +509,10 @@ public partial class ExpansionCardManager
 				continue;
 			}
 			int count = ((ChannelAudioCard)expansionCards[i]).NumCardStreams(portAlign);
-			num += count;
-			if (index > num - count && index <= num)
+			lastIndex += count;
+			if (index > lastIndex - count && index <= lastIndex)
 			{
-				return expansionCards[i].GetStream(portAlign, index - (num - count + 1));
+				return expansionCards[i].GetStream(portAlign, index - (lastIndex - count + 1));
 			}
 		}
 		return null;
@@ -562,20 +563,20 @@ public partial class ExpansionCardManager
 	/// </summary>
 	public ArrayList GetCompositFormStreams(PortAlign portAlign)
 	{
-		ArrayList arrayList = new ArrayList();
+		ArrayList streams = new ArrayList();
 		for (int i = 0; i < expansionCards.Length; i++)
 		{
 			if (!IsChannelCard(i))
 			{
 				continue;
 			}
-			int num = ((ChannelAudioCard)expansionCards[i]).NumCardStreams(portAlign);
-			for (int j = 0; j < num; j++)
+			int streamCount = ((ChannelAudioCard)expansionCards[i]).NumCardStreams(portAlign);
+			for (int j = 0; j < streamCount; j++)
 			{
-				arrayList.Add(expansionCards[i].GetStream(portAlign, j));
+				streams.Add(expansionCards[i].GetStream(portAlign, j));
 			}
 		}
-		return arrayList;
+		return streams;
 	}
 
 	public List<string> GetCompositeFormLabels(PortAlign portAlign)
@@ -584,43 +585,43 @@ public partial class ExpansionCardManager
 		ArrayList compositFormStreams = GetCompositFormStreams(portAlign);
 		if (portAlign == PortAlign.LEFT)
 		{
-			foreach (CardStream item in compositFormStreams)
+			foreach (CardStream stream in compositFormStreams)
 			{
-				IONode channel = item.GetChannel(0);
-				int numChannels = item.GetNumChannels();
-				string item2;
+				IONode channel = stream.GetChannel(0);
+				int numChannels = stream.GetNumChannels();
+				string label;
 				if (numChannels > 1)
 				{
-					int num = channel.PortIndex + 1;
-					int num2 = num + numChannels - 1;
-					item2 = $"In {num}-{num2}";
+					int firstPort = channel.PortIndex + 1;
+					int lastPort = firstPort + numChannels - 1;
+					label = $"In {firstPort}-{lastPort}";
 				}
 				else
 				{
 					// Single-channel streams get a fixed label by card type instead of a channel
 					// range.
-					item2 = ((item.ownerCard.card_type == NetworkNode.IOCardType.OUT8_ADAT) ? "ESPLink" : "Composite");
+					label = ((stream.ownerCard.card_type == NetworkNode.IOCardType.OUT8_ADAT) ? "ESPLink" : "Composite");
 				}
-				list.Add(item2);
+				list.Add(label);
 			}
 			return list;
 		}
-		foreach (CardStream item3 in compositFormStreams)
+		foreach (CardStream stream in compositFormStreams)
 		{
-			IONode channel2 = item3.GetChannel(0);
-			int numChannels2 = item3.GetNumChannels();
-			string item4;
-			if (numChannels2 > 1)
+			IONode channel = stream.GetChannel(0);
+			int numChannels = stream.GetNumChannels();
+			string label;
+			if (numChannels > 1)
 			{
-				int num3 = channel2.PortIndex + 1;
-				int num4 = num3 + numChannels2 - 1;
-				item4 = $"Out {num3}-{num4}";
+				int firstPort = channel.PortIndex + 1;
+				int lastPort = firstPort + numChannels - 1;
+				label = $"Out {firstPort}-{lastPort}";
 			}
 			else
 			{
-				item4 = ((item3.ownerCard.card_type == NetworkNode.IOCardType.OUT8_ADAT) ? "ESPLink" : "Composite");
+				label = ((stream.ownerCard.card_type == NetworkNode.IOCardType.OUT8_ADAT) ? "ESPLink" : "Composite");
 			}
-			list.Add(item4);
+			list.Add(label);
 		}
 		return list;
 	}
@@ -677,8 +678,7 @@ public partial class ExpansionCardManager
 	{
 		if (expansionCards != null)
 		{
-			ExpansionCard[] array = expansionCards;
-			foreach (ExpansionCard expansionCard in array)
+			foreach (ExpansionCard expansionCard in expansionCards)
 			{
 				expansionCard?.GoOffline();
 			}
@@ -689,8 +689,7 @@ public partial class ExpansionCardManager
 	{
 		if (expansionCards != null)
 		{
-			ExpansionCard[] array = expansionCards;
-			foreach (ExpansionCard expansionCard in array)
+			foreach (ExpansionCard expansionCard in expansionCards)
 			{
 				expansionCard?.CloseAllForms();
 			}
@@ -704,8 +703,7 @@ public partial class ExpansionCardManager
 		List<Form> list = new List<Form>();
 		if (expansionCards != null)
 		{
-			ExpansionCard[] array = expansionCards;
-			foreach (ExpansionCard expansionCard in array)
+			foreach (ExpansionCard expansionCard in expansionCards)
 			{
 				if (expansionCard != null)
 				{
@@ -725,14 +723,14 @@ public partial class ExpansionCardManager
 		// Bit i of the status byte, from the lowest bit up, gives control i; with 0b00000101 and 4
 		// controls the result is true, false, true, false.
 		int controlCount = gpis[slotIndex].GetControlCount();
-		bool[] array = new bool[controlCount];
-		byte b = 1;
+		bool[] gpiValues = new bool[controlCount];
+		byte mask = 1;
 		for (int i = 0; i < controlCount; i++)
 		{
-			array[i] = (gpi_status_byte & b) != 0;
-			b *= 2;
+			gpiValues[i] = (gpi_status_byte & mask) != 0;
+			mask *= 2;
 		}
-		SetGPIValues(array, slotIndex);
+		SetGPIValues(gpiValues, slotIndex);
 	}
 
 	public void ProcessGPOByte(byte gpo_status_byte, int slotIndex)
@@ -742,14 +740,14 @@ public partial class ExpansionCardManager
 			return;
 		}
 		int controlCount = gpos[slotIndex].GetControlCount();
-		bool[] array = new bool[controlCount];
-		byte b = 1;
+		bool[] gpoValues = new bool[controlCount];
+		byte mask = 1;
 		for (int i = 0; i < controlCount; i++)
 		{
-			array[i] = (gpo_status_byte & b) != 0;
-			b *= 2;
+			gpoValues[i] = (gpo_status_byte & mask) != 0;
+			mask *= 2;
 		}
-		SetGPOValues(array, slotIndex);
+		SetGPOValues(gpoValues, slotIndex);
 	}
 
 	public void ProcessNetworkByte(byte network_status_byte)
@@ -758,18 +756,18 @@ public partial class ExpansionCardManager
 		{
 			return;
 		}
-		// Bits 0 and 1 drive the two network lights; after the loop b is 4, so bit 2 sets the
+		// Bits 0 and 1 drive the two network lights; after the loop mask is 4, so bit 2 sets the
 		// device fault state.
-		int num = 2;
-		bool[] array = new bool[num];
-		byte b = 1;
-		for (int i = 0; i < num; i++)
+		int lightCount = 2;
+		bool[] networkValues = new bool[lightCount];
+		byte mask = 1;
+		for (int i = 0; i < lightCount; i++)
 		{
-			array[i] = (network_status_byte & b) != 0;
-			b *= 2;
+			networkValues[i] = (network_status_byte & mask) != 0;
+			mask *= 2;
 		}
-		SetNetworkValues(array);
-		((ESP)ownerDSP).DeviceFaultState = (network_status_byte & b) != 0;
+		SetNetworkValues(networkValues);
+		((ESP)ownerDSP).DeviceFaultState = (network_status_byte & mask) != 0;
 	}
 
 	public void SetGPIValues(bool[] GpiValues, int slotIndex)
