@@ -66,11 +66,10 @@ namespace Norvivex.Creator.ExpansionCards
         public void AddChannelsToCardStream(int slotIndex, int[] channelIndexList, PortAlign portAlign, CardStream containerStream)
         {
             var card = containerStream.ownerCard;
-            int num = containerStream.GetNumChannels();
+            int oldCount = containerStream.GetNumChannels();
             var newChannels = channelIndexList.Length;
-            // num is the old channel count and num2 the new one. The new channels take 1-based
-            // positions num+1 through num2.
-            int num2 = num + newChannels;
+            // The new channels take 1-based positions oldCount+1 through newCount.
+            int newCount = oldCount + newChannels;
             DigitalStream dStream = (DigitalStream)containerStream.GetCompositeNode();
 
             if (dStream == null) {
@@ -79,15 +78,15 @@ namespace Norvivex.Creator.ExpansionCards
             }
             // StreamCount is set before the cardPin loop, so the cardPinN properties for the new
             // positions can be found there.
-            dStream.StreamCount = num2;
+            dStream.StreamCount = newCount;
 
-            for (int r = num + 1; r <= num2; r++) {
+            for (int r = oldCount + 1; r <= newCount; r++) {
                 //set the pins of the added units in dStream
                 CreatorProperty property = dStream.GetProperty("cardPin" + r);
                 if (property != null) {
-                    // r - num - 1 maps 1-based position r to the 0-based index in
-                    // channelIndexList. With num=4, r=5 reads index 0.
-                    property.SetValue(channelIndexList[r - num - 1]);
+                    // r - oldCount - 1 maps 1-based position r to the 0-based index in
+                    // channelIndexList. With oldCount=4, r=5 reads index 0.
+                    property.SetValue(channelIndexList[r - oldCount - 1]);
                 }
             }
 
@@ -99,16 +98,16 @@ namespace Norvivex.Creator.ExpansionCards
                     audioStream.CloseForm();
                 }
                 // The channel and port lists of the composite are grown before static ports are
-                // assigned to slots num..num2-1. SetPort below writes into those slots.
+                // assigned to slots oldCount..newCount-1. SetPort below writes into those slots.
                 audioStream.AugmentChannels(newChannels);
-                audioStream.AugmentPorts(num, num2, portAlign);
+                audioStream.AugmentPorts(oldCount, newCount, portAlign);
             }
 
             // Only InputStream and OutputStream bind the card's fixed pin ports. Other stream
             // types get no static port here.
             if (dStream is InputStream || dStream is OutputStream) {
-                for (int s = num; s < num2; s++) {
-                    int pinValue = channelIndexList[s - num];
+                for (int s = oldCount; s < newCount; s++) {
+                    int pinValue = channelIndexList[s - oldCount];
 
                     NodePort port = card.GetStaticPort(portAlign, pinValue);
                     if (port != null) {
@@ -120,10 +119,10 @@ namespace Norvivex.Creator.ExpansionCards
             }
 
             //Build the new nodes and stream etc.
-            dStream.AddVariablePorts(num, num2);
-            // endIndex is inclusive, hence num2 - 1. BuildHiddenChannels creates exactly
+            dStream.AddVariablePorts(oldCount, newCount);
+            // endIndex is inclusive, hence newCount - 1. BuildHiddenChannels creates exactly
             // channelIndexList.Length nodes.
-            IEnumerable<IONode> hiddenChannels = BuildHiddenChannels(dStream, containerStream, portAlign, num, num2 - 1, channelIndexList);
+            IEnumerable<IONode> hiddenChannels = BuildHiddenChannels(dStream, containerStream, portAlign, oldCount, newCount - 1, channelIndexList);
             // Meta-change listeners are registered again after the channel list changes, so the
             // new channels are covered.
             containerStream.RegisterForMetaChanges();
@@ -148,10 +147,10 @@ namespace Norvivex.Creator.ExpansionCards
         /// </summary>
         public void RemoveChannelsFromCardStream(int slotIndex, int numToRemove, PortAlign portAlign, CardStream containerStream)
         {
-            int num = containerStream.GetNumChannels();
-            int num2 = num - numToRemove;
+            int oldCount = containerStream.GetNumChannels();
+            int newCount = oldCount - numToRemove;
             DigitalStream dStream = (DigitalStream)containerStream.GetCompositeNode();
-            dStream.StreamCount = num2;
+            dStream.StreamCount = newCount;
 
             //we'll close the card and reopen it so we need to remember where it was first.
             Point compositeFormLocation = GetCompositeFormLocation(dStream);
@@ -162,9 +161,8 @@ namespace Norvivex.Creator.ExpansionCards
                 }
             }
 
-            // Ports are removed before the hidden nodes. Both use the old count num and the new
-            // count num2.
-            dStream.RemoveVariablePorts(num, num2);
+            // Ports are removed before the hidden nodes. Both use oldCount and newCount.
+            dStream.RemoveVariablePorts(oldCount, newCount);
             //Remove the extra channels from the model.
             IEnumerable<IONode> removedChannels = RemoveHiddenChannels(dStream, containerStream, portAlign, numToRemove);
 
@@ -191,12 +189,12 @@ namespace Norvivex.Creator.ExpansionCards
         {
             List<IONode> nodesToRemove = new List<IONode>();
             IList<IONode> currentChannels = containerStream.GetChannels();
-            int num = currentChannels.Count;
-            int num2 = num - numToRemove;
-            for (int num3 = num - 1; num3 >= num2; num3--) {
-                IONode iONode = currentChannels[num3];
-                ownerDSP.Remove(iONode);
-                nodesToRemove.Add(iONode);
+            int oldCount = currentChannels.Count;
+            int newCount = oldCount - numToRemove;
+            for (int index = oldCount - 1; index >= newCount; index--) {
+                IONode channel = currentChannels[index];
+                ownerDSP.Remove(channel);
+                nodesToRemove.Add(channel);
             }
 
             // An ESP host is resized explicitly after its children change.
