@@ -126,218 +126,218 @@ namespace Norvivex.Creator.Net.Firmware
 			firmwareFile.CreateMetaLines(120000L);
 
 			// Step1. Sort list by address
-			List<ChunkLine> list = new List<ChunkLine>();
+			List<ChunkLine> sortedLines = new List<ChunkLine>();
 			while (firmwareFile.OverflowChunk.Lines.Count > 0)
 			{
-				ChunkLine chunkLine = null;
-				foreach (ChunkLine chunkLine2 in firmwareFile.OverflowChunk.Lines)
+				ChunkLine lowest = null;
+				foreach (ChunkLine candidate in firmwareFile.OverflowChunk.Lines)
 				{
-					if (chunkLine == null || chunkLine2.Address < chunkLine.Address)
+					if (lowest == null || candidate.Address < lowest.Address)
 					{
-						chunkLine = chunkLine2;
+						lowest = candidate;
 					}
 				}
 
-				if (chunkLine != null)
+				if (lowest != null)
 				{
-					list.Add(chunkLine);
-					firmwareFile.OverflowChunk.Lines.Remove(chunkLine);
+					sortedLines.Add(lowest);
+					firmwareFile.OverflowChunk.Lines.Remove(lowest);
 				}
 			}
 
-			firmwareFile.OverflowChunk.Lines = list;
+			firmwareFile.OverflowChunk.Lines = sortedLines;
 
 			// Step 2. Determine Flash Blockmask
-			long num = 0L;
-			bool[] array = new bool[fb.Length];
-			foreach (ChunkLine chunkLine3 in firmwareFile.OverflowChunk.Lines)
+			long blockMask = 0L;
+			bool[] blockUsed = new bool[fb.Length];
+			foreach (ChunkLine line in firmwareFile.OverflowChunk.Lines)
 			{
-				long address = chunkLine3.Address;
-				long num2 = chunkLine3.Length;
+				long address = line.Address;
+				long length = line.Length;
 
 				// round address down to multiple of 128
 				address &= -128L;
 
 				// round length to 128
-				num2 += 127L;
-				num2 &= -128L;
+				length += 127L;
+				length &= -128L;
 
 				// rounded: address..address+length-1
-				long address2 = address + num2 - 1L;
-				int bucketIndex = firmwareFile.GetBucketIndex(address, fb);
-				int bucketIndex2 = firmwareFile.GetBucketIndex(address2, fb);
-				for (int i = bucketIndex; i <= bucketIndex2; i++)
+				long lastAddress = address + length - 1L;
+				int firstBucket = firmwareFile.GetBucketIndex(address, fb);
+				int lastBucket = firmwareFile.GetBucketIndex(lastAddress, fb);
+				for (int i = firstBucket; i <= lastBucket; i++)
 				{
-					array[i] = true;
+					blockUsed[i] = true;
 				}
 			}
 
-			for (int j = 0; j < array.Length; j++)
+			for (int j = 0; j < blockUsed.Length; j++)
 			{
-				if (array[j])
+				if (blockUsed[j])
 				{
-					long num3 = 1 << j;
-					num += num3;
+					long blockBit = 1 << j;
+					blockMask += blockBit;
 				}
 			}
 
-			string arg = string.Format("{0:X8}", num);
+			string blockMaskHex = string.Format("{0:X8}", blockMask);
 
-			List<ChunkLine> list2 = new List<ChunkLine>();
-			ChunkLine chunkLine4 = null;
-			int num5 = 0;
-			int num6 = 0;
+			List<ChunkLine> absorbedLines = new List<ChunkLine>();
+			ChunkLine previous = null;
+			int lineNumber = 0;
+			int previousLineNumber = 0;
 			if (verbose)
 			{
 				Console.WriteLine("\nMerge or Absorb Lines where abutting, overlapping or subsumed");
 			}
 
-			foreach (ChunkLine chunkLine5 in firmwareFile.OverflowChunk.Lines)
+			foreach (ChunkLine line in firmwareFile.OverflowChunk.Lines)
 			{
-				num5++;
+				lineNumber++;
 				if (verbose)
 				{
-					Console.WriteLine("Process Line " + num5);
+					Console.WriteLine("Process Line " + lineNumber);
 				}
 
-				if (chunkLine4 != null && chunkLine5.Address <= chunkLine4.Address + chunkLine4.Length)
+				if (previous != null && line.Address <= previous.Address + previous.Length)
 				{
-					long num7 = chunkLine5.Address - chunkLine4.Address;
-					long num8 = chunkLine4.Length - num7;
-					string text = string.Empty;
-					for (long num9 = 0L; num9 < num8; num9 += 1L)
+					long offset = line.Address - previous.Address;
+					long displacedLength = previous.Length - offset;
+					string displaced = string.Empty;
+					for (long pos = 0L; pos < displacedLength; pos += 1L)
 					{
-						string text2 = string.Format("{0:X2}", (int)chunkLine4.HexStr[num7 + num9]);
-						text += text2;
+						string hex = string.Format("{0:X2}", (int)previous.HexStr[offset + pos]);
+						displaced += hex;
 					}
 
 					if (verbose)
 					{
-						Console.WriteLine("Displaced data [" + num8 + "] = " + text);
+						Console.WriteLine("Displaced data [" + displacedLength + "] = " + displaced);
 					}
 
-					for (int k = 0; k < chunkLine5.Length; k++)
+					for (int k = 0; k < line.Length; k++)
 					{
-						chunkLine4.HexStr[num7 + k] = chunkLine5.HexStr[k];
+						previous.HexStr[offset + k] = line.HexStr[k];
 					}
 
-					if (num7 + chunkLine5.Length > chunkLine4.Length)
+					if (offset + line.Length > previous.Length)
 					{
-						chunkLine4.Length = num7 + chunkLine5.Length;
+						previous.Length = offset + line.Length;
 						if (verbose)
 						{
-							Console.WriteLine("\t\tLine " + num5 + " Added to line " + num6);
+							Console.WriteLine("\t\tLine " + lineNumber + " Added to line " + previousLineNumber);
 						}
 
 						// Added below for padding the entire line
-						long num10 = chunkLine4.Length;
-						num10 += 127L;
-						num10 &= -128L;
-						long num11 = num10 - chunkLine4.Length;
-						if (num11 > 0L)
+						long paddedLength = previous.Length;
+						paddedLength += 127L;
+						paddedLength &= -128L;
+						long padding = paddedLength - previous.Length;
+						if (padding > 0L)
 						{
 							if (verbose)
 							{
-								Console.WriteLine("After merge, convert expanded length from " + chunkLine4.Length + " by " + num11 + " to " + num10);
+								Console.WriteLine("After merge, convert expanded length from " + previous.Length + " by " + padding + " to " + paddedLength);
 							}
 
-							for (long num12 = chunkLine4.Length; num12 < num10; num12 += 1L)
+							for (long pos = previous.Length; pos < paddedLength; pos += 1L)
 							{
-								chunkLine4.HexStr[num12] = 'Í';
+								previous.HexStr[pos] = 'Í';
 							}
 
-							chunkLine4.Length = num10;
+							previous.Length = paddedLength;
 						}
 					}
 
-					list2.Add(chunkLine5);
+					absorbedLines.Add(line);
 				}
 				else
 				{
 					// Lengthen and Reposition chunk lines to conform to 128-byte chunks
 					// round address down to multiple of 128
-					long num13 = chunkLine5.Address;
+					long alignedAddress = line.Address;
 
 					// round up to 128 multiple
-					long num14 = chunkLine5.Length;
-					num13 &= -128L;
-					num14 += 127L;
-					num14 &= -128L;
+					long paddedLength = line.Length;
+					alignedAddress &= -128L;
+					paddedLength += 127L;
+					paddedLength &= -128L;
 
 					// displacement from start of line
-					long num15 = chunkLine5.Address - num13;
-					long num16 = num14 - chunkLine5.Length;
-					if (num16 > 0L)
+					long displacement = line.Address - alignedAddress;
+					long padding = paddedLength - line.Length;
+					if (padding > 0L)
 					{
 						if (verbose)
 						{
-							Console.WriteLine("Convert expanded length from " + chunkLine5.Length + " by " + num16 + " to " + num14);
+							Console.WriteLine("Convert expanded length from " + line.Length + " by " + padding + " to " + paddedLength);
 						}
-						for (long num17 = chunkLine5.Length; num17 < num14; num17 += 1L)
+						for (long pos = line.Length; pos < paddedLength; pos += 1L)
 						{
-							chunkLine5.HexStr[num17] = 'Í';
+							line.HexStr[pos] = 'Í';
 						}
 
-						chunkLine5.Length = num14;
+						line.Length = paddedLength;
 					}
 
-					if (num15 > 0L)
+					if (displacement > 0L)
 					{
 						if (verbose)
 						{
-							Console.WriteLine("Convert expanded address from " + chunkLine5.Address + " by " + num15 + " to " + num13);
+							Console.WriteLine("Convert expanded address from " + line.Address + " by " + displacement + " to " + alignedAddress);
 						}
 
-						long num20 = (num15 + num14 - num16 + 127L) & -128L;
-						char[] array2 = new char[num20];
-						for (long num18 = 0L; num18 < num20; num18 += 1L)
+						long shiftedLength = (displacement + paddedLength - padding + 127L) & -128L;
+						char[] shifted = new char[shiftedLength];
+						for (long pos = 0L; pos < shiftedLength; pos += 1L)
 						{
 							// refill
-							array2[num18] = 'Í';
+							shifted[pos] = 'Í';
 						}
 
-						for (long num19 = 0L; num19 < num14 - num16; num19 += 1L)
+						for (long pos = 0L; pos < paddedLength - padding; pos += 1L)
 						{
 							// shift
-							array2[num19 + num15] = chunkLine5.HexStr[num19];
+							shifted[pos + displacement] = line.HexStr[pos];
 						}
 
 						if (verbose)
 						{
-							Console.WriteLine("Pad Line " + num5 + " Start by " + num15 + " to " + num13);
+							Console.WriteLine("Pad Line " + lineNumber + " Start by " + displacement + " to " + alignedAddress);
 						}
 
-						if (num16 > 0L)
+						if (padding > 0L)
 						{
 							if (verbose)
 							{
-								Console.WriteLine("Pad Line " + num5 + "; Length by " + num16 + " to " + num14);
+								Console.WriteLine("Pad Line " + lineNumber + "; Length by " + padding + " to " + paddedLength);
 							}
 						}
 
-						chunkLine5.HexStr = array2;
-						chunkLine5.Address = num13;
-						chunkLine5.Length = num20;
+						line.HexStr = shifted;
+						line.Address = alignedAddress;
+						line.Length = shiftedLength;
 					}
 
 					if (verbose)
 					{
-						Console.WriteLine("\tPreserve Line " + num5 + "; Address Range: (" + chunkLine5.Address + ", " + (chunkLine5.Address + chunkLine5.Length - 1L) + ")");
+						Console.WriteLine("\tPreserve Line " + lineNumber + "; Address Range: (" + line.Address + ", " + (line.Address + line.Length - 1L) + ")");
 					}
 
-					chunkLine4 = chunkLine5;
-					num6 = num5;
+					previous = line;
+					previousLineNumber = lineNumber;
 				}
 			}
 
-			foreach (ChunkLine chunkLine6 in list2)
+			foreach (ChunkLine absorbed in absorbedLines)
 			{
-				firmwareFile.OverflowChunk.Lines.Remove(chunkLine6);
+				firmwareFile.OverflowChunk.Lines.Remove(absorbed);
 			}
 
 			// Replace last 8 characters of header string (32 bits) with a 32-bit mask indicating the flash
 			// blocks occupied by the update; These are the flash blocks to be erased before the update proceeds
-			firmwareFile.FileHeader = "00000004FFAA5500" + arg;
+			firmwareFile.FileHeader = "00000004FFAA5500" + blockMaskHex;
 			firmwareFile.DumpChunks();
 			return true;
 		}
@@ -537,30 +537,30 @@ namespace Norvivex.Creator.Net.Firmware
 
 				// Write data to RAM.
 				bool headerInto = false;
-				char[] array = new char[32768L];
-				long num = 0L;
-				int count = 0;
+				char[] ramBuffer = new char[32768L];
+				long bufferedCount = 0L;
+				int lineNumber = 0;
 				long dst = 262144L;
 
-				int j = firmwareFile.OverflowChunk.Lines.Cast<ChunkLine>().Count();
+				int lineCount = firmwareFile.OverflowChunk.Lines.Cast<ChunkLine>().Count();
 				foreach (ChunkLine chunkLine in firmwareFile.OverflowChunk.Lines)
 				{
 					bool lineHeaderInto = false;
-					long num2 = chunkLine.Length;
-					long num3 = num2;
-					long num4 = 0L;
-					count++;
-					while (num3 > 0L)
+					long lineLength = chunkLine.Length;
+					long remaining = lineLength;
+					long lineOffset = 0L;
+					lineNumber++;
+					while (remaining > 0L)
 					{
 						if (!headerInto)
 						{
 							int j2 = 0;
-							int num5 = 0;
+							int headerPos = 0;
 							while (j2 < 12)
 							{
-								array[num++] = (char)int.Parse(this.firmwareFile.FileHeader.Substring(num5, 2), NumberStyles.HexNumber);
+								ramBuffer[bufferedCount++] = (char)int.Parse(this.firmwareFile.FileHeader.Substring(headerPos, 2), NumberStyles.HexNumber);
 								j2++;
-								num5 += 2;
+								headerPos += 2;
 							}
 
 							if (verbose)
@@ -572,69 +572,69 @@ namespace Norvivex.Creator.Net.Firmware
 						}
 
 						// Add metaline **before** data, so bootloader may choose to pad out as necessary
-						long num6 = 0L;
+						long padLength = 0L;
 						if (!lineHeaderInto)
 						{
-							if (count == j)
+							if (lineNumber == lineCount)
 							{
-								long num7 = 16L;
-								if (num3 > 32768L)
+								long overhead = 16L;
+								if (remaining > 32768L)
 								{
-									num7 = 32L;
+									overhead = 32L;
 								}
 
-								long num8 = num3 + num7 + 4L;
-								num6 = (num8 + 127L & -128L) - num8;
-								if (num6 > 0L)
+								long totalLength = remaining + overhead + 4L;
+								padLength = (totalLength + 127L & -128L) - totalLength;
+								if (padLength > 0L)
 								{
 									long length = chunkLine.Length;
-									for (long num9 = length; num9 < length + num6; num9 += 1L)
+									for (long pos = length; pos < length + padLength; pos += 1L)
 									{
 										// termination pad
-										chunkLine.HexStr[num9] = 'ÿ';
+										chunkLine.HexStr[pos] = 'ÿ';
 									}
 
-									for (long num10 = length; num10 < length + 4L; num10 += 1L)
+									for (long pos = length; pos < length + 4L; pos += 1L)
 									{
 										// Ignored final CRC bytes
-										chunkLine.HexStr[num10] = '\0';
+										chunkLine.HexStr[pos] = '\0';
 									}
 
-									num3 += num6;
+									remaining += padLength;
 								}
 							}
 
-							string text = string.Format("{0:X8}", num2);
-							string text2 = string.Format("{0:X8}", chunkLine.Address + num4);
-							string text3 = text + text2;
-							num2 += num6;
+							string lengthHex = string.Format("{0:X8}", lineLength);
+							string addressHex = string.Format("{0:X8}", chunkLine.Address + lineOffset);
+							string lineHeader = lengthHex + addressHex;
+							lineLength += padLength;
 							int j3 = 0;
-							int num11 = 0;
+							int headerPos = 0;
 							while (j3 < 8)
 							{
-								array[num++] = (char)int.Parse(text3.Substring(num11, 2), NumberStyles.HexNumber);
+								ramBuffer[bufferedCount++] = (char)int.Parse(lineHeader.Substring(headerPos, 2), NumberStyles.HexNumber);
 								j3++;
-								num11 += 2;
+								headerPos += 2;
 							}
 
 							if (verbose)
 							{
-								Console.WriteLine("Line Header: (" + text3 + ")");
+								Console.WriteLine("Line Header: (" + lineHeader + ")");
 							}
 
 							lineHeaderInto = true;
 						}
 
-						long num12 = 32768L - num;
-						long num13 = ((num3 <= num12) ? num3 : num12);
-						for (int k2 = 0; k2 < num13; k2++)
+						long spaceLeft = 32768L - bufferedCount;
+						long copyLength = ((remaining <= spaceLeft) ? remaining : spaceLeft);
+						for (int k2 = 0; k2 < copyLength; k2++)
 						{
-							array[num++] = chunkLine.HexStr[num4 + k2];
+							ramBuffer[bufferedCount++] = chunkLine.HexStr[lineOffset + k2];
 						}
 
-						if (num == 32768L || count == j)
+						if (bufferedCount == 32768L || lineNumber == lineCount)
 						{
-							if (!WriteDuploMemory(cc64, 2162688L, num, array))
+							if (!WriteDuploMemory(cc64, 2162688L, bufferedCount, ramBuffer))
 							{
 								return false;
 							}
@@ -644,8 +644,8 @@ namespace Norvivex.Creator.Net.Firmware
 							progressBar.SetValue(progressBarValue);
 
 							// PC-125 Copy from RAM to flash.
-							ProgramDuploFlash(cc64, 2162688L, dst, num, out reply);
-							dst += num;
+							ProgramDuploFlash(cc64, 2162688L, dst, bufferedCount, out reply);
+							dst += bufferedCount;
 							if (!reply.Equals("SUCCESSFUL"))
 							{
 								return false;
@@ -654,11 +654,11 @@ namespace Norvivex.Creator.Net.Firmware
 							// PC-125 Update progress bar.
 							progressBarValue += 6;
 							progressBar.SetValue(progressBarValue);
-							num = 0L;
+							bufferedCount = 0L;
 						}
 
-						num4 += num13;
-						num3 = num2 - num4;
+						lineOffset += copyLength;
+						remaining = lineLength - lineOffset;
 					}
 				}
 			}
@@ -687,9 +687,9 @@ namespace Norvivex.Creator.Net.Firmware
 		private bool WriteDuploMemory(Duplo cc64, long address, long writeLength, char[] hexPayload)
 		{
 			// PC-125 Convert address to a hex string and build the write command.
-			string arg = string.Format("{0:X8}", address);
-			string arg2 = string.Format("{0:X4}", writeLength);
-			string query = "W" + arg + arg2;
+			string addressHex = string.Format("{0:X8}", address);
+			string lengthHex = string.Format("{0:X4}", writeLength);
+			string query = "W" + addressHex + lengthHex;
 			if (dumpWrite)
 			{
 				DebugStreamWrite(query);
@@ -704,9 +704,9 @@ namespace Norvivex.Creator.Net.Firmware
 			StringBuilder stringBuilder = new StringBuilder();
 			for (int i = 0; i < writeLength; i++)
 			{
-				int num = hexPayload[i];
-				string text = string.Format("{0:X2}", num);
-				stringBuilder.Append(text);
+				int value = hexPayload[i];
+				string hex = string.Format("{0:X2}", value);
+				stringBuilder.Append(hex);
 			}
 
 			query = stringBuilder.ToString();
@@ -726,9 +726,9 @@ namespace Norvivex.Creator.Net.Firmware
 		private bool ReadDuploMemory(Duplo cc64, long address, long readLength, out string reply)
 		{
 			// PC-125 Convert address to a hex string and build the read command.
-			string arg = string.Format("{0:X8}", address);
-			string arg2 = string.Format("{0:X4}", readLength);
-			string query = "R" + arg + arg2;
+			string addressHex = string.Format("{0:X8}", address);
+			string lengthHex = string.Format("{0:X4}", readLength);
+			string query = "R" + addressHex + lengthHex;
 			if (!cc64.SendMessageResponse(query, false, false, out reply))
 			{
 				return false;
@@ -742,8 +742,8 @@ namespace Norvivex.Creator.Net.Firmware
 			reply = "SUCCESSFUL";
 
 			// PC-125 Convert block number to a hex string and build the erase command.
-			string text = string.Format("{0:X2}", blockIndex);
-			string query = "E" + text;
+			string blockHex = string.Format("{0:X2}", blockIndex);
+			string query = "E" + blockHex;
 			if (!bypassWrite)
 			{
 				if (!cc64.SendMessageResponse(query, false, false, out reply))
@@ -764,10 +764,10 @@ namespace Norvivex.Creator.Net.Firmware
 			reply = "SUCCESSFUL";
 
 			// PC-125 Convert params to hex strings and build the program flash command.
-			string arg = string.Format("{0:X8}", src);
-			string arg2 = string.Format("{0:X8}", dst);
-			string arg3 = string.Format("{0:X8}", length);
-			string query = "F" + arg + arg2 + arg3;
+			string srcHex = string.Format("{0:X8}", src);
+			string dstHex = string.Format("{0:X8}", dst);
+			string lengthHex = string.Format("{0:X8}", length);
+			string query = "F" + srcHex + dstHex + lengthHex;
 			if (dumpWrite)
 			{
 				DebugStreamWrite(query);
@@ -794,8 +794,8 @@ namespace Norvivex.Creator.Net.Firmware
 			progressBar.SetValue(100);
 
 			// PC-125 Convert start address to a hex string and build the reboot command.
-			string arg = string.Format("{0:X8}", startAddress);
-			string query = "B" + arg;
+			string addressHex = string.Format("{0:X8}", startAddress);
+			string query = "B" + addressHex;
 			if (dumpWrite)
 			{
 				DebugStreamWrite(query);
@@ -814,30 +814,30 @@ namespace Norvivex.Creator.Net.Firmware
 		private static FlashBlock[] InitFlashBlocks()
 		{
 			// 8 4kB blocks + 1 32kB block + 7 64kB blocks
-			FlashBlock[] array = new FlashBlock[16];
+			FlashBlock[] blocks = new FlashBlock[16];
 
 			// 4kB
-			int num = 4096;
+			int blockSize = 4096;
 			for (int i = 0; i < 8; i++)
 			{
-				array[i] = new FlashBlock(i * num, (i + 1) * num - 1);
+				blocks[i] = new FlashBlock(i * blockSize, (i + 1) * blockSize - 1);
 			}
 
 			// 32kB
-			array[8] = new FlashBlock(32768, 65535);
+			blocks[8] = new FlashBlock(32768, 65535);
 
 			// 64kB
-			num = 65536;
-			int num2 = 1;
-			int num3 = 2 * num;
-			while (num2 < 8)
+			blockSize = 65536;
+			int block = 1;
+			int blockEnd = 2 * blockSize;
+			while (block < 8)
 			{
-				array[8 + num2] = new FlashBlock(num2 * num, num3 - 1);
-				num2++;
-				num3 += num;
+				blocks[8 + block] = new FlashBlock(block * blockSize, blockEnd - 1);
+				block++;
+				blockEnd += blockSize;
 			}
 
-			return array;
+			return blocks;
 		}
 
 		private void DebugStreamOpen(string path)
@@ -858,12 +858,12 @@ namespace Norvivex.Creator.Net.Firmware
 				return;
 			}
 
-			int num = 128;
-			for (int num2 = str.Length; num2 > num; num2 -= num)
+			int lineWidth = 128;
+			for (int remaining = str.Length; remaining > lineWidth; remaining -= lineWidth)
 			{
-				string value = str.Substring(0, num);
+				string value = str.Substring(0, lineWidth);
 				debugStream.WriteLine(value);
-				str = str.Remove(0, num);
+				str = str.Remove(0, lineWidth);
 			}
 
 			if (str.Length > 0)
