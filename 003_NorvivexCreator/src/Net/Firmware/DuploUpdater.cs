@@ -351,7 +351,7 @@ namespace Norvivex.Creator.Net.Firmware
 			warning = String.Empty;
 			string reply = String.Empty;
 
-			// PC-125 Display progress bar and caption, and set progress bar to zero.
+			// Display progress bar and caption, and set progress bar to zero.
 
 			if (progressBar != null && cc64 != null)
 			{
@@ -360,50 +360,50 @@ namespace Norvivex.Creator.Net.Firmware
 				progressBar.SetLabel("Transferring firmware." + cc64.IPAddress);
 			}
 
-			// PC-125 Tell the Phoenix to enter Firmware download mode.
+			// Tell the Phoenix to enter Firmware download mode.
 			string query = "w";
 			if (!cc64.SendMessageNoResponse(query, true, false))
 			{
 				return false;
 			}
 
-			// PC-125 Disconnect init sockets.
+			// Disconnect init sockets.
 			cc64.ConnectIndirect();
 
-			// PC-125 Tell the Phoenix to blank its LCD display.
+			// Tell the Phoenix to blank its LCD display.
 			query = "AC";
 			if (!cc64.SendMessageResponse(query, false, false, out warning))
 			{
 				return false;
 			}
 
-			// PC-125 Update progress bar.
+			// Update progress bar.
 			progressBar.SetValue(10);
 
-			// PC-125 Tell the Phoenix to reboot into firmware download mode.
+			// Tell the Phoenix to reboot into firmware download mode.
 			query = "P";
 			if (!cc64.SendMessageNoResponse(query, false, false))
 			{
 				return false;
 			}
 
-			// PC-125 Disconnect.
+			// Disconnect.
 			cc64.Disconnect();
 
-			// PC-125 Wait a few seconds for the Phoenix to reboot
+			// Wait a few seconds for the Phoenix to reboot
 			IDEForm.Instance.WaitMsecs(6000);
 
-			// PC-125 Connect to amain Phoenix port.
+			// Connect to amain Phoenix port.
 			cc64.ConnectIndirect();
 
-			// PC-125 Tell the Phoenix to blank its LCD display.
+			// Tell the Phoenix to blank its LCD display.
 			query = "AC";
 			if (!cc64.SendMessageResponse(query, false, false, out warning))
 			{
 				return false;
 			}
 
-			// PC-125 Update progress bar.
+			// Update progress bar.
 			progressBarValue = 20;
 			progressBar.SetValue(progressBarValue);
 			return true;
@@ -411,7 +411,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 		public void ShutDownOnFailure()
 		{
-			// PC-125 Release memory, close files, disconnect from hardware
+			// Release memory, close files, disconnect from hardware
 			if (firmwareFile != null)
 			{
 				firmwareFile.Dispose();
@@ -424,7 +424,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 			cc64.Disconnect();
 
-			// PC-125 Update progress bar.
+			// Update progress bar.
 			progressBar.SetValue(100);
 
 			// Force a real update of the progress bar.
@@ -473,7 +473,7 @@ namespace Norvivex.Creator.Net.Firmware
 							return false;
 						}
 
-						// PC-125 Update progress bar.
+						// Update progress bar.
 						progressBarValue += progressBarStep;
 						progressBar.SetValue(progressBarValue);
 					}
@@ -517,7 +517,7 @@ namespace Norvivex.Creator.Net.Firmware
 					DebugStreamOpen(path);
 				}
 
-				// PC-125 Clear out flash.
+				// Clear out flash.
 				progressBarValue = 30;
 				progressBar.SetValue(progressBarValue);
 
@@ -639,11 +639,11 @@ namespace Norvivex.Creator.Net.Firmware
 								return false;
 							}
 
-							// PC-125 Update progress bar.
+							// Update progress bar.
 							progressBarValue += progressBarStep;
 							progressBar.SetValue(progressBarValue);
 
-							// PC-125 Copy from RAM to flash.
+							// Copy from RAM to flash.
 							ProgramDuploFlash(cc64, 2162688L, dst, bufferedCount, out reply);
 							dst += bufferedCount;
 							if (!reply.Equals("SUCCESSFUL"))
@@ -651,7 +651,7 @@ namespace Norvivex.Creator.Net.Firmware
 								return false;
 							}
 
-							// PC-125 Update progress bar.
+							// Update progress bar.
 							progressBarValue += 6;
 							progressBar.SetValue(progressBarValue);
 							bufferedCount = 0L;
@@ -686,7 +686,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 		private bool WriteDuploMemory(Duplo cc64, long address, long writeLength, char[] hexPayload)
 		{
-			// PC-125 Convert address to a hex string and build the write command.
+			// Convert address to a hex string and build the write command.
 			string addressHex = string.Format("{0:X8}", address);
 			string lengthHex = string.Format("{0:X4}", writeLength);
 			string query = "W" + addressHex + lengthHex;
@@ -700,7 +700,7 @@ namespace Norvivex.Creator.Net.Firmware
 				return false;
 			}
 
-			// PC-125 Convert the write data from a byte array to a hex string.
+			// Convert the write data from a byte array to a hex string.
 			StringBuilder stringBuilder = new StringBuilder();
 			for (int i = 0; i < writeLength; i++)
 			{
@@ -725,7 +725,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 		private bool ReadDuploMemory(Duplo cc64, long address, long readLength, out string reply)
 		{
-			// PC-125 Convert address to a hex string and build the read command.
+			// Convert address to a hex string and build the read command.
 			string addressHex = string.Format("{0:X8}", address);
 			string lengthHex = string.Format("{0:X4}", readLength);
 			string query = "R" + addressHex + lengthHex;
@@ -741,7 +741,7 @@ namespace Norvivex.Creator.Net.Firmware
 		{
 			reply = "SUCCESSFUL";
 
-			// PC-125 Convert block number to a hex string and build the erase command.
+			// Convert block number to a hex string and build the erase command.
 			string blockHex = string.Format("{0:X2}", blockIndex);
 			string query = "E" + blockHex;
 			if (!bypassWrite)
@@ -763,7 +763,7 @@ namespace Norvivex.Creator.Net.Firmware
 		{
 			reply = "SUCCESSFUL";
 
-			// PC-125 Convert params to hex strings and build the program flash command.
+			// Convert params to hex strings and build the program flash command.
 			string srcHex = string.Format("{0:X8}", src);
 			string dstHex = string.Format("{0:X8}", dst);
 			string lengthHex = string.Format("{0:X8}", length);
@@ -790,10 +790,10 @@ namespace Norvivex.Creator.Net.Firmware
 
 		private void Reboot(long startAddress)
 		{
-			// PC-125 Update progress bar.
+			// Update progress bar.
 			progressBar.SetValue(100);
 
-			// PC-125 Convert start address to a hex string and build the reboot command.
+			// Convert start address to a hex string and build the reboot command.
 			string addressHex = string.Format("{0:X8}", startAddress);
 			string query = "B" + addressHex;
 			if (dumpWrite)
