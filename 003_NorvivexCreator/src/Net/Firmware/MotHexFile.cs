@@ -111,14 +111,14 @@ namespace Norvivex.Creator.Net.Firmware
         return;
       }
 
-      long num = OverflowChunk.NumLines();
-      if (num <= 0L)
+      long lineCount = OverflowChunk.NumLines();
+      if (lineCount <= 0L)
       {
         return;
       }
 
-      Console.WriteLine("Number of lines: " + num);
-      if (num > 10L)
+      Console.WriteLine("Number of lines: " + lineCount);
+      if (lineCount > 10L)
       {
         return;
       }

@@ -19,35 +19,35 @@ namespace Norvivex.Creator.Net.Firmware
 
     public int Analyze(string line)
     {
-      bool flag = false;
-      bool flag2 = true;
+      bool logDataRecords = false;
+      bool logOtherRecords = true;
       int length = line.Length;
       if (length < 4)
       {
         return -1;
       }
 
-      int num = line[1] - '0';
+      int recordType = line[1] - '0';
       this.ReadLength = int.Parse(line.Substring(2, 2), System.Globalization.NumberStyles.HexNumber) - 1;
       if (length < 4 + this.ReadLength + this.ReadLength)
       {
         return -1;
       }
 
-      byte[] array = new byte[this.ReadLength];
+      byte[] bytes = new byte[this.ReadLength];
       int j = 0;
-      int num2 = 4;
+      int charPos = 4;
       while (j < this.ReadLength)
       {
-        array[j] = (byte)int.Parse(line.Substring(num2, 2), System.Globalization.NumberStyles.HexNumber);
+        bytes[j] = (byte)int.Parse(line.Substring(charPos, 2), System.Globalization.NumberStyles.HexNumber);
         j++;
-        num2 += 2;
+        charPos += 2;
       }
 
-      int num3 = 4 + this.ReadLength + this.ReadLength;
+      int checksumPos = 4 + this.ReadLength + this.ReadLength;
       if (length >= 4 + this.ReadLength + this.ReadLength + 2)
       {
-        this.ReadChecksum = int.Parse(line.Substring(num3, 2), System.Globalization.NumberStyles.HexNumber);
+        this.ReadChecksum = int.Parse(line.Substring(checksumPos, 2), System.Globalization.NumberStyles.HexNumber);
       }
       else
       {
@@ -57,7 +57,7 @@ namespace Norvivex.Creator.Net.Firmware
 
       StringBuilder stringBuilder = new StringBuilder();
       this.ReadByteString = new char[256];
-      switch (num)
+      switch (recordType)
       {
         case 0:
         {
@@ -65,16 +65,16 @@ namespace Norvivex.Creator.Net.Firmware
           int offset = 2;
           for (int l = 0; l < this.ReadLength; l++)
           {
-            char value = (char)array[l + offset];
+            char value = (char)bytes[l + offset];
             stringBuilder.Append(value);
           }
 
-          if (flag2)
+          if (logOtherRecords)
           {
             Console.WriteLine(string.Concat(new object[]
             {
               "Type = ",
-              num,
+              recordType,
               "; \tChecksum = ",
               this.ReadChecksum.ToString("000"),
               "; \tComment = ",
@@ -91,43 +91,43 @@ namespace Norvivex.Creator.Net.Firmware
         case 3:
         {
           this.ReadAddress = 0L;
-          this.ReadLength -= num + 1;
-          for (int i = 0; i < num + 1; i++)
+          this.ReadLength -= recordType + 1;
+          for (int i = 0; i < recordType + 1; i++)
           {
             this.ReadAddress <<= 8;
-            this.ReadAddress |= array[i];
+            this.ReadAddress |= bytes[i];
           }
 
-          int num4 = num + 1;
+          int dataStart = recordType + 1;
           for (int m = 0; m < this.ReadLength; m++)
           {
-            this.ReadByteString[m] = (char)int.Parse(array[m + num4].ToString("000"));
+            this.ReadByteString[m] = (char)int.Parse(bytes[m + dataStart].ToString("000"));
           }
 
-          if (flag)
+          if (logDataRecords)
           {
-            StringBuilder stringBuilder2 = new StringBuilder();
+            StringBuilder dataHexBuilder = new StringBuilder();
             for (int n = 0; n < this.ReadLength; n++)
             {
-              int num5 = (int)this.ReadByteString[n];
-              string value2 = string.Format("{0:X2}", num5);
-              stringBuilder2.Append(value2);
+              int byteValue = (int)this.ReadByteString[n];
+              string hex = string.Format("{0:X2}", byteValue);
+              dataHexBuilder.Append(hex);
             }
 
-            string arg = stringBuilder2.ToString();
-            int num6 = arg.Length / 2;
+            string dataHex = dataHexBuilder.ToString();
+            int dataLength = dataHex.Length / 2;
             Console.WriteLine(string.Concat(new object[]
             {
               "Type = ",
-              num,
+              recordType,
               "; \tAddress = ",
               this.ReadAddress.ToString("000000"),
               "; \tLength = ",
-              num6,
+              dataLength,
               "; \tEnd Addr = ",
-              this.ReadAddress + num6 - 1L,
+              this.ReadAddress + dataLength - 1L,
               "; \t = ",
-              arg
+              dataHex
             }));
           }
 
@@ -139,19 +139,19 @@ namespace Norvivex.Creator.Net.Firmware
         case 9:
         {
           this.ReadLastAddress = 0L;
-          this.ReadLength -= num + 1;
-          for (int k = 0; k < 11 - num; k++)
+          this.ReadLength -= recordType + 1;
+          for (int k = 0; k < 11 - recordType; k++)
           {
             this.ReadLastAddress <<= 8;
-            this.ReadLastAddress |= array[k];
+            this.ReadLastAddress |= bytes[k];
           }
 
-          if (flag2)
+          if (logOtherRecords)
           {
             Console.WriteLine(string.Concat(new object[]
             {
               "Type = ",
-              num,
+              recordType,
               "; \tLastAddress = ",
               this.ReadLastAddress
             }));
@@ -160,7 +160,7 @@ namespace Norvivex.Creator.Net.Firmware
           break;
         }
       }
-      return num;
+      return recordType;
     }
   }
 }
