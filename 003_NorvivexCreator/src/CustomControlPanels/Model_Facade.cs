@@ -61,13 +61,13 @@ namespace Norvivex.Creator.CustomControlPanels
 			if(!IDToWidgetListTable.ContainsKey(ModelPropertyID))
 			{
 				list = new ArrayList();
-				IDToWidgetListTable[ModelPropertyID] = (object) list;
+				IDToWidgetListTable[ModelPropertyID] = list;
 			}
 			
 			object obj = IDToWidgetListTable[ModelPropertyID];
-			ArrayList modelPropertyWidgetList = (object) obj as ArrayList;
+			ArrayList modelPropertyWidgetList = obj as ArrayList;
 			
-			modelPropertyWidgetList.Add((object) widget);
+			modelPropertyWidgetList.Add(widget);
 			widget.ModelPropertyID = ModelPropertyID;
 		}
 
@@ -104,17 +104,17 @@ namespace Norvivex.Creator.CustomControlPanels
 			if(!contains)
 			{
 				ArrayList list = new ArrayList();
-				NodePropertyToIDTable[(object) nodeProperty] = (object) list;
-				obj = (object) list;
+				NodePropertyToIDTable[nodeProperty] = list;
+				obj = list;
 			}
 			
-			ArrayList nodePropertyIDList = (object) obj as ArrayList;
+			ArrayList nodePropertyIDList = obj as ArrayList;
 			
 			// One node property can feed several ids (e.g. the same output shown on a group panel
 			// and on a fixed panel). Each id is stored once.
-			if(!nodePropertyIDList.Contains((object) ModelPropertyID))
+			if(!nodePropertyIDList.Contains(ModelPropertyID))
 			{
-				nodePropertyIDList.Add((object) ModelPropertyID);
+				nodePropertyIDList.Add(ModelPropertyID);
 			}	
 		}
 		
@@ -124,13 +124,13 @@ namespace Norvivex.Creator.CustomControlPanels
 		/// </summary>
 		public void UnassignNodePropertyToID(CreatorProperty nodeProperty, string ModelPropertyID)
 		{
-			if(NodePropertyToIDTable[(object) nodeProperty] == null)
+			if(NodePropertyToIDTable[nodeProperty] == null)
 			{
 				return;
 			}
 			
-			object obj = NodePropertyToIDTable[(object) nodeProperty];
-			ArrayList nodePropertyIDList = (object) obj as ArrayList;
+			object obj = NodePropertyToIDTable[nodeProperty];
+			ArrayList nodePropertyIDList = obj as ArrayList;
 			nodePropertyIDList.Remove(ModelPropertyID);
 		}
 
@@ -163,13 +163,13 @@ namespace Norvivex.Creator.CustomControlPanels
 					{
 						PanelToAppObjectTable.Remove(oldPanel);
 					}
-					AppObjectToPanelTable[node] = (object) panel;
-					PanelToAppObjectTable[(object) panel] = (object) node;
+					AppObjectToPanelTable[node] = panel;
+					PanelToAppObjectTable[panel] = node;
 				}
 				else
 				{
-					AppObjectToPanelTable.Add((object) node, (object) panel);
-					PanelToAppObjectTable.Add((object) panel, (object) node);
+					AppObjectToPanelTable.Add(node, panel);
+					PanelToAppObjectTable.Add(panel, node);
 				}
 				
 				if(node is AbstractNode)
@@ -1293,9 +1293,9 @@ namespace Norvivex.Creator.CustomControlPanels
 			{
 				Model_Property key = obj as Model_Property;	
 				object val = PropertyToIDTable[key];
-				string obj1 = val as string;
+				string id = val as string;
 				
-				string[] parts = obj1.Split(new char[]{'+'});	
+				string[] parts = id.Split(new char[]{'+'});	
 				
 				// e.g. Output-3+Gain
 				if(parts[0] == prefixMask)
@@ -1452,9 +1452,9 @@ namespace Norvivex.Creator.CustomControlPanels
 			{
 				Model_Property key = obj as Model_Property;	
 				object val = PropertyToIDTable[key];
-				string obj1 = val as string;
+				string id = val as string;
 				
-				string[] parts = obj1.Split(new char[]{'+'});	
+				string[] parts = id.Split(new char[]{'+'});	
 				
 				if(parts[1] == prefixMask)
 				{
@@ -1855,9 +1855,9 @@ namespace Norvivex.Creator.CustomControlPanels
 				int count = ht.Count;
 				
 				ICollection keys = ht.Keys;
-				foreach(object obj1 in keys)
+				foreach(object item in keys)
 				{
-					Model_Property prop = obj1 as Model_Property;	
+					Model_Property prop = item as Model_Property;	
 					prop.Value = ht[prop];
 				}
 			}
@@ -2140,9 +2140,9 @@ namespace Norvivex.Creator.CustomControlPanels
 					
 					counter = 1;
 					
-					foreach(object obj1 in keys)
+					foreach(object item in keys)
 					{
-						Model_Property prop = obj1 as Model_Property;	
+						Model_Property prop = item as Model_Property;	
 						// This assigns each stored value to its live property, so opening the dump
 						// also recalls every parameter set.
 						prop.Value = ht[prop];
@@ -2179,16 +2179,16 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Int32 j = 0;
 			
-			foreach(object zzz in cols11)
+			foreach(object item in cols11)
 			{
-				keys11[j++] = (Model_Property) zzz;
+				keys11[j++] = (Model_Property) item;
 			}
 
 			Array.Sort(keys11, Model_Facade.Model_PropertyComp);
 			
-			foreach(object zzz in keys11) 
+			foreach(object item in keys11) 
 			{
-				Model_Property entity = zzz as Model_Property;
+				Model_Property entity = item as Model_Property;
 				
 				object obj = PropertyToIDTable[entity];
 				
@@ -2217,14 +2217,14 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Array.Sort(temp);
 									
-			foreach(object obj11 in temp) 
+			foreach(object item in temp) 
 			{
-				string str1 = obj11 as string;
+				string id = item as string;
 			
-				CreatorProperty objx = IDToNodePropertyTable[str1] as CreatorProperty;
+				CreatorProperty nodeProperty = IDToNodePropertyTable[id] as CreatorProperty;
 		
 				debugWindow.DebugString = debugWindow.DebugString
-				 + "\t" + pad30(str1) + "\t" + objx.DisplayName + "\r\n";
+				 + "\t" + pad30(id) + "\t" + nodeProperty.DisplayName + "\r\n";
 			}
 
 
@@ -2246,15 +2246,15 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Array.Sort(keys33, Model_Facade.CreatorPropertyComp);
 			
-			foreach(object obj33 in keys33) 
+			foreach(object item in keys33) 
 			{
-				CreatorProperty prop = obj33 as CreatorProperty;
+				CreatorProperty prop = item as CreatorProperty;
 				
-				object obj1 = NodePropertyToIDTable[prop];
+				object ids = NodePropertyToIDTable[prop];
 				
 				debugWindow.DebugString = debugWindow.DebugString + "\r\n\t" + prop.DisplayName + "\r\n";
 				
-				ArrayList list = obj1 as ArrayList;
+				ArrayList list = ids as ArrayList;
 				
 				for(int i = 0; i < list.Count; i++)
 				{
@@ -2282,14 +2282,14 @@ namespace Norvivex.Creator.CustomControlPanels
 			
 			Array.Sort(temp);
 			
-			foreach(object obj44 in temp) 
+			foreach(object item in temp) 
 			{
-				string key = obj44 as string;
-				object obj1 = IDToWidgetListTable[key];
+				string key = item as string;
+				object widgets = IDToWidgetListTable[key];
 				
 				debugWindow.DebugString = debugWindow.DebugString + "\r\n\t" + key + "\r\n";
 				
-				ArrayList list = obj1 as ArrayList;
+				ArrayList list = widgets as ArrayList;
 				
 				for(int i = 0; i < list.Count; i++)
 				{
