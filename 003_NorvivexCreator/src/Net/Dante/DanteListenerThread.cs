@@ -634,9 +634,9 @@ namespace Norvivex.Creator.Net.Dante
             QueueCmd(CMD_CODE.DDM_GetNumDomains, string.Empty, string.Empty, string.Empty);
         }
 
-        public static void GetDDMDomainName(int num)
+        public static void GetDDMDomainName(int index)
         {
-            QueueCmd(CMD_CODE.DDM_GetDomainName, string.Empty, string.Empty, num.ToString());
+            QueueCmd(CMD_CODE.DDM_GetDomainName, string.Empty, string.Empty, index.ToString());
         }
 
         public static void RequestDDMLogin()
@@ -1217,21 +1217,21 @@ namespace Norvivex.Creator.Net.Dante
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                int num = DANTE_GetDeviceChannelNum(info);
+                int channelCount = DANTE_GetDeviceChannelNum(info);
 
-                if (num < 0) num = 0;
+                if (channelCount < 0) channelCount = 0;
 
                 // A channel count of 0 or less falls back to the larger of the Rx and Tx counts,
                 // clamped to 0. Example: Rx 8 and Tx 16 give 16. The fallback calls the IPC
                 // functions directly, because this wrapper already holds the DLL mutex.
-                if (num == 0)
+                if (channelCount == 0)
                 {
-                    num = Math.Max(DANTE_GetDeviceNumRxChannels(info), DANTE_GetDeviceNumTxChannels(info));
+                    channelCount = Math.Max(DANTE_GetDeviceNumRxChannels(info), DANTE_GetDeviceNumTxChannels(info));
 
-                    if (num < 0) num = 0;
+                    if (channelCount < 0) channelCount = 0;
                 }
 
-                return num;
+                return channelCount;
             }
             catch (AccessViolationException e)
             {
@@ -3614,20 +3614,20 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_AddChannelToTxFlow(StringBuilder deviceName, int flowID, int txIndex, int slot)
         {
             //Queue message "REQ\n5\n{deviceName}\n{flowID}\n{txIndex}\n{slot}\n", then recieve one;
-            int num = 5;
+            int cmdId = 5;
             // Every IPC request is newline-separated: "REQ", the function number, then each
             // argument followed by '\n'. The same number is passed to SendCmd and ParseMessage to
             // pair the reply.
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                          + deviceName + LineSeparator + flowID + LineSeparator + txIndex + LineSeparator + slot + LineSeparator;
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3644,18 +3644,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_AddTxFlow(StringBuilder deviceName, StringBuilder flowName, int flowID, int numSlots)
         {
             //Queue message "REQ\n6\n{deviceName}\n{flowName}\n{flowID}\n{numSlots}\n", then recieve one
-            int num = 6;
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            int cmdId = 6;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                         + deviceName + LineSeparator + flowName + LineSeparator + flowID + LineSeparator + numSlots + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3670,18 +3670,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_DeleteTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             //Queue message "REQ\n7\n{deviceName}\n{index}\n{labelName}\n", then recieve one
-            int num = 7;
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            int cmdId = 7;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                         + deviceName + LineSeparator + index + LineSeparator + labelName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3696,17 +3696,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_DeleteTxFlow(StringBuilder deviceName, int flowID)
         {
             //Queue message "REQ\n8\n{deviceName}\n{flowID}\n", then receive one
-            int num = 8;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator;
+            int cmdId = 8;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3721,17 +3721,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetChannelSampleRate(StringBuilder postData, int index)
         {
             //Queue message: "REQ\n9\n{postData}\n{index}\n", then receive one
-            int num = 9;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + postData + LineSeparator + index + LineSeparator;
+            int cmdId = 9;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + postData + LineSeparator + index + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3746,20 +3746,20 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetConMonInfo(StringBuilder info, int size)
         {
             //Queue message: "REQ\n2\n{size}\n", then receive "{info}"
-            int num = 2;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + size + LineSeparator;
+            int cmdId = 2;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + size + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
                         int length = rtnData.Length;
                         // The reply text is copied into the caller's buffer, limited by the reply
                         // length rather than the requested size.
-                        var result = DanteClient.ParseMessage(num, rtnData, info, length);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, info, length);
 
                         return result;
                     }
@@ -3775,18 +3775,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceChannelNum(StringBuilder postData)
         {
             //Queue message: "REQ\n10\n{postData}\n", then receive one
-            int num = 10;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + postData + LineSeparator;
+            int cmdId = 10;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + postData + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3801,17 +3801,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceLatency(StringBuilder deviceName)
         {
             //Queue message:"REQ\n62\n{deviceName}\n", then receive one
-            int num = 62;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 62;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3826,18 +3826,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceLatencyMin(StringBuilder deviceName)
         {
             //Queue message: "REQ\n63\n{deviceName}\n", then receive one
-            int num = 63;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 63;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3852,17 +3852,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceNumTxChannels(StringBuilder deviceName)
         {
             //Queue message: "REQ\n11\n{deviceName}\n", then receive one
-            int num = 11;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 11;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3877,17 +3877,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceNumRxChannels(StringBuilder deviceName)
         {
             //Queue message: "REQ\n12\n{deviceName}\n", then receive one
-            int num = 12;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 12;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3902,20 +3902,20 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceName(int index, string domain_uuid, StringBuilder outName)
         {
             //Queue message: "REQ\n1\n{index}\n{domain_uuid}\n", then receive "{outName}"
-            int num = 1;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + index + LineSeparator + domain_uuid + LineSeparator;
+            int cmdId = 1;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + index + LineSeparator + domain_uuid + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
                         // The device name is read into the caller's 128-character buffer, limited
                         // to its capacity.
-                        var result = DanteClient.ParseMessage(num, rtnData, outName, outName.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outName, outName.Capacity);
                         return result;
                     }
                 }
@@ -3930,17 +3930,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetMaxFlows(StringBuilder deviceName)
         {
             //Queue message: "REQ\n13\n{deviceName}\n", then receive one
-            int num = 13;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 13;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3955,17 +3955,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetMaxSlots(StringBuilder deviceName)
         {
             //Queue message: "REQ\n14\n{deviceName}\n", then receive one
-            int num = 14;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 14;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3980,17 +3980,17 @@ namespace Norvivex.Creator.Net.Dante
         private static void DANTE_GetMonitorInfo(StringBuilder info, int size)
         {
             //Queue message: "REQ\n4\n{size}\n", then receive "{info}"
-            int num = 4;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + size + LineSeparator;
+            int cmdId = 4;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + size + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        DanteClient.ParseMessage(num, rtnData, info, size);
+                        DanteClient.ParseMessage(cmdId, rtnData, info, size);
 
                     }
                 }
@@ -4004,17 +4004,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetNumDevices()
         {
             //Queue message: "REQ\n15\n", then recieve one
-            int num = 15;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 15;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4029,17 +4029,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetNumDevices(string domain_uuid)
         {
             //Queue message: "REQ\n15\n{domain_uuid}\n", then recieve one
-            int num = 15;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + domain_uuid + LineSeparator;
+            int cmdId = 15;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + domain_uuid + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4054,17 +4054,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetRxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             //Queue message: "REQ\n16\n{deviceName}\n", then receive "{outChannelNames}"
-            int num = 16;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 16;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outChannelNames, outChannelNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outChannelNames, outChannelNames.Capacity);
                         return result;
                     }
                 }
@@ -4079,17 +4079,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetRxChannelStatuses(StringBuilder deviceName, StringBuilder outSubscriptionStatus)
         {
             //Queue message: "REQ\n17\n{deviceName}\n", then receive "{outSubscriptionStatus}"
-            int num = 17;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 17;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outSubscriptionStatus, outSubscriptionStatus.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outSubscriptionStatus, outSubscriptionStatus.Capacity);
                         return result;
                     }
                 }
@@ -4104,18 +4104,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetRxChannelSubscriptions(StringBuilder deviceName, StringBuilder outSubscriptionNames)
         {
             //Queue message: "REQ\n18\n{deviceName}\n", then receiving "{outSubscriptionNames}"
-            int num = 18;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 18;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData, outSubscriptionNames, outSubscriptionNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outSubscriptionNames, outSubscriptionNames.Capacity);
                         return result;
                     }
                 }
@@ -4130,17 +4130,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetTxChannelName(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             //Queue message: "REQ\n19\n{deviceName}\n", and then receiving "{outChannelNames}"
-            int num = 19;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 19;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outChannelNames, outChannelNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outChannelNames, outChannelNames.Capacity);
                         return result;
                     }
                 }
@@ -4155,18 +4155,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetTxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             //Queue message: "REQ\n20\n{deviceName}\n", then receiving "{outChannelNames}"
-            int num = 20;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 20;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData, outChannelNames, outChannelNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outChannelNames, outChannelNames.Capacity);
                         return result;
                     }
                 }
@@ -4181,17 +4181,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_N_GetRxFlowInfo(StringBuilder deviceName, int idx, StringBuilder outFlowInfo)
         {
             //Queue message: "REQ\n21\n{deviceName}\n{idx}\n", then receiving "{outFlowInfo}"
-            int num = 21;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + idx + LineSeparator;
+            int cmdId = 21;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + idx + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outFlowInfo, outFlowInfo.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outFlowInfo, outFlowInfo.Capacity);
                         return result;
                     }
                 }
@@ -4206,18 +4206,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_N_GetTxFlowInfo(StringBuilder deviceName, int flowIndex, StringBuilder outFlowInfo)
         {
             //Queue message: "REQ\n22\n{deviceName}\n{flowIndex}\n", and then receive "{outFlowInfo}"
-            int num = 22;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowIndex + LineSeparator;
+            int cmdId = 22;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowIndex + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData, outFlowInfo, outFlowInfo.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outFlowInfo, outFlowInfo.Capacity);
                         return result;
                     }
                 }
@@ -4232,17 +4232,17 @@ namespace Norvivex.Creator.Net.Dante
         private static void DANTE_ProcessData()
         {
             //Queue message "REQ\n23\n", then receive a simple trigger, request to poll
-            int num = 23;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 23;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        DanteClient.ParseMessage(num, rtnData);
+                        DanteClient.ParseMessage(cmdId, rtnData);
                     }
                 }
             }
@@ -4255,17 +4255,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_ReconfirmDevice(StringBuilder devName)
         {
             //Queue message: "REQ\n24\n{devName}\n", then receive one
-            int num = 24;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + devName + LineSeparator;
+            int cmdId = 24;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + devName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4280,17 +4280,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_ReconfirmDevices()
         {
             //Queue message: "REQ\n25\n", then receive one
-            int num = 25;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 25;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4305,17 +4305,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RemoveChannelFromTxFlow(StringBuilder deviceName, int flowID, int chID)
         {
             //Queue message: "REQ\n26\n{deviceName}\n{flowID}\n{chID}\n", then receive one
-            int num = 26;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + chID + LineSeparator;
+            int cmdId = 26;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + chID + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4330,17 +4330,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RemoveSubscription(StringBuilder deviceName, int index)
         {
             //Queue message: "REQ\n27\n{deviceName}\n{index}\n", then receive one
-            int num = 27;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + index + LineSeparator;
+            int cmdId = 27;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + index + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4355,17 +4355,17 @@ namespace Norvivex.Creator.Net.Dante
         private static void DANTE_RemoveSubscriptions(StringBuilder rxName)
         {
             //Queue message: "REQ\n28\n{rxName}\n"
-            int num = 28;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator;
+            int cmdId = 28;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        DanteClient.ParseMessage(num, rtnData);
+                        DanteClient.ParseMessage(cmdId, rtnData);
                     }
                 }
             }
@@ -4378,17 +4378,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RenameDevice(StringBuilder deviceName, StringBuilder newDeviceName)
         {
             //Queue message: "REQ\n29\n{deviceName}\n{newDeviceName}\n", then receive one
-            int num = 29;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + newDeviceName + LineSeparator;
+            int cmdId = 29;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + newDeviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4403,17 +4403,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestClockInfo(StringBuilder name)
         {
             //Queue message: "REQ\n30\n{name}\n", then receive one
-            int num = 30;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 30;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4428,17 +4428,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestConfigInfo(StringBuilder name)
         {
             //Queue message: "REQ\n31\n{name}\n", then receive one
-            int num = 31;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 31;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4453,17 +4453,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestInterfaceInfo(StringBuilder name)
         {
             //Queue message: "REQ\n32\n{name}\n", then receive one
-            int num = 32;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 32;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4478,17 +4478,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestManfInfo(StringBuilder name)
         {
             //Queue message: "REQ\n33\n{name}\n", then receive one
-            int num = 33;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 33;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4503,17 +4503,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestVersionInfo(StringBuilder name)
         {
             //Queue message: "REQ\n71\n{name}\n", then receive one
-            int num = 71;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 71;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4528,17 +4528,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_ResetMonitorInfo()
         {
             //Queue message: "REQ\n34\n"
-            int num = 34;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 34;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4553,17 +4553,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_UpdateStale(StringBuilder devName)
         {
             //Queue message: "REQ\n35\n{devName}\n", then receive one
-            int num = 35;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + devName + LineSeparator;
+            int cmdId = 35;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + devName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4578,17 +4578,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_MarkStale(StringBuilder devName, int componentId)
         {
             //Queue message: "REQ\n36\n{devName}\n{componentId}\n", then receive one
-            int num = 36;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + devName + LineSeparator + componentId + LineSeparator;
+            int cmdId = 36;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + devName + LineSeparator + componentId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4603,17 +4603,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetDeviceLatency(StringBuilder deviceName, int latency)
         {
             //Queue message: "REQ\n37\n{deviceName}\n{latency}\n", then receive one
-            int num = 37;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + latency + LineSeparator;
+            int cmdId = 37;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + latency + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4628,17 +4628,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetInterfaceDynamic(StringBuilder name, int interfaceIndex)
         {
             //Queue message: "REQ\n38\n{name}\n{interfaceIndex}\n", then receive one
-            int num = 38;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator;
+            int cmdId = 38;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4654,18 +4654,18 @@ namespace Norvivex.Creator.Net.Dante
                                                      uint ip, uint netmask, uint dns, uint gateway)
         {
             //Queue message: "REQ\n39\n{name}\n{interfaceIndex}\n{ip}\n{netmask}\n{dns}\n{gateway}\n", then receive one
-            int num = 39;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator
+            int cmdId = 39;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator
                          + ip + LineSeparator + netmask + LineSeparator + dns + LineSeparator + gateway + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4680,17 +4680,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetKeepAlive(StringBuilder name)
         {
             //Queue message: "REQ\n40\n{name}\n", then receiv one
-            int num = 40;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 40;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4705,17 +4705,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetMeteringRate(StringBuilder name, int rate)
         {
             //Queue message: "REQ\n41\n{name}\n{rate}\n", then receive one
-            int num = 41;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + rate + LineSeparator;
+            int cmdId = 41;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + rate + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4730,17 +4730,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetPreferredMaster(StringBuilder name, int preferred)
         {
             //Queue message: "REQ\n42\n{name}\n{preferred}\n", then receive one
-            int num = 42;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + preferred + LineSeparator;
+            int cmdId = 42;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + preferred + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4755,17 +4755,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetRxChannelName(StringBuilder deviceName, int channelIndex, StringBuilder name)
         {
             //Queue message: "REQ\n43\n{deviceName}\n{channelIndex}\n{name}\n", then receive one
-            int num = 43;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + channelIndex + LineSeparator + name + LineSeparator;
+            int cmdId = 43;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + channelIndex + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4780,17 +4780,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetSwitchConfig(StringBuilder name, int id)
         {
             //Queue message: "REQ\n44\n{name}\n{id}\n", then receive one
-            int num = 44;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + id + LineSeparator;
+            int cmdId = 44;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + id + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4805,17 +4805,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetSwitchRedundant(StringBuilder name, int redundant)
         {
             //Queue message: "REQ\n45\n{name}\n{redundant}\n", then receive one
-            int num = 45;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + redundant + LineSeparator;
+            int cmdId = 45;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + redundant + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4830,17 +4830,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetGpioValue(StringBuilder name, int mask, int value)
         {
             //Queue message: "REQ\n46\n{name}\n{mask}\n{value}\n", then receive one
-            int num = 46;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + mask + LineSeparator + value + LineSeparator;
+            int cmdId = 46;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + mask + LineSeparator + value + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4855,17 +4855,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             //Queue message: "REQ\n47\n{deviceName}\n{index}\n{labelName}\n", then receive one
-            int num = 47;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + index + LineSeparator + labelName + LineSeparator;
+            int cmdId = 47;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + index + LineSeparator + labelName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4880,17 +4880,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetTxFlowName(StringBuilder deviceName, int flowID, StringBuilder newFlowName)
         {
             //Queue message: "REQ\n48\n{deviceName}\n{flowID}\n{newFlowName}\n"
-            int num = 48;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + newFlowName + LineSeparator;
+            int cmdId = 48;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + newFlowName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4905,17 +4905,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeAllToOne(StringBuilder rxName, StringBuilder txName, int txIndex)
         {
             //Queue message: "REQ\n49\n{rxName}\n{txName}\n{txIndex}\n", then receive one
-            int num = 49;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + txName + LineSeparator + txIndex + LineSeparator;
+            int cmdId = 49;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + txName + LineSeparator + txIndex + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4930,17 +4930,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeBulk(StringBuilder rxName, StringBuilder txName, StringBuilder subscriptionList)
         {
             //Queue message: "REQ\n50\n{rxName}\n{txName}\n{subscriptionList}\n", then receive one
-            int num = 50;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + txName + LineSeparator + subscriptionList + LineSeparator;
+            int cmdId = 50;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + txName + LineSeparator + subscriptionList + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4955,17 +4955,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeChannel(StringBuilder rxDeviceName, StringBuilder txDeviceName, int rxCh, int txCh)
         {
             //Queue "REQ\n51\n{rxDeviceName}\n{txDeviceName}\n{rxCh}\n{txCh}\n", then receive one
-            int num = 51;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxDeviceName + LineSeparator + txDeviceName + LineSeparator + rxCh + LineSeparator + txCh + LineSeparator;
+            int cmdId = 51;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxDeviceName + LineSeparator + txDeviceName + LineSeparator + rxCh + LineSeparator + txCh + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4981,17 +4981,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeOneToOne(StringBuilder rxName, StringBuilder txName)
         {
             //Queue message: "REQ\n52\n{rxName}\n{txName}\n", then receive one
-            int num = 52;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + txName + LineSeparator;
+            int cmdId = 52;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + txName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5006,17 +5006,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeToGlobalStatus()
         {
             //Queue message: "REQ\n3\n", then receive one
-            int num = 3;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 3;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5031,17 +5031,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeToMetering(StringBuilder name)
         {
             //Queue message: "REQ\n53\n{name}\n", then receive one
-            int num = 53;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 53;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5056,18 +5056,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeToStatus(StringBuilder name)
         {
             //Queue message: "REQ\n54\n{name}\n", then receive one
-            int num = 54;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 54;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5082,17 +5082,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_UnsubscribeBulk(StringBuilder rxName, StringBuilder subscriptionList)
         {
             //Queue message: "REQ\n55\n{rxName}\n{subscriptionList}\n", then receive one
-            int num = 55;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + subscriptionList + LineSeparator;
+            int cmdId = 55;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + subscriptionList + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5107,17 +5107,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_UnsubscribeFromMetering(StringBuilder name)
         {
             //Queue messege: "REQ\n56\n{name}\n", then receive one
-            int num = 56;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 56;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5155,17 +5155,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetDDMList(StringBuilder outName)
         {
             //Queue message "REQ\n78\n", then receive one
-            var num = 78;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            var cmdId = 78;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outName, outName.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outName, outName.Capacity);
                         return result;
                     }
                 }
@@ -5202,19 +5202,19 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_DDMLogin(string inData)
         {
             string[] r = inData.Split(UnitSeparator);
-            var num = 79;
+            var cmdId = 79;
             // The login request has no trailing newline, unlike most requests. Its four fields
             // come from the UnitSeparator-split login data.
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                 + r[0] + LineSeparator + r[1] + LineSeparator + r[2] + LineSeparator + r[3];
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5250,18 +5250,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_DDMLogout()
         {
             //Queue message: "REQ\n80", then receive one
-            var num = 80;
+            var cmdId = 80;
             // The logout and state requests also end without a trailing newline.
-            string cmd = ReqF + LineSeparator + num;
+            string cmd = ReqF + LineSeparator + cmdId;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5297,17 +5297,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetState()
         {
             //Queue message: "REQ\n81", then receive one
-            var num = 81;
-            string cmd = ReqF + LineSeparator + num;
+            var cmdId = 81;
+            string cmd = ReqF + LineSeparator + cmdId;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5343,17 +5343,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetDDMNumDomains()
         {
             //Queue message: "REQ\n82\n", then receive one
-            var num = 82;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            var cmdId = 82;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5389,17 +5389,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetDDMDomainName(string index, StringBuilder outName)
         {
             //Queue message: "REQ\n83\n{index}\n", then receive one
-            var num = 83;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + index + LineSeparator;
+            var cmdId = 83;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + index + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outName, outName.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outName, outName.Capacity);
                         return result;
                     }
                 }
@@ -5435,17 +5435,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_SetCurrentDomain(string inData)
         {
             //Queue message: "REQ\n84\n"+inData+"\n", then receive one
-            var num = 84;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + inData + LineSeparator;
+            var cmdId = 84;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + inData + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
