@@ -294,18 +294,18 @@ namespace Norvivex.Creator.Net
 
             int.TryParse(octets[thisOctet], out int addressLocation);
 
-            int num = 128;
+            int bitValue = 128;
             for (int i = 0; i < prefixSize; i++)
             {
                 subnetIndex *= 2;
 
-                if (addressLocation >= num)
+                if (addressLocation >= bitValue)
                 {
-                    addressLocation -= num;
+                    addressLocation -= bitValue;
                     subnetIndex++;
                 }
 
-                num = num / 2;
+                bitValue = bitValue / 2;
             }
 
             return subnetIndex;
@@ -364,7 +364,7 @@ namespace Norvivex.Creator.Net
                     // Only the first octet not fully covered by the prefix mixes bits. prefixSize
                     // is zeroed after it, so later octets take the index digits directly.
                     int addLoc = int.Parse(prefixOctets[prefixIndex]);
-                    int num = 0;
+                    int octetValue = 0;
                     int powerResult = 128;
 
                     for (int i = 1; i <= 8; i++)                // Begin assigning each bit in this octet
@@ -374,7 +374,7 @@ namespace Norvivex.Creator.Net
                             if (addLoc >= powerResult)
                             {
                                 addLoc -= powerResult;
-                                num += powerResult;
+                                octetValue += powerResult;
                             }
                         }
                         else                                    // Address Bits - use Address Index Bits
@@ -382,14 +382,14 @@ namespace Norvivex.Creator.Net
                             if (thisOctet >= powerResult)
                             {
                                 thisOctet -= powerResult;
-                                num += powerResult;
+                                octetValue += powerResult;
                             }
                         }
 
                         powerResult /= 2;                       // Compute next power of 2
                     }
 
-                    resultOctets[prefixIndex++] = num.ToString();
+                    resultOctets[prefixIndex++] = octetValue.ToString();
                     prefixSize = 0;                        // Done with Prefix
                 }
                 else
@@ -420,7 +420,7 @@ namespace Norvivex.Creator.Net
                 addressBits -= 8;
             }
 
-            int num = 128;
+            int bitValue = 128;
             int addLoc;
             int.TryParse(octets[octetIndex], out addLoc);
 
@@ -428,11 +428,11 @@ namespace Norvivex.Creator.Net
             // prefix leaves 1.
             for (int i = 0; i < addressBits; i++)                      // Find the remainder of the address of the * (Non-Prefix) Octet
             {
-                if (addLoc >= num)
+                if (addLoc >= bitValue)
                 {
-                    addLoc -= num;
+                    addLoc -= bitValue;
                 }
-                num = num / 2;
+                bitValue = bitValue / 2;
             }
 
             int subnetIndex = addLoc;                                  // addLoc is the Host Address, so save it as the Subnet Index
@@ -934,8 +934,8 @@ namespace Norvivex.Creator.Net
 
             if (prefixSize > 0)
             {
-                var num = (int)(subnetIndex * Math.Pow(2, (8 - prefixSize)));
-                segments[thisOctet] = num.ToString();
+                var octetValue = (int)(subnetIndex * Math.Pow(2, (8 - prefixSize)));
+                segments[thisOctet] = octetValue.ToString();
                 thisOctet++;
             }
 
