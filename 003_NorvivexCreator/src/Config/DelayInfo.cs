@@ -24,10 +24,10 @@ namespace Norvivex.Creator.Config
 			{
 				foreach (XmlAttribute attr in xmlNode.Attributes)
 				{
-					int num;
-					if (StringUtil.EqualsIgnoreCase(attr.Name, "alignmentDelay") && int.TryParse(attr.Value, out num))
+					int alignmentDelay;
+					if (StringUtil.EqualsIgnoreCase(attr.Name, "alignmentDelay") && int.TryParse(attr.Value, out alignmentDelay))
 					{
-						info.AlignmentDelay = num;
+						info.AlignmentDelay = alignmentDelay;
 					}
 				}
 			}
