@@ -53,20 +53,20 @@ namespace Norvivex.Creator.FileConverters
                 {
                     if (Regex.IsMatch(propertyInfo.Name, "^" + Nodes.GPI.PROP_DIGITAL + "[0-9]+$") == true)
                     {
-                        int num = int.Parse(propertyInfo.Name.Replace(Nodes.GPI.PROP_DIGITAL, ""));
+                        int channelNumber = int.Parse(propertyInfo.Name.Replace(Nodes.GPI.PROP_DIGITAL, ""));
                         // The original digital property stays in the list; the copy is added
                         // beside it with the same value.
-                        this.AddPropertyInfoList(new PropertyInfo(Nodes.GPI.PROP_DIGITAL_ON + num, propertyInfo.Value, 0));
+                        this.AddPropertyInfoList(new PropertyInfo(Nodes.GPI.PROP_DIGITAL_ON + channelNumber, propertyInfo.Value, 0));
                     }
                     else if (Regex.IsMatch(propertyInfo.Name, "^" + Nodes.GPI.PROP_DIGITAL_UPDOWN + "[0-9]+$") == true)
                     {
-                        int num = int.Parse(propertyInfo.Name.Replace(Nodes.GPI.PROP_DIGITAL_UPDOWN, ""));
-                        digitalList[num - 1] = propertyInfo;
+                        int channelNumber = int.Parse(propertyInfo.Name.Replace(Nodes.GPI.PROP_DIGITAL_UPDOWN, ""));
+                        digitalList[channelNumber - 1] = propertyInfo;
                     }
                     else if (Regex.IsMatch(propertyInfo.Name, "^" + Nodes.GPI.PROP_ANALOG + "[0-9]+$") == true)
                     {
-                        int num = int.Parse(propertyInfo.Name.Replace(Nodes.GPI.PROP_ANALOG, ""));
-                        analogList[num - 1] = propertyInfo;
+                        int channelNumber = int.Parse(propertyInfo.Name.Replace(Nodes.GPI.PROP_ANALOG, ""));
+                        analogList[channelNumber - 1] = propertyInfo;
                     }
                 }
             }
@@ -82,42 +82,42 @@ namespace Norvivex.Creator.FileConverters
                         // "Digital 4 Up/Down Min" yields 4, which goes to slot 3. If no matching
                         // up/down property was found in the first pass, the slot is null and this
                         // throws.
-                        int num = int.Parse(propertyInfo.OrgName.Replace("Digital ", "").Replace(" Up/Down Min", ""));
-                        digitalList[num - 1].Min = propertyInfo.OrgValue;
+                        int channelNumber = int.Parse(propertyInfo.OrgName.Replace("Digital ", "").Replace(" Up/Down Min", ""));
+                        digitalList[channelNumber - 1].Min = propertyInfo.OrgValue;
                         // The range now lives on the channel property, so the separate min entry
                         // is dropped and not written.
                         this.RemovePropertyInfoList(propertyInfo);
                     }
                     else if (Regex.IsMatch(propertyInfo.OrgName, "^Digital [0-9]+ Up/Down Max$") == true)
                     {
-                        int num = int.Parse(propertyInfo.OrgName.Replace("Digital ", "").Replace(" Up/Down Max", ""));
-                        digitalList[num - 1].Max = propertyInfo.OrgValue;
+                        int channelNumber = int.Parse(propertyInfo.OrgName.Replace("Digital ", "").Replace(" Up/Down Max", ""));
+                        digitalList[channelNumber - 1].Max = propertyInfo.OrgValue;
                         this.RemovePropertyInfoList(propertyInfo);
                     }
                     else if (Regex.IsMatch(propertyInfo.OrgName, "^Digital [0-9]+ Up/Down Step$") == true)
                     {
-                        int num = int.Parse(propertyInfo.OrgName.Replace("Digital ", "").Replace(" Up/Down Step", ""));
-                        digitalList[num - 1].Step = propertyInfo.OrgValue;
+                        int channelNumber = int.Parse(propertyInfo.OrgName.Replace("Digital ", "").Replace(" Up/Down Step", ""));
+                        digitalList[channelNumber - 1].Step = propertyInfo.OrgValue;
                         this.RemovePropertyInfoList(propertyInfo);
                     }
                     else if (Regex.IsMatch(propertyInfo.OrgName, "^Analog [0-9]+ Min$") == true)
                     {
                         // "Analog 2 Min" yields 2, which goes to slot 1; the analog channel must
                         // have been seen in the first pass.
-                        int num = int.Parse(propertyInfo.OrgName.Replace("Analog ", "").Replace(" Min", ""));
-                        analogList[num - 1].Min = propertyInfo.OrgValue;
+                        int channelNumber = int.Parse(propertyInfo.OrgName.Replace("Analog ", "").Replace(" Min", ""));
+                        analogList[channelNumber - 1].Min = propertyInfo.OrgValue;
                         this.RemovePropertyInfoList(propertyInfo);
                     }
                     else if (Regex.IsMatch(propertyInfo.OrgName, "^Analog [0-9]+ Max$") == true)
                     {
-                        int num = int.Parse(propertyInfo.OrgName.Replace("Analog ", "").Replace(" Max", ""));
-                        analogList[num - 1].Max = propertyInfo.OrgValue;
+                        int channelNumber = int.Parse(propertyInfo.OrgName.Replace("Analog ", "").Replace(" Max", ""));
+                        analogList[channelNumber - 1].Max = propertyInfo.OrgValue;
                         this.RemovePropertyInfoList(propertyInfo);
                     }
                     else if (Regex.IsMatch(propertyInfo.OrgName, "^Analog [0-9]+ Step$") == true)
                     {
-                        int num = int.Parse(propertyInfo.OrgName.Replace("Analog ", "").Replace(" Step", ""));
-                        analogList[num - 1].Step = propertyInfo.OrgValue;
+                        int channelNumber = int.Parse(propertyInfo.OrgName.Replace("Analog ", "").Replace(" Step", ""));
+                        analogList[channelNumber - 1].Step = propertyInfo.OrgValue;
                         this.RemovePropertyInfoList(propertyInfo);
                     }
                 }
