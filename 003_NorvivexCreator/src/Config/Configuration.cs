@@ -276,18 +276,18 @@ namespace Norvivex.Creator.Config
                         TypeNumber = deviceInfo.TypeNumber
                     };
 
-                    bool flag = false;
+                    bool added = false;
                     foreach (var rootTreeNode in DeviceListTreeInfo.Nodes)
                     {
                         if (rootTreeNode.Text == "Control Centers")
                         {
                             rootTreeNode.AddChildInfo(treeNodeInfo);
-                            flag = true;
+                            added = true;
                             break;
                         }
                     }
 
-                    if (!flag)
+                    if (!added)
                     {
                         DeviceListTreeInfo.AddChildInfo(treeNodeInfo);
                     }
