@@ -75,9 +75,9 @@ namespace Norvivex.Creator.ExpansionCards {
         /// <summary>
         /// Existing channels keep their slots. The new slots stay null until AddChannel fills them.
         /// </summary>
-        public void AugmentChannels(int num) {
+        public void AugmentChannels(int count) {
             int origLen = channels.Length;
-            int newLen = origLen + num;
+            int newLen = origLen + count;
             IONode[] tmp = new IONode[newLen];
             for (int i = 0; i < origLen; i++) {
                 tmp[i] = channels[i];
