@@ -211,7 +211,7 @@ namespace Norvivex.Creator.Tree
             bool bAdded = true;
             CreatorTreeNode childTreeNode = null;
 
-            #region [PDT-435] MatrixMixer Left Port 문제 해결 - START
+            #region MatrixMixer Left Port 문제 해결 - START
             // MatrixMixer PortMute 기능은 LinkDevice에서 Expert Mode일 때는 일반 property로 추가하고,
             // Advanced Mode일 때는 SM3 Port에 대하여만 Mute로 기능하기 때문에 Port 기능을
             // 하드웨어와 맞추어야 한다.
@@ -243,9 +243,9 @@ namespace Norvivex.Creator.Tree
                 }
             } 
 
-            #endregion [PDT-435] MatrixMixer Left Port 문제 해결 - END
+            #endregion MatrixMixer Left Port 문제 해결 - END
 
-            #region [PDT-87] 특정 소자에 대하여 Tree List에서 불필요한 Parameter를 비표시 처리 - START
+            #region 특정 소자에 대하여 Tree List에서 불필요한 Parameter를 비표시 처리 - START
             else if (ownerNode is Nodes.DriverProtection) {
                 Nodes.Gonzo gonzo = ownerNode.OwnerDSP as Nodes.Gonzo;
                 bool isPowershareX = (gonzo != null) && gonzo.IsPowerShareX;
@@ -268,7 +268,7 @@ namespace Norvivex.Creator.Tree
                     bAdded = false;
                 }
             }
-            #endregion [PDT-87] 특정 소자에 대하여 Tree List에서 불필요한 Parameter를 비표시 처리 - END
+            #endregion 특정 소자에 대하여 Tree List에서 불필요한 Parameter를 비표시 처리 - END
             else if (ownerNode is Nodes.FIR)
             {
                 if (Norvivex.Creator.General.AppMain.DebugMode)

@@ -135,7 +135,7 @@ namespace Norvivex.Creator.Net.UDP
                 {
                     try
                     {
-                        // MB-155 Get ONE-OK and ONE-ERROR
+                        // Get ONE-OK and ONE-ERROR
                         do
                         {
                             // Keeps reading datagrams until a text datagram ends with
