@@ -55,7 +55,7 @@ namespace Norvivex.Creator.ExpansionCards
             { Net.Define.DeviceTypes.ESP88F, Nodes.NetworkNode.IOCardType.ANALOG8_8 }
         };
 
-        #region Foonts
+        #region Enums
 
         /// <summary>
         /// Chooses which I/O nodes of a card are shown: inputs, outputs, both or none.

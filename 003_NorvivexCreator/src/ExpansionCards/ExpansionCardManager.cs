@@ -777,7 +777,7 @@ namespace Norvivex.Creator.ExpansionCards
 			return ioNodeArray;
 		}
 
-		#region Offline Therapist
+		#region Reorder Undo and Redo
 
 		public void PopReorder( DigitalStream dStream )
 		{
@@ -830,7 +830,7 @@ namespace Norvivex.Creator.ExpansionCards
 		}
 		#endregion
 
-		#region Receive Options
+		#region Channel Count Undo and Redo
 
 		public void UndoChangeStreamChannelCount( DigitalStream dStream )
 		{
