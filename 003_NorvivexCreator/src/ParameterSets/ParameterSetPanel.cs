@@ -65,7 +65,7 @@ namespace Norvivex.Creator.ParameterSets {
 
                     // panel1
                     this.panel1.AutoScroll = true;
-                    this.panel1.BackColor = Color.FromArgb((int)54, (int)78, (int)146);
+                    this.panel1.BackColor = Color.FromArgb(54, 78, 146);
                     this.panel1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
                     this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
                     this.panel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
