@@ -106,14 +106,14 @@ public partial class ExpansionCardManager
 						{
 							int pinIndex = compositeAudioStream.GetPinIndex(k);
 							level = Utility.ByteToInt(inputPinInfo[pinIndex]);
-							int meteredLevel = (secondLevel = Utility.ByteToInt(inputPinInfo[secondInOffset + pinIndex]));
+							secondLevel = Utility.ByteToInt(inputPinInfo[secondInOffset + pinIndex]);
 							levels[k] = level;
 							levels[k + numChannels] = secondLevel;
 							// Only the second level of each input channel feeds the peak input LED
 							// for slot 0.
-							if (meteredLevel > peakIn)
+							if (secondLevel > peakIn)
 							{
-								peakIn = meteredLevel;
+								peakIn = secondLevel;
 							}
 						}
 						stream.ProcessMeterBundle(levels);
@@ -255,11 +255,11 @@ public partial class ExpansionCardManager
 						// the first level is read and used.
 						if (i < 5)
 						{
-							int meteredLevel = (secondLevel = Utility.ByteToInt(inputPinInfo[secondInOffset++]));
-							sharedLevels[channel + 4] = meteredLevel;
-							if (meteredLevel > peakIn)
+							secondLevel = Utility.ByteToInt(inputPinInfo[secondInOffset++]);
+							sharedLevels[channel + 4] = secondLevel;
+							if (secondLevel > peakIn)
 							{
-								peakIn = meteredLevel;
+								peakIn = secondLevel;
 							}
 						}
 						else if (level > peakIn)
