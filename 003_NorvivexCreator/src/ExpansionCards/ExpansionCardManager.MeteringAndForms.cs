@@ -302,7 +302,7 @@ public partial class ExpansionCardManager
 		}
 		if (EchoCancellationBlock != null)
 		{
-			ProcessaAecMetering(inputPinInfo);
+			ProcessAecMetering(inputPinInfo);
 		}
 		// Status bytes sit at fixed offsets 180 to 182, apart from the per-card metering offsets.
 		byte gpi_status_byte = inputPinInfo[180];
@@ -318,7 +318,7 @@ public partial class ExpansionCardManager
 	/// Reads 12 groups of three consecutive bytes starting at 208, so group i uses bytes 208+3i to
 	/// 210+3i, ending at 243. A frame too short for a byte yields 0 for it.
 	/// </summary>
-	private void ProcessaAecMetering(byte[] inputPinInfo)
+	private void ProcessAecMetering(byte[] inputPinInfo)
 	{
 		double[] erlValues = new double[12];
 		double[] erleValues = new double[12];
