@@ -82,16 +82,16 @@ namespace Norvivex.Creator.PanelObjects
 			// A null DSP yields an empty array, which callers treat as "no members on this
 			// system".
 			if(null == ownerDSP) return new AbstractNode [0];
-			ArrayList arrayList = new ArrayList();
+			ArrayList owners = new ArrayList();
 			foreach(SnapshotRemoteProperty acProp in GetSnapshotRemoteProperties())
 			{
 				AbstractNode owner = acProp.SrcProperty.OwnerNode;
 				// Each owner node appears once even when several of its properties are in the
 				// group.
-				if(null != owner && null != owner.OwnerDSP && owner.OwnerDSP == ownerDSP && !arrayList.Contains( owner ))
-					arrayList.Add( owner );
+				if(null != owner && null != owner.OwnerDSP && owner.OwnerDSP == ownerDSP && !owners.Contains( owner ))
+					owners.Add( owner );
 			}
-			return arrayList.ToArray( typeof( AbstractNode ) ) as AbstractNode [];
+			return owners.ToArray( typeof( AbstractNode ) ) as AbstractNode [];
 		}
 
 		/// <summary>

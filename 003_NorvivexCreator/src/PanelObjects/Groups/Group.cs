@@ -928,12 +928,12 @@ namespace Norvivex.Creator.PanelObjects.Groups
 					AbstractNode abstractNode = remoteObj as AbstractNode;
 					if (abstractNode != null)
 					{
-						ArrayList arrayList = hash[abstractNode.NetworkNode] as ArrayList;
-						if (arrayList == null)
-							arrayList = new ArrayList();
+						ArrayList deviceMembers = hash[abstractNode.NetworkNode] as ArrayList;
+						if (deviceMembers == null)
+							deviceMembers = new ArrayList();
 
-						arrayList.Add(abstractNode);
-						hash[abstractNode.NetworkNode] = arrayList;
+						deviceMembers.Add(abstractNode);
+						hash[abstractNode.NetworkNode] = deviceMembers;
 
 						if (ioNode == null)
 							ioNode = abstractNode;
@@ -978,12 +978,12 @@ namespace Norvivex.Creator.PanelObjects.Groups
 						Hashtable slotHash = new Hashtable();
 						foreach (IONode node in hash[netNode] as ArrayList)
 						{
-							ArrayList arrayList = slotHash[node.SlotIndex] as ArrayList;
-							if (arrayList == null)
-								arrayList = new ArrayList();
+							ArrayList slotNodes = slotHash[node.SlotIndex] as ArrayList;
+							if (slotNodes == null)
+								slotNodes = new ArrayList();
 
-							arrayList.Add(node);
-							slotHash[node.SlotIndex] = arrayList;
+							slotNodes.Add(node);
+							slotHash[node.SlotIndex] = slotNodes;
 						}
 
 						// get all related SlotIndex
