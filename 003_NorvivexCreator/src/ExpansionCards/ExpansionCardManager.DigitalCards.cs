@@ -198,20 +198,20 @@ namespace Norvivex.Creator.ExpansionCards
                     expansionCard.card_type != NetworkNode.IOCardType.NONE &&
                     expansionCard.card_type != NetworkNode.IOCardType.CNC_MODULE)
                 {
-                    NodePort[] ports = expansionCard.GetPorts(PortAlign.LEFT);
-                    NodePort[] ports2 = expansionCard.GetPorts(PortAlign.RIGHT);
+                    NodePort[] leftCardPorts = expansionCard.GetPorts(PortAlign.LEFT);
+                    NodePort[] rightCardPorts = expansionCard.GetPorts(PortAlign.RIGHT);
 
-                    if (ports != null)
+                    if (leftCardPorts != null)
                     {
-                        foreach (NodePort port in ports)
+                        foreach (NodePort port in leftCardPorts)
                         {
                             leftPorts.Add(port);
                         }
                     }
 
-                    if (ports2 != null)
+                    if (rightCardPorts != null)
                     {
-                            foreach (NodePort port in ports2)
+                            foreach (NodePort port in rightCardPorts)
                             {
                             rightPorts.Add(port);
                             }

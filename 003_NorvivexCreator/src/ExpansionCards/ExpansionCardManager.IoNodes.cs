@@ -180,15 +180,15 @@ namespace Norvivex.Creator.ExpansionCards
             // replaces what the loop above set for channel 0.
             cardStream.SetPort(outputPort, 0); //sets 0'th port of the stream
 
-            NetworkNode.IOCardType cardType2 = (portAlign == PortAlign.RIGHT) ? NetworkNode.IOCardType.DEVICE_RIGHT : NetworkNode.IOCardType.DEVICE_LEFT;
+            NetworkNode.IOCardType channelCardType = (portAlign == PortAlign.RIGHT) ? NetworkNode.IOCardType.DEVICE_RIGHT : NetworkNode.IOCardType.DEVICE_LEFT;
 
             if (node is InputStream)
             {
-                cardType2 = NetworkNode.IOCardType.IN4_STD;
+                channelCardType = NetworkNode.IOCardType.IN4_STD;
             }
             else if (node is OutputStream)
             {
-                cardType2 = NetworkNode.IOCardType.OUT4;
+                channelCardType = NetworkNode.IOCardType.OUT4;
             }
 
             string portString = (portAlign == PortAlign.LEFT) ? "Input " : "Output ";
@@ -199,7 +199,7 @@ namespace Norvivex.Creator.ExpansionCards
             for (int i = 0; i < stream.StreamCount; i++)
             {
                 // each stream gets a new node
-                IONode n = ExpansionCardFactory.Instance.CreateNode(portAlign, cardType2, ownerDSP);
+                IONode n = ExpansionCardFactory.Instance.CreateNode(portAlign, channelCardType, ownerDSP);
 
                 n.SetSoIPPrefix(outputPort);
 

@@ -460,17 +460,17 @@ public partial class ExpansionCardManager
 				return true;
 			}
 		}
-		AbstractForm compositeForm2 = audioStream.GetCompositeForm(node);
-		if (compositeForm2 == null)
+		AbstractForm streamForm = audioStream.GetCompositeForm(node);
+		if (streamForm == null)
 		{
 			return false;
 		}
-		compositeForm2.Show();
-		if (compositeForm2.IsMinimum)
+		streamForm.Show();
+		if (streamForm.IsMinimum)
 		{
-			compositeForm2.Maximum();
+			streamForm.Maximum();
 		}
-		compositeForm2.Activate();
+		streamForm.Activate();
 		return true;
 	}
 
@@ -545,16 +545,16 @@ public partial class ExpansionCardManager
 			ApplicationLog.Debug($"Output Form Swap: Old ({oldIndex}), new: ({newIndex})");
 		}
 		ArrayList compositFormStreams = GetCompositFormStreams(portAlign);
-		CardStream cardStream = (CardStream)compositFormStreams[oldIndex];
-		AbstractForm compositeForm = cardStream.GetCompositeForm();
-		cardStream.SetCompositeForm(null);
-		CardStream cardStream2 = (CardStream)compositFormStreams[newIndex];
-		AbstractForm compositeForm2 = cardStream2.GetCompositeForm();
-		if (compositeForm2 != null && !compositeForm2.IsDisposed)
+		CardStream oldStream = (CardStream)compositFormStreams[oldIndex];
+		AbstractForm movedForm = oldStream.GetCompositeForm();
+		oldStream.SetCompositeForm(null);
+		CardStream newStream = (CardStream)compositFormStreams[newIndex];
+		AbstractForm replacedForm = newStream.GetCompositeForm();
+		if (replacedForm != null && !replacedForm.IsDisposed)
 		{
-			compositeForm2.Dispose();
+			replacedForm.Dispose();
 		}
-		cardStream2.SetCompositeForm(compositeForm);
+		newStream.SetCompositeForm(movedForm);
 	}
 
 	/// <summary>
@@ -870,10 +870,10 @@ public partial class ExpansionCardManager
 		digitalStream.Location = new PointF(200f, 200f);
 		digitalStream.Visible = true;
 		digitalStream.Deletable = true;
-		CreatorProperty property = digitalStream.GetProperty(DigitalStream.PROP_IS_VARIABLE);
-		if (property != null)
+		CreatorProperty isVariableProperty = digitalStream.GetProperty(DigitalStream.PROP_IS_VARIABLE);
+		if (isVariableProperty != null)
 		{
-			property.SetValue(true);
+			isVariableProperty.SetValue(true);
 		}
 		ownerDSP.CompositeView.Document.Add(digitalStream);
 		// An input insert exposes its right ports and an output insert its left ports; the labels
@@ -885,19 +885,19 @@ public partial class ExpansionCardManager
 			{
 				ports[i].Label.Text = portLabels[i];
 			}
-			CreatorProperty property2 = digitalStream.GetProperty("label" + (i + 1));
-			if (property2 != null)
+			CreatorProperty labelProperty = digitalStream.GetProperty("label" + (i + 1));
+			if (labelProperty != null)
 			{
 				// Unlike the port label above, this reads portLabels[i] without a length check, so
 				// fewer labels than ports throws here.
-				property2.SetValue(portLabels[i]);
-				property2.ReadOnly = true;
+				labelProperty.SetValue(portLabels[i]);
+				labelProperty.ReadOnly = true;
 			}
 		}
-		CreatorProperty property3 = digitalStream.GetProperty("endpointNodeID");
-		if (property3 != null)
+		CreatorProperty endpointProperty = digitalStream.GetProperty("endpointNodeID");
+		if (endpointProperty != null)
 		{
-			property3.SetValue(node.NodeID);
+			endpointProperty.SetValue(node.NodeID);
 		}
 		if (portAlign == PortAlign.LEFT)
 		{
