@@ -1093,7 +1093,7 @@ namespace Norvivex.Creator.Net.Dante
 
         #region Dante DLL Wrapper Methods
 
-        private static int NORVIVEX_DANTE_AddChannelToTxFlow(StringBuilder info, int in1, int in2, int in3)
+        private static int NORVIVEX_DANTE_AddChannelToTxFlow(StringBuilder deviceName, int flowID, int txIndex, int slot)
         {
             try
             {
@@ -1104,7 +1104,7 @@ namespace Norvivex.Creator.Net.Dante
                 // block still releases the mutex.
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_AddChannelToTxFlow(info, in1, in2, in3);
+                return DANTE_AddChannelToTxFlow(deviceName, flowID, txIndex, slot);
             }
             catch (AccessViolationException e)
             {
@@ -1118,7 +1118,7 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_AddTxFlow(StringBuilder info, StringBuilder info2, int in1, int in2)
+        private static int NORVIVEX_DANTE_AddTxFlow(StringBuilder deviceName, StringBuilder flowName, int flowID, int numSlots)
         {
             try
             {
@@ -1127,7 +1127,7 @@ namespace Norvivex.Creator.Net.Dante
                 // IPC call returns -1 on failure. Callers see both as nonzero.
                 if (!Global.DanteDllInit) return -60;
 
-                return DANTE_AddTxFlow(info, info2, in1, in2);
+                return DANTE_AddTxFlow(deviceName, flowName, flowID, numSlots);
             }
             catch (AccessViolationException e)
             {
@@ -1141,14 +1141,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_DeleteTxChannelLabel(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_DeleteTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_DeleteTxChannelLabel(info, in1, info2);
+                return DANTE_DeleteTxChannelLabel(deviceName, index, labelName);
             }
             catch (AccessViolationException e)
             {
@@ -1162,14 +1162,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetChannelSampleRate(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_GetChannelSampleRate(StringBuilder postData, int index)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetChannelSampleRate(info, size);
+                return DANTE_GetChannelSampleRate(postData, index);
             }
             catch (AccessViolationException e)
             {
@@ -1208,16 +1208,16 @@ namespace Norvivex.Creator.Net.Dante
         /// Returns the count of channels existant on the named device.  
         /// If 0 is returned from DLL, then the larger of the RX and TX counts is returned
         /// </summary>
-        /// <param name="info"></param>
+        /// <param name="postData"></param>
         /// <returns>Number of channels on device</returns>
-        private static int NORVIVEX_DANTE_GetDeviceChannelNum(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceChannelNum(StringBuilder postData)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                int channelCount = DANTE_GetDeviceChannelNum(info);
+                int channelCount = DANTE_GetDeviceChannelNum(postData);
 
                 if (channelCount < 0) channelCount = 0;
 
@@ -1226,7 +1226,7 @@ namespace Norvivex.Creator.Net.Dante
                 // functions directly, because this wrapper already holds the DLL mutex.
                 if (channelCount == 0)
                 {
-                    channelCount = Math.Max(DANTE_GetDeviceNumRxChannels(info), DANTE_GetDeviceNumTxChannels(info));
+                    channelCount = Math.Max(DANTE_GetDeviceNumRxChannels(postData), DANTE_GetDeviceNumTxChannels(postData));
 
                     if (channelCount < 0) channelCount = 0;
                 }
@@ -1245,14 +1245,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceLatency(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceLatency(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceLatency(info);
+                return DANTE_GetDeviceLatency(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1266,14 +1266,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceLatencyMin(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceLatencyMin(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceLatencyMin(info);
+                return DANTE_GetDeviceLatencyMin(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1287,14 +1287,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceNumTxChannels(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceNumTxChannels(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceNumTxChannels(info);
+                return DANTE_GetDeviceNumTxChannels(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1308,14 +1308,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceNumRxChannels(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceNumRxChannels(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceNumRxChannels(info);
+                return DANTE_GetDeviceNumRxChannels(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1329,14 +1329,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceName(int size, string domain_uuid, StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceName(int index, string domain_uuid, StringBuilder outName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceName(size, domain_uuid, info);
+                return DANTE_GetDeviceName(index, domain_uuid, outName);
             }
             catch (AccessViolationException e)
             {
@@ -1391,14 +1391,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetRxChannelNames(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetRxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetRxChannelNames(info, info2);
+                return DANTE_GetRxChannelNames(deviceName, outChannelNames);
             }
             catch (AccessViolationException e)
             {
@@ -1412,14 +1412,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetRxChannelStatuses(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetRxChannelStatuses(StringBuilder deviceName, StringBuilder outSubscriptionStatus)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetRxChannelStatuses(info, info2);
+                return DANTE_GetRxChannelStatuses(deviceName, outSubscriptionStatus);
             }
             catch (AccessViolationException e)
             {
@@ -1438,14 +1438,14 @@ namespace Norvivex.Creator.Net.Dante
         /// process.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        private static int NORVIVEX_DANTE_GetRxChannelSubscriptions(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetRxChannelSubscriptions(StringBuilder deviceName, StringBuilder outSubscriptionNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetRxChannelSubscriptions(info, info2);
+                return DANTE_GetRxChannelSubscriptions(deviceName, outSubscriptionNames);
             }
             catch (AccessViolationException e)
             {
@@ -1459,14 +1459,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetTxChannelName(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetTxChannelName(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetTxChannelName(info, info2);
+                return DANTE_GetTxChannelName(deviceName, outChannelNames);
             }
             catch (AccessViolationException e)
             {
@@ -1480,14 +1480,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetTxChannelNames(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetTxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetTxChannelNames(info, info2);
+                return DANTE_GetTxChannelNames(deviceName, outChannelNames);
             }
             catch (AccessViolationException e)
             {
@@ -1501,14 +1501,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_N_GetRxFlowInfo(StringBuilder info, int idx, StringBuilder info2)
+        private static int NORVIVEX_DANTE_N_GetRxFlowInfo(StringBuilder deviceName, int idx, StringBuilder outFlowInfo)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return -60;
 
-                return DANTE_N_GetRxFlowInfo(info, idx, info2);
+                return DANTE_N_GetRxFlowInfo(deviceName, idx, outFlowInfo);
             }
             catch (AccessViolationException e)
             {
@@ -1611,14 +1611,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RemoveChannelFromTxFlow(StringBuilder info, int in1, int in2)
+        private static int NORVIVEX_DANTE_RemoveChannelFromTxFlow(StringBuilder deviceName, int flowID, int chID)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RemoveChannelFromTxFlow(info, in1, in2);
+                return DANTE_RemoveChannelFromTxFlow(deviceName, flowID, chID);
             }
             catch (AccessViolationException e)
             {
@@ -1653,14 +1653,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_RemoveSubscriptions(StringBuilder info)
+        private static void NORVIVEX_DANTE_RemoveSubscriptions(StringBuilder rxName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_RemoveSubscriptions(info);
+                DANTE_RemoveSubscriptions(rxName);
             }
             catch (AccessViolationException e)
             {
@@ -1673,35 +1673,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RenameDevice(StringBuilder info, StringBuilder in1)
+        private static int NORVIVEX_DANTE_RenameDevice(StringBuilder deviceName, StringBuilder newDeviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RenameDevice(info, in1);
-            }
-            catch (AccessViolationException e)
-            {
-                e.Data.Add("Exception Filter", "System.AccessViolationException");
-                ApplicationLog.Error(e);
-                return 0;
-            }
-            finally
-            {
-                Global.DanteDllMut.ReleaseMutex();                  // Release the Mutex. 
-            }
-        }
-
-        private static int NORVIVEX_DANTE_RequestClockInfo(StringBuilder info)
-        {
-            try
-            {
-                Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
-                if (!Global.DanteDllInit) return 0;
-
-                return DANTE_RequestClockInfo(info);
+                return DANTE_RenameDevice(deviceName, newDeviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1715,14 +1694,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestConfigInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestClockInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestConfigInfo(info);
+                return DANTE_RequestClockInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1736,14 +1715,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestInterfaceInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestConfigInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestInterfaceInfo(info);
+                return DANTE_RequestConfigInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1757,14 +1736,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestManfInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestInterfaceInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestManfInfo(info);
+                return DANTE_RequestInterfaceInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1778,14 +1757,35 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestVersionInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestManfInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestVersionInfo(info);
+                return DANTE_RequestManfInfo(name);
+            }
+            catch (AccessViolationException e)
+            {
+                e.Data.Add("Exception Filter", "System.AccessViolationException");
+                ApplicationLog.Error(e);
+                return 0;
+            }
+            finally
+            {
+                Global.DanteDllMut.ReleaseMutex();                  // Release the Mutex. 
+            }
+        }
+
+        private static int NORVIVEX_DANTE_RequestVersionInfo(StringBuilder name)
+        {
+            try
+            {
+                Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
+                if (!Global.DanteDllInit) return 0;
+
+                return DANTE_RequestVersionInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1880,14 +1880,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetInterfaceDynamic(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_SetInterfaceDynamic(StringBuilder name, int interfaceIndex)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetInterfaceDynamic(info, size);
+                return DANTE_SetInterfaceDynamic(name, interfaceIndex);
             }
             catch (AccessViolationException e)
             {
@@ -1922,14 +1922,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetKeepAlive(StringBuilder info)
+        private static int NORVIVEX_DANTE_SetKeepAlive(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetKeepAlive(info);
+                return DANTE_SetKeepAlive(name);
             }
             catch (AccessViolationException e)
             {
@@ -1943,14 +1943,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetMeteringRate(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_SetMeteringRate(StringBuilder name, int rate)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetMeteringRate(info, size);
+                return DANTE_SetMeteringRate(name, rate);
             }
             catch (AccessViolationException e)
             {
@@ -1964,14 +1964,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SetPreferredMaster(StringBuilder info, int size)
+        private static void NORVIVEX_DANTE_SetPreferredMaster(StringBuilder name, int preferred)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SetPreferredMaster(info, size);
+                DANTE_SetPreferredMaster(name, preferred);
             }
             catch (AccessViolationException e)
             {
@@ -1984,14 +1984,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetRxChannelName(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SetRxChannelName(StringBuilder deviceName, int channelIndex, StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetRxChannelName(info, in1, info2);
+                return DANTE_SetRxChannelName(deviceName, channelIndex, name);
             }
             catch (AccessViolationException e)
             {
@@ -2005,14 +2005,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetSwitchConfig(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_SetSwitchConfig(StringBuilder name, int id)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetSwitchConfig(info, size);
+                return DANTE_SetSwitchConfig(name, id);
             }
             catch (AccessViolationException e)
             {
@@ -2026,14 +2026,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SetSwitchRedundant(StringBuilder info, int size)
+        private static void NORVIVEX_DANTE_SetSwitchRedundant(StringBuilder name, int redundant)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SetSwitchRedundant(info, size);
+                DANTE_SetSwitchRedundant(name, redundant);
             }
             catch (AccessViolationException e)
             {
@@ -2046,14 +2046,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SetGpioValue(StringBuilder info, int mask, int value)
+        private static void NORVIVEX_DANTE_SetGpioValue(StringBuilder name, int mask, int value)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SetGpioValue(info, mask, value);
+                DANTE_SetGpioValue(name, mask, value);
             }
             catch (AccessViolationException e)
             {
@@ -2066,14 +2066,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetTxChannelLabel(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SetTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetTxChannelLabel(info, in1, info2);
+                return DANTE_SetTxChannelLabel(deviceName, index, labelName);
             }
             catch (AccessViolationException e)
             {
@@ -2087,14 +2087,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetTxFlowName(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SetTxFlowName(StringBuilder deviceName, int flowID, StringBuilder newFlowName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetTxFlowName(info, in1, info2);
+                return DANTE_SetTxFlowName(deviceName, flowID, newFlowName);
             }
             catch (AccessViolationException e)
             {
@@ -2108,14 +2108,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SubscribeAllToOne(StringBuilder info, StringBuilder size, int info2)
+        private static void NORVIVEX_DANTE_SubscribeAllToOne(StringBuilder rxName, StringBuilder txName, int txIndex)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SubscribeAllToOne(info, size, info2);
+                DANTE_SubscribeAllToOne(rxName, txName, txIndex);
             }
             catch (AccessViolationException e)
             {
@@ -2128,14 +2128,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SubscribeBulk(StringBuilder info, StringBuilder info2, StringBuilder info3)
+        private static void NORVIVEX_DANTE_SubscribeBulk(StringBuilder rxName, StringBuilder txName, StringBuilder subscriptionList)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SubscribeBulk(info, info2, info3);
+                DANTE_SubscribeBulk(rxName, txName, subscriptionList);
             }
             catch (AccessViolationException e)
             {
@@ -2170,14 +2170,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SubscribeOneToOne(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SubscribeOneToOne(StringBuilder rxName, StringBuilder txName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return -60;
 
-                return DANTE_SubscribeOneToOne(info, info2);
+                return DANTE_SubscribeOneToOne(rxName, txName);
             }
             catch (AccessViolationException e)
             {
@@ -2212,14 +2212,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SubscribeToMetering(StringBuilder info)
+        private static int NORVIVEX_DANTE_SubscribeToMetering(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SubscribeToMetering(info);
+                return DANTE_SubscribeToMetering(name);
             }
             catch (AccessViolationException e)
             {
@@ -2233,14 +2233,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SubscribeToStatus(StringBuilder info)
+        private static int NORVIVEX_DANTE_SubscribeToStatus(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SubscribeToStatus(info);
+                return DANTE_SubscribeToStatus(name);
             }
             catch (AccessViolationException e)
             {
@@ -2254,7 +2254,7 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_UnsubscribeBulk(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_UnsubscribeBulk(StringBuilder rxName, StringBuilder subscriptionList)
         {
             try
             {
@@ -2263,7 +2263,7 @@ namespace Norvivex.Creator.Net.Dante
                 // only when the DLL is not initialised or an access violation occurs.
                 if (!Global.DanteDllInit) return -60;
 
-                DANTE_UnsubscribeBulk(info, info2);
+                DANTE_UnsubscribeBulk(rxName, subscriptionList);
 
                 return 0;
             }
@@ -2279,14 +2279,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_UnsubscribeFromMetering(StringBuilder info)
+        private static int NORVIVEX_DANTE_UnsubscribeFromMetering(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_UnsubscribeFromMetering(info);
+                return DANTE_UnsubscribeFromMetering(name);
             }
             catch (AccessViolationException e)
             {
@@ -5131,14 +5131,14 @@ namespace Norvivex.Creator.Net.Dante
         #endregion
 
         #region DDM DLL Interface
-        private static int NORVIVEX_DDM_GetDDMList(StringBuilder info)
+        private static int NORVIVEX_DDM_GetDDMList(StringBuilder outName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DDM_GetDDMList(info);
+                return DDM_GetDDMList(outName);
             }
             catch (AccessViolationException e)
             {
@@ -5365,14 +5365,14 @@ namespace Norvivex.Creator.Net.Dante
             return -1;
         }
 
-        private static int NORVIVEX_DDM_GetDDMDomainName(string index, StringBuilder info)
+        private static int NORVIVEX_DDM_GetDDMDomainName(string index, StringBuilder outName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DDM_GetDDMDomainName(index, info);
+                return DDM_GetDDMDomainName(index, outName);
             }
             catch (AccessViolationException e)
             {
