@@ -3134,36 +3134,36 @@ namespace Norvivex.Creator.Net.Dante
                 {
                     var uniqueMessages = new Dictionary<string, int>();
                     DanteCmd cmd;
-                    Stack stk = new Stack();
-                    Stack stk2 = new Stack();
+                    Stack reversedCmds = new Stack();
+                    Stack keptCmds = new Stack();
 
                     // Removes duplicate commands (same Key) and keeps each one at the place of its
-                    // last occurrence. The queue is emptied onto stk, so popping it walks from
+                    // last occurrence. The queue is emptied onto reversedCmds, so popping it walks from
                     // newest to oldest. The first time a key is seen there is its newest copy, and
-                    // that copy is pushed onto stk2. Popping stk2 then restores oldest-first
+                    // that copy is pushed onto keptCmds. Popping keptCmds then restores oldest-first
                     // order. Example: A1, B, A2 becomes B, A2.
                     while (inQueue.Count != 0)
                     {
                         cmd = (DanteCmd)inQueue.Dequeue();
                         // Null entries are dropped here, so the rebuilt queue never contains null.
                         if (cmd != null)
-                            stk.Push(cmd);
+                            reversedCmds.Push(cmd);
                     }
 
                     int i = 0;
-                    while (stk.Count != 0)
+                    while (reversedCmds.Count != 0)
                     {
-                        cmd = (DanteCmd)stk.Pop();
+                        cmd = (DanteCmd)reversedCmds.Pop();
                         if (cmd != null && !uniqueMessages.ContainsKey(cmd.Key))
                         {
                             uniqueMessages.Add(cmd.Key, i++);
-                            stk2.Push(cmd);
+                            keptCmds.Push(cmd);
                         }
                     }
 
-                    while (stk2.Count != 0)
+                    while (keptCmds.Count != 0)
                     {
-                        cmd = (DanteCmd)stk2.Pop();
+                        cmd = (DanteCmd)keptCmds.Pop();
                         inQueue.Enqueue(cmd);
                     }
 
