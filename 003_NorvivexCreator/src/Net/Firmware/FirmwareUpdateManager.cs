@@ -615,26 +615,26 @@ namespace Norvivex.Creator.Net.Firmware
                         string fileChunkSizeString = string.Format("{0:X8}", fileBlockSize);
                         // Field order is start address, the block size from the file, then the
                         // record's data size.
-                        string s1 = "P" + startAddresssAsString + fileChunkSizeString + bytesToWriteString;
-                        for (int i = 0; i < s1.Length; i++)
+                        string programCommand = "P" + startAddresssAsString + fileChunkSizeString + bytesToWriteString;
+                        for (int i = 0; i < programCommand.Length; i++)
                         {
-                            char ch = s1[i];
+                            char ch = programCommand[i];
                             output[cptr++] = (byte)ch;
                         }
 
-                        int rollingSum2 = 0;
+                        int programSum = 0;
                         for (int i = 1; i < cptr; i++)
                         {
-                            rollingSum2 += output[i];
-                            rollingSum2 = ((rollingSum2 & 0xFF) ^ (rollingSum2 >> 8));
+                            programSum += output[i];
+                            programSum = ((programSum & 0xFF) ^ (programSum >> 8));
                         }
-                        string sum2 = string.Format("{0:X2}", rollingSum2);
-                        output[cptr++] = (byte)sum2[0];
-                        output[cptr++] = (byte)sum2[1];
+                        string programSumHex = string.Format("{0:X2}", programSum);
+                        output[cptr++] = (byte)programSumHex[0];
+                        output[cptr++] = (byte)programSumHex[1];
 
                         output[cptr++] = 0x03;
 
-                        string chunkConvert2 = Encoding.ASCII.GetString(output, 1, cptr - 2);
+                        string programLine = Encoding.ASCII.GetString(output, 1, cptr - 2);
 
                         double progVal = ((double)sizeSoFar / (size * 2));
                         // With fewer than 2037 bytes, numUpdates is 0, and the double division
@@ -643,12 +643,12 @@ namespace Norvivex.Creator.Net.Firmware
                         double timeInterval = ((1.0 / (numUpdates)));
                         timeInterval = (timeInterval / 10);
 
-                        String bogus3 = IDEForm.Instance.SendFWProcess(dsp, chunkConvert2, progressBar, progVal, timeInterval);
+                        String reply = IDEForm.Instance.SendFWProcess(dsp, programLine, progressBar, progVal, timeInterval);
                         sizeSoFar += dataSent;
 
                         // FAIL aborts with a message; any other reply without POK returns false
                         // without one.
-                        if (bogus3.Contains("FAIL"))
+                        if (reply.Contains("FAIL"))
                         {
                             dsp.Disconnect();
                             ErrorMessageFactory.Instance.ShowMessage(IDEForm.Instance, "UpdateFailure",
@@ -657,7 +657,7 @@ namespace Norvivex.Creator.Net.Firmware
                             throw new Exception("FW Block Write Failure. Abort Update.");
                         }
 
-                        if (!bogus3.Contains("POK"))
+                        if (!reply.Contains("POK"))
                         {
                             return false;
                         }
