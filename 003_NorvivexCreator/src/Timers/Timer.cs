@@ -632,33 +632,33 @@ namespace Norvivex.Creator.Timers
 
             if(item is ManagedTreeNode)
             {
-                ManagedMenuItem mi = new ManagedMenuItem("Rename", this, new EventHandler(OnRename), Shortcut.F2);
-                ManagedMenuItem mi1 = new ManagedMenuItem("Recall", this, new EventHandler(OnRecall));
-                ManagedMenuItem mi2 = new ManagedMenuItem("Clear", this, new EventHandler(OnClear));
-                ManagedMenuItem mi3 = new ManagedMenuItem("Set DateTime...", this, new EventHandler(OnShowDateForm));
+                ManagedMenuItem renameItem = new ManagedMenuItem("Rename", this, new EventHandler(OnRename), Shortcut.F2);
+                ManagedMenuItem recallItem = new ManagedMenuItem("Recall", this, new EventHandler(OnRecall));
+                ManagedMenuItem clearItem = new ManagedMenuItem("Clear", this, new EventHandler(OnClear));
+                ManagedMenuItem setDateTimeItem = new ManagedMenuItem("Set DateTime...", this, new EventHandler(OnShowDateForm));
 
                 // Recall needs at least one link. Clear stays enabled while either a link or a
                 // repeat exists.
                 if(GetLinkOwners().Length < 1)
                 {
-                    mi1.Enabled = false;
+                    recallItem.Enabled = false;
                     if(TimeRepeat == null)
-                        mi2.Enabled = false;
+                        clearItem.Enabled = false;
                 }
 
-                menu.MenuItems.Add(mi);
-                menu.MenuItems.Add(mi1);
-                menu.MenuItems.Add(mi2);
-                menu.MenuItems.Add(mi3);
+                menu.MenuItems.Add(renameItem);
+                menu.MenuItems.Add(recallItem);
+                menu.MenuItems.Add(clearItem);
+                menu.MenuItems.Add(setDateTimeItem);
                 
                 // Online mode disables Rename and Clear, and also Set DateTime when there is no
                 // repeat.
                 if(IDEForm.App.m_OnlineMode)
                 {
-                    mi.Enabled = false;
-                    mi2.Enabled = false;
+                    renameItem.Enabled = false;
+                    clearItem.Enabled = false;
                     if(TimeRepeat == null)
-                        mi3.Enabled = false;
+                        setDateTimeItem.Enabled = false;
                 }
             }
 
