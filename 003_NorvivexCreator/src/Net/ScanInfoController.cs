@@ -500,11 +500,11 @@ namespace Norvivex.Creator.Net
                 return false;
             }).ToArray();
 
-            int increment2 = newHardwareList.Count();
+            int resultCount = newHardwareList.Count();
             // Splits the progress step evenly across the kept results, e.g. 10 / 3 = 3 in integer
             // division; with no results it divides by 1 so the step stays 10 and there is no
             // divide by zero.
-            increment /= 0 >= increment2 ? 1 : newHardwareList.Count();
+            increment /= 0 >= resultCount ? 1 : newHardwareList.Count();
 
             // Runs after matching, so only devices that stayed unmatched can be orphaned.
             scanInfo.Devices.TryOrphanUnmatchedDevices();
@@ -523,7 +523,7 @@ namespace Norvivex.Creator.Net
             long ticks = 0;
             try
             {
-                var newHardwareList2 =
+                var nonCcxdHardwareList =
                         newHardwareList.Where(x => !DeviceSetCcxd.IsCcxdType(x.DeviceType));
 
                 // The per-device step for creating software devices starts at 100 / 10 = 10 and is
@@ -531,8 +531,8 @@ namespace Norvivex.Creator.Net
                 increment = 100 / 10;
                 nextIncrement = 10;
 
-                if (newHardwareList2.Count() > 0)
-                    increment /= newHardwareList2.Count();
+                if (nonCcxdHardwareList.Count() > 0)
+                    increment /= nonCcxdHardwareList.Count();
 
                 // Undo manager begin transactions
                 if (IDEForm.Instance.ProjectView.GraphDoc.UndoManager != null)
@@ -540,7 +540,7 @@ namespace Norvivex.Creator.Net
                 // Undo manager begin transactions
 
                 nextIncrement = CreateConfigSwDevicesMatchingHWdevices(
-                    fromGoOnline, fullScan, newHardwareList2, scanInfo, increment, nextIncrement, false);
+                    fromGoOnline, fullScan, nonCcxdHardwareList, scanInfo, increment, nextIncrement, false);
 
 
                 foreach (Frank frank in scanInfo.NewFrankList)
