@@ -554,12 +554,12 @@ namespace Norvivex.Creator.Net.Firmware
 					{
 						if (!headerInto)
 						{
-							int j2 = 0;
+							int headerByte = 0;
 							int headerPos = 0;
-							while (j2 < 12)
+							while (headerByte < 12)
 							{
 								ramBuffer[bufferedCount++] = (char)int.Parse(this.firmwareFile.FileHeader.Substring(headerPos, 2), NumberStyles.HexNumber);
-								j2++;
+								headerByte++;
 								headerPos += 2;
 							}
 
@@ -608,12 +608,12 @@ namespace Norvivex.Creator.Net.Firmware
 							string addressHex = string.Format("{0:X8}", chunkLine.Address + lineOffset);
 							string lineHeader = lengthHex + addressHex;
 							lineLength += padLength;
-							int j3 = 0;
+							int headerByte = 0;
 							int headerPos = 0;
-							while (j3 < 8)
+							while (headerByte < 8)
 							{
 								ramBuffer[bufferedCount++] = (char)int.Parse(lineHeader.Substring(headerPos, 2), NumberStyles.HexNumber);
-								j3++;
+								headerByte++;
 								headerPos += 2;
 							}
 
@@ -627,9 +627,9 @@ namespace Norvivex.Creator.Net.Firmware
 
 						long spaceLeft = 32768L - bufferedCount;
 						long copyLength = ((remaining <= spaceLeft) ? remaining : spaceLeft);
-						for (int k2 = 0; k2 < copyLength; k2++)
+						for (int k = 0; k < copyLength; k++)
 						{
-							ramBuffer[bufferedCount++] = chunkLine.HexStr[lineOffset + k2];
+							ramBuffer[bufferedCount++] = chunkLine.HexStr[lineOffset + k];
 						}
 
 						if (bufferedCount == 32768L || lineNumber == lineCount)
