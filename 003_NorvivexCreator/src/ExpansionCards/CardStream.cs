@@ -553,8 +553,8 @@ namespace Norvivex.Creator.ExpansionCards
 					// first channel.
 					if (node is ESPLinkTx)
 					{
-						IONode node2 = channels[0];
-						compositeForm = new ModularOutputForm(this, node2, 1, 8, true);
+						IONode firstChannel = channels[0];
+						compositeForm = new ModularOutputForm(this, firstChannel, 1, 8, true);
 					}
 					else
 					{
@@ -565,14 +565,14 @@ namespace Norvivex.Creator.ExpansionCards
 				}
 				else if (node is InputStream)
 				{
-					IONode node2 = channels[0];
-					compositeForm = new ScrollableInputForm(this, node2, startChannel, endChannel);
+					IONode firstChannel = channels[0];
+					compositeForm = new ScrollableInputForm(this, firstChannel, startChannel, endChannel);
 					compositeForm.Text = "Analog Control Panel";
 				}
 				else if (node is OutputStream)
 				{
-					IONode node2 = channels[0];
-					compositeForm = new ScrollableOutputForm(this, node2, startChannel, endChannel, false);
+					IONode firstChannel = channels[0];
+					compositeForm = new ScrollableOutputForm(this, firstChannel, startChannel, endChannel, false);
 					compositeForm.Text = "Analog Control Panel";
 				}
 				else if (node is Input)
