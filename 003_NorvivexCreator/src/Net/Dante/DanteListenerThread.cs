@@ -634,9 +634,9 @@ namespace Norvivex.Creator.Net.Dante
             QueueCmd(CMD_CODE.DDM_GetNumDomains, string.Empty, string.Empty, string.Empty);
         }
 
-        public static void GetDDMDomainName(int num)
+        public static void GetDDMDomainName(int index)
         {
-            QueueCmd(CMD_CODE.DDM_GetDomainName, string.Empty, string.Empty, num.ToString());
+            QueueCmd(CMD_CODE.DDM_GetDomainName, string.Empty, string.Empty, index.ToString());
         }
 
         public static void RequestDDMLogin()
@@ -1093,7 +1093,7 @@ namespace Norvivex.Creator.Net.Dante
 
         #region Dante DLL Wrapper Methods
 
-        private static int NORVIVEX_DANTE_AddChannelToTxFlow(StringBuilder info, int in1, int in2, int in3)
+        private static int NORVIVEX_DANTE_AddChannelToTxFlow(StringBuilder deviceName, int flowID, int txIndex, int slot)
         {
             try
             {
@@ -1104,7 +1104,7 @@ namespace Norvivex.Creator.Net.Dante
                 // block still releases the mutex.
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_AddChannelToTxFlow(info, in1, in2, in3);
+                return DANTE_AddChannelToTxFlow(deviceName, flowID, txIndex, slot);
             }
             catch (AccessViolationException e)
             {
@@ -1118,7 +1118,7 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_AddTxFlow(StringBuilder info, StringBuilder info2, int in1, int in2)
+        private static int NORVIVEX_DANTE_AddTxFlow(StringBuilder deviceName, StringBuilder flowName, int flowID, int numSlots)
         {
             try
             {
@@ -1127,7 +1127,7 @@ namespace Norvivex.Creator.Net.Dante
                 // IPC call returns -1 on failure. Callers see both as nonzero.
                 if (!Global.DanteDllInit) return -60;
 
-                return DANTE_AddTxFlow(info, info2, in1, in2);
+                return DANTE_AddTxFlow(deviceName, flowName, flowID, numSlots);
             }
             catch (AccessViolationException e)
             {
@@ -1141,14 +1141,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_DeleteTxChannelLabel(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_DeleteTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_DeleteTxChannelLabel(info, in1, info2);
+                return DANTE_DeleteTxChannelLabel(deviceName, index, labelName);
             }
             catch (AccessViolationException e)
             {
@@ -1162,14 +1162,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetChannelSampleRate(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_GetChannelSampleRate(StringBuilder postData, int index)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetChannelSampleRate(info, size);
+                return DANTE_GetChannelSampleRate(postData, index);
             }
             catch (AccessViolationException e)
             {
@@ -1208,30 +1208,30 @@ namespace Norvivex.Creator.Net.Dante
         /// Returns the count of channels existant on the named device.  
         /// If 0 is returned from DLL, then the larger of the RX and TX counts is returned
         /// </summary>
-        /// <param name="info"></param>
+        /// <param name="postData"></param>
         /// <returns>Number of channels on device</returns>
-        private static int NORVIVEX_DANTE_GetDeviceChannelNum(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceChannelNum(StringBuilder postData)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                int num = DANTE_GetDeviceChannelNum(info);
+                int channelCount = DANTE_GetDeviceChannelNum(postData);
 
-                if (num < 0) num = 0;
+                if (channelCount < 0) channelCount = 0;
 
                 // A channel count of 0 or less falls back to the larger of the Rx and Tx counts,
                 // clamped to 0. Example: Rx 8 and Tx 16 give 16. The fallback calls the IPC
                 // functions directly, because this wrapper already holds the DLL mutex.
-                if (num == 0)
+                if (channelCount == 0)
                 {
-                    num = Math.Max(DANTE_GetDeviceNumRxChannels(info), DANTE_GetDeviceNumTxChannels(info));
+                    channelCount = Math.Max(DANTE_GetDeviceNumRxChannels(postData), DANTE_GetDeviceNumTxChannels(postData));
 
-                    if (num < 0) num = 0;
+                    if (channelCount < 0) channelCount = 0;
                 }
 
-                return num;
+                return channelCount;
             }
             catch (AccessViolationException e)
             {
@@ -1245,14 +1245,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceLatency(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceLatency(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceLatency(info);
+                return DANTE_GetDeviceLatency(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1266,14 +1266,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceLatencyMin(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceLatencyMin(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceLatencyMin(info);
+                return DANTE_GetDeviceLatencyMin(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1287,14 +1287,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceNumTxChannels(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceNumTxChannels(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceNumTxChannels(info);
+                return DANTE_GetDeviceNumTxChannels(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1308,14 +1308,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceNumRxChannels(StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceNumRxChannels(StringBuilder deviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceNumRxChannels(info);
+                return DANTE_GetDeviceNumRxChannels(deviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1329,14 +1329,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetDeviceName(int size, string domain_uuid, StringBuilder info)
+        private static int NORVIVEX_DANTE_GetDeviceName(int index, string domain_uuid, StringBuilder outName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetDeviceName(size, domain_uuid, info);
+                return DANTE_GetDeviceName(index, domain_uuid, outName);
             }
             catch (AccessViolationException e)
             {
@@ -1391,14 +1391,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetRxChannelNames(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetRxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetRxChannelNames(info, info2);
+                return DANTE_GetRxChannelNames(deviceName, outChannelNames);
             }
             catch (AccessViolationException e)
             {
@@ -1412,14 +1412,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetRxChannelStatuses(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetRxChannelStatuses(StringBuilder deviceName, StringBuilder outSubscriptionStatus)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetRxChannelStatuses(info, info2);
+                return DANTE_GetRxChannelStatuses(deviceName, outSubscriptionStatus);
             }
             catch (AccessViolationException e)
             {
@@ -1438,14 +1438,14 @@ namespace Norvivex.Creator.Net.Dante
         /// process.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        private static int NORVIVEX_DANTE_GetRxChannelSubscriptions(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetRxChannelSubscriptions(StringBuilder deviceName, StringBuilder outSubscriptionNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetRxChannelSubscriptions(info, info2);
+                return DANTE_GetRxChannelSubscriptions(deviceName, outSubscriptionNames);
             }
             catch (AccessViolationException e)
             {
@@ -1459,14 +1459,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetTxChannelName(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetTxChannelName(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetTxChannelName(info, info2);
+                return DANTE_GetTxChannelName(deviceName, outChannelNames);
             }
             catch (AccessViolationException e)
             {
@@ -1480,14 +1480,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_GetTxChannelNames(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_GetTxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_GetTxChannelNames(info, info2);
+                return DANTE_GetTxChannelNames(deviceName, outChannelNames);
             }
             catch (AccessViolationException e)
             {
@@ -1501,14 +1501,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_N_GetRxFlowInfo(StringBuilder info, int idx, StringBuilder info2)
+        private static int NORVIVEX_DANTE_N_GetRxFlowInfo(StringBuilder deviceName, int idx, StringBuilder outFlowInfo)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return -60;
 
-                return DANTE_N_GetRxFlowInfo(info, idx, info2);
+                return DANTE_N_GetRxFlowInfo(deviceName, idx, outFlowInfo);
             }
             catch (AccessViolationException e)
             {
@@ -1611,14 +1611,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RemoveChannelFromTxFlow(StringBuilder info, int in1, int in2)
+        private static int NORVIVEX_DANTE_RemoveChannelFromTxFlow(StringBuilder deviceName, int flowID, int chID)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RemoveChannelFromTxFlow(info, in1, in2);
+                return DANTE_RemoveChannelFromTxFlow(deviceName, flowID, chID);
             }
             catch (AccessViolationException e)
             {
@@ -1653,14 +1653,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_RemoveSubscriptions(StringBuilder info)
+        private static void NORVIVEX_DANTE_RemoveSubscriptions(StringBuilder rxName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_RemoveSubscriptions(info);
+                DANTE_RemoveSubscriptions(rxName);
             }
             catch (AccessViolationException e)
             {
@@ -1673,35 +1673,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RenameDevice(StringBuilder info, StringBuilder in1)
+        private static int NORVIVEX_DANTE_RenameDevice(StringBuilder deviceName, StringBuilder newDeviceName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RenameDevice(info, in1);
-            }
-            catch (AccessViolationException e)
-            {
-                e.Data.Add("Exception Filter", "System.AccessViolationException");
-                ApplicationLog.Error(e);
-                return 0;
-            }
-            finally
-            {
-                Global.DanteDllMut.ReleaseMutex();                  // Release the Mutex. 
-            }
-        }
-
-        private static int NORVIVEX_DANTE_RequestClockInfo(StringBuilder info)
-        {
-            try
-            {
-                Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
-                if (!Global.DanteDllInit) return 0;
-
-                return DANTE_RequestClockInfo(info);
+                return DANTE_RenameDevice(deviceName, newDeviceName);
             }
             catch (AccessViolationException e)
             {
@@ -1715,14 +1694,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestConfigInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestClockInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestConfigInfo(info);
+                return DANTE_RequestClockInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1736,14 +1715,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestInterfaceInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestConfigInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestInterfaceInfo(info);
+                return DANTE_RequestConfigInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1757,14 +1736,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestManfInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestInterfaceInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestManfInfo(info);
+                return DANTE_RequestInterfaceInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1778,14 +1757,35 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_RequestVersionInfo(StringBuilder info)
+        private static int NORVIVEX_DANTE_RequestManfInfo(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_RequestVersionInfo(info);
+                return DANTE_RequestManfInfo(name);
+            }
+            catch (AccessViolationException e)
+            {
+                e.Data.Add("Exception Filter", "System.AccessViolationException");
+                ApplicationLog.Error(e);
+                return 0;
+            }
+            finally
+            {
+                Global.DanteDllMut.ReleaseMutex();                  // Release the Mutex. 
+            }
+        }
+
+        private static int NORVIVEX_DANTE_RequestVersionInfo(StringBuilder name)
+        {
+            try
+            {
+                Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
+                if (!Global.DanteDllInit) return 0;
+
+                return DANTE_RequestVersionInfo(name);
             }
             catch (AccessViolationException e)
             {
@@ -1880,14 +1880,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetInterfaceDynamic(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_SetInterfaceDynamic(StringBuilder name, int interfaceIndex)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetInterfaceDynamic(info, size);
+                return DANTE_SetInterfaceDynamic(name, interfaceIndex);
             }
             catch (AccessViolationException e)
             {
@@ -1922,14 +1922,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetKeepAlive(StringBuilder info)
+        private static int NORVIVEX_DANTE_SetKeepAlive(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetKeepAlive(info);
+                return DANTE_SetKeepAlive(name);
             }
             catch (AccessViolationException e)
             {
@@ -1943,14 +1943,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetMeteringRate(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_SetMeteringRate(StringBuilder name, int rate)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetMeteringRate(info, size);
+                return DANTE_SetMeteringRate(name, rate);
             }
             catch (AccessViolationException e)
             {
@@ -1964,14 +1964,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SetPreferredMaster(StringBuilder info, int size)
+        private static void NORVIVEX_DANTE_SetPreferredMaster(StringBuilder name, int preferred)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SetPreferredMaster(info, size);
+                DANTE_SetPreferredMaster(name, preferred);
             }
             catch (AccessViolationException e)
             {
@@ -1984,14 +1984,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetRxChannelName(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SetRxChannelName(StringBuilder deviceName, int channelIndex, StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetRxChannelName(info, in1, info2);
+                return DANTE_SetRxChannelName(deviceName, channelIndex, name);
             }
             catch (AccessViolationException e)
             {
@@ -2005,14 +2005,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetSwitchConfig(StringBuilder info, int size)
+        private static int NORVIVEX_DANTE_SetSwitchConfig(StringBuilder name, int id)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetSwitchConfig(info, size);
+                return DANTE_SetSwitchConfig(name, id);
             }
             catch (AccessViolationException e)
             {
@@ -2026,14 +2026,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SetSwitchRedundant(StringBuilder info, int size)
+        private static void NORVIVEX_DANTE_SetSwitchRedundant(StringBuilder name, int redundant)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SetSwitchRedundant(info, size);
+                DANTE_SetSwitchRedundant(name, redundant);
             }
             catch (AccessViolationException e)
             {
@@ -2046,14 +2046,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SetGpioValue(StringBuilder info, int mask, int value)
+        private static void NORVIVEX_DANTE_SetGpioValue(StringBuilder name, int mask, int value)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SetGpioValue(info, mask, value);
+                DANTE_SetGpioValue(name, mask, value);
             }
             catch (AccessViolationException e)
             {
@@ -2066,14 +2066,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetTxChannelLabel(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SetTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetTxChannelLabel(info, in1, info2);
+                return DANTE_SetTxChannelLabel(deviceName, index, labelName);
             }
             catch (AccessViolationException e)
             {
@@ -2087,14 +2087,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SetTxFlowName(StringBuilder info, int in1, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SetTxFlowName(StringBuilder deviceName, int flowID, StringBuilder newFlowName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SetTxFlowName(info, in1, info2);
+                return DANTE_SetTxFlowName(deviceName, flowID, newFlowName);
             }
             catch (AccessViolationException e)
             {
@@ -2108,14 +2108,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SubscribeAllToOne(StringBuilder info, StringBuilder size, int info2)
+        private static void NORVIVEX_DANTE_SubscribeAllToOne(StringBuilder rxName, StringBuilder txName, int txIndex)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SubscribeAllToOne(info, size, info2);
+                DANTE_SubscribeAllToOne(rxName, txName, txIndex);
             }
             catch (AccessViolationException e)
             {
@@ -2128,14 +2128,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static void NORVIVEX_DANTE_SubscribeBulk(StringBuilder info, StringBuilder info2, StringBuilder info3)
+        private static void NORVIVEX_DANTE_SubscribeBulk(StringBuilder rxName, StringBuilder txName, StringBuilder subscriptionList)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return;
 
-                DANTE_SubscribeBulk(info, info2, info3);
+                DANTE_SubscribeBulk(rxName, txName, subscriptionList);
             }
             catch (AccessViolationException e)
             {
@@ -2170,14 +2170,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SubscribeOneToOne(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_SubscribeOneToOne(StringBuilder rxName, StringBuilder txName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return -60;
 
-                return DANTE_SubscribeOneToOne(info, info2);
+                return DANTE_SubscribeOneToOne(rxName, txName);
             }
             catch (AccessViolationException e)
             {
@@ -2212,14 +2212,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SubscribeToMetering(StringBuilder info)
+        private static int NORVIVEX_DANTE_SubscribeToMetering(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SubscribeToMetering(info);
+                return DANTE_SubscribeToMetering(name);
             }
             catch (AccessViolationException e)
             {
@@ -2233,14 +2233,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_SubscribeToStatus(StringBuilder info)
+        private static int NORVIVEX_DANTE_SubscribeToStatus(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_SubscribeToStatus(info);
+                return DANTE_SubscribeToStatus(name);
             }
             catch (AccessViolationException e)
             {
@@ -2254,7 +2254,7 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_UnsubscribeBulk(StringBuilder info, StringBuilder info2)
+        private static int NORVIVEX_DANTE_UnsubscribeBulk(StringBuilder rxName, StringBuilder subscriptionList)
         {
             try
             {
@@ -2263,7 +2263,7 @@ namespace Norvivex.Creator.Net.Dante
                 // only when the DLL is not initialised or an access violation occurs.
                 if (!Global.DanteDllInit) return -60;
 
-                DANTE_UnsubscribeBulk(info, info2);
+                DANTE_UnsubscribeBulk(rxName, subscriptionList);
 
                 return 0;
             }
@@ -2279,14 +2279,14 @@ namespace Norvivex.Creator.Net.Dante
             }
         }
 
-        private static int NORVIVEX_DANTE_UnsubscribeFromMetering(StringBuilder info)
+        private static int NORVIVEX_DANTE_UnsubscribeFromMetering(StringBuilder name)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DANTE_UnsubscribeFromMetering(info);
+                return DANTE_UnsubscribeFromMetering(name);
             }
             catch (AccessViolationException e)
             {
@@ -3134,36 +3134,36 @@ namespace Norvivex.Creator.Net.Dante
                 {
                     var uniqueMessages = new Dictionary<string, int>();
                     DanteCmd cmd;
-                    Stack stk = new Stack();
-                    Stack stk2 = new Stack();
+                    Stack reversedCmds = new Stack();
+                    Stack keptCmds = new Stack();
 
                     // Removes duplicate commands (same Key) and keeps each one at the place of its
-                    // last occurrence. The queue is emptied onto stk, so popping it walks from
+                    // last occurrence. The queue is emptied onto reversedCmds, so popping it walks from
                     // newest to oldest. The first time a key is seen there is its newest copy, and
-                    // that copy is pushed onto stk2. Popping stk2 then restores oldest-first
+                    // that copy is pushed onto keptCmds. Popping keptCmds then restores oldest-first
                     // order. Example: A1, B, A2 becomes B, A2.
                     while (inQueue.Count != 0)
                     {
                         cmd = (DanteCmd)inQueue.Dequeue();
                         // Null entries are dropped here, so the rebuilt queue never contains null.
                         if (cmd != null)
-                            stk.Push(cmd);
+                            reversedCmds.Push(cmd);
                     }
 
                     int i = 0;
-                    while (stk.Count != 0)
+                    while (reversedCmds.Count != 0)
                     {
-                        cmd = (DanteCmd)stk.Pop();
+                        cmd = (DanteCmd)reversedCmds.Pop();
                         if (cmd != null && !uniqueMessages.ContainsKey(cmd.Key))
                         {
                             uniqueMessages.Add(cmd.Key, i++);
-                            stk2.Push(cmd);
+                            keptCmds.Push(cmd);
                         }
                     }
 
-                    while (stk2.Count != 0)
+                    while (keptCmds.Count != 0)
                     {
-                        cmd = (DanteCmd)stk2.Pop();
+                        cmd = (DanteCmd)keptCmds.Pop();
                         inQueue.Enqueue(cmd);
                     }
 
@@ -3614,20 +3614,20 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_AddChannelToTxFlow(StringBuilder deviceName, int flowID, int txIndex, int slot)
         {
             //Queue message "REQ\n5\n{deviceName}\n{flowID}\n{txIndex}\n{slot}\n", then recieve one;
-            int num = 5;
+            int cmdId = 5;
             // Every IPC request is newline-separated: "REQ", the function number, then each
             // argument followed by '\n'. The same number is passed to SendCmd and ParseMessage to
             // pair the reply.
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                          + deviceName + LineSeparator + flowID + LineSeparator + txIndex + LineSeparator + slot + LineSeparator;
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3644,18 +3644,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_AddTxFlow(StringBuilder deviceName, StringBuilder flowName, int flowID, int numSlots)
         {
             //Queue message "REQ\n6\n{deviceName}\n{flowName}\n{flowID}\n{numSlots}\n", then recieve one
-            int num = 6;
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            int cmdId = 6;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                         + deviceName + LineSeparator + flowName + LineSeparator + flowID + LineSeparator + numSlots + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3670,18 +3670,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_DeleteTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             //Queue message "REQ\n7\n{deviceName}\n{index}\n{labelName}\n", then recieve one
-            int num = 7;
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            int cmdId = 7;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                         + deviceName + LineSeparator + index + LineSeparator + labelName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3696,17 +3696,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_DeleteTxFlow(StringBuilder deviceName, int flowID)
         {
             //Queue message "REQ\n8\n{deviceName}\n{flowID}\n", then receive one
-            int num = 8;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator;
+            int cmdId = 8;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3721,17 +3721,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetChannelSampleRate(StringBuilder postData, int index)
         {
             //Queue message: "REQ\n9\n{postData}\n{index}\n", then receive one
-            int num = 9;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + postData + LineSeparator + index + LineSeparator;
+            int cmdId = 9;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + postData + LineSeparator + index + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3746,20 +3746,20 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetConMonInfo(StringBuilder info, int size)
         {
             //Queue message: "REQ\n2\n{size}\n", then receive "{info}"
-            int num = 2;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + size + LineSeparator;
+            int cmdId = 2;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + size + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
                         int length = rtnData.Length;
                         // The reply text is copied into the caller's buffer, limited by the reply
                         // length rather than the requested size.
-                        var result = DanteClient.ParseMessage(num, rtnData, info, length);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, info, length);
 
                         return result;
                     }
@@ -3775,18 +3775,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceChannelNum(StringBuilder postData)
         {
             //Queue message: "REQ\n10\n{postData}\n", then receive one
-            int num = 10;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + postData + LineSeparator;
+            int cmdId = 10;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + postData + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3801,17 +3801,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceLatency(StringBuilder deviceName)
         {
             //Queue message:"REQ\n62\n{deviceName}\n", then receive one
-            int num = 62;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 62;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3826,18 +3826,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceLatencyMin(StringBuilder deviceName)
         {
             //Queue message: "REQ\n63\n{deviceName}\n", then receive one
-            int num = 63;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 63;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3852,17 +3852,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceNumTxChannels(StringBuilder deviceName)
         {
             //Queue message: "REQ\n11\n{deviceName}\n", then receive one
-            int num = 11;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 11;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3877,17 +3877,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceNumRxChannels(StringBuilder deviceName)
         {
             //Queue message: "REQ\n12\n{deviceName}\n", then receive one
-            int num = 12;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 12;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3902,20 +3902,20 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetDeviceName(int index, string domain_uuid, StringBuilder outName)
         {
             //Queue message: "REQ\n1\n{index}\n{domain_uuid}\n", then receive "{outName}"
-            int num = 1;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + index + LineSeparator + domain_uuid + LineSeparator;
+            int cmdId = 1;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + index + LineSeparator + domain_uuid + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
                         // The device name is read into the caller's 128-character buffer, limited
                         // to its capacity.
-                        var result = DanteClient.ParseMessage(num, rtnData, outName, outName.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outName, outName.Capacity);
                         return result;
                     }
                 }
@@ -3930,17 +3930,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetMaxFlows(StringBuilder deviceName)
         {
             //Queue message: "REQ\n13\n{deviceName}\n", then receive one
-            int num = 13;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 13;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3955,17 +3955,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetMaxSlots(StringBuilder deviceName)
         {
             //Queue message: "REQ\n14\n{deviceName}\n", then receive one
-            int num = 14;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 14;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -3980,17 +3980,17 @@ namespace Norvivex.Creator.Net.Dante
         private static void DANTE_GetMonitorInfo(StringBuilder info, int size)
         {
             //Queue message: "REQ\n4\n{size}\n", then receive "{info}"
-            int num = 4;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + size + LineSeparator;
+            int cmdId = 4;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + size + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        DanteClient.ParseMessage(num, rtnData, info, size);
+                        DanteClient.ParseMessage(cmdId, rtnData, info, size);
 
                     }
                 }
@@ -4004,17 +4004,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetNumDevices()
         {
             //Queue message: "REQ\n15\n", then recieve one
-            int num = 15;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 15;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4029,17 +4029,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetNumDevices(string domain_uuid)
         {
             //Queue message: "REQ\n15\n{domain_uuid}\n", then recieve one
-            int num = 15;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + domain_uuid + LineSeparator;
+            int cmdId = 15;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + domain_uuid + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4054,17 +4054,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetRxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             //Queue message: "REQ\n16\n{deviceName}\n", then receive "{outChannelNames}"
-            int num = 16;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 16;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outChannelNames, outChannelNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outChannelNames, outChannelNames.Capacity);
                         return result;
                     }
                 }
@@ -4079,17 +4079,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetRxChannelStatuses(StringBuilder deviceName, StringBuilder outSubscriptionStatus)
         {
             //Queue message: "REQ\n17\n{deviceName}\n", then receive "{outSubscriptionStatus}"
-            int num = 17;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 17;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outSubscriptionStatus, outSubscriptionStatus.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outSubscriptionStatus, outSubscriptionStatus.Capacity);
                         return result;
                     }
                 }
@@ -4104,18 +4104,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetRxChannelSubscriptions(StringBuilder deviceName, StringBuilder outSubscriptionNames)
         {
             //Queue message: "REQ\n18\n{deviceName}\n", then receiving "{outSubscriptionNames}"
-            int num = 18;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 18;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData, outSubscriptionNames, outSubscriptionNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outSubscriptionNames, outSubscriptionNames.Capacity);
                         return result;
                     }
                 }
@@ -4130,17 +4130,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetTxChannelName(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             //Queue message: "REQ\n19\n{deviceName}\n", and then receiving "{outChannelNames}"
-            int num = 19;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 19;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outChannelNames, outChannelNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outChannelNames, outChannelNames.Capacity);
                         return result;
                     }
                 }
@@ -4155,18 +4155,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_GetTxChannelNames(StringBuilder deviceName, StringBuilder outChannelNames)
         {
             //Queue message: "REQ\n20\n{deviceName}\n", then receiving "{outChannelNames}"
-            int num = 20;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator;
+            int cmdId = 20;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData, outChannelNames, outChannelNames.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outChannelNames, outChannelNames.Capacity);
                         return result;
                     }
                 }
@@ -4181,17 +4181,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_N_GetRxFlowInfo(StringBuilder deviceName, int idx, StringBuilder outFlowInfo)
         {
             //Queue message: "REQ\n21\n{deviceName}\n{idx}\n", then receiving "{outFlowInfo}"
-            int num = 21;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + idx + LineSeparator;
+            int cmdId = 21;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + idx + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outFlowInfo, outFlowInfo.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outFlowInfo, outFlowInfo.Capacity);
                         return result;
                     }
                 }
@@ -4206,18 +4206,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_N_GetTxFlowInfo(StringBuilder deviceName, int flowIndex, StringBuilder outFlowInfo)
         {
             //Queue message: "REQ\n22\n{deviceName}\n{flowIndex}\n", and then receive "{outFlowInfo}"
-            int num = 22;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowIndex + LineSeparator;
+            int cmdId = 22;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowIndex + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData, outFlowInfo, outFlowInfo.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outFlowInfo, outFlowInfo.Capacity);
                         return result;
                     }
                 }
@@ -4232,17 +4232,17 @@ namespace Norvivex.Creator.Net.Dante
         private static void DANTE_ProcessData()
         {
             //Queue message "REQ\n23\n", then receive a simple trigger, request to poll
-            int num = 23;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 23;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        DanteClient.ParseMessage(num, rtnData);
+                        DanteClient.ParseMessage(cmdId, rtnData);
                     }
                 }
             }
@@ -4255,17 +4255,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_ReconfirmDevice(StringBuilder devName)
         {
             //Queue message: "REQ\n24\n{devName}\n", then receive one
-            int num = 24;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + devName + LineSeparator;
+            int cmdId = 24;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + devName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4280,17 +4280,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_ReconfirmDevices()
         {
             //Queue message: "REQ\n25\n", then receive one
-            int num = 25;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 25;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4305,17 +4305,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RemoveChannelFromTxFlow(StringBuilder deviceName, int flowID, int chID)
         {
             //Queue message: "REQ\n26\n{deviceName}\n{flowID}\n{chID}\n", then receive one
-            int num = 26;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + chID + LineSeparator;
+            int cmdId = 26;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + chID + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4330,17 +4330,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RemoveSubscription(StringBuilder deviceName, int index)
         {
             //Queue message: "REQ\n27\n{deviceName}\n{index}\n", then receive one
-            int num = 27;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + index + LineSeparator;
+            int cmdId = 27;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + index + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4355,17 +4355,17 @@ namespace Norvivex.Creator.Net.Dante
         private static void DANTE_RemoveSubscriptions(StringBuilder rxName)
         {
             //Queue message: "REQ\n28\n{rxName}\n"
-            int num = 28;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator;
+            int cmdId = 28;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        DanteClient.ParseMessage(num, rtnData);
+                        DanteClient.ParseMessage(cmdId, rtnData);
                     }
                 }
             }
@@ -4378,17 +4378,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RenameDevice(StringBuilder deviceName, StringBuilder newDeviceName)
         {
             //Queue message: "REQ\n29\n{deviceName}\n{newDeviceName}\n", then receive one
-            int num = 29;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + newDeviceName + LineSeparator;
+            int cmdId = 29;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + newDeviceName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4403,17 +4403,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestClockInfo(StringBuilder name)
         {
             //Queue message: "REQ\n30\n{name}\n", then receive one
-            int num = 30;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 30;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4428,17 +4428,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestConfigInfo(StringBuilder name)
         {
             //Queue message: "REQ\n31\n{name}\n", then receive one
-            int num = 31;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 31;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4453,17 +4453,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestInterfaceInfo(StringBuilder name)
         {
             //Queue message: "REQ\n32\n{name}\n", then receive one
-            int num = 32;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 32;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4478,17 +4478,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestManfInfo(StringBuilder name)
         {
             //Queue message: "REQ\n33\n{name}\n", then receive one
-            int num = 33;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 33;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4503,17 +4503,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_RequestVersionInfo(StringBuilder name)
         {
             //Queue message: "REQ\n71\n{name}\n", then receive one
-            int num = 71;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 71;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4528,17 +4528,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_ResetMonitorInfo()
         {
             //Queue message: "REQ\n34\n"
-            int num = 34;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 34;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4553,17 +4553,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_UpdateStale(StringBuilder devName)
         {
             //Queue message: "REQ\n35\n{devName}\n", then receive one
-            int num = 35;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + devName + LineSeparator;
+            int cmdId = 35;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + devName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4578,17 +4578,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_MarkStale(StringBuilder devName, int componentId)
         {
             //Queue message: "REQ\n36\n{devName}\n{componentId}\n", then receive one
-            int num = 36;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + devName + LineSeparator + componentId + LineSeparator;
+            int cmdId = 36;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + devName + LineSeparator + componentId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4603,17 +4603,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetDeviceLatency(StringBuilder deviceName, int latency)
         {
             //Queue message: "REQ\n37\n{deviceName}\n{latency}\n", then receive one
-            int num = 37;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + latency + LineSeparator;
+            int cmdId = 37;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + latency + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4628,17 +4628,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetInterfaceDynamic(StringBuilder name, int interfaceIndex)
         {
             //Queue message: "REQ\n38\n{name}\n{interfaceIndex}\n", then receive one
-            int num = 38;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator;
+            int cmdId = 38;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4654,18 +4654,18 @@ namespace Norvivex.Creator.Net.Dante
                                                      uint ip, uint netmask, uint dns, uint gateway)
         {
             //Queue message: "REQ\n39\n{name}\n{interfaceIndex}\n{ip}\n{netmask}\n{dns}\n{gateway}\n", then receive one
-            int num = 39;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator
+            int cmdId = 39;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + interfaceIndex + LineSeparator
                          + ip + LineSeparator + netmask + LineSeparator + dns + LineSeparator + gateway + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4680,17 +4680,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetKeepAlive(StringBuilder name)
         {
             //Queue message: "REQ\n40\n{name}\n", then receiv one
-            int num = 40;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 40;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4705,17 +4705,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetMeteringRate(StringBuilder name, int rate)
         {
             //Queue message: "REQ\n41\n{name}\n{rate}\n", then receive one
-            int num = 41;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + rate + LineSeparator;
+            int cmdId = 41;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + rate + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4730,17 +4730,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetPreferredMaster(StringBuilder name, int preferred)
         {
             //Queue message: "REQ\n42\n{name}\n{preferred}\n", then receive one
-            int num = 42;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + preferred + LineSeparator;
+            int cmdId = 42;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + preferred + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4755,17 +4755,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetRxChannelName(StringBuilder deviceName, int channelIndex, StringBuilder name)
         {
             //Queue message: "REQ\n43\n{deviceName}\n{channelIndex}\n{name}\n", then receive one
-            int num = 43;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + channelIndex + LineSeparator + name + LineSeparator;
+            int cmdId = 43;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + channelIndex + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4780,17 +4780,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetSwitchConfig(StringBuilder name, int id)
         {
             //Queue message: "REQ\n44\n{name}\n{id}\n", then receive one
-            int num = 44;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + id + LineSeparator;
+            int cmdId = 44;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + id + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4805,17 +4805,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetSwitchRedundant(StringBuilder name, int redundant)
         {
             //Queue message: "REQ\n45\n{name}\n{redundant}\n", then receive one
-            int num = 45;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + redundant + LineSeparator;
+            int cmdId = 45;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + redundant + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4830,17 +4830,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetGpioValue(StringBuilder name, int mask, int value)
         {
             //Queue message: "REQ\n46\n{name}\n{mask}\n{value}\n", then receive one
-            int num = 46;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator + mask + LineSeparator + value + LineSeparator;
+            int cmdId = 46;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator + mask + LineSeparator + value + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4855,17 +4855,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetTxChannelLabel(StringBuilder deviceName, int index, StringBuilder labelName)
         {
             //Queue message: "REQ\n47\n{deviceName}\n{index}\n{labelName}\n", then receive one
-            int num = 47;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + index + LineSeparator + labelName + LineSeparator;
+            int cmdId = 47;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + index + LineSeparator + labelName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4880,17 +4880,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SetTxFlowName(StringBuilder deviceName, int flowID, StringBuilder newFlowName)
         {
             //Queue message: "REQ\n48\n{deviceName}\n{flowID}\n{newFlowName}\n"
-            int num = 48;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + newFlowName + LineSeparator;
+            int cmdId = 48;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + deviceName + LineSeparator + flowID + LineSeparator + newFlowName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4905,17 +4905,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeAllToOne(StringBuilder rxName, StringBuilder txName, int txIndex)
         {
             //Queue message: "REQ\n49\n{rxName}\n{txName}\n{txIndex}\n", then receive one
-            int num = 49;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + txName + LineSeparator + txIndex + LineSeparator;
+            int cmdId = 49;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + txName + LineSeparator + txIndex + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4930,17 +4930,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeBulk(StringBuilder rxName, StringBuilder txName, StringBuilder subscriptionList)
         {
             //Queue message: "REQ\n50\n{rxName}\n{txName}\n{subscriptionList}\n", then receive one
-            int num = 50;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + txName + LineSeparator + subscriptionList + LineSeparator;
+            int cmdId = 50;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + txName + LineSeparator + subscriptionList + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4955,17 +4955,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeChannel(StringBuilder rxDeviceName, StringBuilder txDeviceName, int rxCh, int txCh)
         {
             //Queue "REQ\n51\n{rxDeviceName}\n{txDeviceName}\n{rxCh}\n{txCh}\n", then receive one
-            int num = 51;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxDeviceName + LineSeparator + txDeviceName + LineSeparator + rxCh + LineSeparator + txCh + LineSeparator;
+            int cmdId = 51;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxDeviceName + LineSeparator + txDeviceName + LineSeparator + rxCh + LineSeparator + txCh + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -4981,17 +4981,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeOneToOne(StringBuilder rxName, StringBuilder txName)
         {
             //Queue message: "REQ\n52\n{rxName}\n{txName}\n", then receive one
-            int num = 52;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + txName + LineSeparator;
+            int cmdId = 52;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + txName + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5006,17 +5006,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeToGlobalStatus()
         {
             //Queue message: "REQ\n3\n", then receive one
-            int num = 3;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            int cmdId = 3;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5031,17 +5031,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeToMetering(StringBuilder name)
         {
             //Queue message: "REQ\n53\n{name}\n", then receive one
-            int num = 53;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 53;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5056,18 +5056,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_SubscribeToStatus(StringBuilder name)
         {
             //Queue message: "REQ\n54\n{name}\n", then receive one
-            int num = 54;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 54;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
 
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5082,17 +5082,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_UnsubscribeBulk(StringBuilder rxName, StringBuilder subscriptionList)
         {
             //Queue message: "REQ\n55\n{rxName}\n{subscriptionList}\n", then receive one
-            int num = 55;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + rxName + LineSeparator + subscriptionList + LineSeparator;
+            int cmdId = 55;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + rxName + LineSeparator + subscriptionList + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5107,17 +5107,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DANTE_UnsubscribeFromMetering(StringBuilder name)
         {
             //Queue messege: "REQ\n56\n{name}\n", then receive one
-            int num = 56;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + name + LineSeparator;
+            int cmdId = 56;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + name + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5131,14 +5131,14 @@ namespace Norvivex.Creator.Net.Dante
         #endregion
 
         #region DDM DLL Interface
-        private static int NORVIVEX_DDM_GetDDMList(StringBuilder info)
+        private static int NORVIVEX_DDM_GetDDMList(StringBuilder outName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DDM_GetDDMList(info);
+                return DDM_GetDDMList(outName);
             }
             catch (AccessViolationException e)
             {
@@ -5155,17 +5155,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetDDMList(StringBuilder outName)
         {
             //Queue message "REQ\n78\n", then receive one
-            var num = 78;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            var cmdId = 78;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outName, outName.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outName, outName.Capacity);
                         return result;
                     }
                 }
@@ -5202,19 +5202,19 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_DDMLogin(string inData)
         {
             string[] r = inData.Split(UnitSeparator);
-            var num = 79;
+            var cmdId = 79;
             // The login request has no trailing newline, unlike most requests. Its four fields
             // come from the UnitSeparator-split login data.
-            string cmd = ReqF + LineSeparator + num + LineSeparator
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator
                 + r[0] + LineSeparator + r[1] + LineSeparator + r[2] + LineSeparator + r[3];
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5250,18 +5250,18 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_DDMLogout()
         {
             //Queue message: "REQ\n80", then receive one
-            var num = 80;
+            var cmdId = 80;
             // The logout and state requests also end without a trailing newline.
-            string cmd = ReqF + LineSeparator + num;
+            string cmd = ReqF + LineSeparator + cmdId;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5297,17 +5297,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetState()
         {
             //Queue message: "REQ\n81", then receive one
-            var num = 81;
-            string cmd = ReqF + LineSeparator + num;
+            var cmdId = 81;
+            string cmd = ReqF + LineSeparator + cmdId;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5343,17 +5343,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetDDMNumDomains()
         {
             //Queue message: "REQ\n82\n", then receive one
-            var num = 82;
-            string cmd = ReqF + LineSeparator + num + LineSeparator;
+            var cmdId = 82;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
@@ -5365,14 +5365,14 @@ namespace Norvivex.Creator.Net.Dante
             return -1;
         }
 
-        private static int NORVIVEX_DDM_GetDDMDomainName(string index, StringBuilder info)
+        private static int NORVIVEX_DDM_GetDDMDomainName(string index, StringBuilder outName)
         {
             try
             {
                 Global.DanteDllMut.WaitOne();                       // Wait until it is safe to enter 
                 if (!Global.DanteDllInit) return 0;
 
-                return DDM_GetDDMDomainName(index, info);
+                return DDM_GetDDMDomainName(index, outName);
             }
             catch (AccessViolationException e)
             {
@@ -5389,17 +5389,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_GetDDMDomainName(string index, StringBuilder outName)
         {
             //Queue message: "REQ\n83\n{index}\n", then receive one
-            var num = 83;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + index + LineSeparator;
+            var cmdId = 83;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + index + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData, outName, outName.Capacity);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData, outName, outName.Capacity);
                         return result;
                     }
                 }
@@ -5435,17 +5435,17 @@ namespace Norvivex.Creator.Net.Dante
         private static int DDM_SetCurrentDomain(string inData)
         {
             //Queue message: "REQ\n84\n"+inData+"\n", then receive one
-            var num = 84;
-            string cmd = ReqF + LineSeparator + num + LineSeparator + inData + LineSeparator;
+            var cmdId = 84;
+            string cmd = ReqF + LineSeparator + cmdId + LineSeparator + inData + LineSeparator;
 
             try
             {
                 if (DanteClient != null && DanteClient.IsConnected())
                 {
-                    string rtnData = DanteClient.SendCmd(num, cmd, 5000);
+                    string rtnData = DanteClient.SendCmd(cmdId, cmd, 5000);
                     if (rtnData.Length != 0)
                     {
-                        var result = DanteClient.ParseMessage(num, rtnData);
+                        var result = DanteClient.ParseMessage(cmdId, rtnData);
                         return result;
                     }
                 }
