@@ -45,13 +45,13 @@ namespace Norvivex.Creator.General
 
 		public void NotifyDuplicateNetworkInterfaces()
 		{
-			string projectAddressRange;
+			string projectNicName;
 			string projectNicAddress;
 			string projectSubnetMask;
-			Scanner.Instance.GetProjectNicInfo(out projectAddressRange, out projectNicAddress, out projectSubnetMask);
-			// Duplicate interfaces are checked only when no explicit range is set, meaning the
-			// range is empty or "Automatic Selection".
-			if (!projectAddressRange.Equals(string.Empty) && !projectAddressRange.Equals("Automatic Selection"))
+			Scanner.Instance.GetProjectNicInfo(out projectNicName, out projectNicAddress, out projectSubnetMask);
+			// Duplicate interfaces are checked only when no NIC is chosen, meaning the
+			// NIC name is empty or "Automatic Selection".
+			if (!projectNicName.Equals(string.Empty) && !projectNicName.Equals("Automatic Selection"))
 			{
 				return;
 			}
