@@ -30,7 +30,7 @@ namespace Norvivex.Creator.Nodes
             string cardTypeString;
             int instanceTypeNumber;
 
-            // GIT Bug #3789 need to handle CobraNet Tx and Rx
+            // need to handle CobraNet Tx and Rx
             cardTypeString = cardType.ToString();
             // The surround card maps to a single node class no matter which side the port is on.
             if (cardType == IOCardType.SURROUND)

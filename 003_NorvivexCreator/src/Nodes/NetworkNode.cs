@@ -714,7 +714,7 @@ namespace Norvivex.Creator.Nodes
             }
 
             // Only a Sub value of 1 is treated as a valid handshake reply.
-            if (versionOfCom == 1) //GT-1716
+            if (versionOfCom == 1)
             {
                 return true;
             }
@@ -751,7 +751,7 @@ namespace Norvivex.Creator.Nodes
             }
             // When no response is required, response may be null and this line throws, which
             // DeviceHandShake catches.
-            return response.Command.Sub; //GT-1716
+            return response.Command.Sub;
         }
 
         public bool IsCommunicationLost { get; set; }

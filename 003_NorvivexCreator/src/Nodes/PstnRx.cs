@@ -410,7 +410,7 @@ namespace Norvivex.Creator.Nodes
                 // The direct cast assumes the country code value is boxed as an int.
                 var value = (int)args.Property.Value;
                 
-                //PT NS-1622: this is a work around to solve the issue with all rxs and txs having the same country code.
+                //this is a work around to solve the issue with all rxs and txs having the same country code.
                 Norvivex.Creator.Properties.Settings.Default.PstnCountryCode = value;
                 Norvivex.Creator.Properties.Settings.Default.Save();
                 BroadcastPSTNActiveChange();

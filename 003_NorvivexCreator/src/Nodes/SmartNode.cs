@@ -1748,7 +1748,7 @@ namespace Norvivex.Creator.Nodes
 
         #endregion
 
-        #region DAL-11890 - Ask the users to upgrade the Dante Firmware on EX4ML and EX8
+        #region Ask the users to upgrade the Dante Firmware on EX4ML and EX8
 
         /// <summary>
         /// Dante firmware v2.x or earlier are considered of the legacy version.

@@ -112,7 +112,7 @@ namespace Norvivex.Creator.Nodes
         {
             if (prop.OwnerObject is Technic)
             {
-                //#11832 To V&1.06.29: "In Creator: Tweaked DNP button mechanism so that Technic CC16 Preset Selector only allows
+                //V&1.06.29: "In Creator: Tweaked DNP button mechanism so that Technic CC16 Preset Selector only allows
                 // 16 Saved Settings to be assigned. If more added, user will get pop-up stating only 16 Presets are allowed."
                 // Verify this is consistent with the above statement of limit of defined constant MaxSelectorCount because 
                 // PropertyDropAllowed gets called once per PSet when a group of PSets are dragged, and each time it is called,
@@ -3429,7 +3429,7 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public static readonly string PROP_SELECTOR_LABEL = @"selectorLabel";
         /// <summary>
-        /// Max number of control Line to assign. Note: Changed to 32 (feature #11618) from 16 - Max Selector Count (move to somwhere else?)
+        /// Max number of control Line to assign. Note: Changed to 32 from 16 - Max Selector Count (move to somwhere else?)
         /// </summary>
         public static readonly int CONTROL_MAX_ASSIGN = 32;
 
