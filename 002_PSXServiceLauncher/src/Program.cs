@@ -88,8 +88,8 @@ namespace PSXServiceLauncher
                 message.Append(Global.COMMAND_DELIMITER);
 
                 // Format is "LAUNCH <netlist>\0"; each netlist uses its own connection.
-                string s = await connector.ConnectPSXServiceAsync(message.ToString(), true);
-                LogWriter.Write("Response for netlist launch: " + s);
+                string response = await connector.ConnectPSXServiceAsync(message.ToString(), true);
+                LogWriter.Write("Response for netlist launch: " + response);
             }
 
             // Keeps the process alive briefly after the last send.
@@ -137,7 +137,7 @@ namespace PSXServiceLauncher
         /// Runs schtasks elevated; with shell execute it pauses for Enter so the console result
         /// stays visible.
         /// </summary>
-        static bool RunSchtasks(string arguments, string successMessage, bool useShallExecute = true)
+        static bool RunSchtasks(string arguments, string successMessage, bool useShellExecute = true)
         {
             var psi = new ProcessStartInfo();
             psi.FileName = "schtasks.exe";
@@ -146,7 +146,7 @@ namespace PSXServiceLauncher
             // runs at the caller's rights.
             psi.Verb = "RunAs";
             psi.CreateNoWindow = true;
-            psi.UseShellExecute = useShallExecute;
+            psi.UseShellExecute = useShellExecute;
 
             using (var process = Process.Start(psi))
             {
@@ -156,7 +156,7 @@ namespace PSXServiceLauncher
 
                 if (code == 0)
                 {
-                    if (useShallExecute)
+                    if (useShellExecute)
                     {
                         Console.WriteLine(successMessage);
                         Console.WriteLine("press Enter : finish task");
@@ -166,7 +166,7 @@ namespace PSXServiceLauncher
                 }
                 else
                 {
-                    if (useShallExecute)
+                    if (useShellExecute)
                     {
                         Console.WriteLine($"ERROR: failed with exit code {code}");
                         Console.WriteLine("press Enter : finish task");
