@@ -35,8 +35,8 @@ namespace PSXServiceLauncher
                 string ipBlock = netlist.Substring(idx, last - idx);
                 // Keeps the header line as-is; only lines after it are filtered.
                 last = ipBlock.IndexOf("\r\n") + 2;
-                string validation = ipBlock.Substring(0, last);
-                string temp = string.Empty;
+                string validatedBlock = ipBlock.Substring(0, last);
+                string line = string.Empty;
                 while (last != -1)
                 {
                     idx = last;
@@ -44,20 +44,20 @@ namespace PSXServiceLauncher
                     if (last != -1)
                     {
                         last += 2;
-                        temp = ipBlock.Substring(idx, last - idx);
+                        line = ipBlock.Substring(idx, last - idx);
 
                         // Keep only entries with a well-formed IP address
-                        if (Regex.Match(temp, @"\{\d+,\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}\};").Success || Regex.Match(temp, @"\{\d+,\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}\,").Success)
+                        if (Regex.Match(line, @"\{\d+,\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}\};").Success || Regex.Match(line, @"\{\d+,\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}\,").Success)
                         {
-                            validation += temp;
+                            validatedBlock += line;
                         }
                     }
                 }
-                if (!validation.Equals(ipBlock))
+                if (!validatedBlock.Equals(ipBlock))
                 {
                     LogError("Invalid IP Table addresses found.", ErrorType.Warning);
                     // Replace affects every identical copy of the block, not only this one.
-                    netlist = netlist.Replace(ipBlock, validation);
+                    netlist = netlist.Replace(ipBlock, validatedBlock);
                 }
             }
 
