@@ -389,10 +389,10 @@ namespace style.net.lib
 				{
 					PictureBox pb = sender as PictureBox;
 					if(pb==null) return;
-					int num=(int)pb.Tag;					
+					int bandIndex=(int)pb.Tag;					
 					// Records which band is being dragged, and MouseMove moves a handle only while
 					// this is 0 or more.
-					dragingBand=num;		
+					dragingBand=bandIndex;		
 				}
 			}
 			catch(Exception)
@@ -410,14 +410,14 @@ namespace style.net.lib
 					dragingBand=-1;
 					PictureBox pb = sender as PictureBox;
 					if(pb==null) return;
-					int num=(int)pb.Tag;					
+					int bandIndex=(int)pb.Tag;					
 					// The drop position is read from the cursor in this control's coordinates, not
 					// from e, whose coordinates are relative to the handle.
-					Point screenPt=this.PointToClient(Cursor.Position);	
-					CalcBandDataFromPos(screenPt,ref bandData[num]);
+					Point clientPt=this.PointToClient(Cursor.Position);	
+					CalcBandDataFromPos(clientPt,ref bandData[bandIndex]);
 					if(bandPointChange!=null)
 					{
-						bandPointChange(num,bandData[num]);
+						bandPointChange(bandIndex,bandData[bandIndex]);
 					}
 				}
 			}
@@ -435,13 +435,13 @@ namespace style.net.lib
 					if(dragingBand<0) return;
 					PictureBox pb = sender as PictureBox;
 					if(pb==null) return;
-					int num=(int)pb.Tag;					
+					int bandIndex=(int)pb.Tag;					
 					Point screenPt=Cursor.Position	;					
 					Point clientPt=this.PointToClient(screenPt);						
 					// The handle's top-left follows the cursor, and its freq and gain are
 					// recalculated only on MouseUp.
 					pb.Location=clientPt;
-					bandData[num].Location=clientPt;
+					bandData[bandIndex].Location=clientPt;
 					this.Refresh();
 				}			
 			}
