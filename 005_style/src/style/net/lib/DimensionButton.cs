@@ -365,14 +365,14 @@ namespace style.net.lib {
             // position with no matching row or column keep zero size and are skipped when drawing.
             m_ArraySeparatorRectX = new Rectangle[m_ArraySeparatorPositionX.Count];
             m_ArraySeparatorRectY = new Rectangle[m_ArraySeparatorPositionY.Count];
-            int x, y, t;
+            int x, y, iLeft;
 			
-            int yy = m_iButtonOffsetY;
-            int xx, l, i;
+            int iTop = m_iButtonOffsetY;
+            int iIndex, l, i;
 			
             // calculate vertical
             for( y = 0; y < m_iButtonCountY; y++ ) {
-                t = m_iButtonOffsetX;
+                iLeft = m_iButtonOffsetX;
                 l = y*m_iButtonCountX;
                 // A separator listed for row y sits above that row and pushes it and every later
                 // row down by the separator height. Only Y and Height are known here; X and Width
@@ -380,15 +380,15 @@ namespace style.net.lib {
                 if( m_ArraySeparatorPositionY.Contains(y) ) {
                     i = IndexInArraySeparator( y, m_ArraySeparatorPositionY );
                     if( i >= 0 ) {
-                        m_ArraySeparatorRectY[i].Y = yy;
+                        m_ArraySeparatorRectY[i].Y = iTop;
                         m_ArraySeparatorRectY[i].Height = m_iSeparatorSizeY;
                     }
-                    yy += m_iSeparatorSizeY;
+                    iTop += m_iSeparatorSizeY;
                 }
 				
                 // calculate horizonal
                 for( x = 0; x < m_iButtonCountX; x++ ) {
-                    xx = l + x;
+                    iIndex = l + x;
                     // Same for columns. With offset 8, 30 px buttons, interval 2 and a separator
                     // before column 2: column 0 is at 8, column 1 at 40, the separator at 72..76,
                     // column 2 at 76. Every row restarts at the offset, so a column separator gets
@@ -398,18 +398,18 @@ namespace style.net.lib {
                         // zero-sized and are not drawn. The gap is still added only once.
                         i = IndexInArraySeparator( x, m_ArraySeparatorPositionX );
                         if( i >= 0 ) {
-                            m_ArraySeparatorRectX[i].X = t;
+                            m_ArraySeparatorRectX[i].X = iLeft;
                             m_ArraySeparatorRectX[i].Width = m_iSeparatorSizeX;
                         }
-                        t += m_iSeparatorSizeX;
+                        iLeft += m_iSeparatorSizeX;
                     }
-                    m_ArrayButtonArea[xx]
-                        = new Rectangle( t, yy, m_rectButton.Width, m_rectButton.Height );
-                    t += m_iButtonIntervalX;
-                    t += m_rectButton.Width;
+                    m_ArrayButtonArea[iIndex]
+                        = new Rectangle( iLeft, iTop, m_rectButton.Width, m_rectButton.Height );
+                    iLeft += m_iButtonIntervalX;
+                    iLeft += m_rectButton.Width;
                 }
-                yy += m_iButtonIntervalY;
-                yy += m_rectButton.Height;
+                iTop += m_iButtonIntervalY;
+                iTop += m_rectButton.Height;
             }
 			
             // set instance member variables
@@ -969,7 +969,7 @@ namespace style.net.lib {
         /// <param name="e">instance of PaintEventArgs</param>
         protected override void OnPaint( PaintEventArgs e ){
             int	iButtonIndexEx;
-            int	x, y, t, iIndex;
+            int	x, y, iRowStart, iIndex;
             Rectangle	rectButtonEx;
 
             Graphics	graphMain = e.Graphics;
@@ -978,9 +978,9 @@ namespace style.net.lib {
                 default:
                     // not use leve
                     for( y = 0; y < m_iButtonCountY; y++ ){
-                        t = y*m_iButtonCountX;
+                        iRowStart = y*m_iButtonCountX;
                         for( x = 0; x < m_iButtonCountX; x++ ){
-                            iIndex = t+x;
+                            iIndex = iRowStart+x;
                             rectButtonEx = m_ArrayButtonArea[iIndex];
                             if( e.ClipRectangle.Contains( rectButtonEx )
                                 || e.ClipRectangle.IntersectsWith( rectButtonEx ) ){
@@ -997,9 +997,9 @@ namespace style.net.lib {
                 case true:
                     // use level
                     for( y = 0; y < m_iButtonCountY; y++ ){
-                        t = y*m_iButtonCountX;
+                        iRowStart = y*m_iButtonCountX;
                         for( x = 0; x < m_iButtonCountX; x++ ){
-                            iIndex = t+x;
+                            iIndex = iRowStart+x;
                             rectButtonEx = m_ArrayButtonArea[iIndex];
                             if( e.ClipRectangle.Contains( rectButtonEx )
                                 || e.ClipRectangle.IntersectsWith( rectButtonEx ) ){
