@@ -30,7 +30,7 @@ namespace DalneDex
 		int proxyId;
 		Socket TcpServer;
 		ManualResetEvent allDone = new ManualResetEvent(false);
-		ManualResetEvent terminateSevice = new ManualResetEvent(false);
+		ManualResetEvent terminateService = new ManualResetEvent(false);
 		byte[] cmdbuf = new byte[0];
 		int tickLastCmd = Environment.TickCount;
 		int nextNetlistIndex;
@@ -145,14 +145,14 @@ namespace DalneDex
 		{
 			Console.WriteLine("[SVC] CmdTerminate called.");
 			ApplicationLog.Log.Information("[SVC] CmdTerminate called.");
-			terminateSevice.Set();
+			terminateService.Set();
 		}
 
 		private async Task<bool> StartService()
 		{
 			IPEndPoint serverEndpoint = new IPEndPoint(IPAddress.Any, ControlPort);
 			TcpServer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-			var event_array = new WaitHandle[] { terminateSevice, allDone };
+			var event_array = new WaitHandle[] { terminateService, allDone };
 			try
 			{
 				TcpServer.Bind(serverEndpoint);
@@ -313,8 +313,8 @@ namespace DalneDex
 		}
 		ProxyControl LaunchProxyWithoutNetlist(string ipaddrtbl)
 		{
-			var blade = IPAddressTable.Decode(ipaddrtbl);
-			if (blade == null) return null;
+			var table = IPAddressTable.Decode(ipaddrtbl);
+			if (table == null) return null;
 			return PrepareProxy("\"" + ipaddrtbl + "\"", serverPort, verbosity);
 		}
 
@@ -445,11 +445,11 @@ namespace DalneDex
 			return fileinfos.Where(e => e.Name.StartsWith("Netlist") || e.Name.StartsWith("netlist")).ToArray();
 		}
 
-		static T[] slice<T>(T[] _b, int _s, int _n)
+		static T[] slice<T>(T[] source, int start, int count)
 		{
-			T[] t = new T[_n];
-			Array.Copy(_b, _s, t, 0, _n);
-			return t;
+			T[] result = new T[count];
+			Array.Copy(source, start, result, 0, count);
+			return result;
 		}
 	}
 }
