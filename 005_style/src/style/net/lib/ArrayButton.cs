@@ -317,14 +317,14 @@ namespace style.net.lib {
 
         private void DrawButton(Graphics g)
         {
-            int nr = -1;
+            int cellIndex = -1;
             // Nothing is drawn while there is no selection.
             if((this.SelectedColumn < 0) || (this.SelectedRow < 0))
             {
                 return;
             }
-            nr = this.ColumnsCount * this.SelectedRow + this.SelectedColumn;
-            g.FillRectangle(new SolidBrush(Color.Black), this.rects[nr]);
+            cellIndex = this.ColumnsCount * this.SelectedRow + this.SelectedColumn;
+            g.FillRectangle(new SolidBrush(Color.Black), this.rects[cellIndex]);
         }
 
         public int SelectedRow
