@@ -48,15 +48,15 @@ namespace style.net.lib {
                 // (null as "", as Control.Text never returns null: creating the window reads it);
                 // escapes such as \n in designer strings become real characters.
                 set {   try { text = value is null ? value: System.Text.RegularExpressions.Regex.Unescape(value); } catch (ArgumentException) { text = value; }
-                        using (System.Drawing.Graphics g1 = this.CreateGraphics()) {
+                        using (System.Drawing.Graphics g = this.CreateGraphics()) {
                             // 縦横比と位置を調整する。
-                            System.Drawing.SizeF Char1 = g1.MeasureString(Text, this.Font);
+                            System.Drawing.SizeF textSize = g.MeasureString(Text, this.Font);
                             // The text runs vertically, so height follows the measured text width.
                             // With Bottom, a 0-high label given 30-pixel-wide text moves up 31
                             // pixels and grows to 30, so its bottom edge ends one pixel above
                             // where it was.
-                            var adjHeight =  (this.Size.Height - Char1.Width - 1);
-                            this.Height = (int)Math.Ceiling(Char1.Width);
+                            var adjHeight =  (this.Size.Height - textSize.Width - 1);
+                            this.Height = (int)Math.Ceiling(textSize.Width);
                             if (rotationAlign == Align.Bottom) {
                                 this.Location = new System.Drawing.Point(this.Location.X,this.Location.Y + (int)Math.Ceiling(adjHeight));
                             }else if (rotationAlign == Align.Top){
@@ -84,7 +84,7 @@ namespace style.net.lib {
                 Alignment = StringAlignment.Center, 
                 Trimming  = StringTrimming.None
             };
-            Brush brush2 = new System.Drawing.SolidBrush(this.ForeColor);
+            Brush brush = new System.Drawing.SolidBrush(this.ForeColor);
 
             // 描いた文字の大きさ  
             float strWidth     = g.MeasureString(text, this.Font).Width;
@@ -98,7 +98,7 @@ namespace style.net.lib {
             //文字の回転角度  
             g.RotateTransform((float)rotationAngle);   
             //文字表示  
-            g.DrawString(text, this.Font, brush2 , 0, 0);  
+            g.DrawString(text, this.Font, brush , 0, 0);  
             //回転・座標移動の設定をリセット  
             g.ResetTransform();    
         }
