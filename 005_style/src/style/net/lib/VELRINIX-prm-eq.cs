@@ -464,8 +464,8 @@ namespace style.net.lib
                 }
 
                 // draw fill circle
-                var rectangle2 = new Rectangle(tempPoint, new Size(FilterPictureSize, FilterPictureSize)); // draw circle
-                g.FillEllipse(filterColorBrush, rectangle2);
+                var circleRect = new Rectangle(tempPoint, new Size(FilterPictureSize, FilterPictureSize)); // draw circle
+                g.FillEllipse(filterColorBrush, circleRect);
 
                 // draw normal filter outline
                 if (!isSelectedFilter)
