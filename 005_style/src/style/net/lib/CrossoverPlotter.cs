@@ -170,7 +170,7 @@ namespace style.net.lib
 						{
 							// X is a sample index scaled over plotNumber slots; left 10, right
 							// 300, plotNumber 100, x 50 gives 10 + 50*3 = 160.
-							points[j].X = Convert.ToInt32( ((double)left) + ((double)xLData[j])*((double)(right)/((double)plotNumber)) );
+							points[j].X = Convert.ToInt32( ((double)left) + xLData[j]*((double)(right)/((double)plotNumber)) );
  
 							// Y is linear in the y range; ybottom 210, bottom 200, range -60..0, y
 							// -30 gives 210 - 0.5*200 = 110.
@@ -210,7 +210,7 @@ namespace style.net.lib
 					{
 						try
 						{
-							points[j].X = Convert.ToInt32( ((double)left) + ((double)xM1Data[j])*((double)(right)/((double)plotNumber)) );
+							points[j].X = Convert.ToInt32( ((double)left) + xM1Data[j]*((double)(right)/((double)plotNumber)) );
 							points[j].Y = Convert.ToInt32( ybottom - (yM1Data[j] - yRangeStart)/(yRangeEnd - yRangeStart) * (bottom ));
 							prevPoint = points[j];
 						}
@@ -242,7 +242,7 @@ namespace style.net.lib
 					{
 						try
 						{
-							points[j].X = Convert.ToInt32( ((double)left) + ((double)xM2Data[j])*((double)(right)/((double)plotNumber)) );
+							points[j].X = Convert.ToInt32( ((double)left) + xM2Data[j]*((double)(right)/((double)plotNumber)) );
 							points[j].Y = Convert.ToInt32( ybottom - (yM2Data[j] - yRangeStart)/(yRangeEnd - yRangeStart) * (bottom ));	
 
 							prevPoint = points[j];
@@ -274,7 +274,7 @@ namespace style.net.lib
 					{
 						try 
 						{
-							points[j].X = Convert.ToInt32( ((double)left) + ((double)xHData[j])*((double)(right)/((double)plotNumber)) );
+							points[j].X = Convert.ToInt32( ((double)left) + xHData[j]*((double)(right)/((double)plotNumber)) );
 							points[j].Y = Convert.ToInt32( ybottom - (yHData[j] - yRangeStart)/(yRangeEnd - yRangeStart) * (bottom ));
 							prevPoint = points[j];
 						}

@@ -181,7 +181,7 @@ namespace style.net.lib
 					currentVisiblePoint=new Point();
 					// x is scaled by plotWidth/plotNumber; with plotWidth 400 and plotNumber 100,
 					// x = 25 lands 100 pixels right of xLeft.
-					currentVisiblePoint.X=System.Convert.ToInt32(xLeft + (double)xDataSet[i]* ( (double) plotWidth/(double) plotNumber ) );
+					currentVisiblePoint.X=System.Convert.ToInt32(xLeft + xDataSet[i]* ( (double) plotWidth/(double) plotNumber ) );
 					// y grows upward: with a range of 0 to 10 and a height of 200, y = 5 maps to
 					// yBottom-100.
 					currentVisiblePoint.Y=System.Convert.ToInt32( yBottom-((double)((yDataSet[i]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight );
@@ -217,10 +217,10 @@ namespace style.net.lib
 				{
 					if(arrayList!=null)
 					{
-						double xPreviousPoint=xLeft + (double)xDataSet[i-1]* ( (double) plotWidth/(double) plotNumber );
-						double yPreviousPoint=yBottom-(((double)(yDataSet[i-1]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight;
-						double xCurrentPoint=xLeft + (double)xDataSet[i]* ( (double) plotWidth/(double) plotNumber );
-						double yCurrentPoint=yBottom-(((double)(yDataSet[i]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight;
+						double xPreviousPoint=xLeft + xDataSet[i-1]* ( (double) plotWidth/(double) plotNumber );
+						double yPreviousPoint=yBottom-(((yDataSet[i-1]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight;
+						double xCurrentPoint=xLeft + xDataSet[i]* ( (double) plotWidth/(double) plotNumber );
+						double yCurrentPoint=yBottom-(((yDataSet[i]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight;
 						double k=0;
 
 						// The sample just left the range, so k is the fraction of the step where
@@ -256,10 +256,10 @@ namespace style.net.lib
 					// the point where the line entered the range.
 					if(i>0)
 					{
-						double xCurrentPoint=xLeft + (double)xDataSet[i]* ( (double) plotWidth/(double) plotNumber );
-						double yCurrentPoint=yBottom-(((double)(yDataSet[i]-yRangeStart)/(yRangeEnd-yRangeStart)))*plotHeight;
-						double xPreviousPoint=xLeft + (double)xDataSet[i-1]* ( (double) plotWidth/(double) plotNumber );
-						double yPreviousPoint=yBottom-(((double)(yDataSet[i-1]-yRangeStart)/(yRangeEnd-yRangeStart)))*plotHeight;
+						double xCurrentPoint=xLeft + xDataSet[i]* ( (double) plotWidth/(double) plotNumber );
+						double yCurrentPoint=yBottom-(((yDataSet[i]-yRangeStart)/(yRangeEnd-yRangeStart)))*plotHeight;
+						double xPreviousPoint=xLeft + xDataSet[i-1]* ( (double) plotWidth/(double) plotNumber );
+						double yPreviousPoint=yBottom-(((yDataSet[i-1]-yRangeStart)/(yRangeEnd-yRangeStart)))*plotHeight;
 						double k=0;
 
 						if(yDataSet[i-1]>yRangeEnd)
