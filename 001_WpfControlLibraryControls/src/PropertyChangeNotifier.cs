@@ -40,11 +40,11 @@ namespace WpfControlLibrary.Controls
         /// </summary>
         public PropertyChangeNotifier(DependencyObject propertySource, PropertyPath propertyPath)
         {
-            if (propertySource == (DependencyObject)null)
+            if (propertySource == null)
             {
                 throw new ArgumentNullException("propertySource");
             }
-            if (propertyPath == (PropertyPath)null)
+            if (propertyPath == null)
             {
                 throw new ArgumentNullException("propertyPath");
             }
@@ -84,10 +84,10 @@ namespace WpfControlLibrary.Controls
             // The callback is registered only on this type's ValueProperty, so the cast always
             // succeeds. WPF invokes it only when the value actually differs, so assigning the same
             // instance again raises nothing.
-            PropertyChangeNotifier notifer = (PropertyChangeNotifier)source;
-            if (notifer.ValueChanged != null)
+            PropertyChangeNotifier notifier = (PropertyChangeNotifier)source;
+            if (notifier.ValueChanged != null)
             {
-                notifer.ValueChanged(notifer, EventArgs.Empty);
+                notifier.ValueChanged(notifier, EventArgs.Empty);
             }
         }
 
