@@ -19,16 +19,16 @@ namespace com.syrano.win {
         }
         public static RectangleF KNOB_RECTANGLE = new RectangleF(new Point(20, 20), new Size(42, 42));
         public static float KNOB_POINT_SIZE = 8f;
-        private System.EventHandler h;
+        private System.EventHandler valueChangedHandler;
         public event System.EventHandler ValueChanged {
             // Synchronized locks the instance during subscribe and unsubscribe.
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                h += value;
+                valueChangedHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                h -= value;
+                valueChangedHandler -= value;
             }
         }
         private System.ComponentModel.Container components = null;
@@ -220,8 +220,8 @@ namespace com.syrano.win {
                 // Listeners are notified only when the clamped value actually differs.
                 if (oldVal == value) return;
                 _currentValue = value;
-                if (h != null)
-                    h(this, new ValueChangedEventArgs(oldVal, _currentValue));
+                if (valueChangedHandler != null)
+                    valueChangedHandler(this, new ValueChangedEventArgs(oldVal, _currentValue));
                 this.Invalidate();
                 this.Update();
             }
