@@ -142,9 +142,9 @@ namespace com.syrano.win
 			double radius = 12;
 			if (DialStyle == DialStyle.Jog)
 			{
-				double angle = ((double) (Value - min) * 2 * System.Math.PI) / (max - min);
-				double x = midX - (radius * (double) System.Math.Sin(angle));
-				double y = midY + (radius * (double) System.Math.Cos(angle));
+				double angle = ((Value - min) * 2 * System.Math.PI) / (max - min);
+				double x = midX - (radius * System.Math.Sin(angle));
+				double y = midY + (radius * System.Math.Cos(angle));
 				
 				graph.FillEllipse(new SolidBrush(ForeColor), (float) x - (KNOB_SIZE[(int) DialStyle] / 2), (float) y - (KNOB_SIZE[(int) DialStyle] / 2), KNOB_SIZE[(int) DialStyle], KNOB_SIZE[(int) DialStyle]);
 			}
@@ -154,10 +154,10 @@ namespace com.syrano.win
 				{
 					// Mirrors the Track mapping in PositionKnob, with the 90-degree gap centred at
 					// the bottom.
-					double angle = ((double) (Value - min) * 4.71238898038469) / (max - min);
+					double angle = ((Value - min) * 4.71238898038469) / (max - min);
 					angle += 0.7853981633974483;
-					double x = midX - (radius * (double) System.Math.Sin(angle));
-					double y = midY + (radius * (double) System.Math.Cos(angle));
+					double x = midX - (radius * System.Math.Sin(angle));
+					double y = midY + (radius * System.Math.Cos(angle));
 					graph.FillEllipse(Brushes.Red, (float) x - (KNOB_SIZE[(int) DialStyle] / 2), (float) y - (KNOB_SIZE[(int) DialStyle] / 2), KNOB_SIZE[(int) DialStyle], KNOB_SIZE[(int) DialStyle]);
 				}
 			}
@@ -171,7 +171,7 @@ namespace com.syrano.win
 			
 			double midX = Width / 2.0;
 			double midY = Height / 2.0;
-			double angle = ((double) (val - min) * 4.71238898038469) / (max - min);
+			double angle = ((val - min) * 4.71238898038469) / (max - min);
 			angle += 0.7853981633974483;
 			double offset;
 			offset = radius - OFFSET[(int) DialStyle] + 4;
@@ -179,7 +179,7 @@ namespace com.syrano.win
 			// closer to the centre.
 			if (((int) val % 10) != 0)
 				radius = radius - (OFFSET[(int) DialStyle] / 3);
-			graph.DrawLine(Pens.DarkSlateGray, new PointF((float) (midX - (radius * (double) System.Math.Sin(angle))), (float) (midY + (radius * (double) System.Math.Cos(angle)))), new PointF((float) (midX - (offset * (double) System.Math.Sin(angle))), (float) (midY + (offset * (double) System.Math.Cos(angle)))));
+			graph.DrawLine(Pens.DarkSlateGray, new PointF((float) (midX - (radius * System.Math.Sin(angle))), (float) (midY + (radius * System.Math.Cos(angle)))), new PointF((float) (midX - (offset * System.Math.Sin(angle))), (float) (midY + (offset * System.Math.Cos(angle)))));
 		}
 		
 		public void  PositionKnob(Point pos)
