@@ -772,8 +772,8 @@ public partial class ExpansionCardManager
 
 	public void SetGPIValues(bool[] GpiValues, int slotIndex)
 	{
-		GPI gPI = gpis[slotIndex];
-		if (gPI == null)
+		GPI gpi = gpis[slotIndex];
+		if (gpi == null)
 		{
 			return;
 		}
@@ -783,27 +783,27 @@ public partial class ExpansionCardManager
 		}
 		else
 		{
-			gPI.LevelColor = Color.White;
+			gpi.LevelColor = Color.White;
 		}
-		gPI.SetGpiStates(GpiValues);
-		if (gPI.NodeForm != null && !gPI.NodeForm.IsDisposed)
+		gpi.SetGpiStates(GpiValues);
+		if (gpi.NodeForm != null && !gpi.NodeForm.IsDisposed)
 		{
-			((GpiForm)gPI.NodeForm).SetActivityValues(GpiValues);
+			((GpiForm)gpi.NodeForm).SetActivityValues(GpiValues);
 		}
 	}
 
 	public void SetGPOValues(bool[] GpoValues, int slotIndex)
 	{
-		GPO gPO = gpos[slotIndex];
-		if (gPO != null)
+		GPO gpo = gpos[slotIndex];
+		if (gpo != null)
 		{
 			if (GpoValues.Any((bool t) => t))
 			{
-				gPO.LevelColor = Color.DodgerBlue;
+				gpo.LevelColor = Color.DodgerBlue;
 			}
 			else
 			{
-				gPO.LevelColor = Color.White;
+				gpo.LevelColor = Color.White;
 			}
 		}
 	}
@@ -918,7 +918,7 @@ public partial class ExpansionCardManager
 	/// </summary>
 	public void CreateAECExpansionCard(int slotNum)
 	{
-		NetworkNode.IOCardType iOCardType = (NetworkNode.IOCardType)ownerDSP.GetProperty("slot" + slotNum).GetValue();
+		NetworkNode.IOCardType cardType = (NetworkNode.IOCardType)ownerDSP.GetProperty("slot" + slotNum).GetValue();
 		CompositeView compositeView = ownerDSP.CompositeView;
 		GraphDoc graphDoc = null;
 		if (compositeView != null)

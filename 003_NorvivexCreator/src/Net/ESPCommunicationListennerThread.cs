@@ -71,25 +71,25 @@ namespace Norvivex.Creator.Net
 
                     MemoryStream memoryStream = null;
                     string resultString = "";
-                    int num;
+                    int receivedByte;
                     try
                     {
-                        num = stream.ReadByte();
-                        if (num == Define.STX)
+                        receivedByte = stream.ReadByte();
+                        if (receivedByte == Define.STX)
                         {
                             memoryStream = new MemoryStream();
-                            memoryStream.WriteByte((byte)num);
+                            memoryStream.WriteByte((byte)receivedByte);
 
                             do
                             {
-                                num = stream.ReadByte();
-                                if (num < 0)
+                                receivedByte = stream.ReadByte();
+                                if (receivedByte < 0)
                                 {
                                     throw new EndOfStreamException();
                                 }
-                                memoryStream.WriteByte((byte)num);
+                                memoryStream.WriteByte((byte)receivedByte);
                             }
-                            while (num != Define.ETX);
+                            while (receivedByte != Define.ETX);
                         }
                     }
                     finally
