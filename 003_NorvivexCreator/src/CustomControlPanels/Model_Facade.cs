@@ -93,7 +93,7 @@ namespace Norvivex.Creator.CustomControlPanels
 			{
 				key = ide.Key;
 				
-				if(key == (object) nodeProperty)
+				if(key == nodeProperty)
 				{
 					obj = ide.Value;
 					contains = true;
@@ -1578,7 +1578,7 @@ namespace Norvivex.Creator.CustomControlPanels
 				return;
 			}
 
-			AbstractNode node = args.Node as AbstractNode;
+			AbstractNode node = args.Node;
 
 			if (node == null)
 			{

@@ -59,7 +59,7 @@ namespace Norvivex.Creator.Customs
             // holding just an explanatory label.
             if( obj is Gain || obj is Input || obj is Output || obj is SGenerator )
             {
-                _interface = (object)obj;
+                _interface = obj;
                 isChk = 1;
                 ObjectName = _limit;
             }

@@ -621,7 +621,7 @@ namespace Norvivex.Creator.ExpansionCards
                     dialog.Text = channelDialogMessage;
                     dialog.SetLabelLocation(14, 32);
                     dialog.SetSpinnerLocation(135, 28);
-                    dialog.SetSpinnerNumeric((decimal)1, (decimal)range, (decimal)current);
+                    dialog.SetSpinnerNumeric(1, range, current);
                     dialog.SetMessage("Number of channels");
 
                     if (dialog.ShowDialog() != DialogResult.OK)

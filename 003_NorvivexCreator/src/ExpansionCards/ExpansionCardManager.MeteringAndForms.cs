@@ -480,7 +480,7 @@ public partial class ExpansionCardManager
 	/// </summary>
 	public void RegisterCompositeForm(AbstractForm compositeForm)
 	{
-		((Form)compositeForm).Closed += OnCompositeFormClosed;
+		compositeForm.Closed += OnCompositeFormClosed;
 		AnyCompositeFormsOpen = true;
 	}
 

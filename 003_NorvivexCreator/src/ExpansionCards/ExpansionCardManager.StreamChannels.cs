@@ -799,7 +799,7 @@ namespace Norvivex.Creator.ExpansionCards
 
             // Pin indices are computed by PopulatePinIndices first and then pushed to the stream.
             if (containerStream is CompositeAudioStream) {
-                var pushable = (containerStream as CompositeAudioStream).GetPushPinIndices();
+                var pushable = containerStream.GetPushPinIndices();
                 dStream.Push(pushable);
             }
 

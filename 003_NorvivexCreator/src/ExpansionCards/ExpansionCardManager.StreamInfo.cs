@@ -379,7 +379,7 @@ namespace Norvivex.Creator.ExpansionCards
 			NetworkNode.IOCardType blockType = NetworkNode.IOCardType.IN4_STD;
 			int streamCount = ExpansionCardFactory.Instance.GetPinCountPerStream(PortAlign.LEFT, targetType);
 
-			for (int c = 0; c < (rxStream as InputStream).StreamCount; c++) {
+			for (int c = 0; c < rxStream.StreamCount; c++) {
 				IONode stream = ExpansionCardFactory.Instance.CreateNode(PortAlign.LEFT, blockType, ownerDSP);
                 string nodeIDStr = "nodeID" + (c + 1); // +1 b/c property numbering starts w/ 1 index
                 CreatorProperty cpropNodeID = rxStream.GetProperty (nodeIDStr);
@@ -437,7 +437,7 @@ namespace Norvivex.Creator.ExpansionCards
 			NetworkNode.IOCardType blockType = NetworkNode.IOCardType.OUT4;
 			int streamCount = ExpansionCardFactory.Instance.GetPinCountPerStream(PortAlign.RIGHT, targetType);
 
-			for (int c = 0; c < (txStream as OutputStream).StreamCount; c++) {
+			for (int c = 0; c < txStream.StreamCount; c++) {
                 IONode stream = ExpansionCardFactory.Instance.CreateNode(PortAlign.RIGHT, blockType, ownerDSP);
 
                 txStream.GetPropertyNames();
@@ -599,7 +599,7 @@ namespace Norvivex.Creator.ExpansionCards
 			int[] newOrderArray = reorderEditor.ReorderedIndices();
             
 			// get the correct composite audio stream from the card:
-			CompositeAudioCard card = expansionCards[(int)dStream.SlotIndex] as CompositeAudioCard;
+			CompositeAudioCard card = expansionCards[dStream.SlotIndex] as CompositeAudioCard;
 			if (card != null) {
 	            CompositeAudioStream cstream = (CompositeAudioStream)card.GetStreamThatWrapsNode (dStream);
 				cstream.PushReorder(newOrderArray);
@@ -617,7 +617,7 @@ namespace Norvivex.Creator.ExpansionCards
 		/// talker.
 		/// </summary>
 		public CompositeAudioStream GetStreamWrapper(DigitalStream dStream) {
-			CompositeAudioCard card = (expansionCards[(int)dStream.SlotIndex] as CompositeAudioCard);
+			CompositeAudioCard card = (expansionCards[dStream.SlotIndex] as CompositeAudioCard);
 			if (card == null) {
 				return null;
 			}
@@ -636,7 +636,7 @@ namespace Norvivex.Creator.ExpansionCards
 		
 		public void ChangeChannelCountOnCardStream(DigitalStream dStream, int setNewCount, bool askDialog)
 		{
-			CompositeAudioCard card = (expansionCards[(int)dStream.SlotIndex] as CompositeAudioCard);
+			CompositeAudioCard card = (expansionCards[dStream.SlotIndex] as CompositeAudioCard);
 			if (card == null) {
 				return;
 			}
@@ -664,7 +664,7 @@ namespace Norvivex.Creator.ExpansionCards
 
 		public void AddChannelsToCardStream(DigitalStream dStream)
 		{
-			CompositeAudioCard card = (expansionCards[(int)dStream.SlotIndex] as CompositeAudioCard);
+			CompositeAudioCard card = (expansionCards[dStream.SlotIndex] as CompositeAudioCard);
 			if (card == null) {
 				return;
 			}
@@ -686,7 +686,7 @@ namespace Norvivex.Creator.ExpansionCards
 
 		public void ReselectChannels(DigitalStream dStream)
 		{
-			CompositeAudioCard card = (expansionCards[(int)dStream.SlotIndex] as CompositeAudioCard);
+			CompositeAudioCard card = (expansionCards[dStream.SlotIndex] as CompositeAudioCard);
 			if (card == null) {
 				return;
 			}

@@ -128,7 +128,7 @@ namespace Norvivex.Creator.Forms
                 foreach (char key in strKey)
                 {
                     // 指定した仮想キーの状態を調べる
-                    if ((GetAsyncKeyState((int)key) & 32768) != 0)
+                    if ((GetAsyncKeyState(key) & 32768) != 0)
                     {
                         IDE.CommandBars.ToolBarItem tmpItem = null;
                         // Resolves the letter to the main window's toolbar item. A true result
@@ -193,7 +193,7 @@ namespace Norvivex.Creator.Forms
                     foreach (char key in strKey)
                     {
                         // 指定した仮想キーの状態を調べる
-                        if ((GetAsyncKeyState((int)key) & 32768) != 0)
+                        if ((GetAsyncKeyState(key) & 32768) != 0)
                         {
                             IDE.CommandBars.ToolBarItem tmpItem = null;
                             if (Norvivex.Creator.General.AppMain.GetMainForm().GetKeyHandler(ref tmpItem, (System.Windows.Forms.Keys)key))

@@ -61,7 +61,7 @@ namespace Norvivex.Creator.Forms
 						{
 							// The cast throws if the main form is some other type. The fallback
 							// applies only when it returns null.
-							Norvivex.Creator.General.IDEForm MainForm = (Norvivex.Creator.General.IDEForm)Norvivex.Creator.General.AppMain.GetMainForm();
+							Norvivex.Creator.General.IDEForm MainForm = Norvivex.Creator.General.AppMain.GetMainForm();
 
 							//If the main form cannot be found, go to the screen
 							if (MainForm != null)

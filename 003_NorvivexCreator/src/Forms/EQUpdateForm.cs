@@ -247,7 +247,7 @@ namespace Norvivex.Creator.Forms
                         }
                         // Progress counts successes only, so failures never advance the bar. For
                         // example, 2 of 4 selected devices succeeding gives 50.
-                        double ticks = ((double)success / (double)total) * 100.0;
+                        double ticks = (success / (double)total) * 100.0;
                         if (progressBarWindow != null)
                         {
                             progressBarWindow.SetValue((int)ticks);

@@ -198,7 +198,7 @@ namespace Norvivex.Creator.Forms
                 muteButton[i - 1] = (Button)this.Controls.Find(buttonName, true)[0];
 
                 buttonName = "LED_" + i;
-                statusIndicator[i - 1] = (Control)this.Controls.Find(buttonName, true)[0];
+                statusIndicator[i - 1] = this.Controls.Find(buttonName, true)[0];
             }
 
 

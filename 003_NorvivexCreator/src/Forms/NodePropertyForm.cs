@@ -25,7 +25,7 @@ namespace Norvivex.Creator.Forms
 
         protected Control Body
         {
-            get { return panelBody != null ? (Control)panelBody : this; }
+            get { return panelBody != null ? panelBody : this; }
         }
 
         /// <summary>Adds a row for each shown property of the node (or each one that the filter takes) and binds them.</summary>

@@ -29,7 +29,7 @@ namespace Norvivex.Creator.Forms
 		/// reports. The rows must exist before the value refresh below, which walks every control
 		/// number up to DeviceControlCount.
 		/// </summary>
-		public RedlineSerialInForm(Serialin ownerNode) : base((AbstractNode)ownerNode)
+		public RedlineSerialInForm(Serialin ownerNode) : base(ownerNode)
 		{
             InitializeComponent();
 

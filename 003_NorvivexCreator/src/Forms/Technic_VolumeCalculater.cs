@@ -111,7 +111,7 @@ namespace Norvivex.Creator.Forms
         {
             dData *= 2;
             int iTemp = (int)dData;
-            dData = (double)iTemp;
+            dData = iTemp;
             dData /= 2;
 
             return dData;

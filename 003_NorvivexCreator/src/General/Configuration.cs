@@ -201,7 +201,7 @@ namespace Norvivex.Creator.General
 						continue;
 					}
 
-					string patternName = ((XmlNode)patternNode.Attributes["name"]).Value;
+					string patternName = patternNode.Attributes["name"].Value;
 					Hashtable ht3 = new Hashtable();
 
 					foreach (XmlNode paramNode in patternNode)
@@ -211,13 +211,13 @@ namespace Norvivex.Creator.General
 							continue;
 						}
 
-						string		name = ((XmlNode)paramNode.Attributes["name"]).Value;
+						string		name = paramNode.Attributes["name"].Value;
 						string		type = null;
 						XmlAttribute typeAttrib = paramNode.Attributes["type"];
 
 						if (typeAttrib != null)
 						{
-							type = ((XmlNode)typeAttrib).Value;
+							type = typeAttrib.Value;
 						}
 
 						string value = paramNode.InnerText;
@@ -296,8 +296,8 @@ namespace Norvivex.Creator.General
 
 				// "class" and "form" are required; if either is missing, reading them throws and
 				// the rest of the nodes section is not loaded.
-				className = ((XmlNode)abstractNode.Attributes["class"]).Value;
-				form = ((XmlNode)abstractNode.Attributes["form"]).Value;
+				className = abstractNode.Attributes["class"].Value;
+				form = abstractNode.Attributes["form"].Value;
 
 				foreach (XmlNode childNode in abstractNode)
 				{
@@ -312,45 +312,45 @@ namespace Norvivex.Creator.General
 					{
 						if (childNode.Attributes["normal"] != null)
 						{
-							if (((XmlNode)childNode.Attributes["normal"]).Value == "LABEL") {
+							if (childNode.Attributes["normal"].Value == "LABEL") {
 								lcNormal = ParseColor(childNode.InnerText);
 							}
-							if (((XmlNode)childNode.Attributes["normal"]).Value == "TEXT") {
+							if (childNode.Attributes["normal"].Value == "TEXT") {
 								txtrctNormal = ParseColor(childNode.InnerText);
 							}
-							if (((XmlNode)childNode.Attributes["normal"]).Value == "FRAME") {
+							if (childNode.Attributes["normal"].Value == "FRAME") {
 								frmNormal = ParseColor(childNode.InnerText);
 							}
 						}
 						
 						if (childNode.Attributes["highlight"] != null)
 						{
-							if (((XmlNode)childNode.Attributes["highlight"]).Value == "LABEL") {
+							if (childNode.Attributes["highlight"].Value == "LABEL") {
 								lcHighlight = ParseColor(childNode.InnerText);
 							}
-							if (((XmlNode)childNode.Attributes["highlight"]).Value == "TEXT") {
+							if (childNode.Attributes["highlight"].Value == "TEXT") {
 								txtrctHighlight = ParseColor(childNode.InnerText);
 							}
-							if (((XmlNode)childNode.Attributes["highlight"]).Value == "FRAME") {
+							if (childNode.Attributes["highlight"].Value == "FRAME") {
 								frmHighlight = ParseColor(childNode.InnerText);
 							}
 						}
 					} else if (childNode.Name == "Type")
 					{
-						icon = ((XmlNode)childNode.Attributes["icon"]).Value;
-						label = ((XmlNode)childNode.Attributes["label"]).Value;
-						region = ((XmlNode)childNode.Attributes["region"]).Value;
-						netListType = ((XmlNode)childNode.Attributes["netlisttype"]).Value;
+						icon = childNode.Attributes["icon"].Value;
+						label = childNode.Attributes["label"].Value;
+						region = childNode.Attributes["region"].Value;
+						netListType = childNode.Attributes["netlisttype"].Value;
 
-						index = XmlConvert.ToInt32(((XmlNode)childNode.Attributes["index"]).Value);
-						inports = XmlConvert.ToInt32(((XmlNode)childNode.Attributes["inports"]).Value);
-						outports = XmlConvert.ToInt32(((XmlNode)childNode.Attributes["outports"]).Value);
-						cpupower = XmlConvert.ToDouble(((XmlNode)childNode.Attributes["cpupower"]).Value);
+						index = XmlConvert.ToInt32(childNode.Attributes["index"].Value);
+						inports = XmlConvert.ToInt32(childNode.Attributes["inports"].Value);
+						outports = XmlConvert.ToInt32(childNode.Attributes["outports"].Value);
+						cpupower = XmlConvert.ToDouble(childNode.Attributes["cpupower"].Value);
 
 						string netList = null;
 						// NetList is optional, so netList stays null when it is absent.
 						if (childNode["NetList"] != null) {
-							netList = ((XmlNode)childNode["NetList"]).InnerText;
+							netList = childNode["NetList"].InnerText;
 						}
 						
 						// The colours are captured when Type is reached, so Color elements placed
@@ -416,13 +416,13 @@ namespace Norvivex.Creator.General
 							bool bTreeBrowsable = true;
                             
 
-							pIndex = XmlConvert.ToInt32(((XmlNode)propertyNode.Attributes["index"]).Value);
-							pName = ((XmlNode)propertyNode.Attributes["name"]).Value;
+							pIndex = XmlConvert.ToInt32(propertyNode.Attributes["index"].Value);
+							pName = propertyNode.Attributes["name"].Value;
 
 							//custom page
 							if (propertyNode.Attributes["customPage"] != null && propertyNode.Attributes["customTarget"] != null) {
-								XmlConvert.ToInt32(((XmlNode)propertyNode.Attributes["customPage"]).Value);
-								string targetStr = ((XmlNode)propertyNode.Attributes["customTarget"]).Value;
+								XmlConvert.ToInt32(propertyNode.Attributes["customPage"].Value);
+								string targetStr = propertyNode.Attributes["customTarget"].Value;
 								string[] ts = targetStr.Split("-".ToCharArray());
 								if (ts != null && ts.Length > 0) {
 									string srcControl = ts[0];
@@ -433,7 +433,7 @@ namespace Norvivex.Creator.General
 							string pTypes = null;
 							if (propertyNode.Attributes["types"] != null)
 							{
-								pTypes = ((XmlNode)propertyNode.Attributes["types"]).Value;
+								pTypes = propertyNode.Attributes["types"].Value;
 								string[] ss = pTypes.Split(",".ToCharArray());
 								if (ss != null && ss.Length > 0)
 								{
@@ -453,7 +453,7 @@ namespace Norvivex.Creator.General
 
 							bTreeBrowsable = true;
 							if (propertyNode.Attributes["treeBrowsable"] != null) {
-								bTreeBrowsable = XmlConvert.ToBoolean(((XmlNode)propertyNode.Attributes["treeBrowsable"]).Value);
+								bTreeBrowsable = XmlConvert.ToBoolean(propertyNode.Attributes["treeBrowsable"].Value);
 							}
 
 
@@ -468,76 +468,76 @@ namespace Norvivex.Creator.General
 								{
 									if (property_child_node.Attributes["category"] != null)
 									{
-										pCategory = ((XmlNode)property_child_node.Attributes["category"]).Value;
+										pCategory = property_child_node.Attributes["category"].Value;
 									}
 
 									if (property_child_node.Attributes["comment"] != null)
 									{
-										pDesc = ((XmlNode)property_child_node.Attributes["comment"]).Value;
+										pDesc = property_child_node.Attributes["comment"].Value;
 									}
 
 									if (property_child_node.Attributes["readonly"] != null)
 									{
 										// Only the exact lowercase "true" counts here, unlike
 										// isLinkable, which is compared case-insensitively.
-										readOnly = ((XmlNode)property_child_node.Attributes["readonly"]).Value == "true";
+										readOnly = property_child_node.Attributes["readonly"].Value == "true";
 									}
 
 									if (property_child_node.Attributes["browsable"] != null)
 									{
-										browsable = ((XmlNode)property_child_node.Attributes["browsable"]).Value == "true";
+										browsable = property_child_node.Attributes["browsable"].Value == "true";
 									}
 								}
 								else if (property_child_node.Name == "Value")
 								{
 									// "classtype" is required on every Value element.
-									pPropertyClassType = ((XmlNode)property_child_node.Attributes["classtype"]).Value;
+									pPropertyClassType = property_child_node.Attributes["classtype"].Value;
 									
 									if (property_child_node.Attributes["default"] != null)
 									{										
-										pDefault = ((XmlNode)property_child_node.Attributes["default"]).Value;
+										pDefault = property_child_node.Attributes["default"].Value;
 									}
 									if (property_child_node.Attributes["min"] != null)
 									{
-										pMin = ((XmlNode)property_child_node.Attributes["min"]).Value;
+										pMin = property_child_node.Attributes["min"].Value;
 									}
 									if (property_child_node.Attributes["max"] != null)
 									{
-										pMax = ((XmlNode)property_child_node.Attributes["max"]).Value;
+										pMax = property_child_node.Attributes["max"].Value;
 									}
 									if (property_child_node.Attributes["step"] != null)
 									{
-										pStep = ((XmlNode)property_child_node.Attributes["step"]).Value;
+										pStep = property_child_node.Attributes["step"].Value;
 									}
 									if (property_child_node.Attributes["viewMin"] != null)
 									{
-										pViewMin = ((XmlNode)property_child_node.Attributes["viewMin"]).Value;
+										pViewMin = property_child_node.Attributes["viewMin"].Value;
 									}
 									if (property_child_node.Attributes["viewMax"] != null)
 									{
-										pViewMax = ((XmlNode)property_child_node.Attributes["viewMax"]).Value;
+										pViewMax = property_child_node.Attributes["viewMax"].Value;
 									}
 									if (property_child_node.Attributes["kind"] != null)
 									{
-										pKind = ((XmlNode)property_child_node.Attributes["kind"]).Value;
+										pKind = property_child_node.Attributes["kind"].Value;
 									}
 									if (property_child_node.Attributes["format"] != null)
 									{
-										pFormat = ((XmlNode)property_child_node.Attributes["format"]).Value;
+										pFormat = property_child_node.Attributes["format"].Value;
 									}
 									if (property_child_node.Attributes["curve"] != null)
 									{
-										pCurve = ((XmlNode)property_child_node.Attributes["curve"]).Value;
+										pCurve = property_child_node.Attributes["curve"].Value;
 									}
 
 									if (property_child_node.Attributes["inportlink"] != null) { 
-										inLink = int.Parse(((XmlNode)property_child_node.Attributes["inportlink"]).Value);
+										inLink = int.Parse(property_child_node.Attributes["inportlink"].Value);
 									}
 									
 									if ( property_child_node.Attributes["outportlink"] != null){
 										string linkStr = "";
 										if ( property_child_node.Attributes["outportlink"] != null ) {
-											linkStr = ((XmlNode)property_child_node.Attributes["outportlink"]).Value;
+											linkStr = property_child_node.Attributes["outportlink"].Value;
 											string[] strs = linkStr.Split(",".ToCharArray());
 											if (strs != null && strs.Length > 0)
 											{
@@ -559,7 +559,7 @@ namespace Norvivex.Creator.General
 								{
 									string indexStr = "", subIndexStr = "";
 									if ( property_child_node.Attributes["indexes"] != null ) {
-										indexStr = ((XmlNode)property_child_node.Attributes["indexes"]).Value;
+										indexStr = property_child_node.Attributes["indexes"].Value;
 										string[] strs = indexStr.Split(",".ToCharArray());
 										if (strs != null && strs.Length > 0)
 										{
@@ -576,7 +576,7 @@ namespace Norvivex.Creator.General
 									}
 
 									if ( property_child_node.Attributes["subindexes"] != null ) {
-										subIndexStr = ((XmlNode)property_child_node.Attributes["subindexes"]).Value;
+										subIndexStr = property_child_node.Attributes["subindexes"].Value;
 										string[] strs = subIndexStr.Split(",".ToCharArray());
 										if (strs != null && strs.Length > 0)
 										{
@@ -593,32 +593,32 @@ namespace Norvivex.Creator.General
 									}
 
 									if ( property_child_node.Attributes["inportindexincrease"] != null ) {
-										nlInportIndexIncrease = int.Parse(((XmlNode)property_child_node.Attributes["inportindexincrease"]).Value);
+										nlInportIndexIncrease = int.Parse(property_child_node.Attributes["inportindexincrease"].Value);
 									}
 									if ( property_child_node.Attributes["inportsubindexincrease"] != null ) {
-										nlInportSubIndexIncrease = int.Parse(((XmlNode)property_child_node.Attributes["inportsubindexincrease"]).Value);
+										nlInportSubIndexIncrease = int.Parse(property_child_node.Attributes["inportsubindexincrease"].Value);
 									}
 									if ( property_child_node.Attributes["outportindexincrease"] != null ) {
-										nlOutportIndexIncrease = int.Parse(((XmlNode)property_child_node.Attributes["outportindexincrease"]).Value);
+										nlOutportIndexIncrease = int.Parse(property_child_node.Attributes["outportindexincrease"].Value);
 									}
 									if ( property_child_node.Attributes["outportsubindexincrease"] != null ) {
-										nlOutportSubIndexIncrease = int.Parse(((XmlNode)property_child_node.Attributes["outportsubindexincrease"]).Value);
+										nlOutportSubIndexIncrease = int.Parse(property_child_node.Attributes["outportsubindexincrease"].Value);
 									}
 
 								}
 								else if ( property_child_node.Name == "Bank")
 								{
 									if ( property_child_node.Attributes["name"] != null) { 
-										bankName = ((XmlNode)property_child_node.Attributes["name"]).Value;
+										bankName = property_child_node.Attributes["name"].Value;
 									}
 								}
 								else if ( property_child_node.Name == "Link") {
 									if ( property_child_node.Attributes["isLinkable"] != null ) { 
-										isLinkable = ((XmlNode)property_child_node.Attributes["isLinkable"]).Value.ToLower() == "true";
+										isLinkable = property_child_node.Attributes["isLinkable"].Value.ToLower() == "true";
 									}
 
 									if ( property_child_node.Attributes["targets"] != null ) {
-										string targetStr = ((XmlNode)property_child_node.Attributes["targets"]).Value;
+										string targetStr = property_child_node.Attributes["targets"].Value;
 										string[] tStrs = targetStr.Split(";".ToCharArray());
 										foreach ( string tStr in tStrs) {
 											if (tStr == null || tStr.Trim().Length == 0) continue;
@@ -652,14 +652,14 @@ namespace Norvivex.Creator.General
 									// with no attributes.
 									string pname = null; isLinkable = true;
 									if ( property_child_node.Attributes["target"] != null ) {
-										pname = ((XmlNode)property_child_node.Attributes["target"]).Value;
+										pname = property_child_node.Attributes["target"].Value;
 										if ( pname.Trim().Length <= 0) { 
 											pname = null;
 										}
 									}
 
 									if ( property_child_node.Attributes["prop"] != null ) {
-										string pt = ((XmlNode)property_child_node.Attributes["prop"]).Value;
+										string pt = property_child_node.Attributes["prop"].Value;
 										if ( pt.Length > 0) {
 											ArrayList alTarget = new ArrayList();
 											string[] strs =pt.Split("$".ToCharArray());
@@ -678,7 +678,7 @@ namespace Norvivex.Creator.General
 										}
 									}
 									if ( property_child_node.Attributes["label"] != null ) {
-										string pl = ((XmlNode)property_child_node.Attributes["label"]).Value;
+										string pl = property_child_node.Attributes["label"].Value;
 										if ( pl.Length > 0 ) {
 											ArrayList alLabel = new ArrayList();
 											string[] strs = pl.Split("$".ToCharArray());

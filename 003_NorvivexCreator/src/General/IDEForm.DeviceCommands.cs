@@ -222,7 +222,7 @@ namespace Norvivex.Creator.General
                 smartNode.SendPropertyParameterToDevice(property);
                 return;
             }
-            NetworkNode dsp = node as NetworkNode ?? node?.OwnerDSP as NetworkNode;
+            NetworkNode dsp = node as NetworkNode ?? node?.OwnerDSP;
             if (dsp != null)
             {
                 SendModuleParameterReq(dsp, property);

@@ -325,7 +325,7 @@ namespace Norvivex.Creator.General
             foreach (var tabPage in tabControlMain.TabPages)
             {
                 // Tab pages whose Tag is not a GraphView are left as they are.
-                if ((tabPage as TabPage).Tag is Views.GraphView view)
+                if (tabPage.Tag is Views.GraphView view)
                 {
                     view.SetFixView(isOnline);
                 }

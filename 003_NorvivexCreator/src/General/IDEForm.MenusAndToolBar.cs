@@ -180,7 +180,7 @@ namespace Norvivex.Creator.General
                         // Tags are either domain UUIDs or the fixed Ad-hoc and Non-Dante texts, so
                         // an old entry and a new entry match exactly when they stand for the same
                         // filter.
-                        newMenu.Checked = oldCheckedDomainList.Any(list => ((MenuItemEx)list).Tag.Equals(((MenuItemEx)newMenu).Tag));
+                        newMenu.Checked = oldCheckedDomainList.Any(list => list.Tag.Equals(newMenu.Tag));
                     }
                 }
 
@@ -208,7 +208,7 @@ namespace Norvivex.Creator.General
                 return;
             }
 
-            var oldselectedDomain = OldDanteDomainsList.FirstOrDefault(menu => ((MenuItemEx)menu).Tag.Equals(selecctedItem));
+            var oldselectedDomain = OldDanteDomainsList.FirstOrDefault(menu => menu.Tag.Equals(selecctedItem));
             if(oldselectedDomain != null)
             {
                 oldselectedDomain.Checked = ! oldselectedDomain.Checked;
@@ -247,28 +247,28 @@ namespace Norvivex.Creator.General
                 // Ad-hoc means a device whose current domain UUID is unmanaged. For a NetworkNode
                 // this also requires a Dante card, so a card-less node is only shown through "Show
                 // Non-Dante".
-                if (((MenuItemEx)checkedInfo).Tag.Equals(ShowAdhocText))
+                if (checkedInfo.Tag.Equals(ShowAdhocText))
                 {
                     GetAbstractNodes<NetworkDevice>().Where(nd => nd is NetworkNode || nd is SmartNode).ToList().ForEach(targetNode => {
                         var netNode = targetNode as NetworkNode;
                         if (netNode != null && (netNode.HasDanteDigitalCard() &&
                                 Global.UnmanagedUuids.Contains(netNode.CurrentDanteDomainUuid)))
                         {
-                            SetVisible(targetNode, ((MenuItemEx)checkedInfo).Checked);
+                            SetVisible(targetNode, checkedInfo.Checked);
                         }
 
                         var smartNode = targetNode as SmartNode;
                         if (smartNode != null && Global.UnmanagedUuids.Contains(smartNode.CurrentDanteDomainUuid))
                         {
-                            SetVisible(targetNode, ((MenuItemEx)checkedInfo).Checked);
+                            SetVisible(targetNode, checkedInfo.Checked);
                         }
                     });
                 }
-                else if (((MenuItemEx)checkedInfo).Tag.Equals(ShowNonDanteText))
+                else if (checkedInfo.Tag.Equals(ShowNonDanteText))
                 {
                     GetAbstractNodes<NetworkNode>().Where(node => !node.HasDanteDigitalCard()).ToList().ForEach(nwNode =>
                     {
-                        SetVisible(nwNode, ((MenuItemEx)checkedInfo).Checked);
+                        SetVisible(nwNode, checkedInfo.Checked);
                     });
                 }
                 else
@@ -279,10 +279,10 @@ namespace Norvivex.Creator.General
                     GetAbstractNodes<NetworkDevice>().Where(nd => nd is NetworkNode || nd is SmartNode).ToList().ForEach(targetNode => {
                         var netNode = targetNode as NetworkNode;
                         var smartNode = targetNode as SmartNode;
-                        if ((netNode != null && netNode.CurrentDanteDomainUuid != null && netNode.CurrentDanteDomainUuid.Equals(((MenuItemEx)checkedInfo).Tag))
-                            || (smartNode != null && smartNode.CurrentDanteDomainUuid != null && smartNode.CurrentDanteDomainUuid.Equals(((MenuItemEx)checkedInfo).Tag)))
+                        if ((netNode != null && netNode.CurrentDanteDomainUuid != null && netNode.CurrentDanteDomainUuid.Equals(checkedInfo.Tag))
+                            || (smartNode != null && smartNode.CurrentDanteDomainUuid != null && smartNode.CurrentDanteDomainUuid.Equals(checkedInfo.Tag)))
                         {
-                            SetVisible(targetNode, ((MenuItemEx)checkedInfo).Checked);
+                            SetVisible(targetNode, checkedInfo.Checked);
                         }
                     });
                 }
@@ -341,18 +341,18 @@ namespace Norvivex.Creator.General
             {
                 if (Global.UnmanagedUuids.Contains(node.CurrentDanteDomainUuid))
                 {
-                    var adhoc = OldDanteDomainsList.FirstOrDefault(menu => ((MenuItemEx)menu).Tag.Equals(ShowAdhocText));
+                    var adhoc = OldDanteDomainsList.FirstOrDefault(menu => menu.Tag.Equals(ShowAdhocText));
                     if (adhoc != null)
                     {
-                        node.Visible = ((MenuItemEx)adhoc).Checked;
+                        node.Visible = adhoc.Checked;
                     }
                 }
                 else
                 {
-                    var targetDomain = OldDanteDomainsList.FirstOrDefault(menu => ((MenuItemEx)menu).Tag.Equals(node.CurrentDanteDomainUuid));
+                    var targetDomain = OldDanteDomainsList.FirstOrDefault(menu => menu.Tag.Equals(node.CurrentDanteDomainUuid));
                     if (targetDomain != null)
                     {
-                        node.Visible = ((MenuItemEx)targetDomain).Checked;
+                        node.Visible = targetDomain.Checked;
                     }
                 }
             }
@@ -367,10 +367,10 @@ namespace Norvivex.Creator.General
         {
             if (!IsCheckedShowAll && OldDanteDomainsList.Count() != 0)
             {
-                var nonDante = OldDanteDomainsList.FirstOrDefault(menu => ((MenuItemEx)menu).Tag.Equals(ShowNonDanteText));
-                var adhoc = OldDanteDomainsList.FirstOrDefault(menu => ((MenuItemEx)menu).Tag.Equals(ShowAdhocText));
+                var nonDante = OldDanteDomainsList.FirstOrDefault(menu => menu.Tag.Equals(ShowNonDanteText));
+                var adhoc = OldDanteDomainsList.FirstOrDefault(menu => menu.Tag.Equals(ShowAdhocText));
                 var nwNode = node as NetworkNode;
-                if (nwNode != null && !nwNode.HasDanteDigitalCard() && nonDante != null && !((MenuItemEx)nonDante).Checked)
+                if (nwNode != null && !nwNode.HasDanteDigitalCard() && nonDante != null && !nonDante.Checked)
                 {
                     node.Visible = false;
                     System.Windows.Forms.MessageBox.Show("The filter will hide this device on the Project View. In order to show this device, select \"Show Non-Dante\" or \"Show All\" of \"Dante Domains\" of the View menu.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -378,7 +378,7 @@ namespace Norvivex.Creator.General
                 }
                 else if (node is SmartNode || (nwNode != null && nwNode.HasDanteDigitalCard()))
                 {
-                    if (adhoc != null && !((MenuItemEx)adhoc).Checked)
+                    if (adhoc != null && !adhoc.Checked)
                     {
                         node.Visible = false;
                         System.Windows.Forms.MessageBox.Show("The filter will hide this device on the Project View. In order to show this device, select \"Show Ad-hoc\" or \"Show All\" of \"Dante Domains\" of the View menu.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -146,7 +146,7 @@ namespace Norvivex.Creator.General
                 // Cuts the route down to its four end and anchor points, so old orthogonal corners
                 // do not survive into the free shape. If this fails, the link keeps its new style
                 // and its old points.
-                GoStroke stroke = (GoStroke)link.RealLink;
+                GoStroke stroke = link.RealLink;
                 PointF[] points = new PointF[] { stroke.FromArrowEndPoint, stroke.FromArrowAnchorPoint, stroke.ToArrowAnchorPoint, stroke.ToArrowEndPoint };
                 stroke.ClearPoints();
                 stroke.SetPoints(points);

@@ -132,7 +132,7 @@ namespace Norvivex.Creator.General
                         unlinkedOutputs.Add(node);
 
                         string _oldNodeId = node.NodeID;
-                        int ioColumn = (int)gonzoNode.DeviceIndex;
+                        int ioColumn = gonzoNode.DeviceIndex;
                         // Row from the saved Y after removing a 70-unit top margin, 60 units per
                         // row, counted from 1. A node at Y 190 with no offset gives (190 - 70) /
                         // 60 + 1 = 3.
@@ -263,7 +263,7 @@ namespace Norvivex.Creator.General
                                     linkToNode = fromTemplateNode.UnlinkedInputs[fromPortIndex];
                                     fromTemplateNode.InputBindings.SetValue(true, fromPortIndex);
 
-                                    _link.FromPort = linkToNode.GetLeftPorts()[0] as GoPort;
+                                    _link.FromPort = linkToNode.GetLeftPorts()[0];
 
                                     linkToNode.GetLeftPorts()[0].IsValidSingleLink = true;
                                 }
@@ -276,7 +276,7 @@ namespace Norvivex.Creator.General
                                         linkToNode = fromTemplateNode.UnlinkedOutputs[fromPortIndex];
                                         fromTemplateNode.OutputBindings.SetValue(true, fromPortIndex);
 
-                                        _link.FromPort = linkToNode.GetRightPorts()[0] as GoPort;
+                                        _link.FromPort = linkToNode.GetRightPorts()[0];
 
                                         linkToNode.GetRightPorts()[0].IsValidSingleLink = true;
                                     }
@@ -287,19 +287,19 @@ namespace Norvivex.Creator.General
                                 // generic connection
                                 if (fromPortAlign == PortAlign.LEFT)
                                 {
-                                    _link.FromPort = realFromNode.GetLeftPorts()[fromPortIndex] as GoPort;
+                                    _link.FromPort = realFromNode.GetLeftPorts()[fromPortIndex];
                                 }
                                 else if (fromPortAlign == PortAlign.RIGHT)
                                 {
-                                    _link.FromPort = realFromNode.GetRightPorts()[fromPortIndex] as GoPort;
+                                    _link.FromPort = realFromNode.GetRightPorts()[fromPortIndex];
                                 }
                                 else if (fromPortAlign == PortAlign.TOP)
                                 {
-                                    _link.FromPort = realFromNode.GetTopPorts()[fromPortIndex] as GoPort;
+                                    _link.FromPort = realFromNode.GetTopPorts()[fromPortIndex];
                                 }
                                 else
                                 {
-                                    _link.FromPort = realFromNode.GetBottomPorts()[fromPortIndex] as GoPort;
+                                    _link.FromPort = realFromNode.GetBottomPorts()[fromPortIndex];
                                 }
 
                                 // This always marks a right port, whatever side the link starts
@@ -327,14 +327,14 @@ namespace Norvivex.Creator.General
                                     linkToNode = toTemplateNode.UnlinkedInputs[toPortIndex];
                                     toTemplateNode.InputBindings.SetValue(true, toPortIndex);
 
-                                    _link.ToPort = linkToNode.GetLeftPorts()[0] as GoPort;
+                                    _link.ToPort = linkToNode.GetLeftPorts()[0];
                                 }
                                 else if (toPortAlign == PortAlign.RIGHT)
                                 {
                                     linkToNode = toTemplateNode.UnlinkedOutputs[toPortIndex];
                                     toTemplateNode.OutputBindings.SetValue(true, toPortIndex);
 
-                                    _link.ToPort = linkToNode.GetRightPorts()[0] as GoPort;
+                                    _link.ToPort = linkToNode.GetRightPorts()[0];
                                 }
                             }
                             else
@@ -342,19 +342,19 @@ namespace Norvivex.Creator.General
                                 // generic connection
                                 if (toPortAlign == PortAlign.LEFT)
                                 {
-                                    _link.ToPort = realToNode.GetLeftPorts()[toPortIndex] as GoPort;
+                                    _link.ToPort = realToNode.GetLeftPorts()[toPortIndex];
                                 }
                                 else if (toPortAlign == PortAlign.RIGHT)
                                 {
-                                    _link.ToPort = realToNode.GetRightPorts()[toPortIndex] as GoPort;
+                                    _link.ToPort = realToNode.GetRightPorts()[toPortIndex];
                                 }
                                 else if (toPortAlign == PortAlign.TOP)
                                 {
-                                    _link.ToPort = realToNode.GetTopPorts()[toPortIndex] as GoPort;
+                                    _link.ToPort = realToNode.GetTopPorts()[toPortIndex];
                                 }
                                 else
                                 {
-                                    _link.ToPort = realToNode.GetBottomPorts()[toPortIndex] as GoPort;
+                                    _link.ToPort = realToNode.GetBottomPorts()[toPortIndex];
                                 }
                             }
                         }

@@ -1404,7 +1404,7 @@ namespace Norvivex.Creator.General
             if (srcNode == null || srcBankName == null || srcPropName == null)
                 return;
 
-            Bank srcBank = (Bank)srcNode.GetBank(srcBankName);
+            Bank srcBank = srcNode.GetBank(srcBankName);
 
             if (srcBank == null)
                 return;

@@ -761,7 +761,7 @@ namespace Norvivex.Creator.Groups
 					{
 						Double dLevel = (double)Double.Parse(anode["Level"].ToString());
 						dLevel -= this.Level;
-						this.m_TableDifference[anode] = (double)dLevel;
+						this.m_TableDifference[anode] = dLevel;
 					}
 				}
 			}

@@ -187,7 +187,7 @@ namespace Norvivex.Creator.Groups
 			// The label is "device label.module label", for example "ESP1.Gain" for module Gain on
 			// device ESP1.
 			string strLabel = anode.ParentESP.Label.Text + "." + anode.Label.Text;
-			ManagedTreeNode node = new ManagedTreeNode(strLabel, null, (ManagedObject)anode);
+			ManagedTreeNode node = new ManagedTreeNode(strLabel, null, anode);
 			if (group.ContainsNode(anode))
 				node.Checked = true;
 			else
@@ -210,7 +210,7 @@ namespace Norvivex.Creator.Groups
 					ArrayList entries = new ArrayList();
 					foreach (ManagedTreeNode entry in TreeView.Nodes)
 					{
-						if (entry.OwnerObject is AbstractNode && (object)((AbstractNode)entry.OwnerObject).ParentESP == (object)anode)
+						if (entry.OwnerObject is AbstractNode && ((AbstractNode)entry.OwnerObject).ParentESP == anode)
 							entries.Add(entry);
 					}
 					foreach (ManagedTreeNode entry in entries)

@@ -47,7 +47,7 @@ namespace Norvivex.Creator.Groups
 			TopMost = false;
 
 			//常に親ウィンドウの側にしたい。
-			Owner = AppMain.GetMainForm() as Form;
+			Owner = AppMain.GetMainForm();
 
 			textBoxLevel.LostFocus += new System.EventHandler(this.OnLevelLostFocus);
 			textBoxLevel.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnLevelKeyUp);
@@ -155,7 +155,7 @@ namespace Norvivex.Creator.Groups
 				ImageList images = new ImageList();
 				images.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
 				images.ImageSize = new Size( imgSave.Size.Width/4, imgSave.Size.Height );
-				images.Images.AddStrip( (Image)( imgSave ) );
+				images.Images.AddStrip(imgSave );
 				this.buttonMute.ImageList = images;
 			}
 			this.buttonMute.Text = "";

@@ -504,7 +504,7 @@ namespace Norvivex.Creator.Nodes
                         if (newProperty != null)
                         {
                             this.AddClonedProperty(newProperty);
-                            this.RebindPropertyEvents(newProperty as NodeProperty);
+                            this.RebindPropertyEvents(newProperty);
                         }
                     }
                 }
@@ -523,7 +523,7 @@ namespace Norvivex.Creator.Nodes
                         if (newActionStateX != null)
                         {
                             this.AddClonedProperty(newActionStateX);
-                            this.RebindPropertyEvents(newActionStateX as NodeProperty);
+                            this.RebindPropertyEvents(newActionStateX);
                         }
                     }
                 }
@@ -541,7 +541,7 @@ namespace Norvivex.Creator.Nodes
                         if (actionLabelX != null)
                         {
                             this.AddClonedProperty(actionLabelX);
-                            this.RebindPropertyEvents(actionLabelX as NodeProperty);
+                            this.RebindPropertyEvents(actionLabelX);
                         }
                     }
                 }
@@ -564,7 +564,7 @@ namespace Norvivex.Creator.Nodes
                             }
 
                             this.AddClonedProperty(actionPortLabelX);
-                            this.RebindPropertyEvents(actionPortLabelX as NodeProperty);
+                            this.RebindPropertyEvents(actionPortLabelX);
                         }
                     }
                 }
@@ -723,7 +723,7 @@ namespace Norvivex.Creator.Nodes
                             this.RebindPropertyEvents(newDigitalOn);
                             // Only the On and Off clones are subscribed, matching the unsubscribe
                             // done on removal.
-                            this.SubscribeProperty(newDigitalOn as NodeProperty);
+                            this.SubscribeProperty(newDigitalOn);
                         }
                     }
                 }
@@ -742,7 +742,7 @@ namespace Norvivex.Creator.Nodes
                         {
                             this.AddClonedProperty(newDigitalOff);
                             this.RebindPropertyEvents(newDigitalOff);
-                            this.SubscribeProperty(newDigitalOff as NodeProperty);
+                            this.SubscribeProperty(newDigitalOff);
                         }
                     }
                 }
@@ -760,7 +760,7 @@ namespace Norvivex.Creator.Nodes
                         if (newLabel != null)
                         {
                             this.AddClonedProperty(newLabel);
-                            this.RebindPropertyEvents(newLabel as NodeProperty);
+                            this.RebindPropertyEvents(newLabel);
                         }
                     }
                 }
@@ -781,7 +781,7 @@ namespace Norvivex.Creator.Nodes
                             }
 
                             AddClonedProperty(newTriggerPropery2);
-                            RebindPropertyEvents(newTriggerPropery2 as NodeProperty);
+                            RebindPropertyEvents(newTriggerPropery2);
                         }
                     }
                 }
@@ -800,7 +800,7 @@ namespace Norvivex.Creator.Nodes
                         if (newTriggerPropery != null)
                         {
                             this.AddClonedProperty(newTriggerPropery);
-                            this.RebindPropertyEvents(newTriggerPropery as NodeProperty);
+                            this.RebindPropertyEvents(newTriggerPropery);
                         }
                     }
                 }
@@ -815,7 +815,7 @@ namespace Norvivex.Creator.Nodes
                         if (newTriggerConditon != null)
                         {
                             this.AddClonedProperty(newTriggerConditon);
-                            this.RebindPropertyEvents(newTriggerConditon as NodeProperty);
+                            this.RebindPropertyEvents(newTriggerConditon);
                         }
                     }
                 }
@@ -830,7 +830,7 @@ namespace Norvivex.Creator.Nodes
                         if (triggerThresholdBoolQ != null)
                         {
                             AddClonedProperty(triggerThresholdBoolQ);
-                            RebindPropertyEvents(triggerThresholdBoolQ as NodeProperty);
+                            RebindPropertyEvents(triggerThresholdBoolQ);
                         }
                     }
                 }
@@ -845,7 +845,7 @@ namespace Norvivex.Creator.Nodes
                         if (triggerThresholdDoubleX != null)
                         {
                             AddClonedProperty(triggerThresholdDoubleX);
-                            RebindPropertyEvents(triggerThresholdDoubleX as NodeProperty);
+                            RebindPropertyEvents(triggerThresholdDoubleX);
                         }
                     }
                 }
@@ -860,7 +860,7 @@ namespace Norvivex.Creator.Nodes
                         if (triggerThresholdIntX != null)
                         {
                             AddClonedProperty(triggerThresholdIntX);
-                            RebindPropertyEvents(triggerThresholdIntX as NodeProperty);
+                            RebindPropertyEvents(triggerThresholdIntX);
                         }
                     }
                 }
@@ -875,7 +875,7 @@ namespace Norvivex.Creator.Nodes
                         if (newTrggerIncrement != null)
                         {
                             AddClonedProperty(newTrggerIncrement);
-                            RebindPropertyEvents(newTrggerIncrement as NodeProperty);
+                            RebindPropertyEvents(newTrggerIncrement);
                         }
                     }
                 }
@@ -890,7 +890,7 @@ namespace Norvivex.Creator.Nodes
                         if (newTriggerOverride != null)
                         {
                             AddClonedProperty(newTriggerOverride);
-                            RebindPropertyEvents(newTriggerOverride as NodeProperty);
+                            RebindPropertyEvents(newTriggerOverride);
                         }
                     }
                 }
@@ -910,7 +910,7 @@ namespace Norvivex.Creator.Nodes
                         if (newTriggerState != null)
                         {
                             this.AddClonedProperty(newTriggerState);
-                            this.RebindPropertyEvents(newTriggerState as NodeProperty);
+                            this.RebindPropertyEvents(newTriggerState);
                         }
                     }
                 }
@@ -1172,7 +1172,7 @@ namespace Norvivex.Creator.Nodes
             Tuple<CRR, string> crrLabelTuple = new Tuple<CRR, string>(null, null);
             if (FromAbstractNode is CRR crr)
             {
-                crrLabelTuple = new Tuple<CRR, string>(crr as CRR, fromPort.Label.Text);
+                crrLabelTuple = new Tuple<CRR, string>(crr, fromPort.Label.Text);
             }
             else if(FromAbstractNode is AudioRouteTx txNode)
             {
@@ -1183,7 +1183,7 @@ namespace Norvivex.Creator.Nodes
             // either directly or through an audio route.
             if (LinkType == AmmLinkType.CRR && targetPort.Label.Text.Equals(PORT_SUM) && CRR.PortLabelsOfCrrLinked.Contains(crrLabelTuple.Item2))
             {
-                var crrNode = (CRR)crrLabelTuple.Item1;
+                var crrNode = crrLabelTuple.Item1;
 
                 GetProperty(PROP_CONNECTED_NODE_ID).SetValue(crrNode.NodeID);
 
@@ -2268,9 +2268,9 @@ namespace Norvivex.Creator.Nodes
                         linkInfo.Add(new LogicIOInfo
                         {
                             FromPortLabel = link.FromNodePort.Label != null ? link.FromNodePort.Label.Text : "",
-                            FromParentNode = link.FromNodePort.ParentNode as AbstractNode,
+                            FromParentNode = link.FromNodePort.ParentNode,
                             ToPortLabel = link.ToNodePort.Label != null ? link.ToNodePort.Label.Text : "",
-                            ToParentNode = link.ToNodePort.ParentNode as AbstractNode,
+                            ToParentNode = link.ToNodePort.ParentNode,
                             Link = newLink
                         });
 
@@ -2307,9 +2307,9 @@ namespace Norvivex.Creator.Nodes
                         linkInfo.Add(new LogicIOInfo
                         {
                             FromPortLabel = link.FromNodePort.Label != null ? link.FromNodePort.Label.Text : "",
-                            FromParentNode = link.FromNodePort.ParentNode as AbstractNode,
+                            FromParentNode = link.FromNodePort.ParentNode,
                             ToPortLabel = link.ToNodePort.Label != null ? link.ToNodePort.Label.Text : "",
-                            ToParentNode = link.ToNodePort.ParentNode as AbstractNode,
+                            ToParentNode = link.ToNodePort.ParentNode,
                             Link = newLink
                         });
 
@@ -2632,7 +2632,7 @@ namespace Norvivex.Creator.Nodes
                         if (labelProp != null)
                         {
                             AddClonedProperty(labelProp);
-                            RebindPropertyEvents(labelProp as NodeProperty);
+                            RebindPropertyEvents(labelProp);
                         }
                     }
 
@@ -2648,7 +2648,7 @@ namespace Norvivex.Creator.Nodes
                         if (priorityProp != null)
                         {
                             AddClonedProperty(priorityProp);
-                            RebindPropertyEvents(priorityProp as NodeProperty);
+                            RebindPropertyEvents(priorityProp);
                         }
                     }
 
@@ -2664,7 +2664,7 @@ namespace Norvivex.Creator.Nodes
                         if (levelProp != null)
                         {
                             AddClonedProperty(levelProp);
-                            RebindPropertyEvents(levelProp as NodeProperty);
+                            RebindPropertyEvents(levelProp);
                         }
                     }
 
@@ -2680,7 +2680,7 @@ namespace Norvivex.Creator.Nodes
                         if (inputMuteProp != null)
                         {
                             AddClonedProperty(inputMuteProp);
-                            RebindPropertyEvents(inputMuteProp as NodeProperty);
+                            RebindPropertyEvents(inputMuteProp);
                         }
                     }
 
@@ -2696,7 +2696,7 @@ namespace Norvivex.Creator.Nodes
                         if (muteProp != null)
                         {
                             AddClonedProperty(muteProp);
-                            RebindPropertyEvents(muteProp as NodeProperty);
+                            RebindPropertyEvents(muteProp);
                         }
                     }
 
@@ -2713,7 +2713,7 @@ namespace Norvivex.Creator.Nodes
                         if (thresholdProp != null)
                         {
                             AddClonedProperty(thresholdProp);
-                            RebindPropertyEvents(thresholdProp as NodeProperty);
+                            RebindPropertyEvents(thresholdProp);
                         }
                     }
 
@@ -2729,7 +2729,7 @@ namespace Norvivex.Creator.Nodes
                         if (autoThresholdProp != null)
                         {
                             AddClonedProperty(autoThresholdProp);
-                            RebindPropertyEvents(autoThresholdProp as NodeProperty);
+                            RebindPropertyEvents(autoThresholdProp);
                         }
                     }
 
@@ -2745,7 +2745,7 @@ namespace Norvivex.Creator.Nodes
                         if (bypassProp != null)
                         {
                             AddClonedProperty(bypassProp);
-                            RebindPropertyEvents(bypassProp as NodeProperty);
+                            RebindPropertyEvents(bypassProp);
                         }
                     }
 
@@ -2761,7 +2761,7 @@ namespace Norvivex.Creator.Nodes
                         if (directOutProp != null)
                         {
                             AddClonedProperty(directOutProp);
-                            RebindPropertyEvents(directOutProp as NodeProperty);
+                            RebindPropertyEvents(directOutProp);
                         }
                     }
 
@@ -2777,7 +2777,7 @@ namespace Norvivex.Creator.Nodes
                         if (lowFreqProp != null)
                         {
                             AddClonedProperty(lowFreqProp);
-                            RebindPropertyEvents(lowFreqProp as NodeProperty);
+                            RebindPropertyEvents(lowFreqProp);
                         }
                     }
 
@@ -2793,7 +2793,7 @@ namespace Norvivex.Creator.Nodes
                         if (hiFreqProp != null)
                         {
                             AddClonedProperty(hiFreqProp);
-                            RebindPropertyEvents(hiFreqProp as NodeProperty);
+                            RebindPropertyEvents(hiFreqProp);
                         }
                     }
 
@@ -2809,7 +2809,7 @@ namespace Norvivex.Creator.Nodes
                         if (rmsAvgProp != null)
                         {
                             AddClonedProperty(rmsAvgProp);
-                            RebindPropertyEvents(rmsAvgProp as NodeProperty);
+                            RebindPropertyEvents(rmsAvgProp);
                         }
                     }
 
@@ -2825,7 +2825,7 @@ namespace Norvivex.Creator.Nodes
                         if (duckerProp != null)
                         {
                             AddClonedProperty(duckerProp);
-                            RebindPropertyEvents(duckerProp as NodeProperty);
+                            RebindPropertyEvents(duckerProp);
                         }
                     }
 
@@ -2841,7 +2841,7 @@ namespace Norvivex.Creator.Nodes
                         if (gateProp != null)
                         {
                             AddClonedProperty(gateProp);
-                            RebindPropertyEvents(gateProp as NodeProperty);
+                            RebindPropertyEvents(gateProp);
                         }
                     }
 
@@ -2857,7 +2857,7 @@ namespace Norvivex.Creator.Nodes
                         if (attackProp != null)
                         {
                             AddClonedProperty(attackProp);
-                            RebindPropertyEvents(attackProp as NodeProperty);
+                            RebindPropertyEvents(attackProp);
                         }
                     }
 
@@ -2873,7 +2873,7 @@ namespace Norvivex.Creator.Nodes
                         if (holdProp != null)
                         {
                             AddClonedProperty(holdProp);
-                            RebindPropertyEvents(holdProp as NodeProperty);
+                            RebindPropertyEvents(holdProp);
                         }
                     }
 
@@ -2889,7 +2889,7 @@ namespace Norvivex.Creator.Nodes
                         if (decayProp != null)
                         {
                             AddClonedProperty(decayProp);
-                            RebindPropertyEvents(decayProp as NodeProperty);
+                            RebindPropertyEvents(decayProp);
                         }
                     }
 
@@ -2905,7 +2905,7 @@ namespace Norvivex.Creator.Nodes
                         if (gainProp != null)
                         {
                             AddClonedProperty(gainProp);
-                            RebindPropertyEvents(gainProp as NodeProperty);
+                            RebindPropertyEvents(gainProp);
                         }
                     }
 
@@ -2923,7 +2923,7 @@ namespace Norvivex.Creator.Nodes
                         if (muteStateProp != null)
                         {
                             AddClonedProperty(muteStateProp);
-                            RebindPropertyEvents(muteStateProp as NodeProperty);
+                            RebindPropertyEvents(muteStateProp);
                         }
                     }
                 }

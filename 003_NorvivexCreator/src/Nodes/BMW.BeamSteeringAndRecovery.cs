@@ -168,7 +168,7 @@ namespace Norvivex.Creator.Nodes
             double spreadRounded = (Math.Floor((spread + 2.5) / 5.0)) * 5.0;
             if (ArrayEqMap.ContainsKey((int)(ActiveConfiguration.ModuleCount)))
             {
-                var records = ArrayEqMap[(int)(ActiveConfiguration.ModuleCount)];
+                var records = ArrayEqMap[ActiveConfiguration.ModuleCount];
                 for (int I = 0; I < records.Length; I++)
                 {
                     // The first record whose spread is at least the rounded value wins. This finds

@@ -98,7 +98,7 @@ namespace Norvivex.Creator.Nodes
                         // The level is the 24 bit peak relative to Max24BitInt, so full scale
                         // gives 0 dBFS and half scale about -6.021 dBFS. A level of zero gives
                         // negative infinity from Log10, which is stored as is.
-                        AudioLevel = Math.Round(20 * Math.Log10((double)level / Max24BitInt), 3);
+                        AudioLevel = Math.Round(20 * Math.Log10(level / Max24BitInt), 3);
                         if (vm != null && vm.ShowAudioLevelMessages)
                         {
                             debugWriteLine($"Audio Level = {AudioLevel}", DebugMessageType.Nonmessage);

@@ -206,7 +206,7 @@ namespace Norvivex.Creator.Nodes
 
                 // Reset CRR Properties
                 var originalRCGroup = IDEForm.Instance.RCProjectGroups[backupGroupNumber - 1];
-                ((PanelObject)originalRCGroup).RemoveRemoteObject(this);
+                originalRCGroup.RemoveRemoteObject(this);
             }
         }
         private void RestoreRcGroupProperties(int backupGroupNumber)

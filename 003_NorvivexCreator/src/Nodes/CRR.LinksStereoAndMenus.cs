@@ -83,7 +83,7 @@ namespace Norvivex.Creator.Nodes
                     }
                     else
                     {
-                        AbstractNode ammNode = IDEForm.Instance.FindNodeFromID(idString) as AbstractNode;
+                        AbstractNode ammNode = IDEForm.Instance.FindNodeFromID(idString);
                         if (ammNode != null && !ammNodes.Contains(ammNode))
                         {
                             ammNodes.Add(ammNode);
@@ -672,7 +672,7 @@ namespace Norvivex.Creator.Nodes
 
         public override bool CanPasteParameter()
         {
-            CRR crr = Norvivex.Creator.General.IDEForm.Instance.EditClipboard.GetCopyParameterBase() as AbstractNode as CRR;
+            CRR crr = Norvivex.Creator.General.IDEForm.Instance.EditClipboard.GetCopyParameterBase() as CRR;
 
             if (crr != null)
             {

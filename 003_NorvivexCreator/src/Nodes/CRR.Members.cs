@@ -428,9 +428,9 @@ namespace Norvivex.Creator.Nodes
                     infoList.Add(new LogicIOInfo
                     {
                         FromPortLabel = link.FromNodePort.Label != null ? link.FromNodePort.Label.Text : "",
-                        FromParentNode = link.FromNodePort.ParentNode as AbstractNode,
+                        FromParentNode = link.FromNodePort.ParentNode,
                         ToPortLabel = link.ToNodePort.Label != null ? link.ToNodePort.Label.Text : "",
-                        ToParentNode = link.ToNodePort.ParentNode as AbstractNode,
+                        ToParentNode = link.ToNodePort.ParentNode,
                         Link = link.CreateShallowCopy()
                     });
 

@@ -484,7 +484,7 @@ namespace Norvivex.Creator.Nodes
                     UpdatePortShape();
                 }
 
-                var crrMatrixViewForm = CrrMatrixForm as CrrMatrixViewForm;
+                var crrMatrixViewForm = CrrMatrixForm;
                 if (crrMatrixViewForm != null)
                 {
                     crrMatrixViewForm.UpdateBgColorOfTextBoxes(
@@ -498,7 +498,7 @@ namespace Norvivex.Creator.Nodes
                     UpdatePortShape();
                 }
 
-                var crrMatrixViewForm = CrrMatrixForm as CrrMatrixViewForm;
+                var crrMatrixViewForm = CrrMatrixForm;
                 if (crrMatrixViewForm != null)
                 {
                     crrMatrixViewForm.UpdateBgColorOfTextBoxes(
@@ -512,7 +512,7 @@ namespace Norvivex.Creator.Nodes
                     UpdatePortShape();
                 }
 
-                var crrMatrixViewForm = CrrMatrixForm as CrrMatrixViewForm;
+                var crrMatrixViewForm = CrrMatrixForm;
                 if (crrMatrixViewForm != null)
                 {
                     crrMatrixViewForm.UpdateBgColorOfTextBoxes(
@@ -526,7 +526,7 @@ namespace Norvivex.Creator.Nodes
                     UpdatePortShape();
                 }
 
-                var crrMatrixViewForm = CrrMatrixForm as CrrMatrixViewForm;
+                var crrMatrixViewForm = CrrMatrixForm;
                 if (crrMatrixViewForm != null)
                 {
                     crrMatrixViewForm.UpdateBgColorOfTextBoxes(

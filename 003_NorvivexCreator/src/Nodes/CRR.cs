@@ -124,7 +124,7 @@ namespace Norvivex.Creator.Nodes
 			{
 				int result;
 				if (!int.TryParse(strArray[index], out result))
-					return (int[])null;
+					return null;
 				numArray[index] = result;
 			}
 			return numArray;
@@ -342,7 +342,7 @@ namespace Norvivex.Creator.Nodes
 				nums.Sort();
 
 				String renumberedValue = "[";
-				renumberedValue += string.Join(",", (IEnumerable<int>)nums);
+				renumberedValue += string.Join(",", nums);
 				renumberedValue += "]";
 				renumberedRoomCombineProp += renumberedValue;
 			}
@@ -414,7 +414,7 @@ namespace Norvivex.Creator.Nodes
 				}
 				// end case #1. old number과 new number를 when it try to SAVE and RESTORE RC group
 
-				roomNumberProp.SetValue((object)assignedNum);
+				roomNumberProp.SetValue(assignedNum);
 				availableNumberQueue.Remove(assignedNum);
 			}
 

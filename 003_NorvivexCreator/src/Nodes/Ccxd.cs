@@ -2354,7 +2354,7 @@ namespace Norvivex.Creator.Nodes
             {
                 return null;
             }
-            return ((CreatorProperty)prop).CreateTreeNode((AbstractNode)null);
+            return prop.CreateTreeNode((AbstractNode)null);
         }
 
         public CreatorTreeNode CreateVolumePropTreeNode()
@@ -2364,7 +2364,7 @@ namespace Norvivex.Creator.Nodes
             {
                 return null;
             }
-            return ((CreatorProperty)prop).CreateTreeNode((AbstractNode)null);
+            return prop.CreateTreeNode((AbstractNode)null);
         }
 
         //-------------------------------------------------------------

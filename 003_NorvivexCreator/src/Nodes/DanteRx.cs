@@ -222,7 +222,7 @@ namespace Norvivex.Creator.Nodes
 
             }
 
-            IDEForm.Instance.PropertyPanel.RefreshPropertyGrid((AbstractNode)this);
+            IDEForm.Instance.PropertyPanel.RefreshPropertyGrid(this);
         }
 
         public string DisplayDanteSubscriptions()

@@ -236,7 +236,7 @@ namespace Norvivex.Creator.Nodes
         protected override void Port_OnLinkRemoved(object sender, NodePortEventArgs args)
         {
             base.Port_OnLinkRemoved(sender, args);
-            IGPOWatcher watcher = ParentEndpoint as IGPOWatcher;
+            IGPOWatcher watcher = ParentEndpoint;
             if (watcher != null)
             {
                 watcher.OnPortLinkRemoved(new PortLinkArgs(this, args));

@@ -885,7 +885,7 @@ namespace Norvivex.Creator.Nodes
                         }
 
                         AddClonedProperty(newProp);
-                        RebindPropertyEvents((NodeProperty)newProp);
+                        RebindPropertyEvents(newProp);
                     }
                 }
             }

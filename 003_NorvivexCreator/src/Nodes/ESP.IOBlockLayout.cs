@@ -397,7 +397,7 @@ namespace Norvivex.Creator.Nodes
                 node.Top = expectedTop;
                 FreeFromOverlap(node, allDeviceNodes, gridSize);
                 // The next block starts one grid height below the block just placed.
-                expectedTop = ((GoObject)node).Bottom + gridSize;
+                expectedTop = node.Bottom + gridSize;
             }
         }
 
@@ -410,7 +410,7 @@ namespace Norvivex.Creator.Nodes
             AbstractNode overlap;
             while (GetOverlap(next, allDeviceNodes, out overlap))
             {
-                next.Top = ((GoObject)overlap).Bottom + gridSize;
+                next.Top = overlap.Bottom + gridSize;
             }
         }
 

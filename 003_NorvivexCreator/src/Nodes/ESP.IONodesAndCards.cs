@@ -736,7 +736,7 @@ namespace Norvivex.Creator.Nodes
             {
                 // The new composite node is added to the composite view's document, and the node
                 // size is then re-synced to fit it.
-                CompositeView.Document.Add(compositeCard as GoObject);
+                CompositeView.Document.Add(compositeCard);
                 SyncSizeForcibly();
             }
 
@@ -814,7 +814,7 @@ namespace Norvivex.Creator.Nodes
             {
                 // Hideable nodes can be deleted, unlike the fixed card nodes made in CreateIONode.
                 node.Deletable = true;
-                CompositeView.Document.Add(node as GoObject);
+                CompositeView.Document.Add(node);
             }
 
             return node;
@@ -831,7 +831,7 @@ namespace Norvivex.Creator.Nodes
             if (node != null)
             {
                 node.Deletable = true;
-                CompositeView.Document.Add(node as GoObject);
+                CompositeView.Document.Add(node);
             }
         }
 

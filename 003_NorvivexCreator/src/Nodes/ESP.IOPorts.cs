@@ -26,8 +26,8 @@ namespace Norvivex.Creator.Nodes
         {
             bool isLeft = portInfo.Align == PortAlign.LEFT;
             int ioSlots = IO_SLOT_COUNT;
-            bool isOutput = TypeNumber == (int)Nodes.TypeNumber.OUTPUT;
-            bool isInOutput = TypeNumber == (int)Nodes.TypeNumber.INOUTPUT;
+            bool isOutput = TypeNumber == Nodes.TypeNumber.OUTPUT;
+            bool isInOutput = TypeNumber == Nodes.TypeNumber.INOUTPUT;
             IoSlotsPortInfo info = new IoSlotsPortInfo();
 
             if (CompositeView is not null && CompositeView.GraphDoc is not null && ExpansionCardFactory.Instance.SupportsChannelGroupMove(this))
@@ -337,7 +337,7 @@ namespace Norvivex.Creator.Nodes
             var yPos = 0f;
             if (isLeft)
             {
-                if (TypeNumber == (int)Nodes.TypeNumber.INPUT)
+                if (TypeNumber == Nodes.TypeNumber.INPUT)
                 {
                     xPos = BaseLocationInput.X;
                     yPos = BaseLocationInput.Y;
@@ -412,7 +412,7 @@ namespace Norvivex.Creator.Nodes
                         continue;
                     }
                     if ((port.IONode.IoCardType.ToString().StartsWith("DANTE") && (currentChanCardChannelCount != 1)) ||
-                        (TypeNumber == (int)Nodes.TypeNumber.OUTPUT && port.IONode is DigitalStream && (currentChanCardChannelCount != 1)))
+                        (TypeNumber == Nodes.TypeNumber.OUTPUT && port.IONode is DigitalStream && (currentChanCardChannelCount != 1)))
                     {
                         continue;
                     }

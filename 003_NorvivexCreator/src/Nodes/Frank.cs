@@ -152,7 +152,7 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         public decimal LCDBackLightTODecimal
         {
-            get { return (decimal)LCDBackLightTO; }
+            get { return LCDBackLightTO; }
             set { LCDBackLightTO = (int)value; }
         }
 
@@ -167,7 +167,7 @@ namespace Norvivex.Creator.Nodes
 
         public decimal PanelBrightnessDecimal
         {
-            get { return (decimal)PanelBrightness; }
+            get { return PanelBrightness; }
             set { PanelBrightness = (int)value; }
         }
 

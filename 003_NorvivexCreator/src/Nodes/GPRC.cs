@@ -3310,7 +3310,7 @@ namespace Norvivex.Creator.Nodes
         gprc.NodeViewModel = vm;
       }
 
-      var nodeGui = new GPRCControlPanel(NodeViewModels, this.NodeViewModel as SPModules.ViewModels.GPRC.GprcViewModel);
+      var nodeGui = new GPRCControlPanel(NodeViewModels, this.NodeViewModel);
       nodeGui.Closed += new EventHandler(nodeGui_Closed);
 
       var wind = new WindowInteropHelper(nodeGui);
@@ -4243,8 +4243,8 @@ namespace Norvivex.Creator.Nodes
             var prop = NodeProperty.CreateInstance(this, info);
             if (prop != null)
             {
-              this.AddClonedProperty((CreatorProperty)prop);
-              this.RebindPropertyEvents((NodeProperty)prop);
+              this.AddClonedProperty(prop);
+              this.RebindPropertyEvents(prop);
             }
           }
         }
@@ -4280,8 +4280,8 @@ namespace Norvivex.Creator.Nodes
             var prop = NodeProperty.CreateInstance(this, info);
             if (prop != null)
             {
-              this.AddClonedProperty((CreatorProperty)prop);
-              this.RebindPropertyEvents((NodeProperty)prop);
+              this.AddClonedProperty(prop);
+              this.RebindPropertyEvents(prop);
             }
           }
         }

@@ -968,7 +968,7 @@ namespace Norvivex.Creator.Nodes
                             // 0x3F covers the six channel fault bits that the changed-byte branch
                             // below decodes; bits 6 and 7 are outside the mask.
                             byte oscMaskMixDsp = (byte)bit_chk;
-                            bool chked = ((int)prop_state != 0);
+                            bool chked = (prop_state != 0);
                             // With no channel fault bit set, the channel is muted only when the
                             // DSP error bit for its pair is set in the cached bytes 2 and 3.
                             // Otherwise a state that is not NoAlarm is reset to NoAlarm.
@@ -1178,7 +1178,7 @@ namespace Norvivex.Creator.Nodes
                                 }
                             }
 
-                            if (amp_fault_state == false && (int)prop_state != 0)
+                            if (amp_fault_state == false && prop_state != 0)
                                 amp_fault_state = true;
                         }
                     }

@@ -565,7 +565,7 @@ namespace Norvivex.Creator.Nodes
          {
             // The mixer form may still be referenced after it has been closed, so it is checked
             // for disposal before its controls are updated.
-            CreatorObjectForm mixerForm = (CreatorObjectForm)(summingMixer.NodeForm);
+            CreatorObjectForm mixerForm = summingMixer.NodeForm;
             if (!mixerForm.IsDisposed)
             {
                iElem = 0;

@@ -190,7 +190,7 @@ namespace Norvivex.Creator.Nodes
                         compositeStream.AddChannel(gonzoInput[ch], ch);
                     }
                 }
-                (compositeStream as CompositeAudioStream)?.PopulatePinIndices(false);
+                compositeStream ?.PopulatePinIndices(false);
 			}
 
 			return dummyExpansionCard;

@@ -191,7 +191,7 @@ namespace Norvivex.Creator.Nodes
             // TEXT_TRANSFER_DANTESUBSCRIPTION or the caption itself would stop it from being found
             // and disabled.
             MenuItemEx miTransferSubscriptions = contextMenu.MenuItems.Cast<MenuItemEx>()
-                .FirstOrDefault(menu => !string.IsNullOrEmpty(((System.Windows.Forms.MenuItem)menu).Text) && ((System.Windows.Forms.MenuItem)menu).Text.Equals(TEXT_TRANSFER_DANTESUBSCRIPTION));
+                .FirstOrDefault(menu => !string.IsNullOrEmpty(menu.Text) && menu.Text.Equals(TEXT_TRANSFER_DANTESUBSCRIPTION));
 
             if (miTransferSubscriptions != null)
             {

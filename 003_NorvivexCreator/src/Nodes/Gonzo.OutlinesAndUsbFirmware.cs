@@ -589,7 +589,7 @@ namespace Norvivex.Creator.Nodes
                                     checkSum += buf[i1];
                                     // The sum is kept to 32 bits so "{0:X8}" always prints exactly
                                     // 8 digits.
-                                    checkSum &= (UInt32)0xFFFFFFFF;
+                                    checkSum &= 0xFFFFFFFF;
                                 }
                             }
 
@@ -698,10 +698,10 @@ namespace Norvivex.Creator.Nodes
 
                         // The processing progress starts where the sending progress left off, on
                         // the same 2 * totalSize scale.
-                        double start = (double)current / (double)(totalSize * 2);
+                        double start = current / (double)(totalSize * 2);
 
                         int chunkAmount = 2 * (totalSize / 2037);
-                        double stepAmount = (1d / (double)chunkAmount);
+                        double stepAmount = (1d / chunkAmount);
                         stepAmount = stepAmount / 10;
 
                         if (FirmwareUpdateForcedError.IsErrorActive(FirmwareUpdateForcedError.Error.NoVerifyResponse))

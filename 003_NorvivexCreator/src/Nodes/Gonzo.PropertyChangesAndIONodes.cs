@@ -256,7 +256,7 @@ namespace Norvivex.Creator.Nodes
                 DigitalCardType cardType = (DigitalCardType)args.Property.GetValue();
                 // An enum value of 0 means no card. Any non-zero type that has no case in the
                 // switch leaves the slot property unchanged.
-                bool isInstalled = ((int)cardType != 0);
+                bool isInstalled = (cardType != 0);
 
                 bool fixYourself = true;
                 // The node position is captured before the card change. UpdateNetworkPorts can
@@ -402,10 +402,10 @@ namespace Norvivex.Creator.Nodes
                         // On 4-channel units, subscriptions outside the active digital range are
                         // ignored. In the other range, 4 is subtracted. For example, subscription
                         // 6 with range 0 goes to module input 1.
-                        if ((propValue > 4 && digitalRange == DigitalRangeType.Lower) || (propValue < 5 && (int)digitalRange == 0)) {
+                        if ((propValue > 4 && digitalRange == DigitalRangeType.Lower) || (propValue < 5 && digitalRange == 0)) {
                             return;
                         }
-                        else if ((int)digitalRange == 0) {
+                        else if (digitalRange == 0) {
                             inputValue -= 4;
                         }
                     }

@@ -284,7 +284,7 @@ namespace Norvivex.Creator.Nodes
         /// </summary>
         protected override string MakeSrcInitPrefixMsgContents(CreatorProperty prop, int index, int linkNumber)
         {
-            LogicRouteRx owner = LogicRouteManager.Instance.GetMasterRx(this) as LogicRouteRx;
+            LogicRouteRx owner = LogicRouteManager.Instance.GetMasterRx(this);
             if (owner == null)
             {
                 return string.Empty;

@@ -64,7 +64,7 @@ namespace Norvivex.Creator.Nodes
         {
             var attr = GetNetListAttr(value);
             // Returns the attribute's raw Value, which may be a number or a string.
-            return ((object)attr != null) ? attr.Value : def;
+            return (attr != null) ? attr.Value : def;
         }
 
         /// <summary>

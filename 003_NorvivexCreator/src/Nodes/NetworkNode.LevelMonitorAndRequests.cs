@@ -1124,7 +1124,7 @@ namespace Norvivex.Creator.Nodes
 			c.NeedsResponse = false;
 
 			// The cast throws if the node has no "lock" property of this type.
-			CreatorProperty prop = (CreatorProperty)puiNode.GetProperty("lock");
+			CreatorProperty prop = puiNode.GetProperty("lock");
 			c.Parameters = puiNode.SerializeNetList(prop, prop.GetValue());
 
 			ActionMessage message = new ActionMessage(from, to, c);

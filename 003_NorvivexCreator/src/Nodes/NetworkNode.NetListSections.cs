@@ -351,7 +351,7 @@ namespace Norvivex.Creator.Nodes
             try
             {
                 stringWriter = new StringWriter(new StringBuilder());
-                CompositeView cView = (CompositeView)CompositeView;
+                CompositeView cView = CompositeView;
                 IEnumerable<GraphLink> glList = cView.GraphDoc.GetGraphLinks();
 
                 foreach (GraphLink itrGl in glList)

@@ -435,7 +435,7 @@ namespace Norvivex.Creator.Nodes
             float top = b.Top + (OwnerDSP is Gonzo ? 9f : 0.0f), left = b.Right - 17f;
             int diameter = 13, innerRadius = 9;
             Brush brush = new SolidBrush(System.Drawing.Color.White);
-            SizeF size = new SizeF((float)diameter, (float)diameter);
+            SizeF size = new SizeF(diameter, diameter);
             int spacing = 0;
             int[] spacingArray = GetPortSpacingArray(PortAlign.LEFT);
             if (spacingArray != null && spacingArray.Length != 0)
@@ -443,7 +443,7 @@ namespace Norvivex.Creator.Nodes
             PointF point = new PointF(left, top + spacing * PORT_PITCH);
             g.FillEllipse(brush, new RectangleF(point, size));
             brush = new SolidBrush(LevelColor);
-            size = new SizeF((float)innerRadius, (float)innerRadius);
+            size = new SizeF(innerRadius, innerRadius);
             // The inner dot is centred in the outer one: (13 - 9) / 2 = 2 px inset on each axis,
             // truncated to whole pixels.
             point = new Point((int)(point.X + (diameter - innerRadius) / 2), (int)(point.Y + (diameter - innerRadius) / 2));

@@ -1475,7 +1475,7 @@ namespace Norvivex.Creator.Nodes
                 var result = (numPoints - 1) / xCoeff;
                 for (int i = 0; i < numPoints; i++)
                 {
-                    var exponent = ((double)i + result) / result; 
+                    var exponent = (i + result) / result; 
                     var y = Math.Pow(10, exponent);
                     freqs[i] = 2 * y;
                 }

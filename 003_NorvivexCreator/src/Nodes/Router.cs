@@ -96,8 +96,8 @@ namespace Norvivex.Creator.Nodes
                             var newProp = NodeProperty.CreateInstance(this, newPropInfo);
                             if (newProp != null)
                             {
-                                this.AddClonedProperty(newProp as NodeProperty);
-                                this.RebindPropertyEvents(newProp as NodeProperty);
+                                this.AddClonedProperty(newProp);
+                                this.RebindPropertyEvents(newProp);
                             }
                         }
                     }
@@ -147,8 +147,8 @@ namespace Norvivex.Creator.Nodes
                             var newProp = NodeProperty.CreateInstance(this, newPropInfo);
                             if (newProp != null)
                             {
-                                this.AddClonedProperty(newProp as NodeProperty);
-                                this.RebindPropertyEvents(newProp as NodeProperty);
+                                this.AddClonedProperty(newProp);
+                                this.RebindPropertyEvents(newProp);
                             }
                         }
 
@@ -169,8 +169,8 @@ namespace Norvivex.Creator.Nodes
                                 // The new selector can never point past the last input; 0 stays
                                 // allowed and mutes the output.
                                 newProp.LimitProperty.SetMaxValue(newLeftCount);
-                                this.AddClonedProperty(newProp as NodeProperty);
-                                this.RebindPropertyEvents(newProp as NodeProperty);
+                                this.AddClonedProperty(newProp);
+                                this.RebindPropertyEvents(newProp);
                             }
                         }
                     }

@@ -134,7 +134,7 @@ namespace Norvivex.Creator.Nodes
             // so each serialization registers the speaker used.
             if (OwnerDSP != null && property.Name == PROP_TYPE)
             {
-                (OwnerDSP as NetworkNode)?.AddUsedSpeakerInfo(IDEForm.Instance.ProjectConfiguration.SpeakersInfo.GetSpeakerInfo((int)val, TypeNumber));
+                OwnerDSP ?.AddUsedSpeakerInfo(IDEForm.Instance.ProjectConfiguration.SpeakersInfo.GetSpeakerInfo((int)val, TypeNumber));
             }
             return propStr;
         }

@@ -497,7 +497,7 @@ namespace Norvivex.Creator.Nodes
             if (args == null || args.RemoteProperty == null)
                 return;
 
-            NodeProperty ownerProp = args.RemoteProperty.SrcProperty as NodeProperty;
+            NodeProperty ownerProp = args.RemoteProperty.SrcProperty;
             if (ownerProp == null)
                 return;
 
@@ -677,7 +677,7 @@ namespace Norvivex.Creator.Nodes
             if (args == null || args.RemoteProperty == null)
                 return;
 
-            NodeProperty ownerProp = args.RemoteProperty.SrcProperty as NodeProperty;
+            NodeProperty ownerProp = args.RemoteProperty.SrcProperty;
             if (ownerProp == null)
                 return;
 
@@ -768,7 +768,7 @@ namespace Norvivex.Creator.Nodes
             if (args == null || args.RemoteProperty == null)
                 return;
 
-            NodeProperty ownerProp = args.RemoteProperty.SrcProperty as NodeProperty;
+            NodeProperty ownerProp = args.RemoteProperty.SrcProperty;
             if (ownerProp == null)
                 return;
 
@@ -854,7 +854,7 @@ namespace Norvivex.Creator.Nodes
             if (args == null || args.RemoteProperty == null)
                 return;
 
-            NodeProperty ownerProp = args.RemoteProperty.SrcProperty as NodeProperty;
+            NodeProperty ownerProp = args.RemoteProperty.SrcProperty;
             if (ownerProp == null)
                 return;
 
@@ -2437,7 +2437,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in selMaps)
                 {
-                    if (remoteObj is Group && remoteObj == (ICreatorObject)group)
+                    if (remoteObj is Group && remoteObj == group)
                     {
                         return true;
                     }
@@ -2449,7 +2449,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in remoteObjs)
                 {
-                    if (remoteObj is Group && remoteObj == (ICreatorObject)group)
+                    if (remoteObj is Group && remoteObj == group)
                     {
                         return true;
                     }
@@ -2470,7 +2470,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in selMaps)
                 {
-                    if (remoteObj is ParameterSet && remoteObj == (ICreatorObject)paramSet)
+                    if (remoteObj is ParameterSet && remoteObj == paramSet)
                     {
                         return true;
                     }
@@ -2491,7 +2491,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in selMaps)
                 {
-                    if (remoteObj is Duplo && remoteObj == (ICreatorObject)duplo)
+                    if (remoteObj is Duplo && remoteObj == duplo)
                     {
                         return true;
                     }
@@ -2503,7 +2503,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in remoteObjs)
                 {
-                    if (remoteObj is Duplo && remoteObj == (ICreatorObject)duplo)
+                    if (remoteObj is Duplo && remoteObj == duplo)
                     {
                         return true;
                     }
@@ -2524,7 +2524,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in selMaps)
                 {
-                    if (remoteObj is Ccxd && remoteObj == (ICreatorObject)ccxd)
+                    if (remoteObj is Ccxd && remoteObj == ccxd)
                     {
                         return true;
                     }
@@ -2536,7 +2536,7 @@ namespace Norvivex.Creator.Nodes
             {
                 foreach (ICreatorObject remoteObj in remoteObjs)
                 {
-                    if (remoteObj is Ccxd && remoteObj == (ICreatorObject)ccxd)
+                    if (remoteObj is Ccxd && remoteObj == ccxd)
                     {
                         return true;
                     }

@@ -103,7 +103,7 @@ namespace Norvivex.Creator.Nodes
                 CreatorProperty channelCount;
                 if (TryGetProperty(UsbTx.PropChannelCount, out channelCount))
                 {
-                    channelCount.Value = (int)value;
+                    channelCount.Value = value;
                     // One trigger per channel plus one extra. For example, 2 channels give 3
                     // triggers and 4 give 5. UpdateTriggerProperties relies on exactly these two
                     // totals.

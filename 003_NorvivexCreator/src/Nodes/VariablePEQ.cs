@@ -545,7 +545,7 @@ namespace Norvivex.Creator.Nodes
 
         public override bool CanPasteParameter()
         {
-            var param = IDEForm.Instance.EditClipboard.GetCopyParameterBase() as AbstractNode;
+            var param = IDEForm.Instance.EditClipboard.GetCopyParameterBase();
             // Parameters paste only between blocks of exactly the same runtime type, not between
             // subclasses.
             return (AllowPasteParameter && param != null && param.GetType() == GetType());
@@ -648,7 +648,7 @@ namespace Norvivex.Creator.Nodes
             {
                 if (prop != null)
                 {
-                    prop.Flushback(true, false, true, (Group)null);
+                    prop.Flushback(true, false, true, null);
                 }
             }
             IDEForm.Instance.PropertyPanel.RefreshPropertyGrid(this);

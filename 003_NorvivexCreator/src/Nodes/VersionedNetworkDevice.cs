@@ -189,7 +189,7 @@ namespace Norvivex.Creator.Nodes
 				{
 					// Malformed addresses are dropped silently, and both the index and ipAddress
 					// stay as they were.
-					if (!Utility.IsValidIpAddressFormat((string)value))
+					if (!Utility.IsValidIpAddressFormat(value))
 					{
 						return;
 					}
@@ -199,7 +199,7 @@ namespace Norvivex.Creator.Nodes
 					{
 						// The address index is derived from the project gateway mask and is
 						// written before ipAddress is stored, so the two properties stay in step.
-						int index = (int)GatewayManager.Instance.GetAddressIndex(IDEForm.Instance.ProjectGatewayMask, (string)value);
+						int index = GatewayManager.Instance.GetAddressIndex(IDEForm.Instance.ProjectGatewayMask, value);
 						if ((int)cp.GetValue() != index)
 						{
 							cp.SetValue(index);
@@ -439,7 +439,7 @@ namespace Norvivex.Creator.Nodes
 				if (ipAddress != null && Utility.IsValidIpAddressFormat(ipAddress))
 				{
 					int address = (int)args.Property.GetValue();
-					int gatewayMask = (int)IDEForm.Instance.NetworkAddress.GatewayMask;
+					int gatewayMask = IDEForm.Instance.NetworkAddress.GatewayMask;
 					string newIpAddress = GatewayManager.Instance.GetIPAddressFromAddressIndex(gatewayMask, ipAddress, address);
 					if (!ipAddress.Equals(newIpAddress))
 					{

@@ -178,7 +178,7 @@ namespace Norvivex.Creator.PanelObjects
 					// reaches the total only on the last system.
 					foreach( NetworkNode _node in IDEForm.Instance.GetAbstractNodes<NetworkNode>() )
 					{
-						NetworkNode node = _node as NetworkNode;
+						NetworkNode node = _node;
 						if( null != node )
 						{
 							syscounter++; //To track system

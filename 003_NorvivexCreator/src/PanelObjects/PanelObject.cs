@@ -754,7 +754,7 @@ namespace Norvivex.Creator.PanelObjects
 				int listIndex;
 				ICreatorObject target = targetId.StartsWith(PanelList.NETLIST_NODE_NAME) && int.TryParse(targetId.Substring(PanelList.NETLIST_NODE_NAME.Length), out listIndex)
 					? GetAt(project.ProjectPanelLists, inMerge && remapIndex != null ? remapIndex(AssignTargetType.PanelList, listIndex) : listIndex)
-					: (ICreatorObject)project.MatchNodeFromID(targetId, nodes);
+					: project.MatchNodeFromID(targetId, nodes);
 				if (target == null || propAttr == null)
 					return;
 				CreatorProperty srcProperty = target.GetProperty(propAttr.Value);

@@ -169,7 +169,7 @@ namespace Norvivex.Creator.ParameterSets
 			Group group = (Group)link.Target;
 			if(group.Nodes.Length < 1) return null;
 			string topText = group.CreateTopTreeNode().Text;
-			ManagedTreeNode mtn = new ManagedTreeNode(topText, (string)link["srcProp"], (ManagedObject)link);
+			ManagedTreeNode mtn = new ManagedTreeNode(topText, (string)link["srcProp"], link);
 			mtn.SupportsDrag = false;
 			mtn.SupportsDrop = false;
 			GroupSnapInfo groupInfo = groupSnapInfoMap.GetGroupSnapInfo(group);
@@ -183,8 +183,8 @@ namespace Norvivex.Creator.ParameterSets
 				// Child nodes are prefixed with their parent ESP's text; Technic is excluded even
 				// when it has a ParentESP.
 				if(node.ParentESP!=null && !(node is Technic))
-					nodeText = nodeText.Insert(0, ((GoNode)node.ParentESP).Text + ".");
-				ManagedTreeNode child1 = new ManagedTreeNode(nodeText, (string)link["srcProp"], (ManagedObject)link);
+					nodeText = nodeText.Insert(0, node.ParentESP.Text + ".");
+				ManagedTreeNode child1 = new ManagedTreeNode(nodeText, (string)link["srcProp"], link);
 				mtn.Nodes.Add(child1);
 				child1.SetSupportPropertyAll(false);
 				GroupEntrySnapInfo info = groupInfo.GetEntrySnapInfo(node);
@@ -250,9 +250,9 @@ namespace Norvivex.Creator.ParameterSets
 		private int GetNetListIndex(AbstractNode anode)
 		{
 			if(anode is ESP || anode is Duplo || anode is Technic)
-				return ((GoNode)anode).PartID;
+				return anode.PartID;
 			if(anode.ParentESP!=null)
-				return ((GoNode)anode.ParentESP).PartID;
+				return anode.ParentESP.PartID;
 			else return -1;
 		}
 	
@@ -576,7 +576,7 @@ namespace Norvivex.Creator.ParameterSets
 						foreach(GroupEntrySnapInfo entryInfo in groupInfo.GetEntrySnapInfo())
 						{
 							writer.WriteStartElement("Node");
-							writer.WriteAttributeString("targetID", ((GoNode)entryInfo.OwnerNode).PartID.ToString());
+							writer.WriteAttributeString("targetID", entryInfo.OwnerNode.PartID.ToString());
 							writer.WriteAttributeString("level", entryInfo.Level.ToString());
 							writer.WriteAttributeString("mute", entryInfo.Mute.ToString());
 							writer.WriteEndElement(); //node
@@ -592,7 +592,7 @@ namespace Norvivex.Creator.ParameterSets
 				foreach(AbstractNode val in snapMap.Keys)
 				{
 					writer.WriteStartElement("node");
-					writer.WriteAttributeString("TargetID", ((GoNode)val).PartID.ToString());
+					writer.WriteAttributeString("TargetID", val.PartID.ToString());
 					writer.WriteAttributeString("SnapData", (string)snapMap[val]);
 					writer.WriteEndElement();
 				}
@@ -1018,7 +1018,7 @@ namespace Norvivex.Creator.ParameterSets
 				if(propAreaPattern.IsMatch(content))
 				{
 					string srcPropArea = "";
-					string propAreaContents = ((System.Text.RegularExpressions.Capture)propAreaPattern.Match(content)).Value;
+					string propAreaContents = propAreaPattern.Match(content).Value;
 					foreach(PropertyModel prop in this.GetLinksOf(node))
 					{
 						if(prop.PropertyName==null || prop.PresetValue==null) continue;
@@ -1034,7 +1034,7 @@ namespace Norvivex.Creator.ParameterSets
 						Regex propAreaPattern2 = new Regex("<property " + totalPortion + " />");
 						if(propAreaPattern2.IsMatch(propAreaContents))
 						{
-							string srcProper = ((System.Text.RegularExpressions.Capture)propAreaPattern2.Match(propAreaContents)).Value;
+							string srcProper = propAreaPattern2.Match(propAreaContents).Value;
 							// Each matched property is rewritten with its preset value instead of
 							// the live value, so the file stores the snapshot rather than the
 							// current state.

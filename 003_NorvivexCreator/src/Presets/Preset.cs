@@ -1367,9 +1367,9 @@ namespace Norvivex.Creator.Presets
 			// Without a processor only the stored XML is updated and the netlist and link tables
 			// are left untouched.
 			int espID = -1;
-			if (((AbstractNode)technic).ParentESP == null)
+			if (technic.ParentESP == null)
 				return;
-			espID = ((AbstractNode)technic).ParentESP.AddressIndex;
+			espID = technic.ParentESP.AddressIndex;
 			if (espID == -1)
 				return;
 			for (int i = 0; i < this.netList.Length; ++i)

@@ -98,7 +98,7 @@ namespace Norvivex.Creator.Properties
 
         public void SetMaxValueFunc(Func<int> func)
         {
-            maxValueFunc = func == null ? (Func<object>)null : () => func();
+            maxValueFunc = func == null ? null : () => func();
         }
 
         /// <summary>Reads the min, max and step attributes that the project file wrote.</summary>

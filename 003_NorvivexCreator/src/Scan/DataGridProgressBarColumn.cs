@@ -25,7 +25,7 @@ namespace Norvivex.Creator.Scan
 		{
 			// The cell value must be a boxed int; any other type throws when unboxed.
 			int progressValue = (int)GetColumnValueAtRow(source, rowNum); 
-			float percentage = (float)progressValue / 100.0f;
+			float percentage = progressValue / 100.0f;
 		
 			if (this.DataGridTableStyle.DataGrid.CurrentRowIndex == rowNum)
 				g.FillRectangle(new SolidBrush(DataGridTableStyle.SelectionBackColor), bounds);

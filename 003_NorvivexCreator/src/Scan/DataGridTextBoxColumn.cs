@@ -36,7 +36,7 @@ namespace Norvivex.Creator.Scan
 
 		protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
 		{
-			object objectValue = (object)GetColumnValueAtRow(source, rowNum);
+			object objectValue = GetColumnValueAtRow(source, rowNum);
 
 			// Only format "d" is converted; any other format draws the value's plain string.
 			if(Format == "d")

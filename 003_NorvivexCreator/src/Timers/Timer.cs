@@ -836,7 +836,7 @@ namespace Norvivex.Creator.Timers
                     // The date text uses the current culture's default format here, and the
                     // converter on read uses the current culture too, so saving and loading must
                     // run under the same culture settings.
-                    writer.WriteString(((DateTime)this[i]).ToString());
+                    writer.WriteString(this[i].ToString());
                     writer.WriteEndElement();
                 }
 
@@ -938,21 +938,21 @@ namespace Norvivex.Creator.Timers
                     if(i>0)
                         szSchedule += ",";
                     // The slashes are quoted so they are not replaced by the current culture's date separator.
-                    szSchedule += ((DateTime)this[i]).ToString("yyyy'/'MM'/'dd");
+                    szSchedule += this[i].ToString("yyyy'/'MM'/'dd");
                 }
                 szSchedule += "},{";
             }
             // The time of day comes only from the first base time. With no base times this[0]
             // throws.
-            if (int.Parse(((DateTime)this[0]).ToString("HH")) > 12)
+            if (int.Parse(this[0].ToString("HH")) > 12)
             {
                 // Example: 14:05 gives 1405 - 1200 = 205, written "0205", so the result is PM0205.
                 // At 09:30 the other branch writes AM0930.
-                int hour = int.Parse(((DateTime)this[0]).ToString("HHmm")) - 1200;
+                int hour = int.Parse(this[0].ToString("HHmm")) - 1200;
                 szSchedule += ("PM" + hour.ToString("0000") + "}};\n");
             }
             else
-                szSchedule += ("AM" + ((DateTime)this[0]).ToString("HHmm") + "}};\n");
+                szSchedule += ("AM" + this[0].ToString("HHmm") + "}};\n");
 
             return szSchedule;
         }
@@ -972,13 +972,13 @@ namespace Norvivex.Creator.Timers
             for(int i=0; i<baseTimes.Count; i++)
             {
                 if(Pattern == TRP.ONCE)
-                    szSchedule += ((DateTime)this[i]).ToString("dd/MM/yy H:mm");
+                    szSchedule += this[i].ToString("dd/MM/yy H:mm");
                 else if(Pattern == TRP.DAILY)
-                    szSchedule += ((DateTime)this[i]).ToString("H:mm");
+                    szSchedule += this[i].ToString("H:mm");
                 else if(Pattern == TRP.WEEKLY)
-                    szSchedule += ((DateTime)this[i]).ToString("ddd H:mm");
+                    szSchedule += this[i].ToString("ddd H:mm");
                 else if(Pattern == TRP.MONTHLY)
-                    szSchedule += ((DateTime)this[i]).ToString("dd") + " th " + ((DateTime)this[i]).ToString("H:mm");
+                    szSchedule += this[i].ToString("dd") + " th " + this[i].ToString("H:mm");
                 if(i < baseTimes.Count-1)
                     szSchedule += ";";
             }

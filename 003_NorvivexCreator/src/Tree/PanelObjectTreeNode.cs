@@ -37,7 +37,7 @@ namespace Norvivex.Creator.Tree {
 				if( psetId > 0 ) {
 					// The selection is a 1-based parameter set id, so id 3 reads entry 2 of the
 					// project's parameter sets.
-					ParameterSet pset = IDEForm.Instance.ProjectParamSets[psetId - 1] as ParameterSet;
+					ParameterSet pset = IDEForm.Instance.ProjectParamSets[psetId - 1];
 					selection = prop.DisplayName + ": Param. Set " + psetId + ": \"" + pset.LabelString + "\"";
 					Nodes.Add( selection );
 				}
@@ -196,7 +196,7 @@ namespace Norvivex.Creator.Tree {
 			}
 			int psetId = (int) args.NewValue;
 			if( psetId > 0 ) {
-				ParameterSet pset = IDEForm.Instance.ProjectParamSets[psetId - 1] as ParameterSet;
+				ParameterSet pset = IDEForm.Instance.ProjectParamSets[psetId - 1];
 				string selection = "Selection: Param. Set " + psetId + ": \"" + pset.LabelString + "\"";
 				if( Nodes.Count == 0 ) {
 					Nodes.Add( selection );

@@ -7,13 +7,13 @@ namespace UpdateUtilities
 	//the two types of a pair share one file, so a file is checked against the amplifier it is sent to.
 	public enum DeviceType
 	{
-		Gonzo = (int)DeviceTypes.GONZO8x8,
-		ES210 = (int)DeviceTypes.PM8500,
-		Rage = (int)DeviceTypes.PM8250,
-		ES100 = (int)DeviceTypes.PM8250N,
-		SAVI = (int)DeviceTypes.GONZO4x4,
-		ES110 = (int)DeviceTypes.PM4500,
-		EX1260 = (int)DeviceTypes.PM4250,
-		ES120 = (int)DeviceTypes.PM4250N,
+		Gonzo = DeviceTypes.GONZO8x8,
+		ES210 = DeviceTypes.PM8500,
+		Rage = DeviceTypes.PM8250,
+		ES100 = DeviceTypes.PM8250N,
+		SAVI = DeviceTypes.GONZO4x4,
+		ES110 = DeviceTypes.PM4500,
+		EX1260 = DeviceTypes.PM4250,
+		ES120 = DeviceTypes.PM4250N,
 	}
 }

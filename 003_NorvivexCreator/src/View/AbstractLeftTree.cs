@@ -66,7 +66,7 @@ namespace Norvivex.Creator.View {
 				General.IDEForm.App.ProjectPanel.View.Doc.SearchAbstractNode(this.SelectedNode.Parent.Tag);
 				return;
 			}
-			Northwoods.Go.GoObject nwNode = (Northwoods.Go.GoObject)nd;
+			Northwoods.Go.GoObject nwNode = nd;
 			nwNode.OnDoubleClick(null, nwNode.View);
 		}
 	}   //  end class

@@ -32,7 +32,7 @@ namespace Norvivex.Creator.View
 		/// </summary>
 		protected override IGoCollection DoExternalDrop(DragEventArgs evt)
 		{
-			System.Windows.Forms.IDataObject eventData = evt.Data as System.Windows.Forms.IDataObject;
+			System.Windows.Forms.IDataObject eventData = evt.Data;
 			Point eventControlPoint = new Point(evt.X, evt.Y);
 			// The event gives screen coordinates, so they go to client and then document space
 			// before snapping to the grid.

@@ -31,9 +31,9 @@ namespace Norvivex.Creator.View{
 		/// </summary>
 		public bool OnWndProc(ref Message msg) {
 			switch (msg.Msg) {
-				case (int)Win32Event.WM_SIZING:
+				case Win32Event.WM_SIZING:
 					//ドラッグしてる側、ドラッグが終わった瞬間、ドラッグ中、ドラッグ終
-					uint mode = (uint)((IntPtr)msg.WParam).ToInt32();
+					uint mode = (uint)msg.WParam.ToInt32();
 					Win32Event.RECT rect = new Win32Event.RECT();
 					rect = (Win32Event.RECT) msg.GetLParam(typeof(Win32Event.RECT));
 					Size orgSize = new Size(rect.right-rect.left, rect.bottom-rect.top);

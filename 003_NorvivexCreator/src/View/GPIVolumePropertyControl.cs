@@ -167,9 +167,9 @@ namespace Norvivex.Creator.View {
 		/// read.
 		/// </summary>
 		private void GPIVolumePropertyControl_Closed(object sender, EventArgs e) {
-			gpi[bankName, propPrefix + "Max"]		 = (object) MAX;
-			gpi[bankName, propPrefix + "Min"]		 = (object) MIN;
-			gpi[bankName, propPrefix + "Step"]		 = (object) STEP;
+			gpi[bankName, propPrefix + "Max"]		 = MAX;
+			gpi[bankName, propPrefix + "Min"]		 = MIN;
+			gpi[bankName, propPrefix + "Step"]		 = STEP;
 		}
 	}
 }

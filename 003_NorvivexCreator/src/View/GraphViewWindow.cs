@@ -261,7 +261,7 @@ namespace Norvivex.Creator.View
 				GraphDoc newDoc = null;
 				try
 				{
-					newDoc = (GraphDoc)GraphDoc.Load(fs, s);
+					newDoc = GraphDoc.Load(fs, s);
 				}
 				catch(Exception e)
 				{
@@ -324,7 +324,7 @@ namespace Norvivex.Creator.View
 						GraphDoc newdoc = null;
 						try
 						{
-							newdoc = (GraphDoc)GraphDoc.Load(s, filename);
+							newdoc = GraphDoc.Load(s, filename);
 						}
 						catch (Exception e)
 						{

@@ -520,9 +520,9 @@ namespace Norvivex.Creator.View
                 }
             }
 
-            double dGoodMax = ((double)nEditedMax)*0.1;
-            double dGoodMin = ((double)nEditedMin)*0.1;
-            double dGoodStep = ((double)nEditedStep)*0.1;
+            double dGoodMax = nEditedMax*0.1;
+            double dGoodMin = nEditedMin*0.1;
+            double dGoodStep = nEditedStep*0.1;
 
             // dTemp is the steps from MAX down to MIN plus the whole steps left between MIN and
             // -60, so MAX - STEP*dTemp is the lowest grid point not below -60. With 12.0, -56.0
@@ -599,7 +599,7 @@ namespace Norvivex.Creator.View
                 nValue -= nMod;
             }
 
-            return (double)nValue * 0.1;
+            return nValue * 0.1;
         }
 
 

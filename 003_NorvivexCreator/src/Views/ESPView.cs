@@ -617,9 +617,9 @@ namespace Norvivex.Creator.Views
                             {
                                 int x = (int)(docPoint.X / 10) * 10;
                                 int y = (int)(docPoint.Y / 10) * 10;
-                                ((GoObject)objects).Location = (new PointF(x, y));
-                                ((GoObject)objects).Visible = true;
-                                ((GoObject)objects).Deletable = true;
+                                objects.Location = (new PointF(x, y));
+                                objects.Visible = true;
+                                objects.Deletable = true;
                                 CreatorProperty? stream = objects!.GetProperty(DigitalStream.PROP_IS_VARIABLE);
                                 if (stream != null)
                                 {
@@ -1090,7 +1090,7 @@ namespace Norvivex.Creator.Views
             // recursion will perform this if the node is a child node
             else if (output.IsChecked)
             {
-                GraphLink link = new() { FromPort = node.GetRightPort(0), ToPort = output.Port as NodePort };
+                GraphLink link = new() { FromPort = node.GetRightPort(0), ToPort = output.Port };
                 GraphDoc.LinksLayer.Add(link);
             }
         }

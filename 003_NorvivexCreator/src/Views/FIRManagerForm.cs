@@ -31,7 +31,7 @@ namespace Norvivex.Creator.Views
             AddButton("Lock", fir => fir.LockFIRBlocks());
             AddButton("Unlock", fir => fir.UnlockFIRBlocks());
             AddButton("Set Default", fir => fir.SetBlankCoeffData());
-            Control body = panelBody != null ? (Control)panelBody : this;
+            Control body = panelBody != null ? panelBody : this;
             body.Controls.Add(listFirs);
             body.Controls.Add(panelButtons);
             ClientSize = new Size(Math.Max(ClientSize.Width, 540), Math.Max(ClientSize.Height, 320));

@@ -1290,7 +1290,7 @@ namespace Norvivex.Creator.Views {
 			int founIndex = 0;
 
 			foreach(GoObject go in this) {
-				if(((object)go).GetType() == ((object)TargetNode).GetType()) {
+				if(go.GetType() == TargetNode.GetType()) {
 					if(object.ReferenceEquals(go, TargetNode)) return founIndex;
 					else founIndex++;
 				}
@@ -1394,7 +1394,7 @@ namespace Norvivex.Creator.Views {
                     }
                     else if (searchCondition is System.Type)
                     {
-                        if (((object)tNode).GetType() == (System.Type)searchCondition)
+                        if (tNode.GetType() == (System.Type)searchCondition)
                         {
                             arrNode.Add(tNode);
                         }

@@ -795,7 +795,7 @@ namespace Norvivex.Creator.Views
 					mainForm.SetESPInfoSingle(((ESPView)this).CompositeNode);
 				}
 			}else{
-				GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+				GoCollectionEnumerator iter = Selection.GetEnumerator();
 				ArrayList SelectESPs = new ArrayList();
 				foreach (GoObject obj in iter)
 				{
@@ -812,7 +812,7 @@ namespace Norvivex.Creator.Views
 		//現在選択されたノードが有ればtrueを、無ければfalse
 		public bool IsSelectedObject(AbstractNode ANode)
 		{
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			bool bResult = false;
 			foreach (GoObject Object in iter)
 			{
@@ -1069,7 +1069,7 @@ namespace Norvivex.Creator.Views
 				int CopyCount;
 				if(AppProject.Instance.ClipBoard != null)
 				{
-					GoCollectionEnumerator iter = (GoCollectionEnumerator)AppProject.Instance.ClipBoard.GetEnumerator();
+					GoCollectionEnumerator iter = AppProject.Instance.ClipBoard.GetEnumerator();
 					CopyCount = 0;
 					foreach (GoObject CopyData in iter)
 					{
@@ -1173,7 +1173,7 @@ namespace Norvivex.Creator.Views
                     AppProject.Instance.ClipBoard = null;
                     return;
                 }
-                GoCollectionEnumerator CE = (GoCollectionEnumerator)ClipBoard.GetEnumerator();
+                GoCollectionEnumerator CE = ClipBoard.GetEnumerator();
                 AbstractNode EditNode = null;
                 ArrayNode = new ArrayList();
                 TargetDoc = null;
@@ -1208,17 +1208,17 @@ namespace Norvivex.Creator.Views
                                         AbstractNode NodeDataBackUp;
                                         if (NodeData is GPI || NodeData is GPO || NodeData is Serialin || NodeData is Serialout)
                                         {
-                                            NodeDataBackUp = ((AbstractNode)NodeData).GetCopy();
+                                            NodeDataBackUp = NodeData.GetCopy();
                                             NodeDataBackUp.ClearPropertyUseToDefault();
                                         }
                                         else
                                         {
-                                            NodeDataBackUp = ((AbstractNode)NodeData).GetCopy();
+                                            NodeDataBackUp = NodeData.GetCopy();
                                         }
-                                        NodeDataBackUp.Location = ((AbstractNode)NodeData).Location;
-                                        NodeDataBackUp.cardType = ((AbstractNode)NodeData).cardType;
-                                        NodeDataBackUp.slotNumber = ((AbstractNode)NodeData).slotNumber;
-                                        NodeDataBackUp.slotPinIndex = ((AbstractNode)NodeData).slotPinIndex;
+                                        NodeDataBackUp.Location = NodeData.Location;
+                                        NodeDataBackUp.cardType = NodeData.cardType;
+                                        NodeDataBackUp.slotNumber = NodeData.slotNumber;
+                                        NodeDataBackUp.slotPinIndex = NodeData.slotPinIndex;
                                         if (NodeDataBackUp is Input)
                                         {
                                             ((ESP)EditNode).AddInputsList(NodeDataBackUp as Input);
@@ -1324,9 +1324,9 @@ namespace Norvivex.Creator.Views
                                 // Clipboard locations are offsets from the top-left node (see
                                 // OnCopyCommand), so adding the paste point moves the whole group
                                 // there.
-                                float OffsetX = Point.X + ((GoObject)EditNode).Location.X;
-                                float OffsetY = Point.Y + ((GoObject)EditNode).Location.Y;
-                                ((GoObject)EditNode).Location = new PointF(OffsetX, OffsetY);
+                                float OffsetX = Point.X + EditNode.Location.X;
+                                float OffsetY = Point.Y + EditNode.Location.Y;
+                                EditNode.Location = new PointF(OffsetX, OffsetY);
                                 foreach (string PropName in EditNode.PropertyNames)
                                 {
                                     EditNode.UpdatePortOnPropChange(EditNode.ActiveBank.Name, PropName);
@@ -1345,7 +1345,7 @@ namespace Norvivex.Creator.Views
                                             CopyNameOld[TypeString] = 0;
                                         }
                                         int iData = (int)CopyNameOld[TypeString];
-                                        AbstractNode NodeDataBackUp = (AbstractNode)NodeData;
+                                        AbstractNode NodeDataBackUp = NodeData;
                                         AbstractNode NodeDataCopy = AbstractNodefromSameTypeIndex(((ESP)CopyDataCE).Doc.Nodes, NodeData.GetType(), iData);
                                         iData++;
                                         CopyNameOld[TypeString] = iData;
@@ -1389,19 +1389,19 @@ namespace Norvivex.Creator.Views
                                     // If the nodes came from another processor, that processor's
                                     // saved links are the ones to rebuild, so they are fetched
                                     // from its view.
-                                    if (MultiESPPaste == false && !object.ReferenceEquals(((AbstractNode)EditNode).ParentESP, Owner))
+                                    if (MultiESPPaste == false && !object.ReferenceEquals(EditNode.ParentESP, Owner))
                                     {
                                         MultiESPPaste = true;
-                                        AnotherView = ((AbstractNode)EditNode).ParentESP.CompositeView;
+                                        AnotherView = EditNode.ParentESP.CompositeView;
                                     }
-                                    ((AbstractNode)EditNode).ParentESP = this.Owner;
+                                    EditNode.ParentESP = this.Owner;
                                     UniqueNameNumber(EditNode);
                                     Doc.Add(EditNode);
                                     NewObjectList.Add(EditNode);
-                                    EditNode["Name"] = ((GoNode)EditNode).Text;
-                                    float OffsetX = Point.X + ((GoObject)EditNode).Location.X;
-                                    float OffsetY = Point.Y + ((GoObject)EditNode).Location.Y;
-                                    ((GoObject)EditNode).Location = new PointF(OffsetX, OffsetY);
+                                    EditNode["Name"] = EditNode.Text;
+                                    float OffsetX = Point.X + EditNode.Location.X;
+                                    float OffsetY = Point.Y + EditNode.Location.Y;
+                                    EditNode.Location = new PointF(OffsetX, OffsetY);
                                     foreach (string PropName in EditNode.PropertyNames)
                                     {
                                         EditNode.UpdatePortOnPropChange(EditNode.ActiveBank.Name, PropName);
@@ -1872,7 +1872,7 @@ namespace Norvivex.Creator.Views
 		//-----------------------------------貼り付け、コピー---------------
 		public void PasteParameter(AbstractNode ANode)
 		{
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -1931,7 +1931,7 @@ namespace Norvivex.Creator.Views
 		{
 			ArrayList ANode_list = new ArrayList();
 			ArrayList offsetList = new ArrayList();
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			// A new list is created, not cleared, so that a view that took over the previous list
 			// (see OnPasteCommand) keeps its own copy.
 			m_ArrayCopyLink = new ArrayList();	//---2005.09.27 DSP Addition
@@ -1980,7 +1980,7 @@ namespace Norvivex.Creator.Views
 		{
 			OnCopyCommand(sender, e);
 			ArrayList DeleteNode_list = new ArrayList();
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode
@@ -2082,7 +2082,7 @@ namespace Norvivex.Creator.Views
 		public virtual void AlignLeftSides()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2096,7 +2096,7 @@ namespace Norvivex.Creator.Views
                 BackUp_ObjectLocationData();
 				StartTransaction();
 				float l = pri.SelectionObject.Left;
-				iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+				iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					if(obj is AbstractNode)
@@ -2123,7 +2123,7 @@ namespace Norvivex.Creator.Views
 		public virtual void AlignHorizontalCenters()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2137,7 +2137,7 @@ namespace Norvivex.Creator.Views
                 BackUp_ObjectLocationData();
 				StartTransaction();
 				float x = (pri.SelectionObject.Center).X;
-                iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+                iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					if(obj is AbstractNode)
@@ -2164,7 +2164,7 @@ namespace Norvivex.Creator.Views
 		public virtual void AlignRightSides()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2178,7 +2178,7 @@ namespace Norvivex.Creator.Views
                 BackUp_ObjectLocationData();
 				StartTransaction();
 				float r = pri.SelectionObject.Right;
-                iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+                iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					if(obj is AbstractNode)
@@ -2205,7 +2205,7 @@ namespace Norvivex.Creator.Views
 		public virtual void AlignTops()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2219,7 +2219,7 @@ namespace Norvivex.Creator.Views
                 BackUp_ObjectLocationData();
 				StartTransaction();
 				float t = pri.SelectionObject.Top;
-                iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+                iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					if(obj is AbstractNode)
@@ -2246,7 +2246,7 @@ namespace Norvivex.Creator.Views
 		public virtual void AlignVerticalCenters()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2260,7 +2260,7 @@ namespace Norvivex.Creator.Views
                 BackUp_ObjectLocationData();
 				StartTransaction();
 				float y = (pri.SelectionObject.Center).Y;
-                iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+                iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					if(obj is AbstractNode)
@@ -2287,7 +2287,7 @@ namespace Norvivex.Creator.Views
 		public virtual void AlignBottoms()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2301,7 +2301,7 @@ namespace Norvivex.Creator.Views
                 BackUp_ObjectLocationData();
 				StartTransaction();
 				float b = pri.SelectionObject.Bottom;
-                iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+                iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					if(obj is AbstractNode)
@@ -2332,7 +2332,7 @@ namespace Norvivex.Creator.Views
 		public virtual void MakeWidthsSame()
 		{
 			GoObject pri = null;
-			GoCollectionEnumerator iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+			GoCollectionEnumerator iter = Selection.GetEnumerator();
 			foreach (GoObject obj in iter)
 			{
 				if(obj is AbstractNode)
@@ -2345,7 +2345,7 @@ namespace Norvivex.Creator.Views
 			{
 				StartTransaction();
 				float w = pri.SelectionObject.Width;
-				iter = (GoCollectionEnumerator)Selection.GetEnumerator();
+				iter = Selection.GetEnumerator();
 				foreach (GoObject obj in iter)
 				{
 					GoObject other = obj.SelectionObject;
@@ -2528,7 +2528,7 @@ namespace Norvivex.Creator.Views
 			base.DoInternalDrop(evt);
 			if(MainSelect != null)
 			{
-				MainLocation = new PointF(((AbstractNode)MainSelect).Location.X, ((AbstractNode)MainSelect).Location.Y);
+				MainLocation = new PointF(MainSelect.Location.X, MainSelect.Location.Y);
 				foreach(object NINE in SelectValueTable.Keys)
 				{
 					PointF OldOffsetLocation = (PointF)SelectValueTable[NINE];
@@ -2630,7 +2630,7 @@ namespace Norvivex.Creator.Views
 						try
 						{
 							this.Doc.Add(obj);
-							((GoObject)obj).Location = new PointF(((GoObject)obj).Location.X, ((GoObject)obj).Location.Y);
+							obj.Location = new PointF(obj.Location.X, obj.Location.Y);
 						}
 						catch (Exception p)
 						{
@@ -2641,8 +2641,8 @@ namespace Norvivex.Creator.Views
 						}
 						if ((obj is DeviceNode)==true && (((DeviceNode)obj).Label == null))
 						{
-							((DeviceNode)obj).Text =  ((AbstractNode)obj).Title + " " + myID.ToString();
-							obj["Name"] = ((AbstractNode)obj).Title + " " + myID.ToString();
+							((DeviceNode)obj).Text =  obj.Title + " " + myID.ToString();
+							obj["Name"] = obj.Title + " " + myID.ToString();
 						}
 						FinishTransaction("Insert from TreeView");
 						UpdateFormInfo(Document);
@@ -2874,7 +2874,7 @@ namespace Norvivex.Creator.Views
 				AppProject.Instance.ClipBoard = null;
 				return;
 			}
-			GoCollectionEnumerator CE = (GoCollectionEnumerator)ClipBoard.GetEnumerator();
+			GoCollectionEnumerator CE = ClipBoard.GetEnumerator();
 			AbstractNode EditNode = null;
 			ArrayList NewObjectList = new ArrayList();
 			while(CE.MoveNext())

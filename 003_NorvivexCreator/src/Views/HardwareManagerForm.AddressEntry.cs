@@ -619,7 +619,7 @@ namespace Norvivex.Creator.Views {
 					ResizeForm(false);
 					return;
 				}
-				this.portOrMode.InitializePort(selectedDevice as FlexibleNetworkTypeNode);
+				this.portOrMode.InitializePort(selectedDevice);
 				batchGroupBox.Visible = false;
 				deviceUpdateGroupBox.Size = new Size(696, 238);
 				deviceUpdateGroupBox.Visible = true;

@@ -585,7 +585,7 @@ namespace Norvivex.Creator.Views
 		/// <summary>Shows the VoIP settings of the selected device for editing.</summary>
 		private void buttonVoIPSetup_Click(object sender, EventArgs e)
 		{
-			var device = SelectedNode as NetworkDevice;
+			var device = SelectedNode;
 			if (device == null)
 			{
 				return;

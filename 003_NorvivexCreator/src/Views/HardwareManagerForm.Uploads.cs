@@ -415,7 +415,7 @@ namespace Norvivex.Creator.Views
                             uint timeout = 5000;
 
                             var warn = "This change will cause the device to re-boot.";
-                            var result = System.Windows.Forms.MessageBox.Show((System.Windows.Forms.IWin32Window)Norvivex.Creator.General.IDEForm.Instance, warn, "Confirm Update and Reboot", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                            var result = System.Windows.Forms.MessageBox.Show(IDEForm.Instance, warn, "Confirm Update and Reboot", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Exclamation);
                             if (result == DialogResult.OK)
                             {
                                 if (ccxdScanIdentification.Count > 0 && ccxdScanIdentification.ContainsKey(selectedDevice.NodeID))
@@ -816,7 +816,7 @@ namespace Norvivex.Creator.Views
                                         dataGridView1.Rows[networkDeviceRow].Cells[9].Tag = Unsupported;
 
                                         // Update Tag to 'Unsupported' if device is running MFG code.
-                                        DataGridViewComboBoxCell cboBox = (DataGridViewComboBoxCell)cell;
+                                        DataGridViewComboBoxCell cboBox = cell;
                                         string[] storedVersions = cboBox.Tag as string[];
                                         int index1 = cboBox.Items.IndexOf(dataGridViewComboBox.SelectedItem.ToString());
                                         // Only the stored-version entry at the index of the combo

@@ -435,7 +435,7 @@ namespace Norvivex.Creator.Views
                 if (usbMode)
                 {
                     // usbGonzo must be set before UsbMode is switched on, or this line throws.
-                    deviceIDUpDown.Value = (decimal) usbGonzo.AddressIndex;
+                    deviceIDUpDown.Value = usbGonzo.AddressIndex;
                     deviceIDUpDown.Visible = true;
                     changeProjectNetworkAddressButton.Enabled = false;
                     deviceIDLabel.Visible = true;

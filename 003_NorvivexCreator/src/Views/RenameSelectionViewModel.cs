@@ -172,7 +172,7 @@ namespace Norvivex.Creator.Views
         {
             // The cast gives the conditional a delegate type, because two method groups alone have
             // no common type.
-            return (newLabel.Contains("*")) ? UpdateSelectListItemWildcard : (Func<int, string>)UpdateSelectListItemDupeCheck;
+            return (newLabel.Contains("*")) ? UpdateSelectListItemWildcard : UpdateSelectListItemDupeCheck;
         }
 
         private void UpdateSelectList()

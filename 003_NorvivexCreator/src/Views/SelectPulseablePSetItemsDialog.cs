@@ -126,7 +126,7 @@ namespace Norvivex.Creator.Views
             // The cast gives the conditional a delegate type, since two method groups alone have
             // none.
             Func<ChannelInfo, string> valueGenerator =
-                mode == Mode.Snapshot ? (Func<ChannelInfo, string>)GetSnapshotChannelValue : GetPulseChannelValue;
+                mode == Mode.Snapshot ? GetSnapshotChannelValue : GetPulseChannelValue;
 
             HashSet<int> selectedItems = GetChannelState();
 

@@ -87,10 +87,10 @@ namespace Norvivex.Creator.Views
 				// Create new link (non drawed link).
 				if (this.Forwards == true)
 					this.Link = 
-						this.CreateTemporaryLink((IGoPort)this.sourcePort, tempport);
+						this.CreateTemporaryLink(this.sourcePort, tempport);
 				else
 					this.Link = 
-						this.CreateTemporaryLink(tempport, (IGoPort)this.sourcePort);
+						this.CreateTemporaryLink(tempport, this.sourcePort);
 			}
         }
 
@@ -125,9 +125,9 @@ namespace Norvivex.Creator.Views
 
 			// Do new link (from source port to near port or reversed).
 			if (this.Forwards == true)
-				this.DoNewLink((IGoPort)this.sourcePort, (IGoPort)this.nearPort);
+				this.DoNewLink(this.sourcePort, this.nearPort);
 			else
-				this.DoNewLink((IGoPort)this.nearPort, (IGoPort)this.sourcePort);
+				this.DoNewLink(this.nearPort, this.sourcePort);
 
 			// The new link is recorded as one undo step named "Place Wire".
 			this.View.Document.UndoManager.FinishTransaction("Place Wire");

@@ -28,7 +28,7 @@ namespace Norvivex.Creator.Views
             labelTitle.Text = Text;
             comboUnits.Items.AddRange(new object[] { "°C", "°F" });
             comboSpeedUnits.Items.AddRange(new object[] { "m/s", "ft/s" });
-            Control body = panelBody != null ? (Control)panelBody : this;
+            Control body = panelBody != null ? panelBody : this;
             body.Controls.AddRange(new Control[] { numericTemperature, comboUnits, labelSpeed, comboSpeedUnits });
             ClientSize = new Size(Math.Max(ClientSize.Width, 200), Math.Max(ClientSize.Height, 130));
 

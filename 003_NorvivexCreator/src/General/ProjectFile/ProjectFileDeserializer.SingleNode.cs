@@ -396,7 +396,7 @@ namespace Norvivex.Creator.General.ProjectFile
                 var gonzoNodeId = xmlNode.Attributes["gonzoNodeID"].Value;
                 // The gonzo node must already be in nodeDictionary, so it has to be deserialized
                 // before any node that refers to it.
-                var gonzoNode = (NetworkNode)nodeDictionary[gonzoNodeId];
+                var gonzoNode = nodeDictionary[gonzoNodeId];
 
                 if (gonzoNode.IsPowerShareX && ((Gonzo)gonzoNode).IsOldVersionPsx)
                 {

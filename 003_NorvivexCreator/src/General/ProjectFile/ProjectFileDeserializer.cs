@@ -178,7 +178,7 @@ namespace Norvivex.Creator.General.ProjectFile {
                 fileNodeSearchList = Project.GetAbstractNodesUnsorted();
 
                 var gNodes = from node in fileNodeSearchList.OfType<Gonzo>()
-                             select node as Gonzo into gnz
+                             select node into gnz
                              where !gnz.IsNetworked
                              select gnz;
                 foreach (Gonzo gNode in gNodes) {

@@ -2015,7 +2015,7 @@ namespace Norvivex.Creator.General.ProjectFile
                     foreach (NodePort prohibitedPort in prohibitConnectionNodePorts)
                     {
                         writer.WriteStartElement("ProhibitPort");
-                        writer.WriteAttributeString("nodeID", (prohibitedPort.ParentNode as AbstractNode).NodeID.ToString());
+                        writer.WriteAttributeString("nodeID", prohibitedPort.ParentNode.NodeID.ToString());
                         writer.WriteAttributeString("portAlign", prohibitedPort.PortAlign.ToString());
                         writer.WriteAttributeString("index", prohibitedPort.Index.ToString());
                         writer.WriteEndElement();

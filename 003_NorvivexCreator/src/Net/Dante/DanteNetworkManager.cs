@@ -158,7 +158,7 @@ namespace Norvivex.Creator.Net.Dante
         public NetworkNode GetParentDspOfSmartnode(SmartNode node)
         {
             var endpoint = GetDeviceEndpointFromSmartNode(node);
-            return endpoint == null ? null : endpoint.OwnerDSP as NetworkNode;
+            return endpoint == null ? null : endpoint.OwnerDSP;
         }
 
         public bool EndpointIsAssociatedWithInferno(SmartNode node)

@@ -109,7 +109,7 @@ namespace Norvivex.Creator.Net.Firmware
             StringBuilder dataHexBuilder = new StringBuilder();
             for (int n = 0; n < this.ReadLength; n++)
             {
-              int byteValue = (int)this.ReadByteString[n];
+              int byteValue = this.ReadByteString[n];
               string hex = string.Format("{0:X2}", byteValue);
               dataHexBuilder.Append(hex);
             }

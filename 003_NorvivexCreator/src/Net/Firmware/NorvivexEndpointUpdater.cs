@@ -124,7 +124,7 @@ namespace Norvivex.Creator.Net.Firmware
             // Give the device time to reboot into TFTP mode.
             for (int i = 0; i < 10; i++)
             {
-                UpdateProgress(FirmwareUpdateState.Starting, (double)i / 10.0d);
+                UpdateProgress(FirmwareUpdateState.Starting, i / 10.0d);
                 System.Threading.Tasks.Task.Delay(1000).Wait();
             }
         }
@@ -276,7 +276,7 @@ namespace Norvivex.Creator.Net.Firmware
             {
                 for (int i = 0; i < 10; i++)
                 {
-                    UpdateProgress(FirmwareUpdateState.Rebooting, (double)i / 10.0d);
+                    UpdateProgress(FirmwareUpdateState.Rebooting, i / 10.0d);
                     System.Threading.Tasks.Task.Delay(1000).Wait();
                 }
             }

@@ -110,7 +110,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 			try
 			{
-				Stream fileStream = (Stream)File.OpenRead(file.FullName);
+				Stream fileStream = File.OpenRead(file.FullName);
 				transfer.OnProgress += transfer_OnProgress;
 				transfer.OnError += transfer_OnError;
 				transfer.OnFinished += transfer_OnFinished;
@@ -194,7 +194,7 @@ namespace Norvivex.Creator.Net.Firmware
 
 		protected void OnDownloadProgressReported(Tftp.Net.ITftpTransfer request, Tftp.Net.TftpTransferProgress progress)
 		{
-			int progressPercentage = (int)(((double)progress.TransferredBytes) * 100.0 / (double)progress.TotalBytes);
+			int progressPercentage = (int)(progress.TransferredBytes * 100.0 / progress.TotalBytes);
 			DownloadProgressChangedEventArgs e = new DownloadProgressChangedEventArgs(request.UserContext as string, progressPercentage, progress.TotalBytes);
 			RaiseEvent(DownloadProgressReported, e);
 		}

@@ -55,9 +55,9 @@ namespace Norvivex.Creator.Net.TCP
 
                 // The three Int32 fields are on/off, idle time before the first probe, and probe
                 // interval. Here that is on, 1000 ms idle, then a probe every 500 ms.
-                BitConverter.GetBytes((Int32)1).CopyTo(inOptionValues, 0);
-                BitConverter.GetBytes((Int32)1000).CopyTo(inOptionValues, 4);
-                BitConverter.GetBytes((Int32)500).CopyTo(inOptionValues, 8);
+                BitConverter.GetBytes(1).CopyTo(inOptionValues, 0);
+                BitConverter.GetBytes(1000).CopyTo(inOptionValues, 4);
+                BitConverter.GetBytes(500).CopyTo(inOptionValues, 8);
 
                 CreatorNetClient.Client.IOControl(IOControlCode.KeepAliveValues, inOptionValues, null);
 

@@ -137,7 +137,7 @@ namespace Norvivex.Creator.Net.USB
                 byte[] tdata = new byte[writelen];
 
                 Buffer.BlockCopy(data, (int)offset, tdata, 0, (int)writelen);
-                int result = this.pUsbInstance.StartTransaction(opcode, (uint)this.port, tdata, writelen, 1000);
+                int result = this.pUsbInstance.StartTransaction(opcode, this.port, tdata, writelen, 1000);
                 if (result < 0)
                 {
                     ApplicationLog.Debug("USBCommunicate::Write: StartTransaction failed with " + result);

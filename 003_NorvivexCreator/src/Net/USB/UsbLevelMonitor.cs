@@ -74,7 +74,7 @@ namespace Norvivex.Creator.Net.USB
                 }
 
                 PortId = 10002;
-                NetClient = (UsbClient) IDEForm.Instance.m_pInterface.PortObjectFactory(PortId);
+                NetClient = IDEForm.Instance.m_pInterface.PortObjectFactory(PortId);
                 if(NetClient == null)
                 {
                     ApplicationLog.Debug("WARNING: UsbLevelMonitor Start failed due to null NetClient");

@@ -1202,11 +1202,11 @@ namespace Norvivex.Creator.Nodes.Logic
                         actionPropertyInfo.DisplayName = string.Concat(ActionPropertyPrefix, " ", i);
                         actionPropertyInfo.NetListIndex2 = i.ToString();
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode) this, actionPropertyInfo);
+                        var prop = NodeProperty.CreateInstance(this, actionPropertyInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1222,11 +1222,11 @@ namespace Norvivex.Creator.Nodes.Logic
                         // example "Action 1" becomes "Action 7".
                         actionLabelInfo.DisplayName = actionLabelProperty.DisplayName.Remove(actionLabelProperty.DisplayName.Length - 1) + i;
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, actionLabelInfo);
+                        var prop = NodeProperty.CreateInstance(this, actionLabelInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1238,11 +1238,11 @@ namespace Norvivex.Creator.Nodes.Logic
                     {
                         var actionPortLabelInfo = actionPortLabelProperty.Info.Clone(actionPortLabelName, newActionPortLabelName);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, actionPortLabelInfo);
+                        var prop = NodeProperty.CreateInstance(this, actionPortLabelInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1268,11 +1268,11 @@ namespace Norvivex.Creator.Nodes.Logic
                         }
                         
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, actionStateInfo);
+                        var prop = NodeProperty.CreateInstance(this, actionStateInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
 
                     }
@@ -1478,7 +1478,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         var discretePropInfo = discreteProperty.Info.Clone(discreteName, newDiscretePropName);
                         discretePropInfo.DisplayName = string.Concat(TriggerPropertyPrefix, " Active ", i);
 
-                        var triggerControl = TriggerControlProperty.CreateInstance((LogicModuleNode) this, discretePropInfo);
+                        var triggerControl = TriggerControlProperty.CreateInstance(this, discretePropInfo);
                         if (triggerControl != null)
                         {
                             AddClonedProperty(triggerControl);
@@ -1496,7 +1496,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         var discreteOnInfo = discreteOnProperty.Info.Clone(discreteOnName, newDiscreteToPropName);
                         discreteOnInfo.DisplayName = string.Concat(TriggerPropertyPrefix, " Active ON ", i);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, discreteOnInfo);
+                        var prop = NodeProperty.CreateInstance(this, discreteOnInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
@@ -1517,7 +1517,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         var discreteOffInfo = discreteOffProperty.Info.Clone(discreteOffName, newDiscreteFromPropName);
                         discreteOffInfo.DisplayName = string.Concat(TriggerPropertyPrefix, " Active OFF ", i);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, discreteOffInfo);
+                        var prop = NodeProperty.CreateInstance(this, discreteOffInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
@@ -1535,7 +1535,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         var triggerPropertyInfo = triggerProperty.Info.Clone(triggerPropertyName, newTriggerPropertyName);
                         triggerPropertyInfo.Value = triggerProperty.Value.ToString().Replace(baseline.ToString(), i.ToString());
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerPropertyInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerPropertyInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
@@ -1551,7 +1551,7 @@ namespace Norvivex.Creator.Nodes.Logic
                     {
                         var triggerConditionInfo = triggerConditionProperty.Info.Clone(triggerConditionName, newTriggerConditionName);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerConditionInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerConditionInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
@@ -1567,11 +1567,11 @@ namespace Norvivex.Creator.Nodes.Logic
                     {
                         var triggerBoolThresholdInfo = triggerBoolThresholdProperty.Info.Clone(triggerBoolThresholdName, newTriggerBoolThresholdName);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerBoolThresholdInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerBoolThresholdInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1583,11 +1583,11 @@ namespace Norvivex.Creator.Nodes.Logic
                     {
                         var triggerDoubleThresholdInfo = triggerDoubleThresholdProperty.Info.Clone(triggerDoubleThresholdName, newTriggerDoubleThresholdName);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerDoubleThresholdInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerDoubleThresholdInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1600,11 +1600,11 @@ namespace Norvivex.Creator.Nodes.Logic
                         var triggerIntThresholdInfo = triggerIntThresholdProperty.Info.Clone(triggerIntThresholdName,
                                                                                              newTriggerIntThresholdName);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerIntThresholdInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerIntThresholdInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1616,11 +1616,11 @@ namespace Norvivex.Creator.Nodes.Logic
                     {
                         var triggerIncrementInfo = triggerIncrementProperty.Info.Clone(triggerIncrementName, newTriggerIncrementName);
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerIncrementInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerIncrementInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1633,11 +1633,11 @@ namespace Norvivex.Creator.Nodes.Logic
                         var triggerOverrideInfo = triggerOverrideProperty.Info.Clone(triggerOverrideName, newTriggerOverrideName);
 
                         // Create a new trigger override property based on the info for the old one
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerOverrideInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerOverrideInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1650,12 +1650,12 @@ namespace Norvivex.Creator.Nodes.Logic
                         var labelPropertyInfo = triggerLabelProperty.Info.Clone(triggerLabelName, newTriggerPropertyLabelName);
                         labelPropertyInfo.DisplayName = triggerLabelProperty.DisplayName.Remove(triggerLabelProperty.DisplayName.Length - 1) + i;
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, labelPropertyInfo);
+                        var prop = NodeProperty.CreateInstance(this, labelPropertyInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
                             //Rebind so that the property changed event fires
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1666,11 +1666,11 @@ namespace Norvivex.Creator.Nodes.Logic
                     if(GetProperty(newTriggerPortLabelName) == null)
                     {
                         var portLabelPropertyInfo = triggerPortLabelProperty.Info.Clone(triggerPortLabelName, newTriggerPortLabelName);
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, portLabelPropertyInfo);
+                        var prop = NodeProperty.CreateInstance(this, portLabelPropertyInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                         
                     }
@@ -1699,11 +1699,11 @@ namespace Norvivex.Creator.Nodes.Logic
                             triggerStateInfo.NetListIndex2 = i.ToString();
                         }
 
-                        var prop = NodeProperty.CreateInstance((LogicModuleNode)this, triggerStateInfo);
+                        var prop = NodeProperty.CreateInstance(this, triggerStateInfo);
                         if (prop != null)
                         {
                             AddClonedProperty(prop);
-                            RebindPropertyEvents((NodeProperty)prop);
+                            RebindPropertyEvents(prop);
                         }
                     }
                 }
@@ -1739,7 +1739,7 @@ namespace Norvivex.Creator.Nodes.Logic
                             // with an unchanged value still sends it.
                             triggerPulseProp.ForceUpdate = true;
                             AddClonedProperty(triggerPulseProp);
-                            RebindPropertyEvents((NodeProperty)triggerPulseProp);
+                            RebindPropertyEvents(triggerPulseProp);
                         }
                     }
                 }
@@ -3243,7 +3243,7 @@ namespace Norvivex.Creator.Nodes.Logic
                 if (inputProp == null || action == null)
                     return;
 
-                var modifiedAction = action as NodeProperty;
+                var modifiedAction = action;
 
                 if (action.PropertyType == typeof(bool))
                 {
@@ -3287,7 +3287,7 @@ namespace Norvivex.Creator.Nodes.Logic
 
                 CreatorProperty otherTxTrigger;
                 controlFeedback.AllowMultiObjectLink = true;
-                var modifiedAction = action as NodeProperty;
+                var modifiedAction = action;
 
                 if (action.PropertyType == typeof(bool))
                 {

@@ -240,7 +240,7 @@ namespace Norvivex.Creator.Nodes.Logic
                                         // Other values give that many inputs and one output.
                                         gateNode.SetInOutCount(gateInfo.InputCount, 1);
                                     }
-                                    gateNode.Center = new PointF((float)gateInfo.X, (float)gateInfo.Y);
+                                    gateNode.Center = new PointF(gateInfo.X, gateInfo.Y);
                                     WiringView.Document.Add(gateNode);
                                     gates.Add(gateNode);
                                 }
@@ -307,7 +307,7 @@ namespace Norvivex.Creator.Nodes.Logic
             ContextMenu contextMenu = base.CreateContextMenu(fromGraphView);
 
             // Mode Specific
-            contextMenu.MenuItems.Add((MenuItem)new MenuItemEx("-"));
+            contextMenu.MenuItems.Add(new MenuItemEx("-"));
 
             IDEForm ide = IDEForm.Instance;
             MenuItemEx inputChannelCountMenu = new MenuItemEx("Change I/O count", AskForLogicChannelCount);

@@ -888,7 +888,7 @@ namespace Norvivex.Creator.Nodes.Logic
                         if (newProp != null)
                         {
                             AddClonedProperty(newProp);
-                            RebindPropertyEvents((NodeProperty)newProp);
+                            RebindPropertyEvents(newProp);
                         }
                     }
                 }

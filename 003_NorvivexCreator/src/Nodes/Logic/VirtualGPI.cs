@@ -287,7 +287,7 @@ namespace Norvivex.Creator.Nodes.Logic
 							{
 								// Remotes are kept when either the source block or this block is
 								// on the target DSP.
-								if ((object)remote.SrcProperty.OwnerNode.OwnerDSP == (object)ownerDsp || (object)OwnerDSP == (object)ownerDsp)
+								if (remote.SrcProperty.OwnerNode.OwnerDSP == ownerDsp || OwnerDSP == ownerDsp)
 								{
 									if (!presetTriggerInit)
 									{
@@ -299,28 +299,28 @@ namespace Norvivex.Creator.Nodes.Logic
 
 									// Actions are only built for sources on the target DSP, or for
 									// Duplo sources.
-									if ((object)remote.SrcProperty.OwnerNode.OwnerDSP == (object)ownerDsp || remote.SrcProperty.OwnerNode is Duplo)
+									if (remote.SrcProperty.OwnerNode.OwnerDSP == ownerDsp || remote.SrcProperty.OwnerNode is Duplo)
 									{
 										string subParam = "";
 										
 										if (remote.LinkType == LinkType.DISCRETE_HI && remote.PropertyType == typeof(bool))
 										{
-											subParam += remote.SrcProperty.OwnerNode.SerializeNetList((CreatorProperty)remote,(object)invertedVal);
+											subParam += remote.SrcProperty.OwnerNode.SerializeNetList(remote,invertedVal);
 										}
 										else if (remote.LinkType == LinkType.DISCRETE_LO && remote.PropertyType == typeof(bool))
 										{
-											subParam += remote.SrcProperty.OwnerNode.SerializeNetList((CreatorProperty)remote,(object)!invertedVal);
+											subParam += remote.SrcProperty.OwnerNode.SerializeNetList(remote,!invertedVal);
 										}
 										else if (remote.LinkType == LinkType.DISCRETE_TOGGLE && remote.PropertyType == typeof(bool))
 										{
-											subParam += remote.SrcProperty.OwnerNode.SerializeNetList((CreatorProperty)remote,(object)"T");
+											subParam += remote.SrcProperty.OwnerNode.SerializeNetList(remote,"T");
 										}
 										//this contains the target value as well, so no need to put it in the string
 										else if (Global.IsSnapshot(remote.LinkType) && remote.Name == "level")
 										{
 											// A snapshot level carries its own target value. "(A)"
 											// is appended to the serialized text.
-											subParam += remote.SrcProperty.OwnerNode.SerializeNetList((CreatorProperty)remote, remote.GetValue()) + "(A)";
+											subParam += remote.SrcProperty.OwnerNode.SerializeNetList(remote, remote.GetValue()) + "(A)";
 										}
 										else
 										{
@@ -333,7 +333,7 @@ namespace Norvivex.Creator.Nodes.Logic
 											}
 											else
 											{
-												subParam += remote.SrcProperty.OwnerNode.SerializeNetList((CreatorProperty)remote,remote.GetValue());
+												subParam += remote.SrcProperty.OwnerNode.SerializeNetList(remote,remote.GetValue());
 											}
 										}
 
@@ -413,15 +413,15 @@ namespace Norvivex.Creator.Nodes.Logic
 										// direction. Toggle always sends "T".
 										if( remote.LinkType == LinkType.DISCRETE_HI )
 										{
-										subParam += targetGroup.SerializeNetList(targetGroup.GetProperty("mute"), (object)invertedVal);
+										subParam += targetGroup.SerializeNetList(targetGroup.GetProperty("mute"), invertedVal);
 										}
 										else if( remote.LinkType == LinkType.DISCRETE_LO )
 										{
-											subParam += targetGroup.SerializeNetList( targetGroup.GetProperty( "mute" ), (object)!invertedVal );
+											subParam += targetGroup.SerializeNetList( targetGroup.GetProperty( "mute" ), !invertedVal );
 										}
 										else if( remote.LinkType == LinkType.DISCRETE_TOGGLE )
 										{
-											subParam += targetGroup.SerializeNetList( targetGroup.GetProperty( "mute" ), (object)"T" );
+											subParam += targetGroup.SerializeNetList( targetGroup.GetProperty( "mute" ), "T" );
 										}
 										subParam += "}";
 									}

@@ -914,7 +914,7 @@ namespace Norvivex.Creator.Nodes.Routes
     {
       if ( txHash.ContainsKey(nodeId) )
       {
-        return txHash[nodeId] as DanteTx;
+        return txHash[nodeId];
       }
       return null;
     }
@@ -1460,16 +1460,16 @@ namespace Norvivex.Creator.Nodes.Routes
           AbstractNode adjacentNode = ((GraphLink)link).ToAbstractNode;
           if ( adjacentNode is DanteTx DarTx )
           {
-            if ( !list.Contains( (SPModuleNode) DarTx ) )
+            if ( !list.Contains(DarTx ) )
             {
-              list.Add((SPModuleNode)DarTx);
+              list.Add(DarTx);
 
               // Traverse the rx array looking for peers
               foreach ( DanteRx rx in Instance.GetDarRxCousins(DarTx.NodeID) )
               {
-                if (!list.Contains((SPModuleNode) rx))
+                if (!list.Contains(rx))
                 {
-                  list.Add((SPModuleNode) rx);
+                  list.Add(rx);
                 }
               }
             }

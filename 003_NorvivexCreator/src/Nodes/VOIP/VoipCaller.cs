@@ -16,7 +16,7 @@ namespace Norvivex.Creator.Nodes.VOIP
             { 
                 // The object cast compares references directly, bypassing any overloaded != on the
                 // block type.
-                if ((object)VoipRxBlock != null)
+                if (VoipRxBlock != null)
 				    return VoipRxBlock.LabelString;
                 else 
                     return string.Empty;

@@ -44,7 +44,7 @@ namespace Norvivex.Creator.Net.Dante.Viewmodels
             {
                 // The endpoint's channel count is narrowed to int. It caps how many free channels
                 // are picked by default.
-                return (int)endpointNode.ChannelCount;
+                return endpointNode.ChannelCount;
             }
         }
 

@@ -38,7 +38,7 @@ namespace Norvivex.Creator.Nodes.IO.Views
 
         private void BuildRows()
         {
-            Control parent = panelBody != null ? (Control)panelBody : this;
+            Control parent = panelBody != null ? panelBody : this;
             int top = 8;
             for (int ch = firstChannel; ch <= lastChannel; ch++)
             {

@@ -396,7 +396,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
                 Label labelIdx = new Label
                 {
                     BackColor = Color.DarkSlateBlue,
-                    Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, (byte)0),
+                    Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0),
                     Location = new Point(11, 25 + i * 25),
                     ForeColor = SystemColors.Info,
                     Size = new Size(24, 17),
@@ -458,7 +458,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
                 Label labelIdx = new Label
                 {
                     BackColor = Color.DarkSlateBlue,
-                    Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, (byte)0),
+                    Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0),
                     Location = new Point(4, 30 + i * 25),
                     ForeColor = SystemColors.Info,
                     Size = new Size(24, 17),
@@ -611,7 +611,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
                 {
                     foreach (var remote in propOn.GetRemoteProperties())
                     {
-                        NodeProperty src = remote.SrcProperty as NodeProperty;
+                        NodeProperty src = remote.SrcProperty;
 
                         if (src == null)
                             continue;

@@ -57,7 +57,7 @@ namespace Norvivex.Creator.Nodes.Logic.Views
 
             // The first visible input box takes focus: TriggerBox for output only, and ActionBox
             // otherwise.
-            FocusManager.SetFocusedElement(this, (FrameworkElement)(supported == PromptType.OutputOnly ? TriggerBox : ActionBox));
+            FocusManager.SetFocusedElement(this, supported == PromptType.OutputOnly ? TriggerBox : ActionBox);
         }
 
         private void AcceptButton_OnClick(object sender, RoutedEventArgs e)

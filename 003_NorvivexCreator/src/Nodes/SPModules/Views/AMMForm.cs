@@ -52,7 +52,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
 
         protected Control Body
         {
-            get { return panelBody != null ? (Control)panelBody : this; }
+            get { return panelBody != null ? panelBody : this; }
         }
 
         private void AddRow(string label, string levelName, string muteName)

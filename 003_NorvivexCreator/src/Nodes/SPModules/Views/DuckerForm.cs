@@ -15,7 +15,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         private readonly Color onColor = Color.DodgerBlue;
         private readonly Color offColor = Color.LightGray;
 
-        public DuckerForm(Ducker ownerNode) : base((AbstractNode)ownerNode, true)
+        public DuckerForm(Ducker ownerNode) : base(ownerNode, true)
         {
             InitializeComponent();
             // Controls must exist before the remote handlers and the update calls below touch

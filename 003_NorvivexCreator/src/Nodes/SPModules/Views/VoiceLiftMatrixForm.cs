@@ -20,7 +20,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
         public VoiceLiftMatrixForm(Nodes.CRR ownerNode)
             : base(ownerNode, true)
         {
-            Control body = panelBody != null ? (Control)panelBody : this;
+            Control body = panelBody != null ? panelBody : this;
             int inputs = ownerNode.ActualCountOfMic + 1;
             int outputs = ownerNode.CountOfVoicelift;
             for (int o = 1; o <= outputs; o++)

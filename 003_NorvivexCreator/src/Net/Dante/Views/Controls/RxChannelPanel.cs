@@ -130,7 +130,7 @@ namespace Norvivex.Creator.Net.Dante.Views.Controls
             toolTip.SetToolTip(Subscription, Subscription.Text);
 
             // Update the FlowIcon with the actual information from Device.DanteInfo.RxFlowInfo
-            SetFlowModelIcon(Device as ExpansionCard, _channelIndex);
+            SetFlowModelIcon(Device, _channelIndex);
         }
 
         /**

@@ -86,8 +86,8 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.CRC
 
             int maxroom = (int)this.ViewModel.PropertyDictionary["maxRoomCount"].Value;
             this.CountOfRoom = this.GetRoomCount(maxroom);
-            this.baseBorder.Width = (double)GetBorderSize(this.CountOfRoom);
-            this.baseBorder.Height = (double)GetBorderSize(this.CountOfRoom);
+            this.baseBorder.Width = GetBorderSize(this.CountOfRoom);
+            this.baseBorder.Height = GetBorderSize(this.CountOfRoom);
 
             // Closing clears the shared canvases and the node's window references. This is handled
             // in RCControlPanel_Closed.

@@ -862,9 +862,9 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
                                     // wall strips that touch it, and removes them from the
                                     // outline.
                                     var selectCombineRect = originalRectangleDic.Values.FirstOrDefault(combineRect => GetRoomSizeForOriginalRect(combineRect).Bounds == orgObj.Data.Bounds);
-                                    var geoList = originalRectangleDic.Values.Where(combineRect => selectCombineRect.Bounds != combineRect.Bounds && selectCombineRect.FillContainsWithDetail(combineRect as Geometry) != IntersectionDetail.Empty).ToList();
+                                    var geoList = originalRectangleDic.Values.Where(combineRect => selectCombineRect.Bounds != combineRect.Bounds && selectCombineRect.FillContainsWithDetail(combineRect) != IntersectionDetail.Empty).ToList();
 
-                                    remainder.Add(selectCombineRect as Geometry);
+                                    remainder.Add(selectCombineRect);
                                     remainder.AddRange(geoList);
 
                                     var allRemainder = new List<Geometry>();

@@ -190,7 +190,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
         /// </summary>
         private double GetBorderSize(int roomCount)
         {
-            return (RoomWidth * roomCount) + (WallHorizontalHeight * ((double)roomCount - 1.0)) + margin;
+            return (RoomWidth * roomCount) + (WallHorizontalHeight * (roomCount - 1.0)) + margin;
         }
 
         private void InitializeGprcLayoutWindow()
@@ -1472,7 +1472,7 @@ namespace Norvivex.Creator.Nodes.SPModules.Views.GPRC
 
         public ContentControl GetCtrlForCtrlDictionary(int roomNumber)
         {
-            return (ContentControl)roomNumberCtrlDic[roomNumber];
+            return roomNumberCtrlDic[roomNumber];
         }
 
 
