@@ -214,7 +214,7 @@ namespace Northwoods.Go
         /// <summary>Whether a new link from this port to toPort is allowed.</summary>
         public virtual bool IsValidLink(IGoPort toPort)
         {
-            if (toPort == null || toPort == (IGoPort)this) return false;
+            if (toPort == null || toPort == this) return false;
             if (!CanLinkFrom() || !toPort.CanLinkTo()) return false;
             if (!IsValidSelfNode && toPort.Node == Node) return false;
             if (!IsValidDuplicateLinks)

@@ -63,7 +63,7 @@ namespace System.Windows
 
         private DependencyProperty(Type propertyType, PropertyMetadata metadata)
         {
-            Metadata = metadata ?? new PropertyMetadata((PropertyChangedCallback)null);
+            Metadata = metadata ?? new PropertyMetadata(null);
             // Without a default in the metadata, a property reads as its type's default.
             DefaultValue = Metadata.HasDefaultValue ? Metadata.DefaultValue
                 : propertyType.IsValueType ? Activator.CreateInstance(propertyType) : null;

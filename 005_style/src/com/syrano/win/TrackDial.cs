@@ -126,7 +126,7 @@ namespace com.syrano.win
 			// Setting Transparent only works because the constructor enables
 			// SupportsTransparentBackColor; without it WinForms throws.
 			BackColor = Color.Transparent;
-			evt.Graphics.FillRectangle(new SolidBrush(((Color) BackColor)), 0, 0, Width, Height);
+			evt.Graphics.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
 			
 			if (ShowKnob == true)
 				DrawKnob(evt.Graphics);

@@ -100,7 +100,7 @@ namespace style.net.lib
 						{
 							// Maps a sample index to a pixel column. For example, iL=10, iW=400,
 							// plotNumber=200 and x=50 give 10+50*2=110.
-							PtAry[i].X=Convert.ToInt32(iL+this.xLData[i]*((double)iW/(double)this.plotNumber));
+							PtAry[i].X=Convert.ToInt32(iL+this.xLData[i]*(iW/(double)this.plotNumber));
 							// Y grows downward, so the value is subtracted from the bottom edge.
 							// For example, iB=290, iR=280, range 0..100 and y=25 give 290-70=220.
 							PtAry[i].Y=Convert.ToInt32(iB-(this.yLData[i]-this.yRangeStart)/(this.yRangeEnd-this.yRangeStart)*iR);
@@ -135,7 +135,7 @@ namespace style.net.lib
 					{
 						try
 						{
-							PtAry[i].X=Convert.ToInt32(iL+this.xHData[i]*((double)iW/(double)this.plotNumber));
+							PtAry[i].X=Convert.ToInt32(iL+this.xHData[i]*(iW/(double)this.plotNumber));
 							PtAry[i].Y=Convert.ToInt32(iB-(this.yHData[i]-this.yRangeStart)/(this.yRangeEnd-this.yRangeStart)*iR);
 							PreviousPoint=PtAry[i];
 						}

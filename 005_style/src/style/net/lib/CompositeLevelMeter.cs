@@ -279,7 +279,7 @@ namespace style.net.lib
 		{
 			for (int i = -100; i < 100; i++)
 			{
-				double d = (double)i;
+				double d = i;
 				double h = calcDrawHight(d);
 				Console.WriteLine("Val = " + d + ", draw height = " + h);
 			}

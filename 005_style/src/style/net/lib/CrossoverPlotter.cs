@@ -51,7 +51,7 @@ namespace style.net.lib
 			bool bM2=false;
 			bool bHigh=false;
 
-			Pen pen = new Pen( colorDraw, (float)penWidth );
+			Pen pen = new Pen( colorDraw, penWidth );
 			// The bitmap matches the control's current size, so a resize is covered by the next
 			// paint.
 			Bitmap js = new Bitmap( this.Width, this.Height, e.Graphics );

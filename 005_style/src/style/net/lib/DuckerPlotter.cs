@@ -32,10 +32,10 @@ namespace style.net.lib
 			base.OnPaintBackground( p2 );
 			base.OnPaint( p2 );
 
-			DrawPolyline( gp, new Pen( colorDraw, (float)penWidth ), xData1, yData1 );
-			DrawPolyline( gp, new Pen( colorDraw, (float)penWidth ), xData2, yData2 );
+			DrawPolyline( gp, new Pen( colorDraw, penWidth ), xData1, yData1 );
+			DrawPolyline( gp, new Pen( colorDraw, penWidth ), xData2, yData2 );
 			if( visibleRef )
-				DrawPolyline( gp, new Pen( colorDrawRef, (float)penWidth ), xDataRef, yDataRef );
+				DrawPolyline( gp, new Pen( colorDrawRef, penWidth ), xDataRef, yDataRef );
 
 			Flip( e, js );
 			gp.Dispose();

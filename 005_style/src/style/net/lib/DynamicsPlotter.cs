@@ -79,7 +79,7 @@ namespace style.net.lib
 			int ybottom = this.ClientRectangle.Bottom - borderBottom;
 
 #region // draw line or point //
-			Pen pen = new Pen( colorDraw, (float)penWidth );
+			Pen pen = new Pen( colorDraw, penWidth );
 			Point[] points = new Point[xData.Length];
 			// A failed first point falls back to the bottom-left corner of the plot area.
 			Point prevPoint = new Point( left, ybottom);
@@ -90,9 +90,9 @@ namespace style.net.lib
 				{
 					//point X
 					if( xLogBase<2 )
-						points[j].X = Convert.ToInt32( (double)left + (xData[j]-xRangeStart)/(xRangeEnd - xRangeStart) * (double)(right ));
+						points[j].X = Convert.ToInt32(left + (xData[j]-xRangeStart)/(xRangeEnd - xRangeStart) * right );
 					else
-						points[j].X = Convert.ToInt32( (double)left + (Math.Log(xData[j],xLogBase)-Math.Log(xRangeStart,xLogBase))/(Math.Log(xRangeEnd,xLogBase)-Math.Log(xRangeStart,xLogBase)) * (double)(right ));
+						points[j].X = Convert.ToInt32(left + (Math.Log(xData[j],xLogBase)-Math.Log(xRangeStart,xLogBase))/(Math.Log(xRangeEnd,xLogBase)-Math.Log(xRangeStart,xLogBase)) * right );
 
 					//point Y
 					if( yLogBase<2 )
@@ -175,9 +175,9 @@ namespace style.net.lib
 				{
 					//point X
 					if( xLogBase<2 )
-						points[j].X = Convert.ToInt32( (double)left + (xDataRef[j]-xRangeStart)/(xRangeEnd - xRangeStart) * (double)(right ));
+						points[j].X = Convert.ToInt32(left + (xDataRef[j]-xRangeStart)/(xRangeEnd - xRangeStart) * right );
 					else
-						points[j].X = Convert.ToInt32( (double)left + (Math.Log(xDataRef[j],xLogBase)-Math.Log(xRangeStart,xLogBase))/(Math.Log(xRangeEnd,xLogBase)-Math.Log(xRangeStart,xLogBase)) * (double)(right ));
+						points[j].X = Convert.ToInt32(left + (Math.Log(xDataRef[j],xLogBase)-Math.Log(xRangeStart,xLogBase))/(Math.Log(xRangeEnd,xLogBase)-Math.Log(xRangeStart,xLogBase)) * right );
 
 					//point Y
 					if( yLogBase<2 )
@@ -197,7 +197,7 @@ namespace style.net.lib
 #endregion
 
 			// The reference curve keeps the pen width but takes its own colour.
-			pen = new Pen( colorDrawRef, (float)penWidth );
+			pen = new Pen( colorDrawRef, penWidth );
 
 			for( int j=0; j<points.Length; j++)
 			{

@@ -61,7 +61,7 @@ namespace style.net.lib
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-           Pen pen=new Pen(this.colorDraw,(float)this.penWidth);
+           Pen pen=new Pen(this.colorDraw,this.penWidth);
 			// Everything is composed on this bitmap and copied in one DrawImage call, so the
 			// control never shows a half-drawn frame.
 			Bitmap bMap    = new Bitmap(this.Width, this.Height, e.Graphics);
@@ -181,7 +181,7 @@ namespace style.net.lib
 					currentVisiblePoint=new Point();
 					// x is scaled by plotWidth/plotNumber; with plotWidth 400 and plotNumber 100,
 					// x = 25 lands 100 pixels right of xLeft.
-					currentVisiblePoint.X=System.Convert.ToInt32(xLeft + xDataSet[i]* ( (double) plotWidth/(double) plotNumber ) );
+					currentVisiblePoint.X=System.Convert.ToInt32(xLeft + xDataSet[i]* (plotWidth/(double) plotNumber ) );
 					// y grows upward: with a range of 0 to 10 and a height of 200, y = 5 maps to
 					// yBottom-100.
 					currentVisiblePoint.Y=System.Convert.ToInt32( yBottom-((double)((yDataSet[i]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight );
@@ -217,9 +217,9 @@ namespace style.net.lib
 				{
 					if(arrayList!=null)
 					{
-						double xPreviousPoint=xLeft + xDataSet[i-1]* ( (double) plotWidth/(double) plotNumber );
+						double xPreviousPoint=xLeft + xDataSet[i-1]* (plotWidth/(double) plotNumber );
 						double yPreviousPoint=yBottom-(((yDataSet[i-1]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight;
-						double xCurrentPoint=xLeft + xDataSet[i]* ( (double) plotWidth/(double) plotNumber );
+						double xCurrentPoint=xLeft + xDataSet[i]* (plotWidth/(double) plotNumber );
 						double yCurrentPoint=yBottom-(((yDataSet[i]-yRangeStart)/(this.yRangeEnd-this.yRangeStart)))*plotHeight;
 						double k=0;
 
@@ -256,9 +256,9 @@ namespace style.net.lib
 					// the point where the line entered the range.
 					if(i>0)
 					{
-						double xCurrentPoint=xLeft + xDataSet[i]* ( (double) plotWidth/(double) plotNumber );
+						double xCurrentPoint=xLeft + xDataSet[i]* (plotWidth/(double) plotNumber );
 						double yCurrentPoint=yBottom-(((yDataSet[i]-yRangeStart)/(yRangeEnd-yRangeStart)))*plotHeight;
-						double xPreviousPoint=xLeft + xDataSet[i-1]* ( (double) plotWidth/(double) plotNumber );
+						double xPreviousPoint=xLeft + xDataSet[i-1]* (plotWidth/(double) plotNumber );
 						double yPreviousPoint=yBottom-(((yDataSet[i-1]-yRangeStart)/(yRangeEnd-yRangeStart)))*plotHeight;
 						double k=0;
 

@@ -606,7 +606,7 @@ namespace style.net.lib {
                     return;
                 }
                 // Draws at the image's own size; the stored width and height are not used.
-                TargetGraphic.DrawImage((System.Drawing.Image)this.m_Bitmap, m_rectDrawPosition.X + iOffsetX, m_rectDrawPosition.Y + iOffsetY);
+                TargetGraphic.DrawImage(this.m_Bitmap, m_rectDrawPosition.X + iOffsetX, m_rectDrawPosition.Y + iOffsetY);
             }
             #endregion
         }

@@ -134,7 +134,7 @@ namespace style.net.lib
 			// Inverse of CalcBandPoint's x mapping, truncated to whole hertz; x equal to xStart
 			// gives 20 and x equal to xStart+xLength gives 20000.
 			data.freq =(int)Math.Pow(10,(((pt.X - xStart))*3 / (double)(xLength)+Math.Log10(20)));
-			data.gain=(this.yRangeEnd - this.yRangeStart) /(double)yHeight* (pt.Y-borderTop)*-1 +this.yRangeEnd;
+			data.gain=(this.yRangeEnd - this.yRangeStart) /yHeight* (pt.Y-borderTop)*-1 +this.yRangeEnd;
 			// Gain is clamped to -18..18 whatever the plot's y range.
 			if(data.gain<-18) data.gain=-18;
 			if(data.gain>18) data.gain=18;

@@ -16,9 +16,9 @@ namespace style.net.lib {
 			float fR = BaseColor.R;
 			float fG = BaseColor.G;
 			float fB = BaseColor.B;
-			fR = Limit(fR * fBright, (float)255, (float)0);
-			fG = Limit(fG * fBright, (float)255, (float)0);
-			fB = Limit(fB * fBright, (float)255, (float)0);
+			fR = Limit(fR * fBright, 255, 0);
+			fG = Limit(fG * fBright, 255, 0);
+			fB = Limit(fB * fBright, 255, 0);
 			Color NewColor = Color.FromArgb((int)fR, (int)fG, (int)fB);
 	
 			return NewColor;
