@@ -150,7 +150,7 @@ namespace DalneDex
 
 		private async Task<bool> StartService()
 		{
-			IPEndPoint serverEndpoint = new IPEndPoint(IPAddress.Any, ControlPort);
+			IPEndPoint serverEndpoint = new IPEndPoint(IPAddress.Loopback, ControlPort);
 			TcpServer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			var event_array = new WaitHandle[] { terminateService, allDone };
 			try

@@ -3,6 +3,9 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using Microsoft.CSharp;
 using Xunit;
 
@@ -44,6 +47,19 @@ namespace PSXService.Tests
 				Assert.True(Directory.Exists(svc.MachinesDir));
 				Assert.True(ServiceProcess.WaitFor(() => File.Exists(svc.LogFile) && ReadShared(svc.LogFile).Contains("Verbosity is \"-v\""), 10));
 				Assert.Contains("Starting PSXService", ReadShared(svc.LogFile));
+			}
+		}
+
+		[Fact]
+		public void Start_TakesCommandsFromThisMachineOnly()
+		{
+			using (var svc = new ServiceProcess().Start())
+			{
+				// The designer and the launcher connect to localhost; an address of this machine on a network is refused.
+				var address = NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(a => a.Address)
+					.First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+				using (var client = new TcpClient())
+					Assert.Throws<SocketException>(() => client.Connect(address, ServiceProcess.ControlPort));
 			}
 		}
 
