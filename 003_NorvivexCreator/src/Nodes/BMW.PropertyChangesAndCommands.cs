@@ -172,7 +172,7 @@ namespace Norvivex.Creator.Nodes
                                         gzipStream.CopyTo(memOut);
                                     }
                                     memOut.Seek(0, SeekOrigin.Begin);
-                                    var formatter = new BinaryFormatter();
+                                    var formatter = new BinaryFormatter { Binder = new BmwConfiguration.StoredTypesBinder() };
                                     var bmwConfig = (BmwConfiguration)formatter.Deserialize(memOut);
 
                                     if (index == 0)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using Norvivex.Creator.Nodes;
 
 namespace Norvivex.Creator.Net.Firmware
@@ -100,6 +101,28 @@ namespace Norvivex.Creator.Net.Firmware
                 copy.ChannelDelays = (float[])ChannelDelays.Clone();
                 copy.ChannelGains = (float[])ChannelGains.Clone();
                 return copy;
+            }
+        }
+
+        /// <summary>
+        /// The binder for reading a stored configuration back (BinaryFormatter): it makes only the
+        /// types that a configuration stores, and any other type in the data stops the read.
+        /// </summary>
+        public sealed class StoredTypesBinder : SerializationBinder
+        {
+            private static readonly Type[] StoredTypes =
+            {
+                typeof(BmwConfiguration), typeof(BeamValues), typeof(PresetConflict), typeof(BMW.InputType),
+                typeof(BMW.BackupStrategyType), typeof(BMW.InputGainOption), typeof(BMW.SpeakerEqType),
+                typeof(DateTime?), typeof(DateTime)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (Array.IndexOf(StoredTypes, type) < 0)
+                    throw new SerializationException("A stored configuration holds no " + typeName);
+                return type;
             }
         }
 
