@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using Microsoft.CSharp;
 using Xunit;
@@ -55,11 +54,10 @@ namespace PSXService.Tests
 		{
 			using (var svc = new ServiceProcess().Start())
 			{
-				// The designer and the launcher connect to localhost; an address of this machine on a network is refused.
-				var address = NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(a => a.Address)
-					.First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+				// The designer and the launcher connect to localhost: the port listens on 127.0.0.1 alone, so any other
+				// address of this machine (here 127.0.0.2, which needs no network card) is refused.
 				using (var client = new TcpClient())
-					Assert.Throws<SocketException>(() => client.Connect(address, ServiceProcess.ControlPort));
+					Assert.Throws<SocketException>(() => client.Connect(IPAddress.Parse("127.0.0.2"), ServiceProcess.ControlPort));
 			}
 		}
 
