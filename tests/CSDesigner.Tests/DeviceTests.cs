@@ -220,6 +220,25 @@ foreach (var cls in new[] { ""Gonzo"", ""Duplo"", ""AVDecoder"" }) {
         }
 
         /// <summary>
+        /// A wall control's backlight and lock timeouts, set in milliseconds as the program reads
+        /// them, are kept in seconds (the property's unit) and read back as set.
+        /// </summary>
+        [Fact]
+        public void WallControlTimeoutsSetInMillisecondsReadBackAsSet()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var wall = (Technic)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Technic).FullName, 0), null);
+wall.LCDBackLightTO = 60000;
+wall.Timeout = 20000;
+Console.WriteLine(""timeouts: "" + wall[""lcdBacklightTO""] + "" "" + wall[""timeout""] + "" read "" + wall.LCDBackLightTO + "" "" + wall.Timeout);
+", home);
+
+            Assert.Contains("timeouts: 60 20 read 60000 20000", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// A processor with an input and an output card in its slots is saved and opened again
         /// with the same cards, one block per channel in its graph (the file's, with its label,
         /// which the card's stream holds) and its ports for them.

@@ -127,8 +127,8 @@ namespace Norvivex.Creator.Nodes
         #endregion
 
         /// <summary>
-        /// The stored value is multiplied by 1000 on read but the setter stores what it is given
-        /// unscaled, so a stored 30 reads back as 30000. An unset value reads as 0.
+        /// In milliseconds; the property keeps seconds, so a stored 30 reads back as 30000 and
+        /// 30000 is stored as 30. An unset value reads as 0.
         /// </summary>
         public int LCDBackLightTO {
             get {
@@ -139,10 +139,8 @@ namespace Norvivex.Creator.Nodes
                 return 0;
             }
             set {
-                // The comparison is against the scaled getter value, so writing back a value just
-                // read still stores it when the stored value is nonzero.
                 if (LCDBackLightTO != value) {
-                    this[PROP_LCD_BACKLIGHT_TIMEOUT] = value;
+                    this[PROP_LCD_BACKLIGHT_TIMEOUT] = value / 1000;
                 }
             }
         }

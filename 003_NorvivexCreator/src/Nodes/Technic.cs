@@ -2689,7 +2689,7 @@ namespace Norvivex.Creator.Nodes
             set
             {
                 if(LCDBackLightTO != value)
-                    this[PROP_LCD_BACKLIGHT_TIMEOUT] = value;
+                    this[PROP_LCD_BACKLIGHT_TIMEOUT] = value / 1000;
             }
         }
 
@@ -2702,7 +2702,7 @@ namespace Norvivex.Creator.Nodes
                 // an unset value gives 0.
                 return obj != null ? (int)obj * 1000 : 0;
             }
-            set { if(Timeout != value) this[PROP_TIMEOUT] = value; }
+            set { if(Timeout != value) this[PROP_TIMEOUT] = value / 1000; }
         }
 
         /// <summary>
