@@ -166,6 +166,40 @@ Console.WriteLine(""title: "" + form.Text);
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// A model whose linked block has an ID that the project's own block has, linked to a
+        /// block outside any device, opens with the link.
+        /// </summary>
+        [Fact]
+        public void ModelWithALinkFromABlockWhoseIdTheProjectHasOpensLinked()
+        {
+            string home = Designer.NewHome();
+            string model = Path.Combine(home, "model.cdp");
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var info = form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(LineInput).FullName, 0);
+var mic = AbstractNode.CreateInstance(info, null);
+mic.LabelString = ""Mic"";
+form.ProjectView.AddGoObject(mic);
+var zone = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0), null);
+zone.LabelString = ""Zone"";
+form.ProjectView.AddGoObject(zone);
+new LinkNodes().GenericNodeLink(mic, zone, 0, 0);
+form.DoFileSave(""" + model + @""", false);
+form.OnFileNew(null, EventArgs.Empty);
+var own = AbstractNode.CreateInstance(info, null);
+own.LabelString = ""Own"";
+form.ProjectView.AddGoObject(own);
+" + Driver + @"
+Driver.FileName = """ + model + @""";
+form.FindMenuItem(IDEForm.CommandType.FILE_OPEN_MODEL).PerformClick();
+foreach (var link in form.ProjectView.Document.Cast<Northwoods.Go.GoObject>().OfType<Northwoods.Go.IGoLink>())
+  Console.WriteLine(""link: "" + ((AbstractNode)link.FromPort.GoObject.Parent).LabelString + "" -> "" + ((AbstractNode)link.ToPort.GoObject.Parent).LabelString);
+", home);
+
+            Assert.Contains("link: Mic -> Zone", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         /// <summary>File > Save As offers the current name and writes the project under the new one.</summary>
         [Fact]
         public void SaveAsWritesUnderTheNewName()

@@ -196,8 +196,9 @@ namespace Norvivex.Creator.General.ProjectFile
                             // The From ID is renamed only by an entry whose owner matches the To
                             // node's owner, so a link inside one owner keeps both ends together.
                             // isCollision is set even if no such entry exists, and that leaves the
-                            // ID unchanged. toDSPNode must not be null here, or the lambda throws.
-                            var revToRenamedNode = CollisionNodes.Where(n => n.Item2.Equals(fromNodeId)).Where(tgt => tgt.Item1.OwnerDSP.NodeID.Equals(toDSPNode.OwnerDSP.NodeID)).FirstOrDefault(); 
+                            // ID unchanged. A To node that is not found matches no entry; nodes
+                            // without an owner match each other.
+                            var revToRenamedNode = CollisionNodes.Where(n => n.Item2.Equals(fromNodeId)).Where(tgt => toDSPNode != null && string.Equals(tgt.Item1.OwnerDSP?.NodeID, toDSPNode.OwnerDSP?.NodeID)).FirstOrDefault(); 
                             if (revToRenamedNode != null)
                             {
                                 fromNodeId = revToRenamedNode.Item3;
@@ -225,7 +226,7 @@ namespace Norvivex.Creator.General.ProjectFile
                         {
                             if (CollisionNodes.Select(n => n.Item2).Contains(toNodeId))
                             {
-                                var toRenamedNode = CollisionNodes.Where(n => n.Item2.Equals(toNodeId)).Where(tgt => tgt.Item1.OwnerDSP.NodeID.Equals(fromDSPNode.OwnerDSP.NodeID)).FirstOrDefault();
+                                var toRenamedNode = CollisionNodes.Where(n => n.Item2.Equals(toNodeId)).Where(tgt => string.Equals(tgt.Item1.OwnerDSP?.NodeID, fromDSPNode.OwnerDSP?.NodeID)).FirstOrDefault();
                                 if (toRenamedNode != null)
                                 {
                                     isCollision = true;
