@@ -314,7 +314,7 @@ namespace Norvivex.Creator.Presets
 			// The pattern matches a "(" followed by four digits and ")=", then any text up to the
 			// first "{". Replacing that match with "={" turns "X(0012)=abc{" into "X={", so the
 			// search key lines up with the form stored in the netlist.
-			Regex aReg = new Regex("\\[0-9]{4}\\)=.*?{");			
+			Regex aReg = new Regex("\\([0-9]{4}\\)=.*?{");			
 
 			// Get the NetList Index for this node
 			int nIndex = GetNetListIndex(ANode);
