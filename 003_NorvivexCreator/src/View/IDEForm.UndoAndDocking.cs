@@ -38,7 +38,7 @@ namespace Norvivex.Creator.View
         #region //**  表單
 
         //檔案類型、說明、檔名， 所有
-        private bool _AnalyzeSourceFile(string filename)
+        private bool _AnalyzeSourceFile(out string filename)
         {
             System.Windows.Forms.OpenFileDialog openFileDialog1;
             openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
