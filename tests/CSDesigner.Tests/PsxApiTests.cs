@@ -130,5 +130,41 @@ Environment.Exit(0);
                 Assert.DoesNotContain("Exception", output);
             }
         }
+
+        /// <summary>
+        /// When the PowerShare-X image cannot be copied to the device's cache folder (here a file
+        /// stands where that folder goes), the update reads the file it was given; when the update
+        /// ends (here at once, as its progress is no hardware manager row), that file and its
+        /// folder are kept.
+        /// </summary>
+        [Fact]
+        public void APsxUpdateKeepsTheFirmwareFileItWasGiven()
+        {
+            string home = Designer.NewHome();
+            string file = Path.Combine(home, "firmware", "psx1204d_v2.100_build.frm");
+            string cache = Path.Combine(home, "data", "Norvivex Professional", "ControlSpace");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            Directory.CreateDirectory(cache);
+            File.WriteAllBytes(file, new byte[1000]);
+            File.WriteAllText(Path.Combine(cache, "127.0.35.6"), "");
+            using (var devices = new Devices(home, "127.255.255.255", "type=PSX1204D,ip=127.0.35.6,mac=00-0C-8A-23-00-06,fw=2.000,name=Amp"))
+            {
+                string output = Designer.Run(NetSetupTests.Script(home, "127.0.35", FirmwareTests.ProgressClass + @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+waitFor(() => grid.Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells[2].Value == ""127.0.35.6""), 10);
+int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[2].Value == ""127.0.35.6"").Index;
+var amp = (Gonzo)manager.GetType().GetMethod(""GetNodeInRow"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(manager, new object[] { row });
+bool? updated = null;
+amp.DoThreadedUpdate(Norvivex.Creator.Nodes.Devices.ThreadedUpdateSequencer.DefaultManager, """ + file + @""",
+    Norvivex.Creator.General.FileVersion.Parse(""2.000""), ""v2.100"", new Progress(), ok => updated = ok);
+Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 30) + "" "" + updated);
+"), home);
+
+                Assert.Contains("update ended: True False", output);
+                Assert.True(File.Exists(file));
+            }
+        }
     }
 }

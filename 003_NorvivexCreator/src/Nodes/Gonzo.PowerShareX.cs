@@ -46,6 +46,7 @@ namespace Norvivex.Creator.Nodes
                 progressBar.SetValue(0);
                 progressBar.SetLabel("FW File Send to " + LabelString + " [" + IPAddress + "]");
                 progressBar.SetTitle("Firmware Update for " + LabelString);
+                string givenFwPath = fwPath;
 
                 if (IsPowerShareX)
                 {
@@ -498,9 +499,9 @@ namespace Norvivex.Creator.Nodes
                         fs.Close();
                     }
 
-                    // fwPath here is the cached copy made by CopyPsxFwFile. The folder removed is
-                    // the per-IP cache directory.
-                    if(IsPowerShareX && File.Exists(fwPath))
+                    // Only the cached copy made by CopyPsxFwFile is deleted, with its per-IP cache
+                    // directory. When the copy failed, fwPath is the given file, which is kept.
+                    if(IsPowerShareX && File.Exists(fwPath) && fwPath != givenFwPath)
                     {
                         File.Delete(fwPath);
                         Directory.Delete(fwPath.Replace(Path.GetFileName(fwPath), ""), true);
