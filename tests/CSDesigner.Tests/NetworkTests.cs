@@ -166,6 +166,25 @@ foreach (var esp in form.GetAbstractNodes<ESP>()) Console.WriteLine(""processor:
             }
         }
 
+        /// <summary>
+        /// A level monitor message made empty and given its data later (the Data setter) reads the
+        /// module block after the 128 level bytes; with no index tables its levels stay 0.
+        /// </summary>
+        [Fact]
+        public void ALevelMonitorMessageGivenItsDataLaterReadsItsModules()
+        {
+            var data = new byte[128 + 12];
+            BitConverter.GetBytes(1).CopyTo(data, 128);               // one module
+            BitConverter.GetBytes((short)0x0102).CopyTo(data, 132);   // 1 level of type 2
+            BitConverter.GetBytes((ushort)7).CopyTo(data, 134);       // module ID 7
+            BitConverter.GetBytes(-6.5f).CopyTo(data, 136);
+            var message = new Norvivex.Creator.Net.TCP.LevelMonitorMessage { Data = data };
+
+            Assert.Equal(new[] { -6.5f }, message.GetModuleLevels(7));
+            Assert.Equal(2, message.GetModulesLevelType(7));
+            Assert.Equal(new int[64], message.InData);
+        }
+
         static string Decompress(byte[] data)
         {
             using (var gzip = new GZipStream(new MemoryStream(data), CompressionMode.Decompress))

@@ -91,7 +91,8 @@ namespace Norvivex.Creator.Net.TCP
 
 		/// <summary>
 		/// invec and outvec must hold at least 64 entries each; every entry is a byte index into
-		/// data, and an entry outside data leaves that level at 0.
+		/// data, and an entry outside data leaves that level at 0. Without them (the default
+		/// constructor) every level stays 0 and only the module block is read.
 		/// </summary>
 		public LevelMonitorMessage(byte[] data, int[] invec, int[] outvec)
 		{
@@ -174,7 +175,7 @@ namespace Norvivex.Creator.Net.TCP
 			{
 				++offset;
 
-				if(InPutVectorData[i] >= 0 && InPutVectorData[i] < temp.Length)
+				if(InPutVectorData != null && InPutVectorData[i] >= 0 && InPutVectorData[i] < temp.Length)
 				{
 					inData[i] = temp[InPutVectorData[i]];
 				}
@@ -185,7 +186,7 @@ namespace Norvivex.Creator.Net.TCP
 			{
 				++offset;
 
-				if(OutPutVectorData[i] >= 0 && OutPutVectorData[i] < temp.Length)
+				if(OutPutVectorData != null && OutPutVectorData[i] >= 0 && OutPutVectorData[i] < temp.Length)
 				{
 					outData[i] = temp[OutPutVectorData[i]];
 				}
