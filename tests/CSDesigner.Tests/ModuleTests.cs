@@ -247,6 +247,35 @@ Console.WriteLine(""router output 1 source: "" + router[""sourceSelect1""]);
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// The noise (type 1) and sweep (type 2) generators open the sine generator's form: each
+        /// shows its own choice (noise type, sweep speed) where the sine shows its frequency.
+        /// </summary>
+        [Fact]
+        public void NoiseAndSweepGeneratorFormsShowTheirOwnControls()
+        {
+            string output = Run(Generator + @"
+foreach (int type in new[] { 1, 2 }) {
+  var generator = MakeGenerator(type);
+  Console.WriteLine(""type "" + type + "": "" + string.Join("","", new[] { ""upDownFreq"", ""comboBoxNoiseType"", ""comboBoxSpeedType"" }.Where(n => Find(generator.NodeForm, n).Visible)));
+}
+");
+            Assert.Contains("type 1: comboBoxNoiseType\ntype 2: comboBoxSpeedType\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>The noise and sweep generators of the tests above, made from the sine generator's definition with their type number and opened.</summary>
+        const string Generator = @"
+Func<int, SGenerator> MakeGenerator = type => {
+  var info = form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.SGenerator"", 0).Clone(1, 1, 0, 0);
+  info.TypeNumber = type;
+  var node = (SGenerator)AbstractNode.CreateInstance(info, esp);
+  espView.AddGoObject(node);
+  node.Open();
+  return node;
+};
+";
+
         [Fact]
         public void InputGainChoiceSwitchesItsTypeAndOutputPolaritySets()
         {

@@ -43,12 +43,12 @@ namespace Norvivex.Creator.Forms
                 case SGenerator.TYPE.SWEEP:
                     this.upDownFreq.Visible = false;
                     this.labelFreq.Visible = false;
-                    this.comboBoxSpeedType.Visible = false;
+                    this.comboBoxNoiseType.Visible = false;
                     break;
                 case SGenerator.TYPE.NOISE:
                     this.upDownFreq.Visible = false;
                     this.labelFreq.Visible = false;
-                    this.comboBoxNoiseType.Visible = false;
+                    this.comboBoxSpeedType.Visible = false;
                     break;
             }
             
