@@ -264,6 +264,28 @@ foreach (int type in new[] { 1, 2 }) {
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// The sweep generator's button starts and stops it: its stored mute is set while it runs
+        /// and its port is muted while it is stopped. The noise generator's button mutes it.
+        /// </summary>
+        [Fact]
+        public void SweepGeneratorButtonStartsAndStopsItAndNoiseButtonMutes()
+        {
+            string output = Run(Generator + @"
+foreach (int type in new[] { 1, 2 }) {
+  var generator = MakeGenerator(type);
+  var button = (System.Windows.Forms.Button)Find(generator.NodeForm, ""buttonMute"");
+  Func<string> State = () => ""button '"" + button.Text + ""' mute "" + generator[""mute""] + "" port muted "" + generator.Mute;
+  Console.WriteLine(""type "" + type + "": "" + State());
+  button.PerformClick();
+  Console.WriteLine(""type "" + type + "" clicked: "" + State());
+}
+");
+            Assert.Contains("type 1: button '' mute True port muted True\ntype 1 clicked: button '' mute False port muted False\n", output);
+            Assert.Contains("type 2: button 'Stop' mute True port muted False\ntype 2 clicked: button 'Start' mute False port muted True\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         /// <summary>The noise and sweep generators of the tests above, made from the sine generator's definition with their type number and opened.</summary>
         const string Generator = @"
 Func<int, SGenerator> MakeGenerator = type => {

@@ -61,9 +61,9 @@ namespace Norvivex.Creator.Forms
 
         protected override void InitializeGUIComponents(Control control)
         {
-            // For noise nodes the mute button acts as a start/stop toggle instead of going through
+            // For sweep nodes the mute button acts as a start/stop toggle instead of going through
             // the base binding.
-            if (this.Node.TypeNumber == SGenerator.TYPE.NOISE && control == this.buttonMute)
+            if (this.Node.TypeNumber == SGenerator.TYPE.SWEEP && control == this.buttonMute)
             {
                 if (this.buttonMute.BackgroundImage != null)
                 {
@@ -103,9 +103,9 @@ namespace Norvivex.Creator.Forms
             if (args.OwnerObject != this.OwnerNode || args.Property == null)
                 return;
 
-            // Mute changes on noise nodes update the start/stop button; all other properties go to
+            // Mute changes on sweep nodes update the start/stop button; all other properties go to
             // the base form.
-            if (this.Node.TypeNumber == SGenerator.TYPE.NOISE && args.Property.Name == SGenerator.PROP_MUTE)
+            if (this.Node.TypeNumber == SGenerator.TYPE.SWEEP && args.Property.Name == SGenerator.PROP_MUTE)
             {
                 bool isMute = (bool)args.Property.GetValue();
                 this.ChangeSweepStartStopControl(isMute);
@@ -119,7 +119,7 @@ namespace Norvivex.Creator.Forms
         /// </summary>
         protected override void OnControlValueChanged(object sender, EventArgs args)
         {
-            if (this.Node.TypeNumber == SGenerator.TYPE.NOISE && this.Node.TypeNumber == SGenerator.TYPE.NOISE && sender == this.buttonMute)
+            if (this.Node.TypeNumber == SGenerator.TYPE.SWEEP && this.Node.TypeNumber == SGenerator.TYPE.SWEEP && sender == this.buttonMute)
             {
                 // Start/Stop
                 CreatorProperty prop = this.Node.GetProperty(SGenerator.PROP_MUTE);
