@@ -92,25 +92,25 @@ namespace Norvivex.Creator.Nodes.SPModules.Views
             decaySpinner.Value = (decimal)(double)worknode6.GetValue();
 
             // Set limits
-            outputSlopeSpinner.Minimum = (decimal)worknode.LimitProperty.Min;
-            inputRmsAvgSpinner.Minimum = (decimal)worknode2.LimitProperty.Min;
-            outputRmsAvgSpinner.Minimum = (decimal)worknode3.LimitProperty.Min;
-            attackSpinner.Minimum =(decimal)worknode4.LimitProperty.Min;
-            holdSpinner.Minimum = (decimal)worknode5.LimitProperty.Min;
-            decaySpinner.Minimum = (decimal)worknode6.LimitProperty.Min;
-            outputSlopeSpinner.Maximum = (decimal)worknode.LimitProperty.Max;
-            inputRmsAvgSpinner.Maximum = (decimal)worknode2.LimitProperty.Max;
-            outputRmsAvgSpinner.Maximum = (decimal)worknode3.LimitProperty.Max;
-            attackSpinner.Maximum = (decimal)worknode4.LimitProperty.Max;
-            holdSpinner.Maximum = (decimal)worknode5.LimitProperty.Max;
-            decaySpinner.Maximum = (decimal)worknode6.LimitProperty.Max;
+            outputSlopeSpinner.Minimum = (decimal)(double)worknode.LimitProperty.Min;
+            inputRmsAvgSpinner.Minimum = (decimal)(double)worknode2.LimitProperty.Min;
+            outputRmsAvgSpinner.Minimum = (decimal)(double)worknode3.LimitProperty.Min;
+            attackSpinner.Minimum =(decimal)(double)worknode4.LimitProperty.Min;
+            holdSpinner.Minimum = (decimal)(double)worknode5.LimitProperty.Min;
+            decaySpinner.Minimum = (decimal)(double)worknode6.LimitProperty.Min;
+            outputSlopeSpinner.Maximum = (decimal)(double)worknode.LimitProperty.Max;
+            inputRmsAvgSpinner.Maximum = (decimal)(double)worknode2.LimitProperty.Max;
+            outputRmsAvgSpinner.Maximum = (decimal)(double)worknode3.LimitProperty.Max;
+            attackSpinner.Maximum = (decimal)(double)worknode4.LimitProperty.Max;
+            holdSpinner.Maximum = (decimal)(double)worknode5.LimitProperty.Max;
+            decaySpinner.Maximum = (decimal)(double)worknode6.LimitProperty.Max;
             // Step becomes the amount one arrow press adds or removes.
-            outputSlopeSpinner.Increment = (decimal)worknode.LimitProperty.Step;
-            inputRmsAvgSpinner.Increment = (decimal)worknode2.LimitProperty.Step;
-            outputRmsAvgSpinner.Increment = (decimal)worknode3.LimitProperty.Step;
-            attackSpinner.Increment = (decimal)worknode4.LimitProperty.Step;
-            holdSpinner.Increment = (decimal)worknode5.LimitProperty.Step;
-            decaySpinner.Increment = (decimal)worknode6.LimitProperty.Step;
+            outputSlopeSpinner.Increment = (decimal)(double)worknode.LimitProperty.Step;
+            inputRmsAvgSpinner.Increment = (decimal)(double)worknode2.LimitProperty.Step;
+            outputRmsAvgSpinner.Increment = (decimal)(double)worknode3.LimitProperty.Step;
+            attackSpinner.Increment = (decimal)(double)worknode4.LimitProperty.Step;
+            holdSpinner.Increment = (decimal)(double)worknode5.LimitProperty.Step;
+            decaySpinner.Increment = (decimal)(double)worknode6.LimitProperty.Step;
             
 
         }
