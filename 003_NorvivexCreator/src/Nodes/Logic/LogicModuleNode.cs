@@ -538,12 +538,12 @@ namespace Norvivex.Creator.Nodes.Logic
             promptDialog.ViewModel.TriggerCount = TriggerCount;
             var dialogResult = promptDialog.ShowDialog();
 
-            // A dialog result of null is treated as OK. The box texts are converted as they are,
-            // and text that is not a number throws.
+            // A dialog result of null is treated as OK. The counts are those bound to the boxes;
+            // text that is no number leaves them unchanged.
             if (dialogResult.HasValue ? dialogResult.Value : true)
             {
-                var newActionCount = Convert.ToInt32(promptDialog.ActionBox.Text);
-                var newTriggerCount = Convert.ToInt32(promptDialog.TriggerBox.Text);
+                var newActionCount = promptDialog.ViewModel.ActionCount;
+                var newTriggerCount = promptDialog.ViewModel.TriggerCount;
 
                 ActionCount = newActionCount;
                 TriggerCount = newTriggerCount;

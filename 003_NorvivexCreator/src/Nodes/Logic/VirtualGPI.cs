@@ -74,7 +74,7 @@ namespace Norvivex.Creator.Nodes.Logic
 			InfoPrompt.ViewModel.TriggerCount = TriggerCount;
 			if (InfoPrompt.ShowDialog() ?? true)
 			{
-				int numOutputs = Convert.ToInt32(InfoPrompt.TriggerBox.Text);
+				int numOutputs = InfoPrompt.ViewModel.TriggerCount;
 				// Blocks used in parameter sets, groups or timers need confirmation, since a new
 				// count removes them from those.
 				if (IDEForm.Instance.IsNodeInParameterSet(this) || IDEForm.Instance.IsNodeInGroup(this) || IDEForm.Instance.IsNodeInTimer(this))

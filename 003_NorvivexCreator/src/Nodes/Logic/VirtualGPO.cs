@@ -54,8 +54,9 @@ namespace Norvivex.Creator.Nodes.Logic {
             var success = logicInputGateDialogResult.HasValue ? logicInputGateDialogResult.GetValueOrDefault() : true;
 		
             if (success) {
-                // Convert.ToInt32 throws if the text in the action box is not an integer.
-                var value = Convert.ToInt32(logicPrompt.ActionBox.Text);
+                // The count bound to the action box, as the gates read theirs; text that is no
+                // number leaves it unchanged.
+                var value = logicPrompt.ViewModel.ActionCount;
 
                 if (General.IDEForm.Instance.IsNodeInParameterSet(this) || General.IDEForm.Instance.IsNodeInGroup(this) || General.IDEForm.Instance.IsNodeInTimer(this)) {
                     var result = MessageBox.Show(
