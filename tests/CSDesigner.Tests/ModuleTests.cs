@@ -247,6 +247,57 @@ Console.WriteLine(""router output 1 source: "" + router[""sourceSelect1""]);
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>
+        /// The noise (type 1) and sweep (type 2) generators open the sine generator's form: each
+        /// shows its own choice (noise type, sweep speed) where the sine shows its frequency.
+        /// </summary>
+        [Fact]
+        public void NoiseAndSweepGeneratorFormsShowTheirOwnControls()
+        {
+            string output = Run(Generator + @"
+foreach (int type in new[] { 1, 2 }) {
+  var generator = MakeGenerator(type);
+  Console.WriteLine(""type "" + type + "": "" + string.Join("","", new[] { ""upDownFreq"", ""comboBoxNoiseType"", ""comboBoxSpeedType"" }.Where(n => Find(generator.NodeForm, n).Visible)));
+}
+");
+            Assert.Contains("type 1: comboBoxNoiseType\ntype 2: comboBoxSpeedType\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// The sweep generator's button starts and stops it: its stored mute is set while it runs
+        /// and its port is muted while it is stopped. The noise generator's button mutes it.
+        /// </summary>
+        [Fact]
+        public void SweepGeneratorButtonStartsAndStopsItAndNoiseButtonMutes()
+        {
+            string output = Run(Generator + @"
+foreach (int type in new[] { 1, 2 }) {
+  var generator = MakeGenerator(type);
+  var button = (System.Windows.Forms.Button)Find(generator.NodeForm, ""buttonMute"");
+  Func<string> State = () => ""button '"" + button.Text + ""' mute "" + generator[""mute""] + "" port muted "" + generator.Mute;
+  Console.WriteLine(""type "" + type + "": "" + State());
+  button.PerformClick();
+  Console.WriteLine(""type "" + type + "" clicked: "" + State());
+}
+");
+            Assert.Contains("type 1: button '' mute True port muted True\ntype 1 clicked: button '' mute False port muted False\n", output);
+            Assert.Contains("type 2: button 'Stop' mute True port muted False\ntype 2 clicked: button 'Start' mute False port muted True\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>The noise and sweep generators of the tests above, made from the sine generator's definition with their type number and opened.</summary>
+        const string Generator = @"
+Func<int, SGenerator> MakeGenerator = type => {
+  var info = form.ProjectConfiguration.NodesInfo.GetNodeInfo(""Norvivex.Creator.Nodes.SGenerator"", 0).Clone(1, 1, 0, 0);
+  info.TypeNumber = type;
+  var node = (SGenerator)AbstractNode.CreateInstance(info, esp);
+  espView.AddGoObject(node);
+  node.Open();
+  return node;
+};
+";
+
         [Fact]
         public void InputGainChoiceSwitchesItsTypeAndOutputPolaritySets()
         {
