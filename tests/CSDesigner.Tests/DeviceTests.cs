@@ -238,6 +238,22 @@ Console.WriteLine(""timeouts: "" + wall[""lcdBacklightTO""] + "" "" + wall[""tim
             Assert.DoesNotContain("Exception", output);
         }
 
+        /// <summary>A new network controller panel's brightness, not yet stored, reads as 0 and can be set without an error.</summary>
+        [Fact]
+        public void NewControllerPanelBrightnessReadsAndSets()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var panel = (Frank)AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Frank).FullName, 0), null);
+Console.WriteLine(""unset brightness: "" + panel.PanelBrightnessDecimal);
+panel.PanelBrightness = 3;
+Console.WriteLine(""brightness set"");
+", home);
+
+            Assert.Contains("unset brightness: 0\nbrightness set", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
         /// <summary>
         /// A processor with an input and an output card in its slots is saved and opened again
         /// with the same cards, one block per channel in its graph (the file's, with its label,

@@ -155,11 +155,10 @@ namespace Norvivex.Creator.Nodes
         }
 
         /// <summary>
-        /// Unboxes straight to int, so reading before the property is set throws rather than
-        /// defaulting.
+        /// An unset value reads as 0, so the setter's comparison also works on a new panel.
         /// </summary>
         public int PanelBrightness {
-            get {	return (int)this[PROP_PANEL_BRIGHTNESS]; }
+            get {	object v = this[PROP_PANEL_BRIGHTNESS]; return v != null ? (int)v : 0; }
             set { if(PanelBrightness != value) this[PROP_PANEL_BRIGHTNESS] = value; }
         }
 
