@@ -306,8 +306,8 @@ namespace Norvivex.Creator.ExpansionCards
 		}
 
 		/// <summary>
-		/// Same layout as Locate, but it also reports whether any channel's location differs from
-		/// the requested left and top.
+		/// Same layout as Locate, but it also reports whether any channel's body was somewhere
+		/// other than the left and top it is moved to.
 		/// </summary>
 		public virtual bool SetExpectedLocation(int top, int left, out int bottom)
 		{
@@ -321,12 +321,12 @@ namespace Norvivex.Creator.ExpansionCards
 			
 			foreach (IONode node in channels)
 			{
-				SetNodeLocation(node, left, top);
-				
 				if (!locationsChanged)
 				{
-					locationsChanged = (node.Location.X != left || (node.Location.Y != top));
+					locationsChanged = (node.BodyLocation.X != left || (node.BodyLocation.Y != top));
 				}
+				
+				SetNodeLocation(node, left, top);
 				
 				top += ChannelOffset;
 			}

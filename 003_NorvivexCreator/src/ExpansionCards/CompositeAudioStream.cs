@@ -1188,26 +1188,19 @@ namespace Norvivex.Creator.ExpansionCards {
             bool hasChanged = false;
 
             if (stream != null) {
+                // The body is compared before SetNodeLocation moves it, so this reports whether
+                // the node was elsewhere.
+                hasChanged = stream.BodyLocation.X != left || stream.BodyLocation.Y != top;
                 SetNodeLocation(stream, left, top);
                 bottom = top + (int) stream.Height;
                 bottom = RoundUpToMultiple(16, bottom);
-
-                // The location is compared after SetNodeLocation has run, so this reports whether
-                // the move failed to reach the target, not whether the node was previously
-                // elsewhere.
-                if (stream.Location.X != left) {
-                    return true;
-                }
-                if (stream.Location.Y != top) {
-                    return true;
-                }
-                return false;
+                return hasChanged;
             } else if (channels != null) {
                 foreach (IONode node in channels) {
-                    SetNodeLocation(node, left, top);
-                    if (!hasChanged && (node.Location.X != left || node.Location.Y != top)) {
+                    if (!hasChanged && (node.BodyLocation.X != left || node.BodyLocation.Y != top)) {
                         hasChanged = true;
                     }
+                    SetNodeLocation(node, left, top);
 
                     top += 48;
                 }
