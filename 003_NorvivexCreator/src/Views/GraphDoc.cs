@@ -613,6 +613,7 @@ namespace Norvivex.Creator.Views {
 
 				if(serializer.IsEmpty) return;
 				IsLoading = true;
+				bInputCleared = bOutputLCleared = false;
 				while(r.Read()) {
 					if (r.NodeType == XmlNodeType.Element) {
 
@@ -731,13 +732,16 @@ namespace Norvivex.Creator.Views {
 			}
 		}
 		
+		// Kept over the node elements of one LoadOnline, so that only its first Output and Input
+		// clear the ESP's lists.
+		bool bInputCleared = false;
+		bool bOutputLCleared = false;
+
 		/// <summary>
 		/// Reads a single node or link element. Technic and Duplo nodes go into the project panel's
 		/// document; other nodes go into this one.
 		/// </summary>
 		public void LoadNodeOnline(CreatorSerializer serializer, ESP parentESP) {
-            bool bInputCleared = false;
-            bool bOutputLCleared = false;
 			XmlTextReader r = (XmlTextReader)serializer.Reader;
 
 			if(serializer.IsEmpty) return;
