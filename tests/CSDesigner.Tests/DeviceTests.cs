@@ -239,6 +239,32 @@ Console.WriteLine(""timeouts: "" + wall[""lcdBacklightTO""] + "" "" + wall[""tim
         }
 
         /// <summary>
+        /// An Inferno processor listens to the main window's node added and removed events; deleted
+        /// from the project view, it lets go of them (else the window keeps it for good), and
+        /// brought back by undo it listens again.
+        /// </summary>
+        [Fact]
+        public void DeletedInfernoProcessorLeavesTheWindowsNodeEventsUntilUndone()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Driver + Drop + @"
+drop(""EX-440C"");
+var ex = form.GetAbstractNodes<Norvivex.Creator.Nodes.Devices.InfernoEsp>().Single();
+Func<int> hooked = () => new[] { ""NodeAdded"", ""NodeRemoved"" }.Sum(name => ((Delegate)typeof(IDEForm).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).GetInvocationList().Count(d => d.Target == ex));
+Console.WriteLine(""placed: "" + hooked());
+form.ProjectView.Selection.Select(ex);
+form.ProjectView.EditDelete();
+Console.WriteLine(""deleted: "" + hooked() + "" "" + form.GetAbstractNodes<ESP>().Count);
+form.ProjectView.Document.Undo();
+Console.WriteLine(""undone: "" + hooked() + "" "" + form.GetAbstractNodes<ESP>().Count);
+", home);
+
+            Assert.Contains("placed: 2\n", output);
+            Assert.Contains("deleted: 0 0\nundone: 2 1\n", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// A processor with an input and an output card in its slots is saved and opened again
         /// with the same cards, one block per channel in its graph (the file's, with its label,
         /// which the card's stream holds) and its ports for them.

@@ -507,9 +507,25 @@ namespace Norvivex.Creator.Nodes.Devices
             : base()
         {
             // The IDE form's event list holds this device, so the device stays alive until the
-            // handlers are removed.
+            // handlers are removed (OnLayerChanged removes them when it leaves its drawing).
             IDEForm.Instance.NodeAdded += new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeAdded);
             IDEForm.Instance.NodeRemoved += new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeRemoved);
+        }
+
+        /// <summary>
+        /// A device that leaves its drawing lets go of the IDE form's events; one that enters it
+        /// (again, as by undo) takes them once.
+        /// </summary>
+        protected override void OnLayerChanged(Northwoods.Go.GoLayer layer)
+        {
+            base.OnLayerChanged(layer);
+            IDEForm.Instance.NodeAdded -= new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeAdded);
+            IDEForm.Instance.NodeRemoved -= new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeRemoved);
+            if (layer != null)
+            {
+                IDEForm.Instance.NodeAdded += new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeAdded);
+                IDEForm.Instance.NodeRemoved += new Norvivex.Creator.Views.GraphDocEventHandler(OnNodeRemoved);
+            }
         }
         #endregion
 
