@@ -58,6 +58,22 @@ namespace style.Tests
             }
         }
 
+        [Fact]
+        public void ArrayButtonCellSetInCodeIsRepaintedWithoutAStateHandler()
+        {
+            var a = new ArrayButton { RowsCount = 2, ColumnsCount = 3, Location = new Point(20, 20) };
+            using (var form = Ui.Show(a))
+            {
+                // row 1, column 2 spans (40,20)-(60,40); row 0, column 0 spans (0,0)-(20,20)
+                a[1, 2] = true;
+                a[0, 0, "active"] = true;
+                Ui.Pump();
+                var b = Ui.Screen(a);
+                Assert.True(Ui.Count(b, On, new Rectangle(42, 22, 16, 16), 5) > 200);
+                Assert.True(Ui.Count(b, On, new Rectangle(2, 2, 16, 16), 5) > 200);
+            }
+        }
+
         class Receiver : IDimensionButtonIO
         {
             public List<string> Calls = new List<string>();

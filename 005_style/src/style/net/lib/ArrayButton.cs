@@ -396,8 +396,8 @@ namespace style.net.lib {
 					stateArgs.ButtonColumn = column;
 					stateArgs.ButtonStatus = value;
 					this.m_onStateChanged(this, stateArgs);
-				    this.InvalidateButton(row, column);
 				}
+				this.InvalidateButton(row, column);
 			}
 		}
 
@@ -435,8 +435,8 @@ namespace style.net.lib {
 						stateArgs.ButtonColumn = column;
 						stateArgs.ButtonStatus = (bool)value;
 						this.m_onStateChanged(this, stateArgs);
-						this.InvalidateButton(row, column);
 					}
+					this.InvalidateButton(row, column);
 				} else if(type == "level") {
 					this.InitActiveButtons();
 					// The boxed value is compared to a double, so a boxed int or a string never
