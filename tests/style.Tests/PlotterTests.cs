@@ -92,6 +92,13 @@ namespace style.Tests
             AssertCurveOverGrid(b, Curve, 48);
             Assert.True(CurvePixels(b, Curve, 103) > 150);
 
+            // a (-1,-1) pair is a gap: the low curve breaks there and runs to no corner
+            p.XLData = Xs().Select(x => x == 50 ? -1 : x).ToArray();
+            p.YLData = Flat(-3).Select((y, i) => i == 50 ? -1 : y).ToArray();
+            var gap = Ui.Draw(p);
+            Assert.Equal(0, Ui.Count(gap, Curve, new Rectangle(0, 0, 40, 40)));
+            Assert.True(CurvePixels(gap, Curve, 48) > 150);
+
             var mono = Make<CrossoverPlotter>();
             mono.IsMonoCrossover = true;
             mono.XM1Data = Xs(); mono.YM1Data = Flat(-3);
