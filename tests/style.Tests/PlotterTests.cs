@@ -203,6 +203,11 @@ namespace style.Tests
             AssertCurveOverGrid(b, Curve, 48);
             int high = Ui.Count(b, Color.CadetBlue, new Rectangle(50, 100, 160, 6), 30);
             Assert.True(high > 40 && high < 320, "dashed high curve expected, got " + high);
+
+            // a (-1,-1) pair is a gap here too: no line runs to the corner
+            p.XLData = Xs().Select(x => x == 50 ? -1 : x).ToArray();
+            p.YLData = Flat(-3).Select((y, i) => i == 50 ? -1 : y).ToArray();
+            Assert.Equal(0, Ui.Count(Ui.Draw(p), Curve, new Rectangle(0, 0, 40, 40)));
         }
     }
 }

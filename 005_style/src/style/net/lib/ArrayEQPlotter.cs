@@ -88,8 +88,8 @@ namespace style.net.lib
 				Point	PreviousPoint=new Point(iL,iB);
 				for(int i=0;i<this.xLData.Length;i++)
 				{
-					// When both coordinates are -1, the point is stored as pixel (-1,-1) and
-					// PreviousPoint is left unchanged.
+					// When both coordinates are -1, the point is stored as pixel (-1,-1), a gap in
+					// the curve, and PreviousPoint is left unchanged.
 					if(this.xLData[i]==-1 && this.yLData[i]==-1)
 					{
 						PtAry[i].X=PtAry[i].Y=-1;
@@ -115,8 +115,8 @@ namespace style.net.lib
 						}
 					}
 				}
-				// DrawLines needs at least two points, which is why Length>1 is checked above.
-				GraBitmap.DrawLines(DrawPen,PtAry);
+				// A curve needs at least two points, which is why Length>1 is checked above.
+				DrawCurve(GraBitmap,DrawPen,PtAry);
 			}
 
 			if(this.xHData!=null && this.xHData.Length>1)
@@ -145,7 +145,7 @@ namespace style.net.lib
 						}
 					}
 				}
-				GraBitmap.DrawLines(HighPen,PtAry);
+				DrawCurve(GraBitmap,HighPen,PtAry);
 				HighPen.Dispose();
 			}
 			this.Flip(e,TargetBitmap);

@@ -41,28 +41,6 @@ namespace style.net.lib
 		}
 
 		/// <summary>
-		/// Draws lines through the points. A gap marker (-1,-1) breaks the curve, so each run of
-		/// two or more points between markers is drawn on its own.
-		/// </summary>
-		private void DrawCurve( Graphics g, Pen pen, Point[] points )
-		{
-			int start = 0;
-			for (int j=0; j<=points.Length; j++)
-			{
-				if( j == points.Length || ( points[j].X == -1 && points[j].Y == -1 ) )
-				{
-					if( j - start > 1 )
-					{
-						Point[] run = new Point[j - start];
-						Array.Copy( points, start, run, 0, run.Length );
-						g.DrawLines( pen, run );
-					}
-					start = j + 1;
-				}
-			}
-		}
-
-		/// <summary>
 		/// Each paint builds the whole frame on a bitmap: the base grid first, then each band's
 		/// curve. Any check that fails still shows the grid through Flip.
 		/// </summary>

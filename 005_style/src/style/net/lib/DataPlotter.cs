@@ -337,6 +337,28 @@ namespace style.net.lib
 				return (v / 1000).ToString("0.##") + "k";
 			return v.ToString("0.##");
 		}
+
+		/// <summary>
+		/// Draws lines through the points. A gap marker (-1,-1) breaks the curve, so each run of
+		/// two or more points between markers is drawn on its own.
+		/// </summary>
+		protected void DrawCurve( Graphics g, Pen pen, Point[] points )
+		{
+			int start = 0;
+			for (int j=0; j<=points.Length; j++)
+			{
+				if( j == points.Length || ( points[j].X == -1 && points[j].Y == -1 ) )
+				{
+					if( j - start > 1 )
+					{
+						Point[] run = new Point[j - start];
+						Array.Copy( points, start, run, 0, run.Length );
+						g.DrawLines( pen, run );
+					}
+					start = j + 1;
+				}
+			}
+		}
 		#endregion
 	}
 }
