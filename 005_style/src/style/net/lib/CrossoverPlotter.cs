@@ -192,7 +192,7 @@ namespace style.net.lib
 #endregion
 
 				// DrawLines needs at least two points, hence the Length > 1 guard above.
-				gp.DrawLines( pen, points );
+				DrawCurve( gp, pen, points );
 
 			}
 
@@ -225,7 +225,7 @@ namespace style.net.lib
 				}
 #endregion
 
-				gp.DrawLines( pen, points );	
+				DrawCurve( gp, pen, points );	
 			}
 
 			
@@ -258,7 +258,7 @@ namespace style.net.lib
 				}
 #endregion
 
-				gp.DrawLines( pen, points );				
+				DrawCurve( gp, pen, points );				
 			}
 
 			// CrossH Draw//
@@ -289,7 +289,7 @@ namespace style.net.lib
 				}
 #endregion
 
-				gp.DrawLines( pen, points );					
+				DrawCurve( gp, pen, points );					
 
 			}
 
