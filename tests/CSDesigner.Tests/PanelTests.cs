@@ -249,6 +249,40 @@ dump(entry(), ""cleared: "");
             Assert.DoesNotContain("Exception", output);
         }
     
+        /// <summary>
+        /// The timer date dialog (Timers.DateForm) opens on a schedule that holds no dates, and a
+        /// weekly schedule with every day ticked dates each day at most a week ahead. Ticking every
+        /// day shows a later weekday only when today is not Saturday, so the designer's clock is
+        /// put in a zone where today is Friday or Sunday when it is Saturday here.
+        /// </summary>
+        [Fact]
+        public void TimerDateDialogOpensAnEmptyScheduleAndDatesWeeklyDaysWithinAWeek()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Helpers + Dialogs + @"
+if (DateTime.Now.DayOfWeek == DayOfWeek.Saturday) Environment.SetEnvironmentVariable(""TZ"", DateTime.UtcNow.AddHours(-12).DayOfWeek != DayOfWeek.Saturday ? ""Etc/GMT+12"" : ""Etc/GMT-14"");
+TimeZoneInfo.ClearCachedData();
+Func<Form, string, object> ctl = (f, n) => f.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+var empty = new Norvivex.Creator.Timers.Timer(1);
+empty.TimeRepeat = new Norvivex.Creator.Timers.TimeRepeat { Pattern = Norvivex.Creator.Timers.TRP.DAILY };
+new Answer(""DateForm"", f => { Console.WriteLine(""daily shown: "" + ((RadioButton)ctl(f, ""dailyType"")).Checked); f.Close(); });
+empty.ShowDateForm();
+Console.WriteLine(""empty saved: "" + empty.TimeRepeat.Pattern + "" "" + empty.TimeRepeat.Count);
+var weekly = new Norvivex.Creator.Timers.Timer(2);
+new Answer(""DateForm"", f => { ((RadioButton)ctl(f, ""weeklyType"")).Checked = true; foreach (var day in new[] { ""sunday"", ""monday"", ""tuesday"", ""wednesday"", ""thursday"", ""friday"", ""saturday"" }) ((CheckBox)ctl(f, day)).Checked = true; f.Close(); });
+weekly.ShowDateForm();
+var dates = Enumerable.Range(0, weekly.TimeRepeat.Count).Select(i => weekly.TimeRepeat[i]).ToList();
+Console.WriteLine(""weekdays: "" + string.Join("","", dates.Select(d => (int)d.DayOfWeek)));
+Console.WriteLine(""days ahead: "" + string.Join("","", dates.Select(d => (d.Date - DateTime.Today).Days).OrderBy(n => n)));
+", home);
+
+            Assert.Contains("daily shown: True", output);
+            Assert.Contains("empty saved: DAILY 1", output);
+            Assert.Contains("weekdays: 0,1,2,3,4,5,6", output);
+            Assert.Contains("days ahead: 1,2,3,4,5,6,7", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+    
         [Fact]
         public void PanelListTakesParameterSetsAndRecallsTheSelectedOneAfterReopen()
         {

@@ -481,9 +481,9 @@ namespace Norvivex.Creator.Timers
 			}
 			this.Text = timer.Name  ;
 			DateTime datetime ;
-			// The first stored time seeds the time combos. Without a schedule, the current time is
-			// used.
-			if (timer.TimeRepeat != null )
+			// The first stored time seeds the time combos. Without a schedule, or with one that
+			// holds no time, the current time is used.
+			if (timer.TimeRepeat != null && timer.TimeRepeat.Count>0 )
 				datetime = timer.TimeRepeat[0] ;
 			else datetime = System.DateTime.Now ;
 			// Converts a 0-23 hour into the 12-hour combo index, with cBoxZone picking AM or PM.
@@ -603,9 +603,10 @@ namespace Norvivex.Creator.Timers
 					if (days [i].Checked )
 					{
 						DateTime time = System.DateTime.Now ;
-						// Days from today to weekday i, always 7 to 13 days ahead and never today.
-						// For example, on Wednesday (3) a Monday tick (1) gives 7 + 1 - 3 = 5.
-						int incDate = 7+ i -((int)time.DayOfWeek) ;
+						// Days from today to the next weekday i, always 1 to 7 days ahead and never
+						// today. For example, on Wednesday (3) a Monday tick (1) gives
+						// (6 + 1 - 3) % 7 + 1 = 5, and a Wednesday tick gives 7.
+						int incDate = (6+ i -((int)time.DayOfWeek)) % 7 + 1 ;
 						TimeSpan span = new TimeSpan(incDate , 0 , 0 , 0 ); 
 						time = time.Add (span);  
 						// The date part comes from the shifted day, and the time part is replaced
