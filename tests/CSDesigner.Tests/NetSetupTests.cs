@@ -243,6 +243,45 @@ manager.Close();
         }
 
         /// <summary>
+        /// After Update gives the first listed of three processors a new address and drops its
+        /// row, the grid's menu still offers Batch Set IPs for the other two ticked rows, the
+        /// last of which keeps its place in the device list past the grid's new row count.
+        /// </summary>
+        [Fact]
+        public void BatchSetIpsIsOfferedForTheRowsLeftAfterAnUpdate()
+        {
+            string home = Designer.NewHome();
+            using (var devices = new Devices(home, "127.255.255.255",
+                "type=ESP88F,ip=127.0.71.2,mac=00-0C-8A-47-00-02,fw=2.000,name=Rack,main=yes,cards=IN4/OUT4",
+                "type=ESP88F,ip=127.0.71.3,mac=00-0C-8A-47-00-03,fw=2.000,name=Stage,cards=IN4/OUT4",
+                "type=ESP88F,ip=127.0.71.4,mac=00-0C-8A-47-00-04,fw=2.000,name=Foyer,cards=IN4/OUT4"))
+            {
+                string output = Designer.Run(Script(home, "127.0.71", @"
+form.OnSystemNetworkSetup(null, EventArgs.Empty);
+var manager = Application.OpenForms.OfType<Norvivex.Creator.Views.HardwareManagerForm>().Single();
+var grid = (DataGridView)manager.Controls.Find(""dataGridView1"", true)[0];
+" + TickOnly + @"
+Func<string[]> ips = () => grid.Rows.Cast<DataGridViewRow>().OrderBy(r => (int)r.Cells[10].Value).Select(r => (string)r.Cells[2].Value).ToArray();
+Console.WriteLine(""listed: "" + string.Join("" "", ips()));
+tickOnly(grid, ips().Take(1).ToArray());
+manager.Controls.Find(""octet4"", true)[0].Text = ""9"";
+((Button)manager.Controls.Find(""ButtonUpdate"", true)[0]).PerformClick();
+Console.WriteLine(""left: "" + string.Join("" "", ips()));
+tickOnly(grid, ips());
+grid.ContextMenuStrip.Show(grid, 20, 40);
+Console.WriteLine(""offered: "" + grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == ""Batch Set IPs..."").Visible);
+grid.ContextMenuStrip.Close();
+manager.Close();
+"), home);
+
+                Assert.Contains("listed: 127.0.71.", output);
+                Assert.Contains(output.Split('\n'), line => line.StartsWith("left: 127.0.71.") && line.Split(' ').Length == 3);
+                Assert.Contains("offered: True", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        /// <summary>
         /// Script lines: Network Setup's firmware tab, its rows of the network given listed and
         /// ticked alone, Update pressed and its summary awaited.
         /// </summary>

@@ -579,8 +579,8 @@ namespace Norvivex.Creator.Views
         }
 
         /// <summary>
-        /// Yields the node index of each checked row, kept only when that index is below the grid's
-        /// row count.
+        /// Yields the node index of each checked row, kept only when that index is within nodeList
+        /// (rows dropped after an update leave later rows with indices past the grid's row count).
         /// </summary>
         private IEnumerable<int> GetSelectedIndices()
         {
@@ -592,7 +592,7 @@ namespace Norvivex.Creator.Views
                 {
                     int nodeIndex = (int)row.Cells[ColRowIndex].Value;
 
-                    if (0 <= nodeIndex && dataGridView1.Rows.Count > nodeIndex)
+                    if (0 <= nodeIndex && nodeList.Length > nodeIndex)
                     {
                         yield return nodeIndex;
                     }
