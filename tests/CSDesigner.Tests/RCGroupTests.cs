@@ -126,6 +126,31 @@ Console.WriteLine(""netlist: "" + a.GetType().GetMethods().First(m => m.Name == 
         }
 
         /// <summary>
+        /// A CRR's advanced matrix (made from its ports, as reading a file does) takes its levels
+        /// and cross points from text, one bracketed row for each output from 1 up: the reading
+        /// ends with the last output's row, without an error.
+        /// </summary>
+        [Fact]
+        public void CrrReadsItsAdvancedMatrixLevelsUpToTheLastOutput()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Esp + @"
+var a = crr(""Hall A"");
+Func<string, int> count = name => (int)a.GetType().GetProperty(name).GetValue(a);
+a.GetType().GetMethod(""PostprocessCrrMatrix"").Invoke(a, null);
+int outs = count(""CountOfCrrMatrixOutput""), ins = count(""CountOfCrrMatrixInput"");
+a.GetType().GetMethod(""DeserializeCrrMatrixLevel"").Invoke(a, new object[] { string.Concat(Enumerable.Range(1, outs - 1).Select(o => ""["" + string.Join("","", Enumerable.Repeat((-o).ToString(), ins)) + ""]"")) });
+Console.WriteLine(""levels: "" + a[""crrMatrixLevel1_1""] + "" "" + a[""crrMatrixLevel"" + ins + ""_"" + (outs - 1)] + "" of "" + (outs - 1));
+a.GetType().GetMethod(""DeserializeCrrMatrixCrossPoint"").Invoke(a, new object[] { string.Concat(Enumerable.Repeat(""["" + string.Join("","", Enumerable.Repeat(""O"", ins)) + ""]"", outs - 1)) });
+Console.WriteLine(""last cross point: "" + a[""crrMatrixCrossPoint"" + ins + ""_"" + (outs - 1)]);
+", home);
+
+            Assert.Matches(@"levels: -1 -(\d+) of \1\n", output);
+            Assert.Contains("last cross point: True", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// A new CRR's ports carry the labels of its label lists; a port renamed on it is in its
         /// list, and the lists, the port labels and its telecon level and mute are kept through
         /// save and open.

@@ -531,16 +531,17 @@ namespace Norvivex.Creator.Nodes
         }
 
         /// <summary>
-        /// The saved text holds one bracketed row per output and comma-separated values per input.
-        /// For example, "[a,b][c,d]" with 2 inputs sets 1_1=a, 2_1=b, 1_2=c, 2_2=d. Both loops
-        /// start at 1, so output column 0 is not read from this text.
+        /// The saved text holds one bracketed row per output from 1 up to the last one, and
+        /// comma-separated values per input. For example, "[a,b][c,d]" with 2 inputs and 3 outputs
+        /// sets 1_1=a, 2_1=b, 1_2=c, 2_2=d. Both loops start at 1, so output column 0 is not read
+        /// from this text.
         /// </summary>
         public void DeserializeCrrMatrixCrossPoint(string value)
         {
             var rows = Utility.GetStringEnclosedInBrackets(Utility.ShapeAllPartitioned(value), "[", "]");
             int column = 0;
 
-            for (int outputIndex = 1; outputIndex <= CountOfCrrMatrixOutput; outputIndex++)
+            for (int outputIndex = 1; outputIndex < CountOfCrrMatrixOutput; outputIndex++)
             {
                 var columns = rows[outputIndex - 1].Split(',');
 
@@ -564,7 +565,7 @@ namespace Norvivex.Creator.Nodes
             var rows = Utility.GetStringEnclosedInBrackets(Utility.ShapeAllPartitioned(value), "[", "]");
             int column = 0;
 
-            for (int outputIndex = 1; outputIndex <= CountOfCrrMatrixOutput; outputIndex++)
+            for (int outputIndex = 1; outputIndex < CountOfCrrMatrixOutput; outputIndex++)
             {
                 var columns = rows[outputIndex - 1].Split(',');
 
