@@ -126,6 +126,29 @@ Console.WriteLine(""netlist: "" + a.GetType().GetMethods().First(m => m.Name == 
         }
 
         /// <summary>
+        /// A room name with a comma and a colon in the group's netlist: writing the netlist (which
+        /// reads it back) keeps the second room's non-mic source.
+        /// </summary>
+        [Fact]
+        public void CrrNetlistKeepsTheRoomsFieldsWhenARoomNameHasACommaAndAColon()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + Esp + @"
+var a = crr(""Hall A"");
+var b = crr(""Hall B"");
+Func<string, object> field = name => typeof(IDEForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+((Norvivex.Creator.Tree.PanelObjectTreeNode)((TreeView)((Form)field(""_rcGroupPanel"")).Controls[0]).Nodes[0]).DropObject(new Norvivex.Creator.General.ICreatorObject[] { a, b });
+a[""roomName""] = ""Hall A, West: 1"";
+b[""rmNonMicSrc""] = true;
+b.GetType().GetMethods().First(m => m.Name == ""SerializeNetList"" && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.Name == ""CreatorPropertyCollection"").Invoke(b, new object[] { b.GetType().GetProperty(""Properties"").GetValue(b) });
+Console.WriteLine(""room 2 non-mic source: "" + b[""rmNonMicSrc""] + "", rooms "" + b[""roomCount""]);
+", home);
+
+            Assert.Contains("room 2 non-mic source: True, rooms 2", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
         /// A CRR's advanced matrix (made from its ports, as reading a file does) takes its levels
         /// and cross points from text, one bracketed row for each output from 1 up: the reading
         /// ends with the last output's row, without an error.

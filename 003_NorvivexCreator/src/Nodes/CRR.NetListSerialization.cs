@@ -370,8 +370,9 @@ namespace Norvivex.Creator.Nodes
 
             // Splits the text into sections: node info, level and mute, program and telephone
             // levels, cross-point active, cross-point level, CRR cross point and CRR level. The
-            // order must match the writer.
-            string[] propValueWithTypes = propValuesNetList.Split(':');
+            // order must match the writer. A colon inside a quoted group or room name does not
+            // split.
+            string[] propValueWithTypes = Regex.Split(propValuesNetList, ":(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
             for (int i = 0; i < propValueWithTypes.Length; i++)
             {
                 if (propValueWithTypes[i].StartsWith("{"))
@@ -429,8 +430,9 @@ namespace Norvivex.Creator.Nodes
             contentIdx++;
 
             // Room Info
-            inputInfo = contentInfo[contentIdx].Split(',');
-            // More than one field means the RC group form "group,name,room,(mic,nonMic,name)*".
+            inputInfo = SplitNetListValues(contentInfo[contentIdx]);
+            // More than one field means the RC group form "group,name,room,(mic,nonMic,name)*",
+            // where a comma inside a quoted name does not split.
             // The room count is (fields - 3) / 3. The non-mic source of this node's room is at 4 +
             // 3*(room-1); for room 2 that is field 7.
             if (1 < inputInfo.Length)
