@@ -140,6 +140,38 @@ Console.WriteLine(""update ended: "" + waitFor(() => updated != null, 60) + "" "
         }
 
         /// <summary>
+        /// An amplifier's image whose records stop without the length-0 record (a file cut short):
+        /// the update ends and reports failure before it sends anything.
+        /// </summary>
+        [Fact]
+        public void AnAmplifierImageCutShortFailsTheUpdate()
+        {
+            string home = Designer.NewHome();
+            string image = Path.Combine(Designer.Here, "pm8500_v1.20.frm");
+            using (var writer = new BinaryWriter(File.Create(image)))
+            {
+                writer.Write(16); writer.Write(0x10000); writer.Write(new byte[16]);
+            }
+            try
+            {
+                string output = Designer.Run(Designer.Prelude(home) + ProgressClass + @"
+var amp = form.CreateGonzo(0);
+bool? updated = null;
+var body = typeof(Gonzo).GetMethod(""DoThreadedUpdateBody"", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+var update = new System.Threading.Thread(() => updated = (bool)body.Invoke(amp, new object[] { System.Windows.Forms.Application.StartupPath + ""\\pm8500_v1.20.frm"", new Progress(), null, ""1.20"" })) { IsBackground = true };
+update.Start();
+Console.WriteLine(""update ended: "" + update.Join(20000) + "" "" + updated);
+", home);
+
+                Assert.Contains("update ended: True False", output);
+            }
+            finally
+            {
+                File.Delete(image);
+            }
+        }
+
+        /// <summary>
         /// A CC-64's firmware file (Motorola S-records) whose data starts off a 128-byte boundary:
         /// the update's setup (DuploUpdater.DoFirmwareSetup) moves the line down to the boundary,
         /// fills the gap with 0xCD and keeps every data byte at its address.

@@ -108,12 +108,14 @@ namespace Norvivex.Creator.Nodes
                     // First pass over the file. It adds up the chunk sizes for the progress math
                     // and checks the device type word, without sending anything. A chunk record is
                     // a 4-byte size, a 4-byte address, then the data. Under the RAM layout, the
-                    // first chunk also has a 4-byte device type word.
+                    // first chunk also has a 4-byte device type word. A file that ends before the
+                    // zero size is rejected here, before anything is sent.
                     bool firmStarted = !useRamAddress;
                     int chunkSize;
                     while(true)
                     {
-                        fs.Read(byteLen, 0, 4);
+                        if (fs.Read(byteLen, 0, 4) < 4)
+                            throw new EndOfStreamException("Error Loading FW file");
                         // Little-endian 32-bit value. For example, bytes 00 40 00 00 give 0x4000,
                         // which is 16384.
                         chunkSize = (byteLen[3] << 24) + (byteLen[2] << 16) + (byteLen[1] << 8) + byteLen[0];
