@@ -171,5 +171,48 @@ shown(""hidden"");
             Assert.Contains("hidden: False False", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// A parameter set of the older kind (AppProject.PSETS) holding a gain outside any
+        /// processor, listed first, a gain inside one and a group: the saved set keeps the inner
+        /// gain, and clearing the set removes all three.
+        /// </summary>
+        [Fact]
+        public void OlderParameterSetSavesEveryBlockAndClearsWithItsGroup()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+form.SelectDSPTab(esp);
+var dsp = form.CurrentView;
+Func<NetworkNode, AbstractNode> gain = parent => { var n = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0), parent); (parent == null ? form.ProjectView : dsp).AddGoObject(n); return n; };
+var group = AppProject.Instance.GROUPS.NewGroup(0);
+AbstractNode zone, loose;
+Norvivex.Creator.ParameterSets.ParameterSet pset;
+int tries = 0;
+do {
+    zone = gain(esp);
+    loose = gain(null);
+    group.GroupBaseNode = zone;
+    pset = new Norvivex.Creator.ParameterSets.ParameterSet(1);
+    pset.AddNode(zone);
+    pset.AddNode(loose);
+    pset.OnDropObject(null, null, group);
+} while (pset.GetLinkOwners()[0] != loose && ++tries < 30);
+AppProject.Instance.PSETS[0] = pset;
+Console.WriteLine(""outside block first: "" + (pset.GetLinkOwners()[0] == loose));
+var text = new StringWriter();
+pset.Serialize(new CreatorSerializer(new System.Xml.XmlTextWriter(text)));
+Console.WriteLine(""saved inner gain: "" + text.ToString().Contains(""<node TargetID=\"""" + zone.PartID + ""\""""));
+AppProject.Instance.RemovePset(0);
+Console.WriteLine(""after clear: "" + pset.Count);
+", home);
+
+            Assert.Contains("outside block first: True", output);
+            Assert.Contains("saved inner gain: True", output);
+            Assert.Contains("after clear: 0", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

@@ -282,8 +282,7 @@ namespace Norvivex.Creator.ParameterSets
 		{
 			foreach(ManagedObject val in this.GetLinkOwners())
 			{
-				AbstractNode node = (AbstractNode)val;
-				RemoveObject(node);
+				RemoveObject(val);
 			}
 		}
 
@@ -988,9 +987,9 @@ namespace Norvivex.Creator.ParameterSets
 				AbstractNode node = (AbstractNode)val;
 				string[] propNames = GetLinkPropertyNames(node);
 				int index = GetNetListIndex(node);
-				// A node without a net-list index ends the scan and returns the map built so far,
-				// so later owners are left out of the saved snapshot.
-				if(index == -1) return snapMap;
+				// A node without a net-list index is left out of the saved snapshot; the scan goes
+				// on with the next owner.
+				if(index == -1) continue;
 
 				Regex pattern = new Regex(@"\([0-9]{4}\)=.*?{");
 				StringWriter stringWriter = new StringWriter();
