@@ -214,5 +214,28 @@ Console.WriteLine(""after clear: "" + pset.Count);
             Assert.Contains("after clear: 0", output);
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// A stored preset whose first processor ID no longer resolves loads its name and the
+        /// processor that does (its node and its PartID entry).
+        /// </summary>
+        [Fact]
+        public void PresetWithAnUnknownProcessorLoadsTheOthers()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var esp = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(esp);
+var serializer = new CreatorSerializer(""<preset name='Evening' index='1'><snap><ESPNode TargetID='9999' RecallAbleData=''><node TargetID='9998' SnapData=''/></ESPNode>"" +
+    ""<ESPNode TargetID='"" + esp.PartID + ""' RecallAbleData=''></ESPNode></snap></preset>"", CreatorSerializer.Protocol.XML);
+((System.Xml.XmlTextReader)serializer.Reader).MoveToContent();
+var preset = new Norvivex.Creator.Presets.Preset();
+preset.Serialize(serializer);
+Console.WriteLine(""loaded: "" + preset.Name + "", "" + preset.Count + "" entries"");
+", home);
+
+            Assert.Contains("loaded: Evening, 2 entries", output);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }

@@ -199,7 +199,7 @@ namespace Norvivex.Creator.Presets
 			else
 			{
 				childTreeNode = (ManagedTreeNode)m_MapTreeNode[ANode];
-				m_MapTreeNode.Remove(childTreeNode);
+				m_MapTreeNode.Remove(ANode);
 				childTreeNode.Remove();
 			}
 			
@@ -718,7 +718,7 @@ namespace Norvivex.Creator.Presets
 								m_MapTreeNode.Add(ANode, childNode);
 							}
 
-							foreach (ManagedTreeNode child in childNode.Nodes)
+							foreach (ManagedTreeNode child in new ArrayList(childNode.Nodes))
 							{
 								if (child.OwnerObject is AbstractNode)
 								{
@@ -985,8 +985,7 @@ namespace Norvivex.Creator.Presets
 								    String innerNodeID = "";
 								    innerNodeID = (String) Serializer.ReadValue(reader, "TargetID", typeof(String), innerNodeID);
 								    // If the processor ID does not resolve, its child elements are
-								    // not consumed here, and the processor is stored with a null
-								    // node map.
+								    // not consumed here, and the processor is not stored.
 								    AbstractNode innerNode = ((AbstractNode)AppProject.Instance.GetTargetObject("ESPNode", innerNodeID));
 								    String strTest = "";
 								    strTest = (String) Serializer.ReadValue(reader, "RecallAbleData", typeof(String), strTest);
@@ -1025,17 +1024,17 @@ namespace Norvivex.Creator.Presets
 											    }
 										    }
 									    }
+									    if (!snap.Contains(innerNode))
+									    {
+									        snap.Add(innerNode,espNode);
+									        snap.Add(innerNode.PartID, strTest);
+									    }		
+									    else
+									    {
+									        snap[innerNode]=espNode;
+									        snap[innerNode.PartID]=strTest;
+									    }
 								    }
-							        if (!snap.Contains(innerNode))
-							        {
-							            snap.Add(innerNode,espNode);
-							            snap.Add(innerNode.PartID, strTest);
-							        }		
-							        else
-							        {
-							            snap[innerNode]=espNode;
-							            snap[innerNode.PartID]=strTest;
-							        }
 							    }
 							    else if (reader.Name == "DeviceNode")
 							    {
@@ -1552,91 +1551,91 @@ namespace Norvivex.Creator.Presets
 						String tempString = arrOfLinktables[i];
 						if (tempString != null)
 						{
-							// The DUP and TE_V patterns only detect whether some reference with
-							// the old ID exists. The replacement itself swaps every "oldID=" or
-							// "oldID}" in the whole string, not just the matched one.
+							// Only the ID at the end of each DUP or TE_V reference that the
+							// pattern matches is replaced; other "oldID=" or "oldID}" text in
+							// the string is left alone.
 							while (Regex.IsMatch(tempString,
 								"DUP[0-9]+_[0-9]+_[0-9]+_" + oldID + "="))
 							{
-								tempString = tempString.Replace(oldID + "=", newID + "=");
+								tempString = Regex.Replace(tempString, "(DUP[0-9]+_[0-9]+_[0-9]+_)" + oldID + "=", "${1}" + newID + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_" + oldID + "="))
 							{
-								tempString = tempString.Replace(oldID + "=", newID + "=");
+								tempString = Regex.Replace(tempString, "(DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_)" + oldID + "=", "${1}" + newID + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"{DUP[0-9]+_[0-9]+_[0-9]+_" + oldID + "}"))
 							{
-								tempString = tempString.Replace(oldID + "}", newID + "}");
+								tempString = Regex.Replace(tempString, "({DUP[0-9]+_[0-9]+_[0-9]+_)" + oldID + "}", "${1}" + newID + "}");
 							}
 							while (Regex.IsMatch(tempString,
 								"{DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_" + oldID + "}"))
 							{
-								tempString = tempString.Replace(oldID + "}", newID + "}");
+								tempString = Regex.Replace(tempString, "({DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_)" + oldID + "}", "${1}" + newID + "}");
 							}
 
 							while (Regex.IsMatch(tempString,
 								"TE_V[0-9]+_.+_" + oldID + "="))
 							{
-								tempString = tempString.Replace(oldID + "=", newID + "=");
+								tempString = Regex.Replace(tempString, "(TE_V[0-9]+_.+_)" + oldID + "=", "${1}" + newID + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"TE_V[0-9]+_.+_.+_" + oldID + "="))
 							{
-								tempString = tempString.Replace(oldID + "=", newID + "=");
+								tempString = Regex.Replace(tempString, "(TE_V[0-9]+_.+_.+_)" + oldID + "=", "${1}" + newID + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"{TE_V[0-9]+_.+_" + oldID + "}"))
 							{
-								tempString = tempString.Replace(oldID + "}", newID + "}");
+								tempString = Regex.Replace(tempString, "({TE_V[0-9]+_.+_)" + oldID + "}", "${1}" + newID + "}");
 							}
 							while (Regex.IsMatch(tempString,
 								"{TE_V[0-9]+_.+_.+_" + oldID + "}"))
 							{
-								tempString = tempString.Replace(oldID + "}", newID + "}");
+								tempString = Regex.Replace(tempString, "({TE_V[0-9]+_.+_.+_)" + oldID + "}", "${1}" + newID + "}");
 							}
 
 							while (Regex.IsMatch(tempString,
 								"DUP[0-9]+_[0-9]+_[0-9]+_" + oldID.ToString("0000") + "="))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "=", newID.ToString("0000") + "=");
+								tempString = Regex.Replace(tempString, "(DUP[0-9]+_[0-9]+_[0-9]+_)" + oldID.ToString("0000") + "=", "${1}" + newID.ToString("0000") + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_" + oldID.ToString("0000") + "="))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "=", newID.ToString("0000") + "=");
+								tempString = Regex.Replace(tempString, "(DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_)" + oldID.ToString("0000") + "=", "${1}" + newID.ToString("0000") + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"{DUP[0-9]+_[0-9]+_[0-9]+_" + oldID.ToString("0000") + "}"))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "}", newID.ToString("0000") + "}");
+								tempString = Regex.Replace(tempString, "({DUP[0-9]+_[0-9]+_[0-9]+_)" + oldID.ToString("0000") + "}", "${1}" + newID.ToString("0000") + "}");
 							}
 							while (Regex.IsMatch(tempString,
 								"{DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_" + oldID.ToString("0000") + "}"))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "}", newID.ToString("0000") + "}");
+								tempString = Regex.Replace(tempString, "({DUP[0-9]+_[0-9]+_[0-9]+_[0-9]+_)" + oldID.ToString("0000") + "}", "${1}" + newID.ToString("0000") + "}");
 							}
 
 							while (Regex.IsMatch(tempString,
 								"^TE_V[0-9]+_.+_" + oldID.ToString("0000") + "="))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "=", newID.ToString("0000") + "=");
+								tempString = Regex.Replace(tempString, "(^TE_V[0-9]+_.+_)" + oldID.ToString("0000") + "=", "${1}" + newID.ToString("0000") + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"^TE_V[0-9]+_.+_.+_" + oldID.ToString("0000") + "="))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "=", newID.ToString("0000") + "=");
+								tempString = Regex.Replace(tempString, "(^TE_V[0-9]+_.+_.+_)" + oldID.ToString("0000") + "=", "${1}" + newID.ToString("0000") + "=");
 							}
 							while (Regex.IsMatch(tempString,
 								"{TE_V[0-9]+_.+_" + oldID.ToString("0000") + "}"))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "}", newID.ToString("0000") + "}");
+								tempString = Regex.Replace(tempString, "({TE_V[0-9]+_.+_)" + oldID.ToString("0000") + "}", "${1}" + newID.ToString("0000") + "}");
 							}
 							while (Regex.IsMatch(tempString,
 								"{TE_V[0-9]+_.+_.+_" + oldID.ToString("0000") + "}"))
 							{
-								tempString = tempString.Replace(oldID.ToString("0000") + "}", newID.ToString("0000") + "}");
+								tempString = Regex.Replace(tempString, "({TE_V[0-9]+_.+_.+_)" + oldID.ToString("0000") + "}", "${1}" + newID.ToString("0000") + "}");
 							}
 
 							arrOfLinktables[i] = tempString;
