@@ -191,7 +191,7 @@ namespace style.net.lib
 				}
 #endregion
 
-				// DrawLines needs at least two points, hence the Length > 1 guard above.
+				// A curve needs at least two points, hence the Length > 1 guard above.
 				DrawCurve( gp, pen, points );
 
 			}
