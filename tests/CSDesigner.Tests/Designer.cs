@@ -44,8 +44,11 @@ namespace CSDesigner.Tests
                 foreach (var reader in readers) reader.Join(5000);
                 // Mono's WinForms reports an error of the X server (a window that a closing dialog
                 // left, on a busy display) with the thread's stack, which names System.Exception;
-                // that report is not the designer's and is left out.
-                lock (output) lock (error) return System.Text.RegularExpressions.Regex.Replace(output.ToString() + error, @"X11 Error encountered: [\s\S]*?\n\n", "");
+                // that report is not the designer's and is left out. So is Mono's report of its own
+                // timer thread, aborted at the script's end while it sorted its timers (a timer just
+                // disposed, as turning Dante off disposes the domain manager's).
+                lock (output) lock (error) return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(output.ToString() + error, @"X11 Error encountered: [\s\S]*?\n\n", ""),
+                    @"Unhandled Exception:\nSystem\.InvalidOperationException: .*---> System\.Threading\.ThreadAbortException: .*(\n.+)*?\n.*Timer\+Scheduler\.SchedulerThread.*(\n.+)*\n\n?", "");
             }
             finally
             {
