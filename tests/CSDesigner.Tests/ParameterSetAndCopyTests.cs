@@ -187,11 +187,12 @@ form.ProjectView.AddGoObject(esp);
 form.SelectDSPTab(esp);
 var dsp = form.CurrentView;
 Func<NetworkNode, AbstractNode> gain = parent => { var n = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0), parent); (parent == null ? form.ProjectView : dsp).AddGoObject(n); return n; };
-var group = AppProject.Instance.GROUPS.NewGroup(0);
+Norvivex.Creator.Groups.Group group;
 AbstractNode zone, loose;
 Norvivex.Creator.ParameterSets.ParameterSet pset;
 int tries = 0;
 do {
+    group = AppProject.Instance.GROUPS.NewGroup(0);
     zone = gain(esp);
     loose = gain(null);
     group.GroupBaseNode = zone;
@@ -199,7 +200,7 @@ do {
     pset.AddNode(zone);
     pset.AddNode(loose);
     pset.OnDropObject(null, null, group);
-} while (pset.GetLinkOwners()[0] != loose && ++tries < 30);
+} while (pset.GetLinkOwners()[0] != loose && ++tries < 100);
 AppProject.Instance.PSETS[0] = pset;
 Console.WriteLine(""outside block first: "" + (pset.GetLinkOwners()[0] == loose));
 var text = new StringWriter();
