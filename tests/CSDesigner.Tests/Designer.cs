@@ -44,11 +44,13 @@ namespace CSDesigner.Tests
                 foreach (var reader in readers) reader.Join(5000);
                 // Mono's WinForms reports an error of the X server (a window that a closing dialog
                 // left, on a busy display) with the thread's stack, which names System.Exception;
-                // that report is not the designer's and is left out. So is Mono's report of its own
-                // timer thread, aborted at the script's end while it sorted its timers (a timer just
-                // disposed, as turning Dante off disposes the domain manager's).
+                // that report is not the designer's and is left out. So is Mono's report of a thread
+                // that it aborted at the script's end while comparing in a sort or search (its timer
+                // thread sorting its timers, one just disposed as turning Dante off disposes the
+                // domain manager's; a queued property grid refresh), also where the process ended
+                // before the report did. .NET Framework aborts no threads at exit.
                 lock (output) lock (error) return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(output.ToString() + error, @"X11 Error encountered: [\s\S]*?\n\n", ""),
-                    @"Unhandled Exception:\nSystem\.InvalidOperationException: .*---> System\.Threading\.ThreadAbortException: .*(\n.+)*?\n.*Timer\+Scheduler\.SchedulerThread.*(\n.+)*\n\n?", "");
+                    @"(Unhandled Exception:\n|\[ERROR\] FATAL UNHANDLED EXCEPTION: )System\.InvalidOperationException: .*---> System\.Threading\.ThreadAbortException: .*(\n( +at | *--- End of |\[ERROR\] FATAL UNHANDLED EXCEPTION: |(?=\n +at )).*)*\n?", "");
             }
             finally
             {
