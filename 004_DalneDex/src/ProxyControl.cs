@@ -75,6 +75,10 @@ namespace DalneDex
 				sock.Close();
 				sock = null;
 			}
+			else if (!proc.HasExited)
+			{
+				proc.Kill();
+			}
 		}
 
 		void Exited(object sender, EventArgs e)

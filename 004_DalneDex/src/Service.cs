@@ -205,7 +205,11 @@ namespace DalneDex
 					sock.BeginReceive(state.buffer, 0, StateObject.BufferSize, 0, new AsyncCallback(ReceiveCallback), state);
 				}
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				ApplicationLog.Error(ex);
+				((StateObject)ar.AsyncState).workSocket.Close();
+			}
 		}
 
 		private static void SendCallback(IAsyncResult ar)

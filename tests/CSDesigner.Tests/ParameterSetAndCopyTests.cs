@@ -233,9 +233,53 @@ var serializer = new CreatorSerializer(""<preset name='Evening' index='1'><snap>
 var preset = new Norvivex.Creator.Presets.Preset();
 preset.Serialize(serializer);
 Console.WriteLine(""loaded: "" + preset.Name + "", "" + preset.Count + "" entries"");
+var duplo = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Duplo).FullName, 0), null);
+form.ProjectView.AddGoObject(duplo);
+var older = new CreatorSerializer(""<r><o refid='7'/><snap><DUPLOnode refid='7'>wall</DUPLOnode></snap></r>"", CreatorSerializer.Protocol.XML);
+var reader = (System.Xml.XmlTextReader)older.Reader;
+reader.MoveToContent();
+reader.Read();
+older.DeserializeObject(duplo);
+reader.Read();
+var olderPreset = new Norvivex.Creator.Presets.Preset();
+olderPreset.LoadSnap(older);
+Console.WriteLine(""older wall controller: "" + olderPreset.GetSingleNodeXml(duplo));
 ", home);
 
             Assert.Contains("loaded: Evening, 2 entries", output);
+            Assert.Contains("older wall controller: wall", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>
+        /// A preset stored with two processors holds a block of each; a block deleted from one
+        /// processor is taken out of that processor's netlist in the preset, and the other
+        /// processor's block stays.
+        /// </summary>
+        [Fact]
+        public void PresetDropsADeletedBlockFromItsOwnProcessorOnly()
+        {
+            string home = Designer.NewHome();
+            string output = Designer.Run(Designer.Prelude(home) + @"
+var first = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(first);
+var second = form.CreateESP(Norvivex.Creator.Net.Define.DeviceTypes.ESP, 0);
+form.ProjectView.AddGoObject(second);
+Func<ESP, AbstractNode> gain = parent => { form.SelectDSPTab(parent); var n = AbstractNode.CreateInstance(form.ProjectConfiguration.NodesInfo.GetNodeInfo(typeof(Gain).FullName, 0), parent); form.CurrentView.AddGoObject(n); return n; };
+var deleted = gain(first);
+var kept = gain(second);
+AppProject.Instance.StorePreset(0);
+var preset = AppProject.Instance.GetPreset(0);
+Func<ESP, AbstractNode, bool> stored = (esp, n) => preset.SerializeForNetList(SerializationProtocol.Device, esp).Contains("":{"" + n.NodeID + ""="");
+Console.WriteLine(""stored: "" + stored(first, deleted) + "" "" + stored(second, kept));
+form.SelectDSPTab(first);
+form.CurrentView.Selection.Select(deleted);
+form.CurrentView.EditDelete();
+Console.WriteLine(""after delete: "" + stored(first, deleted) + "" "" + stored(second, kept));
+", home);
+
+            Assert.Contains("stored: True True", output);
+            Assert.Contains("after delete: False True", output);
             Assert.DoesNotContain("Exception", output);
         }
     }

@@ -137,6 +137,11 @@ namespace PSXService.Tests
 				Assert.True(ServiceProcess.WaitFor(() => svc.Proxies().Count == 0, 20), "proxies left: " + svc.Proxies().Count);
 				Assert.Empty(Directory.GetFiles(svc.MachinesDir, "netlist*"));
 				Assert.Equal("GETIPADDRESSTABLE", ServiceProcess.Ask("GETIPADDRESSTABLE127.0.0.32"));
+
+				// A proxy that has not registered yet is stopped too.
+				ServiceProcess.Exchange(1, ServiceProcess.Bytes("LAUNCH {1,127.0.0.33}\0KILLALL\0"));
+				System.Threading.Thread.Sleep(3000);
+				Assert.True(ServiceProcess.WaitFor(() => svc.Proxies().Count == 0, 20), "unregistered proxy left: " + svc.Output);
 			}
 		}
 
@@ -181,6 +186,13 @@ namespace PSXService.Tests
 
 				Assert.Equal("PROJECTFILE OK\0", ServiceProcess.Text(answer.Single()));
 				Assert.Equal(data, File.ReadAllBytes(Path.Combine(svc.MachinesDir, "Project.bin")));
+
+				// A failed write ends the connection, so the client does not wait for an answer.
+				File.Delete(Path.Combine(svc.MachinesDir, "Project.bin"));
+				Directory.CreateDirectory(Path.Combine(svc.MachinesDir, "Project.bin"));
+				var watch = System.Diagnostics.Stopwatch.StartNew();
+				Assert.Empty(ServiceProcess.Exchange(1, ServiceProcess.Bytes("PROJECTFILE").Concat(Cobs(data)).ToArray()));
+				Assert.True(watch.Elapsed.TotalSeconds < 5, "connection kept open for " + watch.Elapsed);
 			}
 		}
 

@@ -233,7 +233,7 @@ namespace Norvivex.Creator.Presets
 			// Connect with Other Tree node
 			else
 			{
-				if (m_MapTreeNode.Contains(UpperNode))
+				if (UpperNode != null && m_MapTreeNode.Contains(UpperNode))
 				{
 					parentTreeNode = (ManagedTreeNode)m_MapTreeNode[UpperNode];
 					// Add to Parent
@@ -1154,18 +1154,14 @@ namespace Norvivex.Creator.Presets
 
 		public void SolverDUPLO(OBJREF refpoint, Object val)
 		{
-			Hashtable hash = new Hashtable();
 			currentESP = (AbstractNode) val;
-			hash[currentESP] = (String) refpoint["contents"];
-			this.snap[currentESP] = hash;
+			this.snap[currentESP] = (String) refpoint["contents"];
 		}
 
 		public void SolverTECHNIC(OBJREF refpoint, Object val)
 		{
-			Hashtable hash = new Hashtable();
 			currentESP = (AbstractNode) val;
-			hash[currentESP] = (String) refpoint["contents"];
-			this.snap[currentESP] = hash;
+			this.snap[currentESP] = (String) refpoint["contents"];
 		}
 	
 		/// <summary>
@@ -1933,6 +1929,7 @@ namespace Norvivex.Creator.Presets
 	                    TriggersActionsLinktable[ANode] = arr;
 					}
 
+					deleteSubNodeTable.Clear();
 					foreach (AbstractNode ECNode in espNode.Keys)
 					{
 						// A stored sub-node that was not seen in the document during this pass
@@ -2066,8 +2063,9 @@ namespace Norvivex.Creator.Presets
 				return NetList;
 			}
 
-			String ManagedName = absNode.NameForDevice;
-			// A module block starts with ":{" plus the device name. Everything through the first
+			String ManagedName = absNode.GetNodeNetListID();
+			// A module block starts with ":{" plus the key of the block's netlist line, as
+			// NLEdit_AddModule and MakeNetList write it. Everything through the first
 			// "}}" after it is removed, including both braces.
 			int StartFrom = NetList.IndexOf(":{"+ManagedName);
 			if (StartFrom < 0)
